@@ -1,0 +1,116 @@
+namespace Learun.Util
+{
+    /// <summary>
+    /// 接口返回码（0 为成功，其余为失败）
+    /// 同一含义的多个名称为别名，取同一个值
+    /// </summary>
+    public enum EnumCode
+    {
+        /// <summary>
+        /// 成功
+        /// </summary>
+        Success = 0,
+        SUCCESS = Success,
+        success = Success,
+        Succeed = Success,
+        Successful = Success,
+        Sucess = Success,
+        Suc = Success,
+        Ok = Success,
+        OK = Success,
+        成功 = Success,
+        请求成功 = Success,
+        操作成功 = Success,
+
+        /// <summary>
+        /// 失败
+        /// </summary>
+        Fail = 1,
+        FAIL = Fail,
+        fail = Fail,
+        Failed = Fail,
+        failed = Fail,
+        Failure = Fail,
+        失败 = Fail,
+        操作失败 = Fail,
+
+        /// <summary>
+        /// 错误（自定义错误信息）
+        /// </summary>
+        Error = 2,
+        ERROR = Error,
+        error = Error,
+        错误 = Error,
+
+        /// <summary>
+        /// 请求时间与服务器时间相差过大
+        /// </summary>
+        INVALIDTIMEDIFFERENCE = 1001,
+
+        /// <summary>
+        /// 全局异常
+        /// </summary>
+        GLOBALEXCEPTION = 1002,
+        Exception = GLOBALEXCEPTION,
+        异常 = GLOBALEXCEPTION,
+        系统异常 = GLOBALEXCEPTION,
+
+        /// <summary>
+        /// 签名不正确
+        /// </summary>
+        GLOBALINVALIDSIGN = 1003,
+
+        /// <summary>
+        /// Token无效
+        /// </summary>
+        GLOBALTOKENINVALID = 1004,
+        TokenInvalid = GLOBALTOKENINVALID,
+
+        /// <summary>
+        /// Token失效过期
+        /// </summary>
+        GLOBALTOKENEXPIRE = 1005,
+        TokenIsNullOrExpired = GLOBALTOKENEXPIRE,
+        Token已过期 = GLOBALTOKENEXPIRE,
+
+        /// <summary>
+        /// 传参错误
+        /// </summary>
+        传参错误 = 2001,
+        ParameterError = 传参错误,
+        ParaError = 传参错误,
+        参数错误 = 传参错误,
+        请求参数错误 = 传参错误,
+
+        /// <summary>
+        /// 数据操作错误
+        /// </summary>
+        数据操作错误 = 2002,
+
+        /// <summary>
+        /// 无该账号
+        /// </summary>
+        无该账号 = 2003,
+        AccountNotExist = 无该账号,
+
+        /// <summary>
+        /// 账号已禁用
+        /// </summary>
+        AccountDisabled = 2004,
+
+        /// <summary>
+        /// 设备未注册
+        /// </summary>
+        设备未注册 = 2101,
+
+        /// <summary>
+        /// 设备已禁用
+        /// </summary>
+        设备已禁用 = 2102,
+
+        /// <summary>
+        /// 设备状态异常
+        /// </summary>
+        设备状态异常 = 2103
+    }
+}

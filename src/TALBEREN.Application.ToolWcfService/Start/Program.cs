@@ -1,0 +1,23 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Web.Hosting;
+
+namespace TALBEREN.Application.ToolWcfService
+{
+    /// <summary>
+    /// 启动：如 IIS 一样托管服务（站点目录为 bin 的上一级）
+    /// 参数：[端口] [数据库文件]，缺省时端口取 Web.config 的 Port，数据库取连接字符串
+    /// </summary>
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            string site = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
+            var host = (SiteHost)ApplicationHost.CreateApplicationHost(typeof(SiteHost), "/", site);
+            int port = host.Start(args.Length > 0 ? args[0] : null, args.Length > 1 ? Path.GetFullPath(args[1]) : null);
+            Console.WriteLine($"listening on http://127.0.0.1:{port}/");
+            Thread.Sleep(Timeout.Infinite);
+        }
+    }
+}

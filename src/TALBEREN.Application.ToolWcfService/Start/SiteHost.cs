@@ -2,6 +2,7 @@ using Learun.DataBase.Repository;
 using Learun.Util;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.Threading.Tasks;
@@ -15,12 +16,12 @@ namespace TALBEREN.Application.ToolWcfService
     public class SiteHost : MarshalByRefObject
     {
         /// <summary>
-        /// 服务及其契约
+        /// 服务及其契约：程序中实现 [ServiceContract] 接口的每个类
         /// </summary>
-        public static readonly (Type Service, Type Contract)[] Services =
-        {
-            (typeof(Machine), typeof(IMachine)),
-        };
+        public static readonly (Type Service, Type Contract)[] Services = typeof(SiteHost).Assembly.GetTypes()
+            .Where(t => t.IsClass && !t.IsAbstract)
+            .SelectMany(t => t.GetInterfaces().Where(i => i.IsDefined(typeof(ServiceContractAttribute), false)).Select(i => (t, i)))
+            .ToArray();
 
         private readonly List<ServiceHost> hosts = new List<ServiceHost>();
 

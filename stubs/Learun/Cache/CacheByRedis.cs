@@ -58,8 +58,22 @@ namespace Learun.Cache.Redis
             }
             if (typeof(T) == typeof(string))
                 return (T)(object)item.Value;
-            return JsonConvert.DeserializeObject<T>(item.Value);
+            return JsonConvert.DeserializeObject<T>(item.Value, readSettings);
         }
+
+        /// <summary>
+        /// 按另一类型读取时，同名而类型不同的字段不取（如登录写入秒数 ExpireTime，按时间读取）
+        /// </summary>
+        private static readonly JsonSerializerSettings readSettings = new JsonSerializerSettings
+        {
+            Error = (sender, args) =>
+            {
+                if (args.CurrentObject != null && args.ErrorContext.Member != null && args.ErrorContext.Error is JsonException)
+                {
+                    args.ErrorContext.Handled = true;
+                }
+            }
+        };
 
         #region IStackCache
         public T GetCache<T>(string cacheKey)

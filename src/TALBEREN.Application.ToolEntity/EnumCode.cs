@@ -111,6 +111,29 @@ namespace Learun.Util
         /// <summary>
         /// 设备状态异常
         /// </summary>
-        设备状态异常 = 2103
+        设备状态异常 = 2103,
+
+        /// <summary>
+        /// 成功（活动服务的写法）
+        /// </summary>
+        ZERO = Success,
+        正常 = Success,
+
+        /// <summary>
+        /// 失败（活动服务的写法）
+        /// </summary>
+        ONE = Fail,
+        业务异常 = Fail,
+        请求异常 = Fail,
+
+        /// <summary>
+        /// 提示错误（自定义提示信息）
+        /// </summary>
+        提示错误 = Error,
+
+        /// <summary>
+        /// 保存异常
+        /// </summary>
+        THREE = 3
     }
 }

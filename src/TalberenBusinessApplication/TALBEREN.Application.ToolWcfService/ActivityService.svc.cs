@@ -1,24 +1,17 @@
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolEntity.AcquisitionTaskWcfService;
-using TALBEREN.Application.ToolEntity.CustomerWcfService;
-using TALBEREN.Application.ToolEntity.ShopWcfService;
-using TALBEREN.Application.ToolEntity.StoreWcfService;
-using TALBEREN.Application.ToolEntity.TradAnalyWcfService;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService;
 using Learun.Util;
 using System.Collections.Generic;
 using System.ServiceModel;
 using TALBEREN.Application.ToolEntity.Common;
-using baseService = TALBEREN.Application.ToolService.BaseService;
-using Aliyun.OSS.Util;
+using Pagination = TALBEREN.Application.ToolEntity.Common.Pagination;
 
 namespace TALBEREN.Application.ToolWcfService
 {
     public partial class ActivityService : IActivityService
     {
 
-        RequestHead<ClientEntity> client;
 
         /// <summary>
         /// 获取活动商品数据

@@ -5,6 +5,7 @@ using System.ServiceModel;
 using System.ServiceModel.Web;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.Common;
+using Pagination = TALBEREN.Application.ToolEntity.Common.Pagination;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;

@@ -11,11 +11,11 @@ namespace Learun.Util
     public static partial class Extensions
     {
         /// <summary>
-        /// 把源对象的同名属性值复制到目标对象（只复制非 null 的值，类型须可赋值）
+        /// 把源对象的同名属性值复制到目标对象（只复制非 null 的值；类型不同时转换时间与文本、数值）
         /// </summary>
         /// <param name="source">源对象</param>
         /// <param name="target">目标对象</param>
-        public static void Mapper<TSource, TTarget>(this TSource source, ref TTarget target)
+        public static void Mapper<TTarget, TSource>(this TSource source, ref TTarget target)
         {
             if (source == null)
                 return;
@@ -40,8 +40,35 @@ namespace Learun.Util
                 {
                     tp.SetValue(boxed, value, null);
                 }
+                else if (TryConvert(value, targetType, out object converted))
+                {
+                    tp.SetValue(boxed, converted, null);
+                }
             }
             target = (TTarget)boxed;
+        }
+
+        /// <summary>
+        /// 时间与文本、数值之间的转换
+        /// </summary>
+        private static bool TryConvert(object value, Type targetType, out object converted)
+        {
+            converted = null;
+            if (targetType == typeof(DateTime) && value is string text)
+            {
+                DateTime date;
+                if (DateTime.TryParse(text, out date))
+                    converted = date;
+            }
+            else if (targetType == typeof(string) && value is DateTime time)
+            {
+                converted = time.ToString("yyyy-MM-dd HH:mm:ss");
+            }
+            else if ((targetType.IsPrimitive || targetType == typeof(decimal)) && (value.GetType().IsPrimitive || value is decimal))
+            {
+                converted = Convert.ChangeType(value, targetType);
+            }
+            return converted != null;
         }
     }
 }

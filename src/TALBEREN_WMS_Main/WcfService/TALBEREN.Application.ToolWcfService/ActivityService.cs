@@ -1,17 +1,13 @@
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolEntity.System;
 using TALBEREN.Application.ToolService;
-using TALBEREN.Application.ToolService.Silian;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
-using TALBEREN.Application.ToolWcfService.SilianService;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
 using Learun.Util;
 using Learun.Util.Common;
 using Learun.Util.Operat;
-using Learun.Weixin.MP.Domain.SnsApiModel;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

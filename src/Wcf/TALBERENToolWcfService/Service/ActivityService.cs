@@ -15,10 +15,10 @@ namespace TALBEREN.Application.ToolWcfService
 
         #region private
         #region  开启活动频道
-        private object VerifyCustomActivityParam(dynamic data)
+        private ResValueEntity<bool> VerifyCustomActivityParam(dynamic data)
         {
             ResValueEntity<bool> res = new ResValueEntity<bool>();
-            var result = new VerificationHelp().Verification();
+            var result = client = new VerificationHelp().Verification();
             if (result.Code != 0)
             {
                 res.Error(result);

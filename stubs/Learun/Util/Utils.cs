@@ -1,6 +1,7 @@
+// Stand-in for Learun.Util (Learun framework): Utils, the interface log writer.
 using Learun.Loger;
 
-namespace TALBEREN.Application.ToolEntity
+namespace Learun.Util
 {
     /// <summary>
     /// 接口日志
@@ -32,6 +33,16 @@ namespace TALBEREN.Application.ToolEntity
                     logger.Debug(text);
                     break;
             }
+        }
+
+        /// <summary>
+        /// 写信息日志
+        /// </summary>
+        /// <param name="method">方法名</param>
+        /// <param name="message">内容</param>
+        public static void Info(string method, string message)
+        {
+            WriteLog("INFO", method, message);
         }
     }
 }

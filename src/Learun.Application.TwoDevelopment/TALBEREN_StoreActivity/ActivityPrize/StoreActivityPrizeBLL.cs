@@ -1,0 +1,85 @@
+using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
+using Learun.DataBase.Repository;
+using Learun.Util;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
+{
+    /// <summary>
+    /// 奖品池
+    /// </summary>
+    public class StoreActivityPrizeBLL : StoreActivityPrizeIBLL
+    {
+        public IEnumerable<ActivityPrizeEntity> GetList(string queryJson)
+        {
+            var query = QueryJson.Parse(queryJson);
+            string prizeId = query.Text("PrizeId");
+            List<string> prizeIds = query.List("PrizeIds");
+            string customerId = query.Text("CustomerId");
+            int? prizeType = query.Int("PrizeType");
+            int? enabledMark = query.Int("EnabledMark");
+            string keyword = query.Text("Keyword");
+            return StoreActivityDb.Repository().FindList<ActivityPrizeEntity>(t =>
+                (prizeId == null || t.PrizeId == prizeId)
+                && (prizeIds == null || prizeIds.Contains(t.PrizeId))
+                && (customerId == null || t.CustomerId == customerId)
+                && (prizeType == null || t.PrizeType == prizeType)
+                && (enabledMark != 1 || t.EnabledMark == 1)
+                && (keyword == null || (t.PrizeName ?? "").Contains(keyword)));
+        }
+
+        public IEnumerable<ResActivityPrizeModel> GetEntitiesByQuery(string queryJson, Pagination pagination = null)
+        {
+            var list = GetList(queryJson).OrderByDescending(t => t.CreateDate).Select(t =>
+            {
+                var model = new ResActivityPrizeModel();
+                t.Mapper(ref model);
+                return model;
+            });
+            return QueryJson.Page(list, pagination);
+        }
+
+        public void SaveEntity(string keyValue, ActivityPrizeEntity entity)
+        {
+            Save(StoreActivityDb.Repository(), keyValue, entity);
+        }
+
+        public void SaveModels(List<ActivityPrizeEntity> entities)
+        {
+            IRepository db = StoreActivityDb.Repository().BeginTrans();
+            try
+            {
+                foreach (var entity in entities)
+                {
+                    Save(db, entity.PrizeId, entity);
+                }
+                db.Commit();
+            }
+            catch (Exception)
+            {
+                db.Rollback();
+                throw;
+            }
+        }
+
+        private static void Save(IRepository db, string keyValue, ActivityPrizeEntity entity)
+        {
+            if (keyValue.IsEmpty())
+            {
+                entity.PrizeId = Guid.NewGuid().ToString();
+                entity.PrizeNo = entity.PrizeNo.IsEmpty() ? Str.GenUniqueNo0Text() : entity.PrizeNo;
+                entity.EnabledMark = entity.EnabledMark ?? 1;
+                entity.CreateDate = DateTime.Now;
+                db.Insert(entity);
+            }
+            else
+            {
+                entity.PrizeId = keyValue;
+                db.Update(entity);
+            }
+        }
+    }
+}

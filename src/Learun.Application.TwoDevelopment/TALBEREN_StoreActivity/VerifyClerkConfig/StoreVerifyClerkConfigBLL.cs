@@ -1,0 +1,83 @@
+using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
+using Learun.DataBase.Repository;
+using Learun.Util;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
+{
+    /// <summary>
+    /// 核销权限配置
+    /// </summary>
+    public class StoreVerifyClerkConfigBLL
+    {
+        /// <summary>
+        /// 查询核销权限配置
+        /// </summary>
+        /// <param name="queryJson">CustomerId、VerifyClerkConfigId、CustomerClerkId、EnabledMark（1只取有效）</param>
+        public IEnumerable<ResVerifyClerkConfigModel> GetEntitiesByQuery(string queryJson)
+        {
+            var query = QueryJson.Parse(queryJson);
+            string customerId = query.Text("CustomerId");
+            string configId = query.Text("VerifyClerkConfigId");
+            string clerkId = query.Text("CustomerClerkId");
+            int? enabledMark = query.Int("EnabledMark");
+            return StoreActivityDb.Repository().FindList<VerifyClerkConfigEntity>(t =>
+                (customerId == null || t.CustomerId == customerId)
+                && (configId == null || t.VerifyClerkConfigId == configId)
+                && (clerkId == null || t.CustomerClerkId == clerkId)
+                && (enabledMark != 1 || t.EnabledMark == 1)).Select(t =>
+                {
+                    var model = new ResVerifyClerkConfigModel();
+                    t.Mapper(ref model);
+                    return model;
+                }).ToList();
+        }
+
+        /// <summary>
+        /// 保存核销权限配置（主键为空新增）
+        /// </summary>
+        public void SaveModel(VerifyClerkConfigEntity entity)
+        {
+            var db = StoreActivityDb.Repository();
+            if (entity.VerifyClerkConfigId.IsEmpty() || db.FindEntity<VerifyClerkConfigEntity>(entity.VerifyClerkConfigId) == null)
+            {
+                int? enabledMark = entity.EnabledMark;
+                entity.Create();
+                entity.EnabledMark = enabledMark ?? entity.EnabledMark;
+                db.Insert(entity);
+            }
+            else
+            {
+                db.Update(entity);
+            }
+        }
+
+        /// <summary>
+        /// 批量新增与删除核销权限配置
+        /// </summary>
+        public void SaveBatch(List<VerifyClerkConfigEntity> insertList, List<string> deleteIds)
+        {
+            IRepository db = StoreActivityDb.Repository().BeginTrans();
+            try
+            {
+                foreach (string id in deleteIds ?? new List<string>())
+                {
+                    db.Delete<VerifyClerkConfigEntity>(id);
+                }
+                foreach (var entity in insertList ?? new List<VerifyClerkConfigEntity>())
+                {
+                    db.Insert(entity);
+                }
+                db.Commit();
+            }
+            catch (Exception)
+            {
+                db.Rollback();
+                throw;
+            }
+        }
+    }
+}

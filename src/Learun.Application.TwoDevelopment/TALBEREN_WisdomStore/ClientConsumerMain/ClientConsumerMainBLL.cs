@@ -1,0 +1,61 @@
+using Learun.Util;
+using System.Collections.Generic;
+using System.Linq;
+using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 门店消费者
+    /// </summary>
+    public partial class ClientConsumerMainBLL
+    {
+        /// <summary>
+        /// 按微信唯一标识（OpenId 或 UnionId）获取门店消费者
+        /// </summary>
+        public ClientConsumerMainEntity GetEntityByUniqueId(string customerId, string uniqueId)
+        {
+            return new RepositoryFactoryHolder().Db.FindList<ClientConsumerMainEntity>(t =>
+                t.CustomerId == customerId && (t.OpenId == uniqueId || t.UnionId == uniqueId) && t.EnabledMark != 0).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// 分页获取门店消费者
+        /// </summary>
+        /// <param name="queryJson">CustomerId、StoreRule（1同门店）、ConsumerMainId（当前消费者，不含）</param>
+        public IEnumerable<ResConsumerMainModel> GetConsumerPageList(string queryJson, Pagination pagination)
+        {
+            var query = QueryJson.Parse(queryJson);
+            string customerId = query.Text("CustomerId") ?? "-";
+            string self = query.Text("ConsumerMainId");
+            var list = new RepositoryFactoryHolder().Db.FindList<ClientConsumerMainEntity>(t =>
+                t.CustomerId == customerId && t.ConsumerMainId != self && t.EnabledMark != 0).OrderByDescending(t => t.CreateDate).Select(t =>
+                {
+                    var model = new ResConsumerMainModel();
+                    t.Mapper(ref model);
+                    return model;
+                });
+            return QueryJson.Page(list, pagination);
+        }
+
+        /// <summary>
+        /// 消费者在时间段内的分享次数
+        /// </summary>
+        /// <param name="queryJson">CustomerId、ConsumerId、ConsumerType、StartDate、EndDate</param>
+        public int GetConsumerShareNum(string queryJson)
+        {
+            var query = QueryJson.Parse(queryJson);
+            string customerId = query.Text("CustomerId");
+            string consumerId = query.Text("ConsumerId") ?? "-";
+            int? consumerType = query.Int("ConsumerType");
+            var start = query.Date("StartDate");
+            var end = query.Date("EndDate");
+            return new RepositoryFactoryHolder().Db.FindList<ConsumerShareLogEntity>(t =>
+                t.ConsumerId == consumerId
+                && (customerId == null || t.CustomerId == customerId)
+                && (consumerType == null || t.ConsumerType == consumerType)
+                && (start == null || t.CreateDate >= start)
+                && (end == null || t.CreateDate <= end)).Count();
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using Learun.Util;
+using System.Linq;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 门店订单
+    /// </summary>
+    public partial class StoreClientOrderBLL
+    {
+        /// <summary>
+        /// 消费者在时间段内的订单数
+        /// </summary>
+        /// <param name="queryJson">CustomerId、ConsumerId、ConsumerType、OrderType、StartDate、EndDate</param>
+        public int GetStoreOrderNum(string queryJson)
+        {
+            var query = QueryJson.Parse(queryJson);
+            string customerId = query.Text("CustomerId");
+            string consumerId = query.Text("ConsumerId") ?? "-";
+            int? consumerType = query.Int("ConsumerType");
+            int? orderType = query.Int("OrderType");
+            var start = query.Date("StartDate");
+            var end = query.Date("EndDate");
+            return new RepositoryFactoryHolder().Db.FindList<ClientOrderEntity>(t =>
+                t.ConsumerId == consumerId && t.EnabledMark != 0
+                && (customerId == null || t.CustomerId == customerId)
+                && (consumerType == null || t.ConsumerType == consumerType)
+                && (orderType == null || t.OrderType == orderType)
+                && (start == null || t.CreateDate >= start)
+                && (end == null || t.CreateDate <= end)).Count();
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using Learun.DataBase.Repository;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 自建活动样式
+    /// </summary>
+    public class StoreCustomSpecialStyleBLL
+    {
+        /// <summary>
+        /// 活动的样式
+        /// </summary>
+        /// <param name="queryJson">specialMainId</param>
+        public IEnumerable<CustomSpecialStyleEntity> GetList(string queryJson)
+        {
+            string specialMainId = QueryJson.Parse(queryJson).Text("specialMainId") ?? "-";
+            return new RepositoryFactoryHolder().Db.FindList<CustomSpecialStyleEntity>(t => t.SpecialMainId == specialMainId).ToList();
+        }
+
+        /// <summary>
+        /// 写入活动样式：替换同参数键的原有值
+        /// </summary>
+        public bool InsertEntity(List<CustomSpecialStyleEntity> entities, string specialMainId, List<string> paramKeys)
+        {
+            IRepository db = new RepositoryFactoryHolder().Db.BeginTrans();
+            try
+            {
+                var keys = paramKeys ?? new List<string>();
+                db.Delete<CustomSpecialStyleEntity>(t => t.SpecialMainId == specialMainId && keys.Contains(t.ParamKey));
+                foreach (var entity in entities)
+                {
+                    entity.SpecialStyleId = Guid.NewGuid().ToString();
+                    entity.SpecialMainId = specialMainId;
+                    db.Insert(entity);
+                }
+                db.Commit();
+                return entities.Count > 0;
+            }
+            catch (Exception)
+            {
+                db.Rollback();
+                throw;
+            }
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using Learun.DataBase.Repository;
+using Learun.Util;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 活动产品配置
+    /// </summary>
+    public class StoreLimitProductsBLL : StoreLimitProductsIBLL
+    {
+        public IEnumerable<LimitProductsEntity> GetList(string queryJson)
+        {
+            string specialMainId = QueryJson.Parse(queryJson).Text("SpecialMainId") ?? "-";
+            return new RepositoryFactoryHolder().Db.FindList<LimitProductsEntity>(t => t.SpecialMainId == specialMainId).OrderBy(t => t.CreateDate).ToList();
+        }
+
+        public void InsertEntityList(List<LimitProductsEntity> entities)
+        {
+            IRepository db = new RepositoryFactoryHolder().Db.BeginTrans();
+            try
+            {
+                foreach (var entity in entities)
+                {
+                    entity.LimitProductId = Guid.NewGuid().ToString();
+                    entity.CreateDate = DateTime.Now;
+                    db.Insert(entity);
+                }
+                db.Commit();
+            }
+            catch (Exception)
+            {
+                db.Rollback();
+                throw;
+            }
+        }
+
+        public void EditEntityList(List<LimitProductsEntity> entities, string specialMainId)
+        {
+            IRepository db = new RepositoryFactoryHolder().Db.BeginTrans();
+            try
+            {
+                var keep = new HashSet<string>(entities.Where(t => t.LimitProductId.IsNotEmpty()).Select(t => t.LimitProductId));
+                db.Delete<LimitProductsEntity>(t => t.SpecialMainId == specialMainId && !keep.Contains(t.LimitProductId));
+                foreach (var entity in entities)
+                {
+                    entity.SpecialMainId = entity.SpecialMainId ?? specialMainId;
+                    if (entity.LimitProductId.IsEmpty())
+                    {
+                        entity.LimitProductId = Guid.NewGuid().ToString();
+                        entity.CreateDate = DateTime.Now;
+                        db.Insert(entity);
+                    }
+                    else
+                    {
+                        db.Update(entity);
+                    }
+                }
+                db.Commit();
+            }
+            catch (Exception)
+            {
+                db.Rollback();
+                throw;
+            }
+        }
+
+        public void DeleteEntityList(List<string> limitProductIds)
+        {
+            var ids = limitProductIds ?? new List<string>();
+            new RepositoryFactoryHolder().Db.Delete<LimitProductsEntity>(t => ids.Contains(t.LimitProductId));
+        }
+    }
+}

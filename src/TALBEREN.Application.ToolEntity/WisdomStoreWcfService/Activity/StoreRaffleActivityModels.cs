@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// 大屏扣费抽奖信息
+    /// </summary>
+    public class ResStoreRaffleActivityModel
+    {
+        public string BackgroundImage { get; set; }
+        public string BackgroundColor { get; set; }
+        /// <summary>
+        /// 小程序码及位置
+        /// </summary>
+        public AttachPositionBean WxAttachPosition { get; set; }
+        /// <summary>
+        /// 活动说明
+        /// </summary>
+        public AttachPositionBean ContentAttachPositionBean { get; set; }
+    }
+
+    /// <summary>
+    /// 附加图片及位置
+    /// </summary>
+    public class AttachPositionBean
+    {
+        public string Url { get; set; }
+        public PositionBean PositionBean { get; set; }
+        public List<StrategyItemModel> AttachItems { get; set; }
+        public string BackgroundColor { get; set; }
+        public string BackgroundRedius { get; set; }
+    }
+
+    /// <summary>
+    /// 位置
+    /// </summary>
+    public class PositionBean
+    {
+        public int StartX { get; set; }
+        public int EndX { get; set; }
+        public int StartY { get; set; }
+        public int EndY { get; set; }
+    }
+
+    /// <summary>
+    /// 攻略条目
+    /// </summary>
+    public class StrategyItemModel
+    {
+        public string ItemTitle { get; set; }
+        public string ItemContent { get; set; }
+    }
+
+    /// <summary>
+    /// 门店小程序皮肤
+    /// </summary>
+    public class ResCommonAPPSkin
+    {
+        public string APPSkinId { get; set; }
+        public string CustomerId { get; set; }
+        public string Title { get; set; }
+    }
+
+    /// <summary>
+    /// 门店小程序皮肤明细
+    /// </summary>
+    public class ResCommonAPPSkinDetail
+    {
+        public string APPSkinDetailId { get; set; }
+        public string APPSkinId { get; set; }
+        /// <summary>
+        /// 场景（StoreAddressInfo、CustomerServiceInfo、BrandInfo ...）
+        /// </summary>
+        public string ScenesId { get; set; }
+        public string ValueA { get; set; }
+        public string ValueB { get; set; }
+        public string ValueC { get; set; }
+        public string ValueD { get; set; }
+    }
+
+    /// <summary>
+    /// 小程序场景参数
+    /// </summary>
+    public class ReqCommonAPPModel
+    {
+        public List<string> ScenesIds { get; set; }
+    }
+
+    /// <summary>
+    /// 限时特惠信息
+    /// </summary>
+    public class FlashSaleInfo
+    {
+        public string ProductId { get; set; }
+        public int? DiscountType { get; set; }
+        public int? PriceValue { get; set; }
+        public int? MarketPrice { get; set; }
+        public double DiscountedPrice { get; set; }
+        public string EndDate { get; set; }
+        public int LimitSecond { get; set; }
+        public string DetailBackdrop { get; set; }
+    }
+}

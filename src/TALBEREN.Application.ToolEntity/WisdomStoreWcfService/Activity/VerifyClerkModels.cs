@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// 核销权限配置
+    /// </summary>
+    public class ResVerifyClerkConfigModel
+    {
+        public string VerifyClerkConfigId { get; set; }
+        public string CustomerId { get; set; }
+        public string CustomerClerkId { get; set; }
+        public int? EnabledMark { get; set; }
+        public DateTime? CreateDate { get; set; }
+    }
+
+    /// <summary>
+    /// 保存核销权限配置参数
+    /// </summary>
+    public class ReqVerifyClerkConfigModel
+    {
+        public string CustomerId { get; set; }
+        public ResVerifyClerkConfigModel ResVerifyClerkConfigModel { get; set; }
+        /// <summary>
+        /// 有核销权限的顾问ID
+        /// </summary>
+        public List<string> CustomerClerkIds { get; set; }
+    }
+
+    /// <summary>
+    /// 核销人员
+    /// </summary>
+    public class ResVerifyClerkModel
+    {
+        public string CustomerClerkId { get; set; }
+        public string ClerkName { get; set; }
+        public string Mobile { get; set; }
+        public string VerifyClerkConfigId { get; set; }
+        /// <summary>
+        /// 是否有核销权限（1有 0无）
+        /// </summary>
+        public int? EnabledMark { get; set; }
+        public DateTime? CreateDate { get; set; }
+    }
+
+    /// <summary>
+    /// 门店顾问
+    /// </summary>
+    public class ResCustomerClerkModel
+    {
+        public string CustomerClerkId { get; set; }
+        public string CustomerId { get; set; }
+        public string ClerkName { get; set; }
+        public string Mobile { get; set; }
+        /// <summary>
+        /// 顾问微信唯一标识
+        /// </summary>
+        public string WechatId { get; set; }
+        public int? EnabledMark { get; set; }
+    }
+
+    /// <summary>
+    /// 消费者/顾问查询参数
+    /// </summary>
+    public class ReqConsumerModel
+    {
+        /// <summary>
+        /// 微信唯一标识
+        /// </summary>
+        public string UniqueId { get; set; }
+    }
+
+    /// <summary>
+    /// 消费者
+    /// </summary>
+    public class ResConsumerMainModel
+    {
+        public string ConsumerMainId { get; set; }
+        public string CustomerId { get; set; }
+        public string NickName { get; set; }
+        public string Mobile { get; set; }
+        public string HeadIcon { get; set; }
+        public DateTime? CreateDate { get; set; }
+    }
+}

@@ -24,7 +24,7 @@ namespace TALBEREN.Application.ToolWcfService
 
         public ResEntity<List<TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ProductConfigInfo>> AddProductConfig(List<WisdomStoreWcfService.ReqAddProductConfig> data)
         {
-            var send = new ResEntity<List<TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ProductConfigInfo>>().Create();
+            var send = new ResEntity<List<TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ProductConfigInfo>>().Create(); send.Data = new List<TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ProductConfigInfo>();
             client = new VerificationHelp().Verification();
             if (client.Code != EnumCode.成功)
             {

@@ -381,7 +381,7 @@ namespace TALBEREN.Application.ToolWcfService
 
                 if (data.ActivityAwardsModel.PrizeLevel == 0)
                 {
-                    awardsEntity.PrizeCategory = (int)ActivityEnum.奖品分类.实物;
+                    awardsEntity.PrizeCategory = (int)ActivityEnum.奖品分类.谢谢参与;
                     awardsEntity.PrizeId = "";
                     awardsEntity.AwardTitle = "谢谢参与";
                     awardsEntity.PrizeType = (int)ActivityEnum.奖品类别.空奖品;

@@ -50,12 +50,22 @@ namespace TALBEREN.Application.ToolEntity
         /// <summary>
         /// 失效时间
         /// </summary>
-        public DateTime? FailTime { get; set; }
+        public DateTime FailTime { get; set; }
 
         /// <summary>
         /// 登录的设备
         /// </summary>
         public ResMachineMain Machine { get; set; }
+
+        /// <summary>
+        /// 是否展示克重
+        /// </summary>
+        public int? ShowGoldWeightMark { get; set; }
+
+        /// <summary>
+        /// 企业版标识
+        /// </summary>
+        public string PlusMark { get; set; }
 
         /// <summary>
         /// 新增前设置实体的创建信息（有该属性时）：CreateDate、CreateUserId、CreateUserName

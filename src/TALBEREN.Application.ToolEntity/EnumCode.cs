@@ -111,6 +111,50 @@ namespace Learun.Util
         /// <summary>
         /// 设备状态异常
         /// </summary>
-        设备状态异常 = 2103
+        设备状态异常 = 2103,
+
+        /// <summary>
+        /// 禁止访问（请求头校验不通过）
+        /// </summary>
+        Forhid = 2201,
+
+        /// <summary>
+        /// 无客户端信息
+        /// </summary>
+        NoClient = 2202,
+
+        /// <summary>
+        /// 数据错误（账号不存在、密码不正确等）
+        /// </summary>
+        DataError = 2203,
+
+        /// <summary>
+        /// 数据有误（参数不全、校验不通过等）
+        /// </summary>
+        DataIsError = 2204,
+
+        /// <summary>
+        /// 数据信息不一致（设备关联等）
+        /// </summary>
+        DataInfoError = 2205,
+
+        /// <summary>
+        /// 已失效（账号禁用）
+        /// </summary>
+        Invalid = 2206,
+
+        /// <summary>
+        /// 待审核
+        /// </summary>
+        Uncheck = 2207,
+
+        /// <summary>
+        /// 已使用（重复注册）
+        /// </summary>
+        Used = 2208,
+        Sys_OK = Success,
+        _0 = Success,
+        _1 = Fail,
+        Logic_Unauthorized = GLOBALTOKENINVALID
     }
 }

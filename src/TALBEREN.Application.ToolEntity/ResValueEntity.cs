@@ -5,22 +5,12 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 接口返回结果（单值数据）
     /// </summary>
-    public class ResValueEntity<T>
+    public partial class ResValueEntity<T>
     {
-        /// <summary>
-        /// 返回码（0 成功）
-        /// </summary>
-        public EnumCode Code { get; set; }
-
-        /// <summary>
-        /// 返回信息
-        /// </summary>
-        public string Msg { get; set; }
-
         /// <summary>
         /// 返回值
         /// </summary>
-        public T Data { get; set; }
+        public object Data { get; set; }
 
         /// <summary>
         /// 初始化为请求成功

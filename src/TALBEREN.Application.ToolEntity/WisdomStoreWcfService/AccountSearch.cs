@@ -9,5 +9,10 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 查询字符串（如设备ID、门店客户ID）
         /// </summary>
         public string SearchString { get; set; }
+
+        /// <summary>
+        /// 状态（有效标志）
+        /// </summary>
+        public int? CheckMark { get; set; }
     }
 }

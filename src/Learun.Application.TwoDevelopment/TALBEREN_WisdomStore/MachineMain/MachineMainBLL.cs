@@ -61,6 +61,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 int mark = enabledMark.ToInt();
                 expression = expression.And(t => t.EnabledMark == mark);
             }
+            string checkMark = queryParam["CheckMark"]?.ToString();
+            if (checkMark.IsNotEmpty())
+            {
+                int check = checkMark.ToInt();
+                expression = expression.And(t => t.CheckMark == check);
+            }
             return BaseRepository().FindList(expression);
         }
 

@@ -53,6 +53,10 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public int? OnlineMark { get; set; }
         /// <summary>
+        /// 审核标志（1已审核，可登录）
+        /// </summary>
+        public int? CheckMark { get; set; }
+        /// <summary>
         /// 最后自检时间
         /// </summary>
         public DateTime? AutoCheckLastDate { get; set; }

@@ -19,7 +19,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 获取设备列表
         /// </summary>
-        /// <param name="queryJson">查询参数：MachineId、MachineCode、MachineEnCode（设备码）、EnCode、StoreCustomerId、EnabledMark</param>
+        /// <param name="queryJson">查询参数：MachineId、MachineCode、MachineEnCode（设备码）、EnCode、StoreCustomerId、EnabledMark、CheckMark</param>
         IEnumerable<MachineMainEntity> GetList(string queryJson);
 
         /// <summary>

@@ -3,7 +3,6 @@ using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStore;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.DataBase.Repository;
-using Learun.DataBase.Sqlsugar.Model;
 using Learun.Util;
 using System;
 using System.Collections.Generic;
@@ -137,7 +136,7 @@ namespace TALBEREN.Application.ToolWcfService
                             .GetList(
                             new
                             {
-                                ClientAddPriceIds = string.Join(",", clientAddPriceV75Entities.Select(t => t.ClientAddPriceId).Where(t=>t.IsNotEmpty()) ?? "")
+                                ClientAddPriceIds = string.Join(",", clientAddPriceV75Entities.Select(t => t.ClientAddPriceId).Where(t=>t.IsNotEmpty()) ?? new string[0])
                             }.ToJson()).ToHashSet();
 
                             HashSet<ClientShopSearchEntity> clientShopSearchEntities = shopSearchBLL.GetWcfList(new

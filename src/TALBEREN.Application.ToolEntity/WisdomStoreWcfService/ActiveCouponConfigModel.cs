@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// 活动优惠券配置（活动）
+    /// </summary>
+    public class ActiveCouponConfigModel
+    {
+        /// <summary>
+        /// 优惠券名称
+        /// </summary>
+        public string CouponName { get; set; }
+
+        /// <summary>
+        /// 说明
+        /// </summary>
+        public string Description { get; set; }
+
+        /// <summary>
+        /// 优惠类型
+        /// </summary>
+        public int? DiscountType { get; set; }
+
+        /// <summary>
+        /// 满足金额
+        /// </summary>
+        public decimal? ConditionMinAmount { get; set; }
+
+        /// <summary>
+        /// 金额/折扣
+        /// </summary>
+        public decimal? Amount { get; set; }
+    }
+}

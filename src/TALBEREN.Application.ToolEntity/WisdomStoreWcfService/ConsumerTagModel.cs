@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// 消费者标签条件
+    /// </summary>
+    public class ConsumerTagModel
+    {
+        /// <summary>
+        /// 类型（1成色 2品类）
+        /// </summary>
+        public int Type { get; set; }
+
+        /// <summary>
+        /// 标签
+        /// </summary>
+        public List<TagModel> Tags { get; set; }
+    }
+}

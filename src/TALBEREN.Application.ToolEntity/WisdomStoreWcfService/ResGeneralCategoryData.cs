@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// 通用产品类别
+    /// </summary>
+    public class ResGeneralCategoryData
+    {
+        /// <summary>
+        /// 类别ID
+        /// </summary>
+        public string CategoryId { get; set; }
+
+        /// <summary>
+        /// 类别名称
+        /// </summary>
+        public string CategoryName { get; set; }
+
+        /// <summary>
+        /// 图片
+        /// </summary>
+        public string ImageUrl { get; set; }
+
+        /// <summary>
+        /// 排序
+        /// </summary>
+        public int Sort { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// 活动攻略条目
+    /// </summary>
+    public class StrategyItemModel
+    {
+        /// <summary>
+        /// 标题
+        /// </summary>
+        public string ItemTitle { get; set; }
+
+        /// <summary>
+        /// 内容
+        /// </summary>
+        public string ItemContent { get; set; }
+    }
+}

@@ -136,7 +136,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("操作成功！", (string)SaveAward(store, activityId, 1, 100, prizeId, title + "金豆", prizes, awardsType)["Msg"]);
             Assert.Equal("操作成功！", (string)SaveAward(store, activityId, 0, 0)["Msg"]);
             Assert.Equal("保存成功", (string)GoOnline(store, activityId, title)["Msg"]);
-            Insert("TJ_WisdomStore_ClientConsumerMain", new { ConsumerMainId = "CM-" + consumer, CustomerId = store.CustomerId, OpenId = consumer, NickName = "顾客" + consumer, Mobile = "139" + consumer.Length, EnabledMark = 1, CreateDate = DateTime.Now });
+            Insert("TJ_WisdomStore_ConsumerMain", new { ConsumerMainId = "CM-" + consumer, CustomerId = store.CustomerId, OpenId = consumer, NickName = "顾客" + consumer, Mobile = "139" + consumer.Length, CreateDate = DateTime.Now });
             return activityId;
         }
 
@@ -147,10 +147,11 @@ namespace TALBEREN.Application.ToolWcfService.Tests
 
         private void MiniProgram(Store store)
         {
-            Insert("TJ_WeChatManager_APPMain", new { APPMainId = "APP-" + store.CustomerId, CustomerId = store.CustomerId, AppId = "wx" + store.CustomerId, NickName = "金店小程序", EnabledMark = 1, CreateDate = DateTime.Now });
-            Insert("TJ_WisdomStore_APPSkin", new { APPSkinId = "SKIN-" + store.CustomerId, CustomerId = store.CustomerId, Title = "默认", EnabledMark = 1, CreateDate = DateTime.Now });
-            Insert("TJ_WisdomStore_APPSkinDetails", new { APPSkinDetailId = "SD1-" + store.CustomerId, APPSkinId = "SKIN-" + store.CustomerId, ScenesId = "StoreAddressInfo", ValueA = "浙江", ValueB = "杭州", ValueC = "西湖区", ValueD = "文三路1号", SortCode = 1 });
-            Insert("TJ_WisdomStore_APPSkinDetails", new { APPSkinDetailId = "SD2-" + store.CustomerId, APPSkinId = "SKIN-" + store.CustomerId, ScenesId = "CustomerServiceInfo", ValueB = "400-800-1234", SortCode = 2 });
+            Insert("TJ_WeChat_APPMain", new { APPMainId = "APP-" + store.CustomerId, CustomerId = store.CustomerId, AppId = "wx" + store.CustomerId, NickName = "金店小程序", Source = 1, Enable = 1 });
+            Insert("TJ_WisdomStore_CommonAPPSkin", new { APPSkinId = "SKIN-" + store.CustomerId, SkinName = "门店皮肤", IsDefault = 0, CreateDate = DateTime.Now });
+            Insert("TJ_WisdomStore_CommonAPPSkinLink", new { APPSkinLinkId = "LINK-" + store.CustomerId, APPSkinId = "SKIN-" + store.CustomerId, CustomerId = store.CustomerId, CreateDate = DateTime.Now });
+            Insert("TJ_WisdomStore_CommonAPPSkinDetail", new { APPSkinDetailId = "SD1-" + store.CustomerId, APPSkinId = "SKIN-" + store.CustomerId, ScenesId = "StoreAddressInfo", ValueA = "浙江", ValueB = "杭州", ValueC = "西湖区", ValueD = "文三路1号", SortCode = 1 });
+            Insert("TJ_WisdomStore_CommonAPPSkinDetail", new { APPSkinDetailId = "SD2-" + store.CustomerId, APPSkinId = "SKIN-" + store.CustomerId, ScenesId = "CustomerServiceInfo", ValueB = "400-800-1234", SortCode = 2 });
         }
         #endregion
 
@@ -395,7 +396,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var store = LogIn("act-draw2");
             string id = OnlineRaffle(store, "限量", "wx-draw-2", prizes: 1);
             Insert("TJ_WisdomStore_ClientOrder", new { OrderId = "O-draw2", CustomerId = store.CustomerId, OrderType = 1, ConsumerType = 1, ConsumerId = "CM-wx-draw-2", EnabledMark = 1, CreateDate = DateTime.Now });
-            Insert("TJ_WisdomStore_ClientConsumerMain", new { ConsumerMainId = "CM-wx-draw-3", CustomerId = store.CustomerId, OpenId = "wx-draw-3", NickName = "顾客三", EnabledMark = 1, CreateDate = DateTime.Now });
+            Insert("TJ_WisdomStore_ConsumerMain", new { ConsumerMainId = "CM-wx-draw-3", CustomerId = store.CustomerId, OpenId = "wx-draw-3", NickName = "顾客三", CreateDate = DateTime.Now });
             Assert.Equal("恭喜抽中一等奖\n获得 限量金豆", (string)Mini(store, "ParticipateActivity", new { ActivityId = id, UniqueId = "wx-draw-3" })["Msg"]);
             // 奖品已抽完：改为谢谢参与，不生成兑奖记录
             var res = Mini(store, "ParticipateActivity", new { ActivityId = id, UniqueId = "wx-draw-2" });
@@ -446,8 +447,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         public void GetActivityConsumerList_ListsTheStoresOtherConsumers()
         {
             var store = LogIn("act-consumers");
-            Insert("TJ_WisdomStore_ClientConsumerMain", new { ConsumerMainId = "CM-c1", CustomerId = store.CustomerId, OpenId = "wx-c1", NickName = "甲", EnabledMark = 1, CreateDate = DateTime.Now });
-            Insert("TJ_WisdomStore_ClientConsumerMain", new { ConsumerMainId = "CM-c2", CustomerId = store.CustomerId, OpenId = "wx-c2", NickName = "乙", EnabledMark = 1, CreateDate = DateTime.Now });
+            Insert("TJ_WisdomStore_ConsumerMain", new { ConsumerMainId = "CM-c1", CustomerId = store.CustomerId, OpenId = "wx-c1", NickName = "甲", CreateDate = DateTime.Now });
+            Insert("TJ_WisdomStore_ConsumerMain", new { ConsumerMainId = "CM-c2", CustomerId = store.CustomerId, OpenId = "wx-c2", NickName = "乙", CreateDate = DateTime.Now });
             var res = Mini(store, "GetActivityConsumerList", new { UniqueId = "wx-c1", Pagination = new { Page = 1, Rows = 10 } });
             Assert.Equal("乙", (string)res["Data"].Single()["NickName"]);
             Assert.Equal("请先获取微信授权!", (string)Mini(store, "GetActivityConsumerList", new { })["Msg"]);
@@ -483,7 +484,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("#f45a24", (string)data["BackgroundColor"]);
             Assert.Contains("appid=wxC-act-screen", (string)data["WxAttachPosition"]["Url"]);
             var items = data["ContentAttachPositionBean"]["AttachItems"];
-            Assert.Contains("一等奖：大屏金豆 x 10", (string)items[1]["ItemContent"]);
+            Assert.Contains("大屏金豆（", (string)items[1]["ItemContent"]);
             Assert.Contains("400-800-1234", (string)items[2]["ItemContent"]);
             Assert.Equal("请在智慧金店大屏上重新获取!", (string)Mini(store, "GetResStoreRaffleActivityModel", new { ActivityId = id })["Msg"]);
         }

@@ -3,8 +3,6 @@ using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.Cache.Base;
-using Learun.Cache.Factory;
 using Learun.Util;
 using System;
 using System.Collections.Generic;
@@ -13,19 +11,10 @@ using System.Linq;
 namespace TALBEREN.Application.ToolWcfService
 {
     /// <summary>
-    /// 公共信息：活动服务用到的消费者、顾问、小程序、皮肤与专题样式
+    /// 公共信息：活动服务用到的消费者、顾问、小程序码与专题样式
     /// </summary>
     public partial class ZJCommonInfo
     {
-        public static IStackCache redisCache = CacheFactory.StackCaChe();
-        public static int LongDataExpireTime = Config.GetValue("LongDataExpireTime").ToIntOrNull() ?? 5;
-        private RequestHead<ClientEntity> client;
-
-        public ZJCommonInfo(RequestHead<ClientEntity> Client = null)
-        {
-            client = Client;
-        }
-
         /// <summary>
         /// 按微信唯一标识获取门店消费者
         /// </summary>
@@ -49,23 +38,6 @@ namespace TALBEREN.Application.ToolWcfService
             var model = new ResConsumerMainModel();
             entity.Mapper(ref model);
             res.Data = model;
-            return res;
-        }
-
-        /// <summary>
-        /// 获取门店的小程序
-        /// </summary>
-        public ResEntity<APPMainEntity> GetCustomerAPPMainModel(StoreBaseEntity data, RequestHead<ClientEntity> Client = null)
-        {
-            var res = new ResEntity<APPMainEntity>();
-            if (Client != null) client = Client;
-            string customerId = data?.CustomerId ?? TjCommon.GetUser(client).CustomerId;
-            res.Data = customerId.IsEmpty() ? null : new APPMainBLL().GetCustomerAPPMain(customerId);
-            if (res.Data == null)
-            {
-                res.Code = EnumCode.Fail;
-                res.Msg = "小程序正在加急申请中，请等待...";
-            }
             return res;
         }
 
@@ -104,40 +76,6 @@ namespace TALBEREN.Application.ToolWcfService
                 res.Msg = "用户非顾问！";
             }
             return res;
-        }
-
-        /// <summary>
-        /// 门店当前的小程序皮肤
-        /// </summary>
-        /// <param name="queryJson">CustomerId</param>
-        public ResCommonAPPSkin GetResCustomerAPPSkin(string queryJson, RequestHead<ClientEntity> Client = null, bool redisflag = true)
-        {
-            if (Client != null) client = Client;
-            string customerId = queryJson.ToJObject()["CustomerId"]?.ToString();
-            var skin = new StoreAPPSkinBLL().GetCustomerSkin(customerId.IsEmpty() ? TjCommon.GetUser(client).CustomerId : customerId);
-            if (skin == null)
-            {
-                return null;
-            }
-            var model = new ResCommonAPPSkin();
-            skin.Mapper(ref model);
-            return model;
-        }
-
-        /// <summary>
-        /// 小程序皮肤明细
-        /// </summary>
-        /// <param name="queryJson">APPSkinId</param>
-        public List<ResCommonAPPSkinDetail> GetResAPPSkinDetails(Pagination page, string queryJson, RequestHead<ClientEntity> Client = null)
-        {
-            string skinId = queryJson.ToJObject()["APPSkinId"]?.ToString();
-            var list = new StoreAPPSkinBLL().GetDetails(skinId ?? "").Select(t =>
-            {
-                var model = new ResCommonAPPSkinDetail();
-                t.Mapper(ref model);
-                return model;
-            });
-            return page == null ? list.ToList() : Learun.DataBase.Repository.PageSort.Page(list, page);
         }
 
         /// <summary>

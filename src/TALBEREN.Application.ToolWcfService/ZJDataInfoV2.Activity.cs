@@ -13,13 +13,6 @@ namespace TALBEREN.Application.ToolWcfService
     /// </summary>
     public partial class ZJDataInfoV2
     {
-        private RequestHead<ClientEntity> client;
-
-        public ZJDataInfoV2(RequestHead<ClientEntity> Client = null)
-        {
-            client = Client;
-        }
-
         /// <summary>
         /// 商品列表：按关键字、商品ID、库存筛选门店商品并分页
         /// </summary>

@@ -1,4 +1,4 @@
-// Stand-in for Learun.Util (Learun framework): Str, the unique codes used by the activity service.
+// Stand-in for Learun.Util (Learun framework): Str, the unique number used by the activity service.
 using System;
 using System.Text;
 
@@ -9,14 +9,6 @@ namespace Learun.Util
     /// </summary>
     public partial class Str
     {
-        /// <summary>
-        /// 生成唯一码：时间（yyMMddHHmmss）加6位随机码
-        /// </summary>
-        public static string GenUniqueText()
-        {
-            return DateTime.Now.ToString("yyMMddHHmmss") + GenUnique6Text();
-        }
-
         /// <summary>
         /// 生成唯一编号：时间（yyMMddHHmmssfff）加4位随机数字
         /// </summary>

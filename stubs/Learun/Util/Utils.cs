@@ -6,7 +6,7 @@ namespace Learun.Util
     /// <summary>
     /// 接口日志
     /// </summary>
-    public static class Utils
+    public static partial class Utils
     {
         /// <summary>
         /// 写日志

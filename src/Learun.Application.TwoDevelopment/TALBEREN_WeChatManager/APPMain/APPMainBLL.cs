@@ -1,21 +1,30 @@
-using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.DataBase.Repository;
+using Learun.Util;
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
+using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 
 namespace Learun.Application.TwoDevelopment.TALBEREN_WeChatManager
 {
     /// <summary>
-    /// 门店小程序
+    /// 小程序应用
     /// </summary>
     public class APPMainBLL
     {
-        /// <summary>
-        /// 门店的有效小程序
-        /// </summary>
-        public APPMainEntity GetCustomerAPPMain(string customerId)
+        private IRepository BaseRepository()
         {
-            return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName)
-                .FindList<APPMainEntity>(t => t.CustomerId == customerId && t.EnabledMark != 0).OrderByDescending(t => t.CreateDate).FirstOrDefault();
+            return new RepositoryFactory().BaseRepository("WisdomStore");
+        }
+
+        /// <summary>
+        /// 按条件获取应用
+        /// </summary>
+        /// <param name="queryJson">查询参数：APPMainId、AppId、CustomerId、CategoryId、WeChatSource、Source、Enable</param>
+        public APPMainEntity GetEntityByQuery(string queryJson)
+        {
+            return BaseRepository().FindList(QueryFilter.Build<APPMainEntity>(queryJson, "APPMainId", "AppId", "CustomerId", "CategoryId", "WeChatSource", "Source", "Enable")).FirstOrDefault();
         }
     }
 }

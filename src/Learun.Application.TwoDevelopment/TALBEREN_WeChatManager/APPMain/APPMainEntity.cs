@@ -5,37 +5,49 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace Learun.Application.TwoDevelopment.TALBEREN_WeChatManager
 {
     /// <summary>
-    /// 门店小程序
+    /// 小程序应用
     /// </summary>
-    [Table("TJ_WeChatManager_APPMain")]
+    [Table("TJ_WeChat_APPMain")]
     public class APPMainEntity
     {
         #region 实体成员
         /// <summary>
-        /// 小程序ID
+        /// 应用ID
         /// </summary>
         [Key]
         public string APPMainId { get; set; }
         /// <summary>
-        /// 门店客户ID
+        /// 客户ID
         /// </summary>
         public string CustomerId { get; set; }
         /// <summary>
-        /// 微信AppId
+        /// 分类（1收银机小程序）
+        /// </summary>
+        public int? CategoryId { get; set; }
+        /// <summary>
+        /// AppId
         /// </summary>
         public string AppId { get; set; }
+        /// <summary>
+        /// AppSecret
+        /// </summary>
+        public string AppSecret { get; set; }
+        /// <summary>
+        /// 微信来源
+        /// </summary>
+        public int? WeChatSource { get; set; }
+        /// <summary>
+        /// 来源（1顾客自身小程序）
+        /// </summary>
+        public int? Source { get; set; }
+        /// <summary>
+        /// 启用标志
+        /// </summary>
+        public int? Enable { get; set; }
         /// <summary>
         /// 小程序名称
         /// </summary>
         public string NickName { get; set; }
-        /// <summary>
-        /// 有效标志
-        /// </summary>
-        public int? EnabledMark { get; set; }
-        /// <summary>
-        /// 创建时间
-        /// </summary>
-        public DateTime? CreateDate { get; set; }
         #endregion
     }
 }

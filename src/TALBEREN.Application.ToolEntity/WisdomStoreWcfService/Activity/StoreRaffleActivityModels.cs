@@ -43,42 +43,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     }
 
     /// <summary>
-    /// 攻略条目
-    /// </summary>
-    public class StrategyItemModel
-    {
-        public string ItemTitle { get; set; }
-        public string ItemContent { get; set; }
-    }
-
-    /// <summary>
-    /// 门店小程序皮肤
-    /// </summary>
-    public class ResCommonAPPSkin
-    {
-        public string APPSkinId { get; set; }
-        public string CustomerId { get; set; }
-        public string Title { get; set; }
-    }
-
-    /// <summary>
-    /// 门店小程序皮肤明细
-    /// </summary>
-    public class ResCommonAPPSkinDetail
-    {
-        public string APPSkinDetailId { get; set; }
-        public string APPSkinId { get; set; }
-        /// <summary>
-        /// 场景（StoreAddressInfo、CustomerServiceInfo、BrandInfo ...）
-        /// </summary>
-        public string ScenesId { get; set; }
-        public string ValueA { get; set; }
-        public string ValueB { get; set; }
-        public string ValueC { get; set; }
-        public string ValueD { get; set; }
-    }
-
-    /// <summary>
     /// 小程序场景参数
     /// </summary>
     public class ReqCommonAPPModel

@@ -70,17 +70,4 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public string UniqueId { get; set; }
     }
-
-    /// <summary>
-    /// 消费者
-    /// </summary>
-    public class ResConsumerMainModel
-    {
-        public string ConsumerMainId { get; set; }
-        public string CustomerId { get; set; }
-        public string NickName { get; set; }
-        public string Mobile { get; set; }
-        public string HeadIcon { get; set; }
-        public DateTime? CreateDate { get; set; }
-    }
 }

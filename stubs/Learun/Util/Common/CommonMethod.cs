@@ -1,4 +1,4 @@
-// Stand-in for Learun.Util.Common (Learun framework): CommonMethod, object mapping and number helpers.
+// Stand-in for Learun.Util.Common (Learun framework): CommonMethod, the number helper of the raffle.
 using System;
 
 namespace Learun.Util.Common
@@ -6,16 +6,8 @@ namespace Learun.Util.Common
     /// <summary>
     /// 公共方法
     /// </summary>
-    public static class CommonMethod
+    public static partial class CommonMethod
     {
-        /// <summary>
-        /// 把源对象的同名属性值复制到目标对象
-        /// </summary>
-        public static void Mapper<TTarget, TSource>(TSource source, ref TTarget target)
-        {
-            source.Mapper<TTarget, TSource>(ref target);
-        }
-
         /// <summary>
         /// 使数值成为整数的10的幂（如 0.25 为 100，12.5 为 10，30 为 1）
         /// </summary>

@@ -106,7 +106,7 @@ namespace TALBEREN.Application.ToolWcfService
             var param = VerifyCustomActivityParam(data);
             try
             {
-                if (param.Data == true)
+                if (param.Data is true)
                 {
                     if (data.ActivityColor.IsEmpty())
                     {
@@ -138,7 +138,7 @@ namespace TALBEREN.Application.ToolWcfService
             var param = VerifyCustomActivityParam(data);
             try
             {
-                if (param.Data == true)
+                if (param.Data is true)
                 {
                     if (data.ActivityColor.IsEmpty())
                     {

@@ -14,14 +14,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
     {
         public IEnumerable<ResActiveAccountModel> GetEntitiesByQuery(string queryJson)
         {
-            var query = QueryJson.Parse(queryJson);
-            string customerId = query.Text("CustomerId");
-            string visitId = query.Text("VisitId");
-            string accountId = query.Text("AccountId");
-            return StoreActivityDb.Repository().FindList<ActiveAccountEntity>(t =>
-                (customerId == null || t.CustomerId == customerId)
-                && (visitId == null || t.VisitId == visitId)
-                && (accountId == null || t.AccountId == accountId)).Select(t =>
+            return WisdomStoreRepository.Open().FindList(QueryFilter.Build<ActiveAccountEntity>(queryJson, "CustomerId", "VisitId", "AccountId")).Select(t =>
                 {
                     var model = new ResActiveAccountModel();
                     t.Mapper(ref model);
@@ -31,7 +24,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
 
         public void SaveModel(string keyValue, ActiveAccountEntity entity)
         {
-            var db = StoreActivityDb.Repository();
+            var db = WisdomStoreRepository.Open();
             if (keyValue.IsEmpty())
             {
                 if (entity.AccountId.IsEmpty())

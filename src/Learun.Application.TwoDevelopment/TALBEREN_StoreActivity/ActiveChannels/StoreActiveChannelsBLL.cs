@@ -15,16 +15,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
         /// <param name="queryJson">ChannelCode、CustomerId、ChannelDetailId、ActiveDataId</param>
         public IEnumerable<ChannelDetailsEntity> GetChannelDetails(string queryJson)
         {
-            var query = QueryJson.Parse(queryJson);
-            string channelCode = query.Text("ChannelCode");
-            string customerId = query.Text("CustomerId");
-            string detailId = query.Text("ChannelDetailId");
-            string activeDataId = query.Text("ActiveDataId");
-            return StoreActivityDb.Repository().FindList<ChannelDetailsEntity>(t =>
-                (channelCode == null || t.ChannelCode == channelCode)
-                && (customerId == null || t.CustomerId == customerId)
-                && (detailId == null || t.ChannelDetailId == detailId)
-                && (activeDataId == null || t.ActiveDataId == activeDataId)).OrderBy(t => t.SortCode).ToList();
+            return WisdomStoreRepository.Open().FindList(QueryFilter.Build<ChannelDetailsEntity>(queryJson, "ChannelCode", "CustomerId", "ChannelDetailId", "ActiveDataId"))
+                .OrderBy(t => t.SortCode).ToList();
         }
     }
 }

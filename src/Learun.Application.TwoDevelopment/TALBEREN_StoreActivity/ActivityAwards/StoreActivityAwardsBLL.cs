@@ -20,16 +20,10 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
         public IEnumerable<ResActivityAwardsModel> GetPageList(Pagination pagination, string queryJson)
         {
             var query = QueryJson.Parse(queryJson);
-            string activityId = query.Text("ActivityId");
-            string awardId = query.Text("AwardId");
-            string prizeId = query.Text("PrizeId");
             string customerId = query.Text("CustomerId");
             int? onLineMark = query.Int("OnLineMark");
-            var db = StoreActivityDb.Repository();
-            var awards = db.FindList<ActivityAwardsEntity>(t =>
-                (activityId == null || t.ActivityId == activityId)
-                && (awardId == null || t.AwardId == awardId)
-                && (prizeId == null || t.PrizeId == prizeId));
+            var db = WisdomStoreRepository.Open();
+            var awards = db.FindList(QueryFilter.Build<ActivityAwardsEntity>(queryJson, "ActivityId", "AwardId", "PrizeId"));
             if (customerId != null || onLineMark != null)
             {
                 // 奖项属于活动：按活动的门店与上线状态筛选
@@ -59,7 +53,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
 
         public void SaveEntity(string keyValue, ActivityAwardsEntity entity)
         {
-            var db = StoreActivityDb.Repository();
+            var db = WisdomStoreRepository.Open();
             if (keyValue.IsEmpty())
             {
                 entity.AwardId = Guid.NewGuid().ToString();

@@ -16,19 +16,13 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
         public IEnumerable<ActivityPrizeEntity> GetList(string queryJson)
         {
             var query = QueryJson.Parse(queryJson);
-            string prizeId = query.Text("PrizeId");
             List<string> prizeIds = query.List("PrizeIds");
-            string customerId = query.Text("CustomerId");
-            int? prizeType = query.Int("PrizeType");
             int? enabledMark = query.Int("EnabledMark");
             string keyword = query.Text("Keyword");
-            return StoreActivityDb.Repository().FindList<ActivityPrizeEntity>(t =>
-                (prizeId == null || t.PrizeId == prizeId)
-                && (prizeIds == null || prizeIds.Contains(t.PrizeId))
-                && (customerId == null || t.CustomerId == customerId)
-                && (prizeType == null || t.PrizeType == prizeType)
+            return WisdomStoreRepository.Open().FindList(QueryFilter.Build<ActivityPrizeEntity>(queryJson, "PrizeId", "CustomerId", "PrizeType").And(t =>
+                (prizeIds == null || prizeIds.Contains(t.PrizeId))
                 && (enabledMark != 1 || t.EnabledMark == 1)
-                && (keyword == null || (t.PrizeName ?? "").Contains(keyword)));
+                && (keyword == null || (t.PrizeName ?? "").Contains(keyword))));
         }
 
         public IEnumerable<ResActivityPrizeModel> GetEntitiesByQuery(string queryJson, Pagination pagination = null)
@@ -44,12 +38,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
 
         public void SaveEntity(string keyValue, ActivityPrizeEntity entity)
         {
-            Save(StoreActivityDb.Repository(), keyValue, entity);
+            Save(WisdomStoreRepository.Open(), keyValue, entity);
         }
 
         public void SaveModels(List<ActivityPrizeEntity> entities)
         {
-            IRepository db = StoreActivityDb.Repository().BeginTrans();
+            IRepository db = WisdomStoreRepository.Open().BeginTrans();
             try
             {
                 foreach (var entity in entities)

@@ -16,19 +16,15 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
         {
             var query = QueryJson.Parse(queryJson);
             string activityId = query.Text("ActivityId");
-            string taskId = query.Text("TaskId");
-            string taskNo = query.Text("TaskNo");
             string customerId = query.Text("CustomerId");
             int? enabledMark = query.Int("EnabledMark");
             int? systemMark = query.Int("SystemMark", "sysMark");
-            var db = StoreActivityDb.Repository();
-            var tasks = db.FindList<ActivityTaskEntity>(t =>
+            var db = WisdomStoreRepository.Open();
+            var tasks = db.FindList(QueryFilter.Build<ActivityTaskEntity>(queryJson, "TaskId", "TaskNo").And(t =>
                 // 系统任务不属于任何活动
                 (activityId == null || systemMark == 1 || t.ActivityId == activityId)
-                && (taskId == null || t.TaskId == taskId)
-                && (taskNo == null || t.TaskNo == taskNo)
                 && (enabledMark != 1 || t.EnabledMark == 1)
-                && (systemMark == null || (systemMark == 1 ? t.SystemMark == 1 : t.SystemMark != 1)));
+                && (systemMark == null || (systemMark == 1 ? t.SystemMark == 1 : t.SystemMark != 1))));
             if (customerId != null)
             {
                 var activityIds = new HashSet<string>(db.FindList<RaffleActivityEntity>(t => t.CustomerId == customerId).Select(t => t.ActivityId));
@@ -44,7 +40,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
 
         public void SaveEntity(string keyValue, ActivityTaskEntity entity)
         {
-            var db = StoreActivityDb.Repository();
+            var db = WisdomStoreRepository.Open();
             if (keyValue.IsEmpty())
             {
                 entity.TaskId = Guid.NewGuid().ToString();

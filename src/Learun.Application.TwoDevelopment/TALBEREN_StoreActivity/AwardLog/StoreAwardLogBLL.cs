@@ -23,7 +23,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
             string activityId = query.Text("ActivityId");
             string accountId = query.Text("AccountId");
             string customerId = query.Text("CustomerId");
-            var db = StoreActivityDb.Repository();
+            var db = WisdomStoreRepository.Open();
             var logs = db.FindList<AwardLogEntity>(t =>
                 (activityId == null || t.ActivityId == activityId)
                 && (accountId == null || t.AccountId == accountId));
@@ -40,7 +40,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
         /// </summary>
         public void SaveModel(AwardLogEntity awardLog, RedemptionLogEntity redemptionLog)
         {
-            IRepository db = StoreActivityDb.Repository().BeginTrans();
+            IRepository db = WisdomStoreRepository.Open().BeginTrans();
             try
             {
                 awardLog.AwardLogId = Guid.NewGuid().ToString();
@@ -72,7 +72,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
             var query = QueryJson.Parse(queryJson);
             string activityId = query.Text("ActivityId") ?? "-";
             var awards = new StoreActivityAwardsBLL().GetEntitiesByQuery(new { ActivityId = activityId, CustomerId = query.Text("CustomerId") }.ToJson()).ToList();
-            var counts = StoreActivityDb.Repository().FindList<AwardLogEntity>(t => t.ActivityId == activityId)
+            var counts = WisdomStoreRepository.Open().FindList<AwardLogEntity>(t => t.ActivityId == activityId)
                 .GroupBy(t => t.AwardId).ToDictionary(g => g.Key ?? "", g => g.Count());
             foreach (var award in awards)
             {

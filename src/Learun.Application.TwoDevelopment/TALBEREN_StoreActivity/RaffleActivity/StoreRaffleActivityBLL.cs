@@ -16,19 +16,13 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
         public IEnumerable<RaffleActivityEntity> GetList(string queryJson)
         {
             var query = QueryJson.Parse(queryJson);
-            string activityId = query.Text("ActivityId");
-            string customerId = query.Text("CustomerId");
             int? enabledMark = query.Int("EnabledMark");
-            int? onLineMark = query.Int("OnLineMark");
             int? systemMark = query.Int("SystemMark");
             string keyword = query.Text("Keyword");
-            return StoreActivityDb.Repository().FindList<RaffleActivityEntity>(t =>
-                (activityId == null || t.ActivityId == activityId)
-                && (customerId == null || t.CustomerId == customerId)
-                && (enabledMark != 1 || t.EnabledMark == 1)
-                && (onLineMark == null || t.OnLineMark == onLineMark)
+            return WisdomStoreRepository.Open().FindList(QueryFilter.Build<RaffleActivityEntity>(queryJson, "ActivityId", "CustomerId", "OnLineMark").And(t =>
+                (enabledMark != 1 || t.EnabledMark == 1)
                 && (systemMark != 1 || t.SystemMark == 1)
-                && (keyword == null || (t.Title ?? "").Contains(keyword)));
+                && (keyword == null || (t.Title ?? "").Contains(keyword))));
         }
 
         public IEnumerable<ResRaffleActivityModel> GetEntitiesByQuery(string queryJson, Pagination pagination = null)
@@ -44,12 +38,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
 
         public RaffleActivityEntity GetEntity(string keyValue)
         {
-            return StoreActivityDb.Repository().FindEntity<RaffleActivityEntity>(keyValue);
+            return WisdomStoreRepository.Open().FindEntity<RaffleActivityEntity>(keyValue);
         }
 
         public void SaveModel(string keyValue, ResRaffleActivityEntity entity)
         {
-            IRepository db = StoreActivityDb.Repository().BeginTrans();
+            IRepository db = WisdomStoreRepository.Open().BeginTrans();
             try
             {
                 var activity = entity.RaffleActivityEntity;

@@ -15,23 +15,11 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
         public IEnumerable<RedemptionLogEntity> GetPageList(Pagination pagination, string queryJson)
         {
             var query = QueryJson.Parse(queryJson);
-            string customerId = query.Text("CustomerId");
-            string activityId = query.Text("ActivityId");
-            string accountId = query.Text("AccountId");
-            string redemptionLogId = query.Text("RedemptionLogId");
-            string redemptionNo = query.Text("RedemptionNo");
-            string clerkId = query.Text("CustomerClerkId");
             int? enabledMark = query.Int("EnabledMark");
             int? processMark = query.Int("ProcessMark");
-            var list = StoreActivityDb.Repository().FindList<RedemptionLogEntity>(t =>
-                (customerId == null || t.CustomerId == customerId)
-                && (activityId == null || t.ActivityId == activityId)
-                && (accountId == null || t.AccountId == accountId)
-                && (redemptionLogId == null || t.RedemptionLogId == redemptionLogId)
-                && (redemptionNo == null || t.RedemptionNo == redemptionNo)
-                && (clerkId == null || t.CustomerClerkId == clerkId)
-                && (enabledMark != 1 || t.EnabledMark == 1)
-                && (processMark == null || (t.ProcessMark ?? 0) == processMark));
+            var list = WisdomStoreRepository.Open().FindList(QueryFilter.Build<RedemptionLogEntity>(queryJson, "CustomerId", "ActivityId", "AccountId", "RedemptionLogId", "RedemptionNo", "CustomerClerkId").And(t =>
+                (enabledMark != 1 || t.EnabledMark == 1)
+                && (processMark == null || (t.ProcessMark ?? 0) == processMark)));
             return QueryJson.Page(list.OrderByDescending(t => t.CreateDate), pagination);
         }
 
@@ -39,7 +27,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
         {
             var query = QueryJson.Parse(queryJson);
             int? prizeStatus = query.Int("PrizeStatus");
-            var accounts = StoreActivityDb.Repository().FindList<ActiveAccountEntity>().ToDictionary(t => t.AccountId);
+            var accounts = WisdomStoreRepository.Open().FindList<ActiveAccountEntity>().ToDictionary(t => t.AccountId);
             var list = GetPageList(null, queryJson).Select(t =>
             {
                 var model = new ResCustomerRedemptionModel();
@@ -71,7 +59,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
 
         public void SaveEntity(string keyValue, RedemptionLogEntity entity)
         {
-            var db = StoreActivityDb.Repository();
+            var db = WisdomStoreRepository.Open();
             if (keyValue.IsEmpty())
             {
                 entity.RedemptionLogId = Guid.NewGuid().ToString();

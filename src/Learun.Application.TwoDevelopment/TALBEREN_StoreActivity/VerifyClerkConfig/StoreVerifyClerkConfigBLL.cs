@@ -19,16 +19,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
         /// <param name="queryJson">CustomerId、VerifyClerkConfigId、CustomerClerkId、EnabledMark（1只取有效）</param>
         public IEnumerable<ResVerifyClerkConfigModel> GetEntitiesByQuery(string queryJson)
         {
-            var query = QueryJson.Parse(queryJson);
-            string customerId = query.Text("CustomerId");
-            string configId = query.Text("VerifyClerkConfigId");
-            string clerkId = query.Text("CustomerClerkId");
-            int? enabledMark = query.Int("EnabledMark");
-            return StoreActivityDb.Repository().FindList<VerifyClerkConfigEntity>(t =>
-                (customerId == null || t.CustomerId == customerId)
-                && (configId == null || t.VerifyClerkConfigId == configId)
-                && (clerkId == null || t.CustomerClerkId == clerkId)
-                && (enabledMark != 1 || t.EnabledMark == 1)).Select(t =>
+            int? enabledMark = QueryJson.Parse(queryJson).Int("EnabledMark");
+            return WisdomStoreRepository.Open().FindList(QueryFilter.Build<VerifyClerkConfigEntity>(queryJson, "CustomerId", "VerifyClerkConfigId", "CustomerClerkId")
+                .And(t => enabledMark != 1 || t.EnabledMark == 1)).Select(t =>
                 {
                     var model = new ResVerifyClerkConfigModel();
                     t.Mapper(ref model);
@@ -41,7 +34,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
         /// </summary>
         public void SaveModel(VerifyClerkConfigEntity entity)
         {
-            var db = StoreActivityDb.Repository();
+            var db = WisdomStoreRepository.Open();
             if (entity.VerifyClerkConfigId.IsEmpty() || db.FindEntity<VerifyClerkConfigEntity>(entity.VerifyClerkConfigId) == null)
             {
                 int? enabledMark = entity.EnabledMark;
@@ -60,7 +53,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
         /// </summary>
         public void SaveBatch(List<VerifyClerkConfigEntity> insertList, List<string> deleteIds)
         {
-            IRepository db = StoreActivityDb.Repository().BeginTrans();
+            IRepository db = WisdomStoreRepository.Open().BeginTrans();
             try
             {
                 foreach (string id in deleteIds ?? new List<string>())

@@ -22,7 +22,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             string customerId = query.Text("customerId");
             string activeDataId = query.Text("activeDataId", "SpecialMainId");
             string detailId = query.Text("ChannelDetailId");
-            var db = new RepositoryFactoryHolder().Db;
+            var db = WisdomStoreRepository.Open();
             var list = db.FindList<ChannelDetailsExpandEntity>(t =>
                 (activeDataId == null || t.ActiveDataId == activeDataId)
                 && (detailId == null || t.ChannelDetailId == detailId));
@@ -39,7 +39,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public bool DeleteEntityByChannelDetailId(string channelDetailId)
         {
-            return new RepositoryFactoryHolder().Db.Delete<ChannelDetailsExpandEntity>(t => t.ChannelDetailId == channelDetailId) > 0;
+            return WisdomStoreRepository.Open().Delete<ChannelDetailsExpandEntity>(t => t.ChannelDetailId == channelDetailId) > 0;
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public bool InsertEntity(List<ChannelDetailsExpandEntity> entities)
         {
-            IRepository db = new RepositoryFactoryHolder().Db.BeginTrans();
+            IRepository db = WisdomStoreRepository.Open().BeginTrans();
             try
             {
                 foreach (var entity in entities)

@@ -21,7 +21,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             int? orderType = query.Int("OrderType");
             var start = query.Date("StartDate");
             var end = query.Date("EndDate");
-            return new RepositoryFactoryHolder().Db.FindList<ClientOrderEntity>(t =>
+            return WisdomStoreRepository.Open().FindList<ClientOrderEntity>(t =>
                 t.ConsumerId == consumerId && t.EnabledMark != 0
                 && (customerId == null || t.CustomerId == customerId)
                 && (consumerType == null || t.ConsumerType == consumerType)

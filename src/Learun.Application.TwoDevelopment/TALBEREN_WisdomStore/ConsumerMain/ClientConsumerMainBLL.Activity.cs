@@ -15,7 +15,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public ClientConsumerMainEntity GetEntityByUniqueId(string customerId, string uniqueId)
         {
-            return new RepositoryFactoryHolder().Db.FindList<ClientConsumerMainEntity>(t =>
+            return WisdomStoreRepository.Open().FindList<ClientConsumerMainEntity>(t =>
                 t.CustomerId == customerId && (t.OpenId == uniqueId || t.UnionId == uniqueId)).FirstOrDefault();
         }
 
@@ -28,7 +28,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             var query = QueryJson.Parse(queryJson);
             string customerId = query.Text("CustomerId") ?? "-";
             string self = query.Text("ConsumerMainId");
-            var list = new RepositoryFactoryHolder().Db.FindList<ClientConsumerMainEntity>(t =>
+            var list = WisdomStoreRepository.Open().FindList<ClientConsumerMainEntity>(t =>
                 t.CustomerId == customerId && t.ConsumerMainId != self).OrderByDescending(t => t.CreateDate).Select(t =>
                 {
                     var model = new ResConsumerMainModel();
@@ -50,7 +50,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             int? consumerType = query.Int("ConsumerType");
             var start = query.Date("StartDate");
             var end = query.Date("EndDate");
-            return new RepositoryFactoryHolder().Db.FindList<ConsumerShareLogEntity>(t =>
+            return WisdomStoreRepository.Open().FindList<ConsumerShareLogEntity>(t =>
                 t.ConsumerId == consumerId
                 && (customerId == null || t.CustomerId == customerId)
                 && (consumerType == null || t.ConsumerType == consumerType)

@@ -17,7 +17,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public CustomSpecialMainEntity GetEntity(string keyValue)
         {
-            return keyValue.IsEmpty() ? null : new RepositoryFactoryHolder().Db.FindEntity<CustomSpecialMainEntity>(keyValue);
+            return keyValue.IsEmpty() ? null : WisdomStoreRepository.Open().FindEntity<CustomSpecialMainEntity>(keyValue);
         }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             int? style = query.Int("style");
             int? mainStoneMark = query.Int("mainStoneMark");
             string channelCode = query.Text("ChannelCode");
-            return new RepositoryFactoryHolder().Db.FindList<CustomSpecialMainEntity>(t =>
+            return WisdomStoreRepository.Open().FindList<CustomSpecialMainEntity>(t =>
                 (customerId == null || t.CustomerId == customerId)
                 && (specialMainId == null || t.SpecialMainId == specialMainId)
                 && (style == null || t.Style == style)
@@ -61,7 +61,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public string SaveEntity(string keyValue, ReqCrCustomActivity data)
         {
-            IRepository db = new RepositoryFactoryHolder().Db.BeginTrans();
+            IRepository db = WisdomStoreRepository.Open().BeginTrans();
             try
             {
                 var entity = new CustomSpecialMainEntity();
@@ -102,7 +102,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public void DeleteEntity(string keyValue)
         {
-            IRepository db = new RepositoryFactoryHolder().Db.BeginTrans();
+            IRepository db = WisdomStoreRepository.Open().BeginTrans();
             try
             {
                 db.Delete<CustomSpecialProduct>(t => t.SpecialMainId == keyValue);

@@ -15,7 +15,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public IEnumerable<CustomSpecialProduct> GetSpecialProductList(string queryJson)
         {
             string specialMainId = QueryJson.Parse(queryJson).Text("specialMainId", "CustomerSpecialMainId") ?? "-";
-            return new RepositoryFactoryHolder().Db.FindList<CustomSpecialProduct>(t => t.SpecialMainId == specialMainId).OrderBy(t => t.SortCode).ToList();
+            return WisdomStoreRepository.Open().FindList<CustomSpecialProduct>(t => t.SpecialMainId == specialMainId).OrderBy(t => t.SortCode).ToList();
         }
     }
 }

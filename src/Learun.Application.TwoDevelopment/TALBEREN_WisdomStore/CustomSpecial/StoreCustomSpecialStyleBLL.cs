@@ -17,7 +17,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public IEnumerable<CustomSpecialStyleEntity> GetList(string queryJson)
         {
             string specialMainId = QueryJson.Parse(queryJson).Text("specialMainId") ?? "-";
-            return new RepositoryFactoryHolder().Db.FindList<CustomSpecialStyleEntity>(t => t.SpecialMainId == specialMainId).ToList();
+            return WisdomStoreRepository.Open().FindList<CustomSpecialStyleEntity>(t => t.SpecialMainId == specialMainId).ToList();
         }
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public bool InsertEntity(List<CustomSpecialStyleEntity> entities, string specialMainId, List<string> paramKeys)
         {
-            IRepository db = new RepositoryFactoryHolder().Db.BeginTrans();
+            IRepository db = WisdomStoreRepository.Open().BeginTrans();
             try
             {
                 var keys = paramKeys ?? new List<string>();

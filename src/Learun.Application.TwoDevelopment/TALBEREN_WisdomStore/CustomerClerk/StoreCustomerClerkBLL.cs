@@ -13,7 +13,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public IEnumerable<CustomerClerkEntity> GetList(string customerId)
         {
-            return new RepositoryFactoryHolder().Db.FindList<CustomerClerkEntity>(t => t.CustomerId == customerId && t.EnabledMark != 0).OrderBy(t => t.CreateDate).ToList();
+            return WisdomStoreRepository.Open().FindList<CustomerClerkEntity>(t => t.CustomerId == customerId && t.EnabledMark != 0).OrderBy(t => t.CreateDate).ToList();
         }
     }
 }

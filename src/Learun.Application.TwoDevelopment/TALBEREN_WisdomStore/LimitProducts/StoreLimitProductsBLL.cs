@@ -14,12 +14,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public IEnumerable<LimitProductsEntity> GetList(string queryJson)
         {
             string specialMainId = QueryJson.Parse(queryJson).Text("SpecialMainId") ?? "-";
-            return new RepositoryFactoryHolder().Db.FindList<LimitProductsEntity>(t => t.SpecialMainId == specialMainId).OrderBy(t => t.CreateDate).ToList();
+            return WisdomStoreRepository.Open().FindList<LimitProductsEntity>(t => t.SpecialMainId == specialMainId).OrderBy(t => t.CreateDate).ToList();
         }
 
         public void InsertEntityList(List<LimitProductsEntity> entities)
         {
-            IRepository db = new RepositoryFactoryHolder().Db.BeginTrans();
+            IRepository db = WisdomStoreRepository.Open().BeginTrans();
             try
             {
                 foreach (var entity in entities)
@@ -39,7 +39,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 
         public void EditEntityList(List<LimitProductsEntity> entities, string specialMainId)
         {
-            IRepository db = new RepositoryFactoryHolder().Db.BeginTrans();
+            IRepository db = WisdomStoreRepository.Open().BeginTrans();
             try
             {
                 var keep = new HashSet<string>(entities.Where(t => t.LimitProductId.IsNotEmpty()).Select(t => t.LimitProductId));
@@ -70,7 +70,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public void DeleteEntityList(List<string> limitProductIds)
         {
             var ids = limitProductIds ?? new List<string>();
-            new RepositoryFactoryHolder().Db.Delete<LimitProductsEntity>(t => ids.Contains(t.LimitProductId));
+            WisdomStoreRepository.Open().Delete<LimitProductsEntity>(t => ids.Contains(t.LimitProductId));
         }
     }
 }

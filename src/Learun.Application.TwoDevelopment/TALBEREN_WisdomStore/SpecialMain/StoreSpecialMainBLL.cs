@@ -15,7 +15,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public SpecialMainEntity GetEntity(string keyValue)
         {
-            return keyValue.IsEmpty() ? null : new RepositoryFactoryHolder().Db.FindEntity<SpecialMainEntity>(keyValue);
+            return keyValue.IsEmpty() ? null : WisdomStoreRepository.Open().FindEntity<SpecialMainEntity>(keyValue);
         }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             int? platType = query.Int("platType");
             DateTime? time = query.Date("timstamp");
             DateTime? endAfter = query.Date("EndDate");
-            return new RepositoryFactoryHolder().Db.FindList<SpecialMainEntity>(t =>
+            return WisdomStoreRepository.Open().FindList<SpecialMainEntity>(t =>
                 t.DeleteMark != 1
                 && (customerId == null || t.CustomerId == customerId)
                 && (activityType == null || t.ActivityType == activityType)
@@ -50,16 +50,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         {
             return QueryJson.Page(GetList(queryJson), pagination);
         }
-    }
-
-    /// <summary>
-    /// 智慧门店仓储
-    /// </summary>
-    internal class RepositoryFactoryHolder
-    {
-        /// <summary>
-        /// 仓储
-        /// </summary>
-        public Learun.DataBase.Repository.IRepository Db { get; } = new Learun.DataBase.Repository.RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName);
     }
 }

@@ -30,7 +30,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public IEnumerable<SpecialStyleMainEntity> GetStyleMains()
         {
-            return new RepositoryFactoryHolder().Db.FindList<SpecialStyleMainEntity>(t => t.EnabledMark != 0).OrderBy(t => t.SortCode).ToList();
+            return WisdomStoreRepository.Open().FindList<SpecialStyleMainEntity>(t => t.EnabledMark != 0).OrderBy(t => t.SortCode).ToList();
         }
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public IEnumerable<SpecialStyleDetailsEntity> GetStyleDetails()
         {
-            return new RepositoryFactoryHolder().Db.FindList<SpecialStyleDetailsEntity>();
+            return WisdomStoreRepository.Open().FindList<SpecialStyleDetailsEntity>();
         }
     }
 }

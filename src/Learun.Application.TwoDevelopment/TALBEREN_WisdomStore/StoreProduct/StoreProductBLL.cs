@@ -19,7 +19,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             string keyword = search.SearchString;
             List<string> ids = search.ProductId != null && search.ProductId.Count > 0 ? search.ProductId : null;
             int minStock = search.MinStockQuantity ?? 0;
-            var list = new RepositoryFactoryHolder().Db.FindList<StoreProductEntity>(t =>
+            var list = WisdomStoreRepository.Open().FindList<StoreProductEntity>(t =>
                 t.EnabledMark != 0
                 && (customerId == null || t.CustomerId == customerId)
                 && (ids == null || ids.Contains(t.ProductId))

@@ -17,7 +17,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public IEnumerable<ResCommonStyleParam> GetStyleParam(string queryJson)
         {
             string specialMainId = QueryJson.Parse(queryJson).Text("specialMainId");
-            var db = new RepositoryFactoryHolder().Db;
+            var db = WisdomStoreRepository.Open();
             string styleMainId = specialMainId.IsEmpty() ? null
                 : db.FindEntity<CustomSpecialMainEntity>(specialMainId)?.StyleMainId ?? db.FindEntity<SpecialMainEntity>(specialMainId)?.StyleMainId;
             return styleMainId == null ? new List<ResCommonStyleParam>() : GetStyleParamByStyleMainId(styleMainId);
@@ -28,7 +28,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public IEnumerable<ResCommonStyleParam> GetStyleParamByStyleMainId(string styleMainId)
         {
-            return new RepositoryFactoryHolder().Db.FindList<StyleParamSettingEntity>(t => t.StyleMainId == styleMainId).OrderBy(t => t.SortCode).Select(t =>
+            return WisdomStoreRepository.Open().FindList<StyleParamSettingEntity>(t => t.StyleMainId == styleMainId).OrderBy(t => t.SortCode).Select(t =>
             {
                 var model = new ResCommonStyleParam();
                 t.Mapper(ref model);
@@ -43,7 +43,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public SpecialStyleMainInfo GetSpecialParam(string queryJson)
         {
             var query = QueryJson.Parse(queryJson);
-            var db = new RepositoryFactoryHolder().Db;
+            var db = WisdomStoreRepository.Open();
             var special = db.FindEntity<SpecialMainEntity>(query.Text("activeDataId") ?? "-");
             var info = new SpecialStyleMainInfo();
             if (special == null || (query.Text("customerId") != null && special.CustomerId != query.Text("customerId")))

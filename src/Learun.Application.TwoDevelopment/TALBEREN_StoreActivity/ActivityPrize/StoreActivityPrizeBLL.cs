@@ -43,20 +43,13 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
 
         public void SaveModels(List<ActivityPrizeEntity> entities)
         {
-            IRepository db = WisdomStoreRepository.Open().BeginTrans();
-            try
+            WisdomStoreRepository.InTrans(db =>
             {
                 foreach (var entity in entities)
                 {
                     Save(db, entity.PrizeId, entity);
                 }
-                db.Commit();
-            }
-            catch (Exception)
-            {
-                db.Rollback();
-                throw;
-            }
+            });
         }
 
         private static void Save(IRepository db, string keyValue, ActivityPrizeEntity entity)

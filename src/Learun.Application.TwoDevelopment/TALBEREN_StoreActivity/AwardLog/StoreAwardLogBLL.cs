@@ -1,5 +1,4 @@
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.DataBase.Repository;
 using Learun.Util;
 using System;
 using System.Collections.Generic;
@@ -40,8 +39,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
         /// </summary>
         public void SaveModel(AwardLogEntity awardLog, RedemptionLogEntity redemptionLog)
         {
-            IRepository db = WisdomStoreRepository.Open().BeginTrans();
-            try
+            WisdomStoreRepository.InTrans(db =>
             {
                 awardLog.AwardLogId = Guid.NewGuid().ToString();
                 awardLog.CreateDate = DateTime.Now;
@@ -54,13 +52,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
                     redemptionLog.ModifyDate = redemptionLog.CreateDate;
                     db.Insert(redemptionLog);
                 }
-                db.Commit();
-            }
-            catch (Exception)
-            {
-                db.Rollback();
-                throw;
-            }
+            });
         }
 
         /// <summary>

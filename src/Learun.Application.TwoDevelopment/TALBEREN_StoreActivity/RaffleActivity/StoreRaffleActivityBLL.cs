@@ -1,5 +1,4 @@
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.DataBase.Repository;
 using Learun.Util;
 using System;
 using System.Collections.Generic;
@@ -43,8 +42,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
 
         public void SaveModel(string keyValue, ResRaffleActivityEntity entity)
         {
-            IRepository db = WisdomStoreRepository.Open().BeginTrans();
-            try
+            WisdomStoreRepository.InTrans(db =>
             {
                 var activity = entity.RaffleActivityEntity;
                 if (keyValue.IsEmpty() || db.FindEntity<RaffleActivityEntity>(keyValue) == null)
@@ -76,13 +74,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
                         db.Update(task);
                     }
                 }
-                db.Commit();
-            }
-            catch (Exception)
-            {
-                db.Rollback();
-                throw;
-            }
+            });
         }
     }
 }

@@ -1,5 +1,4 @@
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.DataBase.Repository;
 using Learun.Util;
 using System;
 using System.Collections.Generic;
@@ -53,8 +52,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
         /// </summary>
         public void SaveBatch(List<VerifyClerkConfigEntity> insertList, List<string> deleteIds)
         {
-            IRepository db = WisdomStoreRepository.Open().BeginTrans();
-            try
+            WisdomStoreRepository.InTrans(db =>
             {
                 foreach (string id in deleteIds ?? new List<string>())
                 {
@@ -64,13 +62,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
                 {
                     db.Insert(entity);
                 }
-                db.Commit();
-            }
-            catch (Exception)
-            {
-                db.Rollback();
-                throw;
-            }
+            });
         }
     }
 }

@@ -1,5 +1,4 @@
 using Learun.Application.TwoDevelopment.TALBEREN_StoreActivity;
-using Learun.DataBase.Repository;
 using Learun.Util;
 using System;
 using System.Collections.Generic;
@@ -47,8 +46,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public bool InsertEntity(List<ChannelDetailsExpandEntity> entities)
         {
-            IRepository db = WisdomStoreRepository.Open().BeginTrans();
-            try
+            WisdomStoreRepository.InTrans(db =>
             {
                 foreach (var entity in entities)
                 {
@@ -56,14 +54,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                     entity.CreateDate = DateTime.Now;
                     db.Insert(entity);
                 }
-                db.Commit();
-                return entities.Count > 0;
-            }
-            catch (Exception)
-            {
-                db.Rollback();
-                throw;
-            }
+            });
+            return entities.Count > 0;
         }
     }
 }

@@ -1,4 +1,5 @@
 using Learun.DataBase.Repository;
+using System;
 
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
@@ -13,6 +14,24 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public static IRepository Open()
         {
             return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName);
+        }
+
+        /// <summary>
+        /// 在一个事务中执行：完成则提交，出错则回滚并抛出
+        /// </summary>
+        public static void InTrans(Action<IRepository> work)
+        {
+            IRepository db = Open().BeginTrans();
+            try
+            {
+                work(db);
+                db.Commit();
+            }
+            catch (Exception)
+            {
+                db.Rollback();
+                throw;
+            }
         }
     }
 }

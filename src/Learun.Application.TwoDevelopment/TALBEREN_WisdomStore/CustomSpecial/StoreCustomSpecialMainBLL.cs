@@ -1,4 +1,3 @@
-using Learun.DataBase.Repository;
 using Learun.Util;
 using System;
 using System.Collections.Generic;
@@ -61,13 +60,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public string SaveEntity(string keyValue, ReqCrCustomActivity data)
         {
-            IRepository db = WisdomStoreRepository.Open().BeginTrans();
-            try
+            var entity = new CustomSpecialMainEntity();
+            data.Mapper(ref entity);
+            entity.StartDate = data.StartDate.ToDateOrNull();
+            entity.EndDate = data.EndDate.ToDateOrNull();
+            WisdomStoreRepository.InTrans(db =>
             {
-                var entity = new CustomSpecialMainEntity();
-                data.Mapper(ref entity);
-                entity.StartDate = data.StartDate.ToDateOrNull();
-                entity.EndDate = data.EndDate.ToDateOrNull();
                 if (keyValue.IsEmpty())
                 {
                     entity.SpecialMainId = Guid.NewGuid().ToString();
@@ -87,14 +85,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 {
                     db.Insert(new CustomSpecialProduct { SpecialProductId = Guid.NewGuid().ToString(), SpecialMainId = entity.SpecialMainId, DataId = productId, SortCode = sort++ });
                 }
-                db.Commit();
-                return entity.SpecialMainId;
-            }
-            catch (Exception)
-            {
-                db.Rollback();
-                throw;
-            }
+            });
+            return entity.SpecialMainId;
         }
 
         /// <summary>
@@ -102,19 +94,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public void DeleteEntity(string keyValue)
         {
-            IRepository db = WisdomStoreRepository.Open().BeginTrans();
-            try
+            WisdomStoreRepository.InTrans(db =>
             {
                 db.Delete<CustomSpecialProduct>(t => t.SpecialMainId == keyValue);
                 db.Delete<CustomSpecialStyleEntity>(t => t.SpecialMainId == keyValue);
                 db.Delete<CustomSpecialMainEntity>(keyValue);
-                db.Commit();
-            }
-            catch (Exception)
-            {
-                db.Rollback();
-                throw;
-            }
+            });
         }
 
         private static CustomActivityModel ToModel(CustomSpecialMainEntity entity)

@@ -1,4 +1,3 @@
-using Learun.DataBase.Repository;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,8 +24,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public bool InsertEntity(List<CustomSpecialStyleEntity> entities, string specialMainId, List<string> paramKeys)
         {
-            IRepository db = WisdomStoreRepository.Open().BeginTrans();
-            try
+            WisdomStoreRepository.InTrans(db =>
             {
                 var keys = paramKeys ?? new List<string>();
                 db.Delete<CustomSpecialStyleEntity>(t => t.SpecialMainId == specialMainId && keys.Contains(t.ParamKey));
@@ -36,14 +34,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                     entity.SpecialMainId = specialMainId;
                     db.Insert(entity);
                 }
-                db.Commit();
-                return entities.Count > 0;
-            }
-            catch (Exception)
-            {
-                db.Rollback();
-                throw;
-            }
+            });
+            return entities.Count > 0;
         }
     }
 }

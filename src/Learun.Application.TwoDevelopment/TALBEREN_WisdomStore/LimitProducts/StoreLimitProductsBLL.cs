@@ -1,4 +1,3 @@
-using Learun.DataBase.Repository;
 using Learun.Util;
 using System;
 using System.Collections.Generic;
@@ -19,8 +18,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 
         public void InsertEntityList(List<LimitProductsEntity> entities)
         {
-            IRepository db = WisdomStoreRepository.Open().BeginTrans();
-            try
+            WisdomStoreRepository.InTrans(db =>
             {
                 foreach (var entity in entities)
                 {
@@ -28,19 +26,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                     entity.CreateDate = DateTime.Now;
                     db.Insert(entity);
                 }
-                db.Commit();
-            }
-            catch (Exception)
-            {
-                db.Rollback();
-                throw;
-            }
+            });
         }
 
         public void EditEntityList(List<LimitProductsEntity> entities, string specialMainId)
         {
-            IRepository db = WisdomStoreRepository.Open().BeginTrans();
-            try
+            WisdomStoreRepository.InTrans(db =>
             {
                 var keep = new HashSet<string>(entities.Where(t => t.LimitProductId.IsNotEmpty()).Select(t => t.LimitProductId));
                 db.Delete<LimitProductsEntity>(t => t.SpecialMainId == specialMainId && !keep.Contains(t.LimitProductId));
@@ -58,13 +49,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                         db.Update(entity);
                     }
                 }
-                db.Commit();
-            }
-            catch (Exception)
-            {
-                db.Rollback();
-                throw;
-            }
+            });
         }
 
         public void DeleteEntityList(List<string> limitProductIds)

@@ -111,6 +111,16 @@ namespace Learun.Util
         /// <summary>
         /// 设备状态异常
         /// </summary>
-        设备状态异常 = 2103
+        设备状态异常 = 2103,
+
+        /// <summary>
+        /// 签名校验失败
+        /// </summary>
+        verifyCodeFailure = GLOBALINVALIDSIGN,
+
+        /// <summary>
+        /// Token失效
+        /// </summary>
+        tokenFailure = GLOBALTOKENEXPIRE
     }
 }

@@ -1,0 +1,25 @@
+using System;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// 浏览历史（按商品）
+    /// </summary>
+    public class ResBrowseHistory
+    {
+        /// <summary>
+        /// 商品ID
+        /// </summary>
+        public string ProductId { get; set; }
+
+        /// <summary>
+        /// 浏览次数
+        /// </summary>
+        public int Pageviews { get; set; }
+
+        /// <summary>
+        /// 最近浏览时间
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+    }
+}

@@ -1,0 +1,75 @@
+using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
+using Learun.Util;
+using System.Collections.Generic;
+using System.Linq;
+using TALBEREN.Application.ToolEntity;
+using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
+using TALBEREN.Application.ToolWcfService.Common;
+
+namespace TALBEREN.Application.ToolWcfService
+{
+    /// <summary>
+    /// 版 本：V2（CollectionService 用到的部分：构造与商品列表）
+    /// 第一版的构造（ZJDataInfoV2.cs）与商品列表（e__C_..._ZJDataInfo_V2.cs）要整个商品体系（DataCenterV3、ZJCommonInfo、
+    /// OwnDataConvertV2、ActivityInfo）才能编译，尚在构建之外；它们加入构建时删去本部分。
+    /// </summary>
+    public partial class ZJDataInfoV2
+    {
+        RequestHead<ClientEntity> client;
+
+        public ZJDataInfoV2(RequestHead<ClientEntity> Client = null)
+        {
+            if (Client != null)
+            {
+                this.client = Client;
+            }
+        }
+
+        /// <summary>
+        /// 商品列表：当前门店的商品，按商品ID筛选，分页排序（默认按 SortCode）
+        /// </summary>
+        public ResListEntity<List<ResProductList>> ProductList(ReqProductList data, RequestHead<ClientEntity> Client = null)
+        {
+            var result = new ResListEntity<List<ResProductList>>().Create();
+            if (Client != null)
+            {
+                client = Client;
+            }
+            if (data.ProductSearch == null)
+            {
+                result.Code = EnumCode.错误;
+                result.Msg = "参数ProductSearch不能为null！";
+                return result;
+            }
+            if (data.Pagination == null)
+            {
+                data.Pagination = new TALBEREN.Application.ToolEntity.Common.Pagination()
+                {
+                    Page = 1,
+                    Rows = data.ProductSearch.ProductId.IsNotEmptyList() ? data.ProductSearch.ProductId.Count() : 20,
+                };
+            }
+            if (data.Pagination.Sidx.IsEmpty())
+            {
+                data.Pagination.Sidx = "SortCode";
+            }
+            var pagination = ConvertObject.ComparePage(data.Pagination);
+            var user = TjCommon.GetUser(client);
+            result.Data = new StoreProductBLL().GetProductList(user.CustomerId, data.ProductSearch.ProductId, pagination)
+                .Select(t => new ResProductList
+                {
+                    ProductId = t.ProductId,
+                    GoodsNo = t.GoodsNo,
+                    Title = t.Title,
+                    CoverPicture = t.CoverPicture,
+                    GoldWeight = t.GoldWeight,
+                    SellPrice = t.SellPrice,
+                    SortCode = t.SortCode,
+                    CreateDate = t.CreateDate
+                }).ToList();
+            result.RecordCount = pagination.records;
+            result.Msg = result.Data.Count > 0 ? "获取成功" : "暂无数据";
+            return result;
+        }
+    }
+}

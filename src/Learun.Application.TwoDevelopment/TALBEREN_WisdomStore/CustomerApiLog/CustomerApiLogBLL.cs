@@ -46,7 +46,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 单品统计：门店的浏览记录按商品汇总，按浏览量排名
+        /// 单品统计：门店的浏览记录按商品汇总，按浏览量排名，带商品标题与图片
         /// </summary>
         public IEnumerable<ResSingleItemAnalysisModel> GetSingleItemAnalysis(ReqBrowseProduct data, Pagination pagination)
         {
@@ -59,6 +59,13 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 })
                 .OrderByDescending(t => t.Pageviews).ThenBy(t => t.ProductId).ToList();
             Rank(list, t => t.Pageviews, (t, i) => t.SortCode = i);
+            var products = new StoreProductBLL().GetProductList(data.CustomerId, list.Select(t => t.ProductId).ToList(), null).ToList();
+            foreach (var item in list)
+            {
+                var product = products.FirstOrDefault(t => t.ProductId == item.ProductId);
+                item.Title = product?.Title;
+                item.CoverPicture = product?.CoverPicture;
+            }
             return PageSort.Page(list, pagination);
         }
 

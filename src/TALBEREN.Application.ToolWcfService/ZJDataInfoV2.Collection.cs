@@ -9,22 +9,12 @@ using TALBEREN.Application.ToolWcfService.Common;
 namespace TALBEREN.Application.ToolWcfService
 {
     /// <summary>
-    /// 版 本：V2（CollectionService 用到的部分：构造与商品列表）
-    /// 第一版的构造（ZJDataInfoV2.cs）与商品列表（e__C_..._ZJDataInfo_V2.cs）要整个商品体系（DataCenterV3、ZJCommonInfo、
-    /// OwnDataConvertV2、ActivityInfo）才能编译，尚在构建之外；它们加入构建时删去本部分。
+    /// 版 本：V2（CollectionService 用到的商品列表）
+    /// 第一版的商品列表（e__C_..._ZJDataInfo_V2.cs）要整个商品体系（DataCenterV3 的商品查询、ZJCommonInfo、OwnDataConvertV2、
+    /// ActivityInfo）才能编译，尚在构建之外；它加入构建时删去本部分。
     /// </summary>
     public partial class ZJDataInfoV2
     {
-        RequestHead<ClientEntity> client;
-
-        public ZJDataInfoV2(RequestHead<ClientEntity> Client = null)
-        {
-            if (Client != null)
-            {
-                this.client = Client;
-            }
-        }
-
         /// <summary>
         /// 商品列表：当前门店的商品，按商品ID筛选，分页排序（默认按 SortCode）
         /// </summary>

@@ -11,16 +11,6 @@ namespace TALBEREN.Application.ToolEntity
     public static partial class Utils
     {
         /// <summary>
-        /// 写日志
-        /// </summary>
-        /// <param name="message">内容</param>
-        /// <param name="isError">是否错误日志（否则为警告）</param>
-        public static void WriteLog(string message, bool isError)
-        {
-            WriteLog(isError ? "ERROR" : "WARN", "", message);
-        }
-
-        /// <summary>
         /// MD5（UTF-8，大写十六进制）
         /// </summary>
         public static string MD5(string text)

@@ -1,65 +1,38 @@
-// Stand-in for Learun.Util (Learun framework): DESEncrypt, the RSA encryption of the wallet API's messages. The wallet's
-// private key is not available here, so this stand-in encrypts symmetrically (AES, keyed by the SHA-256 of the key
-// text) and the wallet API's stand-in (stubs/CyteVexWallet) uses the same key text: the round trip works as with RSA.
-using System;
+// Stand-in for Learun.Util (Learun framework): DESEncrypt, DES encryption of a text with a key, as hex.
 using System.Security.Cryptography;
 using System.Text;
 
 namespace Learun.Util
 {
     /// <summary>
-    /// 加密解密
+    /// DES加密
     /// </summary>
-    public class DESEncrypt
+    public static partial class DESEncrypt
     {
         /// <summary>
-        /// 公钥加密（Base64）
+        /// 加密数据：密钥取 MD5(key) 的前8位，结果为大写十六进制
         /// </summary>
-        /// <param name="publicKey">公钥</param>
-        /// <param name="content">明文</param>
-        public static string EncrytByPublic(string publicKey, string content)
+        /// <param name="Text">明文</param>
+        /// <param name="sKey">密钥</param>
+        public static string Encrypt(string Text, string sKey)
         {
-            using (var aes = Create(publicKey))
-            using (var encryptor = aes.CreateEncryptor())
+            using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
             {
-                byte[] plain = Encoding.UTF8.GetBytes(content ?? "");
-                byte[] cipher = encryptor.TransformFinalBlock(plain, 0, plain.Length);
-                byte[] all = new byte[aes.IV.Length + cipher.Length];
-                Buffer.BlockCopy(aes.IV, 0, all, 0, aes.IV.Length);
-                Buffer.BlockCopy(cipher, 0, all, aes.IV.Length, cipher.Length);
-                return Convert.ToBase64String(all);
-            }
-        }
-
-        /// <summary>
-        /// 公钥解密（对方私钥加密的 Base64 密文）
-        /// </summary>
-        /// <param name="publicKey">公钥</param>
-        /// <param name="content">密文</param>
-        public static string PublicKeyDecrypt(string publicKey, string content)
-        {
-            byte[] all = Convert.FromBase64String(content);
-            using (var aes = Create(publicKey))
-            {
-                byte[] iv = new byte[aes.BlockSize / 8];
-                Buffer.BlockCopy(all, 0, iv, 0, iv.Length);
-                aes.IV = iv;
-                using (var decryptor = aes.CreateDecryptor())
+                byte[] inputByteArray = Encoding.UTF8.GetBytes(Text ?? "");
+                byte[] key = Encoding.ASCII.GetBytes(Md5Helper.Encrypt(sKey ?? "", 32).ToUpper().Substring(0, 8));
+                des.Key = key;
+                des.IV = key;
+                using (ICryptoTransform encryptor = des.CreateEncryptor())
                 {
-                    return Encoding.UTF8.GetString(decryptor.TransformFinalBlock(all, iv.Length, all.Length - iv.Length));
+                    byte[] result = encryptor.TransformFinalBlock(inputByteArray, 0, inputByteArray.Length);
+                    StringBuilder ret = new StringBuilder();
+                    foreach (byte b in result)
+                    {
+                        ret.AppendFormat("{0:X2}", b);
+                    }
+                    return ret.ToString();
                 }
             }
-        }
-
-        private static Aes Create(string key)
-        {
-            var aes = Aes.Create();
-            using (var sha = SHA256.Create())
-            {
-                aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(key ?? ""));
-            }
-            aes.GenerateIV();
-            return aes;
         }
     }
 }

@@ -102,13 +102,15 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var login = program.LogIn("coll-customer");
             string store = (string)login["CustomerId"];
             Call(login, "CustomerInfoAnalysis", new { });
-            ApiLogs(store, (1, "V-1", "小王", "P-1", 0), (1, "V-1", "小王", "P-2", 1), (1, "V-2", "小李", "P-1", 2), (1, "V-2", "小李", "P-1", 40));
+            ApiLogs(store, (1, "V-1", "小王", "P-1", 0), (1, "V-1", "小王", "P-2", 1), (1, "V-2", "小李", "P-1", 2), (1, "V-2", "小李", "P-1", 40), (1, (string)login["UserId"], "", "P-3", 0), (2, "W-1", "微信客", "P-3", 0));
 
             var res = Call(login, "CustomerInfoAnalysis", new { Category = 1, DateType = 2, Pagination = new { Page = 1, Rows = 10, Sidx = "Pageviews" } });
 
-            Assert.Equal(2, (int)res["RecordCount"]);
+            Assert.Equal(3, (int)res["RecordCount"]);
             Assert.Equal(2, (int)res["Data"].First(t => (string)t["NickName"] == "小王")["Pageviews"]);
             Assert.Equal(1, (int)res["Data"].First(t => (string)t["NickName"] == "小李")["Pageviews"]);
+            var account = res["Data"].First(t => (string)t["VisitorId"] == (string)login["UserId"]);
+            Assert.Equal(("门店coll-customer", "13800000000"), ((string)account["NickName"], (string)account["Mobile"]));
         }
 
         [Fact]

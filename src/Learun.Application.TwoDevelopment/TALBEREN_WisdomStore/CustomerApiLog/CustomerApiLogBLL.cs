@@ -28,7 +28,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 客户统计：门店的浏览记录按访客汇总（微金按会员，足金按微信），浏览量与最近访问时间
+        /// 客户统计：门店的浏览记录按访客汇总（微金按会员，足金按微信），浏览量与最近访问时间；会员是门店账号时带其手机号
         /// </summary>
         public IEnumerable<ResCustomerAnalysisModel> GetCustomerAnalysis(ReqBrowseProduct data, Pagination pagination)
         {
@@ -41,7 +41,18 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                     Pageviews = t.Count(),
                     CreateDate = t.Max(n => n.CreateDate)
                 })
-                .OrderByDescending(t => t.Pageviews).ThenByDescending(t => t.CreateDate);
+                .OrderByDescending(t => t.Pageviews).ThenByDescending(t => t.CreateDate).ToList();
+            var visitorIds = list.Select(t => t.VisitorId).ToList();
+            var accounts = Db().FindList<CustomerMainEntity>(t => visitorIds.Contains(t.StoreCustomerId)).ToList();
+            foreach (var item in list)
+            {
+                var account = accounts.FirstOrDefault(t => t.StoreCustomerId == item.VisitorId);
+                if (account != null)
+                {
+                    item.NickName = item.NickName.IsEmpty() ? account.UserName : item.NickName;
+                    item.Mobile = account.Mobile;
+                }
+            }
             return PageSort.Page(list, pagination);
         }
 

@@ -679,8 +679,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         #region 自建活动
         private void Products(Store store)
         {
-            Insert("TJ_WisdomStore_StoreProduct", new { ProductId = "PA-" + store.CustomerId, CustomerId = store.CustomerId, Title = "足金手镯", GoodsNo = "G001", StockQuantity = 5, SellPrice = 1000.0, CostPrice = 700.0, MinGoldWeight = 10.5, MaxGoldWeight = 10.5, EnabledMark = 1, CreateDate = DateTime.Now });
-            Insert("TJ_WisdomStore_StoreProduct", new { ProductId = "PB-" + store.CustomerId, CustomerId = store.CustomerId, Title = "足金吊坠", GoodsNo = "G002", StockQuantity = 0, SellPrice = 500.0, CostPrice = 300.0, EnabledMark = 1, CreateDate = DateTime.Now.AddMinutes(-1) });
+            Insert("TJ_WisdomStore_Product", new { ProductId = "PA-" + store.CustomerId, CustomerId = store.CustomerId, Title = "足金手镯", GoodsNo = "G001", StockQuantity = 5, SellPrice = 1000.0, CostPrice = 700.0, MinGoldWeight = 10.5, MaxGoldWeight = 10.5, CreateDate = DateTime.Now });
+            Insert("TJ_WisdomStore_Product", new { ProductId = "PB-" + store.CustomerId, CustomerId = store.CustomerId, Title = "足金吊坠", GoodsNo = "G002", StockQuantity = 0, SellPrice = 500.0, CostPrice = 300.0, CreateDate = DateTime.Now.AddMinutes(-1) });
         }
 
         private string NewCustomActivity(Store store, string title, string color = null)

@@ -158,6 +158,16 @@ namespace Learun.Util
         Logic_Unauthorized = GLOBALTOKENINVALID,
 
         /// <summary>
+        /// 签名校验失败
+        /// </summary>
+        verifyCodeFailure = GLOBALINVALIDSIGN,
+
+        /// <summary>
+        /// Token失效
+        /// </summary>
+        tokenFailure = GLOBALTOKENEXPIRE,
+
+        /// <summary>
         /// 成功（活动服务的写法）
         /// </summary>
         ZERO = Success,

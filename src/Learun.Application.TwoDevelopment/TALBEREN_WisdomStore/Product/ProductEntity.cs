@@ -7,8 +7,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 门店商品
     /// </summary>
-    [Table("TJ_WisdomStore_StoreProduct")]
-    public class StoreProductEntity
+    [Table("TJ_WisdomStore_Product")]
+    public class ProductEntity
     {
         #region 实体成员
         /// <summary>
@@ -21,33 +21,37 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public string CustomerId { get; set; }
         /// <summary>
-        /// 标题
-        /// </summary>
-        public string Title { get; set; }
-        /// <summary>
         /// 款号
         /// </summary>
         public string GoodsNo { get; set; }
+        /// <summary>
+        /// 标题
+        /// </summary>
+        public string Title { get; set; }
         /// <summary>
         /// 封面图
         /// </summary>
         public string CoverPicture { get; set; }
         /// <summary>
-        /// 主石标志
+        /// 克重
         /// </summary>
-        public int? MainStoneMark { get; set; }
-        /// <summary>
-        /// 材质ID
-        /// </summary>
-        public string MaterialId { get; set; }
-        /// <summary>
-        /// 库存
-        /// </summary>
-        public int? StockQuantity { get; set; }
+        public double? GoldWeight { get; set; }
         /// <summary>
         /// 销售价
         /// </summary>
         public double? SellPrice { get; set; }
+        /// <summary>
+        /// 排序
+        /// </summary>
+        public int? SortCode { get; set; }
+        /// <summary>
+        /// 创建时间
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// 库存
+        /// </summary>
+        public int? StockQuantity { get; set; }
         /// <summary>
         /// 成本价
         /// </summary>
@@ -61,17 +65,13 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public double? MaxGoldWeight { get; set; }
         /// <summary>
-        /// 排序
+        /// 主石标志
         /// </summary>
-        public int? SortCode { get; set; }
+        public int? MainStoneMark { get; set; }
         /// <summary>
-        /// 有效标志
+        /// 材质ID
         /// </summary>
-        public int? EnabledMark { get; set; }
-        /// <summary>
-        /// 创建时间
-        /// </summary>
-        public DateTime? CreateDate { get; set; }
+        public string MaterialId { get; set; }
         #endregion
     }
 }

@@ -472,6 +472,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("当前活动", (string)fat["RaffleActivityModel"]["Title"]);
             Assert.Equal(2, fat["ActivityAwardsModels"].Count());
             Assert.Equal("请先完成微信授权!", (string)Mini(store, "GetCurrRaffleActivityFatModel", new { ActivityId = id })["Msg"]);
+            // 不传活动时取门店上线中的活动
+            Assert.Equal(id, (string)Mini(store, "GetCurrRaffleActivityFatModel", new { UniqueId = "wx-curr" })["Data"]["RaffleActivityModel"]["ActivityId"]);
         }
 
         [Fact]

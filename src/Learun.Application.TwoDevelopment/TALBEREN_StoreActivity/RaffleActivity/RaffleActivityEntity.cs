@@ -53,10 +53,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
         /// </summary>
         public int? CategoryId { get; set; }
         /// <summary>
-        /// 系统标志
-        /// </summary>
-        public int? SystemMark { get; set; }
-        /// <summary>
         /// 上线标志（1上线 0下线）
         /// </summary>
         public int? OnLineMark { get; set; }

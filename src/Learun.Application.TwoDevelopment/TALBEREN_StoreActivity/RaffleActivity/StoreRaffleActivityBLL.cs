@@ -16,11 +16,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
         {
             var query = QueryJson.Parse(queryJson);
             int? enabledMark = query.Int("EnabledMark");
-            int? systemMark = query.Int("SystemMark");
             string keyword = query.Text("Keyword");
             return WisdomStoreRepository.Open().FindList(QueryFilter.Build<RaffleActivityEntity>(queryJson, "ActivityId", "CustomerId", "OnLineMark").And(t =>
                 (enabledMark != 1 || t.EnabledMark == 1)
-                && (systemMark != 1 || t.SystemMark == 1)
                 && (keyword == null || (t.Title ?? "").Contains(keyword))));
         }
 

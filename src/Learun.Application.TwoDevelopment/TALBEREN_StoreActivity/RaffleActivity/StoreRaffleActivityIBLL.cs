@@ -12,7 +12,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
         /// <summary>
         /// 查询活动
         /// </summary>
-        /// <param name="queryJson">ActivityId、CustomerId、EnabledMark（1只取有效）、OnLineMark、SystemMark、Keyword</param>
+        /// <param name="queryJson">ActivityId、CustomerId、EnabledMark（1只取有效）、OnLineMark、Keyword（活动没有系统标志，SystemMark 不作条件）</param>
         IEnumerable<ResRaffleActivityModel> GetEntitiesByQuery(string queryJson, Pagination pagination = null);
         /// <summary>
         /// 查询活动实体

@@ -102,7 +102,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 活动分类
         /// </summary>
         public int? CategoryId { get; set; }
-        public int? SystemMark { get; set; }
         public int? OnLineMark { get; set; }
         public int? EnabledMark { get; set; }
         /// <summary>

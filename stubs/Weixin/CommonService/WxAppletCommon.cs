@@ -28,7 +28,7 @@ namespace Weixin.CommonService
             {
                 openid = "o" + Md5Helper.Encrypt(data.WxAppID + "|" + data.Code, 32).Substring(0, 27),
                 session_key = Convert.ToBase64String(Guid.NewGuid().ToByteArray()),
-                unionid = "u" + Md5Helper.Encrypt(data.WxAppID + "|" + data.Code, 32).Substring(8, 27)
+                unionid = "u" + Md5Helper.Encrypt(data.WxAppID + "|" + data.Code, 32).Substring(5, 27)
             };
         }
 

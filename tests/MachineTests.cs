@@ -1,3 +1,6 @@
+using Newtonsoft.Json.Linq;
+using System;
+using System.Linq;
 using TALBEREN.Application.ToolWcfService.Tests.Support;
 using Xunit;
 
@@ -29,6 +32,89 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var second = program.Post("Machine", "RegisterMachineMain", new { MachineCode = "M-REG", MachineName = "柜台一" });
             Assert.NotEqual(0, (int)second["Code"]);
             Assert.Equal("该设备已注册", (string)second["Msg"]);
+        }
+    
+        private JObject Post(string operation, object data, JObject login)
+        {
+            return program.Post("Machine", operation, data, token: (string)login["Token"]);
+        }
+
+        [Fact]
+        public void RegisteredDeviceBoundToAStoreIsFoundByItsCustomer()
+        {
+            program.Post("Machine", "RegisterMachineMain", new { MachineCode = "M-bound", MachineName = "前台" });
+            program.SeedStore("mach-bound");
+            program.Sql("UPDATE TJ_WisdomStore_MachineMain SET CheckMark = 1 WHERE MachineCode = 'M-bound'");
+            program.Sql("UPDATE TJ_WisdomStore_CustomerMachineLink SET MachineId = (SELECT MachineId FROM TJ_WisdomStore_MachineMain WHERE MachineCode = 'M-bound') WHERE StoreCustomerId = 'S-mach-bound'");
+            var login = program.Post("Account", "CustomerLogin", new { LoginName = "mach-bound", LoginPassword = Login.Password, ReqDevice = new { MachineCode = "M-bound" } });
+
+            var res = program.Post("Machine", "GetCustomerMachine", token: (string)login["Data"]["Token"]);
+            Assert.Equal("M-bound", (string)res["Data"]["MachineCode"]);
+            Assert.Equal("前台", (string)res["Data"]["MachineName"]);
+        }
+
+        [Fact]
+        public void DeviceIsRenamed()
+        {
+            JObject login = program.LogIn("mach-update");
+            var res = Post("UpdateMachineMain", new { MachineCode = "M-mach-update", MachineName = "二号收银机" }, login);
+            Assert.Equal("设备信息修改成功！", (string)res["Msg"]);
+            Assert.Equal("二号收银机", (string)Post("GetCustomerMachine", null, login)["Data"]["MachineName"]);
+            Assert.Equal("设备信息不存在", (string)Post("UpdateMachineMain", new { MachineCode = "M-none" }, login)["Msg"]);
+        }
+
+        [Fact]
+        public void SelfCheckPutsTheDeviceOnlineAndLogsIt()
+        {
+            JObject login = program.LogIn("mach-check");
+            var res = Post("MachineSelfCheck", new { SearchString = "MID-mach-check" }, login);
+            Assert.Equal("操作成功", (string)res["Msg"]);
+            Assert.Equal(1, program.Count("SELECT OnlineMark FROM TJ_WisdomStore_MachineMain WHERE MachineId = 'MID-mach-check'"));
+            Assert.Equal(1, program.Count("SELECT COUNT(*) FROM TJ_WisdomStore_CustomerMachineLog WHERE MachineId = 'MID-mach-check' AND StoreCustomerId = 'S-mach-check'"));
+            Assert.Equal("设备ID不存在", (string)Post("MachineSelfCheck", new { SearchString = "MID-none" }, login)["Msg"]);
+        }
+
+        [Fact]
+        public void DevicesOfAStoreAreListed()
+        {
+            JObject login = program.LogIn("mach-list");
+            var res = Post("GetMachineMain", new { AccountSearch = new { SearchString = "S-mach-list" } }, login);
+            Assert.Equal(1, (int)res["RecordCount"]);
+            Assert.Equal("MID-mach-list", (string)res["Data"][0]["MachineId"]);
+        }
+
+        [Fact]
+        public void RunningLogIsSaved()
+        {
+            JObject login = program.LogIn("mach-run");
+            var res = Post("SaveMachineRunningLog", new { MachineId = "MID-mach-run", RunningModels = new[] { new { StartDate = "2026-03-02 08:00:00", EndDate = "2026-03-02 10:30:00" } } }, login);
+            Assert.Equal("保存成功", (string)res["Msg"]);
+            Assert.Equal(150, program.Count("SELECT SUM(TakeMinute) FROM TJ_WisdomStore_MachineRunningLog WHERE MachineId = 'MID-mach-run'"));
+        }
+
+        [Fact]
+        public void ScannedImagesAreListedAndDeleted()
+        {
+            JObject login = program.LogIn("mach-img");
+            var upload = Post("ScanUpload", new { MachineId = "MID-mach-img", CustomerId = "C-mach-img", CategoryId = 1, ImgUrls = new[] { "/img/a.png", "/img/b.png" } }, login);
+            Assert.Equal("上传成功！", (string)upload["Msg"]);
+            Assert.Equal("上传失败！一次最多9张", (string)Post("ScanUpload", new { MachineId = "MID-mach-img", ImgUrls = Enumerable.Repeat("/img/x.png", 10) }, login)["Msg"]);
+
+            var list = Post("GetMachineImgLogList", new { }, login);
+            Assert.Equal(2, (int)list["RecordCount"]);
+            string ids = string.Join(",", ((JArray)list["Data"]).Select(t => (string)t["MachineImgLogId"]));
+
+            Assert.Equal("删除成功！", (string)Post("DeleteMachineImgLog", new { MachineImgLogIds = ids }, login)["Msg"]);
+            Assert.Equal(0, (int)Post("GetMachineImgLogList", new { }, login)["RecordCount"]);
+        }
+
+        [Fact]
+        public void QrCodeIsAPngImage()
+        {
+            JObject login = program.LogIn("mach-qr");
+            var res = Post("GetQrCode", new { Content = "https://store.example/?", Pixel = 4 }, login);
+            byte[] png = Convert.FromBase64String((string)res["Data"]);
+            Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, png.Take(4).ToArray());
         }
     }
 }

@@ -178,16 +178,24 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
-        public void RegistrationIsCheckedBeforeItIsSaved()
+        public void RegistrationIsSavedOnceItsSmsCodeMatches()
         {
-            var noCheck = Post("RegisterAccountReg", new { Mobile = "13712345678", UserName = "张三", ShopBrandName = "金店", Province = "浙江省" });
-            Assert.Equal("验证参数为空", (string)noCheck["Msg"]);
-            var badMobile = Post("RegisterAccountReg", new { Mobile = "123", ReqCheckMobileEntity = new { VerifyType = "reg", Code = "1234" } });
-            Assert.Equal("请输入正确手机号", (string)badMobile["Msg"]);
-            var noBrand = Post("RegisterAccountReg", new { Mobile = "13712345678", UserName = "张三", Province = "浙江省", ReqCheckMobileEntity = new { VerifyType = "reg", Code = "1234" } });
-            Assert.Equal("品牌名称不能为空", (string)noBrand["Msg"]);
-            var noCode = Post("RegisterAccountReg", new { Mobile = "13712345678", UserName = "张三", ShopBrandName = "金店", Province = "浙江省", ReqCheckMobileEntity = new { VerifyType = "reg", Code = "1234" } });
-            Assert.Equal("验证码已过期", (string)noCode["Msg"]);
+            var reg = new { Mobile = "13712345678", UserName = "张三", ShopBrandName = "金店", Province = "浙江省", ReqCheckMobileEntity = new { VerifyType = "reg", Code = "5678" } };
+            Assert.Equal("验证码已过期", (string)Post("RegisterAccountReg", reg)["Msg"]);
+
+            // the SMS platform keeps the code it sent in the shared Redis
+            program.Sql("CREATE TABLE IF NOT EXISTS RedisCache (CacheKey TEXT PRIMARY KEY, CacheValue TEXT, ExpireTime TEXT)");
+            program.Sql("INSERT OR REPLACE INTO RedisCache VALUES ('ws_13712345678reg', '1234', '" + System.DateTime.Now.AddMinutes(5).ToString("yyyy-MM-dd HH:mm:ss") + "')");
+            Assert.Equal("验证码错误", (string)Post("RegisterAccountReg", reg)["Msg"]);
+
+            program.Sql("UPDATE RedisCache SET CacheValue = '5678' WHERE CacheKey = 'ws_13712345678reg'");
+            Assert.Equal("账号注册成功，待审核通过！", (string)Post("RegisterAccountReg", reg)["Msg"]);
+            Assert.Equal("345678", (string)program.Scalar("SELECT UserLoginPassword FROM TJ_WisdomStore_AccountReg WHERE Mobile = '13712345678' AND CheckMark = 1"));
+            Assert.Equal("账号待审核，请等待人工确认！", (string)Post("RegisterAccountReg", reg)["Msg"]);
+
+            Assert.Equal("验证参数为空", (string)Post("RegisterAccountReg", new { Mobile = "13712345678" })["Msg"]);
+            Assert.Equal("请输入正确手机号", (string)Post("RegisterAccountReg", new { Mobile = "123", ReqCheckMobileEntity = new { VerifyType = "reg", Code = "1" } })["Msg"]);
+            Assert.Equal("品牌名称不能为空", (string)Post("RegisterAccountReg", new { Mobile = "13712345678", UserName = "张三", Province = "浙江省", ReqCheckMobileEntity = new { VerifyType = "reg", Code = "1" } })["Msg"]);
         }
 
         [Fact]
@@ -286,14 +294,19 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         [Fact]
         public void LicencePicturesAreRead()
         {
+            string company = "杭州金店" + System.Guid.NewGuid().ToString("N").Substring(0, 8) + "有限公司";
             string folder = Path.Combine(Path.GetTempPath(), "acc-licence-" + System.Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             string licence = Path.Combine(folder, "licence.jpg");
-            File.WriteAllText(licence + ".json", "{\"CompanyName\":\"杭州金店有限公司\",\"LegalPerson\":\"张三\",\"CompanyNo\":\"91330100MA0000000X\"}");
+            File.WriteAllText(licence + ".json", "{\"CompanyName\":\"" + company + "\",\"LegalPerson\":\"张三\",\"CompanyNo\":\"91330100MA0000000X\"}");
             program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_CustomerRealUser (RealUserId TEXT PRIMARY KEY, CustomerId TEXT, StoreMark INTEGER, CompanyCardFlag TEXT, CompanyLicensePictures TEXT, UserRealName TEXT)");
             program.Sql($"INSERT OR REPLACE INTO TJ_WisdomStore_CustomerRealUser VALUES ('R-1', 'C-1', 1, '1', '{licence}', '张三')");
+
             var res = Post("VerifyAccountInfo", new { });
             Assert.Equal(0, (int)res["Code"]);
+            // what was read from the licence is logged for the CRM
+            string log = File.ReadAllText(Path.Combine(RunningProgram.Site, "Log", "WcfInterface_" + System.DateTime.Now.ToString("yyyyMMdd") + ".log"));
+            Assert.Contains("\"CompanyName\":\"" + company + "\"", log);
             Directory.Delete(folder, true);
         }
     }

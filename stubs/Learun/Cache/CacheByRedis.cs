@@ -11,7 +11,7 @@ namespace Learun.Cache.Redis
     /// <summary>
     /// 缓存操作（进程内，按库保存 Json 文本与到期时间）
     /// </summary>
-    public class CacheByRedis : ICache, IStackCache
+    public partial class CacheByRedis : ICache, IStackCache
     {
         /// <summary>
         /// 一条缓存：Json 文本与到期时间（null 为不过期）
@@ -48,7 +48,7 @@ namespace Learun.Cache.Redis
                 return default(T);
             var db = Db(dbId);
             CacheItem item;
-            if (!db.TryGetValue(cacheKey, out item))
+            if (!db.TryGetValue(cacheKey, out item) && !TryReadShared(cacheKey, dbId, out item))
                 return default(T);
             if (item.ExpireTime.HasValue && item.ExpireTime.Value <= DateTime.Now)
             {

@@ -155,6 +155,16 @@ namespace Learun.Util
         Sys_OK = Success,
         _0 = Success,
         _1 = Fail,
-        Logic_Unauthorized = GLOBALTOKENINVALID
+        Logic_Unauthorized = GLOBALTOKENINVALID,
+
+        /// <summary>
+        /// 签名校验失败
+        /// </summary>
+        verifyCodeFailure = GLOBALINVALIDSIGN,
+
+        /// <summary>
+        /// Token失效
+        /// </summary>
+        tokenFailure = GLOBALTOKENEXPIRE
     }
 }

@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 反馈分类
+    /// </summary>
+    [Table("TJ_WisdomStore_FeedbackCategory")]
+    public partial class FeedbackCategoryEntity
+    {
+        /// <summary>
+        /// 分类ID
+        /// </summary>
+        [Key]
+        public string FeedbackCategoryId { get; set; }
+        /// <summary>
+        /// 上级分类ID
+        /// </summary>
+        public string ParentId { get; set; }
+        /// <summary>
+        /// 分类名称
+        /// </summary>
+        public string CategoryName { get; set; }
+        /// <summary>
+        /// 分类层级
+        /// </summary>
+        public int? CategoryLevel { get; set; }
+        /// <summary>
+        /// 分类状态
+        /// </summary>
+        public int? CategoryState { get; set; }
+        /// <summary>
+        /// 排序
+        /// </summary>
+        public int? SortCode { get; set; }
+        /// <summary>
+        /// 新增调用
+        /// </summary>
+        public void Create()
+        {
+            this.FeedbackCategoryId = Guid.NewGuid().ToString();
+        }
+        /// <summary>
+        /// 编辑调用
+        /// </summary>
+        public void Modify(string keyValue)
+        {
+            this.FeedbackCategoryId = keyValue;
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using TALBEREN.Application.ToolEntity.Common;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// 反馈分类
+    /// </summary>
+    public partial class ResFeedbackCategoryList
+    {
+        /// <summary>
+        /// 分类ID
+        /// </summary>
+        public string FeedbackCategoryId { get; set; }
+        /// <summary>
+        /// 上级分类ID
+        /// </summary>
+        public string ParentId { get; set; }
+        /// <summary>
+        /// 分类名称
+        /// </summary>
+        public string CategoryName { get; set; }
+        /// <summary>
+        /// 分类层级
+        /// </summary>
+        public int? CategoryLevel { get; set; }
+        /// <summary>
+        /// 排序
+        /// </summary>
+        public int? SortCode { get; set; }
+        /// <summary>
+        /// 子分类
+        /// </summary>
+        public List<ResFeedbackCategoryList> FeedbackCategoryModels { get; set; }
+    }
+}

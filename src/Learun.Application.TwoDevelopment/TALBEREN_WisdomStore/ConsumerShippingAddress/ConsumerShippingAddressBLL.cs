@@ -63,7 +63,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             {
                 if (entity.DefaultMark == 1)
                 {
-                    db.ExecuteBySql("UPDATE TJ_WisdomStore_ConsumerShippingAddress SET DefaultMark = 0 WHERE CustomerId = @CustomerId AND UniqueId = @UniqueId", new { entity.CustomerId, entity.UniqueId });
+                    ClearDefault(db, entity);
                 }
                 db.Insert(entity);
                 db.Commit();
@@ -85,7 +85,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             {
                 if (entity.DefaultMark == 1)
                 {
-                    db.ExecuteBySql("UPDATE TJ_WisdomStore_ConsumerShippingAddress SET DefaultMark = 0 WHERE CustomerId = @CustomerId AND UniqueId = @UniqueId AND ConsumerShippingAddressId <> @ConsumerShippingAddressId", new { entity.CustomerId, entity.UniqueId, entity.ConsumerShippingAddressId });
+                    ClearDefault(db, entity);
                 }
                 entity.ModifyDate = DateTime.Now;
                 db.Update(entity);
@@ -95,6 +95,19 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             {
                 db.Rollback();
                 throw;
+            }
+        }
+
+        /// <summary>
+        /// 取消同一会员其他地址的默认标志
+        /// </summary>
+        private void ClearDefault(IRepository db, ConsumerShippingAddressEntity entity)
+        {
+            var others = db.FindList<ConsumerShippingAddressEntity>(t => t.CustomerId == entity.CustomerId && t.UniqueId == entity.UniqueId && t.DefaultMark == 1)
+                .Where(t => t.ConsumerShippingAddressId != entity.ConsumerShippingAddressId).ToList();
+            foreach (var item in others)
+            {
+                db.Update(new ConsumerShippingAddressEntity { ConsumerShippingAddressId = item.ConsumerShippingAddressId, DefaultMark = 0 });
             }
         }
 

@@ -111,6 +111,31 @@ namespace Learun.Util
         /// <summary>
         /// 设备状态异常
         /// </summary>
-        设备状态异常 = 2103
+        设备状态异常 = 2103,
+
+        /// <summary>
+        /// 业务参数异常
+        /// </summary>
+        Error业务参数异常 = 2005,
+
+        /// <summary>
+        /// 接口升级异常
+        /// </summary>
+        ErrorApi接口升级异常 = 2104,
+
+        /// <summary>
+        /// 成功
+        /// </summary>
+        S0000 = Success,
+
+        /// <summary>
+        /// 失败
+        /// </summary>
+        S0001 = Fail,
+
+        /// <summary>
+        /// 未授权
+        /// </summary>
+        S1006 = 1006
     }
 }

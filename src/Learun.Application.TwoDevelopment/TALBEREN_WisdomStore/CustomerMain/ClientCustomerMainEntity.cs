@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 门店客户账号
+    /// </summary>
+    [Table("TJ_WisdomStore_CustomerMain")]
+    public partial class ClientCustomerMainEntity
+    {
+        /// <summary>
+        /// 客户ID
+        /// </summary>
+        [Key]
+        public string CustomerId { get; set; }
+        /// <summary>
+        /// 客户编码
+        /// </summary>
+        public string EnCode { get; set; }
+        /// <summary>
+        /// 用户名
+        /// </summary>
+        public string UserName { get; set; }
+        /// <summary>
+        /// 所属机构管理员ID
+        /// </summary>
+        public string CustomerAdminMainId { get; set; }
+        /// <summary>
+        /// 有效标志
+        /// </summary>
+        public int? EnabledMark { get; set; }
+        /// <summary>
+        /// 创建时间
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// 新增调用
+        /// </summary>
+        public void Create()
+        {
+            this.CustomerId = Guid.NewGuid().ToString();
+            this.CreateDate = DateTime.Now;
+            this.EnabledMark = this.EnabledMark ?? 1;
+        }
+        /// <summary>
+        /// 编辑调用
+        /// </summary>
+        public void Modify(string keyValue)
+        {
+            this.CustomerId = keyValue;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace TALBEREN.Application.ToolEntity
+{
+    public partial class ResValueEntity<T>
+    {
+        /// <summary>
+        /// 耗时（毫秒）
+        /// </summary>
+        public string Costtime { get; set; }
+    }
+}

@@ -1,0 +1,129 @@
+using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
+using Learun.Util;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using TALBEREN.Application.ToolEntity;
+using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
+using TALBEREN.Application.ToolWcfService.Common;
+
+namespace TALBEREN.Application.ToolWcfService
+{
+    /// <summary>
+    /// ConsumerService 用到的部分：构造、顾问列表、会员标签颜色与系统标签、敏感词、会员信息。
+    /// 第一版的这些成员在 ZJDateInfo.cs、Code_Web/ZJCommonInfo.cs、ZJCommonInfoService.cs、DataInterface/202012/ZJCommonInfo.cs，
+    /// 它们要整个 ERP 与皮肤体系才能编译，尚在构建之外；它们加入构建时删去本部分。
+    /// </summary>
+    public partial class ZJCommonInfo
+    {
+        /// <summary>静态数据缓存</summary>
+        public static Learun.Cache.Base.IStackCache redisCache;
+        /// <summary>静态数据缓存时长（分钟）</summary>
+        public static int StaticDataExpireTime = Config.GetValue("DataExpireTime").ToInt();
+        RequestHead<ClientEntity> client;
+
+        /// <summary>初始化</summary>
+        /// <param name="Client">用户身份认证信息</param>
+        public ZJCommonInfo(RequestHead<ClientEntity> Client = null)
+        {
+            if (Client != null)
+                client = Client;
+            if (redisCache == null)
+            {
+                redisCache = Learun.Cache.Factory.CacheFactory.StackCaChe();
+            }
+        }
+
+        /// <summary>初始化（以已取出的用户身份）</summary>
+        /// <param name="user">用户身份</param>
+        public ZJCommonInfo(ClientEntity user) : this(new RequestHead<ClientEntity> { Code = EnumCode.Success, Data = user })
+        {
+        }
+
+        /// <summary>
+        /// 门店顾问列表
+        /// </summary>
+        public List<ResCustomerClerkModel> GetResCustomerClerkList(ReqConsumerModel data = null, RequestHead<ClientEntity> Client = null)
+        {
+            if (Client != null) client = Client;
+            var user = TjCommon.GetUser(client);
+            return new ClientCustomerClerkBLL().GetWcfPageList(null, new { CustomerId = user.CustomerId }.ToJson()).ToList();
+        }
+
+        /// <summary>
+        /// 门店会员标签及颜色
+        /// </summary>
+        public List<NormalTag> GetConsumerTagColorList(ReqConsumerModel data = null, RequestHead<ClientEntity> Client = null)
+        {
+            if (Client != null) client = Client;
+            var user = TjCommon.GetUser(client);
+            var names = new ConsumerTagMainBLL().GetList(new { customerId = user.CustomerId, systemMark = 0 }.ToJson()).Select(t => t.TagMainName).ToList();
+            return ConvertMethod.GetConsumerTagColorList(names);
+        }
+
+        /// <summary>
+        /// 系统会员标签
+        /// </summary>
+        public List<ConsumerTagMainEntity> GetSysConsumerTagList()
+        {
+            return new ConsumerTagMainBLL().GetList(new { systemMark = 1 }.ToJson()).ToList();
+        }
+
+        /// <summary>
+        /// 敏感词检测：内容含 appSetting SensitiveWords（逗号分隔）中的词时不通过
+        /// </summary>
+        public ResValueEntity<bool> IsContains(ReqContains data, RequestHead<ClientEntity> Client = null)
+        {
+            var returnVal = new ResValueEntity<bool>().Create();
+            returnVal.Data = true;
+            var words = (Config.GetValue("SensitiveWords") ?? "").Split(',').Where(t => t.IsNotEmpty());
+            if (data.Context.IsNotEmpty() && words.Any(t => data.Context.Contains(t)))
+            {
+                returnVal.Data = false;
+                returnVal.Code = EnumCode.Fail;
+                returnVal.Msg = "您提交的内容包含敏感词，请修改后重新提交";
+            }
+            return returnVal;
+        }
+
+        /// <summary>
+        /// 会员信息：按微信唯一标识取会员，没有时建会员
+        /// </summary>
+        public ResEntity<ResConsumerMainModel> GetResConsumerMainModel(ReqConsumerModel data, RequestHead<ClientEntity> Client = null)
+        {
+            var res = new ResEntity<ResConsumerMainModel>().Create();
+            if (Client != null) client = Client;
+            if (data.UniqueId.IsEmpty())
+            {
+                res.Code = EnumCode.Fail;
+                res.Msg = "请先完成微信授权!";
+                return res;
+            }
+            var user = TjCommon.GetUser(client);
+            var bll = new ClientConsumerMainBLL();
+            var consumer = bll.GetEntityByQuery(new { OpenId = data.UniqueId, CustomerId = user.CustomerId }.ToJson());
+            if (consumer == null)
+            {
+                consumer = new ClientConsumerMainEntity { CustomerId = user.CustomerId, OpenId = data.UniqueId, NickName = "微信用户" };
+                bll.SaveEntity("", consumer);
+            }
+            var model = new ResConsumerMainModel();
+            consumer.Mapper(ref model);
+            res.Data = model;
+            res.Msg = "获取成功!";
+            return res;
+        }
+
+        /// <summary>
+        /// 账户信息（门店客户的钻石会员资料）
+        /// </summary>
+        public ResEntity<ResGetWinAccountPLUSInfo> GetAccountPLUSInfo(ReqAccountPLUSInfo data, RequestHead<ClientEntity> Client = null)
+        {
+            var res = new ResEntity<ResGetWinAccountPLUSInfo>().Create();
+            if (Client != null) client = Client;
+            var user = TjCommon.GetUser(client);
+            res.Data = new ResGetWinAccountPLUSInfo { CustomerId = user?.CustomerId, PlusMallLogo = Config.GetValue("PlusMallLogo") };
+            return res;
+        }
+    }
+}

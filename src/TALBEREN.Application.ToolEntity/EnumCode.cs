@@ -136,6 +136,21 @@ namespace Learun.Util
         /// <summary>
         /// 未授权
         /// </summary>
-        S1006 = 1006
+        S1006 = 1006,
+
+        /// <summary>
+        /// 密码错误
+        /// </summary>
+        PWDError = 2006,
+
+        /// <summary>
+        /// 服务端数据异常
+        /// </summary>
+        ServerDataException = GLOBALEXCEPTION,
+
+        /// <summary>
+        /// 手机号未验证
+        /// </summary>
+        PhoneNotVerify = 2007
     }
 }

@@ -35,4 +35,18 @@ namespace TALBEREN.Application.ToolEntity
             return this;
         }
     }
+
+    public partial class ResValueEntity<T>
+    {
+        /// <summary>
+        /// 异常结果：记录日志，返回业务参数异常
+        /// </summary>
+        public ResValueEntity<T> Error(Exception ex, string methodName)
+        {
+            Code = EnumCode.Error业务参数异常;
+            Msg = ex.Message;
+            Utils.WriteLog("WARN", methodName, ex.Message);
+            return this;
+        }
+    }
 }

@@ -34,6 +34,10 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public int? PlusMark { get; set; }
         /// <summary>
+        /// 证书组ID
+        /// </summary>
+        public string PlusCertificateId { get; set; }
+        /// <summary>
         /// 商城标志
         /// </summary>
         public string PlusMallLogo { get; set; }

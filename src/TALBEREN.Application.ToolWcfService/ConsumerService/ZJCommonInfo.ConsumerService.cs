@@ -115,14 +115,31 @@ namespace TALBEREN.Application.ToolWcfService
         }
 
         /// <summary>
-        /// 账户信息（门店客户的钻石会员资料）
+        /// 账户信息（门店客户的钻石会员资料）：按 CustomerId/UserId/EnCode，缺省为当前登录的客户
         /// </summary>
         public ResEntity<ResGetWinAccountPLUSInfo> GetAccountPLUSInfo(ReqAccountPLUSInfo data, RequestHead<ClientEntity> Client = null)
         {
             var res = new ResEntity<ResGetWinAccountPLUSInfo>().Create();
             if (Client != null) client = Client;
             var user = TjCommon.GetUser(client);
-            res.Data = new ResGetWinAccountPLUSInfo { CustomerId = user?.CustomerId, PlusMallLogo = Config.GetValue("PlusMallLogo") };
+            string customerId = data?.CustomerId ?? data?.UserId ?? user?.CustomerId;
+            var account = new TALBEREN.Application.ToolService.WisdomStoreWcfService.DataCenter().GetAccountInfo(customerId, data?.EnCode);
+            if (account == null)
+            {
+                res.Data = null;
+                res.Code = EnumCode.AccountNotExist;
+                res.Msg = "账号不存在！";
+                return res;
+            }
+            res.Data = new ResGetWinAccountPLUSInfo
+            {
+                CustomerId = account.CustomerId,
+                Encode = account.EnCode,
+                OnlineMark = user?.Token,
+                PlusMark = account.PlusMark,
+                PlusCertificateId = account.PlusCertificateId,
+                PlusMallLogo = account.PlusMallLogo
+            };
             return res;
         }
     }

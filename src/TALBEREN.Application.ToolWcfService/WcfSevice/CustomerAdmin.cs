@@ -911,7 +911,7 @@ namespace TALBEREN.Application.ToolWcfService
             {
                 var page = ConvertObject.ComparePage(data.Pagination);
 
-                customerAdminMainBLL.GetStatisticOrderList(data, page);
+                res.Data = customerAdminMainBLL.GetStatisticOrderList(data, page).ToList();
 
             }
             catch (Exception ex)
@@ -1453,7 +1453,7 @@ namespace TALBEREN.Application.ToolWcfService
             {
                 var page = ConvertObject.ComparePage(data.Pagination);
 
-                new ClientCustomerAdminMainBLL().GetStatisticConsumerList(data, page);
+                res.Data = new ClientCustomerAdminMainBLL().GetStatisticConsumerList(data, page).ToList();
             }
             catch (Exception ex)
             {

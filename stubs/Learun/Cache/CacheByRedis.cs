@@ -11,7 +11,7 @@ namespace Learun.Cache.Redis
     /// <summary>
     /// 缓存操作（进程内，按库保存 Json 文本与到期时间）
     /// </summary>
-    public class CacheByRedis : ICache, IStackCache
+    public partial class CacheByRedis : ICache, IStackCache
     {
         /// <summary>
         /// 一条缓存：Json 文本与到期时间（null 为不过期）

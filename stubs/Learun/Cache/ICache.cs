@@ -6,7 +6,7 @@ namespace Learun.Cache.Base
     /// <summary>
     /// 定义缓存接口
     /// </summary>
-    public interface ICache
+    public partial interface ICache
     {
         /// <summary>
         /// 读取缓存，不存在或已过期时为 default(T)

@@ -1,3 +1,7 @@
+using Learun.Util;
+using System.Collections.Generic;
+using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
+
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
@@ -13,5 +17,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 保存管理员账号（主键为空新增）
         /// </summary>
         void SaveEntity(string keyValue, CustomerAdminMainEntity entity);
+        /// <summary>
+        /// 管理员下各门店的商城订单统计
+        /// </summary>
+        IEnumerable<ResCustomerModel> GetStatisticOrderList(ReqPlusOrderList data, Pagination pagination);
     }
 }

@@ -29,6 +29,34 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public string CustomerAdminMainId { get; set; }
         /// <summary>
+        /// 姓名
+        /// </summary>
+        public string RealName { get; set; }
+        /// <summary>
+        /// 手机号
+        /// </summary>
+        public string Mobile { get; set; }
+        /// <summary>
+        /// 是否授权普通会员购买 1=是，2=否
+        /// </summary>
+        public int? PlusMark { get; set; }
+        /// <summary>
+        /// 证书组ID
+        /// </summary>
+        public string PlusCertificateId { get; set; }
+        /// <summary>
+        /// 商城标志
+        /// </summary>
+        public string PlusMallLogo { get; set; }
+        /// <summary>
+        /// 修改人ID
+        /// </summary>
+        public string ModifyUserId { get; set; }
+        /// <summary>
+        /// 修改人
+        /// </summary>
+        public string ModifyUserName { get; set; }
+        /// <summary>
         /// 有效标志
         /// </summary>
         public int? EnabledMark { get; set; }

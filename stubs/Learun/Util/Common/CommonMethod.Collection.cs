@@ -7,9 +7,9 @@ namespace Learun.Util.Common
     public static partial class CommonMethod
     {
         /// <summary>
-        /// 对象映射：把源对象的同名属性值复制到目标对象
+        /// 对象映射：把源对象的同名属性值复制到目标对象（类型参数先目标后源，如 Mapper&lt;目标, 源&gt;(源, ref 目标)）
         /// </summary>
-        public static void Mapper<TSource, TTarget>(TSource source, ref TTarget target)
+        public static void Mapper<TTarget, TSource>(TSource source, ref TTarget target)
         {
             Extensions.Mapper(source, ref target);
         }

@@ -19,7 +19,7 @@ namespace Learun.Util
         {
             using (var des = new DESCryptoServiceProvider())
             {
-                byte[] input = Encoding.Default.GetBytes(text ?? "");
+                byte[] input = Encoding.UTF8.GetBytes(text ?? "");
                 byte[] key = Encoding.ASCII.GetBytes(Md5Helper.Encrypt(sKey ?? "", 32).ToUpper().Substring(0, 8));
                 des.Key = key;
                 des.IV = key;

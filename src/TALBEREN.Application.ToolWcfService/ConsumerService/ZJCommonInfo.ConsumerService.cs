@@ -115,15 +115,16 @@ namespace TALBEREN.Application.ToolWcfService
         }
 
         /// <summary>
-        /// 账户信息（门店客户的钻石会员资料）：按 CustomerId/UserId/EnCode，缺省为当前登录的客户
+        /// 账户信息（门店客户的钻石会员资料）：按 CustomerId/UserId、EnCode，都没有时为当前登录的客户
         /// </summary>
         public ResEntity<ResGetWinAccountPLUSInfo> GetAccountPLUSInfo(ReqAccountPLUSInfo data, RequestHead<ClientEntity> Client = null)
         {
             var res = new ResEntity<ResGetWinAccountPLUSInfo>().Create();
             if (Client != null) client = Client;
             var user = TjCommon.GetUser(client);
-            string customerId = data?.CustomerId ?? data?.UserId ?? user?.CustomerId;
-            var account = new TALBEREN.Application.ToolService.WisdomStoreWcfService.DataCenter().GetAccountInfo(customerId, data?.EnCode);
+            string customerId = data?.CustomerId ?? data?.UserId;
+            var dataCenter = new TALBEREN.Application.ToolService.WisdomStoreWcfService.DataCenter();
+            var account = customerId.IsEmpty() && (data?.EnCode).IsEmpty() ? dataCenter.GetAccountInfo(user?.CustomerId, null) : dataCenter.GetAccountInfo(customerId, data?.EnCode);
             if (account == null)
             {
                 res.Data = null;

@@ -281,7 +281,7 @@ namespace TALBEREN.Application.ToolWcfService
                 }
                 //OperationType 1 重置密码
                 int OperationType = data.OperationType.ToInt();
-                if ((data.OriginalPassword.IsEmpty() || data.NewPassword.IsEmpty()) && OperationType.IsEmpty() || (OperationType == 1 && data.NewPassword.IsEmpty()))
+                if ((data.OriginalPassword.IsEmpty() || data.NewPassword.IsEmpty()) && OperationType == 0 || (OperationType == 1 && data.NewPassword.IsEmpty()))
                 {
                     res.Code = EnumCode.Fail;
                     res.Msg = "密码不能为空！";
@@ -301,7 +301,7 @@ namespace TALBEREN.Application.ToolWcfService
                     res.Msg = "账号不存在！";
                     return res;
                 }
-                if (OperationType.IsEmpty())
+                if (OperationType == 0)
                 {
                     var oldPWDDES = DESEncrypt.Encrypt(data?.OriginalPassword, centityByQuery?.PassKey + Config.GetValue("AppKey"));
                     if (centityByQuery.LoginPassword.ToUpper() != oldPWDDES.ToUpper())

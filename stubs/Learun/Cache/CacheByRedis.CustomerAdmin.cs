@@ -9,17 +9,17 @@ namespace Learun.Cache.Redis
         /// <summary>
         /// 写入指定主机的缓存
         /// </summary>
-        public void HostWrite<T>(string hostName, string cacheKey, T value, TimeSpan timeSpan, long dbId = 0, bool isJson = false)
+        public void HostWrite<T>(string hostName, string cacheKey, T value, TimeSpan timeSpan, int retryTimes = 0, bool isAsync = false)
         {
-            Write(hostName + ":" + cacheKey, value, timeSpan, dbId);
+            Write(hostName + ":" + cacheKey, value, timeSpan);
         }
 
         /// <summary>
         /// 读取指定主机的缓存
         /// </summary>
-        public T HostRead<T>(string hostName, string cacheKey, long dbId = 0)
+        public T HostRead<T>(string hostName, string cacheKey)
         {
-            return Read<T>(hostName + ":" + cacheKey, dbId);
+            return Read<T>(hostName + ":" + cacheKey);
         }
     }
 }

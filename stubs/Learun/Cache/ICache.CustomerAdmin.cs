@@ -6,13 +6,13 @@ namespace Learun.Cache.Base
     public partial interface ICache
     {
         /// <summary>
-        /// 写入指定主机（Web.config 中的 Redis 主机名）的缓存
+        /// 写入指定主机（Web.config 中的 Redis 主机名）的缓存（写入重试次数与是否异步只对 Redis 服务器有意义）
         /// </summary>
-        void HostWrite<T>(string hostName, string cacheKey, T value, TimeSpan timeSpan, long dbId = 0, bool isJson = false);
+        void HostWrite<T>(string hostName, string cacheKey, T value, TimeSpan timeSpan, int retryTimes = 0, bool isAsync = false);
 
         /// <summary>
         /// 读取指定主机的缓存
         /// </summary>
-        T HostRead<T>(string hostName, string cacheKey, long dbId = 0);
+        T HostRead<T>(string hostName, string cacheKey);
     }
 }

@@ -8,17 +8,20 @@ namespace TALBEREN.Application.ToolWcfService.Tests
 {
     /// <summary>
     /// The ConsumerService's operations (members, clerks, addresses, tags, coupons, feedback), through the running program.
-    /// The store S1 is the logged-in admin's own store; clerk K1 (wx-clerk) looks after member C1 (wx-c1).
+    /// The store is the logged-in admin's own store; clerk K1 (wx-clerk) looks after member C1 (wx-c1).
     /// </summary>
     public class ConsumerServiceTests : IClassFixture<RunningProgram>
     {
         private readonly RunningProgram program;
         private readonly string token;
+        private readonly string store;
 
         public ConsumerServiceTests(RunningProgram program)
         {
             this.program = program;
-            token = (string)program.AdminLogIn()["Token"];
+            var login = program.AdminLogIn();
+            token = (string)login["Token"];
+            store = (string)login["CustomerId"];
             Clerk("K1", "wx-clerk", "E1", "王顾问", "ShowConsumerPhoneMark");
             Member("C1", "wx-c1", "张三", "13800000001", "K1");
             Member("C2", "wx-c2", "李四", "13900000002", null);
@@ -26,15 +29,15 @@ namespace TALBEREN.Application.ToolWcfService.Tests
 
         private void Clerk(string id, string wechatId, string enCode, string name, string attributes = null)
         {
-            program.Row("TJ_WisdomStore_CustomerClerk", new { CustomerClerkId = id, CustomerId = "S1", WechatId = wechatId, EnCode = enCode, RealName = name, NickName = name, Attributes = attributes, EnabledMark = 1, CreateDate = DateTime.Now });
+            program.Row("TJ_WisdomStore_CustomerClerk", new { CustomerClerkId = id, CustomerId = store, WechatId = wechatId, EnCode = enCode, RealName = name, NickName = name, Attributes = attributes, EnabledMark = 1, CreateDate = DateTime.Now });
         }
 
         private void Member(string id, string openId, string name, string mobile, string clerkId)
         {
-            program.Row("TJ_WisdomStore_ConsumerMain", new { ConsumerMainId = id, CustomerId = "S1", OpenId = openId, RealName = name, Mobile = mobile, ConsumerIntId = 0, ConsumerCode = "C-" + id, CreateDate = DateTime.Now });
+            program.Row("TJ_WisdomStore_ConsumerMain", new { ConsumerMainId = id, CustomerId = store, OpenId = openId, RealName = name, Mobile = mobile, ConsumerIntId = 0, ConsumerCode = "C-" + id, CreateDate = DateTime.Now });
             if (clerkId != null)
             {
-                program.Row("TJ_WisdomStore_CustomerClerkConsumerLink", new { CustomerClerkConsumerLinkId = "L-" + id, CustomerId = "S1", CustomerClerkId = clerkId, ConsumerId = id, OriginalId = clerkId });
+                program.Row("TJ_WisdomStore_CustomerClerkConsumerLink", new { CustomerClerkConsumerLinkId = "L-" + id, CustomerId = store, CustomerClerkId = clerkId, ConsumerId = id, OriginalId = clerkId });
             }
         }
 
@@ -216,7 +219,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         #region 优惠券
         private void CouponConfig(string id, string conditionValue)
         {
-            program.Row("TJ_WisdomStore_CouponConfig", new { CouponConfigId = id, CustomerId = "S1", ConditionValue = conditionValue, DiscountType = 2, Amount = 50m, ConditionMinAmount = 500m, DateMark = 2, ValidDay = 30, EnabledMark = 1 });
+            program.Row("TJ_WisdomStore_CouponConfig", new { CouponConfigId = id, CustomerId = store, ConditionValue = conditionValue, DiscountType = 2, Amount = 50m, ConditionMinAmount = 500m, DateMark = 2, ValidDay = 30, EnabledMark = 1 });
         }
 
         [Fact]
@@ -283,7 +286,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         [Fact]
         public void ExtensionRegistrationAnswersTheStoresShareFiles()
         {
-            program.Row("TJ_WisdomStore_CustomerMain", new { CustomerId = "S1", EnCode = "S0001", UserName = "一号店", CustomerAdminMainId = "A1", EnabledMark = 1 });
+            program.Row("TJ_WisdomStore_ClientCustomerMain", new { CustomerId = store, EnCode = "S0001", UserName = "一号店", CustomerAdminMainId = "A1", EnabledMark = 1 });
             program.Row("TJ_WisdomStore_APPShareFile", new { APPShareFileId = "F1", CategoryId = "APPReg", Title = "邀请有礼", ShareDescription = "注册", FileUrl = "http://127.0.0.1/f1.jpg", FileCoordinateJson = "{\"X\":10,\"Y\":20,\"P\":30}", SortCode = 1, EnabledMark = 1 });
             var file = Post("FXExtensionReg", new { CategoryId = "APPReg", Count = 5 })["Data"].Single();
             Assert.Equal("邀请有礼", (string)file["Title"]);

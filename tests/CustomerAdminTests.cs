@@ -31,7 +31,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
 
         private void Store(string id, string enCode, string name, string adminId = "A1")
         {
-            program.Row("TJ_WisdomStore_CustomerMain", new { CustomerId = id, EnCode = enCode, UserName = name, CustomerAdminMainId = adminId, EnabledMark = 1, CreateDate = DateTime.Now });
+            program.Row("TJ_WisdomStore_ClientCustomerMain", new { CustomerId = id, EnCode = enCode, UserName = name, CustomerAdminMainId = adminId, EnabledMark = 1, CreateDate = DateTime.Now });
         }
 
         /// <summary>

@@ -1,39 +1,36 @@
-// Stand-in for Learun.Util (Learun framework): DESEncrypt, Learun's DES encryption (key: the first 8 characters of the
-// key's MD5; output: upper-case hex).
+// Stand-in for Learun.Util (Learun framework): DESEncrypt, DES encryption of a text with a key, as hex.
 using System.Security.Cryptography;
 using System.Text;
 
 namespace Learun.Util
 {
     /// <summary>
-    /// DES 加密
+    /// DES加密
     /// </summary>
-    public class DESEncrypt
+    public static partial class DESEncrypt
     {
         /// <summary>
-        /// 加密
+        /// 加密数据：密钥取 MD5(key) 的前8位，结果为大写十六进制
         /// </summary>
-        /// <param name="text">明文</param>
+        /// <param name="Text">明文</param>
         /// <param name="sKey">密钥</param>
-        public static string Encrypt(string text, string sKey)
+        public static string Encrypt(string Text, string sKey)
         {
-            using (var des = new DESCryptoServiceProvider())
+            using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
             {
-                byte[] input = Encoding.UTF8.GetBytes(text ?? "");
+                byte[] inputByteArray = Encoding.UTF8.GetBytes(Text ?? "");
                 byte[] key = Encoding.ASCII.GetBytes(Md5Helper.Encrypt(sKey ?? "", 32).ToUpper().Substring(0, 8));
                 des.Key = key;
                 des.IV = key;
-                using (var ms = new System.IO.MemoryStream())
-                using (var cs = new CryptoStream(ms, des.CreateEncryptor(), CryptoStreamMode.Write))
+                using (ICryptoTransform encryptor = des.CreateEncryptor())
                 {
-                    cs.Write(input, 0, input.Length);
-                    cs.FlushFinalBlock();
-                    var sb = new StringBuilder();
-                    foreach (byte b in ms.ToArray())
+                    byte[] result = encryptor.TransformFinalBlock(inputByteArray, 0, inputByteArray.Length);
+                    StringBuilder ret = new StringBuilder();
+                    foreach (byte b in result)
                     {
-                        sb.AppendFormat("{0:X2}", b);
+                        ret.AppendFormat("{0:X2}", b);
                     }
-                    return sb.ToString();
+                    return ret.ToString();
                 }
             }
         }

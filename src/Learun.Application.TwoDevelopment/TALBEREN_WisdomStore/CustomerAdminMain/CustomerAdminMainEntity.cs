@@ -41,6 +41,10 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public string Mobile { get; set; }
         /// <summary>
+        /// 用户名
+        /// </summary>
+        public string UserName { get; set; }
+        /// <summary>
         /// 有效标志
         /// </summary>
         public int? EnabledMark { get; set; }

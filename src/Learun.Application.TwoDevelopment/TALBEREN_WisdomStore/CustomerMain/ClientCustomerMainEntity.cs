@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 门店客户账号
     /// </summary>
-    [Table("TJ_WisdomStore_CustomerMain")]
+    [Table("TJ_WisdomStore_ClientCustomerMain")]
     public partial class ClientCustomerMainEntity
     {
         /// <summary>

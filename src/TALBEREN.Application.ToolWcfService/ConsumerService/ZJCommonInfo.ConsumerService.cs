@@ -6,6 +6,7 @@ using System.Linq;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
+using ZBS.Aliyun;
 
 namespace TALBEREN.Application.ToolWcfService
 {
@@ -70,18 +71,42 @@ namespace TALBEREN.Application.ToolWcfService
         }
 
         /// <summary>
-        /// 敏感词检测：内容含 appSetting SensitiveWords（逗号分隔）中的词时不通过
+        ///  敏感词检测（第一版 DataInterface/202012/ZJCommonInfo.cs）
         /// </summary>
+        /// <param name="data"></param>
+        /// <param name="Client"></param>
+        /// <returns></returns>
         public ResValueEntity<bool> IsContains(ReqContains data, RequestHead<ClientEntity> Client = null)
         {
             var returnVal = new ResValueEntity<bool>().Create();
-            returnVal.Data = true;
-            var words = (Config.GetValue("SensitiveWords") ?? "").Split(',').Where(t => t.IsNotEmpty());
-            if (data.Context.IsNotEmpty() && words.Any(t => data.Context.Contains(t)))
+            if (Client != null)
             {
-                returnVal.Data = false;
-                returnVal.Code = EnumCode.Fail;
-                returnVal.Msg = "您提交的内容包含敏感词，请修改后重新提交";
+                client = Client;
+            }
+            returnVal.Data = false;
+            try
+            {
+                if (data.Context.IsEmpty())
+                {
+                    returnVal.Code = EnumCode.成功;
+                    returnVal.Data = true;
+                    return returnVal;
+                }
+
+                bool b = AliyunApi.IsContains(data.Context);
+                if (!b)
+                {
+                    returnVal.Code = EnumCode.失败;
+                    returnVal.Msg = "您提交的内容包含敏感词，请修改后重新提交";
+                }
+                else
+                {
+                    returnVal.Data = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                returnVal.Error(new Exception(ex.Message + ";ErrData:" + data.ToJson()), System.Reflection.MethodBase.GetCurrentMethod().Name);
             }
             return returnVal;
         }

@@ -13,7 +13,6 @@ namespace TALBEREN.Application.ToolWcfService
         [OperationContract]
         void DoWork();
 
-
         /// <summary>
         /// 登录
         /// 顾问账号端登陆接口
@@ -34,9 +33,14 @@ namespace TALBEREN.Application.ToolWcfService
         [Description("钻石会员验证接口")]
         ResEntity<ResVerificationInfo> ZjPlusLogin(ReqAccountPLUSInfo data);
 
+        /// <summary>
+        /// 修改密码（OperationType=1 时重置密码）
+        /// </summary>
+        /// <param name="data"></param>
+        /// <returns></returns>
         [OperationContract]
         [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
-        [Description("")]
+        [Description("修改密码")]
         ResEntity EditPassword(ReqEditPasswordModel data);
 
         /// <summary>
@@ -240,4 +244,3 @@ namespace TALBEREN.Application.ToolWcfService
         ResEntity<ResConsumerMainModel> GetResConsumerMainModel(ReqConsumerModel data);
     }
 }
-

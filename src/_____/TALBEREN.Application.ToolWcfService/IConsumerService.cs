@@ -13,7 +13,6 @@ namespace TALBEREN.Application.ToolWcfService
         [OperationContract]
         void DoWork();
 
-
         /// <summary>
         /// 普通-返回会员收货地址列表数据
         /// </summary>
@@ -332,4 +331,3 @@ namespace TALBEREN.Application.ToolWcfService
         ResEntity FollowFeedbackModel(ReqFeedbackFollowModel data);
     }
 }
-

@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {

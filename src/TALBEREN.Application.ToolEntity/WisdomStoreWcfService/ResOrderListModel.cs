@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {

@@ -1,6 +1,5 @@
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using TALBEREN.Application.ToolEntity;

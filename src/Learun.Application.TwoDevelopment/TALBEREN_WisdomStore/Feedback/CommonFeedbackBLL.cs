@@ -1,6 +1,5 @@
 using Learun.DataBase.Repository;
 using Learun.Util;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;

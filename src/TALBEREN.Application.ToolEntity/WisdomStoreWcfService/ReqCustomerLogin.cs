@@ -1,30 +1,38 @@
 using System;
 using System.Collections.Generic;
-using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// 登录
+    /// 商家用户登陆参数
     /// </summary>
-    public partial class ReqCustomerLogin
+    public class ReqCustomerLogin
     {
         /// <summary>
-        /// 登录名
+        /// 登录账号
         /// </summary>
         public string LoginName { get; set; }
+
         /// <summary>
         /// 登录密码
         /// </summary>
         public string LoginPassword { get; set; }
+
+        /// <summary>
+        /// 登录设备
+        /// </summary>
+        public ReqDevice ReqDevice { get; set; }
+
         /// <summary>
         /// 客户ID
         /// </summary>
         public string CustomerId { get; set; }
+
         /// <summary>
         /// 管理员ID
         /// </summary>
         public string CustomerAdminMainId { get; set; }
+
         /// <summary>
         /// 账号类型
         /// </summary>

@@ -292,6 +292,12 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("邀请有礼", (string)file["Title"]);
             Assert.Equal(20, (int)file["FileParameter"]["Y"]);
             Assert.Contains("/S0001/", (string)file["RegUrl"]);
+            // The operation makes its scratch folder by a Windows path beside the site (on Linux one name with backslashes).
+            string scratch = RunningProgram.Site + @"\WisdomStore\RegShareImg\";
+            if (System.IO.Directory.Exists(scratch))
+            {
+                System.IO.Directory.Delete(scratch);
+            }
         }
         #endregion
 

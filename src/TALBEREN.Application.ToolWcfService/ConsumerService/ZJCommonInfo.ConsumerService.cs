@@ -35,12 +35,6 @@ namespace TALBEREN.Application.ToolWcfService
             }
         }
 
-        /// <summary>初始化（以已取出的用户身份）</summary>
-        /// <param name="user">用户身份</param>
-        public ZJCommonInfo(ClientEntity user) : this(new RequestHead<ClientEntity> { Code = EnumCode.Success, Data = user })
-        {
-        }
-
         /// <summary>
         /// 门店顾问列表
         /// </summary>

@@ -199,7 +199,7 @@ namespace TALBEREN.Application.ToolWcfService
                     return res;
                 }
                 //敏感词汇
-                ResValueEntity<bool> containsRes = new ZJCommonInfo(client).IsContains(new ReqContains()
+                ResValueEntity<bool> containsRes = new ZJCommonInfo(this.client).IsContains(new ReqContains()
                 {
                     Context = data.ToJsonIgnoreNull(),
                 }, null);
@@ -319,7 +319,7 @@ namespace TALBEREN.Application.ToolWcfService
                         return res;
                     }
                     //敏感词汇
-                    ResValueEntity<bool> containsRes = new ZJCommonInfo(client).IsContains(new ReqContains()
+                    ResValueEntity<bool> containsRes = new ZJCommonInfo(this.client).IsContains(new ReqContains()
                     {
                         Context = data.ToJsonIgnoreNull(),
                     }, null);

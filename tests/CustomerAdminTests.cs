@@ -60,11 +60,13 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
-        public void DiamondMemberCheckCachesTheStoresAccount()
+        public void DiamondMemberCheckAnswersTheLoggedInAccountFromTheErp()
         {
-            var res = Post("ZjPlusLogin", new { EnCode = "S0002" });
-            Assert.Equal("S2", (string)res["Data"]["CustomerId"]);
-            Assert.Equal("S0002", (string)res["Data"]["EnCode"]);
+            program.Row("ZBS_Common_AccountPLUSInfo", new { CustomerId = "S1", Encode = "S0001", LicenseCheckMark = 2, PlusTestMark = 1, PlusMark = 2 });
+            var res = Post("ZjPlusLogin", new { EnCode = "S0001" })["Data"];
+            Assert.Equal("S1", (string)res["CustomerId"]);
+            Assert.Equal("S0001", (string)res["EnCode"]);
+            Assert.Equal(2, (int)res["PlusMark"]);
             Assert.Equal("用户ID或者编码不能全为空。", (string)Post("ZjPlusLogin", new { })["Msg"]);
         }
 

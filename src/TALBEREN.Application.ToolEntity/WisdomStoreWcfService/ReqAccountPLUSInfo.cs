@@ -21,5 +21,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 用户ID
         /// </summary>
         public string UserId { get; set; }
+        /// <summary>
+        /// 小程序AppId
+        /// </summary>
+        public string WxAppID { get; set; }
     }
 }

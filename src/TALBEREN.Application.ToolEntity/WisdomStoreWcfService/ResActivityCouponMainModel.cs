@@ -29,5 +29,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 会员标签条件
         /// </summary>
         public List<ConsumerTagModel> ConsumerTagList { get; set; }
+        /// <summary>
+        /// 优惠券名称
+        /// </summary>
+        public string CouponName { get; set; }
     }
 }

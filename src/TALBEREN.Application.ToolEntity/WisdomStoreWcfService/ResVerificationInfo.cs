@@ -1,64 +1,110 @@
 using System;
 using System.Collections.Generic;
-using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// 钻石会员验证结果
+    /// 企业账号登陆结果（写入Token缓存）
     /// </summary>
-    public partial class ResVerificationInfo
+    public class ResVerificationInfo
     {
         /// <summary>
-        /// 用户ID
+        /// Token
         /// </summary>
-        public string UserId { get; set; }
+        public string Token { get; set; }
+
         /// <summary>
-        /// 用户名
+        /// 过期时间（秒）
         /// </summary>
-        public string UserName { get; set; }
+        public int ExpireTime { get; set; }
+
+        /// <summary>
+        /// 失效时间
+        /// </summary>
+        public DateTime FailTime { get; set; }
+
+        /// <summary>
+        /// 编码
+        /// </summary>
+        public string EnCode { get; set; }
+
         /// <summary>
         /// 客户ID
         /// </summary>
         public string CustomerId { get; set; }
-        /// <summary>
-        /// 客户编码
-        /// </summary>
-        public string EnCode { get; set; }
+
         /// <summary>
         /// 客户编码
         /// </summary>
         public string CustomerEnCode { get; set; }
+
         /// <summary>
-        /// 登录标识
+        /// 名称
+        /// </summary>
+        public string UserName { get; set; }
+
+        /// <summary>
+        /// 用户ID
+        /// </summary>
+        public string UserId { get; set; }
+
+        /// <summary>
+        /// 在线标识
         /// </summary>
         public string OnlineMark { get; set; }
+
         /// <summary>
-        /// 是否验证授权库存 1=是，2=否
+        /// 授权审核标识
         /// </summary>
         public int? LicenseCheckMark { get; set; }
+
         /// <summary>
-        /// 是否试验钻石 1=正常，2=试验
+        /// 试用标识
         /// </summary>
         public int? PlusTestMark { get; set; }
+
         /// <summary>
-        /// 是否授权普通会员购买 1=是，2=否
+        /// 企业版标识
         /// </summary>
         public int? PlusMark { get; set; }
+
         /// <summary>
-        /// 令牌
+        /// 是否管理员账户
         /// </summary>
-        public string Token { get; set; }
+        public bool IsCustomerAdmin { get; set; }
+
         /// <summary>
-        /// 有效期（秒）
+        /// 省
         /// </summary>
-        public int? ExpireTime { get; set; }
+        public string Province { get; set; }
+
         /// <summary>
-        /// 失效时间
+        /// 市
         /// </summary>
-        public DateTime? FailTime { get; set; }
+        public string City { get; set; }
+
         /// <summary>
-        /// 测试签名
+        /// 区
+        /// </summary>
+        public string County { get; set; }
+
+        /// <summary>
+        /// 地址
+        /// </summary>
+        public string Address { get; set; }
+
+        /// <summary>
+        /// 联系人
+        /// </summary>
+        public string Contact { get; set; }
+
+        /// <summary>
+        /// 手机号
+        /// </summary>
+        public string Mobile { get; set; }
+
+        /// <summary>
+        /// 首页签名
         /// </summary>
         public string TempSign { get; set; }
     }

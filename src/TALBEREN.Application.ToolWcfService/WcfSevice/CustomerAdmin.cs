@@ -195,7 +195,7 @@ namespace TALBEREN.Application.ToolWcfService
                         resVerificationInfo.LicenseCheckMark = 2;// 是否验证授权库存 1=是，2=否
                         resVerificationInfo.PlusTestMark = 1;//是否试验钻石 1=正常，2=试验
                         resVerificationInfo.PlusMark = 2;// 是否授权普通会员购买 1=是，2=否
-                        resVerificationInfo.FailTime = DateTime.Now.AddSeconds(resVerificationInfo.ExpireTime ?? 0);
+                        resVerificationInfo.FailTime = DateTime.Now.AddSeconds(resVerificationInfo.ExpireTime);
                     }
                     else
                     {
@@ -218,7 +218,7 @@ namespace TALBEREN.Application.ToolWcfService
                         resVerificationInfo.LicenseCheckMark = zjinfo.Data.LicenseCheckMark;// 是否验证授权库存 1=是，2=否
                         resVerificationInfo.PlusTestMark = zjinfo.Data.PlusTestMark;//是否试验钻石 1=正常，2=试验
                         resVerificationInfo.PlusMark = zjinfo.Data.PlusMark;// 是否授权普通会员购买 1=是，2=否
-                        resVerificationInfo.FailTime = DateTime.Now.AddSeconds(resVerificationInfo.ExpireTime ?? 0);
+                        resVerificationInfo.FailTime = DateTime.Now.AddSeconds(resVerificationInfo.ExpireTime);
                     }
                     var token = WCFInterface.CreateToken();
                     var tokenKey = WCFInterface.CacheTokenName(resVerificationInfo.EnCode, MethodBase.GetCurrentMethod().Name);
@@ -408,7 +408,7 @@ namespace TALBEREN.Application.ToolWcfService
                 }
 
                 var isContains = new ZJCommonInfo(client).IsContains(new ReqContains() { Context = data.ToJsonIgnoreNull() });
-                if (!isContains.Data && isContains.Code != EnumCode.Success)
+                if (!isContains.Data.ToBool() && isContains.Code != EnumCode.Success)
                 {
                     res.Code = EnumCode.Fail;
                     res.Msg = isContains.Msg;

@@ -1,6 +1,6 @@
-// Stand-in for ZBS.Aliyun (Aliyun content moderation): AliyunApi.IsContains checks a text against the
-// sensitive words listed in Web.config (appSettings "SensitiveWords", comma separated).
-using System.Configuration;
+// Stand-in for ZBS.Aliyun (the company's Aliyun library): AliyunApi, the text moderation call. No text leaves the
+// machine: a text is refused when it holds one of the words listed in the SensitiveWords setting (comma separated).
+using Learun.Util;
 using System.Linq;
 
 namespace ZBS.Aliyun
@@ -11,14 +11,18 @@ namespace ZBS.Aliyun
     public static class AliyunApi
     {
         /// <summary>
-        /// 内容检测：不含敏感词时为 true
+        /// 文本内容检测
         /// </summary>
-        public static bool IsContains(string text)
+        /// <param name="context">检测内容</param>
+        /// <returns>true 内容正常，false 含敏感词</returns>
+        public static bool IsContains(string context)
         {
-            if (string.IsNullOrEmpty(text))
+            if (context.IsEmpty())
+            {
                 return true;
-            string words = ConfigurationManager.AppSettings["SensitiveWords"] ?? "";
-            return !words.Split(',').Where(t => t.Trim().Length > 0).Any(t => text.Contains(t.Trim()));
+            }
+            string words = Config.GetValue("SensitiveWords") ?? "";
+            return !words.Split(',').Select(t => t.Trim()).Where(t => t.Length > 0).Any(t => context.Contains(t));
         }
     }
 }

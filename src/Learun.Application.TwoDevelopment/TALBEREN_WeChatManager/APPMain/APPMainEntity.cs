@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WeChatManager
     /// <summary>
     /// 门店小程序
     /// </summary>
-    [Table("TJ_WeChatManager_APPMain")]
+    [Table("TJ_WeChat_APPMain")]
     public partial class APPMainEntity
     {
         /// <summary>
@@ -40,6 +40,18 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WeChatManager
         /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// 分类（1收银机小程序）
+        /// </summary>
+        public int? CategoryId { get; set; }
+        /// <summary>
+        /// 微信来源
+        /// </summary>
+        public int? WeChatSource { get; set; }
+        /// <summary>
+        /// 启用标志
+        /// </summary>
+        public int? Enable { get; set; }
         /// <summary>
         /// 新增调用
         /// </summary>

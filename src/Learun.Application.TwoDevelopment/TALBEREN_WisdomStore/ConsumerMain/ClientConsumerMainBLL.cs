@@ -17,7 +17,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 按条件查询会员（consumerMainId、uniqueId/openId、customerId、mobile）
+        /// 按条件查询会员（consumerMainId、uniqueId/openId、unionId、customerId、mobile）
         /// </summary>
         public IEnumerable<ClientConsumerMainEntity> GetList(string queryJson)
         {
@@ -27,6 +27,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             if (consumerMainId != null) list = list.Where(t => t.ConsumerMainId == consumerMainId);
             string openId = q.Get("uniqueId") ?? q.Get("openId");
             if (openId != null) list = list.Where(t => t.OpenId == openId);
+            string unionId = q.Get("unionId");
+            if (unionId != null) list = list.Where(t => t.UnionId == unionId);
             string customerId = q.Get("customerId");
             if (customerId != null) list = list.Where(t => t.CustomerId == customerId);
             string mobile = q.Get("mobile");

@@ -77,6 +77,10 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public DateTime? ModifyDate { get; set; }
         /// <summary>
+        /// UnionId
+        /// </summary>
+        public string UnionId { get; set; }
+        /// <summary>
         /// 新增调用
         /// </summary>
         public void Create()

@@ -85,6 +85,10 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public DateTime? ModifyDate { get; set; }
         /// <summary>
+        /// 消费者ID
+        /// </summary>
+        public string ConsumerMainId { get; set; }
+        /// <summary>
         /// 新增调用
         /// </summary>
         public void Create()

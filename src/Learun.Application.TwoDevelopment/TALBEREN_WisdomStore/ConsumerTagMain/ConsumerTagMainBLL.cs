@@ -1,5 +1,6 @@
 using Learun.DataBase.Repository;
 using Learun.Util;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -222,11 +223,15 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 会员列表（juicerTags 为排除的标签）
+        /// 会员列表（juicerTags 为排除的标签）；UserId + CateIds 时为带这些品类标签的会员（OpenId）
         /// </summary>
         public IEnumerable<ResConsumerMainModel> GetConsumerNoTagPageList(string queryJson, Pagination pagination = null)
         {
             var q = new QueryParam(queryJson);
+            if (q.Get("CateIds") != null)
+            {
+                return GetConsumers(queryJson, "CateIds", 2, pagination);
+            }
             var juicerTags = q.GetList("juicerTags");
             if (juicerTags == null)
             {
@@ -238,11 +243,29 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 会员列表（juicerTags 为包含的标签）
+        /// 会员列表（juicerTags 为包含的标签）；UserId + TagIds 时为带这些商品标签的会员（OpenId）
         /// </summary>
         public IEnumerable<ResConsumerMainModel> GetConsumerMainPageList(string queryJson, Pagination pagination = null)
         {
+            if (new QueryParam(queryJson).Get("TagIds") != null)
+            {
+                return GetConsumers(queryJson, "TagIds", 1, pagination);
+            }
             return PageSort.Page(QueryConsumers(queryJson), pagination);
+        }
+
+        /// <summary>
+        /// 带所给商品标签（tagType 1）或品类标签（tagType 2）的会员（OpenId）：UserId 为门店客户
+        /// </summary>
+        private static IEnumerable<ResConsumerMainModel> GetConsumers(string queryJson, string idsField, int tagType, Pagination pagination)
+        {
+            JObject queryParam = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
+            string customerId = queryParam["UserId"]?.ToString();
+            List<string> ids = (queryParam[idsField]?.ToString() ?? "").Split(',').Where(t => t.IsNotEmpty()).Select(t => t.ToUpper()).ToList();
+            IRepository db = new RepositoryFactory().BaseRepository("WisdomStore");
+            var expression = LinqExtensions.True<ConsumerTagLinkEntity>().And(t => t.CustomerId == customerId && t.TagType == tagType && t.TagId != null && ids.Contains(t.TagId.ToUpper()));
+            var links = pagination == null ? db.FindList(expression) : db.FindList(expression, pagination);
+            return links.Select(t => t.OpenId).Distinct().Select(t => new ResConsumerMainModel { OpenId = t }).ToList();
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 门店客户账号：CustomerId、EnCode、EnabledMark、CustomerAdminMainId、SearchString（编码、用户名、姓名、手机号）
         /// </summary>
-        public IEnumerable<ClientCustomerMainEntity> GetList(string queryJson)
+        private IEnumerable<ClientCustomerMainEntity> GetAccounts(string queryJson)
         {
             var q = new QueryParam(queryJson);
             IEnumerable<ClientCustomerMainEntity> list = new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName).FindList<ClientCustomerMainEntity>();
@@ -49,7 +49,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             {
                 return new List<ResCustomerModel>();
             }
-            var list = GetList(queryJson).Select(t =>
+            var list = GetAccounts(queryJson).Select(t =>
             {
                 var model = new ResCustomerModel();
                 t.Mapper(ref model);

@@ -1,4 +1,4 @@
-// Stand-in for Learun.Util.Common (the company's common library): CommonMethod, members that CollectionService calls.
+// Stand-in for Learun.Util.Common (the company's common library): CommonMethod, the member that CollectionService calls.
 namespace Learun.Util.Common
 {
     /// <summary>
@@ -6,14 +6,6 @@ namespace Learun.Util.Common
     /// </summary>
     public static partial class CommonMethod
     {
-        /// <summary>
-        /// 对象映射：把源对象的同名属性值复制到目标对象（类型参数先目标后源，如 Mapper&lt;目标, 源&gt;(源, ref 目标)）
-        /// </summary>
-        public static void Mapper<TTarget, TSource>(TSource source, ref TTarget target)
-        {
-            Extensions.Mapper(source, ref target);
-        }
-
         /// <summary>
         /// 客户端应用编号转为采集数据的应用编号（21 微金 → 11，22 足金 → 12；其余不变）
         /// </summary>

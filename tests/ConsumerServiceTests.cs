@@ -8,20 +8,22 @@ namespace TALBEREN.Application.ToolWcfService.Tests
 {
     /// <summary>
     /// The ConsumerService's operations (members, clerks, addresses, tags, coupons, feedback), through the running program.
-    /// The store is the logged-in admin's own store; clerk K1 (wx-clerk) looks after member C1 (wx-c1).
+    /// The store is the logged-in store account's customer (Account's login); clerk K1 (wx-clerk) looks after member C1 (wx-c1).
     /// </summary>
     public class ConsumerServiceTests : IClassFixture<RunningProgram>
     {
         private readonly RunningProgram program;
         private readonly string token;
         private readonly string store;
+        private readonly string user;
 
         public ConsumerServiceTests(RunningProgram program)
         {
             this.program = program;
-            var login = program.AdminLogIn();
+            var login = program.LogIn();
             token = (string)login["Token"];
             store = (string)login["CustomerId"];
+            user = (string)login["UserId"];
             Clerk("K1", "wx-clerk", "E1", "王顾问", "ShowConsumerPhoneMark");
             Member("C1", "wx-c1", "张三", "13800000001", "K1");
             Member("C2", "wx-c2", "李四", "13900000002", null);
@@ -286,7 +288,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         [Fact]
         public void ExtensionRegistrationAnswersTheStoresShareFiles()
         {
-            program.Row("TJ_WisdomStore_ClientCustomerMain", new { CustomerId = store, EnCode = "S0001", UserName = "一号店", CustomerAdminMainId = "A1", EnabledMark = 1 });
+            program.Row("TJ_WisdomStore_ClientCustomerMain", new { CustomerId = user, EnCode = "S0001", UserName = "一号店", EnabledMark = 1 });
             program.Row("TJ_WisdomStore_APPShareFile", new { APPShareFileId = "F1", CategoryId = "APPReg", Title = "邀请有礼", ShareDescription = "注册", FileUrl = "http://127.0.0.1/f1.jpg", FileCoordinateJson = "{\"X\":10,\"Y\":20,\"P\":30}", SortCode = 1, EnabledMark = 1 });
             var file = Post("FXExtensionReg", new { CategoryId = "APPReg", Count = 5 })["Data"].Single();
             Assert.Equal("邀请有礼", (string)file["Title"]);

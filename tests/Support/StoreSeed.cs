@@ -13,8 +13,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests.Support
     public static class StoreSeed
     {
         /// <summary>
-        /// Inserts a row (the first property is the key; an existing row is kept). The table is made if it is not
-        /// there yet; the program widens it to its entity's columns on first use.
+        /// Inserts a row (the first property is the key; an existing row is kept). The table is made, or widened to
+        /// the row's columns, if need be; the program widens it to its entity's columns on first use.
         /// </summary>
         public static void Row(this RunningProgram program, string table, object row)
         {
@@ -26,6 +26,16 @@ namespace TALBEREN.Application.ToolWcfService.Tests.Support
                 : Convert.ToString(v, CultureInfo.InvariantCulture);
             var columns = props.Select((p, i) => "\"" + p.Name + "\" " + Type(p.GetValue(row)) + (i == 0 ? " PRIMARY KEY" : ""));
             program.Sql($"CREATE TABLE IF NOT EXISTS \"{table}\" ({string.Join(", ", columns)})");
+            foreach (var p in props.Skip(1))
+            {
+                try
+                {
+                    program.Sql($"ALTER TABLE \"{table}\" ADD COLUMN \"{p.Name}\" {Type(p.GetValue(row))}");
+                }
+                catch (Exception e) when (e.Message.Contains("duplicate column"))
+                {
+                }
+            }
             program.Sql($"INSERT OR IGNORE INTO \"{table}\" ({string.Join(", ", props.Select(p => "\"" + p.Name + "\""))}) "
                 + $"VALUES ({string.Join(", ", props.Select(p => Value(p.GetValue(row))))})");
         }

@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
+using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
     /// 敏感词检测
     /// </summary>
-    public class ReqContains
+    public partial class ReqContains
     {
         /// <summary>
         /// 检测内容

@@ -10,7 +10,7 @@ namespace zbs_Client_References.IZhaoJinCommonServiceReference
     /// </summary>
     [DataContract]
     [Table("ZBS_Common_AccountPLUSInfo")]
-    public class ResGetWinAccountPLUSInfo
+    public partial class ResGetWinAccountPLUSInfo
     {
         /// <summary>
         /// 客户ID

@@ -3,48 +3,85 @@ using Learun.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Expressions;
 
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 消费者
+    /// 会员（消费者）
     /// </summary>
-    public class ClientConsumerMainBLL
+    public partial class ClientConsumerMainBLL : ClientConsumerMainIBLL
     {
         private IRepository BaseRepository()
         {
-            return new RepositoryFactory().BaseRepository("WisdomStore");
+            return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName);
         }
 
         /// <summary>
-        /// 按条件获取消费者
+        /// 按条件查询会员（consumerMainId、uniqueId/openId、unionId、customerId、mobile）
         /// </summary>
-        /// <param name="queryJson">查询参数：ConsumerMainId、OpenId、UnionId、CustomerId</param>
+        public IEnumerable<ClientConsumerMainEntity> GetList(string queryJson)
+        {
+            var q = new QueryParam(queryJson);
+            IEnumerable<ClientConsumerMainEntity> list = BaseRepository().FindList<ClientConsumerMainEntity>(t => t.DeleteMark != 1);
+            string consumerMainId = q.Get("consumerMainId");
+            if (consumerMainId != null) list = list.Where(t => t.ConsumerMainId == consumerMainId);
+            string openId = q.Get("uniqueId") ?? q.Get("openId");
+            if (openId != null) list = list.Where(t => t.OpenId == openId);
+            string unionId = q.Get("unionId");
+            if (unionId != null) list = list.Where(t => t.UnionId == unionId);
+            string customerId = q.Get("customerId");
+            if (customerId != null) list = list.Where(t => t.CustomerId == customerId);
+            string mobile = q.Get("mobile");
+            if (mobile != null) list = list.Where(t => t.Mobile == mobile);
+            return list.ToList();
+        }
+
+        /// <summary>
+        /// 按条件取一个会员
+        /// </summary>
         public ClientConsumerMainEntity GetEntityByQuery(string queryJson)
         {
-            return BaseRepository().FindList(QueryFilter.Build<ClientConsumerMainEntity>(queryJson, "ConsumerMainId", "OpenId", "UnionId", "CustomerId")).FirstOrDefault();
+            return GetList(queryJson).FirstOrDefault();
         }
 
         /// <summary>
-        /// 保存消费者：主键为空时新增，否则修改
+        /// 按主键取会员
         /// </summary>
-        /// <param name="keyValue">消费者ID</param>
-        /// <param name="entity">消费者</param>
+        public ClientConsumerMainEntity GetEntity(string keyValue)
+        {
+            return BaseRepository().FindEntity<ClientConsumerMainEntity>(keyValue);
+        }
+
+        /// <summary>
+        /// 保存会员：主键为空新增；没有会员编码时补上编码
+        /// </summary>
         public void SaveEntity(string keyValue, ClientConsumerMainEntity entity)
         {
+            var db = BaseRepository();
+            if (entity.ConsumerIntId == null || entity.ConsumerCode.IsEmpty())
+            {
+                int maxId = db.FindList<ClientConsumerMainEntity>().Max(t => t.ConsumerIntId) ?? 0;
+                entity.ConsumerIntId = entity.ConsumerIntId ?? maxId + 1;
+                entity.ConsumerCode = "C" + entity.ConsumerIntId.Value.ToString("D6");
+            }
             if (keyValue.IsEmpty())
             {
-                entity.ConsumerMainId = Guid.NewGuid().ToString();
-                entity.CreateDate = DateTime.Now;
-                BaseRepository().Insert(entity);
+                entity.Create();
+                db.Insert(entity);
             }
             else
             {
-                entity.ConsumerMainId = keyValue;
-                entity.ModifyDate = DateTime.Now;
-                BaseRepository().Update(entity);
+                entity.Modify(keyValue);
+                db.Update(entity);
             }
+        }
+
+        /// <summary>
+        /// 保存会员（接口调用）
+        /// </summary>
+        public void WcfSaveEntity(string keyValue, ClientConsumerMainEntity entity)
+        {
+            SaveEntity(keyValue, entity);
         }
     }
 }

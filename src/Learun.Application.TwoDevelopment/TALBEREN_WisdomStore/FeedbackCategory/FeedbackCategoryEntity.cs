@@ -28,6 +28,14 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 排序
         /// </summary>
         public int? SortCode { get; set; }
+        /// <summary>
+        /// 分类层级
+        /// </summary>
+        public int? CategoryLevel { get; set; }
+        /// <summary>
+        /// 分类状态
+        /// </summary>
+        public int? CategoryState { get; set; }
         #endregion
     }
 }

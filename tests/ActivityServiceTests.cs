@@ -395,7 +395,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         {
             var store = LogIn("act-draw2");
             string id = OnlineRaffle(store, "限量", "wx-draw-2", prizes: 1);
-            Insert("TJ_WisdomStore_ClientOrder", new { OrderId = "O-draw2", CustomerId = store.CustomerId, OrderType = 1, ConsumerType = 1, ConsumerId = "CM-wx-draw-2", EnabledMark = 1, CreateDate = DateTime.Now });
+            Insert("TJ_WisdomStore_ClientOrder", new { OrderId = "O-draw2", CustomerId = store.CustomerId, OrderType = 1, ConsumerType = 1, ConsumerMainId = "CM-wx-draw-2", EnabledMark = 1, CreateDate = DateTime.Now });
             Insert("TJ_WisdomStore_ConsumerMain", new { ConsumerMainId = "CM-wx-draw-3", CustomerId = store.CustomerId, OpenId = "wx-draw-3", NickName = "顾客三", CreateDate = DateTime.Now });
             Assert.Equal("恭喜抽中一等奖\n获得 限量金豆", (string)Mini(store, "ParticipateActivity", new { ActivityId = id, UniqueId = "wx-draw-3" })["Msg"]);
             // 奖品已抽完：改为谢谢参与，不生成兑奖记录
@@ -421,7 +421,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var store = LogIn("act-drawsnum");
             string id = OnlineRaffle(store, "次数", "wx-num");
             Assert.Equal(1, (int)Mini(store, "GetDrawsNum", new { ActivityId = id, UniqueId = "wx-num" })["Data"]);
-            Insert("TJ_WisdomStore_ClientOrder", new { OrderId = "O-num-1", CustomerId = store.CustomerId, OrderType = 1, ConsumerType = 1, ConsumerId = "CM-wx-num", EnabledMark = 1, CreateDate = DateTime.Now });
+            Insert("TJ_WisdomStore_ClientOrder", new { OrderId = "O-num-1", CustomerId = store.CustomerId, OrderType = 1, ConsumerType = 1, ConsumerMainId = "CM-wx-num", EnabledMark = 1, CreateDate = DateTime.Now });
             Insert("TJ_WisdomStore_ConsumerShareLog", new { ShareLogId = "S-num-1", CustomerId = store.CustomerId, ConsumerId = "CM-wx-num", ConsumerType = 1, CreateDate = DateTime.Now });
             Mini(store, "ParticipateActivity", new { ActivityId = id, UniqueId = "wx-num" });
             // 1 + 下单1次 + 分享1次 - 已抽1次
@@ -435,7 +435,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             string id = OnlineRaffle(store, "任务进度", "wx-ctask");
             for (int i = 0; i < 5; i++)
             {
-                Insert("TJ_WisdomStore_ClientOrder", new { OrderId = "O-ctask-" + i, CustomerId = store.CustomerId, OrderType = 1, ConsumerType = 1, ConsumerId = "CM-wx-ctask", EnabledMark = 1, CreateDate = DateTime.Now });
+                Insert("TJ_WisdomStore_ClientOrder", new { OrderId = "O-ctask-" + i, CustomerId = store.CustomerId, OrderType = 1, ConsumerType = 1, ConsumerMainId = "CM-wx-ctask", EnabledMark = 1, CreateDate = DateTime.Now });
             }
             Insert("TJ_WisdomStore_ConsumerShareLog", new { ShareLogId = "S-ctask-1", CustomerId = store.CustomerId, ConsumerId = "CM-wx-ctask", ConsumerType = 1, CreateDate = DateTime.Now });
             var tasks = Mini(store, "GetConsumserActivityTaskList", new { ActivityId = id, UniqueId = "wx-ctask" })["Data"];
@@ -444,13 +444,13 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
-        public void GetActivityConsumerList_ListsTheStoresOtherConsumers()
+        public void GetActivityConsumerList_AnswersTheStoresConsumerOfTheWeChatId()
         {
             var store = LogIn("act-consumers");
             Insert("TJ_WisdomStore_ConsumerMain", new { ConsumerMainId = "CM-c1", CustomerId = store.CustomerId, OpenId = "wx-c1", NickName = "甲", CreateDate = DateTime.Now });
             Insert("TJ_WisdomStore_ConsumerMain", new { ConsumerMainId = "CM-c2", CustomerId = store.CustomerId, OpenId = "wx-c2", NickName = "乙", CreateDate = DateTime.Now });
             var res = Mini(store, "GetActivityConsumerList", new { UniqueId = "wx-c1", Pagination = new { Page = 1, Rows = 10 } });
-            Assert.Equal("乙", (string)res["Data"].Single()["NickName"]);
+            Assert.Equal("甲", (string)res["Data"].Single()["NickName"]);
             Assert.Equal("请先获取微信授权!", (string)Mini(store, "GetActivityConsumerList", new { })["Msg"]);
         }
 

@@ -11,52 +11,10 @@ using System.Linq;
 namespace TALBEREN.Application.ToolWcfService
 {
     /// <summary>
-    /// 公共信息：活动服务用到的消费者、顾问、小程序码与专题样式
+    /// 公共信息：活动服务用到的顾问、小程序码与专题样式
     /// </summary>
     public partial class ZJCommonInfo
     {
-        /// <summary>
-        /// 按微信唯一标识获取门店消费者
-        /// </summary>
-        public ResEntity<ResConsumerMainModel> GetResConsumerMainModel(ReqConsumerModel data, RequestHead<ClientEntity> Client = null)
-        {
-            var res = new ResEntity<ResConsumerMainModel>();
-            if (Client != null) client = Client;
-            if (data == null || data.UniqueId.IsEmpty())
-            {
-                res.Code = EnumCode.提示错误;
-                res.Msg = "请先完成微信授权!";
-                return res;
-            }
-            var entity = new ClientConsumerMainBLL().GetEntityByUniqueId(TjCommon.GetUser(client).CustomerId, data.UniqueId);
-            if (entity == null)
-            {
-                res.Code = EnumCode.提示错误;
-                res.Msg = "消费者不存在！";
-                return res;
-            }
-            var model = new ResConsumerMainModel();
-            entity.Mapper(ref model);
-            res.Data = model;
-            return res;
-        }
-
-        /// <summary>
-        /// 门店顾问列表
-        /// </summary>
-        public List<ResCustomerClerkModel> GetResCustomerClerkList(ReqConsumerModel data = null, RequestHead<ClientEntity> Client = null)
-        {
-            if (Client != null) client = Client;
-            return new StoreCustomerClerkBLL().GetList(TjCommon.GetUser(client).CustomerId)
-                .Where(t => data == null || data.UniqueId.IsEmpty() || t.WechatId == data.UniqueId)
-                .Select(t =>
-                {
-                    var model = new ResCustomerClerkModel();
-                    t.Mapper(ref model);
-                    return model;
-                }).ToList();
-        }
-
         /// <summary>
         /// 按微信唯一标识获取门店顾问
         /// </summary>
@@ -69,7 +27,7 @@ namespace TALBEREN.Application.ToolWcfService
                 res.Msg = "请先完成微信授权!";
                 return res;
             }
-            res.Data = GetResCustomerClerkList(data, Client).FirstOrDefault();
+            res.Data = GetResCustomerClerkList(data, Client).FirstOrDefault(t => t.WechatId == data.UniqueId);
             if (res.Data == null)
             {
                 res.Code = EnumCode.提示错误;

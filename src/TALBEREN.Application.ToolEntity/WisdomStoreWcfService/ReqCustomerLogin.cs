@@ -22,5 +22,20 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 登录设备
         /// </summary>
         public ReqDevice ReqDevice { get; set; }
+
+        /// <summary>
+        /// 客户ID
+        /// </summary>
+        public string CustomerId { get; set; }
+
+        /// <summary>
+        /// 管理员ID
+        /// </summary>
+        public string CustomerAdminMainId { get; set; }
+
+        /// <summary>
+        /// 账号类型
+        /// </summary>
+        public string AccountType { get; set; }
     }
 }

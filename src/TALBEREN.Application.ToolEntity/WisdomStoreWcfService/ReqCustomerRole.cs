@@ -1,15 +1,16 @@
 using System;
 using System.Collections.Generic;
+using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// 客户功能权限
+    /// 客户角色查询
     /// </summary>
-    public class ReqCustomerRole
+    public partial class ReqCustomerRole
     {
         /// <summary>
-        /// 功能标识
+        /// 角色渠道
         /// </summary>
         public string ChannelId { get; set; }
     }

@@ -195,7 +195,7 @@ namespace TALBEREN.Application.ToolWcfService
                         resVerificationInfo.LicenseCheckMark = 2;// 是否验证授权库存 1=是，2=否
                         resVerificationInfo.PlusTestMark = 1;//是否试验钻石 1=正常，2=试验
                         resVerificationInfo.PlusMark = 2;// 是否授权普通会员购买 1=是，2=否
-                        resVerificationInfo.FailTime = DateTime.Now.AddSeconds(resVerificationInfo.ExpireTime ?? 0);
+                        resVerificationInfo.FailTime = DateTime.Now.AddSeconds(resVerificationInfo.ExpireTime);
                     }
                     else
                     {
@@ -218,7 +218,7 @@ namespace TALBEREN.Application.ToolWcfService
                         resVerificationInfo.LicenseCheckMark = zjinfo.Data.LicenseCheckMark;// 是否验证授权库存 1=是，2=否
                         resVerificationInfo.PlusTestMark = zjinfo.Data.PlusTestMark;//是否试验钻石 1=正常，2=试验
                         resVerificationInfo.PlusMark = zjinfo.Data.PlusMark;// 是否授权普通会员购买 1=是，2=否
-                        resVerificationInfo.FailTime = DateTime.Now.AddSeconds(resVerificationInfo.ExpireTime ?? 0);
+                        resVerificationInfo.FailTime = DateTime.Now.AddSeconds(resVerificationInfo.ExpireTime);
                     }
                     var token = WCFInterface.CreateToken();
                     var tokenKey = WCFInterface.CacheTokenName(resVerificationInfo.EnCode, MethodBase.GetCurrentMethod().Name);
@@ -281,7 +281,7 @@ namespace TALBEREN.Application.ToolWcfService
                 }
                 //OperationType 1 重置密码
                 int OperationType = data.OperationType.ToInt();
-                if ((data.OriginalPassword.IsEmpty() || data.NewPassword.IsEmpty()) && OperationType.IsEmpty() || (OperationType == 1 && data.NewPassword.IsEmpty()))
+                if ((data.OriginalPassword.IsEmpty() || data.NewPassword.IsEmpty()) && OperationType == 0 || (OperationType == 1 && data.NewPassword.IsEmpty()))
                 {
                     res.Code = EnumCode.Fail;
                     res.Msg = "密码不能为空！";
@@ -301,7 +301,7 @@ namespace TALBEREN.Application.ToolWcfService
                     res.Msg = "账号不存在！";
                     return res;
                 }
-                if (OperationType.IsEmpty())
+                if (OperationType == 0)
                 {
                     var oldPWDDES = DESEncrypt.Encrypt(data?.OriginalPassword, centityByQuery?.PassKey + Config.GetValue("AppKey"));
                     if (centityByQuery.LoginPassword.ToUpper() != oldPWDDES.ToUpper())
@@ -408,7 +408,7 @@ namespace TALBEREN.Application.ToolWcfService
                 }
 
                 var isContains = new ZJCommonInfo(client).IsContains(new ReqContains() { Context = data.ToJsonIgnoreNull() });
-                if (!isContains.Data && isContains.Code != EnumCode.Success)
+                if (!isContains.Data.ToBool() && isContains.Code != EnumCode.Success)
                 {
                     res.Code = EnumCode.Fail;
                     res.Msg = isContains.Msg;
@@ -911,7 +911,7 @@ namespace TALBEREN.Application.ToolWcfService
             {
                 var page = ConvertObject.ComparePage(data.Pagination);
 
-                customerAdminMainBLL.GetStatisticOrderList(data, page);
+                res.Data = customerAdminMainBLL.GetStatisticOrderList(data, page).ToList();
 
             }
             catch (Exception ex)
@@ -1453,7 +1453,7 @@ namespace TALBEREN.Application.ToolWcfService
             {
                 var page = ConvertObject.ComparePage(data.Pagination);
 
-                new ClientCustomerAdminMainBLL().GetStatisticConsumerList(data, page);
+                res.Data = new ClientCustomerAdminMainBLL().GetStatisticConsumerList(data, page).ToList();
             }
             catch (Exception ex)
             {

@@ -5,12 +5,11 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 门店订单
+    /// 门店订单（机构端）
     /// </summary>
     [Table("TJ_WisdomStore_ClientOrder")]
-    public class ClientOrderEntity
+    public partial class ClientOrderEntity
     {
-        #region 实体成员
         /// <summary>
         /// 订单ID
         /// </summary>
@@ -25,29 +24,56 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public string CustomerId { get; set; }
         /// <summary>
-        /// 订单类型
+        /// 顾客ID
         /// </summary>
-        public int? OrderType { get; set; }
+        public string ConsumerMainId { get; set; }
         /// <summary>
-        /// 消费者类型
+        /// 顾客微信唯一标识
         /// </summary>
-        public int? ConsumerType { get; set; }
+        public string UniqueId { get; set; }
         /// <summary>
-        /// 消费者ID
+        /// 订单状态 1=待确认 2=已确认 3=已完成
         /// </summary>
-        public string ConsumerId { get; set; }
+        public int? OrderState { get; set; }
+        /// <summary>
+        /// 支付状态 1=待支付 3=已支付
+        /// </summary>
+        public int? PaymentState { get; set; }
+        /// <summary>
+        /// 订单类型 1=邮寄单 2=自取单
+        /// </summary>
+        public int? AcceptType { get; set; }
         /// <summary>
         /// 订单金额
         /// </summary>
-        public decimal? OrderAmount { get; set; }
+        public decimal? TotalPrice { get; set; }
+        /// <summary>
+        /// 证书组ID
+        /// </summary>
+        public string CertificateId { get; set; }
         /// <summary>
         /// 有效标志
         /// </summary>
         public int? EnabledMark { get; set; }
         /// <summary>
-        /// 创建时间
+        /// 下单时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
-        #endregion
+        /// <summary>
+        /// 新增调用
+        /// </summary>
+        public void Create()
+        {
+            this.OrderId = Guid.NewGuid().ToString();
+            this.CreateDate = DateTime.Now;
+            this.EnabledMark = this.EnabledMark ?? 1;
+        }
+        /// <summary>
+        /// 编辑调用
+        /// </summary>
+        public void Modify(string keyValue)
+        {
+            this.OrderId = keyValue;
+        }
     }
 }

@@ -60,6 +60,86 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// 下单会员微信唯一标识
+        /// </summary>
+        public string UniqueId { get; set; }
+        /// <summary>
+        /// 下单会员ID
+        /// </summary>
+        public string ConsumerMainId { get; set; }
+        /// <summary>
+        /// 订单类别（6=专属顾问订单）
+        /// </summary>
+        public int? OrderCategory { get; set; }
+        /// <summary>
+        /// 订单类型 1=邮寄单 2=自取单
+        /// </summary>
+        public int? AcceptType { get; set; }
+        /// <summary>
+        /// 支付状态 1=待支付 3=已支付
+        /// </summary>
+        public int? PaymentState { get; set; }
+        /// <summary>
+        /// 优惠券抵扣金额
+        /// </summary>
+        public decimal? TotalCouponPrice { get; set; }
+        /// <summary>
+        /// 收货人
+        /// </summary>
+        public string AcceptName { get; set; }
+        /// <summary>
+        /// 收货人手机
+        /// </summary>
+        public string AcceptMobile { get; set; }
+        /// <summary>
+        /// 收货地址
+        /// </summary>
+        public string AcceptAddress { get; set; }
+        /// <summary>
+        /// 转单标志 1=已转单
+        /// </summary>
+        public int? ConversionMark { get; set; }
+        /// <summary>
+        /// 有效标志
+        /// </summary>
+        public int? EnabledMark { get; set; }
+        /// <summary>
+        /// 修改时间
+        /// </summary>
+        public DateTime? ModifyDate { get; set; }
+        /// <summary>
+        /// 支付时间
+        /// </summary>
+        public DateTime? PaymentDate { get; set; }
+        /// <summary>
+        /// 支付方式
+        /// </summary>
+        public string PaymentMode { get; set; }
+        /// <summary>
+        /// 支付单号
+        /// </summary>
+        public string PaymentNo { get; set; }
+        /// <summary>
+        /// 完成时间
+        /// </summary>
+        public DateTime? CompleteDate { get; set; }
+        /// <summary>
+        /// 发货状态 2=已发货
+        /// </summary>
+        public int? ExpressState { get; set; }
+        /// <summary>
+        /// 发货时间
+        /// </summary>
+        public DateTime? ExpressDate { get; set; }
+        /// <summary>
+        /// 取消时间
+        /// </summary>
+        public DateTime? EnabledDate { get; set; }
+        /// <summary>
+        /// 转单后的门店订单号
+        /// </summary>
+        public string PalletOrderNo { get; set; }
         #endregion
     }
 }

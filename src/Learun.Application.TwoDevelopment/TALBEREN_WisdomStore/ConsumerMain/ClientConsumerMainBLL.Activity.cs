@@ -20,25 +20,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 分页获取门店消费者
-        /// </summary>
-        /// <param name="queryJson">CustomerId、StoreRule（1同门店）、ConsumerMainId（当前消费者，不含）</param>
-        public IEnumerable<ResConsumerMainModel> GetConsumerPageList(string queryJson, Pagination pagination)
-        {
-            var query = QueryJson.Parse(queryJson);
-            string customerId = query.Text("CustomerId") ?? "-";
-            string self = query.Text("ConsumerMainId");
-            var list = WisdomStoreRepository.Open().FindList<ClientConsumerMainEntity>(t =>
-                t.CustomerId == customerId && t.ConsumerMainId != self).OrderByDescending(t => t.CreateDate).Select(t =>
-                {
-                    var model = new ResConsumerMainModel();
-                    t.Mapper(ref model);
-                    return model;
-                });
-            return QueryJson.Page(list, pagination);
-        }
-
-        /// <summary>
         /// 消费者在时间段内的分享次数
         /// </summary>
         /// <param name="queryJson">CustomerId、ConsumerId、ConsumerType、StartDate、EndDate</param>

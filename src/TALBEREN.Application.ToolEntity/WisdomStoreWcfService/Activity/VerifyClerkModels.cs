@@ -34,7 +34,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     public class ResVerifyClerkModel
     {
         public string CustomerClerkId { get; set; }
-        public string ClerkName { get; set; }
+        public string RealName { get; set; }
         public string Mobile { get; set; }
         public string VerifyClerkConfigId { get; set; }
         /// <summary>
@@ -42,32 +42,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public int? EnabledMark { get; set; }
         public DateTime? CreateDate { get; set; }
-    }
-
-    /// <summary>
-    /// 门店顾问
-    /// </summary>
-    public class ResCustomerClerkModel
-    {
-        public string CustomerClerkId { get; set; }
-        public string CustomerId { get; set; }
-        public string ClerkName { get; set; }
-        public string Mobile { get; set; }
-        /// <summary>
-        /// 顾问微信唯一标识
-        /// </summary>
-        public string WechatId { get; set; }
-        public int? EnabledMark { get; set; }
-    }
-
-    /// <summary>
-    /// 消费者/顾问查询参数
-    /// </summary>
-    public class ReqConsumerModel
-    {
-        /// <summary>
-        /// 微信唯一标识
-        /// </summary>
-        public string UniqueId { get; set; }
     }
 }

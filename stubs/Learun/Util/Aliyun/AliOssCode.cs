@@ -9,7 +9,7 @@ namespace Learun.Util.Aliyun
     /// <summary>
     /// 对象存储
     /// </summary>
-    public class AliOssCode
+    public partial class AliOssCode
     {
         /// <summary>
         /// 上传文件流：folder/fileName + ext

@@ -5,7 +5,7 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 接口返回结果（单值数据）
     /// </summary>
-    public class ResValueEntity<T>
+    public partial class ResValueEntity<T>
     {
         /// <summary>
         /// 返回码（0 成功）
@@ -20,7 +20,7 @@ namespace TALBEREN.Application.ToolEntity
         /// <summary>
         /// 返回值
         /// </summary>
-        public T Data { get; set; }
+        public object Data { get; set; }
 
         /// <summary>
         /// 初始化为请求成功

@@ -3,7 +3,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 小程序码参数
     /// </summary>
-    public class ReqGetWinMiniProCodeUrlModel
+    public partial class ReqGetWinMiniProCodeUrlModel
     {
         /// <summary>
         /// 功能分类（如 P_04_1）

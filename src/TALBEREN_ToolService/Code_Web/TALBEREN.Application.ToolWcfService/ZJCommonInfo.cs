@@ -9,7 +9,6 @@ using Learun.Cache.Base;
 using Learun.Cache.Redis;
 using Learun.Util;
 using Learun.Util.Common;
-using Learun.Util.YoungNewPlatformTemplate;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,9 +18,6 @@ using Newtonsoft.Json.Linq;
 using TALBEREN.Application.ToolService.ToolWcfService;
 using System.Diagnostics;
 using System.Threading;
-using Learun.Util.Common.Extensions;
-using static TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ReqV1GetMemberDetailModel;
-using static TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ResV1GetMemberDetailModel;
 
 namespace TALBEREN.Application.ToolWcfService
 {

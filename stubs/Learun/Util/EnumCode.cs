@@ -1,3 +1,4 @@
+// Stand-in for Learun.Util (Learun framework): EnumCode, the answer codes shared by the service layer and the ERP service references.
 namespace Learun.Util
 {
     /// <summary>
@@ -111,6 +112,39 @@ namespace Learun.Util
         /// <summary>
         /// 设备状态异常
         /// </summary>
-        设备状态异常 = 2103
+        设备状态异常 = 2103,
+
+        /// <summary>
+        /// 鉴权错误（Token无效）
+        /// </summary>
+        鉴权错误 = GLOBALTOKENINVALID,
+        Logic_Unauthorized = GLOBALTOKENINVALID,
+
+        /// <summary>
+        /// 数据返回成功
+        /// </summary>
+        数据返回成功 = Success,
+        Sys_OK = Success,
+
+        /// <summary>
+        /// App版本未授权
+        /// </summary>
+        App版本Authorize = 2201,
+
+        /// <summary>
+        /// 非报错（业务提示）
+        /// </summary>
+        非报错 = 2202,
+
+        /// <summary>
+        /// 数字写法：0 成功、1 失败
+        /// </summary>
+        _0 = Success,
+        _1 = Fail,
+
+        /// <summary>
+        /// 警告（无数据等提示）
+        /// </summary>
+        警告 = 2203
     }
 }

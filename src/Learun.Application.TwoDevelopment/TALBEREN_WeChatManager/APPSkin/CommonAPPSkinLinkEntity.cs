@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WeChatManager
+{
+    /// <summary>
+    /// 门店皮肤关联
+    /// </summary>
+    [Table("TJ_WeChat_CommonAPPSkinLink")]
+    public partial class CommonAPPSkinLinkEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string APPSkinLinkId { get; set; }
+
+        /// <summary>
+        /// 门店客户ID
+        /// </summary>
+        public string StoreCustomerId { get; set; }
+
+        /// <summary>
+        /// 皮肤ID
+        /// </summary>
+        public string APPSkinId { get; set; }
+
+        /// <summary>
+        /// 有效
+        /// </summary>
+        public int? EnabledMark { get; set; }
+
+        /// <summary>
+        /// 删除
+        /// </summary>
+        public int? DeleteMark { get; set; }
+
+        /// <summary>
+        /// 创建时间
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+
+        /// <summary>
+        /// 创建人
+        /// </summary>
+        public string CreateUserId { get; set; }
+
+        /// <summary>
+        /// 创建人
+        /// </summary>
+        public string CreateUserName { get; set; }
+
+        /// <summary>
+        /// 修改时间
+        /// </summary>
+        public DateTime? ModifyDate { get; set; }
+
+        /// <summary>
+        /// 修改人
+        /// </summary>
+        public string ModifyUserId { get; set; }
+
+        /// <summary>
+        /// 修改人
+        /// </summary>
+        public string ModifyUserName { get; set; }
+    }
+}

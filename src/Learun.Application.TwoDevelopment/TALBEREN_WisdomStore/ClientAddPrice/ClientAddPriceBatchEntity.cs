@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 客户分段加价
+    /// </summary>
+    [Table("TJ_WisdomStore_ClientAddPriceBatch")]
+    public partial class ClientAddPriceBatchEntity
+    {
+        /// <summary>
+        /// 分段ID
+        /// </summary>
+        [Key]
+        public string ClientAddPriceBatchId { get; set; }
+
+        /// <summary>
+        /// 加价ID
+        /// </summary>
+        public string ClientAddPriceId { get; set; }
+
+        /// <summary>
+        /// 加价类别
+        /// </summary>
+        public int? AddPriceCategory { get; set; }
+
+        /// <summary>
+        /// 起
+        /// </summary>
+        public decimal? StartSearch { get; set; }
+
+        /// <summary>
+        /// 止
+        /// </summary>
+        public decimal? EndSearch { get; set; }
+
+        /// <summary>
+        /// 加价值
+        /// </summary>
+        public double? AddPriceValue { get; set; }
+
+        /// <summary>
+        /// 名称
+        /// </summary>
+        public string PriceSonAddName { get; set; }
+
+        /// <summary>
+        /// 排序
+        /// </summary>
+        public int? SortCode { get; set; }
+
+        /// <summary>
+        /// 创建时间
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+
+        /// <summary>
+        /// 创建人
+        /// </summary>
+        public string CreateUserId { get; set; }
+
+        /// <summary>
+        /// 创建人
+        /// </summary>
+        public string CreateUserName { get; set; }
+    }
+}

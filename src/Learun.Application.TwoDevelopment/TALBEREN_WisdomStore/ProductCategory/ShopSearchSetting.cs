@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 门店搜索（分类开放）设置
+    /// </summary>
+    [Table("TJ_WisdomStore_ShopSearchSetting")]
+    public partial class ShopSearchSetting
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string ShopSearchSettingId { get; set; }
+
+        /// <summary>
+        /// 门店客户ID
+        /// </summary>
+        public string CustomerId { get; set; }
+
+        /// <summary>
+        /// 设置类别（3 为首页分类）
+        /// </summary>
+        public int? CategoryId { get; set; }
+
+        /// <summary>
+        /// 大类ID
+        /// </summary>
+        public string ClassificationId { get; set; }
+
+        /// <summary>
+        /// 成色ID
+        /// </summary>
+        public string GoldTypeId { get; set; }
+
+        /// <summary>
+        /// 标价机制ID
+        /// </summary>
+        public string PriceMechanismId { get; set; }
+
+        /// <summary>
+        /// 开放标识（1 开放）
+        /// </summary>
+        public int? PriceAddMark { get; set; }
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// 客户加价设置
+    /// </summary>
+    public partial class ClientAddPriceModel
+    {
+        /// <summary>
+        /// 附加费ID
+        /// </summary>
+        public string PriceAddId { get; set; }
+
+        /// <summary>
+        /// 加价类别
+        /// </summary>
+        public int? AddPriceCategory { get; set; }
+
+        /// <summary>
+        /// 加价方式
+        /// </summary>
+        public int? AddPriceModel { get; set; }
+
+        /// <summary>
+        /// 金价方式（1 基础金价加价，2 固定金价）
+        /// </summary>
+        public int? GoldPriceCategory { get; set; }
+
+        /// <summary>
+        /// 基础金价
+        /// </summary>
+        public double? BaseGoldPrice { get; set; }
+
+        /// <summary>
+        /// 金价加价（每克）
+        /// </summary>
+        public double? GoldPriceUnitA { get; set; }
+
+        /// <summary>
+        /// 固定金价（每克）
+        /// </summary>
+        public double? GoldPriceUnitB { get; set; }
+
+        /// <summary>
+        /// 配件加价倍率
+        /// </summary>
+        public double? AccessoryAddPrice { get; set; }
+
+        /// <summary>
+        /// 组合金重分界
+        /// </summary>
+        public double? GroupGoldWeight { get; set; }
+
+        /// <summary>
+        /// 分段加价
+        /// </summary>
+        public List<AddPriceBatchModel> AddPriceBatchList { get; set; }
+
+        /// <summary>
+        /// 分段加价（二）
+        /// </summary>
+        public List<AddPriceBatchModel> AddPriceBatchList2 { get; set; }
+    }
+
+    /// <summary>
+    /// 分段加价
+    /// </summary>
+    public partial class AddPriceBatchModel
+    {
+        /// <summary>
+        /// 分段ID
+        /// </summary>
+        public string ClientAddPriceBatchId { get; set; }
+
+        /// <summary>
+        /// 加价ID
+        /// </summary>
+        public string ClientAddPriceId { get; set; }
+
+        /// <summary>
+        /// 加价类别
+        /// </summary>
+        public int? AddPriceCategory { get; set; }
+
+        /// <summary>
+        /// 起
+        /// </summary>
+        public decimal? StartSearch { get; set; }
+
+        /// <summary>
+        /// 止
+        /// </summary>
+        public decimal? EndSearch { get; set; }
+
+        /// <summary>
+        /// 加价值
+        /// </summary>
+        public double? AddPriceValue { get; set; }
+    }
+}

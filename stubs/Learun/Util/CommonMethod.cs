@@ -1,0 +1,39 @@
+// Stand-in for Learun.Util.Common (Learun framework): CommonMethod, copying like-named properties between objects.
+namespace Learun.Util.Common
+{
+    /// <summary>
+    /// 公共方法
+    /// </summary>
+    public static class CommonMethod
+    {
+        /// <summary>
+        /// 同名属性赋值
+        /// </summary>
+        public static void Mapper<TSource, TTarget>(TSource source, ref TTarget target)
+        {
+            Extensions.Mapper(source, ref target);
+        }
+
+        /// <summary>
+        /// 日期转字符串（yyyy-MM-dd HH:mm:ss）
+        /// </summary>
+        public static string DateToString(System.DateTime? date)
+        {
+            return date?.ToString("yyyy-MM-dd HH:mm:ss") ?? "";
+        }
+
+        /// <summary>
+        /// 新增实体时填写创建人、创建时间（isKey 为真时生成主键）
+        /// </summary>
+        public static void Create<TUser, TEntity>(TUser user, ref TEntity entity, bool isKey)
+        {
+            var create = user?.GetType().GetMethod("Create");
+            if (create != null && create.IsGenericMethodDefinition)
+            {
+                object[] args = { entity, isKey };
+                create.MakeGenericMethod(typeof(TEntity)).Invoke(user, args);
+                entity = (TEntity)args[0];
+            }
+        }
+    }
+}

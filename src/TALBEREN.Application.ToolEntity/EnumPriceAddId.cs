@@ -1,18 +1,18 @@
 namespace TALBEREN.Application.ToolEntity
 {
     /// <summary>
-    /// 附加费编号
+    /// 成色ID
     /// </summary>
-    public static partial class EnumPriceAddId
+    public static class EnumPriceAddId
     {
         /// <summary>
-        /// 足金999附加费
+        /// 足金999
         /// </summary>
-        public const string PriceAddId999 = "4968E5DE-C9CE-8075-1D57-8B8E824329EE";
+        public const string PriceAddId999 = "317BE886-9185-4D69-91F2-EB27DE00BD44";
 
         /// <summary>
-        /// 足金999.9附加费
+        /// 足金999.9
         /// </summary>
-        public const string PriceAddId9999 = "BDD65E96-94D4-9B55-B5C9-1242571D76DF";
+        public const string PriceAddId9999 = "AB71DECB-957C-472F-A16A-99BC3A07B641";
     }
 }

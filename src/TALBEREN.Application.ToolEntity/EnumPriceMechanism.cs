@@ -1,124 +1,33 @@
 namespace TALBEREN.Application.ToolEntity
 {
     /// <summary>
-    /// 标价机制编号
+    /// 标价机制ID
     /// </summary>
-    public static partial class EnumPriceMechanism
+    public static class EnumPriceMechanism
     {
-        /// <summary>
-        /// 足金克价
-        /// </summary>
-        public const string AUPriceMechanism = "BA77EF2B-E8B3-DE04-61E2-D415D40AB9B5";
-
-        /// <summary>
-        /// 综合定价
-        /// </summary>
-        public const string ZHPriceMechanism = "1F5AD5F1-35A1-730B-CB15-7F67A74C7E1E";
-
-        /// <summary>
-        /// 18K金克价
-        /// </summary>
-        public const string AU750PriceMechanism = "F22DB4B4-D400-32D5-D164-9FF92FD6ECFE";
-
-        /// <summary>
-        /// 3D硬金
-        /// </summary>
-        public const string PriceMechanism3D = "359C00D9-92F9-96FA-D7F6-18E5A9B129F8";
-
-        /// <summary>
-        /// 5G黄金
-        /// </summary>
-        public const string PriceMechanism5G = "B9274F63-A248-9B40-F603-D31A5DCF3794";
-
-        /// <summary>
-        /// 古法金
-        /// </summary>
-        public const string PriceMechanismGF = "56D34324-AD0A-9920-E5D8-EA1881DA5AB4";
-
-        /// <summary>
-        /// 金条
-        /// </summary>
-        public const string PriceMechanismJT = "79B610D7-9BA6-586C-10AE-96633C73FFD7";
-
-        /// <summary>
-        /// 一口价
-        /// </summary>
-        public const string PriceMechanismUnit = "1D2CA490-1008-5822-513F-6FDBDD6FA6E1";
-
-        /// <summary>
-        /// 套链
-        /// </summary>
-        public const string PriceMechanismTL = "F740AEED-7CCC-1F2E-BCFB-D94301BBAA43";
-
-        /// <summary>
-        /// 金钞
-        /// </summary>
-        public const string PriceMechanismJC = "64C8DC14-B3AF-47EF-7F4D-5DBCBCD0A94B";
-
-        /// <summary>
-        /// IP联名
-        /// </summary>
-        public const string PriceMechanismIP = "C3B7A000-63C0-2D2B-9560-345A0D746C97";
-
-        /// <summary>
-        /// 银饰
-        /// </summary>
-        public const string PriceMechanismYS = "850E7963-C928-3EED-0230-543CAEB7D99D";
-
-        /// <summary>
-        /// 金条加价
-        /// </summary>
-        public const string PriceMechanismJTJJ = "89010F41-6F68-36B4-23E2-C1ADCA6BE429";
-
-        /// <summary>
-        /// 裸钻
-        /// </summary>
-        public const string PriceMechanismLZ = "DB02AAFE-AC27-F2D4-8A1C-5B78B0F280A3";
-
-        /// <summary>
-        /// 5D硬金
-        /// </summary>
-        public const string PriceMechanism5D = "F3A6413D-977E-DA41-52CB-FA05B35332C9";
-
-        /// <summary>
-        /// 铂金PT950克价
-        /// </summary>
-        public const string PriceMechanismPT950 = "A7781E1D-ADD8-61C8-DDBE-F2E55FC61BED";
-
-        /// <summary>
-        /// 铂金PT950一口价
-        /// </summary>
-        public const string PriceMechanismPT950B = "F5980C34-7CE7-7CD8-3624-FEE13472C9CD";
-
-        /// <summary>
-        /// 金镶玉
-        /// </summary>
-        public const string PriceMechanismJXY = "8DDAF15F-CD1E-E996-666E-425259C66E2A";
-
-        /// <summary>
-        /// 成品配饰
-        /// </summary>
-        public const string PriceMechanismCPSC = "33349B7B-4B0A-F490-89A3-C32B3872334F";
-
-        /// <summary>
-        /// 钻石镶嵌
-        /// </summary>
-        public const string PriceMechanismZSXQ = "BA4030EE-86FB-A757-EB66-C38200D0D1AA";
-
-        /// <summary>
-        /// 铂金镶嵌
-        /// </summary>
-        public const string PriceMechanismBJXQ = "C99194C4-43C0-EEE9-6ED7-FEAC283D08C6";
-
-        /// <summary>
-        /// 特价大钻
-        /// </summary>
-        public const string PriceMechanismTJDZ = "7F613D5C-3498-E892-4B89-B1593F8781DB";
-
-        /// <summary>
-        /// 黄金镶嵌
-        /// </summary>
-        public const string PriceMechanismHJXQ = "A52ED040-F7DF-9562-A2FB-0930B9B5DB9E";
+        public const string AU750PriceMechanism = "6D49D46C-9FFC-5E80-9BBF-A0131C0EB385";
+        public const string AUPriceMechanism = "CDF954E5-D8A8-5DA0-BDD2-747DD45940F4";
+        public const string PriceMechanism3D = "B741CC19-D78E-55FA-B9B6-9DF0E89CC198";
+        public const string PriceMechanism5D = "931BA973-79C2-5150-8509-2C0ED5809BFF";
+        public const string PriceMechanism5G = "BEAA26BC-4CFF-5BC9-A233-44F27C891EAA";
+        public const string PriceMechanismBJXQ = "D09F8CCB-9D77-5D09-B919-9C7C8F09F32C";
+        public const string PriceMechanismCPSC = "8C971C62-E151-59D7-AC12-05984C56F07B";
+        public const string PriceMechanismGF = "2665404B-0A8B-5B59-9F8E-9CC40A504ED0";
+        public const string PriceMechanismHJXQ = "7D3B9236-2D45-5CF3-ABF0-923940C7FCE7";
+        public const string PriceMechanismIP = "80EF3E71-1C85-512F-9388-0A2B77C6DDAE";
+        public const string PriceMechanismJC = "90403D60-7529-587F-B3DB-60F840FECDFF";
+        public const string PriceMechanismJT = "36835B1E-5940-5851-B324-ACAE63ABFCAC";
+        public const string PriceMechanismJTJJ = "279523A0-3962-5F33-AA75-E22AED074E22";
+        public const string PriceMechanismJXY = "29730D89-21C4-510A-ABBE-E0568F7FEAB9";
+        public const string PriceMechanismLZ = "563FF5B1-8875-526F-B79A-52D38852E833";
+        public const string PriceMechanismPT950 = "CC94E3E0-96F7-5E84-9DD8-7BD3EF17ABAF";
+        public const string PriceMechanismPT950B = "BA82D1D5-77AB-5441-A9F3-5B3D924F5BBA";
+        public const string PriceMechanismTJDZ = "5920346F-949E-5F2D-B897-E8451BE9B201";
+        public const string PriceMechanismTL = "33548AEC-3D87-5399-9555-65FB7B8FBA5B";
+        public const string PriceMechanismUnit = "CAF1098D-C1E0-5E83-8AFD-56B2CE7A03C2";
+        public const string PriceMechanismYS = "E7B268D1-2A3A-535F-8430-F3A3EA300ADE";
+        public const string PriceMechanismZSXQ = "FE177967-6E29-59F0-9A0D-4335D03725CC";
+        public const string ZHPriceMechanism = "4A8E97D5-5CE3-5C97-B711-1341A7CCE0B1";
 
         /// <summary>
         /// 精品黄金

@@ -8,16 +8,6 @@ namespace TALBEREN.Application.ToolEntity
     public partial class ResValueEntity<T>
     {
         /// <summary>
-        /// 返回码（0 成功）
-        /// </summary>
-        public EnumCode Code { get; set; }
-
-        /// <summary>
-        /// 返回信息
-        /// </summary>
-        public string Msg { get; set; }
-
-        /// <summary>
         /// 返回值
         /// </summary>
         public object Data { get; set; }

@@ -4,12 +4,12 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// 客户角色请求
+    /// 客户功能权限
     /// </summary>
-    public partial class ReqCustomerRole
+    public class ReqCustomerRole
     {
         /// <summary>
-        /// 频道/角色编码
+        /// 功能标识
         /// </summary>
         public string ChannelId { get; set; }
     }

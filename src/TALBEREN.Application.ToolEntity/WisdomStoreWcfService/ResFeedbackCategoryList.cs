@@ -4,17 +4,22 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// 反馈类别
+    /// 反馈分类
     /// </summary>
-    public partial class ResFeedbackCategoryList
+    public class ResFeedbackCategoryList
     {
         /// <summary>
-        /// 类别ID
+        /// 分类ID
         /// </summary>
         public string FeedbackCategoryId { get; set; }
 
         /// <summary>
-        /// 名称
+        /// 上级ID
+        /// </summary>
+        public string ParentId { get; set; }
+
+        /// <summary>
+        /// 分类名称
         /// </summary>
         public string CategoryName { get; set; }
 
@@ -24,7 +29,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         public int? SortCode { get; set; }
 
         /// <summary>
-        /// 下级类别
+        /// 下级分类
         /// </summary>
         public List<ResFeedbackCategoryList> FeedbackCategoryModels { get; set; }
     }

@@ -1,4 +1,4 @@
-// Stand-in for Learun.Util (Learun framework): Str, the unique text and the 32-base code.
+// Stand-in for Learun.Util (Learun framework): Str, the 32-base code.
 using System;
 using System.Text;
 
@@ -7,14 +7,6 @@ namespace Learun.Util
     public partial class Str
     {
         private const string Base32Chars = "0123456789ABCDEFGHJKLMNPQRSTUVWX";
-
-        /// <summary>
-        /// 唯一文本（时间刻度，16 进制）
-        /// </summary>
-        public static string GenUniqueText()
-        {
-            return DateTime.Now.Ticks.ToString("x");
-        }
 
         /// <summary>
         /// 数字转 32 进制编码

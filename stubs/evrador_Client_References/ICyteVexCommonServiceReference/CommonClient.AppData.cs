@@ -10,25 +10,19 @@ namespace evrador_Client_References.ICyteVexCommonServiceReference
     public partial class CommonClient
     {
         /// <summary>
-        /// 账户信息：按客户ID或客户编号取 ERP 账户
+        /// 账户信息：ERP 账户表（与 IZhaoJinCommonServiceReference 同一张表）
         /// </summary>
         public ResultEntity<ResGetWinAccountPLUSInfo> GetAccountPLUSInfo(ReqWinAccountPLUSInfo request)
         {
-            var res = new ResultEntity<ResGetWinAccountPLUSInfo>();
-            AccountEntity account = request.UserId.IsNotEmpty()
-                ? Db().FindEntity<AccountEntity>(t => t.CustomerId == request.UserId)
-                : Db().FindEntity<AccountEntity>(t => t.EnCode == request.EnCode);
-            if (account == null)
+            var account = new zbs_Client_References.IZhaoJinCommonServiceReference.CommonClient().GetAccountPLUSInfo(
+                new zbs_Client_References.IZhaoJinCommonServiceReference.ReqWinAccountPLUSInfo { UserId = request.UserId, EnCode = request.EnCode });
+            var res = new ResultEntity<ResGetWinAccountPLUSInfo> { Code = (EnumCode)account.Code, Msg = account.Msg };
+            if (account.Data != null)
             {
-                res.Code = Code.Sys_NoData;
-                res.Msg = "账户不存在";
-                return res;
+                var data = new ResGetWinAccountPLUSInfo();
+                account.Data.Mapper(ref data);
+                res.Data = data;
             }
-            var data = new ResGetWinAccountPLUSInfo();
-            account.Mapper(ref data);
-            res.Data = data;
-            res.Code = Code.Sys_OK;
-            res.Msg = "OK";
             return res;
         }
 
@@ -45,7 +39,7 @@ namespace evrador_Client_References.ICyteVexCommonServiceReference
                 Price = t.Price ?? 0d,
                 DateTime = CommonMethodDate(t.UpTime)
             }).ToList();
-            res.Code = res.Data.Count > 0 ? Code.Sys_OK : Code.Sys_NoData;
+            res.Code = res.Data.Count > 0 ? EnumCode.Success : EnumCode.Fail;
             res.Msg = res.Data.Count > 0 ? "OK" : "暂无金价";
             return res;
         }
@@ -63,7 +57,7 @@ namespace evrador_Client_References.ICyteVexCommonServiceReference
                 return res;
             }
             Db().Insert(new AppMsgEntity { AppMsgId = Guid.NewGuid().ToString(), UserId = request.UserId, Msg = request.Msg, OrderId = request.OrderId, CreateDate = DateTime.Now });
-            res.Code = Code.Sys_OK;
+            res.Code = EnumCode.Success;
             res.Msg = "OK";
             return res;
         }

@@ -1,3 +1,4 @@
+using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.DataBase.Repository;
 using System.Linq;
 

@@ -1,35 +1,33 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 客户角色（频道）
+    /// 客户功能权限
     /// </summary>
     [Table("TJ_WisdomStore_CustomerRole")]
-    public partial class CustomerRoleEntity
+    public class CustomerRoleEntity
     {
+        #region 实体成员
         /// <summary>
-        /// 角色ID
+        /// 权限ID
         /// </summary>
         [Key]
         public string CustomerRoleId { get; set; }
-
         /// <summary>
-        /// 频道/角色编码
+        /// 客户ID
+        /// </summary>
+        public string CustomerId { get; set; }
+        /// <summary>
+        /// 功能标识
         /// </summary>
         public string ChannelId { get; set; }
-
         /// <summary>
-        /// 名称
+        /// 状态（1开通 0关闭）
         /// </summary>
-        public string RoleName { get; set; }
-
-        /// <summary>
-        /// 默认状态
-        /// </summary>
-        public int? DefaultStatusMark { get; set; }
+        public int? StatusMark { get; set; }
+        #endregion
     }
 }

@@ -1,0 +1,41 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 成色
+    /// </summary>
+    [Table("TJ_WisdomStore_CommonPriceAdd")]
+    public partial class CommonPriceAddEntity
+    {
+        #region 实体成员
+        /// <summary>
+        /// 成色ID
+        /// </summary>
+        [Key]
+        public string PriceAddId { get; set; }
+        /// <summary>
+        /// 成色名称
+        /// </summary>
+        public string PriceAddName { get; set; }
+        /// <summary>
+        /// 排序
+        /// </summary>
+        public int? SortCode { get; set; }
+        /// <summary>
+        /// 所属门店客户ID（空为公共）
+        /// </summary>
+        public string CustomerId { get; set; }
+        /// <summary>
+        /// 标价机制ID
+        /// </summary>
+        public string PriceMechanismId { get; set; }
+        /// <summary>
+        /// 有效标志（0 停用）
+        /// </summary>
+        public int? EnabledMark { get; set; }
+        #endregion
+    }
+}

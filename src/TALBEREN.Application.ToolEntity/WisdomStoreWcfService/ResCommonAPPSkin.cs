@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// 客户应用皮肤
+    /// </summary>
+    public class ResCommonAPPSkin
+    {
+        /// <summary>
+        /// 皮肤ID
+        /// </summary>
+        public string APPSkinId { get; set; }
+
+        /// <summary>
+        /// 皮肤名称
+        /// </summary>
+        public string SkinName { get; set; }
+
+        /// <summary>
+        /// 创建时间
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+
+        /// <summary>
+        /// 图片
+        /// </summary>
+        public string SkinImage { get; set; }
+
+        /// <summary>
+        /// 默认
+        /// </summary>
+        public int? IsDefault { get; set; }
+    }
+}

@@ -63,9 +63,19 @@ namespace TALBEREN.Application.ToolEntity
         public int? ShowGoldWeightMark { get; set; }
 
         /// <summary>
-        /// 企业版标识
+        /// 企业版标识（2 为企业版）
         /// </summary>
-        public string PlusMark { get; set; }
+        public int? PlusMark { get; set; }
+
+        /// <summary>
+        /// 执照审核标识（2 为已审核）
+        /// </summary>
+        public int? LicenseCheckMark { get; set; }
+
+        /// <summary>
+        /// 试用标识
+        /// </summary>
+        public int? PlusTestMark { get; set; }
 
         /// <summary>
         /// 新增前设置实体的创建信息（有该属性时）：CreateDate、CreateUserId、CreateUserName

@@ -131,12 +131,17 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// 门店客户ID
         /// </summary>
-        public string TenantId { get; set; }
+        public string UserId { get; set; }
 
         /// <summary>
         /// 消息ID
         /// </summary>
-        public List<string> MessageIds { get; set; }
+        public List<string> ReadIds { get; set; }
+
+        /// <summary>
+        /// 全部已读
+        /// </summary>
+        public bool? IsAll { get; set; }
     }
 
     /// <summary>

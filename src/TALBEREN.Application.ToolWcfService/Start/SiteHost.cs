@@ -16,11 +16,12 @@ namespace TALBEREN.Application.ToolWcfService
     public class SiteHost : MarshalByRefObject
     {
         /// <summary>
-        /// 服务及其契约：程序中实现 [ServiceContract] 接口的每个类
+        /// 服务及其契约：程序中实现 [ServiceContract] 接口的每个类，及消息中心的替身（stubs/MessageCenter）
         /// </summary>
         public static readonly (Type Service, Type Contract)[] Services = typeof(SiteHost).Assembly.GetTypes()
             .Where(t => t.IsClass && !t.IsAbstract)
             .SelectMany(t => t.GetInterfaces().Where(i => i.IsDefined(typeof(ServiceContractAttribute), false)).Select(i => (t, i)))
+            .Append((typeof(MessageCenter.MessageCenterApi), typeof(MessageCenter.IMessageCenterApi)))
             .ToArray();
 
         private readonly List<ServiceHost> hosts = new List<ServiceHost>();
@@ -33,6 +34,7 @@ namespace TALBEREN.Application.ToolWcfService
             }
             new StartGlobal().Start();
             int portNo = (port ?? Config.GetValue("Port")).ToInt();
+            Config.RunningPort = portNo.ToString();
             foreach (var (service, contract) in Services)
             {
                 var host = new WebServiceHost(service, new Uri($"http://127.0.0.1:{portNo}/{service.Name}.svc"));

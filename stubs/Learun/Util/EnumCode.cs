@@ -181,6 +181,16 @@ namespace Learun.Util
         /// <summary>
         /// 警告（无数据等提示）
         /// </summary>
-        警告 = 2211
+        警告 = 2211,
+
+        /// <summary>
+        /// 请求错误（参数不全、查无数据等）
+        /// </summary>
+        请求错误 = Error,
+
+        /// <summary>
+        /// 请求异常
+        /// </summary>
+        请求异常 = GLOBALEXCEPTION
     }
 }

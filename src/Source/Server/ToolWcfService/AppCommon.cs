@@ -37,7 +37,7 @@ namespace TALBEREN.Application.ToolWcfService
         /// <summary>
         /// 长期静态数据过期时间(小时)
         /// </summary>
-        public static int StaticDataExpireTime = Extensions.ToIntOrNull(Config.GetValue("StaticDataExpireTime")) ?? 5;
+        public static int StaticDataExpireTime = Learun.Util.Extensions.ToIntOrNull(Config.GetValue("StaticDataExpireTime")) ?? 5;
 
         RequestHead<ClientEntity> client;
 

@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 通用配置项
+    /// </summary>
+    [Table("TJ_WisdomStore_CommonConfigDetail")]
+    public partial class CommonConfigDetailEntity
+    {
+        /// <summary>
+        /// 配置项ID
+        /// </summary>
+        [Key]
+        public string ConfigDetailId { get; set; }
+
+        /// <summary>
+        /// 配置类别
+        /// </summary>
+        public string CategoryId { get; set; }
+
+        /// <summary>
+        /// 配置编码
+        /// </summary>
+        public string ConfigCode { get; set; }
+
+        /// <summary>
+        /// 配置名称
+        /// </summary>
+        public string ConfigName { get; set; }
+
+        /// <summary>
+        /// 编号
+        /// </summary>
+        public string EnCode { get; set; }
+
+        /// <summary>
+        /// 参数编码
+        /// </summary>
+        public string ParameterCode { get; set; }
+
+        /// <summary>
+        /// 参数值
+        /// </summary>
+        public string ParameterValue { get; set; }
+
+        /// <summary>
+        /// 内容
+        /// </summary>
+        public string Content { get; set; }
+
+        /// <summary>
+        /// 排序
+        /// </summary>
+        public int? SortCode { get; set; }
+
+        /// <summary>
+        /// 有效
+        /// </summary>
+        public int? EnabledMark { get; set; }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// 类别请求
+    /// </summary>
+    public partial class ReqCategoryModel
+    {
+        /// <summary>
+        /// 类别
+        /// </summary>
+        public string CategoryId { get; set; }
+    }
+
+    /// <summary>
+    /// 类别图片
+    /// </summary>
+    public partial class CategoryModel
+    {
+        /// <summary>
+        /// 类别
+        /// </summary>
+        public string CategoryId { get; set; }
+
+        /// <summary>
+        /// 图片
+        /// </summary>
+        public string ImageUrl { get; set; }
+    }
+}

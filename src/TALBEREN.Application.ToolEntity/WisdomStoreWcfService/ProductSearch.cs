@@ -1,13 +1,22 @@
-using System;
 using System.Collections.Generic;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// 商品搜索条件
+    /// 商品筛选
     /// </summary>
     public partial class ProductSearch
     {
+        /// <summary>
+        /// 商品ID
+        /// </summary>
+        public List<string> ProductId { get; set; }
+
+        /// <summary>
+        /// 平台
+        /// </summary>
+        public int? Platform { get; set; }
+
         /// <summary>
         /// 门店客户ID
         /// </summary>

@@ -191,6 +191,16 @@ namespace Learun.Util
         /// <summary>
         /// 请求异常
         /// </summary>
-        请求异常 = GLOBALEXCEPTION
+        请求异常 = GLOBALEXCEPTION,
+
+        /// <summary>
+        /// 签名校验失败
+        /// </summary>
+        verifyCodeFailure = GLOBALINVALIDSIGN,
+
+        /// <summary>
+        /// Token失效
+        /// </summary>
+        tokenFailure = GLOBALTOKENEXPIRE
     }
 }

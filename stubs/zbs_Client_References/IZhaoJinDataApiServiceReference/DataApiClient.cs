@@ -15,36 +15,4 @@ namespace zbs_Client_References.IZhaoJinDataApiServiceReference
     public partial class DataApiClient : IDataApi
     {
     }
-
-    /// <summary>
-    /// 商品图册
-    /// </summary>
-    public partial class ResProductAlbums
-    {
-        /// <summary>
-        /// 商品ID
-        /// </summary>
-        public string ProductId { get; set; }
-
-        /// <summary>
-        /// 图片
-        /// </summary>
-        public string ImageUrl { get; set; }
-    }
-
-    /// <summary>
-    /// 搜索商品
-    /// </summary>
-    public partial class SearchProductMainModel
-    {
-        /// <summary>
-        /// 商品ID
-        /// </summary>
-        public string ProductId { get; set; }
-
-        /// <summary>
-        /// 商品名称
-        /// </summary>
-        public string ProductName { get; set; }
-    }
 }

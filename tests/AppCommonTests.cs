@@ -142,7 +142,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
                 "('pop1','LicenseCheckMark','Lic','请上传营业执照','Home',1,1),('pop2','PlusTestMark','Plus','企业版试用提示','Home',1,1)");
 
             var pop = program.Post("AppCommon", "GetPopConfigModel", new { CategoryId = "LicenseCheckMark", EntryKey = "Home" }, token: token);
-            Assert.Contains((string)pop["Data"]["ConfigName"], new[] { "请上传营业执照", "企业版试用提示" });
+            Assert.Equal("请上传营业执照", (string)pop["Data"]["ConfigName"]);
             Assert.Equal("查无数据！", (string)program.Post("AppCommon", "GetPopConfigModel", new { }, token: token)["Msg"]);
 
             var picture = program.Post("AppCommon", "GetSpreadPictureModel", new { CategoryId = "aliossUrl" }, token: token);

@@ -34,5 +34,10 @@ namespace TALBEREN.Application.ToolEntity
         /// 标签
         /// </summary>
         public const string TagItemId = "TagItemId";
+
+        /// <summary>
+        /// 金重
+        /// </summary>
+        public const string GoldWeight = "GoldWeight";
     }
 }

@@ -103,7 +103,7 @@ namespace TALBEREN.Application.ToolWcfService
                 string innerAccounts = Config.GetValue("InnerAccounts").ToString();
                 var innerChannelKey = Config.GetValue("InnerOpen_ChannelKey").ToString();
                 var innerFunctionalCode = Config.GetValue("InnerOpen_FunctionalCode").ToString();
-                string cutLink = StoreCommon.GetLinkSuffix(client);
+                string cutLink = Common.StoreCommon.GetLinkSuffix(client);
                 if (cutLink.Length == 0)
                 {
                     throw new Exception("出错啦，请重试！");

@@ -18,7 +18,7 @@ namespace TALBEREN.Application.ToolWcfService
         {
             ResEntity<ResIndexGeneralCategoryData> returnModel = new ResEntity<ResIndexGeneralCategoryData>();
         
-            int appId = StoreCommon.GetCurrAppId(client);
+            int appId = Common.StoreCommon.GetCurrAppId(client);
             if (client.Code == EnumCode.App版本Authorize && appId == 1)
             {
                 returnModel.Error(client);

@@ -31,22 +31,22 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// 基础金价
         /// </summary>
-        public double? BaseGoldPrice { get; set; }
+        public decimal? BaseGoldPrice { get; set; }
 
         /// <summary>
         /// 金价加价（每克）
         /// </summary>
-        public double? GoldPriceUnitA { get; set; }
+        public decimal? GoldPriceUnitA { get; set; }
 
         /// <summary>
         /// 固定金价（每克）
         /// </summary>
-        public double? GoldPriceUnitB { get; set; }
+        public decimal? GoldPriceUnitB { get; set; }
 
         /// <summary>
         /// 配件加价倍率
         /// </summary>
-        public double? AccessoryAddPrice { get; set; }
+        public decimal? AccessoryAddPrice { get; set; }
 
         /// <summary>
         /// 组合金重分界
@@ -62,6 +62,31 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 分段加价（二）
         /// </summary>
         public List<AddPriceBatchModel> AddPriceBatchList2 { get; set; }
+
+        /// <summary>
+        /// 加价ID
+        /// </summary>
+        public string ClientAddPriceId { get; set; }
+        /// <summary>
+        /// 附加费名称
+        /// </summary>
+        public string PriceAddName { get; set; }
+        /// <summary>
+        /// 类别（3 零售金价，4 回收金价）
+        /// </summary>
+        public int? CategoryId { get; set; }
+        /// <summary>
+        /// 排序
+        /// </summary>
+        public int? SortCode { get; set; }
+        /// <summary>
+        /// 零售金价（基础金价加价后）
+        /// </summary>
+        public decimal? UnitASalePrice { get; set; }
+        /// <summary>
+        /// 加价说明
+        /// </summary>
+        public string DefaultValue { get; set; }
     }
 
     /// <summary>

@@ -15,7 +15,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     }
 
     /// <summary>
-    /// 类别图片
+    /// 类别（图片）
     /// </summary>
     public partial class CategoryModel
     {
@@ -23,6 +23,11 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 类别
         /// </summary>
         public string CategoryId { get; set; }
+
+        /// <summary>
+        /// 类别名称
+        /// </summary>
+        public string CategoryName { get; set; }
 
         /// <summary>
         /// 图片

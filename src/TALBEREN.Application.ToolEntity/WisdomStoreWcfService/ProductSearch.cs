@@ -31,5 +31,60 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 主石标识
         /// </summary>
         public int? MainStoneMark { get; set; }
+
+        /// <summary>
+        /// 品类
+        /// </summary>
+        public List<string> CategoryId { get; set; }
+
+        /// <summary>
+        /// 大类
+        /// </summary>
+        public List<string> ClassificationId { get; set; }
+
+        /// <summary>
+        /// 品类子项
+        /// </summary>
+        public List<string> CategoryItemId { get; set; }
+
+        /// <summary>
+        /// 成色
+        /// </summary>
+        public List<string> GoldTypeItemId { get; set; }
+
+        /// <summary>
+        /// 标签
+        /// </summary>
+        public List<string> TagItemId { get; set; }
+
+        /// <summary>
+        /// 关键字
+        /// </summary>
+        public string SearchString { get; set; }
+
+        /// <summary>
+        /// 商品标识
+        /// </summary>
+        public string GoodsMark { get; set; }
+
+        /// <summary>
+        /// 金重起
+        /// </summary>
+        public double GoldWeightStart { get; set; }
+
+        /// <summary>
+        /// 金重止
+        /// </summary>
+        public double GoldWeightEnd { get; set; }
+
+        /// <summary>
+        /// 尺寸起
+        /// </summary>
+        public string SizeStrStart { get; set; }
+
+        /// <summary>
+        /// 尺寸止
+        /// </summary>
+        public string SizeStrEnd { get; set; }
     }
 }

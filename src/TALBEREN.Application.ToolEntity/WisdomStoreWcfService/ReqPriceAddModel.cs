@@ -8,5 +8,14 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public partial class ReqPriceAddModel
     {
+        /// <summary>
+        /// 类别（3 零售金价，4 回收金价）
+        /// </summary>
+        public int? CategoryId { get; set; }
+
+        /// <summary>
+        /// 客户ID
+        /// </summary>
+        public string CustomerId { get; set; }
     }
 }

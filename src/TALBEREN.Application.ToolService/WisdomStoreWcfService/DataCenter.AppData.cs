@@ -89,7 +89,12 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         {
             JObject query = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
             string customerId = (query["CustomerId"] ?? query["customerId"] ?? query["Id"])?.ToString();
-            return BaseRepository().FindList<ShopSearchSetting>(t => t.CustomerId == customerId).ToList();
+            return BaseRepository().FindList<ClientShopSearchEntity>(t => t.CustomerId == customerId).Select(t =>
+            {
+                var setting = new ShopSearchSetting { ShopSearchSettingId = t.ShopSearchId };
+                t.Mapper(ref setting);
+                return setting;
+            }).ToList();
         }
 
         /// <summary>

@@ -418,7 +418,7 @@ namespace TALBEREN.Application.ToolWcfService
                         {
                             List<TransRunningModel> itemMain = transRunningModels.Where(t => t.StartDay <= item.EndDay && t.EndDay >= item.EndDay).OrderBy(t => t.StartDate).ThenBy(t => t.EndDate).ToList();
                             //对比更新时间并转换成数据库模型
-                            StoreCommon.TransMachineRunningLog(itemMain, transRunningModels, data, ref machineRunningLog);
+                            Common.StoreCommon.TransMachineRunningLog(itemMain, transRunningModels, data, ref machineRunningLog);
                             passDay.AddRange(itemMain.Select(t => t.StartDay).ToList());
                         }
                     }
@@ -566,7 +566,7 @@ namespace TALBEREN.Application.ToolWcfService
             }
             try
             {
-                data.Content += $"MachineId={client.Data.Machine?.MachineId}&CustomerId={client.Data.CustomerId}&{StoreCommon.GetLinkSuffix(client)}";
+                data.Content += $"MachineId={client.Data.Machine?.MachineId}&CustomerId={client.Data.CustomerId}&{Common.StoreCommon.GetLinkSuffix(client)}";
                 var bytes = QRCoderUtil.GetPTQRCode(data.Content, data.Pixel);
                 res.Data = Convert.ToBase64String(bytes);
             }

@@ -35,7 +35,7 @@ namespace TALBEREN.Application.ToolWcfService
                 List<ResIndexCategoryData> resDataList = new List<ResIndexCategoryData>();
                 string uiVersion = "v20211117";
                 ResIndexCategoryData resData = new ResIndexCategoryData();
-                int appId = StoreCommon.GetCurrAppId(client);
+                int appId = Common.StoreCommon.GetCurrAppId(client);
                 var redisKey = string.Format("zhaojinapi_IndexCategoryData_{0}_{1}_{2}", new System.Diagnostics.StackTrace().GetFrame(0).GetMethod().Name, appId == 1 ? 1 : client.AppId.ToInt(), loginInfo?.CustomerId);
                 List<ResCategoryData> result = new List<ResCategoryData>();
                 result = redisCache.GetCache<List<ResCategoryData>>(redisKey);

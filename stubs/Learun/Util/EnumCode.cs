@@ -201,6 +201,16 @@ namespace Learun.Util
         /// <summary>
         /// Token失效
         /// </summary>
-        tokenFailure = GLOBALTOKENEXPIRE
+        tokenFailure = GLOBALTOKENEXPIRE,
+
+        /// <summary>
+        /// 异常（简称）
+        /// </summary>
+        Exc = GLOBALEXCEPTION,
+
+        /// <summary>
+        /// Token过期（简称）
+        /// </summary>
+        Expired = GLOBALTOKENEXPIRE
     }
 }

@@ -11,7 +11,7 @@ namespace Learun.Util
     public static partial class Extensions
     {
         /// <summary>
-        /// 把源对象的同名属性值复制到目标对象（只复制非 null 的值，类型须可赋值）
+        /// 把源对象的同名属性值复制到目标对象（只复制非 null 的值，类型须可赋值，数值类型之间按值转换）
         /// </summary>
         /// <param name="source">源对象</param>
         /// <param name="target">目标对象</param>
@@ -40,8 +40,29 @@ namespace Learun.Util
                 {
                     tp.SetValue(boxed, value, null);
                 }
+                else if (IsNumber(targetType) && IsNumber(value.GetType()))
+                {
+                    // 数值类型之间（double、decimal、int ...）按值转换
+                    tp.SetValue(boxed, Convert.ChangeType(value, targetType), null);
+                }
             }
             target = (TTarget)boxed;
+        }
+
+        private static bool IsNumber(Type type)
+        {
+            switch (Type.GetTypeCode(type))
+            {
+                case TypeCode.Int16:
+                case TypeCode.Int32:
+                case TypeCode.Int64:
+                case TypeCode.Single:
+                case TypeCode.Double:
+                case TypeCode.Decimal:
+                    return !type.IsEnum;
+                default:
+                    return false;
+            }
         }
     }
 }

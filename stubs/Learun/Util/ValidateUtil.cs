@@ -11,7 +11,7 @@ namespace Learun.Util
         /// <summary>
         /// 是否为手机号（1开头的11位数字）或固定电话（区号-号码）
         /// </summary>
-        public static bool IsValidPhoneAndMobile(string value)
+        public static bool IsValidPhoneAndMobile(this string value)
         {
             if (string.IsNullOrEmpty(value))
                 return false;

@@ -22,5 +22,35 @@ namespace evrador_Client_References.ICyteVexCommonServiceReference
         /// 推送消息
         /// </summary>
         ResultEntity PushAppMsg(ReqPushAppMsg request);
+
+        /// <summary>
+        /// 行业分类
+        /// </summary>
+        ResultEntity<ClassificationData> ClassificationData(WcfBaseEntity request);
+
+        /// <summary>
+        /// 金价
+        /// </summary>
+        ResultEntity<List<ResGetWinGoldPrice>> GetGoldPrice(WcfBaseEntity request);
+
+        /// <summary>
+        /// 定价设置列表（标价机制）
+        /// </summary>
+        ResultEntity<List<ResGetWinPriceMechanismModel>> GetPriceMechanismSetList(ReqGetPriceMechanism request);
+
+        /// <summary>
+        /// 定价设置详情（标价机制的金价加价项）
+        /// </summary>
+        ResultEntity<List<ResGetWinPriceMechanism>> GetPriceMechanism(ReqGetPriceMechanism request);
+
+        /// <summary>
+        /// 零售（回收）金加价列表
+        /// </summary>
+        ResultEntity<List<ResGetWinMailSaleRate>> GetMailSaleRateList(ReqGetWinMailSaleRateList request);
+
+        /// <summary>
+        /// 注册客户账号，返回新客户ID
+        /// </summary>
+        ResultEntity<string> AccountRegForVirtual(ReqAccountRegistrationData request);
     }
 }

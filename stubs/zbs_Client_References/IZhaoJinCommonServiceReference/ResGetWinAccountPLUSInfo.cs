@@ -54,6 +54,18 @@ namespace zbs_Client_References.IZhaoJinCommonServiceReference
         /// </summary>
         [DataMember]
         public int? ShopGoldPriceV2SetMark { get; set; }
+
+        /// <summary>
+        /// 联系人（注册时的姓名）
+        /// </summary>
+        [DataMember]
+        public string RealName { get; set; }
+
+        /// <summary>
+        /// 手机
+        /// </summary>
+        [DataMember]
+        public string Mobile { get; set; }
     }
 
     /// <summary>

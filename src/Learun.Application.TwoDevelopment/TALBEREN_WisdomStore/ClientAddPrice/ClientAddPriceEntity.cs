@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 客户成色加价（旧版）
     /// </summary>
     [Table("TJ_WisdomStore_ClientAddPrice")]
-    public class ClientAddPriceEntity
+    public partial class ClientAddPriceEntity
     {
         #region 实体成员
         /// <summary>
@@ -73,6 +73,18 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 基础金价
         /// </summary>
         public decimal? BaseGoldPrice { get; set; }
+        /// <summary>
+        /// 类别（3 零售金价，4 回收金价）
+        /// </summary>
+        public int? CategoryId { get; set; }
+        /// <summary>
+        /// 附加费名称
+        /// </summary>
+        public string PriceAddName { get; set; }
+        /// <summary>
+        /// 排序
+        /// </summary>
+        public int? SortCode { get; set; }
         #endregion
     }
 }

@@ -10,7 +10,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 客户（企业账号）
     /// </summary>
-    public class ClientCustomerMainBLL
+    public partial class ClientCustomerMainBLL
     {
         private IRepository BaseRepository()
         {

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 客户成色展示设置
     /// </summary>
     [Table("TJ_WisdomStore_ClientShopSearch")]
-    public class ClientShopSearchEntity
+    public partial class ClientShopSearchEntity
     {
         #region 实体成员
         /// <summary>
@@ -49,6 +49,22 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 展示金价
         /// </summary>
         public int? GoldPriceMark { get; set; }
+        /// <summary>
+        /// 设置类别（3 零售金价/首页分类，4 回收金价）
+        /// </summary>
+        public int? CategoryId { get; set; }
+        /// <summary>
+        /// 大类ID
+        /// </summary>
+        public string ClassificationId { get; set; }
+        /// <summary>
+        /// 成色ID
+        /// </summary>
+        public string GoldTypeId { get; set; }
+        /// <summary>
+        /// 标价机制ID
+        /// </summary>
+        public string PriceMechanismId { get; set; }
         #endregion
     }
 }

@@ -36,6 +36,26 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 有效标志（0 停用）
         /// </summary>
         public int? EnabledMark { get; set; }
+        /// <summary>
+        /// 类别（3 零售金价，4 回收金价）
+        /// </summary>
+        public int? CategoryId { get; set; }
+        /// <summary>
+        /// 默认加价方式
+        /// </summary>
+        public int? DefaultModel { get; set; }
+        /// <summary>
+        /// 默认加价类别
+        /// </summary>
+        public int? DefaultCateogry { get; set; }
+        /// <summary>
+        /// 金价方式（1 基础金价加价，2 固定金价）
+        /// </summary>
+        public int? GoldPriceCategory { get; set; }
+        /// <summary>
+        /// 金价加价（每克）
+        /// </summary>
+        public decimal? GoldPriceUnitA { get; set; }
         #endregion
     }
 }

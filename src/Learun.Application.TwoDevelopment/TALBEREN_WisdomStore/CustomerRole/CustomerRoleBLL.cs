@@ -6,7 +6,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 客户功能权限
     /// </summary>
-    public class CustomerRoleBLL
+    public partial class CustomerRoleBLL
     {
         /// <summary>
         /// 获取客户功能权限

@@ -61,5 +61,18 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 修改人
         /// </summary>
         public string ModifyUserName { get; set; }
+
+        /// <summary>
+        /// 审核状态（2 通过）
+        /// </summary>
+        public int? ExamineStatus { get; set; }
+        /// <summary>
+        /// 有效
+        /// </summary>
+        public int? EnabledMark { get; set; }
+        /// <summary>
+        /// 删除
+        /// </summary>
+        public int? DeleteMark { get; set; }
     }
 }

@@ -6,15 +6,13 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 门店搜索（分类开放）设置
+    /// 门店搜索（分类开放、金价展示）设置（门店设置表 TJ_WisdomStore_ClientShopSearch 的一行）
     /// </summary>
-    [Table("TJ_WisdomStore_ShopSearchSetting")]
     public partial class ShopSearchSetting
     {
         /// <summary>
         /// 主键
         /// </summary>
-        [Key]
         public string ShopSearchSettingId { get; set; }
 
         /// <summary>
@@ -46,5 +44,14 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 开放标识（1 开放）
         /// </summary>
         public int? PriceAddMark { get; set; }
+
+        /// <summary>
+        /// 附加费ID
+        /// </summary>
+        public string PriceAddId { get; set; }
+        /// <summary>
+        /// 金价展示（1）
+        /// </summary>
+        public int? GoldPriceMark { get; set; }
     }
 }

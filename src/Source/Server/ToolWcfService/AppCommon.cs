@@ -129,7 +129,7 @@ namespace TALBEREN.Application.ToolWcfService
                     {
                         var appUrl = Config.GetValue("UserCenterUrl");
                         var zjCenterUrl = Config.GetValue("ZJCenterUrl");
-                        var linkEncry = StoreCommon.GetLinkSuffix(client);
+                        var linkEncry = Common.StoreCommon.GetLinkSuffix(client);
                         if (linkEncry.Length == 0)
                             throw new Exception("出错啦，请重试！");
                         entity = dataList.Where(t => t.ChannelKey == data.ChannelKey).FirstOrDefault();
@@ -233,7 +233,7 @@ namespace TALBEREN.Application.ToolWcfService
                 string InnerAccounts = Config.GetValue("InnerAccounts");
                 string InnerOpen_ChannelKey = Config.GetValue("InnerOpen_ChannelKey");
                 string InnerOpen_FunctionalCode = Config.GetValue("InnerOpen_FunctionalCode");
-                var linkEncry = StoreCommon.GetLinkSuffix(client);
+                var linkEncry = Common.StoreCommon.GetLinkSuffix(client);
                 if (linkEncry.Length == 0)
                     throw new Exception("出错啦，请重试！");
                 var entity = new ResFeatureChannel();
@@ -407,7 +407,7 @@ namespace TALBEREN.Application.ToolWcfService
                 var Key20190517 = Config.GetValue("Key20190517");//公众号获取openid Key
                 var appUrl = Config.GetValue("UserCenterUrl");
                 var zjCenterUrl = Config.GetValue("ZJCenterUrl");
-                var linkEncry = StoreCommon.GetLinkSuffix(client);
+                var linkEncry = Common.StoreCommon.GetLinkSuffix(client);
                 if (linkEncry.Length == 0)
                     throw new Exception("出错啦，请重试！");
                 var entity = new ResFeatureChannel();

@@ -1,0 +1,9 @@
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 门店零售（plus）开通
+    /// </summary>
+    public class ClientCustomerPlusBLL : WisdomStoreBLL<ClientCustomerPlusEntity>
+    {
+    }
+}

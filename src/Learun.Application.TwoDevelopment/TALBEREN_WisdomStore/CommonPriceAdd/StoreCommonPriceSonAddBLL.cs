@@ -1,0 +1,9 @@
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 附加费子项
+    /// </summary>
+    public class StoreCommonPriceSonAddBLL : WisdomStoreBLL<CommonPriceSonAddEntity>
+    {
+    }
+}

@@ -38,6 +38,8 @@ namespace TALBEREN.Application.ToolWcfService
             foreach (var (service, contract) in Services)
             {
                 var host = new WebServiceHost(service, new Uri($"http://127.0.0.1:{portNo}/{service.Name}.svc"));
+                //如 IIS 上无会话的绑定：每个请求一个服务实例
+                host.Description.Behaviors.Find<ServiceBehaviorAttribute>().InstanceContextMode = InstanceContextMode.PerCall;
                 var endpoint = host.AddServiceEndpoint(contract, new WebHttpBinding(), "");
                 foreach (var operation in endpoint.Contract.Operations)
                 {

@@ -25,6 +25,11 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 List<string> ids = customerIds.Split(',').ToList();
                 expression = expression.And(t => ids.Contains(t.CustomerId));
             }
+            string customerId = queryParam["CustomerId"]?.ToString();
+            if (customerId.IsNotEmpty())
+            {
+                expression = expression.And(t => t.CustomerId == customerId);
+            }
             string fromMark = queryParam["fromMark"]?.ToString();
             if (fromMark.IsNotEmpty())
             {

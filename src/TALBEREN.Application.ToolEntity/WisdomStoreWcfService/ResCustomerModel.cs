@@ -1,10 +1,9 @@
 using System;
-using System.Collections.Generic;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// 客户信息
+    /// 门店客户账号
     /// </summary>
     public partial class ResCustomerModel
     {
@@ -12,25 +11,45 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 客户ID
         /// </summary>
         public string CustomerId { get; set; }
-
         /// <summary>
-        /// 客户编号
+        /// 客户编码
+        /// </summary>
+        public string EnCode { get; set; }
+        /// <summary>
+        /// 客户编码
         /// </summary>
         public string CustomerEnCode { get; set; }
-
         /// <summary>
-        /// 客户名称
+        /// 用户名
         /// </summary>
-        public string CustomerName { get; set; }
-
+        public string UserName { get; set; }
         /// <summary>
-        /// 手机
+        /// 姓名
+        /// </summary>
+        public string RealName { get; set; }
+        /// <summary>
+        /// 手机号
         /// </summary>
         public string Mobile { get; set; }
-
         /// <summary>
-        /// 新版金价设置标识
+        /// 所属机构管理员ID
         /// </summary>
-        public int? ShopGoldPriceV2SetMark { get; set; }
+        public string CustomerAdminMainId { get; set; }
+        /// <summary>
+        /// 待确认订单数
+        /// </summary>
+        public int ConfirmOrderCnt { get; set; }
+        /// <summary>
+        /// 累计订单数
+        /// </summary>
+        public int CumulativeOrdersCnt { get; set; }
+        /// <summary>
+        /// 累计成交顾客数
+        /// </summary>
+        public int CumulativeConsumersCnt { get; set; }
+        /// <summary>
+        /// 创建时间
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
     }
 }

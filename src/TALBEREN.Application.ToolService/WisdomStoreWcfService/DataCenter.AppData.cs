@@ -1,5 +1,4 @@
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using evrador_Client_References.ICyteVexCommonServiceReference;
 using Learun.Util;
 using Newtonsoft.Json.Linq;
 using System;
@@ -113,21 +112,6 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         public List<RecommendCategoryEntity> IndexRecommendCategory(string categoryType)
         {
             return BaseRepository().FindList<RecommendCategoryEntity>(t => t.CategoryType == categoryType).OrderBy(t => t.SortCode).ToList();
-        }
-
-        /// <summary>
-        /// 客户账户信息（ERP 账户）
-        /// </summary>
-        /// <param name="customerId">客户ID</param>
-        /// <param name="enCode">客户编号（无客户ID时）</param>
-        public ResGetWinAccountPLUSInfo GetAccountInfo(string customerId, string enCode = "")
-        {
-            var res = new CommonClient().GetAccountPLUSInfo(new ReqWinAccountPLUSInfo { UserId = customerId, EnCode = enCode });
-            if (res.Code != Code.Sys_OK)
-            {
-                throw new Exception(res.Msg);
-            }
-            return res.Data;
         }
 
         private List<ProductStockEntity> StockOf(string customerId, int? mainStoneMark)

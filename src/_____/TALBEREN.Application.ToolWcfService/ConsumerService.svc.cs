@@ -199,11 +199,11 @@ namespace TALBEREN.Application.ToolWcfService
                     return res;
                 }
                 //敏感词汇
-                ResValueEntity<bool> containsRes = new ZJCommonInfo(client).IsContains(new ReqContains()
+                ResValueEntity<bool> containsRes = new ZJCommonInfo(this.client).IsContains(new ReqContains()
                 {
                     Context = data.ToJsonIgnoreNull(),
                 }, null);
-                if (!containsRes.Data && containsRes.Code != EnumCode.Ok)
+                if (!containsRes.Data.ToBool() && containsRes.Code != EnumCode.Ok)
                 {
                     res.Code = EnumCode.Error;
                     res.Msg = containsRes.Msg;
@@ -319,11 +319,11 @@ namespace TALBEREN.Application.ToolWcfService
                         return res;
                     }
                     //敏感词汇
-                    ResValueEntity<bool> containsRes = new ZJCommonInfo(client).IsContains(new ReqContains()
+                    ResValueEntity<bool> containsRes = new ZJCommonInfo(this.client).IsContains(new ReqContains()
                     {
                         Context = data.ToJsonIgnoreNull(),
                     }, null);
-                    if (!containsRes.Data && containsRes.Code != EnumCode.Ok)
+                    if (!containsRes.Data.ToBool() && containsRes.Code != EnumCode.Ok)
                     {
                         res.Code = EnumCode.Error;
                         res.Msg = containsRes.Msg;
@@ -1861,7 +1861,7 @@ namespace TALBEREN.Application.ToolWcfService
                     else if (data.CategoryId == "MiniProMall" || data.CategoryId == "UserMall")
                     {
                         scene = $@"{EnumMiniProCodeType.A01}_{EnumMiniProCodeType.P01},{EnumMiniProCodeType.A02}_{userInfo.EnCode}";
-                        if (client.PlusMark == 2)
+                        if (client.PlusMark.ToInt() == 2)
                         {
                             var appInfo = new APPMainBLL().GetEntityByQuery(new { customerId = client.CustomerId, categoryType = 1 }.ToJson());
                             if (appInfo != null)
@@ -2500,7 +2500,7 @@ namespace TALBEREN.Application.ToolWcfService
             var timerStart = CommonHelper.TimerStart();
             try
             {
-                var appId = StoreCommon.GetCurrAppId(this.client);
+                var appId = Common.StoreCommon.GetCurrAppId(this.client);
                 #region 客户反馈接口仅开放在钱袋掌柜
                 if (data.UniqueId.IsEmpty() && appId == 2)
                 {
@@ -2556,7 +2556,7 @@ namespace TALBEREN.Application.ToolWcfService
         {
             var res = new ResEntity<ResFeedbackModel>();
             VerificationHelp vf = new VerificationHelp();
-            var appId = StoreCommon.GetCurrAppId(vf.client);
+            var appId = Common.StoreCommon.GetCurrAppId(vf.client);
             this.client = appId == 2 ? vf.Verification() : vf.Verification2();
 
             //签名验证

@@ -54,5 +54,10 @@ namespace evrador_Client_References.ICyteVexCommonServiceReference
         /// 新版金价设置标识
         /// </summary>
         public int? ShopGoldPriceV2SetMark { get; set; }
+
+        /// <summary>
+        /// 企业版商城标志图
+        /// </summary>
+        public string PlusMallLogo { get; set; }
     }
 }

@@ -1,17 +1,14 @@
+using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.DataBase.Repository;
-using Learun.Util;
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Expressions;
-using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 
 namespace Learun.Application.TwoDevelopment.TALBEREN_WeChatManager
 {
     /// <summary>
     /// 小程序应用
     /// </summary>
-    public class APPMainBLL
+    public partial class APPMainBLL
     {
         private IRepository BaseRepository()
         {
@@ -21,10 +18,28 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WeChatManager
         /// <summary>
         /// 按条件获取应用
         /// </summary>
-        /// <param name="queryJson">查询参数：APPMainId、AppId、CustomerId、CategoryId、WeChatSource、Source、Enable</param>
+        /// <param name="queryJson">查询参数（不区分大小写）：APPMainId、AppId、CustomerId、CategoryId、CategoryType、WeChatSource、Source、Enable</param>
         public APPMainEntity GetEntityByQuery(string queryJson)
         {
-            return BaseRepository().FindList(QueryFilter.Build<APPMainEntity>(queryJson, "APPMainId", "AppId", "CustomerId", "CategoryId", "WeChatSource", "Source", "Enable")).FirstOrDefault();
+            var q = new QueryParam(queryJson);
+            IEnumerable<APPMainEntity> list = BaseRepository().FindList<APPMainEntity>();
+            string appMainId = q.Get("APPMainId");
+            if (appMainId != null) list = list.Where(t => t.APPMainId == appMainId);
+            string appId = q.Get("AppId");
+            if (appId != null) list = list.Where(t => t.AppId == appId);
+            string customerId = q.Get("CustomerId");
+            if (customerId != null) list = list.Where(t => t.CustomerId == customerId);
+            int? categoryId = q.GetInt("CategoryId");
+            if (categoryId != null) list = list.Where(t => t.CategoryId == categoryId);
+            int? categoryType = q.GetInt("CategoryType");
+            if (categoryType != null) list = list.Where(t => t.CategoryType == categoryType);
+            int? weChatSource = q.GetInt("WeChatSource");
+            if (weChatSource != null) list = list.Where(t => t.WeChatSource == weChatSource);
+            int? source = q.GetInt("Source");
+            if (source != null) list = list.Where(t => t.Source == source);
+            int? enable = q.GetInt("Enable");
+            if (enable != null) list = list.Where(t => t.Enable == enable);
+            return list.FirstOrDefault();
         }
     }
 }

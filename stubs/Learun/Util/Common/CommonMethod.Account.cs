@@ -22,7 +22,7 @@ namespace Learun.Util.Common
         /// <summary>
         /// 修改前设置实体的修改信息（有该属性时）：ModifyDate、ModifyUserId、ModifyUserName，取自当前用户的 UserId、Nickname
         /// </summary>
-        public static void Modify<U, T>(U user, ref T entity)
+        public static void Modify<T, U>(U user, ref T entity)
         {
             object boxed = entity;
             SetValue(boxed, "ModifyDate", DateTime.Now);

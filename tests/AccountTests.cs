@@ -202,8 +202,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         public void MiniProgramStateAndCodes()
         {
             JObject login = program.LogIn("acc-wx");
-            program.Sql("CREATE TABLE IF NOT EXISTS TJ_WeChat_APPMain (APPMainId TEXT PRIMARY KEY, CustomerId TEXT, CategoryId INTEGER, AppId TEXT, AppSecret TEXT, Source INTEGER, Enable INTEGER)");
-            program.Sql("INSERT OR REPLACE INTO TJ_WeChat_APPMain VALUES ('APP-acc-wx', 'C-acc-wx', 1, 'wx-acc-wx', 'secret-acc-wx', 1, 1)");
+            program.Sql("CREATE TABLE IF NOT EXISTS TJ_WeChat_APPMain (APPMainId TEXT PRIMARY KEY, CustomerId TEXT, CategoryId INTEGER, AppId TEXT, AppSecret TEXT, Source INTEGER, Enable INTEGER, WeChatSource INTEGER)");
+            program.Sql("INSERT OR REPLACE INTO TJ_WeChat_APPMain (APPMainId, CustomerId, CategoryId, AppId, AppSecret, Source, Enable, WeChatSource) VALUES ('APP-acc-wx', 'C-acc-wx', 1, 'wx-acc-wx', 'secret-acc-wx', 1, 1, 1)");
             program.Sql("CREATE TABLE IF NOT EXISTS TJ_WeChat_CustomerAPPExpand (CustomerAPPExpandId TEXT PRIMARY KEY, CustomerId TEXT, CategoryId INTEGER, AppId TEXT, AppSecret TEXT)");
             program.Sql("INSERT OR REPLACE INTO TJ_WeChat_CustomerAPPExpand VALUES ('X-acc-wx', 'C-acc-wx', 1, 'wx-acc-wx', 'secret-acc-wx')");
 

@@ -39,7 +39,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Insert("TJ_WisdomStore_StyleParamSetting", new { ParamId = "PL-ActivityTitle", StyleMainId = LimitStyle, ParamKey = "ActivityTitle", ParamName = "标题", SortCode = 1 });
             Insert("TJ_WisdomStore_StyleParamSetting", new { ParamId = "PL-ShareTitle", StyleMainId = LimitStyle, ParamKey = "ShareTitle", ParamName = "分享标题", SortCode = 2 });
             Insert("TJ_WisdomStore_StyleParamSetting", new { ParamId = "PL-ActivityColor", StyleMainId = LimitStyle, ParamKey = "ActivityColor", ParamName = "颜色", SortCode = 3 });
-            Insert("TJ_WisdomStore_SpecialMain", new { SpecialMainId = "00cc8b02-4e1c-465e-aba8-a090f56451b9", CustomerId = "SYSTEM", Title = "金店限时特惠", ShareTitle = "快来抢购", ShareLogo = "share.png", ShareDescription = "限时特惠", CoverPicture = "cover.png", ActivityType = 0, DeleteMark = 0 });
+            Insert("TJ_WeChat_SpecialMain", new { SpecialMainId = "00cc8b02-4e1c-465e-aba8-a090f56451b9", CustomerId = "SYSTEM", Title = "金店限时特惠", ShareTitle = "快来抢购", ShareLogo = "share.png", ShareDescription = "限时特惠", CoverPicture = "cover.png", ActivityType = 0, DeleteMark = 0 });
         }
 
         #region helpers
@@ -147,7 +147,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
 
         private void MiniProgram(Store store)
         {
-            Insert("TJ_WeChat_APPMain", new { APPMainId = "APP-" + store.CustomerId, CustomerId = store.CustomerId, AppId = "wx" + store.CustomerId, NickName = "金店小程序", Source = 1, Enable = 1 });
+            Insert("TJ_WeChat_APPMain", new { APPMainId = "APP-" + store.CustomerId, CustomerId = store.CustomerId, AppId = "wx" + store.CustomerId, AppSecret = "secret-" + store.CustomerId, NickName = "金店小程序", Source = 1, Enable = 1 });
             Insert("TJ_WisdomStore_CommonAPPSkin", new { APPSkinId = "SKIN-" + store.CustomerId, SkinName = "门店皮肤", IsDefault = 0, CreateDate = DateTime.Now });
             Insert("TJ_WisdomStore_CommonAPPSkinLink", new { APPSkinLinkId = "LINK-" + store.CustomerId, APPSkinId = "SKIN-" + store.CustomerId, CustomerId = store.CustomerId, CreateDate = DateTime.Now });
             Insert("TJ_WisdomStore_CommonAPPSkinDetail", new { APPSkinDetailId = "SD1-" + store.CustomerId, APPSkinId = "SKIN-" + store.CustomerId, ScenesId = "StoreAddressInfo", ValueA = "浙江", ValueB = "杭州", ValueC = "西湖区", ValueD = "文三路1号", SortCode = 1 });
@@ -484,7 +484,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             string id = OnlineRaffle(store, "大屏", "wx-screen", awardsType: 2);
             var data = Screen(store, "GetResStoreRaffleActivityModel", new { ActivityId = id })["Data"];
             Assert.Equal("#f45a24", (string)data["BackgroundColor"]);
-            Assert.Contains("appid=wxC-act-screen", (string)data["WxAttachPosition"]["Url"]);
+            Assert.StartsWith("/Upload/WxMiniCode/CEact-screen_", (string)data["WxAttachPosition"]["Url"]);
             var items = data["ContentAttachPositionBean"]["AttachItems"];
             Assert.Contains("大屏金豆（", (string)items[1]["ItemContent"]);
             Assert.Contains("400-800-1234", (string)items[2]["ItemContent"]);
@@ -812,7 +812,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var store = LogIn("act-slist");
             NewSpecial(store, "甲专题");
             string b = NewSpecial(store, "乙专题");
-            program.Sql($"UPDATE TJ_WisdomStore_SpecialMain SET EnabledMark = 1 WHERE SpecialMainId = '{b}'");
+            program.Sql($"UPDATE TJ_WeChat_SpecialMain SET EnabledMark = 1 WHERE SpecialMainId = '{b}'");
             var list = Admin(store, "QureySpecialMainModelList", new { ActivityType = 2, Page = new { Page = 1, Rows = 10 } })["Data"];
             Assert.Equal(1, (int)list.Single(t => (string)t["Title"] == "甲专题")["ActivityStatus"]);
             Assert.Equal(2, (int)list.Single(t => (string)t["Title"] == "乙专题")["ActivityStatus"]);
@@ -850,7 +850,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("足金手镯", (string)config["Title"]);
             Assert.Equal(1000d, (double)config["OriginalPrice"]);
             Assert.Empty(Admin(store, "AddProductConfig", new[] { new { SpecialMainId = id, DataId = "PA-" + store.CustomerId, DataCategory = 1, PriceValue = 800, MarketPrice = 1200 } })["Data"]);
-            program.Sql($"UPDATE TJ_WisdomStore_SpecialMain SET EnabledMark = 1 WHERE SpecialMainId = '{id}'");
+            program.Sql($"UPDATE TJ_WeChat_SpecialMain SET EnabledMark = 1 WHERE SpecialMainId = '{id}'");
             Assert.Equal("上线的活动不允许新增配置！", (string)Admin(store, "AddProductConfig", new[] { new { SpecialMainId = id, DataId = "PB-" + store.CustomerId } })["Msg"]);
         }
 
@@ -861,7 +861,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Products(store);
             string id = NewSpecial(store, "立减");
             AddConfig(store, id, 150);
-            program.Sql($"UPDATE TJ_WisdomStore_SpecialMain SET DiscountType = 2 WHERE SpecialMainId = '{id}'");
+            program.Sql($"UPDATE TJ_WeChat_SpecialMain SET DiscountType = 2 WHERE SpecialMainId = '{id}'");
             var res = Admin(store, "QueryProductConfig", new { SpecialMainId = id });
             Assert.Equal(1, (int)res["RecordCount"]);
             Assert.Equal(850d, (double)res["Data"][0]["SellPrice"]);
@@ -876,7 +876,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             string configId = AddConfig(store, id);
             Assert.Equal("删除成功！", (string)Admin(store, "DeleteProductConfig", new { SpecialMainId = id, productList = new[] { configId } })["Msg"]);
             Assert.Empty(Admin(store, "QueryProductConfig", new { SpecialMainId = id })["Data"]);
-            program.Sql($"UPDATE TJ_WisdomStore_SpecialMain SET EnabledMark = 1 WHERE SpecialMainId = '{id}'");
+            program.Sql($"UPDATE TJ_WeChat_SpecialMain SET EnabledMark = 1 WHERE SpecialMainId = '{id}'");
             Assert.Equal("上线的活动不允许删除配置！", (string)Admin(store, "DeleteProductConfig", new { SpecialMainId = id, productList = new string[0] })["Msg"]);
         }
 
@@ -896,7 +896,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         {
             var store = LogIn("act-limit");
             string id = NewSpecial(store, "秒杀");
-            program.Sql($"UPDATE TJ_WisdomStore_SpecialMain SET EnabledMark = 1 WHERE SpecialMainId = '{id}'");
+            program.Sql($"UPDATE TJ_WeChat_SpecialMain SET EnabledMark = 1 WHERE SpecialMainId = '{id}'");
             var data = Admin(store, "IsExistLimitEvent")["Data"].Single();
             Assert.Equal(2, (int)data["ActivityStatus"]);
             Assert.Equal("#ff0000", (string)data["BackgroundColor"]);
@@ -909,7 +909,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Products(store);
             string id = NewSpecial(store, "今日秒杀");
             AddConfig(store, id);
-            program.Sql($"UPDATE TJ_WisdomStore_SpecialMain SET EnabledMark = 1, DiscountType = 1 WHERE SpecialMainId = '{id}'");
+            program.Sql($"UPDATE TJ_WeChat_SpecialMain SET EnabledMark = 1, DiscountType = 1 WHERE SpecialMainId = '{id}'");
             var data = Admin(store, "GetLimitActivityFatModel", new { })["Data"];
             Assert.Equal("今日秒杀", (string)data["SpecialMainModel"]["Title"]);
             Assert.Equal("#ff0000", (string)data["SpecialStyleMainModel"]["BackgroundColor"]);
@@ -938,7 +938,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var store = LogIn("act-exist");
             Assert.False((bool)Admin(store, "IsExistActivity")["Data"]);
             string id = NewSpecial(store, "进行中");
-            program.Sql($"UPDATE TJ_WisdomStore_SpecialMain SET EnabledMark = 1 WHERE SpecialMainId = '{id}'");
+            program.Sql($"UPDATE TJ_WeChat_SpecialMain SET EnabledMark = 1 WHERE SpecialMainId = '{id}'");
             Assert.True((bool)Admin(store, "IsExistActivity")["Data"]);
         }
 

@@ -86,7 +86,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                 }
 
-                var enabledMark = StoreCommon.GetCurrAppId(this.client) == 2 ? 1 : 0;
+                var enabledMark = Common.StoreCommon.GetCurrAppId(this.client) == 2 ? 1 : 0;
 
                 var raffleActivityModel = activityBLL.GetEntitiesByQuery(new { ActivityId = data.ActivityId, EnabledMark = enabledMark, CustomerId = client.CustomerId }.ToJson()).FirstOrDefault();
 
@@ -124,7 +124,7 @@ namespace TALBEREN.Application.ToolWcfService
             try
             {
                 var client = TjCommon.GetUser(this.client);
-                var key = $"ToolWcfService_ActivityInfo_GetRaffleActivityFatModel_{client.CustomerEnCode}_{StoreCommon.GetCurrAppId(this.client)}";
+                var key = $"ToolWcfService_ActivityInfo_GetRaffleActivityFatModel_{client.CustomerEnCode}_{Common.StoreCommon.GetCurrAppId(this.client)}";
 
 
                 if (data.IsEmpty())
@@ -149,7 +149,7 @@ namespace TALBEREN.Application.ToolWcfService
 
                 if (data.ActivityId.IsEmpty())
                 {
-                    if (StoreCommon.GetCurrAppId(this.client) != 2)
+                    if (Common.StoreCommon.GetCurrAppId(this.client) != 2)
                     {
                         var activityTaskModels = activityTaskBLL.GetEntitiesByQuery(new { SystemMark = 1, EnabledMark = 1 }.ToJson()).ToList();
 
@@ -192,7 +192,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                 }
 
-                var enabledMark = StoreCommon.GetCurrAppId(this.client) == 2 ? 1 : 0;
+                var enabledMark = Common.StoreCommon.GetCurrAppId(this.client) == 2 ? 1 : 0;
 
                 if (raffleActivityFatModel.RaffleActivityModel.IsEmpty())
                 {
@@ -258,10 +258,10 @@ namespace TALBEREN.Application.ToolWcfService
 
                 }
 
-                data.EnabledMark = StoreCommon.GetCurrAppId(this.client) == 2 ? 1 : 0;
+                data.EnabledMark = Common.StoreCommon.GetCurrAppId(this.client) == 2 ? 1 : 0;
                 if (data.ActivityId.IsNotEmpty())
                 {
-                    key += $"_{client.CustomerEnCode}_{data.ActivityId}_{StoreCommon.GetCurrAppId(this.client)}";
+                    key += $"_{client.CustomerEnCode}_{data.ActivityId}_{Common.StoreCommon.GetCurrAppId(this.client)}";
                 }
                 else
                 {
@@ -575,7 +575,7 @@ namespace TALBEREN.Application.ToolWcfService
                 bool isCache = true;
                 data.CustomerId = client.CustomerId;
                 data.EnabledMark = 1;
-                var key = $"ToolWcfService_ActivityInfo_GetResActivityPrizes_{client.CustomerEnCode}_{StoreCommon.GetCurrAppId(this.client)}";
+                var key = $"ToolWcfService_ActivityInfo_GetResActivityPrizes_{client.CustomerEnCode}_{Common.StoreCommon.GetCurrAppId(this.client)}";
                 if (data.IsEmpty())
                 {
                     res.Msg = "请求数据不能为空！";
@@ -588,7 +588,7 @@ namespace TALBEREN.Application.ToolWcfService
                     res.Code = EnumCode.提示错误;
                     return res;
                 }
-                if (StoreCommon.GetCurrAppId(this.client) == (int)AppID.推推)
+                if (Common.StoreCommon.GetCurrAppId(this.client) == (int)AppID.推推)
                 {
                     if (data.ActivityId.IsEmpty())
                     {
@@ -759,7 +759,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                 }
 
-                if (StoreCommon.GetCurrAppId(this.client) != (int)AppID.推推)
+                if (Common.StoreCommon.GetCurrAppId(this.client) != (int)AppID.推推)
                 {
                     isCache = false;
                 }
@@ -1018,7 +1018,7 @@ namespace TALBEREN.Application.ToolWcfService
                     var model = account.GetEntitiesByQuery(new { CustomerId = client.CustomerId, VisitId = data.VisitId }.ToJson()).FirstOrDefault();
                     if (model.IsEmpty())
                     {
-                        int category = StoreCommon.GetCategoryId(this.client);
+                        int category = Common.StoreCommon.GetCategoryId(this.client);
                         ActiveAccountEntity activeAccountEntity = new ActiveAccountEntity
                         {
                             CustomerId = client.CustomerId,
@@ -1088,7 +1088,7 @@ namespace TALBEREN.Application.ToolWcfService
             try
             {
                 var client = TjCommon.GetUser(this.client);
-                var appId = StoreCommon.GetCurrAppId(this.client);
+                var appId = Common.StoreCommon.GetCurrAppId(this.client);
                 var key = $"ToolWcfService_ActivityInfo_GetLimitActivityFatModel_{client.CustomerEnCode}_{appId}";
                 bool isCache = true;
                 if (isCache)

@@ -1,19 +1,9 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.Common;
-using TALBEREN.Application.ToolEntity.EnumIntX;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolWcfService.Aliyun;
 using TALBEREN.Application.ToolWcfService.Common;
-using TALBEREN.Application.ToolWcfService.Provider;
-using TALBEREN.Application.ToolWcfService.Wechat;
-using Learun.Application.Base.AuthorizeModule;
 using Learun.Application.Base.SystemModule;
 using Learun.Application.TwoDevelopment;
-using Learun.Application.TwoDevelopment.ImWebs;
-using Learun.Application.TwoDevelopment.TALBEREN.Web;
-using Learun.Application.TwoDevelopment.TALBEREN_CenterModel;
-using Learun.Application.TwoDevelopment.TALBEREN_TKDataManage;
-using Learun.Application.TwoDevelopment.TALBEREN_ToolModel;
 using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
@@ -113,7 +103,7 @@ namespace TALBEREN.Application.ToolWcfService
                 string innerAccounts = Config.GetValue("InnerAccounts").ToString();
                 var innerChannelKey = Config.GetValue("InnerOpen_ChannelKey").ToString();
                 var innerFunctionalCode = Config.GetValue("InnerOpen_FunctionalCode").ToString();
-                string cutLink = StoreCommon.GetLinkSuffix(client);
+                string cutLink = Common.StoreCommon.GetLinkSuffix(client);
                 if (cutLink.Length == 0)
                 {
                     throw new Exception("出错啦，请重试！");

@@ -9,7 +9,6 @@ using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Newtonsoft.Json;
-using EVRADOR.Aliyun;
 
 namespace TALBEREN.Application.ToolWcfService
 {
@@ -19,7 +18,7 @@ namespace TALBEREN.Application.ToolWcfService
         {
             ResEntity<ResIndexGeneralCategoryData> returnModel = new ResEntity<ResIndexGeneralCategoryData>();
         
-            int appId = StoreCommon.GetCurrAppId(client);
+            int appId = Common.StoreCommon.GetCurrAppId(client);
             if (client.Code == EnumCode.App版本Authorize && appId == 1)
             {
                 returnModel.Error(client);

@@ -5,7 +5,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 商品筛选
     /// </summary>
-    public class ProductSearch
+    public partial class ProductSearch
     {
         /// <summary>
         /// 商品ID
@@ -16,22 +16,82 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 平台
         /// </summary>
         public int? Platform { get; set; }
+
         /// <summary>
         /// 门店客户ID
         /// </summary>
         public string CustomerId { get; set; }
+
         /// <summary>
-        /// 关键字（标题、款号）
+        /// 四九转三九标识
         /// </summary>
-        public string SearchString { get; set; }
+        public int? Four9ToThree9Mark { get; set; }
+
         /// <summary>
-        /// 主石标志（0全部 2活动商品）
+        /// 主石标识
         /// </summary>
         public int? MainStoneMark { get; set; }
+
+        /// <summary>
+        /// 品类
+        /// </summary>
+        public List<string> CategoryId { get; set; }
+
+        /// <summary>
+        /// 大类
+        /// </summary>
+        public List<string> ClassificationId { get; set; }
+
+        /// <summary>
+        /// 品类子项
+        /// </summary>
+        public List<string> CategoryItemId { get; set; }
+
+        /// <summary>
+        /// 成色
+        /// </summary>
+        public List<string> GoldTypeItemId { get; set; }
+
+        /// <summary>
+        /// 标签
+        /// </summary>
+        public List<string> TagItemId { get; set; }
+
+        /// <summary>
+        /// 关键字
+        /// </summary>
+        public string SearchString { get; set; }
+
+        /// <summary>
+        /// 商品标识
+        /// </summary>
+        public string GoodsMark { get; set; }
+
+        /// <summary>
+        /// 金重起
+        /// </summary>
+        public double GoldWeightStart { get; set; }
+
+        /// <summary>
+        /// 金重止
+        /// </summary>
+        public double GoldWeightEnd { get; set; }
+
+        /// <summary>
+        /// 尺寸起
+        /// </summary>
+        public string SizeStrStart { get; set; }
+
+        /// <summary>
+        /// 尺寸止
+        /// </summary>
+        public string SizeStrEnd { get; set; }
+
         /// <summary>
         /// 专题ID
         /// </summary>
         public string SpecialMainId { get; set; }
+
         /// <summary>
         /// 最小库存
         /// </summary>

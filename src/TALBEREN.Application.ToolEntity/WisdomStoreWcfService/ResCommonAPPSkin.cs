@@ -22,5 +22,15 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
+
+        /// <summary>
+        /// 图片
+        /// </summary>
+        public string SkinImage { get; set; }
+
+        /// <summary>
+        /// 默认
+        /// </summary>
+        public int? IsDefault { get; set; }
     }
 }

@@ -42,5 +42,15 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 排序
         /// </summary>
         public int? SortCode { get; set; }
+
+        /// <summary>
+        /// 明细ID
+        /// </summary>
+        public string APPSkinDetailId { get; set; }
+
+        /// <summary>
+        /// 图片
+        /// </summary>
+        public string ImageUrl { get; set; }
     }
 }

@@ -11,7 +11,7 @@ namespace Learun.Util
     public static partial class Extensions
     {
         /// <summary>
-        /// 把源对象的同名属性值复制到目标对象（只复制非 null 的值；类型不同时转换时间与文本、数值）
+        /// 把源对象的同名属性值复制到目标对象（只复制非 null 的值；类型不同时转换时间与文本、数值类型之间按值转换）
         /// </summary>
         /// <param name="source">源对象</param>
         /// <param name="target">目标对象</param>
@@ -49,7 +49,7 @@ namespace Learun.Util
         }
 
         /// <summary>
-        /// 时间与文本、数值之间的转换
+        /// 时间与文本、数值类型（double、decimal、int ...）之间的转换
         /// </summary>
         private static bool TryConvert(object value, Type targetType, out object converted)
         {
@@ -64,11 +64,27 @@ namespace Learun.Util
             {
                 converted = time.ToString("yyyy-MM-dd HH:mm:ss");
             }
-            else if ((targetType.IsPrimitive || targetType == typeof(decimal)) && (value.GetType().IsPrimitive || value is decimal))
+            else if (IsNumber(targetType) && IsNumber(value.GetType()))
             {
                 converted = Convert.ChangeType(value, targetType);
             }
             return converted != null;
+        }
+
+        private static bool IsNumber(Type type)
+        {
+            switch (Type.GetTypeCode(type))
+            {
+                case TypeCode.Int16:
+                case TypeCode.Int32:
+                case TypeCode.Int64:
+                case TypeCode.Single:
+                case TypeCode.Double:
+                case TypeCode.Decimal:
+                    return !type.IsEnum;
+                default:
+                    return false;
+            }
         }
     }
 }

@@ -104,7 +104,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 有效标志
         /// </summary>
         public int? EnabledMark { get; set; }
-        /// <summary>
         /// 修改时间
         /// </summary>
         public DateTime? ModifyDate { get; set; }

@@ -77,6 +77,10 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
+        /// 接口保存消费者（同 SaveEntity）
+        /// </summary>
+        /// <param name="keyValue">消费者ID</param>
+        /// <param name="entity">消费者</param>
         /// 保存会员（接口调用）
         /// </summary>
         public void WcfSaveEntity(string keyValue, ClientConsumerMainEntity entity)

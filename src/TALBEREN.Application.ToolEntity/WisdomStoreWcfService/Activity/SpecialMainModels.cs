@@ -7,9 +7,8 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 专题活动查询参数
     /// </summary>
-    public class ReqSpecialMainModel
+    public partial class ReqSpecialMainModel
     {
-        public string SpecialMainId { get; set; }
         public string StyleMainId { get; set; }
     }
 
@@ -132,14 +131,8 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 功能模块入口
     /// </summary>
-    public class StoreFunctionalModule
+    public partial class StoreFunctionalModule
     {
-        public int? AppProjectId { get; set; }
-        public string ChannelKey { get; set; }
-        public string FunctionalCode { get; set; }
-        public int? FunctionalMode { get; set; }
-        public string FunctionalValue { get; set; }
-        public string ModuleCode { get; set; }
         public string ModuleName { get; set; }
         public int? SortCode { get; set; }
     }

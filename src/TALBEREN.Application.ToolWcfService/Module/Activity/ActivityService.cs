@@ -182,7 +182,7 @@ namespace TALBEREN.Application.ToolWcfService
                 cacheKey = cacheKey + "_" + data.ActivityId;
 
                 // 缓存处理
-                if (StoreCommon.GetCurrAppId(client) == (int)ServiceEnum.App.管理系统)
+                if (Common.StoreCommon.GetCurrAppId(client) == (int)ServiceEnum.App.管理系统)
                 {
                     isCache = false;
                 }

@@ -129,7 +129,7 @@ namespace TALBEREN.Application.ToolWcfService
                 resEntity.Data.EndDate = specialMain.EndDate.ToDate().ToString("yyyy-MM-dd HH:mm:ss");
                 resEntity.Data.Title = specialMain.SubTitle;
                 resEntity.Data.StyleMainInfo = styleModel;
-                if (StoreCommon.GetCurrAppId(client) == (int)AppDataType.AS)
+                if (Common.StoreCommon.GetCurrAppId(client) == (int)AppDataType.AS)
                 {
                     resEntity.Data.ProductInfoList = productInfos.Where(x => x.SellPrice >= x.CostPrice).ToList();
                 }

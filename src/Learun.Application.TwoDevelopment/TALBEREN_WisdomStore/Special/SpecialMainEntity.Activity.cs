@@ -5,21 +5,11 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 专题活动
+    /// 专题活动：活动服务用到的字段
     /// </summary>
-    [Table("TJ_WisdomStore_SpecialMain")]
-    public class SpecialMainEntity
+    public partial class SpecialMainEntity
     {
         #region 实体成员
-        /// <summary>
-        /// 专题ID
-        /// </summary>
-        [Key]
-        public string SpecialMainId { get; set; }
-        /// <summary>
-        /// 门店客户ID
-        /// </summary>
-        public string CustomerId { get; set; }
         /// <summary>
         /// 标题
         /// </summary>

@@ -1,3 +1,4 @@
+// Stand-in for Learun.Util (Learun framework): EnumCode, the answer codes shared by the service layer and the ERP service references.
 namespace Learun.Util
 {
     /// <summary>
@@ -158,6 +159,41 @@ namespace Learun.Util
         Logic_Unauthorized = GLOBALTOKENINVALID,
 
         /// <summary>
+        /// 鉴权错误（Token无效）
+        /// </summary>
+        鉴权错误 = GLOBALTOKENINVALID,
+
+        /// <summary>
+        /// 数据返回成功
+        /// </summary>
+        数据返回成功 = Success,
+
+        /// <summary>
+        /// App版本未授权
+        /// </summary>
+        App版本Authorize = 2209,
+
+        /// <summary>
+        /// 非报错（业务提示）
+        /// </summary>
+        非报错 = 2210,
+
+        /// <summary>
+        /// 警告（无数据等提示）
+        /// </summary>
+        警告 = 2211,
+
+        /// <summary>
+        /// 请求错误（参数不全、查无数据等）
+        /// </summary>
+        请求错误 = Error,
+
+        /// <summary>
+        /// 请求异常
+        /// </summary>
+        请求异常 = GLOBALEXCEPTION,
+
+        /// <summary>
         /// 签名校验失败
         /// </summary>
         verifyCodeFailure = GLOBALINVALIDSIGN,
@@ -168,6 +204,15 @@ namespace Learun.Util
         tokenFailure = GLOBALTOKENEXPIRE,
 
         /// <summary>
+        /// 异常（简称）
+        /// </summary>
+        Exc = GLOBALEXCEPTION,
+
+        /// <summary>
+        /// Token过期（简称）
+        /// </summary>
+        Expired = GLOBALTOKENEXPIRE,
+
         /// 业务参数异常
         /// </summary>
         Error业务参数异常 = 2005,
@@ -218,7 +263,6 @@ namespace Learun.Util
         /// </summary>
         ONE = Fail,
         业务异常 = Fail,
-        请求异常 = Fail,
 
         /// <summary>
         /// 提示错误（自定义提示信息）

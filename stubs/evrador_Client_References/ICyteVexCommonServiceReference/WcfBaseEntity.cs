@@ -1,8 +1,11 @@
+// Stand-in for evrador_Client_References.ICyteVexCommonServiceReference (the ERP's common WCF service reference).
+using System;
+using System.Collections.Generic;
 
-namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+namespace evrador_Client_References.ICyteVexCommonServiceReference
 {
     /// <summary>
-    /// 接口基础参数
+    /// 接口公共请求参数
     /// </summary>
     public partial class WcfBaseEntity
     {
@@ -10,22 +13,27 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 用户ID
         /// </summary>
         public string UserId { get; set; }
+
         /// <summary>
         /// 设备
         /// </summary>
-        public int? Device { get; set; }
+        public int Device { get; set; }
+
         /// <summary>
-        /// 时间戳
+        /// 时间
         /// </summary>
-        public int? Time { get; set; }
+        public int Time { get; set; }
+
         /// <summary>
         /// 版本
         /// </summary>
         public string VerId { get; set; }
+
         /// <summary>
-        /// 登录标识
+        /// 在线标识
         /// </summary>
         public string OnlineMark { get; set; }
+
         /// <summary>
         /// 签名
         /// </summary>

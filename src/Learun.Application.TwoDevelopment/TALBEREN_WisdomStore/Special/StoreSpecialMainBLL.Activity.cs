@@ -6,25 +6,18 @@ using System.Linq;
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 专题活动
+    /// 专题活动：活动服务的查询
     /// </summary>
-    public class StoreSpecialMainBLL
+    public partial class StoreSpecialMainBLL
     {
-        /// <summary>
-        /// 获取专题
-        /// </summary>
-        public SpecialMainEntity GetEntity(string keyValue)
-        {
-            return keyValue.IsEmpty() ? null : WisdomStoreRepository.Open().FindEntity<SpecialMainEntity>(keyValue);
-        }
-
         /// <summary>
         /// 查询专题（已删除的不取）
         /// </summary>
-        /// <param name="queryJson">CustomerId/q_customerId、ActivityType/MainType/q_activityType、EnabledMark/q_enabledMark、appId、platType、timstamp（进行中的时间点）、EndDate（未结束的时间点）</param>
-        public IEnumerable<SpecialMainEntity> GetList(string queryJson)
+        /// <param name="queryJson">SpecialMainId、CustomerId/q_customerId、ActivityType/MainType/q_activityType、EnabledMark/q_enabledMark、appId、platType、timstamp（进行中的时间点）、EndDate（未结束的时间点）</param>
+        public override IEnumerable<SpecialMainEntity> GetList(string queryJson)
         {
             var query = QueryJson.Parse(queryJson);
+            string specialMainId = query.Text("SpecialMainId");
             string customerId = query.Text("CustomerId", "q_customerId");
             int? activityType = query.Int("ActivityType", "MainType", "q_activityType");
             int? enabledMark = query.Int("EnabledMark", "q_enabledMark");
@@ -34,6 +27,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             DateTime? endAfter = query.Date("EndDate");
             return WisdomStoreRepository.Open().FindList<SpecialMainEntity>(t =>
                 t.DeleteMark != 1
+                && (specialMainId == null || t.SpecialMainId == specialMainId)
                 && (customerId == null || t.CustomerId == customerId)
                 && (activityType == null || t.ActivityType == activityType)
                 && (enabledMark == null || t.EnabledMark == enabledMark)

@@ -84,13 +84,13 @@ namespace evrador_Client_References.ICyteVexCommonServiceReference
         /// <summary>
         /// 注册客户账号：在 ERP 账户表新增一行，手机号已注册时拒绝
         /// </summary>
-        public ResultEntity<string> AccountRegForVirtual(ReqAccountRegistrationData request)
+        public ResultEntity<ResAccountRegistrationData> AccountRegForVirtual(ReqAccountRegistrationData request)
         {
             var db = Db();
             string mobile = request.Mobile;
             if (db.FindList<zbs_Client_References.IZhaoJinCommonServiceReference.ResGetWinAccountPLUSInfo>(t => t.Mobile == mobile).Any())
             {
-                return new ResultEntity<string> { Code = EnumCode.Used, Msg = "该手机号已注册" };
+                return new ResultEntity<ResAccountRegistrationData> { Code = EnumCode.Used, Msg = "该手机号已注册" };
             }
             string customerId = Guid.NewGuid().ToString();
             int count = db.FindList<zbs_Client_References.IZhaoJinCommonServiceReference.ResGetWinAccountPLUSInfo>().Count();
@@ -102,7 +102,7 @@ namespace evrador_Client_References.ICyteVexCommonServiceReference
                 RealName = request.RealName,
                 PlusMark = 0
             });
-            return new ResultEntity<string> { Code = EnumCode.Success, Msg = "注册成功", Data = customerId };
+            return new ResultEntity<ResAccountRegistrationData> { Code = EnumCode.Success, Msg = "注册成功", Data = new ResAccountRegistrationData { UserId = customerId } };
         }
 
         private List<PriceMechanismEntity> Mechanisms(string priceMechanismId, int? categoryId)

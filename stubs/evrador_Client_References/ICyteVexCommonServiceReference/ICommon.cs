@@ -51,6 +51,6 @@ namespace evrador_Client_References.ICyteVexCommonServiceReference
         /// <summary>
         /// 注册客户账号，返回新客户ID
         /// </summary>
-        ResultEntity<string> AccountRegForVirtual(ReqAccountRegistrationData request);
+        ResultEntity<ResAccountRegistrationData> AccountRegForVirtual(ReqAccountRegistrationData request);
     }
 }

@@ -3,21 +3,14 @@ using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Application.Base.SystemModule;
-using Learun.Application.Organization;
 using Learun.Application.TwoDevelopment;
-using Learun.Application.TwoDevelopment.TALBEREN_MemberManage;
-using Learun.Application.TwoDevelopment.TALBEREN_OrderManage;
-using Learun.Application.TwoDevelopment.TALBEREN_WebApp;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.Application.TwoDevelopment.Service;
-using Learun.Application.WorkFlow;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
 using Learun.Loger;
 using Learun.Util;
 using Learun.Util.Common;
 using Learun.Util.Operat;
-using Learun.Util.Request;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -29,8 +22,6 @@ using System.ServiceModel.Web;
 using System.Web;
 using System.Web.SessionState;
 using ZBS.Aliyun;
-using ZCloud.ControlJSON;
-using ZCloud.Util.Extension;
 using zbs_Client_References.ICyteVexCommonServiceReference;
 
 namespace TALBEREN.Application.ToolWcfService
@@ -159,7 +150,7 @@ namespace TALBEREN.Application.ToolWcfService
                 var InnerAccounts = Config.GetValue("InnerAccounts").ToString();//针对指定账号
                 var InnerOpen_ChannelKey = Config.GetValue("InnerOpen_ChannelKey").ToString();//针对指定账号
                 var InnerOpen_FunctionalCode = Config.GetValue("InnerOpen_FunctionalCode").ToString(); //针对指定账号
-                var LinkSuffix = StoreCommon.GetLinkSuffix(client);
+                var LinkSuffix = Common.StoreCommon.GetLinkSuffix(client);
                 if (LinkSuffix.Length == 0)
                 {
                     throw new Exception("出错啦，请重试！");

@@ -111,6 +111,13 @@ namespace Learun.Util
         /// <summary>
         /// 设备状态异常
         /// </summary>
-        设备状态异常 = 2103
+        设备状态异常 = 2103,
+
+        /// <summary>
+        /// 成功、失败的数字名
+        /// </summary>
+        _0 = Success,
+        _1 = Fail,
+        Defeate = Fail
     }
 }

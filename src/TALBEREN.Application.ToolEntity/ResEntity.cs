@@ -16,6 +16,11 @@ namespace TALBEREN.Application.ToolEntity
         /// 返回信息
         /// </summary>
         public string Msg { get; set; }
+
+        /// <summary>
+        /// 耗时（毫秒）
+        /// </summary>
+        public string Costtime { get; set; }
     }
 
     /// <summary>
@@ -34,9 +39,19 @@ namespace TALBEREN.Application.ToolEntity
         public string Msg { get; set; }
 
         /// <summary>
+        /// 耗时（毫秒）
+        /// </summary>
+        public string Costtime { get; set; }
+
+        /// <summary>
         /// 返回数据
         /// </summary>
         public T Data { get; set; }
+
+        /// <summary>
+        /// 记录数
+        /// </summary>
+        public int RecordCount { get; set; }
 
         /// <summary>
         /// 初始化为请求成功

@@ -18,6 +18,11 @@ namespace TALBEREN.Application.ToolEntity
         public string Msg { get; set; }
 
         /// <summary>
+        /// 耗时（毫秒）
+        /// </summary>
+        public string Costtime { get; set; }
+
+        /// <summary>
         /// 返回数据
         /// </summary>
         public T Data { get; set; }

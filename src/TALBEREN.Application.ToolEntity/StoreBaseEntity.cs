@@ -27,5 +27,10 @@ namespace TALBEREN.Application.ToolEntity
         public string Sign { get; set; }
 
         public string AppId { get; set; }
+
+        /// <summary>
+        /// 客户ID
+        /// </summary>
+        public string CustomerId { get; set; }
     }
 }

@@ -33,5 +33,13 @@ namespace TALBEREN.Application.ToolEntity
                     break;
             }
         }
+
+        /// <summary>
+        /// 写 INFO 日志
+        /// </summary>
+        public static void Info(string method, string message)
+        {
+            WriteLog("INFO", method, message);
+        }
     }
 }

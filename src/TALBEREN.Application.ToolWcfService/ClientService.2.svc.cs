@@ -55,7 +55,7 @@ namespace TALBEREN.Application.ToolWcfService
                 }
 
                 
-                Pagination pagination = data?.Pagination.ComparePage();
+                Pagination pagination = ConvertObject.ComparePage(data?.Pagination);
                 var resData = new StoreChannelDetailsBLL().GetWcfList(new { type = 1, data.ActiveChannelId, data.ChannelCode, data.CustomerId, data.ChannelDetailId }.ToJson(),pagination).OrderBy(t => t.SortCode).ThenByDescending(t=>t.CreateDate);
                 if (!resData.IsNotEmptyList())
                 {

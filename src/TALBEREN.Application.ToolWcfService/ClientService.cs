@@ -8,11 +8,9 @@ using Learun.Cache.Base;
 using Learun.Util;
 using Learun.Util.Common;
 using Newtonsoft.Json;
-using StackExchange.Redis;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 
 namespace TALBEREN.Application.ToolWcfService
 {

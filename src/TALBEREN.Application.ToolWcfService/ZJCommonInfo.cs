@@ -1,12 +1,7 @@
-using Aliyun.OSS;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolWcfService.Common;
-using Learun.Application.TwoDevelopment.TALBEREN_ShopManager;
-using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
-using Learun.Application.TwoDevelopment.TALBEREN_WechatCoupon;
-using Learun.Application.TwoDevelopment.TALBEREN_WechatLuckyBag;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Redis;
@@ -18,11 +13,8 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Formatting;
 using System.Reflection;
 using Weixin.CommonService;
-using WeChatThirdPartyService;
 
 namespace TALBEREN.Application.ToolWcfService
 {
@@ -43,7 +35,7 @@ namespace TALBEREN.Application.ToolWcfService
         {
             ResValueEntity<int> resData = new ResValueEntity<int>().Create();
             if (Client != null) client = Client;
-            resData.Data = false;
+            resData.Data = 0;
             try
             {
                 ClientEntity clientInfo = TjCommon.GetUser(client);
@@ -73,7 +65,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     resData.Code = EnumCode.Fail;
                     resData.Msg = "参数异常，请确认数据无误";
-                    resData.Data = null;
+                    resData.Data = 0;
                     return resData;
                 }
             }
@@ -172,7 +164,7 @@ namespace TALBEREN.Application.ToolWcfService
                     {
                         link.APPSkinId = data.SearchString;
                         link.DeleteMark = 0;
-                        link.Modify(client.Data);
+                        client.Data.Modify(ref link);
                         new CommonNaturalBLL<CommonAPPSkinLinkEntity>().SaveEntity(link, link.APPSkinLinkId);
                         resData.Code = 0;
                         resData.Msg = "修改完成";
@@ -183,13 +175,13 @@ namespace TALBEREN.Application.ToolWcfService
                 else
                 {
                     link = new CommonAPPSkinLinkEntity() { StoreCustomerId = client.Data.CustomerId, APPSkinId = data.SearchString };
-                    link.Create(client.Data, true);
+                    client.Data.Create(ref link, true);
                     link.APPSkinLinkId = Guid.NewGuid().ToString();
                     new CommonNaturalBLL<CommonAPPSkinLinkEntity>().SaveEntity(link, "");
                     LogCommon.GetRequestJson(OperationSource.APPSide, OperationType.Modify, System.Reflection.MethodInfo.GetCurrentMethod().Name, link.ToJson(), $"关联 APPSkinId to {data.SearchString}");
                 }
                 var getResSkin = new ResCommonAPPSkin();
-                getResSkin.Mapper(skin);
+                skin.Mapper(ref getResSkin);
                 resData.Data = getResSkin;
                 redisCache.RemoveCache($"ToolWcfService_ZJCommonInfo_GetResCustomerAPPSkin_{client.Data.CustomerEnCode}");
             }

@@ -1,34 +1,10 @@
-using Dapper;
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolEntity.MallWcfService;
-using TALBEREN.Application.ToolEntity.ReinforceMarketWcfService;
-using TALBEREN.Application.ToolEntity.TradeWcfService;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolEntity.WithdrawWcfService;
 using TALBEREN.Application.ToolService;
-using TALBEREN.Application.ToolService.MallWcfService;
-using TALBEREN.Application.ToolService.ReinforceMarketWcfService;
-using TALBEREN.Application.ToolService.TradeWcfService;
-using TALBEREN.Application.ToolService.UserCenterWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService.WithdrawWcfService;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using Learun.Application.Base.SystemModule;
-using Learun.Application.Organization;
-using Learun.Application.Permission;
-using Learun.Application.TwoDevelopment.TALBEREN_CompassSoftware;
-using Learun.Application.TwoDevelopment.TALBEREN_Inventory;
-using Learun.Application.TwoDevelopment.TALBEREN_TALBEREN_Main;
-using Learun.Application.TwoDevelopment.TALBEREN_MallManager;
-using Learun.Application.TwoDevelopment.TALBEREN_MenberMarketing;
-using Learun.Application.TwoDevelopment.TALBEREN_ProductManager;
-using Learun.Application.TwoDevelopment.TALBEREN_Promotion;
-using Learun.Application.TwoDevelopment.TALBEREN_Reinforce;
-using Learun.Application.TwoDevelopment.TALBEREN_Sales;
-using Learun.Application.TwoDevelopment.TALBEREN_Trade;
-using Learun.Application.TwoDevelopment.TALBEREN_WareHouse;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.Application.TwoDevelopment.Mall_Logistical;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
 using Learun.Cache.Redis;
@@ -38,10 +14,8 @@ using Learun.Util.Operat;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
-using System.Collections.Concurrent;
 using System.Linq;
 using System.Reflection;
-using EVRADOR.Aliyun;
 
 namespace TALBEREN.Application.ToolWcfService
 {

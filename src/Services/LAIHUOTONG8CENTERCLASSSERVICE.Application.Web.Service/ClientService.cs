@@ -1,43 +1,29 @@
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolEntity.Currency;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
-using TALBEREN.Application.ToolWcfService.Common.Store;
-using JBHEASERLACMODEL.STORE.ExchangeItemsModel;
 using Learun.Cache.Base;
 using Learun.Util;
 using Learun.Util.Common;
 using Newtonsoft.Json;
-using Senparc.Weixin.MP;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using JBHEASERLACMODEL.WisdomStore.ExchangeItemModel;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using JBHEASERLACMODEL.WisdomExchange.ExchangeRecordModel;
-using JBHEASERLACMODEL.WisdomExchange.ExchangeActivityModel;
-using JBHEASERLACMODEL.WisdomExchange.ExchangeItemModel;
-using Weixin.CommonService;
-using TALBEREN.Application.ToolWcfService.Common.WeiXinServices;
-using EaseWechatHelper;
 using System.IO;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class ClientService : IClientService
+    public partial class ClientService : IClientService
     {
         /// <summary>
         /// 请求体
         /// </summary>
-        private RequestHead<ClientEntity> client;
         /// <summary>
         /// 缓存
         /// </summary>
-        public static IStackCache redisCache;
 
         #region 获取专题数据
 

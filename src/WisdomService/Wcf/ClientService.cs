@@ -55,13 +55,13 @@ namespace TALBEREN.Application.ToolWcfService
                     {
                         var SensitiveBand = Config.GetValue("SensitiveBand")?.Split(',');
                         string message = "";
-                        if (!TjCommon.CheckSensitiveList(SensitiveBand, isbrand.ValueB, out message))
+                        if (!TjCommon.CheckSensitiveList(SensitiveBand, isbrand.ValueB, ref message))
                         {
                             res.Msg = "平台暂不支持该品牌信息配置，敬请谅解!";
                             res.Code = EnumCode.Fail;
                             return res;
                         }
-                        if (!TjCommon.CheckSensitiveList(SensitiveBand, isbrand.ValueC, out message))
+                        if (!TjCommon.CheckSensitiveList(SensitiveBand, isbrand.ValueC, ref message))
                         {
                             res.Msg = "平台暂不支持该品牌信息配置，敬请谅解!";
                             res.Code = EnumCode.Fail;
@@ -201,7 +201,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     APPSkinId = new q<string>(data?.APPSkinId).ToJson();
                 }
-                var models = new ZJCommonInfo(client).GetResAPPSkinDetails(APPSkinId: APPSkinId).OrderBy(t => t.SortCode).ToList();
+                var models = new ZJCommonInfo(client).GetResAPPSkinDetails(null, APPSkinId).OrderBy(t => t.SortCode).ToList();
                 if (data.APPSkinDetailId.IsNotEmpty())
                 {
                     models = models.Where(t => t.APPSkinDetailId == data?.APPSkinDetailId).ToList();
@@ -223,7 +223,7 @@ namespace TALBEREN.Application.ToolWcfService
 
         public ResEntity ChangeAPPSkinDetail(List<ResCommonAPPSkinDetail> data)
         {
-            var res = new ResListEntity<List<ResCommonAPPSkinDetail>>().Create();
+            var res = new ResEntity().Create();
 
             if(IsLog =="true")
             {
@@ -250,13 +250,13 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     var SensitiveBand = Config.GetValue("SensitiveBand")?.Split(',');
                     string message = "";
-                    if (!TjCommon.CheckSensitiveList(SensitiveBand, isbrand.ValueB, out message))
+                    if (!TjCommon.CheckSensitiveList(SensitiveBand, isbrand.ValueB, ref message))
                     {
                         res.Msg = "平台暂不支持该品牌信息配置，敬请谅解!";
                         res.Code = EnumCode.Fail;
                         return res;
                     }
-                    if (!TjCommon.CheckSensitiveList(SensitiveBand, isbrand.ValueC, out message))
+                    if (!TjCommon.CheckSensitiveList(SensitiveBand, isbrand.ValueC, ref message))
                     {
                         res.Msg = "平台暂不支持该品牌信息配置，敬请谅解!";
                         res.Code = EnumCode.Fail;

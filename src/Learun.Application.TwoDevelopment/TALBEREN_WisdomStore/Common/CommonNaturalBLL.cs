@@ -16,7 +16,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         /// <param name="entity">实体</param>
         /// <param name="keyValue">主键值</param>
-        public void SaveEntity(T entity, string keyValue)
+        public void SaveEntity(T entity, string keyValue = "")
         {
             IRepository db = new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName);
             if (keyValue.IsEmpty())

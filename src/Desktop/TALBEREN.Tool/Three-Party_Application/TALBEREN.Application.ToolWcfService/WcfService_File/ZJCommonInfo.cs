@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Learun.Application.TwoDevelopment.TALBEREN_Tool;
 using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolEntity;
 using Newtonsoft.Json;
@@ -13,7 +12,6 @@ using Learun.Cache.Factory;
 using Learun.Cache.Base;
 using Learun.Util;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.Application.TwoDevelopment.TALBEREN_MUserdata;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 
 namespace TALBEREN.Application.ToolWcfService

@@ -3,7 +3,6 @@ using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.Application.TwoDevelopment.LR_ECCommonModule;
 using Learun.Util;
 using Learun.Util.Common;
 using Newtonsoft.Json;
@@ -15,8 +14,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
-using static Learun.Application.TwoDevelopment.TALBEREN.AppMemberBLL;
-using static Learun.Application.TwoDevelopment.TALBEREN_WisdomStore.StoreDataBLL;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 客户工费
+    /// </summary>
+    [Table("TJ_WisdomStore_ClientSaleRateAddFee")]
+    public class ClientSaleRateAddFeeEntity
+    {
+        /// <summary>
+        /// 工费ID
+        /// </summary>
+        [Key]
+        public string SaleRateAddFeeId { get; set; }
+
+        /// <summary>
+        /// 价格体系ID
+        /// </summary>
+        public string SaleRateId { get; set; }
+
+        /// <summary>
+        /// 工费名称
+        /// </summary>
+        public string ProcessFeeName { get; set; }
+
+        /// <summary>
+        /// 工费
+        /// </summary>
+        public decimal? ProcessFee { get; set; }
+
+        /// <summary>
+        /// 排序码
+        /// </summary>
+        public int? SortCode { get; set; }
+
+        /// <summary>
+        /// 删除标记
+        /// </summary>
+        public int? DeleteMark { get; set; }
+
+        /// <summary>
+        /// 有效标记
+        /// </summary>
+        public int? EnabledMark { get; set; }
+
+        /// <summary>
+        /// 备注
+        /// </summary>
+        public string Description { get; set; }
+
+        /// <summary>
+        /// 创建日期
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+
+        /// <summary>
+        /// 创建用户主键
+        /// </summary>
+        public string CreateUserId { get; set; }
+
+        /// <summary>
+        /// 创建用户
+        /// </summary>
+        public string CreateUserName { get; set; }
+
+        /// <summary>
+        /// 修改日期
+        /// </summary>
+        public DateTime? ModifyDate { get; set; }
+
+        /// <summary>
+        /// 修改用户主键
+        /// </summary>
+        public string ModifyUserId { get; set; }
+
+        /// <summary>
+        /// 修改用户
+        /// </summary>
+        public string ModifyUserName { get; set; }
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 客户角色权限详情（门店的开关状态）
+    /// </summary>
+    [Table("TJ_WisdomStore_CustomerRoleDetail")]
+    public class CustomerRoleDetailEntity
+    {
+        /// <summary>
+        /// 详情ID
+        /// </summary>
+        [Key]
+        public string CustomerRoleDetailId { get; set; }
+
+        /// <summary>
+        /// 角色ID
+        /// </summary>
+        public string CustomerRoleId { get; set; }
+
+        /// <summary>
+        /// 门店客户ID
+        /// </summary>
+        public string StoreCustomerId { get; set; }
+
+        /// <summary>
+        /// 状态
+        /// </summary>
+        public int? StatusMark { get; set; }
+
+        /// <summary>
+        /// 排序码
+        /// </summary>
+        public int? SortCode { get; set; }
+
+        /// <summary>
+        /// 删除标记
+        /// </summary>
+        public int? DeleteMark { get; set; }
+
+        /// <summary>
+        /// 有效标记
+        /// </summary>
+        public int? EnabledMark { get; set; }
+
+        /// <summary>
+        /// 备注
+        /// </summary>
+        public string Description { get; set; }
+
+        /// <summary>
+        /// 创建日期
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+
+        /// <summary>
+        /// 创建用户主键
+        /// </summary>
+        public string CreateUserId { get; set; }
+
+        /// <summary>
+        /// 创建用户
+        /// </summary>
+        public string CreateUserName { get; set; }
+
+        /// <summary>
+        /// 修改日期
+        /// </summary>
+        public DateTime? ModifyDate { get; set; }
+
+        /// <summary>
+        /// 修改用户主键
+        /// </summary>
+        public string ModifyUserId { get; set; }
+
+        /// <summary>
+        /// 修改用户
+        /// </summary>
+        public string ModifyUserName { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// 敏感词检测
+    /// </summary>
+    public class ReqContains
+    {
+        /// <summary>
+        /// 检测内容
+        /// </summary>
+        public string Context { get; set; }
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// 专题栏目
+    /// </summary>
+    public class ResSpecialTypeModel
+    {
+        /// <summary>
+        /// 栏目ID
+        /// </summary>
+        public string SpecialTypeId { get; set; }
+
+        /// <summary>
+        /// 专题ID
+        /// </summary>
+        public string SpecialMainId { get; set; }
+
+        /// <summary>
+        /// 应用渠道编码
+        /// </summary>
+        public string ChannelCode { get; set; }
+
+        /// <summary>
+        /// 专题分类
+        /// </summary>
+        public int? CategoryId { get; set; }
+
+        /// <summary>
+        /// 数据分类
+        /// </summary>
+        public int DataCategory { get; set; }
+
+        /// <summary>
+        /// 栏目名称
+        /// </summary>
+        public string TypeName { get; set; }
+
+        /// <summary>
+        /// 搜索键
+        /// </summary>
+        public string SearchKey { get; set; }
+
+        /// <summary>
+        /// 数据ID
+        /// </summary>
+        public string DataId { get; set; }
+
+        /// <summary>
+        /// 搜索条件
+        /// </summary>
+        public string SearchParam { get; set; }
+
+        /// <summary>
+        /// 主石标记
+        /// </summary>
+        public int? MainStoneMark { get; set; }
+
+        /// <summary>
+        /// 排序码
+        /// </summary>
+        public int? SortCode { get; set; }
+    }
+}

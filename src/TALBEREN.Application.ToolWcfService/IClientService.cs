@@ -1,0 +1,267 @@
+using TALBEREN.Application.ToolEntity;
+using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ServiceModel;
+using System.ServiceModel.Web;
+
+namespace TALBEREN.Application.ToolWcfService
+{
+    /// <summary>
+    /// 客户公共部分服务：皮肤、频道、广告、公告、价格体系、营业时间
+    /// </summary>
+    [ServiceContract(Name = "IClientService", Namespace = "api.store.example")]
+    public interface IClientService
+    {
+        /// <summary>
+        /// 新增/编辑
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("新增/编辑")]
+        ResEntity AddClientNotice(ReqClientNotice data);
+
+        /// <summary>
+        /// 修改皮肤关联
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("修改皮肤关联")]
+        ResEntity<ResCommonAPPSkin> ChangeAPPSkin(AccountSearch data);
+
+        /// <summary>
+        /// 修改皮肤详情
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("修改皮肤详情")]
+        ResEntity ChangeAPPSkinDetail(List<ResCommonAPPSkinDetail> data);
+
+        /// <summary>
+        /// 删除公共广告
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("删除公共广告")]
+        ResEntity DeleteCommonAPPAD(ReqCommonAPPAD data);
+
+        [OperationContract]
+        void DoWork();
+
+        /// <summary>
+        /// 编辑频道详情
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("编辑频道详情")]
+        ResEntity EditChannelDetailModel(ReqChannelDetail data);
+
+        /// <summary>
+        /// 编辑首页斜格子区域样式
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("编辑首页斜格子区域样式")]
+        ResEntity EditSpecialMainModel(ReqEditSpecialMainModel data);
+
+        /// <summary>
+        /// 前端微商城获取APP换肤样式
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("前端微商城获取APP换肤样式")]
+        ResEntity<APPSkinStyleToCModel> GetAPPSkinStyleToC();
+
+        /// <summary>
+        /// 活动频道列表
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("活动频道列表")]
+        ResEntity<List<ResActiveChannelModel>> GetActiveChannelList(ReqActiveChannelModel data);
+
+        /// <summary>
+        /// 获取全部皮肤
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取全部皮肤")]
+        ResListEntity<List<ResCommonAPPSkin>> GetAllAPPSkins(AccountSearch data);
+
+        /// <summary>
+        /// 4）获取营业时间
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("4）获取营业时间")]
+        ResEntity<BusinessHoursOutput> GetBusinessHours();
+
+        /// <summary>
+        /// 获取频道下详情表数据
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取频道下详情表数据")]
+        ResEntity<List<ResChannelDetailModel>> GetChannelDetailList(ReqActiveChannelModel data);
+
+        /// <summary>
+        /// 获取商家商城公告
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取商家商城公告")]
+        ResListEntity<List<ResClientNotice>> GetClientNotices(ReqPagingData data);
+
+        /// <summary>
+        /// 获取公共广告详情
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取公共广告详情")]
+        ResEntity<ResCommonAPPADModel> GetCommonAPPADModel(ReqCommonAPPAD data);
+
+        /// <summary>
+        /// 获取客户当前皮肤
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取客户当前皮肤")]
+        ResEntity<ResCommonAPPSkin> GetCustomerAPPSkin(ReqAPPSkinModel data);
+
+        /// <summary>
+        /// 获取皮肤详情列表
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取皮肤详情列表")]
+        ResListEntity<List<ResCommonAPPSkinDetail>> GetResAPPSkinDetail(ReqAPPSkinModel data);
+
+        /// <summary>
+        /// 获取内容详情
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取内容详情")]
+        ResEntity<ResActivityContentMain> GetResActivityContentMain(AccountSearch data);
+
+        /// <summary>
+        /// 获取客户价格体系
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取客户价格体系")]
+        ResListEntity<List<ResClientSaleRate>> GetResClientSaleRate(ReqClientSaleRate data);
+
+        /// <summary>
+        /// 获取客户工费列表
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取客户工费列表")]
+        ResListEntity<List<ResClientSaleRateAddFee>> GetResClientSaleRateAddFee(ReqSaleRateAddFeeInfo data);
+
+        /// <summary>
+        /// 获取公共广告列表
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取公共广告列表")]
+        ResListEntity<List<ResCommonAPPAD>> GetResCommonAPPAD(ReqCommonAPPADList data);
+
+        /// <summary>
+        /// 实体
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("实体")]
+        ResEntity<ResSpecialMainModel> GetSpecialMainModel(ReqSpecialMainModel data);
+
+        /// <summary>
+        /// 列表数据
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("列表数据")]
+        ResEntity<List<ResSpecialMainFatModel>> GetSpecialMainModelList(ReqSpecialMainModel data);
+
+        /// <summary>
+        /// 获取创意活动模板列表数据
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取创意活动模板列表数据")]
+        ResEntity<List<ResSpecialStaticMainModel>> GetSpecialStaticMainList(ReqSpecialMainModel data);
+
+        /// <summary>
+        /// 创意活动模板:实体
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("创意活动模板:实体")]
+        ResEntity<ResSpecialStaticMainModel> GetSpecialStaticMainModel(ReqSpecialMainModel data);
+
+        /// <summary>
+        /// 获取通用活动接口地址参数列表数据
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取通用活动接口地址参数列表数据")]
+        ResEntity<List<ResSpecialStyleMainModel>> GetSpecialStyleMainModelList(ReqSpecialMainModel data);
+
+        /// <summary>
+        /// 保存公共广告
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("保存公共广告")]
+        ResEntity SaveCommonAPPADModel(ReqCommonAPPADModel data);
+
+        /// <summary>
+        /// 3）设置营业时间
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("3）设置营业时间")]
+        ResValueEntity<bool> SetBusinessHours(SetBusinessHoursInput input);
+
+        /// <summary>
+        /// 门店广告详情
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("门店广告详情")]
+        ResEntity<ResShopAdDetailModel> ShopAdDetail(ReqShopAdDetail data);
+
+        /// <summary>
+        /// 删除商家商城公告
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("删除商家商城公告")]
+        ResEntity StateInvalidNotice(AccountSearch data);
+
+        /// <summary>
+        /// 修改皮肤
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("修改皮肤")]
+        ResEntity<ResCommonAPPSkin> UpdateAPPSkin(ReqCommonAPPSkin data);
+
+        /// <summary>
+        /// 修改价格体系（金价配置列表）
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("修改价格体系（金价配置列表）")]
+        ResEntity UpdateClientSaleRate(ReqClientSaleRateList data);
+
+        /// <summary>
+        /// 工费修改
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("工费修改")]
+        ResEntity UpdateClientSaleRateAddFee(ReqClientSaleRateAddFee data);
+    }
+}

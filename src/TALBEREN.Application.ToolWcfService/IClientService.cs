@@ -129,6 +129,22 @@ namespace TALBEREN.Application.ToolWcfService
         ResEntity<ResCommonAPPSkin> GetCustomerAPPSkin(ReqAPPSkinModel data);
 
         /// <summary>
+        /// 菜单频道列表-key-value
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("菜单频道列表-key-value")]
+        ResListEntity<List<ResCustomerRole>> GetCustomerChannelRoleList(ReqCustomerRole data);
+
+        /// <summary>
+        /// 菜单频道列表-String
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("菜单频道列表-String")]
+        ResValueEntity<int> GetCustomerRoleMark(ReqCustomerRole data);
+
+        /// <summary>
         /// 获取皮肤详情列表
         /// </summary>
         [OperationContract]
@@ -167,6 +183,14 @@ namespace TALBEREN.Application.ToolWcfService
         [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
         [Description("获取公共广告列表")]
         ResListEntity<List<ResCommonAPPAD>> GetResCommonAPPAD(ReqCommonAPPADList data);
+
+        /// <summary>
+        /// 菜单频道列表-key-value
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("菜单频道列表-key-value")]
+        ResListEntity<List<ResCustomerRole>> GetResCustomerRoleList(ReqCustomerRole data);
 
         /// <summary>
         /// 实体
@@ -225,6 +249,14 @@ namespace TALBEREN.Application.ToolWcfService
         ResValueEntity<bool> SetBusinessHours(SetBusinessHoursInput input);
 
         /// <summary>
+        /// 设置默认皮肤
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("设置默认皮肤")]
+        ResEntity<ResCommonAPPSkin> SetDefaultAPPSkin(AccountSearch data);
+
+        /// <summary>
         /// 门店广告详情
         /// </summary>
         [OperationContract]
@@ -263,5 +295,13 @@ namespace TALBEREN.Application.ToolWcfService
         [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
         [Description("工费修改")]
         ResEntity UpdateClientSaleRateAddFee(ReqClientSaleRateAddFee data);
+
+        /// <summary>
+        /// 平台-配置-权限控制-修改角色详情状态
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("平台-配置-权限控制-修改角色详情状态")]
+        ResEntity UpdateCustomerRole(ReqCustomerRole data);
     }
 }

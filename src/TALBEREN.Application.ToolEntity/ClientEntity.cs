@@ -67,6 +67,15 @@ namespace TALBEREN.Application.ToolEntity
             SetValue(entity, "CreateDate", DateTime.Now);
             SetValue(entity, "CreateUserId", UserId);
             SetValue(entity, "CreateUserName", Nickname);
+            // 新增的实体未删除；isKey 时为有效（未设置时）
+            if (entity?.GetType().GetProperty("DeleteMark")?.GetValue(entity) == null)
+            {
+                SetValue(entity, "DeleteMark", 0);
+            }
+            if (isKey && entity?.GetType().GetProperty("EnabledMark")?.GetValue(entity) == null)
+            {
+                SetValue(entity, "EnabledMark", 1);
+            }
             if (isKey)
             {
                 PropertyInfo key = typeof(T).GetProperties().FirstOrDefault(p => p.IsDefined(typeof(KeyAttribute), true));

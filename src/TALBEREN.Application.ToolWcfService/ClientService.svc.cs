@@ -86,7 +86,7 @@ namespace TALBEREN.Application.ToolWcfService
                     ClientSaleRateAddFeeEntity entity = new ClientSaleRateAddFeeEntity();
                     CommonMethod.Mapper(data, ref entity);
                     CommonMethod.Create(client.Data, ref entity, true);
-                    entity.SaleRateId = System.Guid.NewGuid().ToString();
+                    entity.SaleRateAddFeeId = System.Guid.NewGuid().ToString();
                     new CommonNaturalBLL<ClientSaleRateAddFeeEntity>().SaveEntity(entity);
                 }
 

@@ -59,7 +59,7 @@ namespace TALBEREN.Application.ToolWcfService
                     int.TryParse(navBar.ParamValue == null ? navBar.DefaultValue : navBar.ParamValue, out navBarValue);
                     result.NavigationType = navBarValue;
                     var styleColorResult = new CommonAPPSkinDetailBLL();
-                    var styleSetting = styleColorResult.GetResAPPSkins(null, new { GetAPPSkinId = customerStyle.APPSkinId }.ToJson()).Where(t => t.ScenesId == "APPSkinStyleInfo").FirstOrDefault();
+                    var styleSetting = styleColorResult.GetResAPPSkins(null, new { APPSkinId = customerStyle.APPSkinId }.ToJson()).Where(t => t.ScenesId == "APPSkinStyleInfo").FirstOrDefault();
                     if (styleSetting.IsNotEmpty())
                     {
                         //先查询主题样式颜色分类下的多种样式

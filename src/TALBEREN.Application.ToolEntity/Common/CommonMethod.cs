@@ -50,11 +50,26 @@ namespace Learun.Util.Common
         }
 
         /// <summary>
-        /// 新增前设置实体的创建信息
+        /// 新增前设置实体的创建信息，未删除；enabled 时为有效
         /// </summary>
-        public static void Create<T>(ClientEntity user, ref T entity, bool isKey = false)
+        /// <param name="user">当前用户</param>
+        /// <param name="entity">实体</param>
+        /// <param name="enabled">是否设为有效（EnabledMark = 1）</param>
+        public static void Create<T>(ClientEntity user, ref T entity, bool enabled = false)
         {
-            user.Create(ref entity, isKey);
+            user.Create(ref entity, false);
+            object boxed = entity;
+            SetMark(boxed, "DeleteMark", 0);
+            if (enabled)
+                SetMark(boxed, "EnabledMark", 1);
+            entity = (T)boxed;
+        }
+
+        private static void SetMark(object entity, string name, int value)
+        {
+            PropertyInfo property = entity?.GetType().GetProperty(name);
+            if (property != null && property.CanWrite && (property.PropertyType == typeof(int?) || property.PropertyType == typeof(int)))
+                property.SetValue(entity, value);
         }
 
         /// <summary>

@@ -433,9 +433,9 @@ namespace TALBEREN.Application.ToolWcfService
                     var entity = new StoreClientSaleRateBLL().GetEntitysByField(t => t.SaleRateId == item.SaleRateId).FirstOrDefault();
                     if (entity != null && data != null)
                     {
-                        data.Mapper(ref entity);
+                        item.Mapper(ref entity);
                         client.Data.Modify(ref entity);
-                        data.Mapper(ref entity);
+                        item.Mapper(ref entity);
 
                         if (entity.GoldTypeFeeId.IsEmpty())
                         {

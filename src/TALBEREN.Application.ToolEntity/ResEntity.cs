@@ -5,7 +5,7 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 接口返回结果
     /// </summary>
-    public class ResEntity
+    public partial class ResEntity
     {
         /// <summary>
         /// 返回码（0 成功）
@@ -16,17 +16,12 @@ namespace TALBEREN.Application.ToolEntity
         /// 返回信息
         /// </summary>
         public string Msg { get; set; }
-
-        /// <summary>
-        /// 耗时（毫秒）
-        /// </summary>
-        public string Costtime { get; set; }
     }
 
     /// <summary>
     /// 接口返回结果（带对象数据）
     /// </summary>
-    public class ResEntity<T>
+    public partial class ResEntity<T>
     {
         /// <summary>
         /// 返回码（0 成功）
@@ -37,11 +32,6 @@ namespace TALBEREN.Application.ToolEntity
         /// 返回信息
         /// </summary>
         public string Msg { get; set; }
-
-        /// <summary>
-        /// 耗时（毫秒）
-        /// </summary>
-        public string Costtime { get; set; }
 
         /// <summary>
         /// 返回数据

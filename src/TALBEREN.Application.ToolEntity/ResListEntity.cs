@@ -5,7 +5,7 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 接口返回结果（列表数据）
     /// </summary>
-    public class ResListEntity<T>
+    public partial class ResListEntity<T>
     {
         /// <summary>
         /// 返回码（0 成功）
@@ -16,11 +16,6 @@ namespace TALBEREN.Application.ToolEntity
         /// 返回信息
         /// </summary>
         public string Msg { get; set; }
-
-        /// <summary>
-        /// 耗时（毫秒）
-        /// </summary>
-        public string Costtime { get; set; }
 
         /// <summary>
         /// 返回数据

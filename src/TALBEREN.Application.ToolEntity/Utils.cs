@@ -5,7 +5,7 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 接口日志
     /// </summary>
-    public static class Utils
+    public static partial class Utils
     {
         /// <summary>
         /// 写日志
@@ -32,14 +32,6 @@ namespace TALBEREN.Application.ToolEntity
                     logger.Debug(text);
                     break;
             }
-        }
-
-        /// <summary>
-        /// 写 INFO 日志
-        /// </summary>
-        public static void Info(string method, string message)
-        {
-            WriteLog("INFO", method, message);
         }
     }
 }

@@ -2,6 +2,7 @@ using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolWcfService.Common;
+using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Redis;
@@ -35,7 +36,7 @@ namespace TALBEREN.Application.ToolWcfService
         {
             ResValueEntity<int> resData = new ResValueEntity<int>().Create();
             if (Client != null) client = Client;
-            resData.Data = 0;
+            resData.Data = false;
             try
             {
                 ClientEntity clientInfo = TjCommon.GetUser(client);
@@ -65,7 +66,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     resData.Code = EnumCode.Fail;
                     resData.Msg = "参数异常，请确认数据无误";
-                    resData.Data = 0;
+                    resData.Data = null;
                     return resData;
                 }
             }

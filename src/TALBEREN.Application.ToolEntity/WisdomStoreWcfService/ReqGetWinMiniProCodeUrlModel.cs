@@ -26,7 +26,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         public string Url { get; set; }
 
         /// <summary>
-        /// 场景值
+        /// 小程序码场景值
         /// </summary>
         public string Scene { get; set; }
     }

@@ -44,7 +44,7 @@ namespace TALBEREN.Application.ToolWcfService
                     model.GlobalBackground = model.GlobalBackground?.Replace("skin-assets.oss.example", "img.example");
                     var idsJson = data?.ResCommonAPPSkinDetails?.Where(p => p.ScenesId != "APPSkinStyleInfo").Select(p => p.ValueB).ToJson();
                     var isChange = new ZJCommonInfo(client).IsContains(new ReqContains { Context = idsJson});
-                    if (!isChange.Data && isChange.Code != EnumCode.Success)
+                    if (!isChange.Data.ToBool() && isChange.Code != EnumCode.Success)
                     {
                         res.Code = EnumCode.Fail;
                         res.Msg = isChange.Msg;
@@ -239,7 +239,7 @@ namespace TALBEREN.Application.ToolWcfService
             {
                 var ids = data?.Where(t => t.ScenesId == "StoreAddressInfo" || t.ScenesId == "BrandInfo"||t.ScenesId=="CustomerServiceInfo").Select(t =>t.ValueB+","+t.ValueC+","+t.ValueD).ToJson();
                 var isChange = new ZJCommonInfo(client).IsContains(new ReqContains { Context = ids});
-                if (!isChange.Data && isChange.Code != EnumCode.Success)
+                if (!isChange.Data.ToBool() && isChange.Code != EnumCode.Success)
                 {
                     res.Code = EnumCode.Fail;
                     res.Msg = isChange.Msg;

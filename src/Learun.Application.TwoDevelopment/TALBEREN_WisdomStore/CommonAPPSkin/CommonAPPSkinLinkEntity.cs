@@ -23,6 +23,11 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public string StoreCustomerId { get; set; }
 
         /// <summary>
+        /// 客户ID
+        /// </summary>
+        public string CustomerId { get; set; }
+
+        /// <summary>
         /// 皮肤ID
         /// </summary>
         public string APPSkinId { get; set; }

@@ -18,6 +18,11 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public string CustomerRoleId { get; set; }
 
         /// <summary>
+        /// 客户ID
+        /// </summary>
+        public string CustomerId { get; set; }
+
+        /// <summary>
         /// 频道编号
         /// </summary>
         public string ChannelId { get; set; }

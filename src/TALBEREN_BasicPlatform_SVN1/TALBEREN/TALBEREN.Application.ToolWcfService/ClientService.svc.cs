@@ -107,7 +107,7 @@ namespace TALBEREN.Application.ToolWcfService
                     var zj = new ZJCommonInfo(client);
                     ReqContains searchData = new ReqContains() { Context = data?.Name + "," + data?.SubName + ',' + data?.Notice };
                     var checkSensitive = zj.IsContains(searchData);
-                    if (checkSensitive.Data == false && checkSensitive.Code != ResultCode.Success)
+                    if (checkSensitive.Data.ToBool() == false && checkSensitive.Code != ResultCode.Success)
                     {
                         res.Code = ResultCode.Failed;
                         res.Msg = checkSensitive.Msg;

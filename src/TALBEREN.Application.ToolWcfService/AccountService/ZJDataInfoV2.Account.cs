@@ -3,18 +3,20 @@ using TALBEREN.Application.ToolEntity;
 namespace TALBEREN.Application.ToolWcfService
 {
     /// <summary>
-    /// 智家数据接口V2（客户服务所用部分：构造；第一次提交中另见 TALBEREN.Application.ToolWcfService/ZJDataInfoV2.cs）
+    /// 账号服务间接调用的数据（暂代：首次提交 ZJDataInfoV2.cs 中的构造函数，待该文件加入编译后删去本文件）
     /// </summary>
     public partial class ZJDataInfoV2
     {
-        private RequestHead<ClientEntity> client;
+        RequestHead<ClientEntity> client;
 
         /// <summary>初始化</summary>
         /// <param name="Client">用户身份认证信息</param>
         public ZJDataInfoV2(RequestHead<ClientEntity> Client = null)
         {
             if (Client != null)
-                client = Client;
+            {
+                this.client = Client;
+            }
         }
     }
 }

@@ -156,6 +156,9 @@ namespace Learun.Util
         _0 = Success,
         _1 = Fail,
         Logic_Unauthorized = GLOBALTOKENINVALID,
-        Defeate = Fail
+        Defeate = Fail,
+        错误码_0000_成功 = Success,
+        错误码_0005_通过 = Success,
+        错误码_0001_参数错误 = 传参错误
     }
 }

@@ -1,5 +1,6 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
+using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.ServiceModel;
@@ -49,6 +50,14 @@ namespace TALBEREN.Application.ToolWcfService
         void DoWork();
 
         /// <summary>
+        /// 编辑频道活动列表
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("编辑频道活动列表")]
+        ResEntity EditChannelDetailList(ReqChannelDetailModels data);
+
+        /// <summary>
         /// 编辑频道详情
         /// </summary>
         [OperationContract]
@@ -63,6 +72,22 @@ namespace TALBEREN.Application.ToolWcfService
         [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
         [Description("编辑首页斜格子区域样式")]
         ResEntity EditSpecialMainModel(ReqEditSpecialMainModel data);
+
+        /// <summary>
+        /// 获取皮肤样式列表
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取皮肤样式列表")]
+        ResEntity<ResAPPSkinStyleOutput> GetAPPSkinStyleList();
+
+        /// <summary>
+        /// 获取我的页面皮肤存储编号
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取我的页面皮肤存储编号")]
+        ResEntity<ResAPPSkinStyleModel> GetAPPSkinStyleModel(ReqAPPSkinStyle data);
 
         /// <summary>
         /// 前端微商城获取APP换肤样式
@@ -193,6 +218,30 @@ namespace TALBEREN.Application.ToolWcfService
         ResListEntity<List<ResCustomerRole>> GetResCustomerRoleList(ReqCustomerRole data);
 
         /// <summary>
+        /// 获取专题详情
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取专题详情")]
+        ResEntity<ResSpecialMainFatModel> GetSpecialMainFatModel(ReqSpecialMainModel data);
+
+        /// <summary>
+        /// 获取专题列表(数据分类不为空以数据分类为准，否则展示不分数据分类都配置了的专题)
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取专题列表(数据分类不为空以数据分类为准，否则展示不分数据分类都配置了的专题)")]
+        ResEntity<List<ResSpecialMainFatModel>> GetSpecialMainFatModelList(ReqSpecialMainModel data);
+
+        /// <summary>
+        /// 获取预约门店列表
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取预约门店列表")]
+        ResEntity GetSpecialMainFatModelListApi();
+
+        /// <summary>
         /// 实体
         /// </summary>
         [OperationContract]
@@ -233,6 +282,30 @@ namespace TALBEREN.Application.ToolWcfService
         ResEntity<List<ResSpecialStyleMainModel>> GetSpecialStyleMainModelList(ReqSpecialMainModel data);
 
         /// <summary>
+        /// 主题颜色
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("主题颜色")]
+        ResEntity<ThemeColorOutput> GetThemeColorList();
+
+        /// <summary>
+        /// 恢复默认
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("恢复默认")]
+        ResValueEntity<bool> RecoveryDefault(ReqRecoveryDefault data);
+
+        /// <summary>
+        /// 保存样式
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("保存样式")]
+        ResValueEntity<bool> SaveAPPSkinStyle(ReqSaveAPPSkinStyle data);
+
+        /// <summary>
         /// 保存公共广告
         /// </summary>
         [OperationContract]
@@ -265,6 +338,14 @@ namespace TALBEREN.Application.ToolWcfService
         ResEntity<ResShopAdDetailModel> ShopAdDetail(ReqShopAdDetail data);
 
         /// <summary>
+        /// 恢复默认
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("恢复默认")]
+        ResValueEntity<string> ShopTipsRecoveryDefault();
+
+        /// <summary>
         /// 删除商家商城公告
         /// </summary>
         [OperationContract]
@@ -279,6 +360,14 @@ namespace TALBEREN.Application.ToolWcfService
         [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
         [Description("修改皮肤")]
         ResEntity<ResCommonAPPSkin> UpdateAPPSkin(ReqCommonAPPSkin data);
+
+        /// <summary>
+        /// 更改使用样式
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("更改使用样式")]
+        ResValueEntity<bool> UpdateAPPSkinStyle(ReqUpdateAPPSkinStyle data);
 
         /// <summary>
         /// 修改价格体系（金价配置列表）
@@ -303,5 +392,13 @@ namespace TALBEREN.Application.ToolWcfService
         [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
         [Description("平台-配置-权限控制-修改角色详情状态")]
         ResEntity UpdateCustomerRole(ReqCustomerRole data);
+
+        /// <summary>
+        /// 更改主题颜色
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("更改主题颜色")]
+        ResValueEntity<bool> UpdateThemeColor(ReqUpdateThemeColor data);
     }
 }

@@ -1,19 +1,9 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.Common;
-using TALBEREN.Application.ToolEntity.EnumIntX;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolWcfService.Aliyun;
 using TALBEREN.Application.ToolWcfService.Common;
-using TALBEREN.Application.ToolWcfService.Provider;
-using TALBEREN.Application.ToolWcfService.Wechat;
-using Learun.Application.Base.AuthorizeModule;
 using Learun.Application.Base.SystemModule;
 using Learun.Application.TwoDevelopment;
-using Learun.Application.TwoDevelopment.ImWebs;
-using Learun.Application.TwoDevelopment.TALBEREN.Web;
-using Learun.Application.TwoDevelopment.TALBEREN_CenterModel;
-using Learun.Application.TwoDevelopment.TALBEREN_TKDataManage;
-using Learun.Application.TwoDevelopment.TALBEREN_ToolModel;
 using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
@@ -30,8 +20,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.ServiceModel;
@@ -153,7 +141,7 @@ namespace TALBEREN.Application.ToolWcfService
                             continue;
                         }
                         //仅理财师可见的功能
-                        if (functionalModule?.PlusMark == 1 && clientInfo?.PlusMark != 2)
+                        if (functionalModule?.PlusMark == 1 && clientInfo?.PlusMark.ToInt() != 2)
                         {
                             continue;
                         }

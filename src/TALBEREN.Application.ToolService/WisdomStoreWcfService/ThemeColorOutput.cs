@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 
 namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
 {

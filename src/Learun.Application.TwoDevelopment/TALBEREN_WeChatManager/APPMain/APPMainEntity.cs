@@ -44,6 +44,10 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WeChatManager
         /// 启用标志
         /// </summary>
         public int? Enable { get; set; }
+        /// <summary>
+        /// 小程序原始ID
+        /// </summary>
+        public string UserName { get; set; }
         #endregion
     }
 }

@@ -2,6 +2,7 @@ using Learun.DataBase.Repository;
 using Learun.Util;
 using System.Collections.Generic;
 using System.Linq;
+using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
@@ -30,13 +31,27 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public IEnumerable<CommonConfigDetailEntity> GetList(string queryJson)
         {
             var query = QueryJson.Parse(queryJson);
-            string configId = query.Value("CommonConfigId", "ConfigId", "ParamCode");
+            string configId = query.Value("CommonConfigId", "ConfigId", "ParamCode", "ConfigCode");
             var expression = LinqExtensions.True<CommonConfigDetailEntity>()
                 .Equal(query, "ParameterCode")
                 .And(t => t.DeleteMark != 1);
             if (configId.IsNotEmpty())
                 expression = expression.And(t => t.CommonConfigId == configId);
             return BaseRepository().FindList(expression).OrderBy(t => t.SortCode).ToList();
+        }
+    
+        /// <summary>
+        /// 获取配置明细
+        /// </summary>
+        /// <param name="queryJson">ConfigCode（配置ID）</param>
+        public IEnumerable<ResConfigDetailModel> GetWcfList(string queryJson)
+        {
+            return GetList(queryJson).Select(t =>
+            {
+                var res = new ResConfigDetailModel();
+                t.Mapper(ref res);
+                return res;
+            }).ToList();
         }
     }
 }

@@ -32,6 +32,34 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             return GetConsumers(queryJson, "CateIds", 2, pagination);
         }
 
+        /// <summary>
+        /// 获取门店的标签（门店自己的和系统标签）
+        /// </summary>
+        /// <param name="pagination">分页（为空不分页）</param>
+        /// <param name="queryJson">查询参数：CustomerId、TagMainName、ConsumerTagMainId</param>
+        public IEnumerable<ConsumerTagMainEntity> GetPageList(Pagination pagination, string queryJson)
+        {
+            var query = QueryJson.Parse(queryJson);
+            string customerId = query.Value("CustomerId", "customerId");
+            var expression = LinqExtensions.True<ConsumerTagMainEntity>()
+                .Equal(query, "TagMainName")
+                .Equal(query, "ConsumerTagMainId")
+                .Equal(query, "consumerTagMainId", "ConsumerTagMainId")
+                .And(t => t.DeleteMark != 1 && (t.IsSys == 1 || t.CustomerId == customerId));
+            IRepository db = new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName);
+            return pagination == null ? db.FindList(expression) : db.FindList(expression, pagination);
+        }
+
+        /// <summary>
+        /// 获取标签
+        /// </summary>
+        /// <param name="queryJson">查询参数：IsSys、EnabledMark、CustomerId</param>
+        public IEnumerable<ConsumerTagMainEntity> GetList(string queryJson)
+        {
+            var expression = QueryJson.Where<ConsumerTagMainEntity>(QueryJson.Parse(queryJson), "IsSys", "EnabledMark", "CustomerId").And(t => t.DeleteMark != 1);
+            return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName).FindList(expression);
+        }
+
         private static IEnumerable<ResConsumerMainModel> GetConsumers(string queryJson, string idsField, int tagType, Pagination pagination)
         {
             JObject queryParam = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);

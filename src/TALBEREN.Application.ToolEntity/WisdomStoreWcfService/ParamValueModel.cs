@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
     /// 参数可选值

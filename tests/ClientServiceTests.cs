@@ -430,6 +430,132 @@ namespace TALBEREN.Application.ToolWcfService.Tests
 
         #endregion
 
+        #region 皮肤样式、主题颜色
+
+        [Fact]
+        public void GetAPPSkinStyleListListsTheStylesMarksTheOneInUseAndGivesTheStoreItsOwnSkin()
+        {
+            SeedSkins();
+            var res = Call("store041", "GetAPPSkinStyleList", null)["Data"];
+            Assert.Equal(new[] { "STYLE-A", "STYLE-B" }, res["StyleList"].Select(t => (string)t["StyleId"]));
+            Assert.Equal(new[] { true, false }, res["StyleList"].Select(t => (bool)t["DefaultMark"]));
+            Assert.False((bool)res["IsBrand"]);
+            Assert.Equal(0, (int)Call("store041", "GetCustomerAPPSkin", new { })["Data"]["SystemMark"]);
+        }
+
+        [Fact]
+        public void SaveAPPSkinStyleSavesTheSettingsThatGetAPPSkinStyleModelReads()
+        {
+            SeedSkins();
+            var before = Call("store042", "GetAPPSkinStyleModel", new { StyleId = "STYLE-A" })["Data"]["APPSkinStyleItem"];
+            Assert.Equal(new[] { "StoreSignBar", "NavigationBar", "HotArea" }, before.Select(t => (string)t["ParamKey"]));
+            Assert.Equal("居左", (string)before.First()["Label"]);
+            Assert.True((bool)Call("store042", "SaveAPPSkinStyle", new { StyleId = "STYLE-A", ParamSettings = new[] { new { Key = "StoreSignBar", Value = "1" } } })["Data"]);
+            var after = Call("store042", "GetAPPSkinStyleModel", new { StyleId = "STYLE-A" })["Data"]["APPSkinStyleItem"].First();
+            Assert.Equal("1", (string)after["ParamValue"]);
+            Assert.Equal("居中", (string)after["Label"]);
+        }
+
+        [Fact]
+        public void RecoveryDefaultDropsTheStoresSettings()
+        {
+            SeedSkins();
+            Call("store043", "SaveAPPSkinStyle", new { StyleId = "STYLE-A", ParamSettings = new[] { new { Key = "StoreSignBar", Value = "1" } } });
+            Assert.Equal("居中", (string)Call("store043", "GetAPPSkinStyleModel", new { StyleId = "STYLE-A" })["Data"]["APPSkinStyleItem"].First()["Label"]);
+            Assert.Equal("操作成功！", (string)Call("store043", "RecoveryDefault", new { StyleId = "STYLE-A" })["Msg"]);
+            Assert.Equal("居左", (string)Call("store043", "GetAPPSkinStyleModel", new { StyleId = "STYLE-A" })["Data"]["APPSkinStyleItem"].First()["Label"]);
+        }
+
+        [Fact]
+        public void UpdateAPPSkinStyleChangesTheStyleInUse()
+        {
+            SeedSkins();
+            Assert.Equal("操作成功！", (string)Call("store044", "UpdateAPPSkinStyle", new { StyleId = "STYLE-B" })["Msg"]);
+            var res = Call("store044", "GetAPPSkinStyleToC", null)["Data"];
+            Assert.Equal("STYLE-B", (string)res["StyleId"]);
+            Assert.Equal(1, (int)res["ShopTipsType"]);
+            Assert.Equal(3, (int)res["NavigationType"]);
+        }
+
+        [Fact]
+        public void GetThemeColorListGivesTheColoursAndTheOneInUse()
+        {
+            SeedSkins();
+            var res = Call("store045", "GetThemeColorList", null)["Data"];
+            Assert.Equal("ThemeColor_Red", (string)res["DefaultValue"]);
+            Assert.Equal(new[] { "ThemeColor_Red", "ThemeColor_Gold" }, res["ThemeColorList"].Select(t => (string)t["Id"]));
+            Assert.Equal("#C9A063", (string)res["ThemeColorList"].Last()["Value"]["MainColor"]);
+        }
+
+        [Fact]
+        public void UpdateThemeColorSetsTheColourAndTheDefaultSkinRestoresIt()
+        {
+            SeedSkins();
+            Assert.True((bool)Call("store046", "UpdateThemeColor", new { ThemeColorCode = "ThemeColor_Gold" })["Data"]);
+            Assert.Equal("ThemeColor_Gold", (string)Call("store046", "GetThemeColorList", null)["Data"]["DefaultValue"]);
+            Assert.False((bool)Call("store046", "UpdateThemeColor", new { ThemeColorCode = "" })["Data"]);
+            string own = (string)Call("store046", "GetCustomerAPPSkin", new { })["Data"]["APPSkinId"];
+            Assert.Equal("SKIN-RED", (string)Call("store046", "SetDefaultAPPSkin", new { SearchString = own })["Data"]["APPSkinId"]);
+            Assert.Equal("ThemeColor_Red", (string)Call("store046", "GetThemeColorList", null)["Data"]["DefaultValue"]);
+        }
+
+        [Fact]
+        public void ShopTipsRecoveryDefaultGivesTheDefaultShopSignBackground()
+        {
+            Seed("TJ_WisdomStore_CommonConfigDetail", new { CommonConfigDetailId = "CFG-SIGN", CommonConfigId = "E8022079-BB9A-43D4-9711-223A23691F74", ParameterCode = "StoreSignBackGroundImg", ParameterValue = "sign-bg.png", DeleteMark = 0 });
+            Assert.Equal("sign-bg.png", (string)Call("store047", "ShopTipsRecoveryDefault", null)["Data"]);
+        }
+
+        #endregion
+
+        #region 频道活动列表、专题详情
+
+        [Fact]
+        public void EditChannelDetailListSortsTheStoresCopyOfTheChannel()
+        {
+            SeedChannels();
+            Seed("TJ_WisdomStore_ChannelDetails", new { ChannelDetailId = "CD-OTHER", ActiveChannelId = "AC-HQ-2", DataCategory = 1, DataId = "SM-OTHER", Title = "别的频道", EnabledMark = 1, DeleteMark = 0, SortCode = 1 });
+            Assert.Equal("操作成功！", (string)Call("store048", "EditChannelDetailList", new { ResChannelDetailModels = new[] { new { ChannelDetailId = "CD-WINTER" }, new { ChannelDetailId = "CD-SPRING" } } })["Msg"]);
+            var channel = Call("store048", "GetActiveChannelList", new { })["Data"].Single(t => (string)t["ChannelCode"] == "1");
+            Assert.Equal(Customer("store048"), (string)channel["CustomerId"]);
+            Assert.Equal(new[] { "冬季清仓", "春季上新" }, Call("store048", "GetChannelDetailList", new { ActiveChannelId = (string)channel["ActiveChannelId"] })["Data"].Select(t => (string)t["Title"]));
+            Assert.Equal("编辑频道活动时频道只能有一个！", (string)Call("store048", "EditChannelDetailList", new { ResChannelDetailModels = new[] { new { ChannelDetailId = "CD-WINTER" }, new { ChannelDetailId = "CD-OTHER" } } })["Msg"]);
+            Assert.Equal("数据不存在，未修改！", (string)Call("store048", "EditChannelDetailList", new { ResChannelDetailModels = new object[0] })["Msg"]);
+        }
+
+        [Fact]
+        public void GetSpecialMainFatModelListGivesTheTopicsWithTheirColumnsAndStyle()
+        {
+            SeedSpecials();
+            var topic = Call("store049", "GetSpecialMainFatModelList", new { ChannelCode = "2" })["Data"].Single();
+            Assert.Equal("婚嫁专题", (string)topic["Title"]);
+            // 收盘价转3.9 开着（未设权限时），足金栏目不显示
+            Assert.Equal(new[] { "CAT-RING" }, topic["SpecialTypeModelList"].Select(t => (string)t["DataId"]));
+            Assert.Equal("CategoryId", (string)topic["SpecialStyleMainModel"]["SearchKey"]);
+            Assert.Equal("egret.png", (string)topic["SpecialStyleDetailsModel"]["BackgroundImage"]);
+        }
+
+        [Fact]
+        public void GetSpecialMainFatModelGivesOneTopicWithItsColumns()
+        {
+            SeedSpecials();
+            var topic = Call("store050", "GetSpecialMainFatModel", new { SpecialMainId = "SM-WED" })["Data"];
+            Assert.Equal("白鹭", (string)topic["SpecialStyleMainModel"]["StyleName"]);
+            Assert.Equal(new[] { "CAT-RING" }, topic["SpecialTypeModelList"].Select(t => (string)t["DataId"]));
+            Assert.Equal("专题ID不能为空！", (string)Call("store050", "GetSpecialMainFatModel", new { })["Msg"]);
+        }
+
+        [Fact]
+        public void GetSpecialMainFatModelListApiAnswersTheErrorOfItsUnreadableRequest()
+        {
+            // 该操作按 XML 形式读取请求消息再当 JSON 解析（第一次提交的写法），程序的异常处理给出解析错误
+            var res = Call("store051", "GetSpecialMainFatModelListApi", null);
+            Assert.Equal(2002, (int)res["Code"]);
+            Assert.Contains("parsing", (string)res["Msg"]);
+        }
+
+        #endregion
+
         #region 数据
 
         private static object Ad(string title)
@@ -450,7 +576,10 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Seed("TJ_WisdomStore_CommonAPPSkinDetail", new { APPSkinDetailId = "D-RED-STYLE", APPSkinId = "SKIN-RED", ScenesId = "APPSkinStyleInfo", SkinValue = "STYLE-A", ValueA = "ThemeColor_Red", EnabledMark = 1, DeleteMark = 0, SortCode = 3 });
             Seed("TJ_WisdomStore_CommonAPPSkinDetail", new { APPSkinDetailId = "D-GOLD-BRAND", APPSkinId = "SKIN-GOLD", ScenesId = "BrandInfo", ValueB = "金店", EnabledMark = 1, DeleteMark = 0, SortCode = 1 });
             Seed("TJ_WisdomStore_APPSkinStyle", new { StyleId = "STYLE-A", CategoryId = "Style_A", StyleName = "简约", EnabledMark = 1, DeleteMark = 0, SortCode = 1 });
-            Seed("TJ_WisdomStore_APPSkinStyleDetail", new { ParamId = "P-BAR", StyleId = "STYLE-A", ParamKey = "StoreSignBar", Title = "店招", DefaultValue = "2", DeleteMark = 0, SortCode = 1 });
+            Seed("TJ_WisdomStore_APPSkinStyle", new { StyleId = "STYLE-B", CategoryId = "Style_B", StyleName = "奢华", EnabledMark = 1, DeleteMark = 0, SortCode = 2 });
+            Seed("TJ_WisdomStore_APPSkinStyleDetail", new { ParamId = "P-B-BAR", StyleId = "STYLE-B", ParamKey = "StoreSignBar", Title = "店招", DefaultValue = "1", ParamValues = "[{\"Id\":\"1\",\"Lable\":\"居中\"}]", DeleteMark = 0, SortCode = 1 });
+            Seed("TJ_WisdomStore_APPSkinStyleDetail", new { ParamId = "P-B-NAV", StyleId = "STYLE-B", ParamKey = "NavigationBar", Title = "导航", DefaultValue = "3", DeleteMark = 0, SortCode = 2 });
+            Seed("TJ_WisdomStore_APPSkinStyleDetail", new { ParamId = "P-BAR", StyleId = "STYLE-A", ParamKey = "StoreSignBar", Title = "店招", DefaultValue = "2", ParamValues = "[{\"Id\":\"1\",\"Lable\":\"居中\"},{\"Id\":\"2\",\"Lable\":\"居左\"}]", DeleteMark = 0, SortCode = 1 });
             Seed("TJ_WisdomStore_APPSkinStyleDetail", new { ParamId = "P-NAV", StyleId = "STYLE-A", ParamKey = "NavigationBar", Title = "导航", DefaultValue = "1", DeleteMark = 0, SortCode = 2 });
             Seed("TJ_WisdomStore_APPSkinStyleDetail", new { ParamId = "P-THEME", StyleId = "STYLE-A", ParamKey = "ThemeColor", Title = "主题色", DefaultValue = "ThemeColor_Red", DeleteMark = 0, SortCode = 3 });
             Seed("TJ_WisdomStore_APPSkinStyleDetail", new { ParamId = "P-HOT", StyleId = "STYLE-A", ParamKey = "HotArea", Title = "热区", DefaultValue = "0", DeleteMark = 0, SortCode = 4 });
@@ -484,9 +613,12 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         {
             Seed("TJ_WisdomStore_SpecialMain", new { SpecialMainId = "SM-WED", CustomerId = "", ChannelCode = "2", CategoryId = 1, Title = "婚嫁专题", StyleMainId = "STY-1", EnabledMark = 1, DeleteMark = 0, SortCode = 1 });
             Seed("TJ_WisdomStore_SpecialMain", new { SpecialMainId = "SM-OTHER", CustomerId = "", ChannelCode = "3", CategoryId = 1, Title = "别的渠道", StyleMainId = "STY-1", EnabledMark = 1, DeleteMark = 0, SortCode = 2 });
-            Seed("TJ_WisdomStore_SpecialType", new { SpecialTypeId = "ST-GOLD", SpecialMainId = "SM-WED", DataCategory = 5, EnabledMark = 1, DeleteMark = 0, SortCode = 1 });
-            Seed("TJ_WisdomStore_SpecialDetails", new { SpecialDetailId = "SD-GOLD", SpecialTypeId = "ST-GOLD", DataId = "Au9999", EnabledMark = 1, DeleteMark = 0 });
+            Seed("TJ_WisdomStore_SpecialType", new { SpecialTypeId = "ST-GOLD", SpecialMainId = "SM-WED", CategoryId = 1, ChannelCode = "2", DataCategory = 5, EnabledMark = 1, DeleteMark = 0, SortCode = 1 });
+            Seed("TJ_WisdomStore_SpecialDetails", new { SpecialDetailId = "SD-GOLD", SpecialTypeId = "ST-GOLD", CategoryId = 1, ChannelCode = "2", DataId = "Au9999", EnabledMark = 1, DeleteMark = 0 });
+            Seed("TJ_WisdomStore_SpecialType", new { SpecialTypeId = "ST-RING", SpecialMainId = "SM-WED", CategoryId = 1, ChannelCode = "2", DataCategory = 2, EnabledMark = 1, DeleteMark = 0, SortCode = 2 });
+            Seed("TJ_WisdomStore_SpecialDetails", new { SpecialDetailId = "SD-RING", SpecialTypeId = "ST-RING", CategoryId = 1, ChannelCode = "2", DataId = "CAT-RING", EnabledMark = 1, DeleteMark = 0 });
             Seed("TJ_WisdomStore_SpecialStyleMain", new { StyleMainId = "STY-1", StyleName = "白鹭", ChannelId = 1, DeleteMark = 0 });
+            Seed("TJ_WisdomStore_SpecialStyleDetails", new { StyleDetailsId = "STYD-1", StyleMainId = "STY-1", ChannelId = 1, DataCategory = 1, BackgroundImage = "egret.png", DeleteMark = 0 });
             Seed("TJ_WisdomStore_SpecialStyleMain", new { StyleMainId = "STY-2", StyleName = "青瓷", ChannelId = 1, DeleteMark = 0 });
             Seed("TJ_WisdomStore_SpecialStaticMain", new { SpecialStaticMainId = "SSM-1", CustomerId = "", ChannelCode = "2", Title = "金秋", BackPicture = "back.png", EnabledMark = 1, DeleteMark = 0 });
             Seed("TJ_WisdomStore_SpecialStaticDetails", new { SpecialStaticDetailId = "SSD-2", SpecialStaticMainId = "SSM-1", DataCategoryId = 5, DataId = "Pt950", EnabledMark = 1, DeleteMark = 0, SortCode = 2 });

@@ -156,6 +156,16 @@ namespace Learun.Util
         _0 = Success,
         _1 = Fail,
         Logic_Unauthorized = GLOBALTOKENINVALID,
+
+        /// <summary>
+        /// 签名校验失败
+        /// </summary>
+        verifyCodeFailure = GLOBALINVALIDSIGN,
+
+        /// <summary>
+        /// Token失效
+        /// </summary>
+        tokenFailure = GLOBALTOKENEXPIRE,
         Defeate = Fail,
         错误码_0000_成功 = Success,
         错误码_0005_通过 = Success,

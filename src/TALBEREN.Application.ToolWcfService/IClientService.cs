@@ -258,6 +258,14 @@ namespace TALBEREN.Application.ToolWcfService
         ResEntity<List<ResSpecialMainFatModel>> GetSpecialMainModelList(ReqSpecialMainModel data);
 
         /// <summary>
+        /// 获取专题数据
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取专题数据")]
+        ResEntity<ResSpecialStaticMainFatModel> GetSpecialStaticMainFatModel(ReqSpecialMainModel data);
+
+        /// <summary>
         /// 获取创意活动模板列表数据
         /// </summary>
         [OperationContract]
@@ -272,6 +280,14 @@ namespace TALBEREN.Application.ToolWcfService
         [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
         [Description("创意活动模板:实体")]
         ResEntity<ResSpecialStaticMainModel> GetSpecialStaticMainModel(ReqSpecialMainModel data);
+
+        /// <summary>
+        /// 获取专题详情风格数据
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("获取专题详情风格数据")]
+        ResEntity<List<ResSpecialStyleDetailsModel>> GetSpecialStyleDetailsModelList(ReqSpecialMainModel data);
 
         /// <summary>
         /// 获取通用活动接口地址参数列表数据

@@ -16,5 +16,10 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 平台
         /// </summary>
         public int? Platform { get; set; }
+
+        /// <summary>
+        /// 客户ID
+        /// </summary>
+        public string CustomerId { get; set; }
     }
 }

@@ -46,5 +46,10 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
+
+        /// <summary>
+        /// 主石标记
+        /// </summary>
+        public int? MainStoneMark { get; set; }
     }
 }

@@ -57,5 +57,15 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 排序码
         /// </summary>
         public int? SortCode { get; set; }
+
+        /// <summary>
+        /// 默认搜索条件
+        /// </summary>
+        public string SearchParam { get; set; }
+
+        /// <summary>
+        /// 默认主石标记
+        /// </summary>
+        public int? MainStoneMark { get; set; }
     }
 }

@@ -13,12 +13,14 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 获取栏目的数据
         /// </summary>
-        /// <param name="queryJson">EnabledMark、SpecialTypeId（逗号分隔，也作 SpecialTypeIds、SpecialTypeIdList）、CategoryId、ChannelCode</param>
+        /// <param name="queryJson">EnabledMark（也作 status）、SpecialTypeId（逗号分隔，也作 specialTypeId、SpecialTypeIds、SpecialTypeIdList）、CategoryId、ChannelCode</param>
         public IEnumerable<SpecialDetailsEntity> GetWcfList(string queryJson)
         {
             var query = QueryJson.Parse(queryJson);
             var expression = QueryJson.Where<SpecialDetailsEntity>(query, "EnabledMark", "CategoryId", "ChannelCode")
+                .Equal(query, "status", "EnabledMark")
                 .In(query, "SpecialTypeId", "SpecialTypeId")
+                .In(query, "specialTypeId", "SpecialTypeId")
                 .In(query, "SpecialTypeIds", "SpecialTypeId")
                 .In(query, "SpecialTypeIdList", "SpecialTypeId")
                 .And(t => t.DeleteMark != 1);

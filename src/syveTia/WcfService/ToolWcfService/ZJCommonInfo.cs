@@ -1,17 +1,11 @@
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolEntity.SecurityStrategy;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolWcfService.Common;
-using TALBEREN.Application.ToolWcfService.EncoderService;
-using TALBEREN.Application.ToolWcfService.ShortLinks;
-using TALBEREN.Application.ToolWcfService.Wxapp;
 using Learun.Application.Base.SystemModule;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Learun.Util.Common;
-using Senparc.Weixin.WxOpen.Containers;
-using StackExchange.Redis;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -19,7 +13,6 @@ using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Web;
-using static TALBEREN.Application.ToolWcfService.Common.LinksCommon;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -30,6 +30,14 @@ namespace Learun.Util.Common
         }
 
         /// <summary>
+        /// 把源对象的同名属性值（非 null）复制到目标对象（目标在前的写法）
+        /// </summary>
+        public static void Mapper<T, S>(ref T target, S source)
+        {
+            source.Mapper(ref target);
+        }
+
+        /// <summary>
         /// 按字典（属性名-值）给对象赋值
         /// </summary>
         public static void MapperDic<T>(ref T target, Dictionary<string, string> dic)

@@ -546,6 +546,31 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void GetSpecialStaticMainFatModelKeepsOnlyTheStoresProducts()
+        {
+            string customer = Customer("store052");
+            Seed("TJ_WisdomStore_Product", new { ProductId = "P-052", CustomerId = customer, Title = "古法手镯", SortCode = 1 });
+            Seed("TJ_WisdomStore_Product", new { ProductId = "P-OTHER", CustomerId = "C-OTHER", Title = "别家的", SortCode = 1 });
+            Seed("TJ_WisdomStore_SpecialStaticMain", new { SpecialStaticMainId = "SSM-52", CustomerId = "", ChannelCode = "7", Title = "国潮", BackPicture = "guochao.png", EnabledMark = 1, DeleteMark = 0 });
+            Seed("TJ_WisdomStore_SpecialStaticDetails", new { SpecialStaticDetailId = "SSD-52A", SpecialStaticMainId = "SSM-52", DataCategoryId = 1, DataId = "P-052", EnabledMark = 1, DeleteMark = 0, SortCode = 1 });
+            Seed("TJ_WisdomStore_SpecialStaticDetails", new { SpecialStaticDetailId = "SSD-52B", SpecialStaticMainId = "SSM-52", DataCategoryId = 1, DataId = "P-OTHER", EnabledMark = 1, DeleteMark = 0, SortCode = 2 });
+            var res = Call("store052", "GetSpecialStaticMainFatModel", new { ChannelCode = "7" });
+            Assert.Equal("国潮", (string)res["Data"]["Title"]);
+            var detail = res["Data"]["SpecialStaticDetailModels"].Single();
+            Assert.Equal("P-052", (string)detail["DataId"]);
+            Assert.Equal("productDetail", (string)detail["SearchKey"]);
+            Assert.Equal("查无数据！", (string)Call("store052", "GetSpecialStaticMainFatModel", new { ChannelCode = "8" })["Msg"]);
+        }
+
+        [Fact]
+        public void GetSpecialStyleDetailsModelListGivesTheStylesDetailsAndNeedsAStyle()
+        {
+            SeedSpecials();
+            Assert.Equal(new[] { "egret.png" }, Call("store053", "GetSpecialStyleDetailsModelList", new { StyleMainId = "STY-1" })["Data"].Select(t => (string)t["BackgroundImage"]));
+            Assert.Equal("风格ID不能为空！", (string)Call("store053", "GetSpecialStyleDetailsModelList", new { })["Msg"]);
+        }
+
+        [Fact]
         public void GetSpecialMainFatModelListApiAnswersTheErrorOfItsUnreadableRequest()
         {
             // 该操作按 XML 形式读取请求消息再当 JSON 解析（第一次提交的写法），程序的异常处理给出解析错误

@@ -1,18 +1,9 @@
-using Learun.Cache.Base;
-using Learun.Cache.Factory;
 using Learun.Util;
-using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.Util.Common;
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
-using System.Threading;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
-using TALBEREN.Application.ToolWcfService.Common;
-using ZBS.Aliyun;
 
 namespace TALBEREN.Application.ToolWcfService
 {
@@ -24,7 +15,9 @@ namespace TALBEREN.Application.ToolWcfService
         // 以下成员抄自第一次提交的 ZJCommonInfo 另一部分：Application/TALBEREN.Application.ToolWcfService/ZJDateInfo.cs
         // （账号、金价部分，尚未编入）的 GetAccountGoldV2SetMark；该文件编入后删去本文件。
 
-    
+        /// <summary>
+        /// 是否开启金价V2设置（理财师自动开启）
+        /// </summary>
         public ResValueEntity<bool> GetAccountGoldV2SetMark(ReqAccountPLUSInfo data, RequestHead<ClientEntity> Client = null)
         {
             ResValueEntity<bool> ex = new ResValueEntity<bool>();

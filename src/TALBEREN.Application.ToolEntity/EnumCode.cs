@@ -169,8 +169,6 @@ namespace Learun.Util
         Defeate = Fail,
         错误码_0000_成功 = Success,
         错误码_0005_通过 = Success,
-        错误码_0001_参数错误 = 传参错误,
-        S0000 = Success,
-        S1006 = Fail
+        错误码_0001_参数错误 = 传参错误
     }
 }

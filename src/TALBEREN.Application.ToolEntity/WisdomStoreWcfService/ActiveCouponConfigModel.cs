@@ -32,15 +32,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 金额/折扣
         /// </summary>
         public decimal? Amount { get; set; }
-
-        /// <summary>
-        /// 配置ID
-        /// </summary>
-        public string CouponConfigId { get; set; }
-
-        /// <summary>
-        /// 活动ID
-        /// </summary>
-        public string ActivityCenterId { get; set; }
     }
 }

@@ -72,35 +72,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 条件值
         /// </summary>
         public List<string> ConditionValues { get; set; }
-
-        /// <summary>
-        /// 配置ID
-        /// </summary>
-        public string CouponConfigId { get; set; }
-
-        /// <summary>
-        /// 卡券ID
-        /// </summary>
-        public string CouponMainId { get; set; }
-
-        /// <summary>
-        /// 规则ID
-        /// </summary>
-        public string CouponRoleId { get; set; }
-
-        /// <summary>
-        /// 活动ID
-        /// </summary>
-        public string ActivityCenterId { get; set; }
-
-        /// <summary>
-        /// 数量
-        /// </summary>
-        public int? Quantity { get; set; }
-
-        /// <summary>
-        /// 有效标记
-        /// </summary>
-        public int? EnabledMark { get; set; }
     }
 }

@@ -47,50 +47,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 标签颜色
         /// </summary>
         public List<NormalTag> TagColorList { get; set; }
-
-        /// <summary>
-        /// 会员编码
-        /// </summary>
-        public string ConsumerCode { get; set; }
-
-        /// <summary>
-        /// 姓名
-        /// </summary>
-        public string RealName { get; set; }
-
-        /// <summary>
-        /// 备注
-        /// </summary>
-        public string Remark { get; set; }
-
-        /// <summary>
-        /// 顾问ID
-        /// </summary>
-        public string CustomerClerkId { get; set; }
-
-        /// <summary>
-        /// 顾问昵称
-        /// </summary>
-        public string ClerkNickname { get; set; }
-
-        /// <summary>
-        /// 顾问手机号
-        /// </summary>
-        public string ClerkMobile { get; set; }
-
-        /// <summary>
-        /// 顾问所属门店
-        /// </summary>
-        public string Contact { get; set; }
-
-        /// <summary>
-        /// 显示的标签
-        /// </summary>
-        public List<NormalTag> ShowTagNames { get; set; }
-
-        /// <summary>
-        /// 创建日期
-        /// </summary>
-        public DateTime? CreateDate { get; set; }
     }
 }

@@ -34,28 +34,23 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         public string Content { get; set; }
 
         /// <summary>
-        /// 创建日期
+        /// 阅读数
         /// </summary>
-        public DateTime? CreateDate { get; set; }
-
-        /// <summary>
-        /// 浏览数
-        /// </summary>
-        public int VP { get; set; }
+        public int? ReadCount { get; set; }
 
         /// <summary>
         /// 点赞数
         /// </summary>
-        public int Likes { get; set; }
+        public int? LikeCount { get; set; }
 
         /// <summary>
         /// 分享数
         /// </summary>
-        public int Shares { get; set; }
+        public int? ShareCount { get; set; }
 
         /// <summary>
-        /// 浏览地址
+        /// 创建日期
         /// </summary>
-        public string BrowseUrl { get; set; }
+        public DateTime? CreateDate { get; set; }
     }
 }

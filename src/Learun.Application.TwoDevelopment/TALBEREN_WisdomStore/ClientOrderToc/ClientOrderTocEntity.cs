@@ -61,20 +61,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public DateTime? CreateDate { get; set; }
         #endregion
-
-        /// <summary>
-        /// 下单会员的OpenId
-        /// </summary>
-        public string UniqueId { get; set; }
-
-        /// <summary>
-        /// 订单来源（线下时为客户说明）
-        /// </summary>
-        public string OrderFrom { get; set; }
-
-        /// <summary>
-        /// 平台订单号
-        /// </summary>
-        public string PalletOrderNo { get; set; }
     }
 }

@@ -61,20 +61,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public DateTime? ModifyDate { get; set; }
         #endregion
-
-        /// <summary>
-        /// 姓名
-        /// </summary>
-        public string RealName { get; set; }
-
-        /// <summary>
-        /// 备注
-        /// </summary>
-        public string Remark { get; set; }
-
-        /// <summary>
-        /// 删除标记
-        /// </summary>
-        public int? DeleteMark { get; set; }
     }
 }

@@ -43,19 +43,19 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public string Content { get; set; }
 
         /// <summary>
-        /// 浏览数
+        /// 阅读数
         /// </summary>
-        public int? VP { get; set; }
+        public int? ReadCount { get; set; }
 
         /// <summary>
         /// 点赞数
         /// </summary>
-        public int? Likes { get; set; }
+        public int? LikeCount { get; set; }
 
         /// <summary>
         /// 分享数
         /// </summary>
-        public int? Shares { get; set; }
+        public int? ShareCount { get; set; }
 
         /// <summary>
         /// 排序码

@@ -166,6 +166,46 @@ namespace Learun.Util
         /// Token失效
         /// </summary>
         tokenFailure = GLOBALTOKENEXPIRE,
+
+        /// <summary>
+        /// 业务参数异常
+        /// </summary>
+        Error业务参数异常 = 2005,
+
+        /// <summary>
+        /// 接口升级异常
+        /// </summary>
+        ErrorApi接口升级异常 = 2104,
+
+        /// <summary>
+        /// 成功
+        /// </summary>
+        S0000 = Success,
+
+        /// <summary>
+        /// 失败
+        /// </summary>
+        S0001 = Fail,
+
+        /// <summary>
+        /// 未授权
+        /// </summary>
+        S1006 = 1006,
+
+        /// <summary>
+        /// 密码错误
+        /// </summary>
+        PWDError = 2006,
+
+        /// <summary>
+        /// 服务端数据异常
+        /// </summary>
+        ServerDataException = GLOBALEXCEPTION,
+
+        /// <summary>
+        /// 手机号未验证
+        /// </summary>
+        PhoneNotVerify = 2007,
         Defeate = Fail,
         错误码_0000_成功 = Success,
         错误码_0005_通过 = Success,

@@ -39,11 +39,6 @@ namespace TALBEREN.Application.ToolEntity
         public T Data { get; set; }
 
         /// <summary>
-        /// 记录数
-        /// </summary>
-        public int RecordCount { get; set; }
-
-        /// <summary>
         /// 初始化为请求成功
         /// </summary>
         public ResEntity<T> Create()

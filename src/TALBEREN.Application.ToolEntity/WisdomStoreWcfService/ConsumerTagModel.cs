@@ -1,18 +1,18 @@
 using System;
 using System.Collections.Generic;
+using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// 消费者标签条件
+    /// 会员标签条件
     /// </summary>
-    public class ConsumerTagModel
+    public partial class ConsumerTagModel
     {
         /// <summary>
-        /// 类型（1成色 2品类）
+        /// 1=包含 2=排除
         /// </summary>
         public int Type { get; set; }
-
         /// <summary>
         /// 标签
         /// </summary>

@@ -50,14 +50,14 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 门店正在使用的皮肤（有效的关联）
+        /// 门店正在使用的皮肤（未停用的关联，关联可按 StoreCustomerId 或 CustomerId 记）
         /// </summary>
         /// <param name="queryJson">CustomerId</param>
         public IEnumerable<ResCommonAPPSkin> GetCustomerAPPSkin(string queryJson)
         {
             var query = QueryJson.Parse(queryJson);
             string customerId = query.Value("CustomerId", "StoreCustomerId");
-            var links = BaseRepository().FindList<CommonAPPSkinLinkEntity>(t => t.StoreCustomerId == customerId && t.EnabledMark == 1 && t.DeleteMark != 1).Select(t => t.APPSkinId).ToList();
+            var links = BaseRepository().FindList<CommonAPPSkinLinkEntity>(t => (t.StoreCustomerId == customerId || t.CustomerId == customerId) && t.EnabledMark != 0 && t.DeleteMark != 1).Select(t => t.APPSkinId).ToList();
             var skins = BaseRepository().FindList<CommonAPPSkinEntity>(t => links.Contains(t.APPSkinId) && t.DeleteMark != 1);
             return ToRes(skins);
         }

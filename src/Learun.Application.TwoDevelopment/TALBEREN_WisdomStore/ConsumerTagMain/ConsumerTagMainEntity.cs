@@ -1,95 +1,63 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 门店会员标签（系统标签 IsSys=1 各门店共用）
+    /// 会员标签
     /// </summary>
     [Table("TJ_WisdomStore_ConsumerTagMain")]
-    public class ConsumerTagMainEntity
+    public partial class ConsumerTagMainEntity
     {
         /// <summary>
         /// 标签ID
         /// </summary>
         [Key]
         public string ConsumerTagMainId { get; set; }
-
         /// <summary>
-        /// 客户ID
+        /// 所属门店客户ID
         /// </summary>
         public string CustomerId { get; set; }
-
         /// <summary>
         /// 标签名称
         /// </summary>
         public string TagMainName { get; set; }
-
         /// <summary>
-        /// 显示标记
-        /// </summary>
-        public int? ShowMark { get; set; }
-
-        /// <summary>
-        /// 系统标签标记
+        /// 系统标签标志
         /// </summary>
         public int? SystemMark { get; set; }
-
         /// <summary>
-        /// 系统标签
+        /// 自定义标志
         /// </summary>
-        public int? IsSys { get; set; }
-
+        public int? CustomizationMark { get; set; }
         /// <summary>
-        /// 排序码
+        /// 排序
         /// </summary>
         public int? SortCode { get; set; }
-
         /// <summary>
-        /// 删除标记
+        /// 删除标志
         /// </summary>
         public int? DeleteMark { get; set; }
-
         /// <summary>
-        /// 有效标记
-        /// </summary>
-        public int? EnabledMark { get; set; }
-
-        /// <summary>
-        /// 备注
-        /// </summary>
-        public string Description { get; set; }
-
-        /// <summary>
-        /// 创建日期
+        /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
-
         /// <summary>
-        /// 创建用户主键
+        /// 新增调用
         /// </summary>
-        public string CreateUserId { get; set; }
-
+        public void Create()
+        {
+            this.ConsumerTagMainId = Guid.NewGuid().ToString();
+            this.CreateDate = DateTime.Now;
+            this.DeleteMark = this.DeleteMark ?? 0;
+        }
         /// <summary>
-        /// 创建用户
+        /// 编辑调用
         /// </summary>
-        public string CreateUserName { get; set; }
-
-        /// <summary>
-        /// 修改日期
-        /// </summary>
-        public DateTime? ModifyDate { get; set; }
-
-        /// <summary>
-        /// 修改用户主键
-        /// </summary>
-        public string ModifyUserId { get; set; }
-
-        /// <summary>
-        /// 修改用户
-        /// </summary>
-        public string ModifyUserName { get; set; }
+        public void Modify(string keyValue)
+        {
+            this.ConsumerTagMainId = keyValue;
+        }
     }
 }

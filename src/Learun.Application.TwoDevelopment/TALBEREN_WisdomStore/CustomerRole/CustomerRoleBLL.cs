@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 客户角色权限
     /// </summary>
-    public class CustomerRoleBLL
+    public partial class CustomerRoleBLL
     {
         private IRepository BaseRepository()
         {
@@ -34,9 +34,10 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         {
             var query = QueryJson.Parse(queryJson);
             string customerId = query.Value("StoreCustomerId", "CustomerId");
+            // 角色可为全部门店共用（CustomerId 为空），或只属于某门店
             var expression = QueryJson.Where<CustomerRoleEntity>(query, "CustomerRoleId", "CategoryId", "ChannelId", "SystemMark")
                 .In(query, "ChannelIds", "ChannelId")
-                .And(t => t.DeleteMark != 1 && t.EnabledMark != 0);
+                .And(t => t.DeleteMark != 1 && t.EnabledMark != 0 && (t.CustomerId == null || t.CustomerId == "" || t.CustomerId == customerId));
             var roles = BaseRepository().FindList(expression).OrderBy(t => t.SortCode).ToList();
             var details = BaseRepository().FindList<CustomerRoleDetailEntity>(t => t.StoreCustomerId == customerId && t.DeleteMark != 1).ToList();
             return roles.Select(t =>

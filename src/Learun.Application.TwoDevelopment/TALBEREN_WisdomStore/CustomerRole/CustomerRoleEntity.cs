@@ -6,95 +6,46 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 客户角色权限（菜单频道）
+    /// 客户角色（功能开关）
     /// </summary>
     [Table("TJ_WisdomStore_CustomerRole")]
-    public class CustomerRoleEntity
+    public partial class CustomerRoleEntity
     {
         /// <summary>
         /// 角色ID
         /// </summary>
         [Key]
         public string CustomerRoleId { get; set; }
-
         /// <summary>
         /// 客户ID
         /// </summary>
         public string CustomerId { get; set; }
-
         /// <summary>
-        /// 频道编号
+        /// 角色渠道（如 WxPayMark、Four9ToThree9Mark）
         /// </summary>
         public string ChannelId { get; set; }
-
         /// <summary>
-        /// 频道名称
-        /// </summary>
-        public string ChannelName { get; set; }
-
-        /// <summary>
-        /// 分类
-        /// </summary>
-        public string CategoryId { get; set; }
-
-        /// <summary>
-        /// 系统标记
-        /// </summary>
-        public int? SystemMark { get; set; }
-
-        /// <summary>
-        /// 默认状态
+        /// 状态值
         /// </summary>
         public int? StatusMark { get; set; }
-
         /// <summary>
-        /// 排序码
-        /// </summary>
-        public int? SortCode { get; set; }
-
-        /// <summary>
-        /// 删除标记
-        /// </summary>
-        public int? DeleteMark { get; set; }
-
-        /// <summary>
-        /// 有效标记
-        /// </summary>
-        public int? EnabledMark { get; set; }
-
-        /// <summary>
-        /// 备注
-        /// </summary>
-        public string Description { get; set; }
-
-        /// <summary>
-        /// 创建日期
+        /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
-
         /// <summary>
-        /// 创建用户主键
+        /// 新增调用
         /// </summary>
-        public string CreateUserId { get; set; }
-
+        public void Create()
+        {
+            this.CustomerRoleId = Guid.NewGuid().ToString();
+            this.CreateDate = DateTime.Now;
+        }
         /// <summary>
-        /// 创建用户
+        /// 编辑调用
         /// </summary>
-        public string CreateUserName { get; set; }
-
-        /// <summary>
-        /// 修改日期
-        /// </summary>
-        public DateTime? ModifyDate { get; set; }
-
-        /// <summary>
-        /// 修改用户主键
-        /// </summary>
-        public string ModifyUserId { get; set; }
-
-        /// <summary>
-        /// 修改用户
-        /// </summary>
-        public string ModifyUserName { get; set; }
+        public void Modify(string keyValue)
+        {
+            this.CustomerRoleId = keyValue;
+        }
     }
 }

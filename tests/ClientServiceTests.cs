@@ -330,10 +330,10 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         [Fact]
         public void ShopAdDetailGivesTheArticle()
         {
-            Seed("TJ_WisdomStore_ShopAdDetail", new { ShopAdDetailId = "AD-030", Title = "钻石选购指南", Content = "4C", ReadCount = 7 });
+            Seed("TJ_WisdomStore_ShopAdDetail", new { ShopAdDetailId = "AD-030", Title = "钻石选购指南", Content = "4C", VP = 7 });
             var res = Call("store030", "ShopAdDetail", new { ShopAdDetailId = "AD-030" });
             Assert.Equal("钻石选购指南", (string)res["Data"]["Title"]);
-            Assert.Equal(7, (int)res["Data"]["ReadCount"]);
+            Assert.Equal(7, (int)res["Data"]["VP"]);
             Assert.Equal("编号不能为空", (string)Call("store030", "ShopAdDetail", new { })["Msg"]);
         }
 

@@ -34,23 +34,27 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         public string Content { get; set; }
 
         /// <summary>
-        /// 阅读数
+        /// 创建日期
         /// </summary>
-        public int? ReadCount { get; set; }
+        public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// 浏览数
+        /// </summary>
+        public int VP { get; set; }
 
         /// <summary>
         /// 点赞数
         /// </summary>
-        public int? LikeCount { get; set; }
+        public int Likes { get; set; }
 
         /// <summary>
         /// 分享数
         /// </summary>
-        public int? ShareCount { get; set; }
+        public int Shares { get; set; }
 
         /// <summary>
-        /// 创建日期
+        /// 浏览地址
         /// </summary>
-        public DateTime? CreateDate { get; set; }
+        public string BrowseUrl { get; set; }
     }
 }

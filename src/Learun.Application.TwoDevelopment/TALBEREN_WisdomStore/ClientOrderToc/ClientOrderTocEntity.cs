@@ -141,5 +141,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public string PalletOrderNo { get; set; }
         #endregion
+        /// <summary>
+        /// 订单来源（线下时为客户说明）
+        /// </summary>
+        public string OrderFrom { get; set; }
     }
 }

@@ -13,5 +13,17 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 保存会员（主键为空新增）
         /// </summary>
         void SaveEntity(string keyValue, ClientConsumerMainEntity entity);
+        /// <summary>
+        /// 会员及其顾问
+        /// </summary>
+        System.Collections.Generic.List<TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ResClerkConsumerModel> GetResClerkConsumerList(string queryJson);
+        /// <summary>
+        /// 一个会员及其顾问
+        /// </summary>
+        TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ResClerkConsumerModel GetResClerkConsumerModel(string queryJson);
+        /// <summary>
+        /// 按条件取会员
+        /// </summary>
+        System.Collections.Generic.IEnumerable<ClientConsumerMainEntity> GetList(string queryJson);
     }
 }

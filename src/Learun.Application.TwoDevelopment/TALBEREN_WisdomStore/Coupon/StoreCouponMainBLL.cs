@@ -10,7 +10,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 优惠券活动
     /// </summary>
-    public class StoreCouponMainBLL
+    public partial class StoreCouponMainBLL
     {
         private IRepository BaseRepository()
         {

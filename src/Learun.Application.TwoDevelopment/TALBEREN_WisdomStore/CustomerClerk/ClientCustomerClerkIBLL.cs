@@ -17,5 +17,13 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 按主键取顾问
         /// </summary>
         ClientCustomerClerkEntity GetEntity(string keyValue);
+        /// <summary>
+        /// 按条件取门店的顾问
+        /// </summary>
+        IEnumerable<CustomerClerkEntity> GetEntitiesByQuery(string queryJson);
+        /// <summary>
+        /// 保存顾问
+        /// </summary>
+        void SaveWcfEntity(string keyValue, CustomerClerkEntity entity);
     }
 }

@@ -43,19 +43,19 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public string Content { get; set; }
 
         /// <summary>
-        /// 阅读数
+        /// 浏览数
         /// </summary>
-        public int? ReadCount { get; set; }
+        public int? VP { get; set; }
 
         /// <summary>
         /// 点赞数
         /// </summary>
-        public int? LikeCount { get; set; }
+        public int? Likes { get; set; }
 
         /// <summary>
         /// 分享数
         /// </summary>
-        public int? ShareCount { get; set; }
+        public int? Shares { get; set; }
 
         /// <summary>
         /// 排序码

@@ -18,6 +18,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
     public class ClientServiceTests : IClassFixture<RunningProgram>
     {
         private const string ThemeConfigId = "4FD97C6D-10C0-4D3D-9D71-F51C90C7AAC9";
+        private const string GoldTypeId9999 = "b001d938-7f4e-3ffa-46d2-2d8d69afa54f";
         private static readonly ConcurrentDictionary<string, string> tokens = new ConcurrentDictionary<string, string>();
         private readonly RunningProgram program;
 
@@ -502,7 +503,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         [Fact]
         public void ShopTipsRecoveryDefaultGivesTheDefaultShopSignBackground()
         {
-            Seed("TJ_WisdomStore_CommonConfigDetail", new { CommonConfigDetailId = "CFG-SIGN", CommonConfigId = "E8022079-BB9A-43D4-9711-223A23691F74", ParameterCode = "StoreSignBackGroundImg", ParameterValue = "sign-bg.png", DeleteMark = 0 });
+            Seed("TJ_WisdomStore_CommonConfigDetail", new { ConfigDetailId = "CFG-SIGN", CommonConfigId = "E8022079-BB9A-43D4-9711-223A23691F74", ParameterCode = "StoreSignBackGroundImg", ParameterValue = "sign-bg.png", DeleteMark = 0 });
             Assert.Equal("sign-bg.png", (string)Call("store047", "ShopTipsRecoveryDefault", null)["Data"]);
         }
 
@@ -608,8 +609,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Seed("TJ_WisdomStore_APPSkinStyleDetail", new { ParamId = "P-NAV", StyleId = "STYLE-A", ParamKey = "NavigationBar", Title = "导航", DefaultValue = "1", DeleteMark = 0, SortCode = 2 });
             Seed("TJ_WisdomStore_APPSkinStyleDetail", new { ParamId = "P-THEME", StyleId = "STYLE-A", ParamKey = "ThemeColor", Title = "主题色", DefaultValue = "ThemeColor_Red", DeleteMark = 0, SortCode = 3 });
             Seed("TJ_WisdomStore_APPSkinStyleDetail", new { ParamId = "P-HOT", StyleId = "STYLE-A", ParamKey = "HotArea", Title = "热区", DefaultValue = "0", DeleteMark = 0, SortCode = 4 });
-            Seed("TJ_WisdomStore_CommonConfigDetail", new { CommonConfigDetailId = "CFG-RED", CommonConfigId = ThemeConfigId, ParameterCode = "ThemeColor_Red", ParameterName = "中国红", ParameterValue = "{\"MainColor\":\"#E60012\"}", DeleteMark = 0, SortCode = 1 });
-            Seed("TJ_WisdomStore_CommonConfigDetail", new { CommonConfigDetailId = "CFG-GOLD", CommonConfigId = ThemeConfigId, ParameterCode = "ThemeColor_Gold", ParameterName = "香槟金", ParameterValue = "{\"MainColor\":\"#C9A063\"}", DeleteMark = 0, SortCode = 2 });
+            Seed("TJ_WisdomStore_CommonConfigDetail", new { ConfigDetailId = "CFG-RED", CommonConfigId = ThemeConfigId, ParameterCode = "ThemeColor_Red", ParameterName = "中国红", ParameterValue = "{\"MainColor\":\"#E60012\"}", DeleteMark = 0, SortCode = 1 });
+            Seed("TJ_WisdomStore_CommonConfigDetail", new { ConfigDetailId = "CFG-GOLD", CommonConfigId = ThemeConfigId, ParameterCode = "ThemeColor_Gold", ParameterName = "香槟金", ParameterValue = "{\"MainColor\":\"#C9A063\"}", DeleteMark = 0, SortCode = 2 });
         }
 
         private void SeedRoles()
@@ -636,12 +637,12 @@ namespace TALBEREN.Application.ToolWcfService.Tests
 
         private void SeedSpecials()
         {
-            Seed("TJ_WisdomStore_SpecialMain", new { SpecialMainId = "SM-WED", CustomerId = "", ChannelCode = "2", CategoryId = 1, Title = "婚嫁专题", StyleMainId = "STY-1", EnabledMark = 1, DeleteMark = 0, SortCode = 1 });
-            Seed("TJ_WisdomStore_SpecialMain", new { SpecialMainId = "SM-OTHER", CustomerId = "", ChannelCode = "3", CategoryId = 1, Title = "别的渠道", StyleMainId = "STY-1", EnabledMark = 1, DeleteMark = 0, SortCode = 2 });
-            Seed("TJ_WisdomStore_SpecialType", new { SpecialTypeId = "ST-GOLD", SpecialMainId = "SM-WED", CategoryId = 1, ChannelCode = "2", DataCategory = 5, EnabledMark = 1, DeleteMark = 0, SortCode = 1 });
-            Seed("TJ_WisdomStore_SpecialDetails", new { SpecialDetailId = "SD-GOLD", SpecialTypeId = "ST-GOLD", CategoryId = 1, ChannelCode = "2", DataId = "Au9999", EnabledMark = 1, DeleteMark = 0 });
-            Seed("TJ_WisdomStore_SpecialType", new { SpecialTypeId = "ST-RING", SpecialMainId = "SM-WED", CategoryId = 1, ChannelCode = "2", DataCategory = 2, EnabledMark = 1, DeleteMark = 0, SortCode = 2 });
-            Seed("TJ_WisdomStore_SpecialDetails", new { SpecialDetailId = "SD-RING", SpecialTypeId = "ST-RING", CategoryId = 1, ChannelCode = "2", DataId = "CAT-RING", EnabledMark = 1, DeleteMark = 0 });
+            Seed("TJ_WeChat_SpecialMain", new { SpecialMainId = "SM-WED", CustomerId = "", ChannelCode = "2", CategoryId = 1, Title = "婚嫁专题", StyleMainId = "STY-1", EnabledMark = 1, DeleteMark = 0, SortCode = 1 });
+            Seed("TJ_WeChat_SpecialMain", new { SpecialMainId = "SM-OTHER", CustomerId = "", ChannelCode = "3", CategoryId = 1, Title = "别的渠道", StyleMainId = "STY-1", EnabledMark = 1, DeleteMark = 0, SortCode = 2 });
+            Seed("TJ_WeChat_SpecialType", new { SpecialTypeId = "ST-GOLD", SpecialMainId = "SM-WED", CategoryId = 1, ChannelCode = "2", DataCategory = 5, EnabledMark = 1, DeleteMark = 0, SortCode = 1 });
+            Seed("TJ_WeChat_SpecialDetails", new { SpecialDetailsId = "SD-GOLD", SpecialTypeId = "ST-GOLD", CategoryId = 1, ChannelCode = "2", DataId = GoldTypeId9999, EnabledMark = 1, DeleteMark = 0 });
+            Seed("TJ_WeChat_SpecialType", new { SpecialTypeId = "ST-RING", SpecialMainId = "SM-WED", CategoryId = 1, ChannelCode = "2", DataCategory = 2, EnabledMark = 1, DeleteMark = 0, SortCode = 2 });
+            Seed("TJ_WeChat_SpecialDetails", new { SpecialDetailsId = "SD-RING", SpecialTypeId = "ST-RING", CategoryId = 1, ChannelCode = "2", DataId = "CAT-RING", EnabledMark = 1, DeleteMark = 0 });
             Seed("TJ_WisdomStore_SpecialStyleMain", new { StyleMainId = "STY-1", StyleName = "白鹭", ChannelId = 1, DeleteMark = 0 });
             Seed("TJ_WisdomStore_SpecialStyleDetails", new { StyleDetailsId = "STYD-1", StyleMainId = "STY-1", ChannelId = 1, DataCategory = 1, BackgroundImage = "egret.png", DeleteMark = 0 });
             Seed("TJ_WisdomStore_SpecialStyleMain", new { StyleMainId = "STY-2", StyleName = "青瓷", ChannelId = 1, DeleteMark = 0 });

@@ -166,7 +166,7 @@ namespace TALBEREN.Application.ToolWcfService
                         }
                     }
 
-                    item.BrowseUrl = userCenterUrl + "/" + user.CustomerEnCode + "/TutorialDetail/" + item.ShopAdDetailId + "?" + StoreCommon.GetLinkSuffix(client);
+                    item.BrowseUrl = userCenterUrl + "/" + user.CustomerEnCode + "/TutorialDetail/" + item.ShopAdDetailId + "?" + Common.StoreCommon.GetLinkSuffix(client);
 
                     newList.Add(item);
                 }
@@ -217,7 +217,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     CommonMethod.Mapper(entity, ref model);
                     string userCenterUrl = Config.GetValue("UserCenterUrl");
-                    model.BrowseUrl = userCenterUrl + "/" + client.Data.CustomerEnCode + "/TutorialDetail/" + data.ShopAdDetailId + "?" + StoreCommon.GetLinkSuffix(client);
+                    model.BrowseUrl = userCenterUrl + "/" + client.Data.CustomerEnCode + "/TutorialDetail/" + data.ShopAdDetailId + "?" + Common.StoreCommon.GetLinkSuffix(client);
                     var key = "ToolWcfService_SuperClient_ShopAdDetail:" + model.ShopAdDetailId;
                     var redisModel = redisCache.GetCache<ShopAdDetailRedisModel>(key);
                     if (redisModel.IsNotEmpty())

@@ -36,7 +36,7 @@ namespace TALBEREN.Application.ToolWcfService
         {
             ResEntity<ResSpecialStaticMainFatModel> resData = new ResEntity<ResSpecialStaticMainFatModel>().Create();
             client = new VerificationHelp().Verification2();
-            int type = StoreCommon.GetCurrAppId(client);
+            int type = Common.StoreCommon.GetCurrAppId(client);
             if (client.Code != EnumCode.SUCCESS && type == 2)
             {
                 resData.Error(client);

@@ -6,13 +6,8 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 专题查询
     /// </summary>
-    public class ReqSpecialMainModel
+    public partial class ReqSpecialMainModel
     {
-        /// <summary>
-        /// 专题ID
-        /// </summary>
-        public string SpecialMainId { get; set; }
-
         /// <summary>
         /// 创意活动模板ID
         /// </summary>

@@ -27,5 +27,35 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 排序
         /// </summary>
         public int Sort { get; set; }
+
+        /// <summary>
+        /// 搜索键
+        /// </summary>
+        public string SearchCategoryKey { get; set; }
+
+        /// <summary>
+        /// 商品数量
+        /// </summary>
+        public int? CategoryValue { get; set; }
+
+        /// <summary>
+        /// 单位
+        /// </summary>
+        public string Unit { get; set; }
+
+        /// <summary>
+        /// 标价机制ID
+        /// </summary>
+        public string PriceMechanismId { get; set; }
+
+        /// <summary>
+        /// 跳转类型
+        /// </summary>
+        public int? JumpType { get; set; }
+
+        /// <summary>
+        /// 数据类型
+        /// </summary>
+        public int? DataType { get; set; }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// APP皮肤
+    /// 客户应用皮肤
     /// </summary>
     public class ResCommonAPPSkin
     {
@@ -14,14 +14,28 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         public string APPSkinId { get; set; }
 
         /// <summary>
-        /// 分类
-        /// </summary>
-        public string CategoryId { get; set; }
-
-        /// <summary>
         /// 皮肤名称
         /// </summary>
         public string SkinName { get; set; }
+
+        /// <summary>
+        /// 创建时间
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+
+        /// <summary>
+        /// 图片
+        /// </summary>
+        public string SkinImage { get; set; }
+
+        /// <summary>
+        /// 默认
+        /// </summary>
+        public int? IsDefault { get; set; }
+        /// <summary>
+        /// 分类
+        /// </summary>
+        public string CategoryId { get; set; }
 
         /// <summary>
         /// 全局背景
@@ -39,11 +53,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         public int? UseMode { get; set; }
 
         /// <summary>
-        /// 默认皮肤标记
-        /// </summary>
-        public int? IsDefault { get; set; }
-
-        /// <summary>
         /// 排序码
         /// </summary>
         public int? SortCode { get; set; }
@@ -52,11 +61,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 有效标记
         /// </summary>
         public int? EnabledMark { get; set; }
-
-        /// <summary>
-        /// 创建日期
-        /// </summary>
-        public DateTime? CreateDate { get; set; }
 
         /// <summary>
         /// 皮肤详情

@@ -4,39 +4,19 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// APP皮肤详情
+    /// 应用皮肤明细
     /// </summary>
     public class ResCommonAPPSkinDetail
     {
-        /// <summary>
-        /// 皮肤详情ID
-        /// </summary>
-        public string APPSkinDetailId { get; set; }
-
         /// <summary>
         /// 皮肤ID
         /// </summary>
         public string APPSkinId { get; set; }
 
         /// <summary>
-        /// 场景编号
+        /// 场景
         /// </summary>
         public string ScenesId { get; set; }
-
-        /// <summary>
-        /// 场景名称
-        /// </summary>
-        public string ScenesName { get; set; }
-
-        /// <summary>
-        /// 皮肤模式
-        /// </summary>
-        public int? SkinModel { get; set; }
-
-        /// <summary>
-        /// 皮肤值
-        /// </summary>
-        public string SkinValue { get; set; }
 
         /// <summary>
         /// 值A
@@ -59,9 +39,33 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         public string ValueD { get; set; }
 
         /// <summary>
-        /// 排序码
+        /// 排序
         /// </summary>
         public int? SortCode { get; set; }
+
+        /// <summary>
+        /// 明细ID
+        /// </summary>
+        public string APPSkinDetailId { get; set; }
+
+        /// <summary>
+        /// 图片
+        /// </summary>
+        public string ImageUrl { get; set; }
+        /// <summary>
+        /// 场景名称
+        /// </summary>
+        public string ScenesName { get; set; }
+
+        /// <summary>
+        /// 皮肤模式
+        /// </summary>
+        public int? SkinModel { get; set; }
+
+        /// <summary>
+        /// 皮肤值
+        /// </summary>
+        public string SkinValue { get; set; }
 
         /// <summary>
         /// 有效标记

@@ -57,6 +57,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 标签颜色
         /// </summary>
         public List<NormalTag> TagColorList { get; set; }
+
         /// <summary>
         /// 专属顾问ID
         /// </summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
@@ -8,24 +9,28 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     public partial class ResGetGoldPrice
     {
         /// <summary>
-        /// 品种
+        /// 金价名称
         /// </summary>
         public string GoldName { get; set; }
+
         /// <summary>
-        /// 名称
+        /// 价格
+        /// </summary>
+        public double Price { get; set; }
+
+        /// <summary>
+        /// 更新时间
+        /// </summary>
+        public string DateTime { get; set; }
+
+        /// <summary>
+        /// 标题
         /// </summary>
         public string Title { get; set; }
-        /// <summary>
-        /// 价格（元/克）
-        /// </summary>
-        public decimal? Price { get; set; }
+
         /// <summary>
         /// 排序
         /// </summary>
-        public int? SortCode { get; set; }
-        /// <summary>
-        /// 报价时间
-        /// </summary>
-        public DateTime? DateTime { get; set; }
+        public int SortCode { get; set; }
     }
 }

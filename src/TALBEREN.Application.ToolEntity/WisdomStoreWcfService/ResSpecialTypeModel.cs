@@ -6,23 +6,8 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 专题栏目
     /// </summary>
-    public class ResSpecialTypeModel
+    public partial class ResSpecialTypeModel
     {
-        /// <summary>
-        /// 栏目ID
-        /// </summary>
-        public string SpecialTypeId { get; set; }
-
-        /// <summary>
-        /// 专题ID
-        /// </summary>
-        public string SpecialMainId { get; set; }
-
-        /// <summary>
-        /// 应用渠道编码
-        /// </summary>
-        public string ChannelCode { get; set; }
-
         /// <summary>
         /// 专题分类
         /// </summary>
@@ -32,11 +17,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 数据分类
         /// </summary>
         public int DataCategory { get; set; }
-
-        /// <summary>
-        /// 栏目名称
-        /// </summary>
-        public string TypeName { get; set; }
 
         /// <summary>
         /// 搜索键
@@ -58,9 +38,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public int? MainStoneMark { get; set; }
 
-        /// <summary>
-        /// 排序码
-        /// </summary>
-        public int? SortCode { get; set; }
     }
 }

@@ -97,7 +97,7 @@ namespace TALBEREN.Application.ToolWcfService
             resOrderEntry.OrderStateKey = key;
             resOrderEntry.OrderStateName = name;
             resOrderEntry.CertificateName = Certificate?.CategoryName;
-            resOrderEntry.GoldPrice = winGoldPriceList?.FirstOrDefault(t => t.GoldName == "AU")?.Price;
+            resOrderEntry.GoldPrice = (decimal?)winGoldPriceList?.FirstOrDefault(t => t.GoldName == "AU")?.Price;
             var clerkConsumer = resClerkConsumerModels?.FirstOrDefault(t => t.OpenId == order.UniqueId || t.ConsumerMainId == order.ConsumerMainId);
             resOrderEntry.ConsumerName = clerkConsumer == null ? order.NickName : (clerkConsumer.RealName.IsNotEmpty() ? clerkConsumer.RealName : clerkConsumer.NickName);
             resOrderEntry.ClerkNickname = clerkConsumer?.ClerkNickname ?? order.ClerkNickName;

@@ -50,7 +50,7 @@ namespace TALBEREN.Application.ToolWcfService
                 ResSpecialStaticMainFatModel model = new ResSpecialStaticMainFatModel();
                 CommonMethod.Mapper(ent, ref model);
                 ClientEntity currUser = TjCommon.GetUser(client);
-                int CurrAppId = StoreCommon.GetCurrAppId(client);
+                int CurrAppId = Common.StoreCommon.GetCurrAppId(client);
                 var details = new StoreSpecialStaticDetailsBLL().GetWcfList(new { DataCategoryId = 1, SpecialStaticMainId = data.SpecialStaticMainId }.ToJson()).OrderBy(t => t.SortCode).ToList();
                 ZJDataInfoV2 datainfoser = new ZJDataInfoV2(client);
                 if (details.IsNotEmptyList())

@@ -2500,7 +2500,7 @@ namespace TALBEREN.Application.ToolWcfService
             var timerStart = CommonHelper.TimerStart();
             try
             {
-                var appId = StoreCommon.GetCurrAppId(this.client);
+                var appId = Common.StoreCommon.GetCurrAppId(this.client);
                 #region 客户反馈接口仅开放在钱袋掌柜
                 if (data.UniqueId.IsEmpty() && appId == 2)
                 {
@@ -2556,7 +2556,7 @@ namespace TALBEREN.Application.ToolWcfService
         {
             var res = new ResEntity<ResFeedbackModel>();
             VerificationHelp vf = new VerificationHelp();
-            var appId = StoreCommon.GetCurrAppId(vf.client);
+            var appId = Common.StoreCommon.GetCurrAppId(vf.client);
             this.client = appId == 2 ? vf.Verification() : vf.Verification2();
 
             //签名验证

@@ -53,6 +53,11 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WeChatManager
         /// </summary>
         public int? Enable { get; set; }
         /// <summary>
+        /// 小程序原始ID
+        /// </summary>
+        public string UserName { get; set; }
+
+        /// <summary>
         /// 新增调用
         /// </summary>
         public void Create()

@@ -75,5 +75,17 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         {
             this.OrderId = keyValue;
         }
+        /// <summary>
+        /// 消费者订单ID
+        /// </summary>
+        public string ReqOrderToc { get; set; }
+        /// <summary>
+        /// 快递单号
+        /// </summary>
+        public string ExpressNo { get; set; }
+        /// <summary>
+        /// 收货电话
+        /// </summary>
+        public string AcceptMobile { get; set; }
     }
 }

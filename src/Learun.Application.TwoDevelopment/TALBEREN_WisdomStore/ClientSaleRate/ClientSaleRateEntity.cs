@@ -6,13 +6,13 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 客户价格体系（金价配置）
+    /// 门店零售金加价
     /// </summary>
     [Table("TJ_WisdomStore_ClientSaleRate")]
-    public class ClientSaleRateEntity
+    public partial class ClientSaleRateEntity
     {
         /// <summary>
-        /// 价格体系ID
+        /// 加价ID
         /// </summary>
         [Key]
         public string SaleRateId { get; set; }
@@ -23,88 +23,68 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public string StoreCustomerId { get; set; }
 
         /// <summary>
-        /// 用户ID
-        /// </summary>
-        public string UserId { get; set; }
-
-        /// <summary>
-        /// 价格体系类型（金种）
+        /// 金价名称（加价项）
         /// </summary>
         public string GoldTypeFeeId { get; set; }
 
         /// <summary>
-        /// 分类
+        /// 类别
         /// </summary>
-        public string CategoryId { get; set; }
+        public int? CategoryId { get; set; }
 
         /// <summary>
-        /// 工费加价模式
+        /// 工费加价方式（1 加工费，2 倍率）
         /// </summary>
-        public int? SaleRateType { get; set; }
+        public int SaleRateType { get; set; }
 
         /// <summary>
-        /// 金价加价模式
+        /// 金价加价方式
         /// </summary>
-        public int? UnitGoldPriceMode { get; set; }
+        public int UnitGoldPriceMode { get; set; }
 
         /// <summary>
-        /// 销售比
+        /// 金价
         /// </summary>
-        public decimal? SaleRate { get; set; }
+        public decimal? UnitGoldPrice { get; set; }
 
         /// <summary>
-        /// 金价加价
+        /// 倍率
         /// </summary>
-        public decimal? GoldPriceAdd { get; set; }
+        public decimal? UnitRate { get; set; }
 
         /// <summary>
-        /// 排序码
+        /// 工费
         /// </summary>
-        public int? SortCode { get; set; }
+        public decimal? UnitFee { get; set; }
 
         /// <summary>
-        /// 删除标记
+        /// 折扣B
         /// </summary>
-        public int? DeleteMark { get; set; }
+        public decimal? RebateB { get; set; }
 
         /// <summary>
-        /// 有效标记
+        /// 折扣C
+        /// </summary>
+        public decimal? RebateC { get; set; }
+
+        /// <summary>
+        /// 分段工费标识
+        /// </summary>
+        public int? UnitAddFeeListMark { get; set; }
+
+        /// <summary>
+        /// 适用方式
+        /// </summary>
+        public int? UseMode { get; set; }
+
+        /// <summary>
+        /// 有效
         /// </summary>
         public int? EnabledMark { get; set; }
 
         /// <summary>
-        /// 备注
-        /// </summary>
-        public string Description { get; set; }
-
-        /// <summary>
-        /// 创建日期
+        /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
-
-        /// <summary>
-        /// 创建用户主键
-        /// </summary>
-        public string CreateUserId { get; set; }
-
-        /// <summary>
-        /// 创建用户
-        /// </summary>
-        public string CreateUserName { get; set; }
-
-        /// <summary>
-        /// 修改日期
-        /// </summary>
-        public DateTime? ModifyDate { get; set; }
-
-        /// <summary>
-        /// 修改用户主键
-        /// </summary>
-        public string ModifyUserId { get; set; }
-
-        /// <summary>
-        /// 修改用户
-        /// </summary>
-        public string ModifyUserName { get; set; }
     }
 }

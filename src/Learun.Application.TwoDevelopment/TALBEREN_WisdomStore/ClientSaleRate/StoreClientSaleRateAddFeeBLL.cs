@@ -9,23 +9,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 客户工费
     /// </summary>
-    public class StoreClientSaleRateAddFeeBLL
+    public class StoreClientSaleRateAddFeeBLL : WisdomStoreBLL<ClientSaleRateAddFeeEntity>
     {
-        private IRepository BaseRepository()
-        {
-            return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName);
-        }
-
-        /// <summary>
-        /// 获取工费
-        /// </summary>
-        public ClientSaleRateAddFeeEntity GetEntity(string keyValue)
-        {
-            if (keyValue.IsEmpty())
-                return null;
-            return BaseRepository().FindEntity<ClientSaleRateAddFeeEntity>(keyValue);
-        }
-
         /// <summary>
         /// 获取工费列表
         /// </summary>

@@ -11,21 +11,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 客户价格体系
     /// </summary>
-    public class StoreClientSaleRateBLL
+    public class StoreClientSaleRateBLL : WisdomStoreBLL<ClientSaleRateEntity>
     {
-        private IRepository BaseRepository()
-        {
-            return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName);
-        }
-
-        /// <summary>
-        /// 按条件获取价格体系
-        /// </summary>
-        public IEnumerable<ClientSaleRateEntity> GetEntitysByField(Expression<Func<ClientSaleRateEntity, bool>> condition)
-        {
-            return BaseRepository().FindList(condition);
-        }
-
         /// <summary>
         /// 获取价格体系列表
         /// </summary>
@@ -44,6 +31,47 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 t.Mapper(ref res);
                 return res;
             }).ToList();
+        }
+
+        /// <summary>
+        /// 保存加价（主键已存在时修改，否则新增）及其分段工费（分段工费按主键新增或修改）
+        /// </summary>
+        /// <param name="entity">加价</param>
+        /// <param name="addFees">分段工费</param>
+        public void SaveSaleRateModel(ClientSaleRateEntity entity, List<ClientSaleRateAddFeeEntity> addFees)
+        {
+            var db = BaseRepository().BeginTrans();
+            try
+            {
+                if (entity.SaleRateId.IsNotEmpty() && db.FindEntity<ClientSaleRateEntity>(entity.SaleRateId) != null)
+                {
+                    db.Update(entity);
+                }
+                else
+                {
+                    entity.SaleRateId = entity.SaleRateId.IsEmpty() ? Guid.NewGuid().ToString() : entity.SaleRateId;
+                    db.Insert(entity);
+                }
+                foreach (var fee in addFees ?? new List<ClientSaleRateAddFeeEntity>())
+                {
+                    fee.SaleRateId = entity.SaleRateId;
+                    if (fee.SaleRateAddFeeId.IsNotEmpty() && db.FindEntity<ClientSaleRateAddFeeEntity>(fee.SaleRateAddFeeId) != null)
+                    {
+                        db.Update(fee);
+                    }
+                    else
+                    {
+                        fee.SaleRateAddFeeId = Guid.NewGuid().ToString();
+                        db.Insert(fee);
+                    }
+                }
+                db.Commit();
+            }
+            catch (Exception)
+            {
+                db.Rollback();
+                throw;
+            }
         }
     }
 }

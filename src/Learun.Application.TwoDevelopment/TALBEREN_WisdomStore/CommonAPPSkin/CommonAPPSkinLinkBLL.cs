@@ -1,21 +1,21 @@
-using Learun.DataBase.Repository;
+using Learun.Util;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Linq.Expressions;
-
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 客户APP皮肤关联
+    /// 门店皮肤关联
     /// </summary>
-    public class CommonAPPSkinLinkBLL
+    public class CommonAPPSkinLinkBLL : WisdomStoreBLL<CommonAPPSkinLinkEntity>
     {
         /// <summary>
-        /// 按条件获取关联
+        /// 按条件取列表
         /// </summary>
         public IEnumerable<CommonAPPSkinLinkEntity> GetEntityByField(Expression<Func<CommonAPPSkinLinkEntity, bool>> condition)
         {
-            return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName).FindList(condition);
+            return GetEntitysByField(condition);
         }
     }
 }

@@ -6,21 +6,36 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 通用配置明细
+    /// 通用配置项
     /// </summary>
     [Table("TJ_WisdomStore_CommonConfigDetail")]
-    public class CommonConfigDetailEntity
+    public partial class CommonConfigDetailEntity
     {
         /// <summary>
-        /// 明细ID
+        /// 配置项ID
         /// </summary>
         [Key]
-        public string CommonConfigDetailId { get; set; }
+        public string ConfigDetailId { get; set; }
 
         /// <summary>
-        /// 配置ID
+        /// 配置类别
         /// </summary>
-        public string CommonConfigId { get; set; }
+        public string CategoryId { get; set; }
+
+        /// <summary>
+        /// 配置编码
+        /// </summary>
+        public string ConfigCode { get; set; }
+
+        /// <summary>
+        /// 配置名称
+        /// </summary>
+        public string ConfigName { get; set; }
+
+        /// <summary>
+        /// 编号
+        /// </summary>
+        public string EnCode { get; set; }
 
         /// <summary>
         /// 参数编码
@@ -28,63 +43,23 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public string ParameterCode { get; set; }
 
         /// <summary>
-        /// 参数名称
-        /// </summary>
-        public string ParameterName { get; set; }
-
-        /// <summary>
         /// 参数值
         /// </summary>
         public string ParameterValue { get; set; }
 
         /// <summary>
-        /// 排序码
+        /// 内容
+        /// </summary>
+        public string Content { get; set; }
+
+        /// <summary>
+        /// 排序
         /// </summary>
         public int? SortCode { get; set; }
 
         /// <summary>
-        /// 删除标记
-        /// </summary>
-        public int? DeleteMark { get; set; }
-
-        /// <summary>
-        /// 有效标记
+        /// 有效
         /// </summary>
         public int? EnabledMark { get; set; }
-
-        /// <summary>
-        /// 备注
-        /// </summary>
-        public string Description { get; set; }
-
-        /// <summary>
-        /// 创建日期
-        /// </summary>
-        public DateTime? CreateDate { get; set; }
-
-        /// <summary>
-        /// 创建用户主键
-        /// </summary>
-        public string CreateUserId { get; set; }
-
-        /// <summary>
-        /// 创建用户
-        /// </summary>
-        public string CreateUserName { get; set; }
-
-        /// <summary>
-        /// 修改日期
-        /// </summary>
-        public DateTime? ModifyDate { get; set; }
-
-        /// <summary>
-        /// 修改用户主键
-        /// </summary>
-        public string ModifyUserId { get; set; }
-
-        /// <summary>
-        /// 修改用户
-        /// </summary>
-        public string ModifyUserName { get; set; }
     }
 }

@@ -9,49 +9,51 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 通用配置明细
     /// </summary>
-    public class StoreCommonConfigDetailBLL
+    public class StoreCommonConfigDetailBLL : WisdomStoreBLL<CommonConfigDetailEntity>
     {
-        private IRepository BaseRepository()
-        {
-            return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName);
-        }
-
         /// <summary>
         /// 获取配置下指定编码的明细
         /// </summary>
         public CommonConfigDetailEntity GetEntity(string commonConfigId, string parameterCode)
         {
-            return BaseRepository().FindList<CommonConfigDetailEntity>(t => t.CommonConfigId == commonConfigId && t.ParameterCode == parameterCode && t.DeleteMark != 1).FirstOrDefault();
+            return BaseRepository().FindList<CommonConfigDetailEntity>(t => (t.CommonConfigId == commonConfigId || t.ConfigCode == commonConfigId) && t.ParameterCode == parameterCode && t.DeleteMark != 1).FirstOrDefault();
         }
 
         /// <summary>
         /// 获取配置明细
         /// </summary>
         /// <param name="queryJson">配置ID（CommonConfigId，也作 ConfigId、ParamCode）、ParameterCode</param>
-        public IEnumerable<CommonConfigDetailEntity> GetList(string queryJson)
+        public override IEnumerable<CommonConfigDetailEntity> GetList(string queryJson)
         {
             var query = QueryJson.Parse(queryJson);
             string configId = query.Value("CommonConfigId", "ConfigId", "ParamCode", "ConfigCode");
             var expression = LinqExtensions.True<CommonConfigDetailEntity>()
                 .Equal(query, "ParameterCode")
+                .Equal(query, "CategoryId")
+                .Equal(query, "EnCode")
                 .And(t => t.DeleteMark != 1);
+            // 配置按配置ID（CommonConfigId）或配置编码（ConfigCode）记
             if (configId.IsNotEmpty())
-                expression = expression.And(t => t.CommonConfigId == configId);
+                expression = expression.And(t => t.CommonConfigId == configId || t.ConfigCode == configId);
             return BaseRepository().FindList(expression).OrderBy(t => t.SortCode).ToList();
         }
-    
+
         /// <summary>
-        /// 获取配置明细
+        /// 有效的配置项，queryJson：CategoryId、EnCode、ConfigCode（逐字段相等）、Prefix（配置编码前缀）
         /// </summary>
-        /// <param name="queryJson">ConfigCode（配置ID）</param>
         public IEnumerable<ResConfigDetailModel> GetWcfList(string queryJson)
         {
-            return GetList(queryJson).Select(t =>
-            {
-                var res = new ResConfigDetailModel();
-                t.Mapper(ref res);
-                return res;
-            }).ToList();
+            var query = queryJson.ToJObject();
+            string prefix = query["Prefix"]?.ToString();
+            query.Remove("Prefix");
+            return GetList(query.ToString()).Where(t => t.EnabledMark != 0 && (prefix.IsEmpty() || (t.ConfigCode ?? "").StartsWith(prefix)))
+                .OrderBy(t => t.SortCode)
+                .Select(t =>
+                {
+                    var model = new ResConfigDetailModel();
+                    t.Mapper(ref model);
+                    return model;
+                }).ToList();
         }
     }
 }

@@ -28,13 +28,13 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 保存顾问：主键为空时新增（生成主键、编码，置顶时间等于创建时间），否则修改；置顶标记按置顶时间记
+        /// 保存顾问：主键为空或还没有该顾问时新增（生成主键、编码，置顶时间等于创建时间），否则修改；置顶标记按置顶时间记
         /// </summary>
         public void SaveWcfEntity(string keyValue, CustomerClerkEntity entity)
         {
-            if (keyValue.IsEmpty())
+            if (keyValue.IsEmpty() || BaseRepository().FindEntity<CustomerClerkEntity>(keyValue) == null)
             {
-                entity.CustomerClerkId = Guid.NewGuid().ToString();
+                entity.CustomerClerkId = keyValue.IsEmpty() ? Guid.NewGuid().ToString() : keyValue;
                 entity.EnCode = entity.EnCode.IsEmpty() ? Str.GenUnique6Text() : entity.EnCode;
                 entity.CreateDate = entity.CreateDate ?? DateTime.Now;
                 entity.TopDate = entity.TopDate ?? entity.CreateDate;

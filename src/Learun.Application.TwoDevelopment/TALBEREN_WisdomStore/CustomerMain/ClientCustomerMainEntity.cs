@@ -61,6 +61,10 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public int? EnabledMark { get; set; }
         /// <summary>
+        /// 新版金价设置标识（1 已设置）
+        /// </summary>
+        public int? ShopGoldPriceV2SetMark { get; set; }
+        /// <summary>
         /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }

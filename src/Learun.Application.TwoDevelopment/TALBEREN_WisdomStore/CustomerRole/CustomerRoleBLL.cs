@@ -17,16 +17,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 获取角色
-        /// </summary>
-        public CustomerRoleEntity GetEntity(string keyValue)
-        {
-            if (keyValue.IsEmpty())
-                return null;
-            return BaseRepository().FindEntity<CustomerRoleEntity>(keyValue);
-        }
-
-        /// <summary>
         /// 门店的角色权限：角色带门店设置的状态（未设置时取角色的默认状态）
         /// </summary>
         /// <param name="queryJson">StoreCustomerId（或 CustomerId）、CustomerRoleId、CategoryId、ChannelId、ChannelIds、SystemMark</param>

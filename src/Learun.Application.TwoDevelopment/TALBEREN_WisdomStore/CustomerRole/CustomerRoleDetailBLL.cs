@@ -1,21 +1,16 @@
-using Learun.DataBase.Repository;
 using Learun.Util;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
 
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 客户角色权限详情
+    /// 客户角色明细（门店开通状态）
     /// </summary>
-    public class CustomerRoleDetailBLL
+    public class CustomerRoleDetailBLL : WisdomStoreBLL<CustomerRoleDetailEntity>
     {
-        /// <summary>
-        /// 获取详情
-        /// </summary>
-        public CustomerRoleDetailEntity GetEntity(string keyValue)
-        {
-            if (keyValue.IsEmpty())
-                return null;
-            return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName).FindEntity<CustomerRoleDetailEntity>(keyValue);
-        }
+
     }
 }

@@ -6,13 +6,13 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 客户角色权限详情（门店的开关状态）
+    /// 客户角色明细（门店开通状态）
     /// </summary>
     [Table("TJ_WisdomStore_CustomerRoleDetail")]
-    public class CustomerRoleDetailEntity
+    public partial class CustomerRoleDetailEntity
     {
         /// <summary>
-        /// 详情ID
+        /// 主键
         /// </summary>
         [Key]
         public string CustomerRoleDetailId { get; set; }
@@ -33,53 +33,46 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public int? StatusMark { get; set; }
 
         /// <summary>
-        /// 排序码
-        /// </summary>
-        public int? SortCode { get; set; }
-
-        /// <summary>
-        /// 删除标记
-        /// </summary>
-        public int? DeleteMark { get; set; }
-
-        /// <summary>
-        /// 有效标记
-        /// </summary>
-        public int? EnabledMark { get; set; }
-
-        /// <summary>
-        /// 备注
-        /// </summary>
-        public string Description { get; set; }
-
-        /// <summary>
-        /// 创建日期
+        /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
 
         /// <summary>
-        /// 创建用户主键
+        /// 创建人
         /// </summary>
         public string CreateUserId { get; set; }
 
         /// <summary>
-        /// 创建用户
+        /// 创建人
         /// </summary>
         public string CreateUserName { get; set; }
 
         /// <summary>
-        /// 修改日期
+        /// 修改时间
         /// </summary>
         public DateTime? ModifyDate { get; set; }
 
         /// <summary>
-        /// 修改用户主键
+        /// 修改人
         /// </summary>
         public string ModifyUserId { get; set; }
 
         /// <summary>
-        /// 修改用户
+        /// 修改人
         /// </summary>
         public string ModifyUserName { get; set; }
+
+        /// <summary>
+        /// 审核状态（2 通过）
+        /// </summary>
+        public int? ExamineStatus { get; set; }
+        /// <summary>
+        /// 有效
+        /// </summary>
+        public int? EnabledMark { get; set; }
+        /// <summary>
+        /// 删除
+        /// </summary>
+        public int? DeleteMark { get; set; }
     }
 }

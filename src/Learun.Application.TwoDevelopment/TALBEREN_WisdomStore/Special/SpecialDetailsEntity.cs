@@ -6,85 +6,40 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 专题栏目的数据
+    /// 专区明细
     /// </summary>
-    [Table("TJ_WisdomStore_SpecialDetails")]
-    public class SpecialDetailsEntity
+    [Table("TJ_WeChat_SpecialDetails")]
+    public partial class SpecialDetailsEntity
     {
         /// <summary>
-        /// 详情ID
+        /// 明细ID
         /// </summary>
         [Key]
-        public string SpecialDetailId { get; set; }
+        public string SpecialDetailsId { get; set; }
 
         /// <summary>
-        /// 栏目ID
+        /// 类型ID
         /// </summary>
         public string SpecialTypeId { get; set; }
 
         /// <summary>
-        /// 应用渠道编码
+        /// 频道
         /// </summary>
         public string ChannelCode { get; set; }
 
         /// <summary>
-        /// 专题分类
+        /// 标题
         /// </summary>
-        public int? CategoryId { get; set; }
+        public string Title { get; set; }
 
         /// <summary>
-        /// 数据ID
+        /// 数据ID（商品ID）
         /// </summary>
         public string DataId { get; set; }
 
         /// <summary>
-        /// 排序码
+        /// 排序
         /// </summary>
         public int? SortCode { get; set; }
-
-        /// <summary>
-        /// 删除标记
-        /// </summary>
-        public int? DeleteMark { get; set; }
-
-        /// <summary>
-        /// 有效标记
-        /// </summary>
-        public int? EnabledMark { get; set; }
-
-        /// <summary>
-        /// 备注
-        /// </summary>
-        public string Description { get; set; }
-
-        /// <summary>
-        /// 创建日期
-        /// </summary>
-        public DateTime? CreateDate { get; set; }
-
-        /// <summary>
-        /// 创建用户主键
-        /// </summary>
-        public string CreateUserId { get; set; }
-
-        /// <summary>
-        /// 创建用户
-        /// </summary>
-        public string CreateUserName { get; set; }
-
-        /// <summary>
-        /// 修改日期
-        /// </summary>
-        public DateTime? ModifyDate { get; set; }
-
-        /// <summary>
-        /// 修改用户主键
-        /// </summary>
-        public string ModifyUserId { get; set; }
-
-        /// <summary>
-        /// 修改用户
-        /// </summary>
-        public string ModifyUserName { get; set; }
     }
 }

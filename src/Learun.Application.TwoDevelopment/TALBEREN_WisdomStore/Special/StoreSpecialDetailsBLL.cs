@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 专题栏目的数据
     /// </summary>
-    public class StoreSpecialDetailsBLL
+    public class StoreSpecialDetailsBLL : WisdomStoreBLL<SpecialDetailsEntity>
     {
         /// <summary>
         /// 获取栏目的数据

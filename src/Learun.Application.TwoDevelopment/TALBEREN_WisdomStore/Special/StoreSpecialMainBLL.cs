@@ -8,23 +8,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 专题
     /// </summary>
-    public class StoreSpecialMainBLL
+    public class StoreSpecialMainBLL : WisdomStoreBLL<SpecialMainEntity>
     {
-        private IRepository BaseRepository()
-        {
-            return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName);
-        }
-
-        /// <summary>
-        /// 获取专题
-        /// </summary>
-        public SpecialMainEntity GetEntity(string keyValue)
-        {
-            if (keyValue.IsEmpty())
-                return null;
-            return BaseRepository().FindEntity<SpecialMainEntity>(keyValue);
-        }
-
         /// <summary>
         /// 按条件获取专题
         /// </summary>

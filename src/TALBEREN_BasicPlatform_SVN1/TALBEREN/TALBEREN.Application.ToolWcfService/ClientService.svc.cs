@@ -46,7 +46,7 @@ namespace TALBEREN.Application.ToolWcfService
                 ClientEntity clientV = client.Data;
                 bool IsCache = true;
                 var fieldValue = new { CustomerId = clientV.CustomerId }.ToJson();
-                if (StoreCommon.GetCurrAppId(client) == 2)
+                if (Common.StoreCommon.GetCurrAppId(client) == 2)
                 {
                     fieldValue = new { CustomerId = clientV.CustomerId, DateMark = 1 }.ToJson();
                 }

@@ -56,7 +56,7 @@ namespace TALBEREN.Application.ToolWcfService
                     return res;
                 }
                 ClientEntity cusInfo = TjCommon.GetUser(client);
-                var currAppId = StoreCommon.GetCurrAppId(client);
+                var currAppId = Common.StoreCommon.GetCurrAppId(client);
                 //专题信息
                 ResSpecialMainFatModel dataModel = new ResSpecialMainFatModel();
                 CommonMethod.Mapper(ref dataModel, specialMainEntity);

@@ -1,4 +1,4 @@
-// Stand-in for Learun.Util.Common (Learun framework): CommonMethod, the create stamp and the mapping from a dictionary.
+// Stand-in for Learun.Util.Common (Learun framework): CommonMethod, the target-first mapping and the mapping from a dictionary.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -10,25 +10,6 @@ namespace Learun.Util.Common
     /// </summary>
     public static partial class CommonMethod
     {
-        /// <summary>
-        /// 新增前设置实体的创建信息（有该属性时）：CreateDate、CreateUserId、CreateUserName 取自当前用户的 UserId、Nickname；
-        /// 未删除；enabled 时为有效
-        /// </summary>
-        /// <param name="user">当前用户</param>
-        /// <param name="entity">实体</param>
-        /// <param name="enabled">是否设为有效（EnabledMark = 1）</param>
-        public static void Create<U, T>(U user, ref T entity, bool enabled = false)
-        {
-            object boxed = entity;
-            SetValue(boxed, "CreateDate", DateTime.Now);
-            SetValue(boxed, "CreateUserId", GetValue(user, "UserId"));
-            SetValue(boxed, "CreateUserName", GetValue(user, "Nickname"));
-            SetValue(boxed, "DeleteMark", 0);
-            if (enabled)
-                SetValue(boxed, "EnabledMark", 1);
-            entity = (T)boxed;
-        }
-
         /// <summary>
         /// 把源对象的同名属性值（非 null）复制到目标对象（目标在前的写法）
         /// </summary>

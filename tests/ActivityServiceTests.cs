@@ -26,10 +26,10 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Insert("TJ_StoreActivity_ActivityTask", new { TaskId = "SYS-ORDER", TaskNo = "E6EA99BF", TaskTitle = "下单", TotalMaxCount = 3, MaxCount = 3, DateCategory = 0, SystemMark = 1, EnabledMark = 1 });
             Insert("TJ_StoreActivity_ActivityTask", new { TaskId = "SYS-SHARE", TaskNo = "14157DC5", TaskTitle = "分享", TotalMaxCount = 3, MaxCount = 3, DateCategory = 0, SystemMark = 1, EnabledMark = 1 });
             // 专题与自建活动的样式、样式参数，专题模板
-            Insert("TJ_WisdomStore_SpecialStyleMain", new { StyleMainId = CustomStyle, SpecialStyleMainId = "SSM-CUSTOM", Title = "自建", CategoryId = 1, BackgroundColor = "#eeeeee", SortCode = 1, EnabledMark = 1 });
-            Insert("TJ_WisdomStore_SpecialStyleMain", new { StyleMainId = "STYLE-B", SpecialStyleMainId = "SSM-B", Title = "双列", CategoryId = 2, BackgroundColor = "#dddddd", SortCode = 2, EnabledMark = 1 });
-            Insert("TJ_WisdomStore_SpecialStyleMain", new { StyleMainId = LimitStyle, Title = "限时", CategoryId = 11, BackgroundColor = "#ff0000", DoorwayDataNums = "3", SortCode = 3, EnabledMark = 1 });
-            Insert("TJ_WisdomStore_SpecialStyleDetails", new { StyleDetailsId = "SSD-LIMIT", StyleMainId = LimitStyle, DataCategory = 11, ForegroundImage = "fg.png", BackgroundColor = "#123456" });
+            Insert("TJ_WisdomStore_SpecialStyleMain", new { StyleMainId = CustomStyle, ChannelId = 1, SpecialStyleMainId = "SSM-CUSTOM", Title = "自建", CategoryId = 1, BackgroundColor = "#eeeeee", SortCode = 1, EnabledMark = 1 });
+            Insert("TJ_WisdomStore_SpecialStyleMain", new { StyleMainId = "STYLE-B", ChannelId = 1, SpecialStyleMainId = "SSM-B", Title = "双列", CategoryId = 2, BackgroundColor = "#dddddd", SortCode = 2, EnabledMark = 1 });
+            Insert("TJ_WisdomStore_SpecialStyleMain", new { StyleMainId = LimitStyle, ChannelId = 1, Title = "限时", CategoryId = 11, BackgroundColor = "#ff0000", DoorwayDataNums = "3", SortCode = 3, EnabledMark = 1 });
+            Insert("TJ_WisdomStore_SpecialStyleDetails", new { StyleDetailsId = "SSD-LIMIT", StyleMainId = LimitStyle, ChannelId = 1, DataCategory = 11, ForegroundImage = "fg.png", BackgroundColor = "#123456" });
             foreach (var key in new[] { "ActivityColor", "ActivityBackGroundImg", "ActivityBanner", "ProductDisplay" })
             {
                 Insert("TJ_WisdomStore_StyleParamSetting", new { ParamId = "PC-" + key, StyleMainId = CustomStyle, ParamKey = key, ParamName = key, SortCode = 1 });
@@ -958,7 +958,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         {
             var store = LogIn("act-expand");
             string id = NewSpecial(store, "频道页");
-            Insert("TJ_StoreActivity_ChannelDetails", new { ChannelDetailId = "CD-expand", ActiveChannelId = "CH1", ChannelCode = "1", CustomerId = store.CustomerId, ActiveDataId = id, EnabledMark = 1 });
+            Insert("TJ_WisdomStore_ActiveChannels", new { ActiveChannelId = "AC-CD-expand", ChannelCode = "1", CustomerId = store.CustomerId });
+            Insert("TJ_WisdomStore_ChannelDetails", new { ChannelDetailId = "CD-expand", ActiveChannelId = "AC-CD-expand", DataId = id });
             var res = Admin(store, "EditChannelDetailsExpand", new { ActiveDataId = id, ChannelDetailId = "CD-expand", Details = new[] { new { ParamId = "PL-ActivityTitle", ParamKey = "ActivityTitle", ParamValues = "自定义标题" } } });
             Assert.True((bool)res["Data"]);
             var list = Admin(store, "GetCommonStyleParam", new { SpecialMainId = id })["Data"];
@@ -971,7 +972,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         {
             var store = LogIn("act-restore");
             string id = NewSpecial(store, "恢复页");
-            Insert("TJ_StoreActivity_ChannelDetails", new { ChannelDetailId = "CD-restore", ActiveChannelId = "CH1", ChannelCode = "1", CustomerId = store.CustomerId, ActiveDataId = id, EnabledMark = 1 });
+            Insert("TJ_WisdomStore_ActiveChannels", new { ActiveChannelId = "AC-CD-restore", ChannelCode = "1", CustomerId = store.CustomerId });
+            Insert("TJ_WisdomStore_ChannelDetails", new { ChannelDetailId = "CD-restore", ActiveChannelId = "AC-CD-restore", DataId = id });
             Admin(store, "EditChannelDetailsExpand", new { ActiveDataId = id, ChannelDetailId = "CD-restore", Details = new[] { new { ParamId = "PL-ActivityTitle", ParamKey = "ActivityTitle", ParamValues = "临时标题" } } });
             Assert.True((bool)Admin(store, "RestoreDefault", new { ChannelDetailId = "CD-restore" })["Data"]);
             var list = Admin(store, "GetCommonStyleParam", new { SpecialMainId = id })["Data"];

@@ -14,8 +14,6 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Formatting;
 using System.Reflection;
 using Weixin.CommonService;
 
@@ -167,7 +165,7 @@ namespace TALBEREN.Application.ToolWcfService
                     {
                         link.APPSkinId = data.SearchString;
                         link.DeleteMark = 0;
-                        link.Modify(client.Data);
+                        client.Data.Modify(ref link);
                         new CommonNaturalBLL<CommonAPPSkinLinkEntity>().SaveEntity(link, link.APPSkinLinkId);
                         resData.Code = 0;
                         resData.Msg = "修改完成";
@@ -178,13 +176,13 @@ namespace TALBEREN.Application.ToolWcfService
                 else
                 {
                     link = new CommonAPPSkinLinkEntity() { StoreCustomerId = client.Data.CustomerId, APPSkinId = data.SearchString };
-                    link.Create(client.Data, true);
+                    client.Data.Create(ref link, true);
                     link.APPSkinLinkId = Guid.NewGuid().ToString();
                     new CommonNaturalBLL<CommonAPPSkinLinkEntity>().SaveEntity(link, "");
                     LogCommon.GetRequestJson(OperationSource.APPSide, OperationType.Modify, System.Reflection.MethodInfo.GetCurrentMethod().Name, link.ToJson(), $"关联 APPSkinId to {data.SearchString}");
                 }
                 var getResSkin = new ResCommonAPPSkin();
-                getResSkin.Mapper(skin);
+                skin.Mapper(ref getResSkin);
                 resData.Data = getResSkin;
                 redisCache.RemoveCache($"ToolWcfService_ZJCommonInfo_GetResCustomerAPPSkin_{client.Data.CustomerEnCode}");
             }

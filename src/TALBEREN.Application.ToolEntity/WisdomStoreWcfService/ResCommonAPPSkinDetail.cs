@@ -52,5 +52,29 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 图片
         /// </summary>
         public string ImageUrl { get; set; }
+        /// <summary>
+        /// 场景名称
+        /// </summary>
+        public string ScenesName { get; set; }
+
+        /// <summary>
+        /// 皮肤模式
+        /// </summary>
+        public int? SkinModel { get; set; }
+
+        /// <summary>
+        /// 皮肤值
+        /// </summary>
+        public string SkinValue { get; set; }
+
+        /// <summary>
+        /// 有效标记
+        /// </summary>
+        public int? EnabledMark { get; set; }
+
+        /// <summary>
+        /// 品牌定制（不可修改）
+        /// </summary>
+        public bool BrandMark { get; set; }
     }
 }

@@ -16,23 +16,5 @@ namespace TALBEREN.Application.ToolWcfService
     /// </summary>
     public partial class ZJCommonInfo
     {
-        /// <summary>
-        /// 门店会员标签及颜色
-        /// </summary>
-        public List<NormalTag> GetConsumerTagColorList(ReqConsumerModel data = null, RequestHead<ClientEntity> Client = null)
-        {
-            if (Client != null) client = Client;
-            var user = TjCommon.GetUser(client);
-            var names = new ConsumerTagMainBLL().GetList(new { customerId = user.CustomerId, systemMark = 0 }.ToJson()).Select(t => t.TagMainName).ToList();
-            return ConvertMethod.GetConsumerTagColorList(names);
-        }
-
-        /// <summary>
-        /// 系统会员标签
-        /// </summary>
-        public List<ConsumerTagMainEntity> GetSysConsumerTagList()
-        {
-            return new ConsumerTagMainBLL().GetList(new { systemMark = 1 }.ToJson()).ToList();
-        }
     }
 }

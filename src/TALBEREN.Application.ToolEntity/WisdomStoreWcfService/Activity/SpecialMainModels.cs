@@ -4,13 +4,6 @@ using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
-    /// <summary>
-    /// 专题活动查询参数
-    /// </summary>
-    public partial class ReqSpecialMainModel
-    {
-        public string StyleMainId { get; set; }
-    }
 
     /// <summary>
     /// 专题分页列表参数
@@ -41,36 +34,20 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     }
 
     /// <summary>
-    /// 专题样式扩展
-    /// </summary>
-    public class StyleExtendModel
-    {
-        public string BackgroundImage { get; set; }
-        public string BackgroundColor { get; set; }
-    }
-
-    /// <summary>
     /// 新增/修改专题参数
     /// </summary>
-    public class ReqEditSpecialMainModel
+    public partial class ReqEditSpecialMainModel
     {
-        public string SpecialMainId { get; set; }
-        public string Title { get; set; }
         public string SubTitle { get; set; }
         public int? ActivityType { get; set; }
-        public int? CategoryId { get; set; }
         /// <summary>
         /// 优惠方式（1抢购价 2立减 3折扣）
         /// </summary>
         public int? DiscountType { get; set; }
         public int? EnabledMark { get; set; }
-        public string StartDate { get; set; }
-        public string EndDate { get; set; }
-        public string CoverPicture { get; set; }
         public string ShareTitle { get; set; }
         public string ShareLogo { get; set; }
         public string ShareDescription { get; set; }
-        public List<StyleExtendModel> StyleExtendModels { get; set; }
         public List<ReqEditProductConfig> ProductConfigList { get; set; }
     }
 
@@ -111,16 +88,10 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 限时活动
     /// </summary>
-    public class ResSpecialMainModel
+    public partial class ResSpecialMainModel
     {
-        public string SpecialMainId { get; set; }
-        public string Title { get; set; }
         public string SubTitle { get; set; }
-        public string StyleMainId { get; set; }
         public int? DiscountType { get; set; }
-        public string StartDate { get; set; }
-        public string EndDate { get; set; }
-        public string CoverPicture { get; set; }
         /// <summary>
         /// 剩余秒数
         /// </summary>
@@ -140,30 +111,15 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 专题样式
     /// </summary>
-    public class ResSpecialStyleMainModel
+    public partial class ResSpecialStyleMainModel
     {
-        public string StyleMainId { get; set; }
         public string SpecialStyleMainId { get; set; }
         public string Title { get; set; }
         public int? CategoryId { get; set; }
-        public string BackgroundColor { get; set; }
         /// <summary>
         /// 首页入口展示商品数
         /// </summary>
         public string DoorwayDataNums { get; set; }
-    }
-
-    /// <summary>
-    /// 专题样式明细
-    /// </summary>
-    public class ResSpecialStyleDetailsModel
-    {
-        public string StyleDetailsId { get; set; }
-        public string StyleMainId { get; set; }
-        public int? DataCategory { get; set; }
-        public string ForegroundImage { get; set; }
-        public string BackgroundImage { get; set; }
-        public string BackgroundColor { get; set; }
     }
 
     /// <summary>

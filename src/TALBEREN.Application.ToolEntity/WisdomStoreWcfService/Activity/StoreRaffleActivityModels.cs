@@ -32,17 +32,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     }
 
     /// <summary>
-    /// 位置
-    /// </summary>
-    public class PositionBean
-    {
-        public int StartX { get; set; }
-        public int EndX { get; set; }
-        public int StartY { get; set; }
-        public int EndY { get; set; }
-    }
-
-    /// <summary>
     /// 小程序场景参数
     /// </summary>
     public class ReqCommonAPPModel

@@ -17,7 +17,7 @@ namespace Learun.Util.Common
         /// <summary>
         /// 新增实体时填写创建人、创建时间（isKey 为真时生成主键）
         /// </summary>
-        public static void Create<TUser, TEntity>(TUser user, ref TEntity entity, bool isKey)
+        public static void Create<TUser, TEntity>(TUser user, ref TEntity entity, bool isKey = false)
         {
             var create = user?.GetType().GetMethod("Create");
             if (create != null && create.IsGenericMethodDefinition)

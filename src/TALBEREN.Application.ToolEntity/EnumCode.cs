@@ -111,6 +111,52 @@ namespace Learun.Util
         /// <summary>
         /// 设备状态异常
         /// </summary>
-        设备状态异常 = 2103
+        设备状态异常 = 2103,
+
+        /// <summary>
+        /// 系统成功
+        /// </summary>
+        Sys_OK = Success,
+
+        /// <summary>
+        /// 未登录或登录失效
+        /// </summary>
+        Logic_Unauthorized = GLOBALTOKENEXPIRE,
+        正常 = Success,
+        查询数据完成 = Success,
+        _0 = Success,
+        _1 = Fail,
+        False = Fail,
+        NO = Fail,
+        EnumFail = Fail,
+        UnknownFail = Fail,
+        非报错 = Fail,
+        ERRPARAM = 传参错误,
+        ParamErr = 传参错误,
+        无效的参数 = 传参错误,
+        ParameterVerificationFailed = 传参错误,
+        ErrorVerification = GLOBALINVALIDSIGN,
+        NoVerificationClientKey = GLOBALINVALIDSIGN,
+        NoAuthorization = GLOBALTOKENINVALID,
+        ServiceException = GLOBALEXCEPTION,
+
+        /// <summary>
+        /// 提示（业务提示，非成功）
+        /// </summary>
+        提示 = 3,
+        提示错误 = 提示,
+        警告 = 提示,
+        Warning = 提示,
+
+        /// <summary>
+        /// 商品已下架
+        /// </summary>
+        ProductOffShelf = 2201,
+        EnumProductOffShelf = ProductOffShelf,
+
+        /// <summary>
+        /// App 版本未授权
+        /// </summary>
+        App版本Authorize = 2202
     }
 }

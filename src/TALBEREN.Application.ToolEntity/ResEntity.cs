@@ -5,7 +5,7 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 接口返回结果
     /// </summary>
-    public class ResEntity
+    public partial class ResEntity
     {
         /// <summary>
         /// 返回码（0 成功）
@@ -21,7 +21,7 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 接口返回结果（带对象数据）
     /// </summary>
-    public class ResEntity<T>
+    public partial class ResEntity<T>
     {
         /// <summary>
         /// 返回码（0 成功）

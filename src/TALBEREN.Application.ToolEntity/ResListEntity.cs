@@ -5,7 +5,7 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 接口返回结果（列表数据）
     /// </summary>
-    public class ResListEntity<T>
+    public partial class ResListEntity<T>
     {
         /// <summary>
         /// 返回码（0 成功）

@@ -5,7 +5,7 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 接口返回结果（单值数据）
     /// </summary>
-    public class ResValueEntity<T>
+    public partial class ResValueEntity<T>
     {
         /// <summary>
         /// 返回码（0 成功）

@@ -3,7 +3,7 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 门店接口全局请求参数
     /// </summary>
-    public class StoreBaseEntity
+    public partial class StoreBaseEntity
     {
         public string UserId { get; set; }
 

@@ -5,7 +5,7 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 接口日志
     /// </summary>
-    public static class Utils
+    public static partial class Utils
     {
         /// <summary>
         /// 写日志

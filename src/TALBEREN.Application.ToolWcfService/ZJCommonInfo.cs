@@ -1,12 +1,6 @@
-using Aliyun.OSS;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolWcfService.Common;
-using Learun.Application.TwoDevelopment.TALBEREN_ShopManager;
-using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
-using Learun.Application.TwoDevelopment.TALBEREN_WechatCoupon;
-using Learun.Application.TwoDevelopment.TALBEREN_WechatLuckyBag;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Redis;
@@ -19,10 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
-using System.Net.Http.Formatting;
 using System.Reflection;
-using Weixin.CommonService;
-using WeChatThirdPartyService;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using evrador_Client_References.ICyteVexDataApiServiceReference;
-using evrador_Client_References.ICyteVexOrderApiServiceReference;
 
 namespace TALBEREN.Application.ToolWcfService
 {

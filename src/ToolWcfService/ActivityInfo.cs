@@ -2,7 +2,6 @@ using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.Common;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
-using Learun.Application.TwoDevelopment.TALBEREN_StoreActivity;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
@@ -14,7 +13,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using static TALBEREN.Application.ToolEntity.Common.ConstSetting;
 
 namespace TALBEREN.Application.ToolWcfService
 {
@@ -406,7 +404,7 @@ namespace TALBEREN.Application.ToolWcfService
                         }
                         catch (Exception ex)
                         {
-                            Learun.Util.Utils.Info("GetConsumserActivityTaskList_Func", "ErrMsg:=" + ex.Message);
+                            Utils.Info("GetConsumserActivityTaskList_Func", "ErrMsg:=" + ex.Message);
 
                         }
                         return resTaskModels;

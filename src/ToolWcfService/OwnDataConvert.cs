@@ -1,13 +1,6 @@
 using Newtonsoft.Json;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolEntity.WisdomStoreWcfService.DiyBillModel;
-using TALBEREN.Application.ToolEntity.WisdomStoreWcfService.Loan;
-using TALBEREN.Application.ToolEntity.WisdomStoreWcfService.MONet_Service;
-using TALBEREN.Application.ToolEntity.WisdomStoreWcfService.PhoneJob;
-using TALBEREN.WechatThirdPartyService.App_Code;
-using TALBEREN.Application.ToolService.WisdomStore.Code.WisdomStoreWcfService;
-using TALBEREN.Common.TALBERENService;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,15 +8,9 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.ServiceModel;
 using System.Web;
-using TALBEREN.Application.ToolService.CommonService.WisDomStoreService;
-using TALBEREN.Common;
-using Learun.Application.AutoJob;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Learun.Util.Common;
-using Senparc.CO2NET.Extensions;
-using Senparc.Weixin.Entities.Request;
-using TALBEREN.Application.ToolService.WisdomStore.Code.WisDomStoreService;
 
 namespace TALBEREN.Application.ToolWcfService
 {

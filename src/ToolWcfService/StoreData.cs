@@ -15,12 +15,8 @@ using Learun.Util.Common;
 using TALBEREN.Application.ToolEntity;
 using Learun.Util.Operat;
 using System.Reflection;
-using Learun.Application.TwoDevelopment.OrganizationCenter;
 using Newtonsoft.Json.Linq;
 using System.Collections.Concurrent;
-using EVRADORService;
-using TALBEREN.Application.ToolEntity.SimpleOrder;
-using Aliyun.OSS;
 using evrador_Client_References.ICyteVexDataApiServiceReference;
 namespace TALBEREN.Application.ToolWcfService
 {

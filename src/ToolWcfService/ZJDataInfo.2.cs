@@ -19,7 +19,6 @@ using Learun.Cache.Factory;
 using Learun.Util;
 using Learun.Util.Operat;
 using Newtonsoft.Json;
-using EVRADORWebAPI.WisdomStoreWcfService;
 
 namespace TALBEREN.Application.ToolWcfService
 {

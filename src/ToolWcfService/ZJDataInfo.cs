@@ -16,11 +16,6 @@ namespace TALBEREN.Application.ToolWcfService
 {
     public partial class ZJDataInfo
     {
-        public static IStackCache redisCache;
-        public static DataCenter dataService;
-        public static int DataExpireTime;
-        public static int LongDataExpireTime;
-        private RequestHead<ClientEntity> client;
         /// <summary>
         /// 获取商品详情信息 针对正价专柜商品 组货时使用
         /// </summary>

@@ -16,7 +16,7 @@ using evrador_Client_References.ICyteVexDataApiServiceReference;
 namespace TALBEREN.Application.ToolWcfService
 {
     [System.ServiceModel.ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreData : IStoreData
+    public partial class StoreData : IStoreData
     {
         public void DoWork()
         {

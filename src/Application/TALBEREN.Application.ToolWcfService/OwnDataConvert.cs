@@ -1,5 +1,4 @@
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolEntity.AliOss;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
@@ -10,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using evrador_Client_References.ICyteVexDataApiServiceReference;
-using evrador_Client_References.ICyteVexOrderApiServiceReference;
 
 namespace TALBEREN.Application.ToolWcfService
 {

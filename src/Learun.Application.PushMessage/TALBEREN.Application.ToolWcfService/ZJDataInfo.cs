@@ -11,21 +11,12 @@ namespace TALBEREN.Application.ToolWcfService
 {
     public partial class ZJDataInfo
     {
-        public static Learun.Cache.Base.IStackCache redisCache;
-        public static Learun.Cache.Base.IStackCache webCache;
 
-        public static IDataApi dataClient;
 
-        public static DataCenter dataService;
 
-        public static int DataExpireTime = 20;//缓存20分钟
-        public static int LongDataExpireTime = 60;//缓存60分钟
 
-        public static IEnumerable<ResProductAlbums> productAlbums;
 
-        public static IEnumerable<SearchProductMainModel> searchProducts;
 
-        private RequestHead<ClientEntity> client;
         public ZJDataInfo(RequestHead<ClientEntity> Client = null)
         {
             if (Client != null)

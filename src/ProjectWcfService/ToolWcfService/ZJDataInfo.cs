@@ -9,7 +9,6 @@ using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Newtonsoft.Json;
-using EVRADOR.Aliyun;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -1,31 +1,23 @@
 using Dapper;
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolEntity.ActivityService;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService.ActivityService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Cache.Base;
-using Learun.Application.Organization;
 using Learun.Util;
 using Learun.Util.Common;
 using Learun.Util.Operat;
-using Learun.Util.Page;
-using Learun.Util.Sort;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Learun.DataBase.Repository;
-using Learun.DataBase.Repository.IDAL;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using System.Security.Cryptography;
 using System.Net.Http;
 using System.Diagnostics;
 using System.Web;
-using WeChatThirdPartyService.Common;
-using TALBEREN.Application.ToolService.Common;
 
 namespace TALBEREN.Application.ToolWcfService
 {

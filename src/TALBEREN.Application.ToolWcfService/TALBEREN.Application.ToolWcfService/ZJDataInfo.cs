@@ -7,7 +7,6 @@ using TALBEREN.Application.ToolEntity;
 using Learun.Util;
 using Learun.Cache.Factory;
 using Learun.Application.Base.SystemModule;
-using TALBEREN.Application.ToolEntity.LogParam;
 using Learun.Cache.Redis;
 using Learun.Cache.Base;
 using System.Collections;

@@ -4,7 +4,6 @@ using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore.BillCenter;
 using Learun.Util;
 using Learun.Util.Common;
 using Newtonsoft.Json;
@@ -13,7 +12,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Linq;
-using WeChatThirdPartyService.Common.Box;
 
 namespace TALBEREN.Application.ToolWcfService
 {

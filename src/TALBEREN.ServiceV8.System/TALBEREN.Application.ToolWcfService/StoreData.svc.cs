@@ -16,7 +16,6 @@ namespace TALBEREN.Application.ToolWcfService
 {
     public partial class StoreData : IStoreData
     {
-        private RequestHead<ClientEntity> client;
 
         /// <summary>
         /// 浏览数

@@ -1,3 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Learun.Util;
+using TALBEREN.Application.ToolEntity;
+using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
+using TALBEREN.Application.ToolWcfService.Common;
 namespace TALBEREN.Application.ToolWcfService;
 public partial class ZJDataInfo
 {

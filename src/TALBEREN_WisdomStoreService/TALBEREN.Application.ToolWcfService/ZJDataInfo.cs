@@ -6,7 +6,6 @@ using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Util;
-using Learun.Util.Sort;
 
 
 namespace TALBEREN.Application.ToolWcfService

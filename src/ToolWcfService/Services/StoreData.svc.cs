@@ -3,20 +3,17 @@ using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using Learun.Application.TwoDevelopment.TALBEREN_Collection;
-using Learun.Application.TwoDevelopment.TALBEREN_WechatTransactions;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
 using Learun.Util;
 using Learun.Util.Common;
-using Senparc.Weixin.ValueTuple;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Activation;
-using EVRADOR.Application.ThirdParty.Aliyun;
 
 namespace TALBEREN.Application.ToolWcfService
 {

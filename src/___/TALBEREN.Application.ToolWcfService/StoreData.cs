@@ -13,13 +13,8 @@ using System.Reflection;
 using System.ServiceModel;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
-using Learun.Application.TwoDevelopment.TALBEREN_Customer;
-using Learun.Application.TwoDevelopment.TALBEREN_Order;
 using System.Dynamic;
-using Learun.Application.TwoDevelopment.TALBEREN_Old;
 using Learun.Util.Operat;
-using Learun.Application.TwoDevelopment.TALBEREN_SystemExtension;
-using TALBEREN.Application.ToolWcfService.Common.Model;
 using Newtonsoft.Json;
 using System.Data;
 

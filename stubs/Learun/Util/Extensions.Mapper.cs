@@ -45,3 +45,21 @@ namespace Learun.Util
         }
     }
 }
+
+namespace Learun.Util
+{
+    /// <summary>
+    /// 对象映射扩展（输出新对象）
+    /// </summary>
+    public static class ExtensionsMapperOut
+    {
+        /// <summary>
+        /// 新建目标对象并复制源对象的同名属性值
+        /// </summary>
+        public static void Mapper<TSource, TTarget>(this TSource source, out TTarget target) where TTarget : new()
+        {
+            target = new TTarget();
+            Extensions.Mapper(source, ref target);
+        }
+    }
+}

@@ -1,13 +1,9 @@
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolEntity.AliOss;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService.Products;
 using TALBEREN.Application.ToolWcfService.Common;
-using Learun.Application.TwoDevelopment.TALBEREN_WeChat;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Learun.Util.Common;
-using Senparc.Weixin.WxOpen.AdvancedAPIs.WxApp;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,11 +1,8 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.Common;
-using TALBEREN.Application.ToolEntity.EdsWcfService;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService.Main;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
-using Learun.Application.TwoDevelopment.TALBEREN_Erp;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Util;
@@ -21,19 +18,16 @@ namespace TALBEREN.Application.ToolWcfService
     /// <summary>
     /// 智慧商城接口
     /// </summary>
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreData : IStoreData
+    public partial class StoreData : IStoreData
     {
         #region 获取数据
         /// <summary>
         /// 缓存实例
         /// </summary>
-        public static IStackCache redisCache;
 
         /// <summary>
         /// 请求参数实体
         /// </summary>
-        private RequestHead<ClientEntity> client;
 
         /// <summary>
         /// 首页产品分类配置

@@ -6,12 +6,10 @@ using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Util;
 using Newtonsoft.Json.Converters;
-using RedisCacheProvider;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
-using System.Net.Http.Formatting;
 using System.Text;
 using System.Web;
 

@@ -5,7 +5,6 @@ using Learun.Util;
 
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolEntity.AliOss;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 
 namespace TALBEREN.Application.ToolWcfService

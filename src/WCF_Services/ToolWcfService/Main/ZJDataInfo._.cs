@@ -16,20 +16,8 @@ using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using static Learun.Application.TwoDevelopment.TALBEREN_WisdomStore.CustomerCurrencyModel;
-using static TALBEREN.Application.ToolEntity.WisdomStoreWcfService.GetConditionData;
 using ProductEntity = TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ResInlayProductList;
-using TALBEREN.Application.ToolService.Data;
-using TALBEREN.Application.ToolEntity.Product;
-using TALBEREN.Application.ToolWcfService.WisdomStoreWcfService;
 using System.Runtime;
-using TALBEREN.Application.ToolService.Data.Interface;
-using TALBEREN.Application.ToolService.Data.Dto;
-using TALBEREN.Application.ToolService.Data.Common;
-using TALBEREN.Application.ToolService.Data.ConvertDto;
-using TALBEREN.Application.ToolEntity.Tool;
-using TALBEREN.Application.ToolEntity.WisdomStoreWcfService.Dto;
-using TALBEREN.Application.ToolService.Tenant.Store.Interface;
 
 namespace TALBEREN.Application.ToolWcfService
 {

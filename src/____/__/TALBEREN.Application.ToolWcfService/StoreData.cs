@@ -13,11 +13,8 @@ using System.ServiceModel.Activation;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreData: IStoreData
+    public partial class StoreData: IStoreData
     {
-        public static IStackCache redisCache;
-        RequestHead<ClientEntity> client;
         public ResListEntity<List<ResStyleModel>> GetIndexCategoryList()
         {
             ResListEntity<List<ResStyleModel>> response = new ResListEntity<List<ResStyleModel>>().Create();

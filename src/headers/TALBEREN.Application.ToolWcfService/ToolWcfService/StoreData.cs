@@ -2,30 +2,22 @@ using System;
 using System.Linq;
 using System.Net.Http;
 using System.ServiceModel;
-using System.Web.Script.Serialization;
 using Learun.Util;
 using System.ServiceModel.Activation;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using System.Collections.Generic;
 using TALBEREN.Application.ToolEntity;
-using WeChatThirdPartyService;
 using Learun.Util.Common;
-using Learun.Application.TwoDevelopment.TicketCenter.WinTicketInfo;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using Learun.Application.TwoDevelopment.new_zjdata;
 using evrador_Client_References.ICyteVexDataApiServiceReference;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreData : IStoreData
+    public partial class StoreData : IStoreData
     {
-        public static Learun.Cache.Base.IStackCache redisCache;
 
-        public static IDataApi dataService;
 
-        private RequestHead<ClientEntity> client;
 
         /// <summary>
         /// 获取商品优惠券数量

@@ -1,10 +1,6 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
-using TALBEREN.Application.ToolWcfService.Common.Entity;
-using TALBEREN.Application.ToolWcfService.InterfaceBus.Entitys.Req;
-using TALBEREN.Application.ToolWcfService.InterfaceBus.Entitys.Res;
-using TALBEREN.Application.ToolWcfService.Interfaces;
 using Learun.Util;
 using System;
 using System.IO;
@@ -13,21 +9,15 @@ using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.Web;
 using TALBEREN.Application.ToolWcfService.Common;
-using TALBEREN.Application.ToolWcfService.LogicCenters.DataUsageService;
-using TALBEREN.Application.ToolWcfService.LogicCenters.DataUsageService.Entity;
-using TALBEREN.Application.ToolWcfService.LogicCenters.DataUsageService.InterfaceBus.Entitys.Res;
-using TALBEREN.Application.ToolWcfService.LogicCenters.DataUsageService.Interfaces;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
 using Newtonsoft.Json;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    public class ZJDataInfo
+    public partial class ZJDataInfo
     {
-        public static DataCenter dataService;
 
-        private RequestHead<ClientEntity> client;
 
         /// <summary>
         /// 获取最大折扣加上配货费

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using zbs_Client_References.IZhaoJinDataApiServiceReference;
-using zbs_Client_References.IZhaoJinOrderApiServiceReference;
 using Pagination = TALBEREN.Application.ToolEntity.Common.Pagination;
 
 namespace TALBEREN.Application.ToolWcfService
@@ -18,10 +17,6 @@ namespace TALBEREN.Application.ToolWcfService
 {
     public partial class ZJDataInfo
     {
-        public static IStackCache redisCache;
-        public static IDataApi dataClient;
-        public static int DataExpireTime;
-        RequestHead<ClientEntity> client;
         /// <summary>
         /// 库存查询
         /// </summary>

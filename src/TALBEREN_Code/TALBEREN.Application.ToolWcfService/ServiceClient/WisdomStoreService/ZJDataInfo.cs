@@ -4,7 +4,6 @@ using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore.Parameter;
 using Learun.Cache.Base;
 using Learun.DataBase.Repository;
 using Learun.Util;
@@ -21,7 +20,6 @@ using System.Web.Configuration;
 using System.Web.UI;
 using zbs_Client_References.ICyteVexDataApiServiceReference;
 using zbs_Client_References.ICyteVexOrderApiServiceReference;
-using StackExchange.Redis;
 using System.Diagnostics;
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -10,10 +10,8 @@ using zbs_Client_References;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreData : IStoreData
+    public partial class StoreData : IStoreData
     {
-        private RequestHead<ClientEntity> client;
 
         /// <summary>
         /// 获取款式分类列表

@@ -1,0 +1,221 @@
+using Learun.DataBase.Repository;
+using Learun.Util;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Reflection;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 商城数据的通用查询与保存：queryJson 的每个字段按同名属性过滤（不区分大小写；xxxIds 为逗号分隔的 xxxId 集合）
+    /// </summary>
+    public class StoreQueryBLL<T> where T : class, new()
+    {
+        /// <summary>
+        /// 数据库
+        /// </summary>
+        protected IRepository BaseRepository()
+        {
+            return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName);
+        }
+
+        /// <summary>
+        /// 主键属性
+        /// </summary>
+        protected static PropertyInfo KeyProperty
+        {
+            get { return typeof(T).GetProperties().FirstOrDefault(p => p.IsDefined(typeof(KeyAttribute), true)); }
+        }
+
+        /// <summary>
+        /// 把 queryJson 转为条件
+        /// </summary>
+        public static Func<T, bool> Filter(string queryJson)
+        {
+            JObject query = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
+            var props = typeof(T).GetProperties();
+            var tests = new List<Func<T, bool>>();
+            foreach (var field in query.Properties())
+            {
+                if (field.Value == null || field.Value.Type == JTokenType.Null)
+                {
+                    continue;
+                }
+                string value = field.Value.Type == JTokenType.Array ? string.Join(",", field.Value.Select(v => v.ToString())) : field.Value.ToString();
+                if (value.IsEmpty())
+                {
+                    continue;
+                }
+                var prop = props.FirstOrDefault(p => string.Equals(p.Name, field.Name, StringComparison.OrdinalIgnoreCase));
+                if (prop != null)
+                {
+                    tests.Add(t => Same(prop.GetValue(t), value));
+                    continue;
+                }
+                if (field.Name.EndsWith("s", StringComparison.OrdinalIgnoreCase))
+                {
+                    var listProp = props.FirstOrDefault(p => string.Equals(p.Name, field.Name.Substring(0, field.Name.Length - 1), StringComparison.OrdinalIgnoreCase));
+                    if (listProp != null)
+                    {
+                        var values = value.Split(',').Select(v => v.Trim()).ToList();
+                        tests.Add(t => values.Any(v => Same(listProp.GetValue(t), v)));
+                    }
+                }
+            }
+            return t => tests.All(test => test(t));
+        }
+
+        private static bool Same(object field, string value)
+        {
+            if (field == null)
+            {
+                return false;
+            }
+            if (field is DateTime)
+            {
+                return ((DateTime)field).ToString("yyyy-MM-dd HH:mm:ss") == value || ((DateTime)field).Date == value.ToDate().Date;
+            }
+            if (field is double || field is decimal || field is float)
+            {
+                return Convert.ToDecimal(field) == value.ToDecimal();
+            }
+            return string.Equals(field.ToString(), value, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// 按条件取数据
+        /// </summary>
+        public IEnumerable<T> GetEntitysByField(Expression<Func<T, bool>> condition, Pagination pagination = null)
+        {
+            return pagination == null ? BaseRepository().FindList(condition) : BaseRepository().FindList(condition, pagination);
+        }
+
+        /// <summary>
+        /// 按 queryJson 取列表
+        /// </summary>
+        public IEnumerable<T> GetList(string queryJson)
+        {
+            return BaseRepository().FindList<T>(t => true).Where(Filter(queryJson)).ToList();
+        }
+
+        /// <summary>
+        /// 按 queryJson 取分页列表（pagination 为空时取全部）
+        /// </summary>
+        public IEnumerable<T> GetWcfPageList(string queryJson, Pagination pagination)
+        {
+            var list = GetList(queryJson);
+            return Page(list, pagination);
+        }
+
+        /// <summary>
+        /// 排序分页
+        /// </summary>
+        public static List<T> Page(IEnumerable<T> list, Pagination pagination)
+        {
+            var rows = list.ToList();
+            if (pagination == null)
+            {
+                return rows;
+            }
+            pagination.records = rows.Count;
+            if (pagination.sidx.IsNotEmpty())
+            {
+                var prop = typeof(T).GetProperties().FirstOrDefault(p => string.Equals(p.Name, pagination.sidx.Split(' ', ',')[0], StringComparison.OrdinalIgnoreCase));
+                if (prop != null)
+                {
+                    rows = pagination.sord != null && pagination.sord.ToLower() == "desc"
+                        ? rows.OrderByDescending(t => prop.GetValue(t)).ToList()
+                        : rows.OrderBy(t => prop.GetValue(t)).ToList();
+                }
+            }
+            if (pagination.rows > 0)
+            {
+                int page = pagination.page <= 0 ? 1 : pagination.page;
+                rows = rows.Skip((page - 1) * pagination.rows).Take(pagination.rows).ToList();
+            }
+            return rows;
+        }
+
+        /// <summary>
+        /// 按主键取实体
+        /// </summary>
+        public T GetEntity(string keyValue)
+        {
+            if (keyValue.IsEmpty())
+            {
+                return null;
+            }
+            return BaseRepository().FindEntity<T>(keyValue);
+        }
+
+        /// <summary>
+        /// 按 queryJson 取第一个实体
+        /// </summary>
+        public T GetEntityByQuery(string queryJson)
+        {
+            return GetList(queryJson).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// 保存实体：主键为空时新增（生成主键），否则按主键修改
+        /// </summary>
+        public void SaveEntity(string keyValue, T entity)
+        {
+            var key = KeyProperty;
+            if (keyValue.IsEmpty())
+            {
+                if (key != null && key.PropertyType == typeof(string) && ((string)key.GetValue(entity)).IsEmpty())
+                {
+                    key.SetValue(entity, Guid.NewGuid().ToString());
+                }
+                var createDate = typeof(T).GetProperty("CreateDate");
+                if (createDate != null && createDate.GetValue(entity) == null)
+                {
+                    createDate.SetValue(entity, DateTime.Now);
+                }
+                BaseRepository().Insert(entity);
+            }
+            else
+            {
+                if (key != null && key.PropertyType == typeof(string))
+                {
+                    key.SetValue(entity, keyValue);
+                }
+                BaseRepository().Update(entity);
+            }
+        }
+
+        /// <summary>
+        /// 按主键删除
+        /// </summary>
+        public void DeleteEntity(string keyValue)
+        {
+            BaseRepository().Delete<T>(keyValue);
+        }
+
+        /// <summary>
+        /// 按主键批量删除
+        /// </summary>
+        public void DeleteBatch(string queryJson, List<string> keyValues)
+        {
+            var db = BaseRepository().BeginTrans();
+            try
+            {
+                foreach (var key in keyValues ?? new List<string>())
+                {
+                    db.Delete<T>(key);
+                }
+                db.Commit();
+            }
+            catch (Exception)
+            {
+                db.Rollback();
+                throw;
+            }
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Collections.Generic;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// ActiveAccountEntity
+    /// </summary>
+    [Table("STORE_ActiveAccount")]
+    public class ActiveAccountEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string ActiveAccountId { get; set; }
+            /// <summary>
+        /// Category
+        /// </summary>
+        public int? Category { get; set; }
+        /// <summary>
+        /// Create
+        /// </summary>
+        public string Create { get; set; }
+        /// <summary>
+        /// CustomerId
+        /// </summary>
+        public string CustomerId { get; set; }
+        /// <summary>
+        /// EnabledMark
+        /// </summary>
+        public int? EnabledMark { get; set; }
+        /// <summary>
+        /// GoldScore
+        /// </summary>
+        public int? GoldScore { get; set; }
+        /// <summary>
+        /// Integral
+        /// </summary>
+        public int? Integral { get; set; }
+        /// <summary>
+        /// Mobile
+        /// </summary>
+        public string Mobile { get; set; }
+        /// <summary>
+        /// NickName
+        /// </summary>
+        public string NickName { get; set; }
+        /// <summary>
+        /// VisitId
+        /// </summary>
+        public string VisitId { get; set; }
+}
+}

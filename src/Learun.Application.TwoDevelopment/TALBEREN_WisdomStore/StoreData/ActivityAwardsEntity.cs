@@ -1,0 +1,19 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// ActivityAwards
+    /// </summary>
+    [Table("STORE_ActivityAwards")]
+    public class ActivityAwardsEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string ActivityAwardsId { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// ActivityPrize
+    /// </summary>
+    [Table("STORE_ActivityPrize")]
+    public class ActivityPrizeEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string ActivityPrizeId { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Collections.Generic;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// ChannelDetailsExpandEntity
+    /// </summary>
+    [Table("STORE_ChannelDetailsExpand")]
+    public class ChannelDetailsExpandEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string ChannelDetailsExpandId { get; set; }
+    }
+}

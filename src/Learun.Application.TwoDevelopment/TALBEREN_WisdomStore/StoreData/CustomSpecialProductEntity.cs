@@ -1,0 +1,19 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// CustomSpecialProductEntity
+    /// </summary>
+    [Table("STORE_CustomSpecialProduct")]
+    public class CustomSpecialProductEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string CustomSpecialProductId { get; set; }
+    }
+}

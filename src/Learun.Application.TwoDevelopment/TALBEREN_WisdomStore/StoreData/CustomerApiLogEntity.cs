@@ -1,0 +1,60 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Collections.Generic;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// CustomerApiLogEntity
+    /// </summary>
+    [Table("STORE_CustomerApiLog")]
+    public class CustomerApiLogEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string CustomerApiLogId { get; set; }
+            /// <summary>
+        /// ApiCode
+        /// </summary>
+        public string ApiCode { get; set; }
+        /// <summary>
+        /// ApiLogId
+        /// </summary>
+        public string ApiLogId { get; set; }
+        /// <summary>
+        /// Category
+        /// </summary>
+        public int? Category { get; set; }
+        /// <summary>
+        /// Create
+        /// </summary>
+        public string Create { get; set; }
+        /// <summary>
+        /// CreateDate
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// CustomerId
+        /// </summary>
+        public string CustomerId { get; set; }
+        /// <summary>
+        /// KeyData
+        /// </summary>
+        public string KeyData { get; set; }
+        /// <summary>
+        /// StoreCustomerId
+        /// </summary>
+        public string StoreCustomerId { get; set; }
+        /// <summary>
+        /// WechatId
+        /// </summary>
+        public string WechatId { get; set; }
+        /// <summary>
+        /// WechatNickName
+        /// </summary>
+        public string WechatNickName { get; set; }
+}
+}

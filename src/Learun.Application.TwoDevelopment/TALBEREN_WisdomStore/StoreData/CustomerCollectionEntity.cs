@@ -1,0 +1,36 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Collections.Generic;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// CustomerCollectionEntity
+    /// </summary>
+    [Table("STORE_CustomerCollection")]
+    public class CustomerCollectionEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string CustomerCollectionId { get; set; }
+            /// <summary>
+        /// CategoryId
+        /// </summary>
+        public string CategoryId { get; set; }
+        /// <summary>
+        /// ProductId
+        /// </summary>
+        public string ProductId { get; set; }
+        /// <summary>
+        /// UserId
+        /// </summary>
+        public string UserId { get; set; }
+        /// <summary>
+        /// CreateDate
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+}
+}

@@ -1,0 +1,24 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Collections.Generic;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// ImageAlbumsEntity
+    /// </summary>
+    [Table("STORE_ImageAlbums")]
+    public class ImageAlbumsEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string ImageAlbumsId { get; set; }
+            /// <summary>
+        /// OriginalPath
+        /// </summary>
+        public string OriginalPath { get; set; }
+}
+}

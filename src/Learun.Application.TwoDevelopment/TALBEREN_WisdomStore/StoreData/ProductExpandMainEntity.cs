@@ -1,0 +1,19 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// ProductExpandMainEntity
+    /// </summary>
+    [Table("STORE_ProductExpandMain")]
+    public class ProductExpandMainEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string ProductExpandMainId { get; set; }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Collections.Generic;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// SpecialMainEntity
+    /// </summary>
+    [Table("STORE_SpecialMain")]
+    public class SpecialMainEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string SpecialMainId { get; set; }
+            /// <summary>
+        /// DiscountType
+        /// </summary>
+        public int? DiscountType { get; set; }
+        /// <summary>
+        /// EndDate
+        /// </summary>
+        public DateTime? EndDate { get; set; }
+        /// <summary>
+        /// StartDate
+        /// </summary>
+        public DateTime? StartDate { get; set; }
+        /// <summary>
+        /// StyleMainId
+        /// </summary>
+        public string StyleMainId { get; set; }
+        /// <summary>
+        /// Title
+        /// </summary>
+        public string Title { get; set; }
+}
+}

@@ -1,0 +1,60 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Collections.Generic;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// StockEntity
+    /// </summary>
+    [Table("STORE_Stock")]
+    public class StockEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string StockId { get; set; }
+            /// <summary>
+        /// CategoryName
+        /// </summary>
+        public string CategoryName { get; set; }
+        /// <summary>
+        /// ExpansionMark
+        /// </summary>
+        public int? ExpansionMark { get; set; }
+        /// <summary>
+        /// GoldTypeName
+        /// </summary>
+        public string GoldTypeName { get; set; }
+        /// <summary>
+        /// GoldWeight
+        /// </summary>
+        public double? GoldWeight { get; set; }
+        /// <summary>
+        /// GoodsNo
+        /// </summary>
+        public string GoodsNo { get; set; }
+        /// <summary>
+        /// InnerNumber
+        /// </summary>
+        public string InnerNumber { get; set; }
+        /// <summary>
+        /// MainStoneName
+        /// </summary>
+        public string MainStoneName { get; set; }
+        /// <summary>
+        /// SaleFeePrice
+        /// </summary>
+        public double? SaleFeePrice { get; set; }
+        /// <summary>
+        /// SaleOtherFeePrice
+        /// </summary>
+        public double? SaleOtherFeePrice { get; set; }
+        /// <summary>
+        /// StatusMark
+        /// </summary>
+        public int? StatusMark { get; set; }
+}
+}

@@ -1,0 +1,19 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// VerifyClerkConfig
+    /// </summary>
+    [Table("STORE_VerifyClerkConfig")]
+    public class VerifyClerkConfigEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string VerifyClerkConfigId { get; set; }
+    }
+}

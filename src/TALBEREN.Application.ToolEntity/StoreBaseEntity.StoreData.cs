@@ -1,0 +1,18 @@
+namespace TALBEREN.Application.ToolEntity
+{
+    /// <summary>
+    /// 商城请求基础参数：客户与主石条件
+    /// </summary>
+    public partial class StoreBaseEntity
+    {
+        /// <summary>
+        /// 客户主键
+        /// </summary>
+        public string CustomerId { get; set; }
+
+        /// <summary>
+        /// 主石标记
+        /// </summary>
+        public int? MainStoneMark { get; set; }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// AddPriceBatchModel
+    /// </summary>
+    public class AddPriceBatchModel
+    {
+            /// <summary>
+        /// AddPriceCategory
+        /// </summary>
+        public int AddPriceCategory { get; set; }
+        /// <summary>
+        /// AddPriceValue
+        /// </summary>
+        public int AddPriceValue { get; set; }
+        /// <summary>
+        /// ClientAddPriceBatchId
+        /// </summary>
+        public string ClientAddPriceBatchId { get; set; }
+        /// <summary>
+        /// ClientAddPriceId
+        /// </summary>
+        public string ClientAddPriceId { get; set; }
+        /// <summary>
+        /// EndSearch
+        /// </summary>
+        public string EndSearch { get; set; }
+        /// <summary>
+        /// SortCode
+        /// </summary>
+        public int SortCode { get; set; }
+        /// <summary>
+        /// StartSearch
+        /// </summary>
+        public string StartSearch { get; set; }
+}
+}

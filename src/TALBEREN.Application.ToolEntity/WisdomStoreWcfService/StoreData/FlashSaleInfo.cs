@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// FlashSaleInfo
+    /// </summary>
+    public class FlashSaleInfo
+    {
+            /// <summary>
+        /// MarketPrice
+        /// </summary>
+        public double MarketPrice { get; set; }
+        /// <summary>
+        /// PriceValue
+        /// </summary>
+        public string PriceValue { get; set; }
+        /// <summary>
+        /// DetailBackdrop
+        /// </summary>
+        public string DetailBackdrop { get; set; }
+        /// <summary>
+        /// DiscountType
+        /// </summary>
+        public int DiscountType { get; set; }
+        /// <summary>
+        /// DiscountedPrice
+        /// </summary>
+        public double DiscountedPrice { get; set; }
+        /// <summary>
+        /// EndDate
+        /// </summary>
+        public string EndDate { get; set; }
+        /// <summary>
+        /// LimitSecond
+        /// </summary>
+        public int LimitSecond { get; set; }
+        /// <summary>
+        /// ProductId
+        /// </summary>
+        public string ProductId { get; set; }
+        /// <summary>
+        /// OriginalPrice
+        /// </summary>
+        public double OriginalPrice { get; set; }
+}
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// ReqInlayProductListCondition
+    /// </summary>
+    public class ReqInlayProductListCondition
+    {
+            /// <summary>
+        /// CustomerId
+        /// </summary>
+        public string CustomerId { get; set; }
+}
+}

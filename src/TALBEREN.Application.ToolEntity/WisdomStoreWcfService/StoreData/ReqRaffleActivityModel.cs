@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// ReqRaffleActivityModel
+    /// </summary>
+    public class ReqRaffleActivityModel
+    {
+            /// <summary>
+        /// ActivityId
+        /// </summary>
+        public string ActivityId { get; set; }
+        /// <summary>
+        /// CustomerId
+        /// </summary>
+        public string CustomerId { get; set; }
+        /// <summary>
+        /// EnabledMark
+        /// </summary>
+        public int EnabledMark { get; set; }
+        /// <summary>
+        /// Pagination
+        /// </summary>
+        public TALBEREN.Application.ToolEntity.Common.Pagination Pagination { get; set; }
+        /// <summary>
+        /// PrizeIds
+        /// </summary>
+        public string PrizeIds { get; set; }
+        /// <summary>
+        /// SystemMark
+        /// </summary>
+        public int SystemMark { get; set; }
+        /// <summary>
+        /// UniqueId
+        /// </summary>
+        public string UniqueId { get; set; }
+        /// <summary>
+        /// VisitId
+        /// </summary>
+        public string VisitId { get; set; }
+}
+}

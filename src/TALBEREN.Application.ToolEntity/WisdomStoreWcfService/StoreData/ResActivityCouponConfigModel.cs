@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// ResActivityCouponConfigModel
+    /// </summary>
+    public class ResActivityCouponConfigModel
+    {
+            /// <summary>
+        /// Amount
+        /// </summary>
+        public double Amount { get; set; }
+        /// <summary>
+        /// ConditionMinAmount
+        /// </summary>
+        public double ConditionMinAmount { get; set; }
+        /// <summary>
+        /// ConditionValues
+        /// </summary>
+        public string ConditionValues { get; set; }
+        /// <summary>
+        /// ConsumerTagList
+        /// </summary>
+        public string ConsumerTagList { get; set; }
+        /// <summary>
+        /// ConsumerTags
+        /// </summary>
+        public string ConsumerTags { get; set; }
+        /// <summary>
+        /// CouponName
+        /// </summary>
+        public string CouponName { get; set; }
+        /// <summary>
+        /// Description
+        /// </summary>
+        public string Description { get; set; }
+        /// <summary>
+        /// DiscountType
+        /// </summary>
+        public int DiscountType { get; set; }
+        /// <summary>
+        /// PriceAddIdList
+        /// </summary>
+        public List<string> PriceAddIdList { get; set; }
+        /// <summary>
+        /// PriceAddIds
+        /// </summary>
+        public string PriceAddIds { get; set; }
+        /// <summary>
+        /// ProductCategoryIdList
+        /// </summary>
+        public string ProductCategoryIdList { get; set; }
+        /// <summary>
+        /// ProductCategoryIds
+        /// </summary>
+        public string ProductCategoryIds { get; set; }
+}
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// ResActivityTaskModel
+    /// </summary>
+    public class ResActivityTaskModel
+    {
+            /// <summary>
+        /// AwardCount
+        /// </summary>
+        public int AwardCount { get; set; }
+        /// <summary>
+        /// TaskNo
+        /// </summary>
+        public string TaskNo { get; set; }
+        /// <summary>
+        /// TotalMaxCount
+        /// </summary>
+        public int TotalMaxCount { get; set; }
+}
+}

@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// ResInlayProduct
+    /// </summary>
+    public class ResInlayProduct
+    {
+            /// <summary>
+        /// Claritys
+        /// </summary>
+        public string Claritys { get; set; }
+        /// <summary>
+        /// Colors
+        /// </summary>
+        public List<string> Colors { get; set; }
+        /// <summary>
+        /// FlashSale
+        /// </summary>
+        public FlashSaleInfo FlashSale { get; set; }
+        /// <summary>
+        /// IsCollect
+        /// </summary>
+        public int IsCollect { get; set; }
+        /// <summary>
+        /// ProductId
+        /// </summary>
+        public string ProductId { get; set; }
+        /// <summary>
+        /// ScmEnCode
+        /// </summary>
+        public string ScmEnCode { get; set; }
+        /// <summary>
+        /// SellPrice
+        /// </summary>
+        public string SellPrice { get; set; }
+        /// <summary>
+        /// StockSizes
+        /// </summary>
+        public decimal StockSizes { get; set; }
+        /// <summary>
+        /// StoneWeights
+        /// </summary>
+        public string StoneWeights { get; set; }
+        /// <summary>
+        /// TipsHtml
+        /// </summary>
+        public string TipsHtml { get; set; }
+        /// <summary>
+        /// UnitName
+        /// </summary>
+        public string UnitName { get; set; }
+        /// <summary>
+        /// Content
+        /// </summary>
+        public string Content { get; set; }
+        /// <summary>
+        /// CostPrice
+        /// </summary>
+        public double CostPrice { get; set; }
+        /// <summary>
+        /// CoverPicture
+        /// </summary>
+        public string CoverPicture { get; set; }
+        /// <summary>
+        /// CreateDate
+        /// </summary>
+        public string CreateDate { get; set; }
+        /// <summary>
+        /// MaxGoldWeight
+        /// </summary>
+        public double MaxGoldWeight { get; set; }
+        /// <summary>
+        /// MinGoldWeight
+        /// </summary>
+        public double MinGoldWeight { get; set; }
+        /// <summary>
+        /// OrderCount
+        /// </summary>
+        public int OrderCount { get; set; }
+        /// <summary>
+        /// Pictures
+        /// </summary>
+        public List<PlusPictures> Pictures { get; set; }
+        /// <summary>
+        /// PriceMechanismId
+        /// </summary>
+        public string PriceMechanismId { get; set; }
+        /// <summary>
+        /// PriceMechanismMark
+        /// </summary>
+        public int PriceMechanismMark { get; set; }
+        /// <summary>
+        /// ProcessFeeName
+        /// </summary>
+        public string ProcessFeeName { get; set; }
+        /// <summary>
+        /// SpecialMark
+        /// </summary>
+        public int SpecialMark { get; set; }
+        /// <summary>
+        /// StockQuantity
+        /// </summary>
+        public int StockQuantity { get; set; }
+        /// <summary>
+        /// TagAlbumsStr
+        /// </summary>
+        public string TagAlbumsStr { get; set; }
+        /// <summary>
+        /// Tags
+        /// </summary>
+        public List<NormalTag> Tags { get; set; }
+        /// <summary>
+        /// TagsStr
+        /// </summary>
+        public string TagsStr { get; set; }
+        /// <summary>
+        /// VideoUrl
+        /// </summary>
+        public string VideoUrl { get; set; }
+}
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// ResVerifyClerkConfigModel
+    /// </summary>
+    public class ResVerifyClerkConfigModel
+    {
+            /// <summary>
+        /// CustomerClerkId
+        /// </summary>
+        public string CustomerClerkId { get; set; }
+        /// <summary>
+        /// EnabledMark
+        /// </summary>
+        public int EnabledMark { get; set; }
+}
+}

@@ -1,0 +1,37 @@
+// Stand-in for evrador_Client_References.ICyteVexDataApiServiceReference (the ERP data API's WCF service reference):
+// IDataApi, the members of the ERP data API that the product calls.
+using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
+
+namespace evrador_Client_References.ICyteVexDataApiServiceReference
+{
+    /// <summary>
+    /// ERP 数据接口
+    /// </summary>
+    public interface IDataApi
+    {
+        /// <summary>
+        /// 首页品类（按分组）
+        /// </summary>
+        WcfResultEntityOfArrayOfResWinIndexCategoryDataYSshX9Ua IndexCategoryData(WcfBaseEntity data);
+        /// <summary>
+        /// 金特色品类
+        /// </summary>
+        WcfResultEntityOfArrayOfResWinClassificationListYSshX9Ua ClassificationList(WcfBaseEntity data);
+        /// <summary>
+        /// 商品列表条件
+        /// </summary>
+        WcfResultEntity<ResWinProductListCondition> ProductListCondition(ReqWinProductListCondition data);
+        /// <summary>
+        /// 商品列表条件（外部结构）
+        /// </summary>
+        WcfResultEntity<ResWinProductListConditionModel> ProductListConditionModel(ReqWinProductListCondition data);
+        /// <summary>
+        /// 帮助中心列表
+        /// </summary>
+        WcfResultEntity<ResWinHomeNewsList[]> GetHelpNewsList(ReqWinGetHelpNewsList data);
+        /// <summary>
+        /// 推荐产品
+        /// </summary>
+        WcfResultEntity<ResWinProductTop[]> ProductTopList(ReqWinProductTopList data);
+    }
+}

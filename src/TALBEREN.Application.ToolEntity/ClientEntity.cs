@@ -9,7 +9,7 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 当前登录的门店（缓存在Token下）
     /// </summary>
-    public class ClientEntity
+    public partial class ClientEntity
     {
         public string Token { get; set; }
 

@@ -27,6 +27,14 @@ namespace TALBEREN.Application.ToolEntity
         }
 
         /// <summary>
+        /// 记录异常（方法名取自异常）
+        /// </summary>
+        public ResEntity Error(Exception ex)
+        {
+            return Error(ex, ex.TargetSite?.Name ?? "");
+        }
+
+        /// <summary>
         /// 记录数
         /// </summary>
         public int RecordCount { get; set; }
@@ -73,6 +81,14 @@ namespace TALBEREN.Application.ToolEntity
             Msg = ex.Message;
             Utils.WriteLog("ERROR", methodName, ex.ToString());
             return this;
+        }
+
+        /// <summary>
+        /// 记录异常（方法名取自异常）
+        /// </summary>
+        public ResEntity<T> Error(Exception ex)
+        {
+            return Error(ex, ex.TargetSite?.Name ?? "");
         }
 
         /// <summary>

@@ -27,6 +27,14 @@ namespace TALBEREN.Application.ToolEntity
         }
 
         /// <summary>
+        /// 记录异常（方法名取自异常）
+        /// </summary>
+        public ResListEntity<T> Error(Exception ex)
+        {
+            return Error(ex, ex.TargetSite?.Name ?? "");
+        }
+
+        /// <summary>
         /// 列表结果作为对象结果
         /// </summary>
         public static implicit operator ResEntity<T>(ResListEntity<T> list)

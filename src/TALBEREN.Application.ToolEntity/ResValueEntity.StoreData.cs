@@ -25,5 +25,13 @@ namespace TALBEREN.Application.ToolEntity
             Utils.WriteLog("ERROR", methodName, ex.ToString());
             return this;
         }
+
+        /// <summary>
+        /// 记录异常（方法名取自异常）
+        /// </summary>
+        public ResValueEntity<T> Error(Exception ex)
+        {
+            return Error(ex, ex.TargetSite?.Name ?? "");
+        }
     }
 }

@@ -383,8 +383,8 @@ namespace TALBEREN.Application.ToolWcfService
 
                     models_ClientPublicConfig _models_ClientPublicConfig = null;
                     models_CustomerPublicDetails _models_CustomerPublicDetails = null;
-                    _models_ClientPublicConfig = (models_ClientPublicConfig)CacheFactory.CacheFactory.Cache().GetCache<models_ClientPublicConfig>(CacheKeyName.ClientPublicConfig);
-                    _models_CustomerPublicDetails = (models_CustomerPublicDetails)CacheFactory.CacheFactory.Cache().GetCache<models_CustomerPublicDetails>(CacheKeyName.CustomerPublicDetails);
+                    _models_ClientPublicConfig = (models_ClientPublicConfig)CacheFactory.CaChe().GetCache<models_ClientPublicConfig>(CacheKeyName.ClientPublicConfig);
+                    _models_CustomerPublicDetails = (models_CustomerPublicDetails)CacheFactory.CaChe().GetCache<models_CustomerPublicDetails>(CacheKeyName.CustomerPublicDetails);
                     if (_models_CustomerPublicDetails != null)
                     {
                         item.OrderCountMode = _models_CustomerPublicDetails.OrderCountMode;

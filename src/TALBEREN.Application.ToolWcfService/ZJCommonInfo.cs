@@ -34,7 +34,7 @@ namespace TALBEREN.Application.ToolWcfService
         {
             ResValueEntity<int> resData = new ResValueEntity<int>().Create();
             if (Client != null) client = Client;
-            resData.Data = false;
+            resData.Data = 0;
             try
             {
                 ClientEntity clientInfo = TjCommon.GetUser(client);
@@ -64,7 +64,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     resData.Code = EnumCode.Fail;
                     resData.Msg = "参数异常，请确认数据无误";
-                    resData.Data = null;
+                    resData.Data = 0;
                     return resData;
                 }
             }

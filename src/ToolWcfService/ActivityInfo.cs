@@ -944,7 +944,7 @@ namespace TALBEREN.Application.ToolWcfService
             }
             catch (Exception ex)
             {
-                Learun.Util.Utils.WriteLog("WARN", new StackTrace().GetFrame(0).GetMethod().Name, data.ToJson() + "；ErrMsg=" + ex.Message);
+                Utils.WriteLog("WARN", new StackTrace().GetFrame(0).GetMethod().Name, data.ToJson() + "；ErrMsg=" + ex.Message);
             }
 
             return res;

@@ -76,12 +76,12 @@ namespace TALBEREN.Application.ToolWcfService
                         if (openId.IsNotEmpty())
                         {
                             var customerCollectionCacheKey = "ToolWcfService_ZJDataInfo_Collect_" + openId;
-                            var collections = redisCache.GetCache<List<CustomerCollectionEntity>>(customerCollectionCacheKey);
+                            var collectionCache = redisCache.GetCache<List<CustomerCollectionEntity>>(customerCollectionCacheKey);
                             List<CustomerCollectionEntity> list = new List<CustomerCollectionEntity>();
                             resultValue.IsCollect = 0;
-                            if (collections != null)
+                            if (collectionCache != null)
                             {
-                                list = collections;
+                                list = collectionCache;
                             }
                             else
                             {

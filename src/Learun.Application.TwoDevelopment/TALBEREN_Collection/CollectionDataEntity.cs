@@ -36,10 +36,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_Collection
         /// </summary>
         public DateTime? CreateDate { get; set; }
             /// <summary>
-        /// Create
-        /// </summary>
-        public string Create { get; set; }
-        /// <summary>
         /// DataValue
         /// </summary>
         public string DataValue { get; set; }
@@ -47,5 +43,16 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_Collection
         /// DicId
         /// </summary>
         public int? DicId { get; set; }
-}
+
+        #region 扩展操作
+        /// <summary>
+        /// 新增调用：生成主键，填写创建时间
+        /// </summary>
+        public void Create()
+        {
+            this.CollectionDataId = Guid.NewGuid().ToString();
+            this.CreateDate = DateTime.Now;
+        }
+        #endregion
+    }
 }

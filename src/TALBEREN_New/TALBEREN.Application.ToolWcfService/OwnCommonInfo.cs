@@ -208,7 +208,7 @@ namespace TALBEREN.Application.ToolWcfService
             List<SpecialDetailsEntity> specialDetailsEntities = null;
             if (data.ProductSearch.SpecialTypeId.IsNotEmptyList())
             {
-                specialDetailsEntities = ZJ.GetSpecialDetails(new gc<string>(data.ProductSearch.SpecialTypeId.FirstOrDefault()).ToJson()).ToList();
+                specialDetailsEntities = ZJ.GetSpecialDetails(new { SpecialTypeId = data.ProductSearch.SpecialTypeId.FirstOrDefault() }.ToJson()).ToList();
                 if (!specialDetailsEntities.IsNotEmptyList())
                 {
                     result.Code = EnumCode.警告;
@@ -233,7 +233,7 @@ namespace TALBEREN.Application.ToolWcfService
             List<CustomerCollectionEntity> customerEntity = null;
             if (data.ProductSearch.CollectorId.IsNotEmpty())
             {
-                customerEntity = new StoreCustomerCollectionBLL().GetWcfPageList(new fj<string>(data.ProductSearch.CollectorId).ToJson()).ToList();
+                customerEntity = new StoreCustomerCollectionBLL().GetWcfPageList(new { UserId = data.ProductSearch.CollectorId }.ToJson()).ToList();
                 if (!customerEntity.IsNotEmptyList())
                 {
                     result.Code = EnumCode.警告;

@@ -1,6 +1,5 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolWcfService.ExternalApi;
 using Learun.Application.Base.SystemModule;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
@@ -13,11 +12,8 @@ using System.Linq;
 using System.Reflection;
 using System.ServiceModel.Dispatcher;
 using System.Web.UI.WebControls;
-using ZBS.Aliyun.OSS;
-using zbs_Client_References.ITongYongLogApiServiceReference;
 using zbs_Client_References.ICyteVexDataApiServiceReference;
 using zbs_Client_References.ICyteVexOrderApiServiceReference;
-using static TALBEREN.Application.ToolWcfService.ExternalApi.IWisdomWcfService_v8;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -221,5 +221,69 @@ namespace evrador_Client_References.ICyteVexDataApiServiceReference
             res.Msg = "获取成功";
             return res;
         }
+    
+        /// <summary>
+        /// 符合请求（产品、款号、条码）的现货
+        /// </summary>
+        private List<(ErpStockEntity Stock, ErpProductEntity Product)> StockRows(ReqWinProductStockList data, bool inlay)
+        {
+            var products = Products();
+            var barcodes = data.Barcodes ?? new string[0];
+            return Stocks().Select(s => (Stock: s, Product: products.FirstOrDefault(p => p.ProductId == s.ProductId)))
+                .Where(x => x.Product != null
+                    && (!inlay || x.Product.InlayMark == 1)
+                    && (data.ProductId.IsEmpty() || x.Stock.ProductId == data.ProductId)
+                    && (data.GoodsNo.IsEmpty() || x.Product.ProductCode == data.GoodsNo)
+                    && (barcodes.Length == 0 || barcodes.Contains(x.Stock.BarCode))).ToList();
+        }
+
+        public WcfResultEntity<ResWinProductStockList[]> ProductStockList(ReqWinProductStockList data)
+        {
+            var res = new WcfResultEntity<ResWinProductStockList[]>();
+            if (!Signed(data))
+            {
+                res.Code = Code.Fail;
+                res.Msg = "签名错误";
+                return res;
+            }
+            res.Data = StockRows(data, false).Select(x => new ResWinProductStockList
+            {
+                Barcode = x.Stock.BarCode,
+                ProductId = x.Stock.ProductId,
+                GoldWeight = x.Stock.GoldWeight ?? 0,
+                SaleFeePrice = x.Stock.WorkFee ?? x.Product.WorkFee ?? 0,
+                SaleOtherFeePrice = x.Product.OtherFee ?? 0,
+                CostPrice = x.Stock.SellPrice ?? 0,
+                InnerNumber = x.Stock.StockId
+            }).ToArray();
+            res.RecordCount = res.Data.Length;
+            res.Code = Code.Success;
+            res.Msg = "获取成功";
+            return res;
+        }
+
+        public WcfResultEntity<ResWinInlayStock[]> GetInlayProductStockList(ReqWinProductStockList data)
+        {
+            var res = new WcfResultEntity<ResWinInlayStock[]>();
+            if (!Signed(data))
+            {
+                res.Code = Code.Fail;
+                res.Msg = "签名错误";
+                return res;
+            }
+            res.Data = StockRows(data, true).Select(x => new ResWinInlayStock
+            {
+                Barcode = x.Stock.BarCode,
+                ProductId = x.Stock.ProductId,
+                StockGoldWeight = x.Stock.GoldWeight ?? 0,
+                StockTotalWeight = x.Stock.GoldWeight ?? 0,
+                StockSize = x.Stock.Size,
+                SalePrice = x.Stock.SellPrice ?? 0
+            }).ToArray();
+            res.RecordCount = res.Data.Length;
+            res.Code = Code.Success;
+            res.Msg = "获取成功";
+            return res;
+        }
     }
 }

@@ -40,6 +40,10 @@ namespace evrador_Client_References.ICyteVexDataApiServiceReference
         public string ProductCode { get; set; }
         /// <summary>产品名称</summary>
         public string ProductName { get; set; }
+        /// <summary>产品数字编号</summary>
+        public int? ProductIntId { get; set; }
+        /// <summary>品类项</summary>
+        public string CategoryItemId { get; set; }
         /// <summary>品类</summary>
         public string CategoryId { get; set; }
         /// <summary>金特色品类</summary>
@@ -56,8 +60,10 @@ namespace evrador_Client_References.ICyteVexDataApiServiceReference
         public string ImageUrl { get; set; }
         /// <summary>金重</summary>
         public double? GoldWeight { get; set; }
-        /// <summary>工费</summary>
+        /// <summary>工费（克工费）</summary>
         public double? WorkFee { get; set; }
+        /// <summary>附加工费（件工费）</summary>
+        public double? OtherFee { get; set; }
         /// <summary>镶嵌标记（1 镶嵌）</summary>
         public int? InlayMark { get; set; }
         /// <summary>推荐编码（推荐产品）</summary>
@@ -85,6 +91,8 @@ namespace evrador_Client_References.ICyteVexDataApiServiceReference
         public double? GoldWeight { get; set; }
         /// <summary>手寸</summary>
         public string Size { get; set; }
+        /// <summary>售价</summary>
+        public double? SellPrice { get; set; }
         /// <summary>数量</summary>
         public int? Nums { get; set; }
         /// <summary>工费</summary>

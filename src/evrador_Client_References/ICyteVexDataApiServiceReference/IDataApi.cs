@@ -33,5 +33,13 @@ namespace evrador_Client_References.ICyteVexDataApiServiceReference
         /// 推荐产品
         /// </summary>
         WcfResultEntity<ResWinProductTop[]> ProductTopList(ReqWinProductTopList data);
+        /// <summary>
+        /// 现货列表
+        /// </summary>
+        WcfResultEntity<ResWinProductStockList[]> ProductStockList(ReqWinProductStockList data);
+        /// <summary>
+        /// 镶嵌现货列表
+        /// </summary>
+        WcfResultEntity<ResWinInlayStock[]> GetInlayProductStockList(ReqWinProductStockList data);
     }
 }

@@ -28,6 +28,14 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
         /// </summary>
         public const EnumCode Success = EnumCode.Success;
         /// <summary>
+        /// 成功
+        /// </summary>
+        public const EnumCode SUCCESS = EnumCode.Success;
+        /// <summary>
+        /// 成功
+        /// </summary>
+        public const EnumCode 成功 = EnumCode.Success;
+        /// <summary>
         /// 失败
         /// </summary>
         public const EnumCode Fail = EnumCode.Fail;

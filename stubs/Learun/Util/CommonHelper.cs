@@ -30,7 +30,7 @@ namespace Learun.Util
         /// <summary>
         /// 两段都有内容时拼接，否则为 null
         /// </summary>
-        public static string SplicingLastChar(object first, object last)
+        public static string SplicingLastChar(this object first, object last)
         {
             string a = first?.ToString();
             string b = last?.ToString();

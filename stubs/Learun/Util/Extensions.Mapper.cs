@@ -63,3 +63,20 @@ namespace Learun.Util
         }
     }
 }
+
+namespace Learun.Util
+{
+    /// <summary>
+    /// 对象映射扩展（复制到已有对象）
+    /// </summary>
+    public static class ExtensionsMapperInto
+    {
+        /// <summary>
+        /// 把源对象的同名属性值复制到已有的目标对象
+        /// </summary>
+        public static void Mapper<TSource, TTarget>(this TSource source, TTarget target) where TTarget : class
+        {
+            Extensions.Mapper(source, ref target);
+        }
+    }
+}

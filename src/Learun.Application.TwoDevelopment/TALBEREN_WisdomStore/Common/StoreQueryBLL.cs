@@ -105,10 +105,18 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 按 queryJson 取分页列表（pagination 为空时取全部）
         /// </summary>
-        public IEnumerable<T> GetWcfPageList(string queryJson, Pagination pagination)
+        public IEnumerable<T> GetWcfPageList(string queryJson, Pagination pagination = null)
         {
             var list = GetList(queryJson);
             return Page(list, pagination);
+        }
+
+        /// <summary>
+        /// 按 queryJson 取分页列表（分页参数在前的写法）
+        /// </summary>
+        public IEnumerable<T> GetWcfPageList(Pagination pagination, string queryJson)
+        {
+            return GetWcfPageList(queryJson, pagination);
         }
 
         /// <summary>
@@ -138,6 +146,75 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 rows = rows.Skip((page - 1) * pagination.rows).Take(pagination.rows).ToList();
             }
             return rows;
+        }
+
+        /// <summary>
+        /// 按 queryJson 取列表
+        /// </summary>
+        public IEnumerable<T> GetEntitiesByQuery(string queryJson)
+        {
+            return GetList(queryJson);
+        }
+
+        /// <summary>
+        /// 按 queryJson 取列表
+        /// </summary>
+        public IEnumerable<T> GetWcfList(string queryJson)
+        {
+            return GetList(queryJson);
+        }
+
+        /// <summary>
+        /// 按 queryJson 取分页列表
+        /// </summary>
+        public IEnumerable<T> GetWcfList(string queryJson, Pagination pagination)
+        {
+            return GetWcfPageList(queryJson, pagination);
+        }
+
+        /// <summary>
+        /// 按 queryJson 取分页列表
+        /// </summary>
+        public IEnumerable<T> GetPageList(Pagination pagination, string queryJson)
+        {
+            return GetWcfPageList(queryJson, pagination);
+        }
+
+        /// <summary>
+        /// 按条件取列表
+        /// </summary>
+        public IEnumerable<T> GetEntityByField(Expression<Func<T, bool>> condition)
+        {
+            return BaseRepository().FindList(condition);
+        }
+
+        /// <summary>
+        /// 实体转为返回模型
+        /// </summary>
+        public static List<TRes> MapList<TRes>(IEnumerable<T> rows) where TRes : new()
+        {
+            return rows.Select(t =>
+            {
+                var model = new TRes();
+                Learun.Util.Extensions.Mapper(t, ref model);
+                return model;
+            }).ToList();
+        }
+
+        /// <summary>
+        /// 保存实体（主键为空时新增）
+        /// </summary>
+        public void SaveModel(string keyValue, T entity)
+        {
+            SaveEntity(keyValue, entity);
+        }
+
+        /// <summary>
+        /// 保存实体（主键为空时新增）
+        /// </summary>
+        public void WcfSaveEntity(string keyValue, T entity)
+        {
+            SaveEntity(keyValue, entity);
         }
 
         /// <summary>

@@ -19,10 +19,14 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// AppId
         /// </summary>
-        public int? AppId { get; set; }
+        public string AppId { get; set; }
         /// <summary>
         /// AppSecret
         /// </summary>
         public string AppSecret { get; set; }
+        /// <summary>
+        /// UserName
+        /// </summary>
+        public string UserName { get; set; }
 }
 }

@@ -21,10 +21,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public int? Category { get; set; }
         /// <summary>
-        /// Create
-        /// </summary>
-        public string Create { get; set; }
-        /// <summary>
         /// CustomerId
         /// </summary>
         public string CustomerId { get; set; }
@@ -52,5 +48,20 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// VisitId
         /// </summary>
         public string VisitId { get; set; }
-}
+
+        /// <summary>
+        /// 创建时间
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+        #region 扩展操作
+        /// <summary>
+        /// 新增调用：生成主键，填写创建时间
+        /// </summary>
+        public void Create()
+        {
+            this.ActiveAccountId = Guid.NewGuid().ToString();
+            this.CreateDate = DateTime.Now;
+        }
+        #endregion
+    }
 }

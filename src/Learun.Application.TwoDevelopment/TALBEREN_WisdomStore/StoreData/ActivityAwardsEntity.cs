@@ -15,5 +15,17 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ActivityAwardsId { get; set; }
-    }
+            /// <summary>
+        /// PrizeCategory
+        /// </summary>
+        public int? PrizeCategory { get; set; }
+        /// <summary>
+        /// SortCode
+        /// </summary>
+        public int? SortCode { get; set; }
+        /// <summary>
+        /// PrizeId
+        /// </summary>
+        public string PrizeId { get; set; }
+}
 }

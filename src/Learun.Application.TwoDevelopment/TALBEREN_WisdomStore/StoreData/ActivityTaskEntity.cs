@@ -15,5 +15,17 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ActivityTaskId { get; set; }
-    }
+            /// <summary>
+        /// SystemMark
+        /// </summary>
+        public int? SystemMark { get; set; }
+        /// <summary>
+        /// TaskId
+        /// </summary>
+        public string TaskId { get; set; }
+        /// <summary>
+        /// TaskNo
+        /// </summary>
+        public string TaskNo { get; set; }
+}
 }

@@ -15,5 +15,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string AwardLogId { get; set; }
-    }
+            /// <summary>
+        /// AwardsId
+        /// </summary>
+        public string AwardsId { get; set; }
+}
 }

@@ -75,7 +75,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// Quantity
         /// </summary>
-        public string Quantity { get; set; }
+        public int? Quantity { get; set; }
         /// <summary>
         /// SellPrice
         /// </summary>

@@ -23,7 +23,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// CertificatePrice
         /// </summary>
-        public double? CertificatePrice { get; set; }
+        public decimal? CertificatePrice { get; set; }
         /// <summary>
         /// GoldMark
         /// </summary>

@@ -14,7 +14,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             /// <summary>
         /// AccessoryAddPrice
         /// </summary>
-        public double? AccessoryAddPrice { get; set; }
+        public decimal? AccessoryAddPrice { get; set; }
         /// <summary>
         /// AddPriceCategory
         /// </summary>
@@ -26,7 +26,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// CategoryId
         /// </summary>
-        public string CategoryId { get; set; }
+        public int? CategoryId { get; set; }
         /// <summary>
         /// ClientAddPriceId
         /// </summary>
@@ -72,5 +72,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// WorkFeeCategory
         /// </summary>
         public int? WorkFeeCategory { get; set; }
+        /// <summary>
+        /// CreateDate
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
 }
 }

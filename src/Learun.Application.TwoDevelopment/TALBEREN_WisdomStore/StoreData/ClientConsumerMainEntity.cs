@@ -23,7 +23,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// ConsumerIntId
         /// </summary>
-        public int ConsumerIntId { get; set; }
+        public int? ConsumerIntId { get; set; }
         /// <summary>
         /// ConsumerMainId
         /// </summary>
@@ -40,5 +40,17 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// OpenId
         /// </summary>
         public string OpenId { get; set; }
+        /// <summary>
+        /// CreateDate
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// CustomerId
+        /// </summary>
+        public string CustomerId { get; set; }
+        /// <summary>
+        /// ShareConsumerId
+        /// </summary>
+        public string ShareConsumerId { get; set; }
 }
 }

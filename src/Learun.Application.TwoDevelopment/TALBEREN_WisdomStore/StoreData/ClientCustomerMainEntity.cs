@@ -19,10 +19,22 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             /// <summary>
         /// CustomerIntId
         /// </summary>
-        public string CustomerIntId { get; set; }
+        public int? CustomerIntId { get; set; }
         /// <summary>
         /// PlusMark
         /// </summary>
         public int? PlusMark { get; set; }
+        /// <summary>
+        /// CustomerId
+        /// </summary>
+        public string CustomerId { get; set; }
+        /// <summary>
+        /// EnCode
+        /// </summary>
+        public string EnCode { get; set; }
+        /// <summary>
+        /// ShopGoldPriceV2SetMark
+        /// </summary>
+        public int? ShopGoldPriceV2SetMark { get; set; }
 }
 }

@@ -15,5 +15,13 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ClientOrderId { get; set; }
-    }
+            /// <summary>
+        /// AcceptMobile
+        /// </summary>
+        public string AcceptMobile { get; set; }
+        /// <summary>
+        /// ExpressNo
+        /// </summary>
+        public string ExpressNo { get; set; }
+}
 }

@@ -11,5 +11,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class CommonAPPSkinDetailBLL : StoreQueryBLL<CommonAPPSkinDetailEntity>
     {
-    }
+            /// <summary>
+        /// APP 皮肤明细
+        /// </summary>
+        public IEnumerable<ResCommonAPPSkinDetail> GetResAPPSkins(Pagination pagination, string queryJson)
+        {
+            return MapList<ResCommonAPPSkinDetail>(GetWcfPageList(queryJson, pagination));
+        }
+}
 }

@@ -19,11 +19,11 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             /// <summary>
         /// CategoryId
         /// </summary>
-        public string CategoryId { get; set; }
+        public int? CategoryId { get; set; }
         /// <summary>
         /// DefaultCateogry
         /// </summary>
-        public string DefaultCateogry { get; set; }
+        public int? DefaultCateogry { get; set; }
         /// <summary>
         /// DefaultModel
         /// </summary>
@@ -44,5 +44,13 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// SortCode
         /// </summary>
         public int? SortCode { get; set; }
+        /// <summary>
+        /// GoldPriceUnitA
+        /// </summary>
+        public string GoldPriceUnitA { get; set; }
+        /// <summary>
+        /// GoldPriceUnitB
+        /// </summary>
+        public string GoldPriceUnitB { get; set; }
 }
 }

@@ -15,5 +15,21 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ConsumerTagMainId { get; set; }
-    }
+            /// <summary>
+        /// OpenId
+        /// </summary>
+        public string OpenId { get; set; }
+        /// <summary>
+        /// TagId
+        /// </summary>
+        public string TagId { get; set; }
+        /// <summary>
+        /// UserId
+        /// </summary>
+        public string UserId { get; set; }
+        /// <summary>
+        /// CategoryId
+        /// </summary>
+        public string CategoryId { get; set; }
+}
 }

@@ -15,5 +15,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string CustomSpecialProductId { get; set; }
-    }
+            /// <summary>
+        /// DataId
+        /// </summary>
+        public string DataId { get; set; }
+}
 }

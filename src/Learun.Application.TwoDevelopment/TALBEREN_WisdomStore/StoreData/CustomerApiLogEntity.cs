@@ -29,10 +29,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public int? Category { get; set; }
         /// <summary>
-        /// Create
-        /// </summary>
-        public string Create { get; set; }
-        /// <summary>
         /// CreateDate
         /// </summary>
         public DateTime? CreateDate { get; set; }
@@ -56,5 +52,16 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// WechatNickName
         /// </summary>
         public string WechatNickName { get; set; }
-}
+
+        #region 扩展操作
+        /// <summary>
+        /// 新增调用：生成主键，填写创建时间
+        /// </summary>
+        public void Create()
+        {
+            this.CustomerApiLogId = Guid.NewGuid().ToString();
+            this.CreateDate = DateTime.Now;
+        }
+        #endregion
+    }
 }

@@ -11,5 +11,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class CustomerRoleBLL : StoreQueryBLL<CustomerRoleEntity>
     {
-    }
+            /// <summary>
+        /// 客户角色
+        /// </summary>
+        public IEnumerable<CustomerRoleEntity> GetResCustomerRoles(string queryJson)
+        {
+            return GetList(queryJson);
+        }
+}
 }

@@ -15,5 +15,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string CustomerRoleId { get; set; }
-    }
+            /// <summary>
+        /// StatusMark
+        /// </summary>
+        public int? StatusMark { get; set; }
+}
 }

@@ -20,5 +20,13 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// OriginalPath
         /// </summary>
         public string OriginalPath { get; set; }
+        /// <summary>
+        /// ProductId
+        /// </summary>
+        public string ProductId { get; set; }
+        /// <summary>
+        /// SortCode
+        /// </summary>
+        public int? SortCode { get; set; }
 }
 }

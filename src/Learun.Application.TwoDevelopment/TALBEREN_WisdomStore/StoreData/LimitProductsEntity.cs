@@ -35,7 +35,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// PriceValue
         /// </summary>
-        public string PriceValue { get; set; }
+        public double? PriceValue { get; set; }
         /// <summary>
         /// SpecialMainId
         /// </summary>

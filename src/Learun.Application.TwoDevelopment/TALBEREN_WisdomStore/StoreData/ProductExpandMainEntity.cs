@@ -15,5 +15,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ProductExpandMainId { get; set; }
-    }
+            /// <summary>
+        /// ProductId
+        /// </summary>
+        public string ProductId { get; set; }
+}
 }

@@ -15,5 +15,25 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string RaffleActivityId { get; set; }
-    }
+            /// <summary>
+        /// EnabledMark
+        /// </summary>
+        public int? EnabledMark { get; set; }
+        /// <summary>
+        /// EndDate
+        /// </summary>
+        public DateTime? EndDate { get; set; }
+        /// <summary>
+        /// OnLineMark
+        /// </summary>
+        public int? OnLineMark { get; set; }
+        /// <summary>
+        /// RedemptionEndDate
+        /// </summary>
+        public DateTime? RedemptionEndDate { get; set; }
+        /// <summary>
+        /// StartDate
+        /// </summary>
+        public DateTime? StartDate { get; set; }
+}
 }

@@ -56,5 +56,25 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// StatusMark
         /// </summary>
         public int? StatusMark { get; set; }
+        /// <summary>
+        /// Barcode
+        /// </summary>
+        public string Barcode { get; set; }
+        /// <summary>
+        /// ProductId
+        /// </summary>
+        public string ProductId { get; set; }
+        /// <summary>
+        /// Quantity
+        /// </summary>
+        public int Quantity { get; set; }
+        /// <summary>
+        /// SellPrice
+        /// </summary>
+        public double? SellPrice { get; set; }
+        /// <summary>
+        /// StockSize
+        /// </summary>
+        public string StockSize { get; set; }
 }
 }

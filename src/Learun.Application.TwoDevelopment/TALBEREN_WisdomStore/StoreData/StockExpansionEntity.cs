@@ -16,5 +16,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string StockExpansionId { get; set; }
-    }
+            /// <summary>
+        /// StockId
+        /// </summary>
+        public string StockId { get; set; }
+}
 }

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreActiveAccount
     /// </summary>
-    public class StoreActiveAccountBLL : StoreQueryBLL<ActiveAccountEntity>, StoreActiveAccountIBLL
+    public class StoreActiveAccountBLL : StoreModelBLL<ActiveAccountEntity, ResActiveAccountModel>, StoreActiveAccountIBLL
     {
     }
 }

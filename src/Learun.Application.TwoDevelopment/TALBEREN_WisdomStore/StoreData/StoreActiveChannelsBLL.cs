@@ -11,5 +11,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class StoreActiveChannelsBLL : StoreQueryBLL<ActiveChannelsEntity>
     {
-    }
+            /// <summary>
+        /// 渠道明细
+        /// </summary>
+        public IEnumerable<ChannelDetailsEntity> GetChannelDetails(string queryJson)
+        {
+            return BaseRepository().FindList<ChannelDetailsEntity>(t => true).Where(StoreQueryBLL<ChannelDetailsEntity>.Filter(queryJson)).ToList();
+        }
+}
 }

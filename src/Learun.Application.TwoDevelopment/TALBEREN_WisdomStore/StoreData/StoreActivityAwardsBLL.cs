@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreActivityAwards
     /// </summary>
-    public class StoreActivityAwardsBLL : StoreQueryBLL<ActivityAwardsEntity>, StoreActivityAwardsIBLL
+    public class StoreActivityAwardsBLL : StoreModelBLL<ActivityAwardsEntity, ResActivityAwardsModel>, StoreActivityAwardsIBLL
     {
     }
 }

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreActivityPrize
     /// </summary>
-    public class StoreActivityPrizeBLL : StoreQueryBLL<ActivityPrizeEntity>
+    public class StoreActivityPrizeBLL : StoreModelBLL<ActivityPrizeEntity, ResActivityPrizeModel>
     {
     }
 }

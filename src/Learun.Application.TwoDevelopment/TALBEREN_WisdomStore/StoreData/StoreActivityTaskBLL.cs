@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreActivityTask
     /// </summary>
-    public class StoreActivityTaskBLL : StoreQueryBLL<ActivityTaskEntity>, StoreActivityTaskIBLL
+    public class StoreActivityTaskBLL : StoreModelBLL<ActivityTaskEntity, ResActivityTaskModel>, StoreActivityTaskIBLL
     {
     }
 }

@@ -1,14 +1,25 @@
 using System;
 using System.Collections.Generic;
-using Learun.Util;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// StoreActivityTask
+    /// ActivityTask
     /// </summary>
     public interface StoreActivityTaskIBLL
     {
+        /// <summary>
+        /// 按 queryJson 取列表
+        /// </summary>
+        IEnumerable<ResActivityTaskModel> GetEntitiesByQuery(string queryJson);
+        /// <summary>
+        /// 按主键取实体
+        /// </summary>
+        ActivityTaskEntity GetEntity(string keyValue);
+        /// <summary>
+        /// 保存实体（主键为空时新增）
+        /// </summary>
+        void SaveModel(string keyValue, ActivityTaskEntity entity);
     }
 }

@@ -11,5 +11,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class StoreAwardLogBLL : StoreQueryBLL<AwardLogEntity>
     {
-    }
+            /// <summary>
+        /// 各奖项已抽中次数
+        /// </summary>
+        public IEnumerable<ResActivityAwardsModel> GetAwardsDrawNums(string queryJson)
+        {
+            return GetList(queryJson).GroupBy(t => t.AwardsId).Select(g => new ResActivityAwardsModel { AwardsId = g.Key, DrawNums = g.Count() }).ToList();
+        }
+}
 }

@@ -11,5 +11,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class StoreClientAddPriceBatchBLL : StoreQueryBLL<ClientAddPriceBatchEntity>
     {
-    }
+            /// <summary>
+        /// 加价批次列表（返回模型）
+        /// </summary>
+        public IEnumerable<ResClientAddPriceBatchEntity> GetResAddPriceBatchList(string queryJson, Pagination pagination = null)
+        {
+            return MapList<ResClientAddPriceBatchEntity>(GetWcfPageList(queryJson, pagination));
+        }
+}
 }

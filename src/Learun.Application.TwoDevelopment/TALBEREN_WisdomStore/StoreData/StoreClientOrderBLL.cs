@@ -11,5 +11,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class StoreClientOrderBLL : StoreQueryBLL<ClientOrderEntity>
     {
-    }
+            /// <summary>
+        /// 订单数
+        /// </summary>
+        public int GetStoreOrderNum(string queryJson)
+        {
+            return GetList(queryJson).Count();
+        }
+}
 }

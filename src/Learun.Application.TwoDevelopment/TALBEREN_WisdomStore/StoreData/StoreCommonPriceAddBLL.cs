@@ -11,5 +11,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class StoreCommonPriceAddBLL : StoreQueryBLL<CommonPriceAddEntity>
     {
-    }
+            /// <summary>
+        /// 公共加价体系列表（返回模型，按排序）
+        /// </summary>
+        public IEnumerable<ResCommonPriceAddEntity> GetResCommonPriceAddList(string queryJson)
+        {
+            return MapList<ResCommonPriceAddEntity>(GetList(queryJson).OrderBy(t => t.SortCode));
+        }
+}
 }

@@ -11,5 +11,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class StoreCustomSpecialProductBLL : StoreQueryBLL<CustomSpecialProductEntity>
     {
-    }
+            /// <summary>
+        /// 专题产品
+        /// </summary>
+        public IEnumerable<CustomSpecialProductEntity> GetSpecialProductList(string queryJson)
+        {
+            return GetList(queryJson);
+        }
+}
 }

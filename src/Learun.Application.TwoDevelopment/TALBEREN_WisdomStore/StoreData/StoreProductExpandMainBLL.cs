@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json.Linq;
+using System.Linq.Expressions;
+using Learun.DataBase.Repository;
 using Learun.Util;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 
@@ -11,5 +14,16 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class StoreProductExpandMainBLL : StoreQueryBLL<ProductExpandMainEntity>
     {
-    }
+            /// <summary>
+        /// 产品扩展列表（queryJson 的 ProductId 为产品主键集合）
+        /// </summary>
+        public IEnumerable<ResProductExpandMainEntity> GetExpandPageList(Pagination pagination, string queryJson)
+        {
+            JObject query = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
+            var ids = query["ProductId"] is JArray array ? array.Select(t => t.ToString()).ToList() : new List<string>();
+            query.Remove("ProductId");
+            var list = GetList(query.ToString()).Where(t => ids.Count == 0 || ids.Contains(t.ProductId));
+            return MapList<ResProductExpandMainEntity>(Page(list, pagination));
+        }
+}
 }

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreRaffleActivity
     /// </summary>
-    public class StoreRaffleActivityBLL : StoreQueryBLL<RaffleActivityEntity>, StoreRaffleActivityIBLL
+    public class StoreRaffleActivityBLL : StoreModelBLL<RaffleActivityEntity, ResRaffleActivityModel>, StoreRaffleActivityIBLL
     {
     }
 }

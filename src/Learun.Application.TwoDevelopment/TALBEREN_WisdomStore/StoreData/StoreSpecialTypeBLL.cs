@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreSpecialTypeBLL
     /// </summary>
-    public class StoreSpecialTypeBLL : StoreQueryBLL<SpecialTypeEntity>
+    public class StoreSpecialTypeBLL : StoreModelBLL<SpecialTypeEntity, ResSpecialTypeModel>
     {
     }
 }

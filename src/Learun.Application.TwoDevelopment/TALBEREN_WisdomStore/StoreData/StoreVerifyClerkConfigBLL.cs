@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreVerifyClerkConfig
     /// </summary>
-    public class StoreVerifyClerkConfigBLL : StoreQueryBLL<VerifyClerkConfigEntity>
+    public class StoreVerifyClerkConfigBLL : StoreModelBLL<VerifyClerkConfigEntity, ResVerifyClerkConfigModel>
     {
     }
 }

@@ -15,5 +15,13 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string VerifyClerkConfigId { get; set; }
-    }
+            /// <summary>
+        /// EnabledMark
+        /// </summary>
+        public int? EnabledMark { get; set; }
+        /// <summary>
+        /// CreateDate
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+}
 }

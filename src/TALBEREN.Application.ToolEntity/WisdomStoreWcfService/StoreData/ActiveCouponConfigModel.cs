@@ -27,6 +27,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// DiscountType
         /// </summary>
-        public int DiscountType { get; set; }
+        public int? DiscountType { get; set; }
 }
 }

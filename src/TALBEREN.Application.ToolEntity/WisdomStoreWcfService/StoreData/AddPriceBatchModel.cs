@@ -27,7 +27,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// EndSearch
         /// </summary>
-        public string EndSearch { get; set; }
+        public decimal? EndSearch { get; set; }
         /// <summary>
         /// SortCode
         /// </summary>
@@ -35,6 +35,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// StartSearch
         /// </summary>
-        public string StartSearch { get; set; }
+        public decimal? StartSearch { get; set; }
 }
 }

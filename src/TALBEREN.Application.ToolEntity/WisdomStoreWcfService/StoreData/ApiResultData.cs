@@ -11,6 +11,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
             /// <summary>
         /// msgData
         /// </summary>
-        public string msgData { get; set; }
+        public ApiMsgData msgData { get; set; }
 }
 }

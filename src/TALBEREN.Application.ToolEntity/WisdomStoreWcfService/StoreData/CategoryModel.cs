@@ -16,5 +16,25 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// CategoryName
         /// </summary>
         public string CategoryName { get; set; }
+        /// <summary>
+        /// EnCode
+        /// </summary>
+        public string EnCode { get; set; }
+        /// <summary>
+        /// ImageUrl
+        /// </summary>
+        public string ImageUrl { get; set; }
+        /// <summary>
+        /// ParentId
+        /// </summary>
+        public string ParentId { get; set; }
+        /// <summary>
+        /// SortCode
+        /// </summary>
+        public int SortCode { get; set; }
+        /// <summary>
+        /// Title
+        /// </summary>
+        public string Title { get; set; }
 }
 }

@@ -16,5 +16,13 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ClassificationName
         /// </summary>
         public string ClassificationName { get; set; }
+        /// <summary>
+        /// ImageUrl
+        /// </summary>
+        public string ImageUrl { get; set; }
+        /// <summary>
+        /// SortCode
+        /// </summary>
+        public int SortCode { get; set; }
 }
 }

@@ -31,19 +31,19 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// AddPriceCategory
         /// </summary>
-        public int AddPriceCategory { get; set; }
+        public int? AddPriceCategory { get; set; }
         /// <summary>
         /// AddPriceModel
         /// </summary>
-        public int AddPriceModel { get; set; }
+        public int? AddPriceModel { get; set; }
         /// <summary>
         /// BaseGoldPrice
         /// </summary>
-        public decimal BaseGoldPrice { get; set; }
+        public decimal? BaseGoldPrice { get; set; }
         /// <summary>
         /// CategoryId
         /// </summary>
-        public string CategoryId { get; set; }
+        public int? CategoryId { get; set; }
         /// <summary>
         /// ClientAddPriceId
         /// </summary>
@@ -67,7 +67,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// GoldPriceUnitA
         /// </summary>
-        public string GoldPriceUnitA { get; set; }
+        public decimal? GoldPriceUnitA { get; set; }
         /// <summary>
         /// GoldPriceUnitB
         /// </summary>
@@ -95,10 +95,14 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// UnitASalePrice
         /// </summary>
-        public string UnitASalePrice { get; set; }
+        public decimal? UnitASalePrice { get; set; }
         /// <summary>
         /// WorkFeeCategory
         /// </summary>
         public int WorkFeeCategory { get; set; }
+        /// <summary>
+        /// AddWorkFeeValue
+        /// </summary>
+        public string AddWorkFeeValue { get; set; }
 }
 }

@@ -8,5 +8,13 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ConsumerTagModel
     {
-    }
+            /// <summary>
+        /// Type
+        /// </summary>
+        public int Type { get; set; }
+        /// <summary>
+        /// Tags
+        /// </summary>
+        public List<Value<string>> Tags { get; set; }
+}
 }

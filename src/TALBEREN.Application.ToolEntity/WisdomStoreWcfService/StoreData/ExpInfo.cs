@@ -15,7 +15,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// Time
         /// </summary>
-        public DateTime? Time { get; set; }
+        public string Time { get; set; }
         /// <summary>
         /// UpdateTime
         /// </summary>

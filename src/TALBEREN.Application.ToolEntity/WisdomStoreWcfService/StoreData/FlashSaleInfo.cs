@@ -11,11 +11,11 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
             /// <summary>
         /// MarketPrice
         /// </summary>
-        public double MarketPrice { get; set; }
+        public double? MarketPrice { get; set; }
         /// <summary>
         /// PriceValue
         /// </summary>
-        public string PriceValue { get; set; }
+        public double? PriceValue { get; set; }
         /// <summary>
         /// DetailBackdrop
         /// </summary>
@@ -23,7 +23,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// DiscountType
         /// </summary>
-        public int DiscountType { get; set; }
+        public int? DiscountType { get; set; }
         /// <summary>
         /// DiscountedPrice
         /// </summary>

@@ -8,5 +8,13 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class GoldWeightItem
     {
-    }
+            /// <summary>
+        /// EndGold
+        /// </summary>
+        public decimal? EndGold { get; set; }
+        /// <summary>
+        /// StartGold
+        /// </summary>
+        public decimal? StartGold { get; set; }
+}
 }

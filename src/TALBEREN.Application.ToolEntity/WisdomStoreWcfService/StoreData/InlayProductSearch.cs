@@ -6,19 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// InlayProductSearch
     /// </summary>
-    public class InlayProductSearch
+    public class InlayProductSearch : ProductSearch
     {
-            /// <summary>
-        /// MainStoneMark
-        /// </summary>
-        public int MainStoneMark { get; set; }
-        /// <summary>
-        /// Platform
-        /// </summary>
-        public int Platform { get; set; }
-        /// <summary>
-        /// ProductId
-        /// </summary>
-        public List<string> ProductId { get; set; }
-}
+    }
 }

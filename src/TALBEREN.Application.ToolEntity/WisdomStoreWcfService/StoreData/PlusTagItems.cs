@@ -24,5 +24,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// TagName
         /// </summary>
         public string TagName { get; set; }
+        /// <summary>
+        /// SortCode
+        /// </summary>
+        public int SortCode { get; set; }
 }
 }

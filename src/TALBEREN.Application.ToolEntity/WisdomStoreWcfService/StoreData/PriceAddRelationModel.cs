@@ -24,5 +24,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// PriceAddMark
         /// </summary>
         public int PriceAddMark { get; set; }
+        /// <summary>
+        /// PriceAddId
+        /// </summary>
+        public string PriceAddId { get; set; }
 }
 }

@@ -19,7 +19,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// DataCategory
         /// </summary>
-        public int DataCategory { get; set; }
+        public int? DataCategory { get; set; }
         /// <summary>
         /// DataId
         /// </summary>
@@ -27,7 +27,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// DiscountType
         /// </summary>
-        public int DiscountType { get; set; }
+        public int? DiscountType { get; set; }
         /// <summary>
         /// GoodsNo
         /// </summary>
@@ -43,7 +43,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// MarketPrice
         /// </summary>
-        public double MarketPrice { get; set; }
+        public double? MarketPrice { get; set; }
         /// <summary>
         /// MaxGoldWeight
         /// </summary>
@@ -59,7 +59,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// PriceValue
         /// </summary>
-        public string PriceValue { get; set; }
+        public double? PriceValue { get; set; }
         /// <summary>
         /// ProductId
         /// </summary>

@@ -31,7 +31,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// CustomerSpecialMainId
         /// </summary>
-        public string CustomerSpecialMainId { get; set; }
+        public List<string> CustomerSpecialMainId { get; set; }
         /// <summary>
         /// Four9ToThree9Mark
         /// </summary>
@@ -51,7 +51,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// GoodsMark
         /// </summary>
-        public int GoodsMark { get; set; }
+        public string GoodsMark { get; set; }
         /// <summary>
         /// GoodsNos
         /// </summary>
@@ -111,7 +111,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// StoneWeights
         /// </summary>
-        public LIST? StoneWeights { get; set; }
+        public List<string> StoneWeights { get; set; }
         /// <summary>
         /// TagItemId
         /// </summary>

@@ -11,6 +11,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
             /// <summary>
         /// ClientAddPriceModel
         /// </summary>
-        public int ClientAddPriceModel { get; set; }
+        public ClientAddPriceModel ClientAddPriceModel { get; set; }
 }
 }

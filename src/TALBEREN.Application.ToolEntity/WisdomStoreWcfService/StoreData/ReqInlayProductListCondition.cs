@@ -12,5 +12,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// CustomerId
         /// </summary>
         public string CustomerId { get; set; }
+        /// <summary>
+        /// ProductSearch
+        /// </summary>
+        public ProductSearch ProductSearch { get; set; }
 }
 }

@@ -11,6 +11,10 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
             /// <summary>
         /// GoodsNo
         /// </summary>
-        public List<string> GoodsNo { get; set; }
+        public string GoodsNo { get; set; }
+        /// <summary>
+        /// ProductId
+        /// </summary>
+        public string ProductId { get; set; }
 }
 }

@@ -6,35 +6,19 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ReqWinProductStockList
     /// </summary>
-    public class ReqWinProductStockList
+    public class ReqWinProductStockList : WcfBaseEntity
     {
             /// <summary>
         /// Barcodes
         /// </summary>
         public string[] Barcodes { get; set; }
         /// <summary>
-        /// Device
+        /// 产品主键
         /// </summary>
-        public int Device { get; set; }
+        public string ProductId { get; set; }
         /// <summary>
-        /// OnlineMark
+        /// 款号
         /// </summary>
-        public string OnlineMark { get; set; }
-        /// <summary>
-        /// Sign
-        /// </summary>
-        public string Sign { get; set; }
-        /// <summary>
-        /// Time
-        /// </summary>
-        public int Time { get; set; }
-        /// <summary>
-        /// UserId
-        /// </summary>
-        public string UserId { get; set; }
-        /// <summary>
-        /// VerId
-        /// </summary>
-        public string VerId { get; set; }
+        public string GoodsNo { get; set; }
 }
 }

@@ -20,5 +20,25 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// PrizeType
         /// </summary>
         public int PrizeType { get; set; }
+        /// <summary>
+        /// AwardsId
+        /// </summary>
+        public string AwardsId { get; set; }
+        /// <summary>
+        /// DrawNums
+        /// </summary>
+        public int DrawNums { get; set; }
+        /// <summary>
+        /// PrizeCategory
+        /// </summary>
+        public int PrizeCategory { get; set; }
+        /// <summary>
+        /// SortCode
+        /// </summary>
+        public int SortCode { get; set; }
+        /// <summary>
+        /// PrizeId
+        /// </summary>
+        public string PrizeId { get; set; }
 }
 }

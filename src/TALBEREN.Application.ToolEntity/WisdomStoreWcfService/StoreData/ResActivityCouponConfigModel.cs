@@ -19,11 +19,11 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// ConditionValues
         /// </summary>
-        public string ConditionValues { get; set; }
+        public List<string> ConditionValues { get; set; }
         /// <summary>
         /// ConsumerTagList
         /// </summary>
-        public string ConsumerTagList { get; set; }
+        public List<ConsumerTagModel> ConsumerTagList { get; set; }
         /// <summary>
         /// ConsumerTags
         /// </summary>
@@ -39,7 +39,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// DiscountType
         /// </summary>
-        public int DiscountType { get; set; }
+        public int? DiscountType { get; set; }
         /// <summary>
         /// PriceAddIdList
         /// </summary>
@@ -51,7 +51,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// ProductCategoryIdList
         /// </summary>
-        public string ProductCategoryIdList { get; set; }
+        public List<string> ProductCategoryIdList { get; set; }
         /// <summary>
         /// ProductCategoryIds
         /// </summary>

@@ -11,11 +11,11 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
             /// <summary>
         /// ConditionValues
         /// </summary>
-        public string ConditionValues { get; set; }
+        public List<string> ConditionValues { get; set; }
         /// <summary>
         /// ConsumerTagList
         /// </summary>
-        public string ConsumerTagList { get; set; }
+        public List<ConsumerTagModel> ConsumerTagList { get; set; }
         /// <summary>
         /// PriceAddIdList
         /// </summary>
@@ -23,6 +23,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// ProductCategoryIdList
         /// </summary>
-        public string ProductCategoryIdList { get; set; }
+        public List<string> ProductCategoryIdList { get; set; }
 }
 }

@@ -20,5 +20,13 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// TotalMaxCount
         /// </summary>
         public int TotalMaxCount { get; set; }
+        /// <summary>
+        /// SystemMark
+        /// </summary>
+        public int SystemMark { get; set; }
+        /// <summary>
+        /// TaskId
+        /// </summary>
+        public string TaskId { get; set; }
 }
 }

@@ -11,19 +11,19 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
             /// <summary>
         /// BaseAG
         /// </summary>
-        public string BaseAG { get; set; }
+        public decimal? BaseAG { get; set; }
         /// <summary>
         /// BaseAU
         /// </summary>
-        public string BaseAU { get; set; }
+        public decimal? BaseAU { get; set; }
         /// <summary>
         /// BasePD
         /// </summary>
-        public string BasePD { get; set; }
+        public decimal? BasePD { get; set; }
         /// <summary>
         /// BasePT
         /// </summary>
-        public string BasePT { get; set; }
+        public decimal? BasePT { get; set; }
         /// <summary>
         /// UpTime
         /// </summary>

@@ -16,5 +16,21 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ProductId
         /// </summary>
         public string ProductId { get; set; }
+        /// <summary>
+        /// Category
+        /// </summary>
+        public int? Category { get; set; }
+        /// <summary>
+        /// WechatId
+        /// </summary>
+        public string WechatId { get; set; }
+        /// <summary>
+        /// WechatNickName
+        /// </summary>
+        public string WechatNickName { get; set; }
+        /// <summary>
+        /// StoreCustomerId
+        /// </summary>
+        public string StoreCustomerId { get; set; }
 }
 }

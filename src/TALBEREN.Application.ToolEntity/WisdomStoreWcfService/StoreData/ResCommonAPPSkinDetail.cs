@@ -8,5 +8,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResCommonAPPSkinDetail
     {
-    }
+            /// <summary>
+        /// SortCode
+        /// </summary>
+        public int SortCode { get; set; }
+}
 }

@@ -55,6 +55,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// Tags
         /// </summary>
-        public string Tags { get; set; }
+        public string[] Tags { get; set; }
 }
 }

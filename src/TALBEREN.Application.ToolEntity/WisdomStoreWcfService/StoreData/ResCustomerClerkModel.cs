@@ -16,5 +16,21 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// CustomerClerkId
         /// </summary>
         public string CustomerClerkId { get; set; }
+        /// <summary>
+        /// CustomerId
+        /// </summary>
+        public string CustomerId { get; set; }
+        /// <summary>
+        /// UniqueId
+        /// </summary>
+        public string UniqueId { get; set; }
+        /// <summary>
+        /// RealName
+        /// </summary>
+        public string RealName { get; set; }
+        /// <summary>
+        /// Mobile
+        /// </summary>
+        public string Mobile { get; set; }
 }
 }

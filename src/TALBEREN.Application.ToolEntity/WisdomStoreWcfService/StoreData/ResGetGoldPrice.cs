@@ -19,7 +19,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// Price
         /// </summary>
-        public string Price { get; set; }
+        public double Price { get; set; }
         /// <summary>
         /// SortCode
         /// </summary>

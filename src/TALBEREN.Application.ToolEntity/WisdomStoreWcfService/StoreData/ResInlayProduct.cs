@@ -11,7 +11,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
             /// <summary>
         /// Claritys
         /// </summary>
-        public string Claritys { get; set; }
+        public List<string> Claritys { get; set; }
         /// <summary>
         /// Colors
         /// </summary>
@@ -39,11 +39,11 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// StockSizes
         /// </summary>
-        public decimal StockSizes { get; set; }
+        public List<Value<string>> StockSizes { get; set; }
         /// <summary>
         /// StoneWeights
         /// </summary>
-        public string StoneWeights { get; set; }
+        public List<Value<decimal>> StoneWeights { get; set; }
         /// <summary>
         /// TipsHtml
         /// </summary>

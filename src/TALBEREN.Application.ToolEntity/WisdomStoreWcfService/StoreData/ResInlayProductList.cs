@@ -63,7 +63,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// OrderCountMode
         /// </summary>
-        public string OrderCountMode { get; set; }
+        public int OrderCountMode { get; set; }
         /// <summary>
         /// PriceMechanismId
         /// </summary>

@@ -47,7 +47,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// MarketPrice
         /// </summary>
-        public double MarketPrice { get; set; }
+        public double? MarketPrice { get; set; }
         /// <summary>
         /// OriginalPrice
         /// </summary>

@@ -19,7 +19,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// SpecialStyleMainModel
         /// </summary>
-        public int SpecialStyleMainModel { get; set; }
+        public ResSpecialStyleMainModel SpecialStyleMainModel { get; set; }
         /// <summary>
         /// TotalCount
         /// </summary>

@@ -91,11 +91,11 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// Quantity
         /// </summary>
-        public string Quantity { get; set; }
+        public int Quantity { get; set; }
         /// <summary>
         /// SellPrice
         /// </summary>
-        public string SellPrice { get; set; }
+        public double SellPrice { get; set; }
         /// <summary>
         /// SpecialMark
         /// </summary>
@@ -107,7 +107,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// Tags
         /// </summary>
-        public string Tags { get; set; }
+        public List<NormalTag> Tags { get; set; }
         /// <summary>
         /// Title
         /// </summary>

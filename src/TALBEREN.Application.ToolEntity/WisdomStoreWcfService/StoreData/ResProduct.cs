@@ -179,10 +179,18 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// Title
         /// </summary>
-        public LIST? Title { get; set; }
+        public string Title { get; set; }
         /// <summary>
         /// VideoUrl
         /// </summary>
         public string VideoUrl { get; set; }
+        /// <summary>
+        /// EnabledMark
+        /// </summary>
+        public int EnabledMark { get; set; }
+        /// <summary>
+        /// UnitName
+        /// </summary>
+        public string UnitName { get; set; }
 }
 }

@@ -16,5 +16,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// TagItemId
         /// </summary>
         public string TagItemId { get; set; }
+        /// <summary>
+        /// ProductId
+        /// </summary>
+        public string ProductId { get; set; }
 }
 }

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResProductList
     /// </summary>
-    public class ResProductList
+    public class ResProductList : ProductModel
     {
             /// <summary>
         /// CreateDate
@@ -17,21 +17,13 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public string ProductId { get; set; }
         /// <summary>
-        /// AccessoryFeePrice
-        /// </summary>
-        public double AccessoryFeePrice { get; set; }
-        /// <summary>
         /// AddFeeStr
         /// </summary>
-        public double AddFeeStr { get; set; }
+        public string AddFeeStr { get; set; }
         /// <summary>
         /// CategoryItemId
         /// </summary>
         public string CategoryItemId { get; set; }
-        /// <summary>
-        /// CostPrice
-        /// </summary>
-        public double CostPrice { get; set; }
         /// <summary>
         /// CoverPicture
         /// </summary>
@@ -43,7 +35,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// FeeStr
         /// </summary>
-        public double FeeStr { get; set; }
+        public string FeeStr { get; set; }
         /// <summary>
         /// Four9ToThree9Mark
         /// </summary>
@@ -77,10 +69,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public double MaxSellPeice { get; set; }
         /// <summary>
-        /// MinGoldWeight
-        /// </summary>
-        public double MinGoldWeight { get; set; }
-        /// <summary>
         /// NoStockMark
         /// </summary>
         public int NoStockMark { get; set; }
@@ -88,10 +76,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// OrderCount
         /// </summary>
         public int OrderCount { get; set; }
-        /// <summary>
-        /// OtherFeePrice
-        /// </summary>
-        public double OtherFeePrice { get; set; }
         /// <summary>
         /// PriceMechanismId
         /// </summary>
@@ -109,21 +93,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public int ProductIntId { get; set; }
         /// <summary>
-        /// SaleFeePrice
-        /// </summary>
-        public double SaleFeePrice { get; set; }
-        /// <summary>
-        /// SaleFeePriceUnit
-        /// </summary>
-        public string SaleFeePriceUnit { get; set; }
-        /// <summary>
         /// SaleOtherFeePrice
         /// </summary>
         public double SaleOtherFeePrice { get; set; }
-        /// <summary>
-        /// SaleOtherFeePriceUnit
-        /// </summary>
-        public string SaleOtherFeePriceUnit { get; set; }
         /// <summary>
         /// Score
         /// </summary>
@@ -164,5 +136,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// GoldTypeName
         /// </summary>
         public string GoldTypeName { get; set; }
+        /// <summary>
+        /// PriceAddId
+        /// </summary>
+        public string PriceAddId { get; set; }
 }
 }

@@ -11,7 +11,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
             /// <summary>
         /// GoldWeightStrs
         /// </summary>
-        public string GoldWeightStrs { get; set; }
+        public string[] GoldWeightStrs { get; set; }
         /// <summary>
         /// GramFilterMark
         /// </summary>

@@ -23,7 +23,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// ExpansionMark
         /// </summary>
-        public int ExpansionMark { get; set; }
+        public int? ExpansionMark { get; set; }
         /// <summary>
         /// GoldPrice
         /// </summary>
@@ -87,7 +87,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// MarketPrice
         /// </summary>
-        public double MarketPrice { get; set; }
+        public double? MarketPrice { get; set; }
         /// <summary>
         /// OriginalPrice
         /// </summary>
@@ -104,5 +104,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// GoodsNo
         /// </summary>
         public string GoodsNo { get; set; }
+        /// <summary>
+        /// SaleFeePrice
+        /// </summary>
+        public double SaleFeePrice { get; set; }
 }
 }

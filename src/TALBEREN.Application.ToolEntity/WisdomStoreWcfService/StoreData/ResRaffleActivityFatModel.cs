@@ -11,7 +11,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
             /// <summary>
         /// ActivityAwardsModels
         /// </summary>
-        public string ActivityAwardsModels { get; set; }
+        public List<ResActivityAwardsModel> ActivityAwardsModels { get; set; }
         /// <summary>
         /// ActivityTaskModels
         /// </summary>
@@ -19,6 +19,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// RaffleActivityModel
         /// </summary>
-        public int RaffleActivityModel { get; set; }
+        public ResRaffleActivityModel RaffleActivityModel { get; set; }
 }
 }

@@ -8,5 +8,17 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResRaffleActivityModel
     {
-    }
+            /// <summary>
+        /// ActivityId
+        /// </summary>
+        public string ActivityId { get; set; }
+        /// <summary>
+        /// EndDate
+        /// </summary>
+        public DateTime? EndDate { get; set; }
+        /// <summary>
+        /// StartDate
+        /// </summary>
+        public DateTime? StartDate { get; set; }
+}
 }

@@ -15,7 +15,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// DiscountType
         /// </summary>
-        public int DiscountType { get; set; }
+        public int? DiscountType { get; set; }
         /// <summary>
         /// EnabledMark
         /// </summary>

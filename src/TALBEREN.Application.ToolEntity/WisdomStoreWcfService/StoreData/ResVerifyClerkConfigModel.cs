@@ -16,5 +16,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// EnabledMark
         /// </summary>
         public int EnabledMark { get; set; }
+        /// <summary>
+        /// CreateDate
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
 }
 }

@@ -19,7 +19,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// ExpandModel
         /// </summary>
-        public int ExpandModel { get; set; }
+        public StockExpandModel ExpandModel { get; set; }
         /// <summary>
         /// GoldWeight
         /// </summary>

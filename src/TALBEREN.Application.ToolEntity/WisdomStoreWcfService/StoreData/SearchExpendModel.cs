@@ -20,5 +20,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// BaotouRange
         /// </summary>
         public int BaotouRange { get; set; }
+        /// <summary>
+        /// WxPayMark
+        /// </summary>
+        public bool WxPayMark { get; set; }
 }
 }

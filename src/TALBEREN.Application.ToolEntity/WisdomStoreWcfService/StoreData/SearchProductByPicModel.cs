@@ -11,7 +11,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
             /// <summary>
         /// Auctions
         /// </summary>
-        public string Auctions { get; set; }
+        public List<PicAuction> Auctions { get; set; }
         /// <summary>
         /// PicInfo
         /// </summary>

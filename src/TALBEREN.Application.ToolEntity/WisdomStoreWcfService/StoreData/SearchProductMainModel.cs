@@ -28,5 +28,13 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ProductIntId
         /// </summary>
         public int ProductIntId { get; set; }
+        /// <summary>
+        /// GoodsNo
+        /// </summary>
+        public string GoodsNo { get; set; }
+        /// <summary>
+        /// ProductId
+        /// </summary>
+        public string ProductId { get; set; }
 }
 }

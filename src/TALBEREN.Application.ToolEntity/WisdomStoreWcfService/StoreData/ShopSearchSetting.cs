@@ -67,7 +67,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// CategoryId
         /// </summary>
-        public string CategoryId { get; set; }
+        public int? CategoryId { get; set; }
         /// <summary>
         /// GoldTypeId
         /// </summary>
@@ -75,7 +75,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// BrandMark
         /// </summary>
-        public int BrandMark { get; set; }
+        public bool BrandMark { get; set; }
         /// <summary>
         /// GoldWeightJson
         /// </summary>

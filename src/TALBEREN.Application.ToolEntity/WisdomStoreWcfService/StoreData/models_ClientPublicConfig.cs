@@ -11,6 +11,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
             /// <summary>
         /// OrderCountMode
         /// </summary>
-        public string OrderCountMode { get; set; }
+        public int OrderCountMode { get; set; }
 }
 }

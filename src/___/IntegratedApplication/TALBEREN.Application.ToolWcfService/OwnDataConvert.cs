@@ -1,8 +1,6 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService;
-using TALBEREN.Application.ToolService.TALBEREN_WisdomStore;
-using TALBEREN.Application.ToolService.TALBEREN_WisdomStore.PriceCalculation;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Util;

@@ -156,7 +156,7 @@ namespace TALBEREN.Application.ToolWcfService
 
                     if (categoryData.IsNotEmptyList() && appId == 1)
                     {
-                        data2.CategoryData = ConvertMethod.GetTempCategoryData(categoryData, versionNumber: "v20231227").ToList();
+                        data2.CategoryData = ConvertMethod.GetTempCategoryData(categoryData, verFile: "v20231227").ToList();
                         data2.CategoryName = "ToB 款式";
                         data2.LineImgNum = 4;
                         data2.CategoryData = categoryData;
@@ -164,7 +164,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                     else if (categoryData.IsNotEmptyList() && appId == 2)
                     {
-                        data2.CategoryData = ConvertMethod.GetTempCategoryData(categoryData, versionNumber: "v20230522").ToList();
+                        data2.CategoryData = ConvertMethod.GetTempCategoryData(categoryData, verFile: "v20230522").ToList();
                         data2.CategoryName = "ToC 款式";
                         data2.LineImgNum = 4;
                         data2.CategoryData = categoryData;

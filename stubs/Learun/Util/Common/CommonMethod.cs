@@ -53,9 +53,17 @@ namespace Learun.Util.Common
         /// <summary>
         /// 时间转文本（yyyy-MM-dd HH:mm:ss）
         /// </summary>
-        public static string DateToString(DateTime? date)
+        public static string DateToString(this DateTime? date)
         {
             return date.HasValue ? date.Value.ToString("yyyy-MM-dd HH:mm:ss") : "";
+        }
+
+        /// <summary>
+        /// 时间转文本（yyyy-MM-dd HH:mm:ss）
+        /// </summary>
+        public static string DateToString(this DateTime date)
+        {
+            return date.ToString("yyyy-MM-dd HH:mm:ss");
         }
 
         /// <summary>

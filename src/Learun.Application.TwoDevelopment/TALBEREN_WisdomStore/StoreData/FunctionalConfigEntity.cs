@@ -1,20 +1,23 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using System.Collections.Generic;
 
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// ProductStockSizeEntity
+    /// FunctionalConfig
     /// </summary>
-    [Table("STORE_ProductStockSize")]
-    public class ProductStockSizeEntity
+    [Table("STORE_FunctionalConfig")]
+    public class FunctionalConfigEntity
     {
         /// <summary>
         /// 主键
         /// </summary>
         [Key]
-        public string ProductStockSizeId { get; set; }
-    }
+        public string FunctionalConfigId { get; set; }
+            /// <summary>
+        /// ModuleConfigId
+        /// </summary>
+        public string ModuleConfigId { get; set; }
+}
 }

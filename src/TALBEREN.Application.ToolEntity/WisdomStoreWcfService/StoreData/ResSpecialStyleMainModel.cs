@@ -4,13 +4,13 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ClientConsumerMainService
+    /// ResSpecialStyleMainModel
     /// </summary>
-    public class ClientConsumerMainService
+    public class ResSpecialStyleMainModel
     {
             /// <summary>
-        /// GetCustomerIntId
+        /// StyleMainId
         /// </summary>
-        public string GetCustomerIntId { get; set; }
+        public string StyleMainId { get; set; }
 }
 }

@@ -1,20 +1,19 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using System.Collections.Generic;
 
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// TagItemEntity
+    /// CommonConfigDetail
     /// </summary>
-    [Table("STORE_TagItem")]
-    public class TagItemEntity
+    [Table("STORE_CommonConfigDetail")]
+    public class CommonConfigDetailEntity
     {
         /// <summary>
         /// 主键
         /// </summary>
         [Key]
-        public string TagItemId { get; set; }
+        public string CommonConfigDetailId { get; set; }
     }
 }

@@ -4,17 +4,17 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// DataCenterV3
+    /// 快递接口数据 ApiRouteResp
     /// </summary>
-    public class DataCenterV3
+    public class ApiRouteResp
     {
             /// <summary>
-        /// GetAccountInfo
+        /// mailNo
         /// </summary>
-        public string GetAccountInfo { get; set; }
+        public string mailNo { get; set; }
         /// <summary>
-        /// GetProductList
+        /// routes
         /// </summary>
-        public LIST? GetProductList { get; set; }
+        public List<ApiRoute> routes { get; set; }
 }
 }

@@ -1,0 +1,28 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Collections.Generic;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// CommonV2GoldTypePriceAddEntity
+    /// </summary>
+    [Table("STORE_CommonV2GoldTypePriceAdd")]
+    public class CommonV2GoldTypePriceAddEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string CommonV2GoldTypePriceAddId { get; set; }
+            /// <summary>
+        /// GoldTypeId
+        /// </summary>
+        public string GoldTypeId { get; set; }
+        /// <summary>
+        /// GoldTypePriceBase
+        /// </summary>
+        public string GoldTypePriceBase { get; set; }
+}
+}

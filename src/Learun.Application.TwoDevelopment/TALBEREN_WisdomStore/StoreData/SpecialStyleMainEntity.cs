@@ -1,0 +1,19 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// SpecialStyleMain
+    /// </summary>
+    [Table("STORE_SpecialStyleMain")]
+    public class SpecialStyleMainEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string SpecialStyleMainId { get; set; }
+    }
+}

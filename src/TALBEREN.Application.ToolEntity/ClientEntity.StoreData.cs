@@ -1,0 +1,18 @@
+namespace TALBEREN.Application.ToolEntity
+{
+    /// <summary>
+    /// 登录用户：手机号
+    /// </summary>
+    public partial class ClientEntity
+    {
+        /// <summary>
+        /// 手机号
+        /// </summary>
+        public string Mobile { get; set; }
+
+        /// <summary>
+        /// PLUS 标记
+        /// </summary>
+        public int? PlusMark { get; set; }
+    }
+}

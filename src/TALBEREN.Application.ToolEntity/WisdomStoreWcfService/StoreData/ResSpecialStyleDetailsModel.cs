@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// ResSpecialStyleDetailsModel
+    /// </summary>
+    public class ResSpecialStyleDetailsModel
+    {
+            /// <summary>
+        /// DataCategory
+        /// </summary>
+        public int? DataCategory { get; set; }
+        /// <summary>
+        /// StyleMainId
+        /// </summary>
+        public string StyleMainId { get; set; }
+        /// <summary>
+        /// ForegroundImage
+        /// </summary>
+        public string ForegroundImage { get; set; }
+}
+}

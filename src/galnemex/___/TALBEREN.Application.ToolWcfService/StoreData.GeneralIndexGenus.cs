@@ -1,0 +1,84 @@
+using TALBEREN.Application.ToolEntity;
+using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
+using TALBEREN.Application.ToolWcfService.Common;
+using TALBEREN.Application.ToolWcfService.Common.Help;
+using Learun.Util;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace TALBEREN.Application.ToolWcfService
+{
+    public partial class StoreData : IStoreData
+    {
+        /// <summary>
+        /// 获取产品种属：每个有产品的品类（或请求中的品类）一组，带其最新产品
+        /// </summary>
+        /// <param name="data">CategoryId：只取该品类；Rows：每组产品数（默认 6）</param>
+        /// <returns></returns>
+        public ResEntity<List<ResInlayProductGenusModel>> GetGeneralIndexGenusList(ReqInlayCategory data)
+        {
+            var res = new ResEntity<List<ResInlayProductGenusModel>>().Create();
+            client = new VerificationHelp().Verification();
+            if (client.Code != EnumCode.Success)
+            {
+                res.Error(client);
+                return res;
+            }
+            var watch = CommonHelper.TimerStart();
+            try
+            {
+                if (data == null)
+                {
+                    data = new ReqInlayCategory();
+                }
+                var user = TjCommon.GetUser(client);
+                var categoryResult = new ZJDataInfo(client).GetClassificationList(new StoreBaseEntity(), client);
+                if (categoryResult.Code != EnumCode.Success)
+                {
+                    res.Code = categoryResult.Code;
+                    res.Msg = categoryResult.Msg;
+                    return res;
+                }
+                var categoryData = categoryResult.Data.Where(t => t.CategoryName == "品类").FirstOrDefault()?.CategoryData ?? new List<ResCategoryData>();
+                if (data.CategoryId.IsNotEmpty())
+                {
+                    categoryData = categoryData.Where(t => t.CategoryId == data.CategoryId).ToList();
+                }
+                int rows = data.Rows > 0 ? data.Rows : 6;
+                var genusList = new List<ResInlayProductGenusModel>();
+                foreach (var category in categoryData)
+                {
+                    var products = new ZJDataInfo(client).ProductList(new ReqProductList
+                    {
+                        UserId = user.UserId,
+                        ProductSearch = new ProductSearch { CategoryId = new List<string> { category.CategoryId }, Platform = 1 },
+                        Pagination = new TALBEREN.Application.ToolEntity.Common.Pagination { Page = 1, Rows = rows, Sidx = "CreateDate", Sord = "Desc" }
+                    }, client);
+                    if (products.Code == EnumCode.Success && products.Data.IsNotEmptyList())
+                    {
+                        genusList.Add(new ResInlayProductGenusModel
+                        {
+                            GenusName = category.CategoryName,
+                            SearchCategoryKey = "CategoryId",
+                            SearchIds = new List<string> { category.CategoryId },
+                            CategoryList = new List<ResCategoryData> { category },
+                            SortCode = category.Sort,
+                            ProductNums = products.RecordCount,
+                            ProductList = products.Data
+                        });
+                    }
+                }
+                res.Data = genusList.OrderBy(t => t.SortCode).ToList();
+                res.RecordCount = res.Data.Count;
+                res.Msg = "获取成功";
+            }
+            catch (Exception ex)
+            {
+                res.Error(new Exception(ex.Message + ";ErrData:" + data.ToJson()), System.Reflection.MethodBase.GetCurrentMethod().Name);
+            }
+            res.Costtime = CommonHelper.TimerEnd(watch);
+            return res;
+        }
+    }
+}

@@ -1,0 +1,66 @@
+// Stand-in for Learun.Util (Learun framework): Extensions, Md5Helper and WebHelper members used by the store data code.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace Learun.Util
+{
+    public static partial class Extensions
+    {
+        /// <summary>
+        /// 非 ASCII 字符转为 \uXXXX
+        /// </summary>
+        public static string StringToUnicode(this string text)
+        {
+            if (text == null)
+            {
+                return null;
+            }
+            var sb = new StringBuilder();
+            foreach (char c in text)
+            {
+                if (c > 127)
+                {
+                    sb.Append("\\u").Append(((int)c).ToString("x4"));
+                }
+                else
+                {
+                    sb.Append(c);
+                }
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// 集合为 null 或无元素
+        /// </summary>
+        public static bool IsEmptyList<T>(this IEnumerable<T> list)
+        {
+            return list == null || !list.Any();
+        }
+
+        /// <summary>
+        /// 集合为 null 或无元素
+        /// </summary>
+        public static bool IsNullOrEmpty<T>(this IEnumerable<T> list)
+        {
+            return list == null || !list.Any();
+        }
+    }
+
+    /// <summary>
+    /// 网页帮助
+    /// </summary>
+    public static class WebHelper
+    {
+        /// <summary>
+        /// HTML 解码
+        /// </summary>
+        public static string HtmlDecode(string html)
+        {
+            return System.Net.WebUtility.HtmlDecode(html);
+        }
+    }
+}

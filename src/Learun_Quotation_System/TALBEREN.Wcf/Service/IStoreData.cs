@@ -9,7 +9,7 @@ using zbs_Client_References.IZhaoJinDataApiServiceReference;
 namespace TALBEREN.Application.ToolWcfService
 {
     [ServiceContract(Namespace = "api.store.shop.example", Name = "IStoreData")]
-    public interface IStoreData
+    public partial interface IStoreData
     {
         [OperationContract]
         void DoWork();

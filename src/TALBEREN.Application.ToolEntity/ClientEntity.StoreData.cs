@@ -9,10 +9,5 @@ namespace TALBEREN.Application.ToolEntity
         /// 手机号
         /// </summary>
         public string Mobile { get; set; }
-
-        /// <summary>
-        /// PLUS 标记
-        /// </summary>
-        public int? PlusMark { get; set; }
     }
 }

@@ -114,18 +114,60 @@ namespace Learun.Util
         设备状态异常 = 2103,
 
         /// <summary>
-        /// 系统成功
+        /// 禁止访问（请求头校验不通过）
         /// </summary>
-        Sys_OK = Success,
+        Forhid = 2201,
 
         /// <summary>
-        /// 未登录或登录失效
+        /// 无客户端信息
         /// </summary>
-        Logic_Unauthorized = GLOBALTOKENEXPIRE,
-        正常 = Success,
-        查询数据完成 = Success,
+        NoClient = 2202,
+
+        /// <summary>
+        /// 数据错误（账号不存在、密码不正确等）
+        /// </summary>
+        DataError = 2203,
+
+        /// <summary>
+        /// 数据有误（参数不全、校验不通过等）
+        /// </summary>
+        DataIsError = 2204,
+
+        /// <summary>
+        /// 数据信息不一致（设备关联等）
+        /// </summary>
+        DataInfoError = 2205,
+
+        /// <summary>
+        /// 已失效（账号禁用）
+        /// </summary>
+        Invalid = 2206,
+
+        /// <summary>
+        /// 待审核
+        /// </summary>
+        Uncheck = 2207,
+
+        /// <summary>
+        /// 已使用（重复注册）
+        /// </summary>
+        Used = 2208,
+        Sys_OK = Success,
         _0 = Success,
         _1 = Fail,
+        Logic_Unauthorized = GLOBALTOKENINVALID,
+
+        /// <summary>
+        /// 签名校验失败
+        /// </summary>
+        verifyCodeFailure = GLOBALINVALIDSIGN,
+
+        /// <summary>
+        /// Token失效
+        /// </summary>
+        tokenFailure = GLOBALTOKENEXPIRE,
+        正常 = Success,
+        查询数据完成 = Success,
         False = Fail,
         NO = Fail,
         EnumFail = Fail,
@@ -151,12 +193,12 @@ namespace Learun.Util
         /// <summary>
         /// 商品已下架
         /// </summary>
-        ProductOffShelf = 2201,
+        ProductOffShelf = 2209,
         EnumProductOffShelf = ProductOffShelf,
 
         /// <summary>
         /// App 版本未授权
         /// </summary>
-        App版本Authorize = 2202
+        App版本Authorize = 2210
     }
 }

@@ -6,11 +6,6 @@ namespace TALBEREN.Application.ToolEntity
     public partial class StoreBaseEntity
     {
         /// <summary>
-        /// 客户主键
-        /// </summary>
-        public string CustomerId { get; set; }
-
-        /// <summary>
         /// 主石标记
         /// </summary>
         public int? MainStoneMark { get; set; }

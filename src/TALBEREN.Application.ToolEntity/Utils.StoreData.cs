@@ -8,16 +8,6 @@ namespace TALBEREN.Application.ToolEntity
     public static partial class Utils
     {
         /// <summary>
-        /// 写信息日志
-        /// </summary>
-        /// <param name="method">方法名</param>
-        /// <param name="message">内容</param>
-        public static void Info(string method, string message)
-        {
-            WriteLog("INFO", method, message);
-        }
-
-        /// <summary>
         /// 订单关闭倒计时：下单后 conversionMinutes 分钟关闭；在每日 closeStartHour 至 closeEndHour 点之间不计时
         /// </summary>
         public static OrderCountdown CheckCountdown_20210521(DateTime createDate, double conversionMinutes, double closeStartHour, double closeEndHour)
@@ -48,16 +38,6 @@ namespace TALBEREN.Application.ToolEntity
             WriteLog("INFO", "", message);
         }
 
-        /// <summary>
-        /// 写信息日志（isLog 为 false 时按 Web.config 的 IsLog 决定）
-        /// </summary>
-        public static void WriteLog(string message, bool isLog)
-        {
-            if (isLog || Learun.Util.Config.GetValue("IsLog") == "true")
-            {
-                WriteLog("INFO", "", message);
-            }
-        }
     }
 
     /// <summary>

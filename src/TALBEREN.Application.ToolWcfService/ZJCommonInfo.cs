@@ -4,6 +4,7 @@ using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Redis;
+using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Util;
 using Learun.Util.Common;
 using Learun.Util.Operat;
@@ -14,6 +15,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
+using Weixin.CommonService;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -14,6 +14,7 @@ using Learun.Util.Common;
 using Learun.Util.Operat;
 using Newtonsoft.Json;
 using System;
+using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
@@ -142,7 +143,7 @@ namespace TALBEREN.Application.ToolWcfService
                             continue;
                         }
                         //仅理财师可见的功能
-                        if (functionalModule?.PlusMark == 1 && clientInfo?.PlusMark != 2)
+                        if (functionalModule?.PlusMark == 1 && clientInfo?.PlusMark != "2")
                         {
                             continue;
                         }

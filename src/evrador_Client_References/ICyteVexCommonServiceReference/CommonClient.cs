@@ -1,6 +1,6 @@
 // Stand-in for evrador_Client_References.ICyteVexCommonServiceReference (the ERP common API's WCF service reference):
-// ICommon and CommonClient, answering from the ERP's own tables (ERP_GoldPrice, ERP_Account, ERP_AppMsg) in the
-// program's SQLite database. It sits beside the product because its answers carry the product's EnumCode and models.
+// ICommon and CommonClient, answering from the ERP's own tables (ERP_GoldPrice, ERP_AppMsg) in the program's SQLite
+// database; the account look-up is that of zbs_Client_References.IZhaoJinCommonServiceReference (the same ERP). It sits beside the product because its answers carry the product's EnumCode and models.
 using Learun.DataBase.Repository;
 using Learun.Util;
 using System;
@@ -55,23 +55,6 @@ namespace evrador_Client_References.ICyteVexCommonServiceReference
     }
 
     /// <summary>
-    /// ERP 账号
-    /// </summary>
-    [Table("ERP_Account")]
-    public class ErpAccountEntity
-    {
-        /// <summary>账号主键</summary>
-        [Key]
-        public string UserId { get; set; }
-        /// <summary>编码</summary>
-        public string EnCode { get; set; }
-        /// <summary>名称</summary>
-        public string AccountName { get; set; }
-        /// <summary>PLUS 标记</summary>
-        public int? PlusMark { get; set; }
-    }
-
-    /// <summary>
     /// ERP 推送的 APP 消息
     /// </summary>
     [Table("ERP_AppMsg")]
@@ -89,8 +72,21 @@ namespace evrador_Client_References.ICyteVexCommonServiceReference
     }
 
     /// <summary>
-    /// ERP 公共接口
+    /// ERP 账号信息（与 zbs_Client_References.IZhaoJinCommonServiceReference 的同一数据契约）
     /// </summary>
+    public class ResGetWinAccountPLUSInfo : zbs_Client_References.IZhaoJinCommonServiceReference.ResGetWinAccountPLUSInfo
+    {
+    }
+
+    /// <summary>
+    /// ERP 账号信息请求（与 zbs_Client_References.IZhaoJinCommonServiceReference 的同一数据契约）
+    /// </summary>
+    public class ReqWinAccountPLUSInfo : zbs_Client_References.IZhaoJinCommonServiceReference.ReqWinAccountPLUSInfo
+    {
+    }
+
+    /// <summary>
+    /// ERP 公共接口
     public interface ICommon
     {
         /// <summary>基础金价</summary>
@@ -135,16 +131,15 @@ namespace evrador_Client_References.ICyteVexCommonServiceReference
         public WcfResultEntity<ResGetWinAccountPLUSInfo> GetAccountPLUSInfo(ReqWinAccountPLUSInfo data)
         {
             var res = new WcfResultEntity<ResGetWinAccountPLUSInfo>();
-            var account = Db().FindList<ErpAccountEntity>(t => true).FirstOrDefault(t => (data.UserId.IsNotEmpty() && t.UserId == data.UserId) || (data.EnCode.IsNotEmpty() && t.EnCode == data.EnCode));
-            if (account == null)
+            var account = new zbs_Client_References.IZhaoJinCommonServiceReference.CommonClient().GetAccountPLUSInfo(data);
+            res.Code = (EnumCode)account.Code;
+            res.Msg = account.Msg;
+            if (account.Data != null)
             {
-                res.Code = Code.Fail;
-                res.Msg = "无该账号";
-                return res;
+                var info = new ResGetWinAccountPLUSInfo();
+                Extensions.Mapper(account.Data, ref info);
+                res.Data = info;
             }
-            res.Data = new ResGetWinAccountPLUSInfo { UserId = account.UserId, EnCode = account.EnCode, AccountName = account.AccountName, PlusMark = account.PlusMark ?? 0 };
-            res.Code = Code.Sys_OK;
-            res.Msg = "获取成功";
             return res;
         }
 

@@ -9,14 +9,6 @@ namespace Learun.Util
         private const string Encode32Chars = "0123456789ABCDEFGHJKLMNPQRSTUVWXYZ";
 
         /// <summary>
-        /// 生成唯一文本（用于地址的版本参数）
-        /// </summary>
-        public static string GenUniqueText()
-        {
-            return Guid.NewGuid().ToString("N");
-        }
-
-        /// <summary>
         /// 生成一个指定位数的随机数字文本
         /// </summary>
         /// <param name="length">位数</param>

@@ -4,25 +4,30 @@ using System.Runtime.Serialization;
 namespace zbs_Client_References.ICyteVexDataApiServiceReference
 {
     /// <summary>
-    /// 品类
+    /// 产品类别
     /// </summary>
-    [DataContract(Name = "ResWinCategoryData", Namespace = "http://schemas.datacontract.org/2004/07/TALBEREN.Application.ToolEntity")]
+    [DataContract]
     public class ResWinCategoryData
     {
-        /// <summary>品类主键</summary>
+        /// <summary>
+        /// 类别ID
+        /// </summary>
         [DataMember]
         public string CategoryId { get; set; }
-        /// <summary>品类名称</summary>
+        /// <summary>
+        /// 类别名称
+        /// </summary>
         [DataMember]
         public string CategoryName { get; set; }
-        /// <summary>图片地址</summary>
+        /// <summary>
+        /// 图片
+        /// </summary>
         [DataMember]
         public string ImageUrl { get; set; }
-        /// <summary>排序</summary>
+        /// <summary>
+        /// 排序
+        /// </summary>
         [DataMember]
         public int Sort { get; set; }
-        /// <summary>产品数</summary>
-        [DataMember]
-        public int Nums { get; set; }
     }
 }

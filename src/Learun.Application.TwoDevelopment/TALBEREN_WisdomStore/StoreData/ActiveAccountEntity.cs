@@ -16,7 +16,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ActiveAccountId { get; set; }
-            /// <summary>
+        /// <summary>
         /// Category
         /// </summary>
         public int? Category { get; set; }

@@ -15,7 +15,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ActivityAwardsId { get; set; }
-            /// <summary>
+        /// <summary>
         /// PrizeCategory
         /// </summary>
         public int? PrizeCategory { get; set; }
@@ -27,5 +27,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// PrizeId
         /// </summary>
         public string PrizeId { get; set; }
-}
+    }
 }

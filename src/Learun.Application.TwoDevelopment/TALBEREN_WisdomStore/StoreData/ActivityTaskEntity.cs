@@ -15,7 +15,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ActivityTaskId { get; set; }
-            /// <summary>
+        /// <summary>
         /// SystemMark
         /// </summary>
         public int? SystemMark { get; set; }
@@ -27,5 +27,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// TaskNo
         /// </summary>
         public string TaskNo { get; set; }
-}
+    }
 }

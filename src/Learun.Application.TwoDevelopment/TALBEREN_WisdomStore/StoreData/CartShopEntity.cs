@@ -16,7 +16,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string CartShopId { get; set; }
-            /// <summary>
+        /// <summary>
         /// AddFeeName
         /// </summary>
         public string AddFeeName { get; set; }
@@ -84,5 +84,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// Title
         /// </summary>
         public string Title { get; set; }
-}
+    }
 }

@@ -16,7 +16,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string CertificateAlbumsProductId { get; set; }
-            /// <summary>
+        /// <summary>
         /// CertificateCategoryId
         /// </summary>
         public string CertificateCategoryId { get; set; }
@@ -32,5 +32,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// ProductId
         /// </summary>
         public string ProductId { get; set; }
-}
+    }
 }

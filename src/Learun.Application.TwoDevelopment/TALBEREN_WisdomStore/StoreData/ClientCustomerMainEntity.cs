@@ -16,7 +16,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ClientCustomerMainId { get; set; }
-            /// <summary>
+        /// <summary>
         /// CustomerIntId
         /// </summary>
         public int? CustomerIntId { get; set; }
@@ -36,5 +36,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// ShopGoldPriceV2SetMark
         /// </summary>
         public int? ShopGoldPriceV2SetMark { get; set; }
-}
+    }
 }

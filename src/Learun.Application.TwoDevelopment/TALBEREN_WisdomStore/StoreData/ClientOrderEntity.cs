@@ -15,7 +15,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ClientOrderId { get; set; }
-            /// <summary>
+        /// <summary>
         /// AcceptMobile
         /// </summary>
         public string AcceptMobile { get; set; }
@@ -23,5 +23,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// ExpressNo
         /// </summary>
         public string ExpressNo { get; set; }
-}
+    }
 }

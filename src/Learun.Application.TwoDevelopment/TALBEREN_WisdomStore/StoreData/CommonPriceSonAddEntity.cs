@@ -16,7 +16,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string CommonPriceSonAddId { get; set; }
-            /// <summary>
+        /// <summary>
         /// PriceAddId
         /// </summary>
         public string PriceAddId { get; set; }
@@ -24,5 +24,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// SortCode
         /// </summary>
         public int? SortCode { get; set; }
-}
+    }
 }

@@ -16,7 +16,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string CommonV2GoldTypePriceAddId { get; set; }
-            /// <summary>
+        /// <summary>
         /// GoldTypeId
         /// </summary>
         public string GoldTypeId { get; set; }
@@ -24,5 +24,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// GoldTypePriceBase
         /// </summary>
         public string GoldTypePriceBase { get; set; }
-}
+    }
 }

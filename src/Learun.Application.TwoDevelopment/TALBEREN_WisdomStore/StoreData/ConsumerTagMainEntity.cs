@@ -15,7 +15,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ConsumerTagMainId { get; set; }
-            /// <summary>
+        /// <summary>
         /// OpenId
         /// </summary>
         public string OpenId { get; set; }
@@ -31,5 +31,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// CategoryId
         /// </summary>
         public string CategoryId { get; set; }
-}
+    }
 }

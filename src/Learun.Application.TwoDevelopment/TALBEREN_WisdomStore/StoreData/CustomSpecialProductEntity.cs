@@ -15,9 +15,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string CustomSpecialProductId { get; set; }
-            /// <summary>
+        /// <summary>
         /// DataId
         /// </summary>
         public string DataId { get; set; }
-}
+    }
 }

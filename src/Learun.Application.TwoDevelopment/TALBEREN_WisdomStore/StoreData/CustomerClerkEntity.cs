@@ -15,7 +15,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string CustomerClerkId { get; set; }
-            /// <summary>
+        /// <summary>
         /// CustomerId
         /// </summary>
         public string CustomerId { get; set; }
@@ -35,5 +35,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// Mobile
         /// </summary>
         public string Mobile { get; set; }
-}
+    }
 }

@@ -16,7 +16,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string CustomerCollectionId { get; set; }
-            /// <summary>
+        /// <summary>
         /// CategoryId
         /// </summary>
         public int? CategoryId { get; set; }
@@ -32,5 +32,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// CreateDate
         /// </summary>
         public DateTime? CreateDate { get; set; }
-}
+    }
 }

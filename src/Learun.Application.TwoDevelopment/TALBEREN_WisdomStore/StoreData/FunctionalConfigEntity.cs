@@ -15,9 +15,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string FunctionalConfigId { get; set; }
-            /// <summary>
+        /// <summary>
         /// ModuleConfigId
         /// </summary>
         public string ModuleConfigId { get; set; }
-}
+    }
 }

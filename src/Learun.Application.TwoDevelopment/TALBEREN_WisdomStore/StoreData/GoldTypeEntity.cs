@@ -11,7 +11,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     [Table("STORE_GoldType")]
     public class GoldTypeEntity
     {
-            /// <summary>
+        /// <summary>
         /// GoldTypeId
         /// </summary>
         [Key]
@@ -20,5 +20,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// GoldTypeName
         /// </summary>
         public string GoldTypeName { get; set; }
-}
+    }
 }

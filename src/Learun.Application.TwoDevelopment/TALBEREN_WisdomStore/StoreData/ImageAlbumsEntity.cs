@@ -16,7 +16,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ImageAlbumsId { get; set; }
-            /// <summary>
+        /// <summary>
         /// OriginalPath
         /// </summary>
         public string OriginalPath { get; set; }
@@ -28,5 +28,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// SortCode
         /// </summary>
         public int? SortCode { get; set; }
-}
+    }
 }

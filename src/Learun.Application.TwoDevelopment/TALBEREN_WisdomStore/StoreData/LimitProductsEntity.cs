@@ -16,7 +16,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string LimitProductsId { get; set; }
-            /// <summary>
+        /// <summary>
         /// DataCategory
         /// </summary>
         public int? DataCategory { get; set; }
@@ -40,5 +40,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// SpecialMainId
         /// </summary>
         public string SpecialMainId { get; set; }
-}
+    }
 }

@@ -15,7 +15,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ModuleConfigId { get; set; }
-            /// <summary>
+        /// <summary>
         /// ModuleCode
         /// </summary>
         public string ModuleCode { get; set; }
@@ -27,5 +27,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// ParentId
         /// </summary>
         public string ParentId { get; set; }
-}
+    }
 }

@@ -16,7 +16,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string PriceMechanismDetailId { get; set; }
-            /// <summary>
+        /// <summary>
         /// CustomerId
         /// </summary>
         public string CustomerId { get; set; }
@@ -40,5 +40,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// CostRateJson
         /// </summary>
         public string CostRateJson { get; set; }
-}
+    }
 }

@@ -16,7 +16,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ProductPriceRelationId { get; set; }
-            /// <summary>
+        /// <summary>
         /// GoldTypeId
         /// </summary>
         public string GoldTypeId { get; set; }
@@ -48,5 +48,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// ParameterB
         /// </summary>
         public string ParameterB { get; set; }
-}
+    }
 }

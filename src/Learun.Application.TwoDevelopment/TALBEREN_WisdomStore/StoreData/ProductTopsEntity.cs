@@ -15,7 +15,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ProductTopsId { get; set; }
-            /// <summary>
+        /// <summary>
         /// SortCode
         /// </summary>
         public int? SortCode { get; set; }
@@ -23,5 +23,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// ProductTopId
         /// </summary>
         public string ProductTopId { get; set; }
-}
+    }
 }

@@ -15,7 +15,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string RaffleActivityId { get; set; }
-            /// <summary>
+        /// <summary>
         /// EnabledMark
         /// </summary>
         public int? EnabledMark { get; set; }
@@ -35,5 +35,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// StartDate
         /// </summary>
         public DateTime? StartDate { get; set; }
-}
+    }
 }

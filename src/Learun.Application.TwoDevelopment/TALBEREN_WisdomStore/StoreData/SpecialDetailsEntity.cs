@@ -16,9 +16,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string SpecialDetailsId { get; set; }
-            /// <summary>
+        /// <summary>
         /// DataId
         /// </summary>
         public string DataId { get; set; }
-}
+    }
 }

@@ -16,7 +16,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string SpecialMainId { get; set; }
-            /// <summary>
+        /// <summary>
         /// DiscountType
         /// </summary>
         public int? DiscountType { get; set; }
@@ -36,5 +36,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// Title
         /// </summary>
         public string Title { get; set; }
-}
+    }
 }

@@ -16,7 +16,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string StockId { get; set; }
-            /// <summary>
+        /// <summary>
         /// CategoryName
         /// </summary>
         public string CategoryName { get; set; }
@@ -76,5 +76,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// StockSize
         /// </summary>
         public string StockSize { get; set; }
-}
+    }
 }

@@ -16,9 +16,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string StockExpansionId { get; set; }
-            /// <summary>
+        /// <summary>
         /// StockId
         /// </summary>
         public string StockId { get; set; }
-}
+    }
 }

@@ -11,7 +11,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class StoreActiveChannelsBLL : StoreQueryBLL<ActiveChannelsEntity>
     {
-            /// <summary>
+        /// <summary>
         /// 渠道明细
         /// </summary>
         public IEnumerable<ChannelDetailsEntity> GetChannelDetails(string queryJson)

@@ -11,7 +11,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class StoreAwardLogBLL : StoreQueryBLL<AwardLogEntity>
     {
-            /// <summary>
+        /// <summary>
         /// 各奖项已抽中次数
         /// </summary>
         public IEnumerable<ResActivityAwardsModel> GetAwardsDrawNums(string queryJson)

@@ -11,7 +11,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class StoreClientOrderBLL : StoreQueryBLL<ClientOrderEntity>
     {
-            /// <summary>
+        /// <summary>
         /// 订单数
         /// </summary>
         public int GetStoreOrderNum(string queryJson)

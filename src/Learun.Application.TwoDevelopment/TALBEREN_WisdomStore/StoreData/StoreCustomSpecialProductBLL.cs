@@ -11,7 +11,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class StoreCustomSpecialProductBLL : StoreQueryBLL<CustomSpecialProductEntity>
     {
-            /// <summary>
+        /// <summary>
         /// 专题产品
         /// </summary>
         public IEnumerable<CustomSpecialProductEntity> GetSpecialProductList(string queryJson)

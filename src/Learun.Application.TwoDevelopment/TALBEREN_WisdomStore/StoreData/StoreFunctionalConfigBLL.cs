@@ -11,7 +11,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class StoreFunctionalConfigBLL : StoreQueryBLL<FunctionalConfigEntity>
     {
-            /// <summary>
+        /// <summary>
         /// 模块下的功能
         /// </summary>
         public IEnumerable<FunctionalModule> GetFunctionByModuleId(List<string> moduleConfigIds)

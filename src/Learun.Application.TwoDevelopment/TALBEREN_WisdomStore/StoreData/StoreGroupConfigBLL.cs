@@ -11,7 +11,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class StoreGroupConfigBLL : StoreQueryBLL<GroupConfigEntity>
     {
-            /// <summary>
+        /// <summary>
         /// 客户所在品牌组是否固定了该配置（固定则客户不可修改）
         /// </summary>
         /// <param name="customerId">客户</param>

@@ -11,7 +11,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class StoreModuleConfigBLL : StoreQueryBLL<ModuleConfigEntity>
     {
-            /// <summary>
+        /// <summary>
         /// 按编码取模块及其模块数据
         /// </summary>
         public Tuple<ModuleConfigEntity, List<ModuleModelData>> GetModuleListByCode(string moduleCode)

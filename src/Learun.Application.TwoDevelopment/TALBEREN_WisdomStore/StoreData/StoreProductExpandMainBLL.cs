@@ -14,7 +14,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public class StoreProductExpandMainBLL : StoreQueryBLL<ProductExpandMainEntity>
     {
-            /// <summary>
+        /// <summary>
         /// 产品扩展列表（queryJson 的 ProductId 为产品主键集合）
         /// </summary>
         public IEnumerable<ResProductExpandMainEntity> GetExpandPageList(Pagination pagination, string queryJson)

@@ -15,7 +15,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string VerifyClerkConfigId { get; set; }
-            /// <summary>
+        /// <summary>
         /// EnabledMark
         /// </summary>
         public int? EnabledMark { get; set; }
@@ -23,5 +23,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// CreateDate
         /// </summary>
         public DateTime? CreateDate { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class AddPriceBatchModel
     {
-            /// <summary>
+        /// <summary>
         /// AddPriceCategory
         /// </summary>
         public int AddPriceCategory { get; set; }
@@ -36,5 +36,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// StartSearch
         /// </summary>
         public decimal? StartSearch { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class AllPriceMechanismList
     {
-            /// <summary>
+        /// <summary>
         /// GoldTypeId
         /// </summary>
         public string GoldTypeId { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// PriceAddId
         /// </summary>
         public string PriceAddId { get; set; }
-}
+    }
 }

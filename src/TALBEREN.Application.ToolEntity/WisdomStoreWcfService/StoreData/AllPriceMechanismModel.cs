@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class AllPriceMechanismModel
     {
-            /// <summary>
+        /// <summary>
         /// FeeOpenMark
         /// </summary>
         public int FeeOpenMark { get; set; }
@@ -64,5 +64,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// PriceAddId
         /// </summary>
         public string PriceAddId { get; set; }
-}
+    }
 }

@@ -8,9 +8,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ApiMsgData
     {
-            /// <summary>
+        /// <summary>
         /// routeResps
         /// </summary>
         public List<ApiRouteResp> routeResps { get; set; }
-}
+    }
 }

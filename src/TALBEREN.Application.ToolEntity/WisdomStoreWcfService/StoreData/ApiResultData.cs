@@ -8,9 +8,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ApiResultData
     {
-            /// <summary>
+        /// <summary>
         /// msgData
         /// </summary>
         public ApiMsgData msgData { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ApiRoute
     {
-            /// <summary>
+        /// <summary>
         /// acceptTime
         /// </summary>
         public string acceptTime { get; set; }
@@ -20,5 +20,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// opCode
         /// </summary>
         public string opCode { get; set; }
-}
+    }
 }

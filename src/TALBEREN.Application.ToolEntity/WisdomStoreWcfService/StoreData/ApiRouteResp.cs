@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ApiRouteResp
     {
-            /// <summary>
+        /// <summary>
         /// mailNo
         /// </summary>
         public string mailNo { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// routes
         /// </summary>
         public List<ApiRoute> routes { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ClassificationModel
     {
-            /// <summary>
+        /// <summary>
         /// ClassificationId
         /// </summary>
         public string ClassificationId { get; set; }
@@ -24,5 +24,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SortCode
         /// </summary>
         public int SortCode { get; set; }
-}
+    }
 }

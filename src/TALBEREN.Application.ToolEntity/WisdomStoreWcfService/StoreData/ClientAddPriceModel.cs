@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ClientAddPriceModel
     {
-            /// <summary>
+        /// <summary>
         /// AccessoryAddPrice
         /// </summary>
         public double AccessoryAddPrice { get; set; }
@@ -104,5 +104,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// AddWorkFeeValue
         /// </summary>
         public string AddWorkFeeValue { get; set; }
-}
+    }
 }

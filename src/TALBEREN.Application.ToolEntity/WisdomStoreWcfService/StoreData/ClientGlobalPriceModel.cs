@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ClientGlobalPriceModel
     {
-            /// <summary>
+        /// <summary>
         /// AddPriceCategory
         /// </summary>
         public int AddPriceCategory { get; set; }
@@ -23,11 +23,11 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// GoldPriceUnitA
         /// </summary>
-        public string GoldPriceUnitA { get; set; }
+        public decimal? GoldPriceUnitA { get; set; }
         /// <summary>
         /// GoldPriceUnitB
         /// </summary>
-        public string GoldPriceUnitB { get; set; }
+        public decimal? GoldPriceUnitB { get; set; }
         /// <summary>
         /// Price
         /// </summary>
@@ -36,5 +36,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// PriceAddName
         /// </summary>
         public string PriceAddName { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class EditAddPriceModel
     {
-            /// <summary>
+        /// <summary>
         /// AddPriceBatchList
         /// </summary>
         public List<Learun.Application.TwoDevelopment.TALBEREN_WisdomStore.ClientAddPriceBatchEntity> AddPriceBatchList { get; set; }
@@ -24,5 +24,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ShopSearchEntity
         /// </summary>
         public Learun.Application.TwoDevelopment.TALBEREN_WisdomStore.ClientShopSearchEntity ShopSearchEntity { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class Error
     {
-            /// <summary>
+        /// <summary>
         /// Barcode
         /// </summary>
         public string Barcode { get; set; }
@@ -28,5 +28,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Msg
         /// </summary>
         public string Msg { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class FlashSaleInfo
     {
-            /// <summary>
+        /// <summary>
         /// MarketPrice
         /// </summary>
         public double? MarketPrice { get; set; }
@@ -44,5 +44,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// OriginalPrice
         /// </summary>
         public double OriginalPrice { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class FunctionalModule
     {
-            /// <summary>
+        /// <summary>
         /// ChannelKey
         /// </summary>
         public string ChannelKey { get; set; }
@@ -48,5 +48,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// PlusMark
         /// </summary>
         public int PlusMark { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class GoldWeightItem
     {
-            /// <summary>
+        /// <summary>
         /// EndGold
         /// </summary>
         public decimal? EndGold { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// StartGold
         /// </summary>
         public decimal? StartGold { get; set; }
-}
+    }
 }

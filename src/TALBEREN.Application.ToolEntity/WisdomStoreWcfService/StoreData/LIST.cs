@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class LIST
     {
-            /// <summary>
+        /// <summary>
         /// Count
         /// </summary>
         public int Count { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Replace
         /// </summary>
         public string Replace { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ModuleModelData
     {
-            /// <summary>
+        /// <summary>
         /// FunctionalModules
         /// </summary>
         public List<FunctionalModule> FunctionalModules { get; set; }
@@ -28,5 +28,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SortCode
         /// </summary>
         public int SortCode { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class PlusPictures
     {
-            /// <summary>
+        /// <summary>
         /// Picture
         /// </summary>
         public string Picture { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Thumbnail
         /// </summary>
         public string Thumbnail { get; set; }
-}
+    }
 }

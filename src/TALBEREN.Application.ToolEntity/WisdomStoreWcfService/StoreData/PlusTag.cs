@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class PlusTag
     {
-            /// <summary>
+        /// <summary>
         /// TagId
         /// </summary>
         public string TagId { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// TagName
         /// </summary>
         public string TagName { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class PlusTagItems
     {
-            /// <summary>
+        /// <summary>
         /// TagId
         /// </summary>
         public string TagId { get; set; }
@@ -28,5 +28,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SortCode
         /// </summary>
         public int SortCode { get; set; }
-}
+    }
 }

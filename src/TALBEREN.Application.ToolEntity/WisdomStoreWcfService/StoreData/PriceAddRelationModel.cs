@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class PriceAddRelationModel
     {
-            /// <summary>
+        /// <summary>
         /// ClassificationId
         /// </summary>
         public string ClassificationId { get; set; }
@@ -28,5 +28,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// PriceAddId
         /// </summary>
         public string PriceAddId { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class PriceMechanismIntervalModel
     {
-            /// <summary>
+        /// <summary>
         /// AddValue
         /// </summary>
         public decimal? AddValue { get; set; }
@@ -24,5 +24,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// FeeCategoryMode
         /// </summary>
         public int? FeeCategoryMode { get; set; }
-}
+    }
 }

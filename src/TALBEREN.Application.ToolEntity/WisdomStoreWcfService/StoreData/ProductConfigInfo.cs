@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ProductConfigInfo
     {
-            /// <summary>
+        /// <summary>
         /// CostPrice
         /// </summary>
         public double CostPrice { get; set; }
@@ -84,5 +84,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Title
         /// </summary>
         public string Title { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ProductListConditionModel
     {
-            /// <summary>
+        /// <summary>
         /// InputItems
         /// </summary>
         public SearchValue InputItems { get; set; }
@@ -36,5 +36,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Title
         /// </summary>
         public string Title { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ProductModel
     {
-            /// <summary>
+        /// <summary>
         /// AccessoryFeePrice
         /// </summary>
         public double AccessoryFeePrice { get; set; }
@@ -40,5 +40,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SellPriceType
         /// </summary>
         public int SellPriceType { get; set; }
-}
+    }
 }

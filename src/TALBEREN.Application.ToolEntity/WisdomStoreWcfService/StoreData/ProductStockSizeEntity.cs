@@ -16,7 +16,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         [Key]
         public string ProductStockSizeId { get; set; }
-            /// <summary>
+        /// <summary>
         /// CategoryId
         /// </summary>
         public short? CategoryId { get; set; }
@@ -36,5 +36,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ProductId
         /// </summary>
         public string ProductId { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqAwardPrizeModel
     {
-            /// <summary>
+        /// <summary>
         /// ActivityId
         /// </summary>
         public string ActivityId { get; set; }
@@ -24,5 +24,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// PrizeType
         /// </summary>
         public int PrizeType { get; set; }
-}
+    }
 }

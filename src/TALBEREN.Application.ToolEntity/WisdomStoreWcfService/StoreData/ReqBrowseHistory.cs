@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqBrowseHistory
     {
-            /// <summary>
+        /// <summary>
         /// Category
         /// </summary>
         public int? Category { get; set; }
@@ -28,5 +28,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// WechatNickName
         /// </summary>
         public string WechatNickName { get; set; }
-}
+    }
 }

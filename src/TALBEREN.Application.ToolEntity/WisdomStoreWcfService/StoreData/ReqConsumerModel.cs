@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqConsumerModel
     {
-            /// <summary>
+        /// <summary>
         /// CustomerId
         /// </summary>
         public string CustomerId { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// UniqueId
         /// </summary>
         public string UniqueId { get; set; }
-}
+    }
 }

@@ -8,9 +8,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqEditAddPriceModel
     {
-            /// <summary>
+        /// <summary>
         /// ClientAddPriceModel
         /// </summary>
         public ClientAddPriceModel ClientAddPriceModel { get; set; }
-}
+    }
 }

@@ -8,9 +8,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqEditGlobalPriceModel
     {
-            /// <summary>
+        /// <summary>
         /// ClientGlobalPriceList
         /// </summary>
         public List<ClientGlobalPriceModel> ClientGlobalPriceList { get; set; }
-}
+    }
 }

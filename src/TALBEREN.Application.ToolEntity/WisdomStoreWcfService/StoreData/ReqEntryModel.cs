@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqEntryModel
     {
-            /// <summary>
+        /// <summary>
         /// ChannelKey
         /// </summary>
         public string ChannelKey { get; set; }
@@ -20,5 +20,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SpecialCode
         /// </summary>
         public string SpecialCode { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqInlayCategory
     {
-            /// <summary>
+        /// <summary>
         /// CategoryId
         /// </summary>
         public string CategoryId { get; set; }
@@ -24,5 +24,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Rows
         /// </summary>
         public int Rows { get; set; }
-}
+    }
 }

@@ -8,9 +8,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqInlayProductCondition
     {
-            /// <summary>
+        /// <summary>
         /// ProductSearch
         /// </summary>
         public ProductSearch ProductSearch { get; set; }
-}
+    }
 }

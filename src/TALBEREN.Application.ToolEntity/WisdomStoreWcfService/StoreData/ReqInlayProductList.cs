@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqInlayProductList
     {
-            /// <summary>
+        /// <summary>
         /// Pagination
         /// </summary>
         public TALBEREN.Application.ToolEntity.Common.Pagination Pagination { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ProductSearch
         /// </summary>
         public ProductSearch ProductSearch { get; set; }
-}
+    }
 }

@@ -8,9 +8,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqMessageModel
     {
-            /// <summary>
+        /// <summary>
         /// Pagination
         /// </summary>
         public TALBEREN.Application.ToolEntity.Common.Pagination Pagination { get; set; }
-}
+    }
 }

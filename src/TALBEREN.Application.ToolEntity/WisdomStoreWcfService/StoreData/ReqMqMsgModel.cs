@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqMqMsgModel
     {
-            /// <summary>
+        /// <summary>
         /// ExtensionJson
         /// </summary>
         public string ExtensionJson { get; set; }
@@ -36,5 +36,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ToId
         /// </summary>
         public string ToId { get; set; }
-}
+    }
 }

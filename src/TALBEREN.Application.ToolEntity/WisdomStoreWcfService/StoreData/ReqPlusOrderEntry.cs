@@ -8,9 +8,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqPlusOrderEntry
     {
-            /// <summary>
+        /// <summary>
         /// OrderId
         /// </summary>
         public string OrderId { get; set; }
-}
+    }
 }

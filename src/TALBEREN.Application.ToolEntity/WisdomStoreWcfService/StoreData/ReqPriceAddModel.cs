@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqPriceAddModel
     {
-            /// <summary>
+        /// <summary>
         /// CategoryId
         /// </summary>
         public int CategoryId { get; set; }
@@ -28,5 +28,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// PriceAddId
         /// </summary>
         public string PriceAddId { get; set; }
-}
+    }
 }

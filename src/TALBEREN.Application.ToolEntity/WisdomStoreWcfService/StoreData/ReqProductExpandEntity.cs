@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqProductExpandEntity
     {
-            /// <summary>
+        /// <summary>
         /// Pagination
         /// </summary>
         public TALBEREN.Application.ToolEntity.Common.Pagination Pagination { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ProductId
         /// </summary>
         public string ProductId { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqProductStockCondition
     {
-            /// <summary>
+        /// <summary>
         /// GoodsNo
         /// </summary>
         public string GoodsNo { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ProductId
         /// </summary>
         public string ProductId { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqProductStockList
     {
-            /// <summary>
+        /// <summary>
         /// Barcodes
         /// </summary>
         public List<string> Barcodes { get; set; }
@@ -20,5 +20,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ProductId
         /// </summary>
         public string ProductId { get; set; }
-}
+    }
 }

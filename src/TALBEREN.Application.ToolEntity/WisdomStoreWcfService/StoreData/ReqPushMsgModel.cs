@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqPushMsgModel
     {
-            /// <summary>
+        /// <summary>
         /// Msg
         /// </summary>
         public string Msg { get; set; }
@@ -24,5 +24,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// UserId
         /// </summary>
         public string UserId { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqQueryProductConfig
     {
-            /// <summary>
+        /// <summary>
         /// Keyword
         /// </summary>
         public string Keyword { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SpecialMainId
         /// </summary>
         public string SpecialMainId { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqRaffleActivityModel
     {
-            /// <summary>
+        /// <summary>
         /// ActivityId
         /// </summary>
         public string ActivityId { get; set; }
@@ -40,5 +40,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// VisitId
         /// </summary>
         public string VisitId { get; set; }
-}
+    }
 }

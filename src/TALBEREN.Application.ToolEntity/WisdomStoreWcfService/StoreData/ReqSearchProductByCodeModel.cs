@@ -8,9 +8,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqSearchProductByCodeModel
     {
-            /// <summary>
+        /// <summary>
         /// SearchCode
         /// </summary>
         public string SearchCode { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqSearchProductByPic
     {
-            /// <summary>
+        /// <summary>
         /// ImageUrl
         /// </summary>
         public string ImageUrl { get; set; }
@@ -24,5 +24,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Region
         /// </summary>
         public string Region { get; set; }
-}
+    }
 }

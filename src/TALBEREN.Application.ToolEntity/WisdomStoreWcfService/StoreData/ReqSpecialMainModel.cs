@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqSpecialMainModel
     {
-            /// <summary>
+        /// <summary>
         /// SpecialMainId
         /// </summary>
         public string SpecialMainId { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// StyleMainId
         /// </summary>
         public string StyleMainId { get; set; }
-}
+    }
 }

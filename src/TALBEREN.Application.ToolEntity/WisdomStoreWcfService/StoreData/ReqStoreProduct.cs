@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqStoreProduct
     {
-            /// <summary>
+        /// <summary>
         /// CustomerId
         /// </summary>
         public string CustomerId { get; set; }
@@ -28,5 +28,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ProductIntId
         /// </summary>
         public int ProductIntId { get; set; }
-}
+    }
 }

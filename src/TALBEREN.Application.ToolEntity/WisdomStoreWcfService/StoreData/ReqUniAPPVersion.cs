@@ -8,9 +8,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqUniAPPVersion
     {
-            /// <summary>
+        /// <summary>
         /// AppVersionCode
         /// </summary>
         public string AppVersionCode { get; set; }
-}
+    }
 }

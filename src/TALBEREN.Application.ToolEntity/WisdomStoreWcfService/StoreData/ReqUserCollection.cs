@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqUserCollection
     {
-            /// <summary>
+        /// <summary>
         /// CustomerCollectionId
         /// </summary>
         public string CustomerCollectionId { get; set; }
@@ -32,5 +32,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ProductIds
         /// </summary>
         public List<string> ProductIds { get; set; }
-}
+    }
 }

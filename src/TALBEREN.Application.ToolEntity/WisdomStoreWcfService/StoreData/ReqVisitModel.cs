@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqVisitModel
     {
-            /// <summary>
+        /// <summary>
         /// ConsumerMainId
         /// </summary>
         public string ConsumerMainId { get; set; }
@@ -28,5 +28,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// UniqueId
         /// </summary>
         public string UniqueId { get; set; }
-}
+    }
 }

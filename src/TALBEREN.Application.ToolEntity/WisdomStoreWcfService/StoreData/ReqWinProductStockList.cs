@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ReqWinProductStockList : WcfBaseEntity
     {
-            /// <summary>
+        /// <summary>
         /// Barcodes
         /// </summary>
         public string[] Barcodes { get; set; }
@@ -20,5 +20,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 款号
         /// </summary>
         public string GoodsNo { get; set; }
-}
+    }
 }

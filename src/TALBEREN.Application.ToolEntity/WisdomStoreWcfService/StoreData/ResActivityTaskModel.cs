@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResActivityTaskModel
     {
-            /// <summary>
+        /// <summary>
         /// AwardCount
         /// </summary>
         public int AwardCount { get; set; }
@@ -28,5 +28,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// TaskId
         /// </summary>
         public string TaskId { get; set; }
-}
+    }
 }

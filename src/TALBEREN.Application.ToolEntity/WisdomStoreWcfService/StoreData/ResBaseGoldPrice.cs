@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResBaseGoldPrice
     {
-            /// <summary>
+        /// <summary>
         /// BaseAG
         /// </summary>
         public decimal? BaseAG { get; set; }
@@ -28,5 +28,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// UpTime
         /// </summary>
         public DateTime? UpTime { get; set; }
-}
+    }
 }

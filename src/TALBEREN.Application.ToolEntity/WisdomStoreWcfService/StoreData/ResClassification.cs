@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResClassification
     {
-            /// <summary>
+        /// <summary>
         /// ClassificationId
         /// </summary>
         public string ClassificationId { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ClassificationName
         /// </summary>
         public string ClassificationName { get; set; }
-}
+    }
 }

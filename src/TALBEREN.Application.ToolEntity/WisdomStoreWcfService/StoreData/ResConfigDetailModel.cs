@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResConfigDetailModel
     {
-            /// <summary>
+        /// <summary>
         /// ParameterName
         /// </summary>
         public string ParameterName { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ParameterValue
         /// </summary>
         public string ParameterValue { get; set; }
-}
+    }
 }

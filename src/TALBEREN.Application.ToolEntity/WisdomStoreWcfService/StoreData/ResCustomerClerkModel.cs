@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResCustomerClerkModel
     {
-            /// <summary>
+        /// <summary>
         /// WechatId
         /// </summary>
         public string WechatId { get; set; }
@@ -32,5 +32,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Mobile
         /// </summary>
         public string Mobile { get; set; }
-}
+    }
 }

@@ -8,9 +8,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResCustomerModel
     {
-            /// <summary>
+        /// <summary>
         /// CustomerEnCode
         /// </summary>
         public string CustomerEnCode { get; set; }
-}
+    }
 }

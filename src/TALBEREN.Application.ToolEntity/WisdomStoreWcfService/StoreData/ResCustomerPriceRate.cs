@@ -8,9 +8,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResCustomerPriceRate
     {
-            /// <summary>
+        /// <summary>
         /// ClientAddPriceList
         /// </summary>
         public List<ClientAddPriceModel> ClientAddPriceList { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResFeatureChannel
     {
-            /// <summary>
+        /// <summary>
         /// ChannelKey
         /// </summary>
         public string ChannelKey { get; set; }
@@ -20,5 +20,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ModuleModelDatas
         /// </summary>
         public List<ModuleModelData> ModuleModelDatas { get; set; }
-}
+    }
 }

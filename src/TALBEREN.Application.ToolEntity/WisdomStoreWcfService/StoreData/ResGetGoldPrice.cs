@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResGetGoldPrice
     {
-            /// <summary>
+        /// <summary>
         /// DateTime
         /// </summary>
         public string DateTime { get; set; }
@@ -28,5 +28,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Title
         /// </summary>
         public string Title { get; set; }
-}
+    }
 }

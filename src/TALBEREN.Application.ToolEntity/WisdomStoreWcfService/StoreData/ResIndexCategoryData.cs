@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResIndexCategoryData
     {
-            /// <summary>
+        /// <summary>
         /// CategoryData
         /// </summary>
         public List<ResCategoryData> CategoryData { get; set; }
@@ -24,5 +24,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// LineImgNum
         /// </summary>
         public int LineImgNum { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResInlayProduct
     {
-            /// <summary>
+        /// <summary>
         /// Claritys
         /// </summary>
         public List<string> Claritys { get; set; }
@@ -120,5 +120,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// VideoUrl
         /// </summary>
         public string VideoUrl { get; set; }
-}
+    }
 }

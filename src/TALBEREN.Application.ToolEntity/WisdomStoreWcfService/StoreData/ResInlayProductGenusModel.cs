@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResInlayProductGenusModel
     {
-            /// <summary>
+        /// <summary>
         /// CategoryList
         /// </summary>
         public List<ResCategoryData> CategoryList { get; set; }
@@ -36,5 +36,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SortCode
         /// </summary>
         public int SortCode { get; set; }
-}
+    }
 }

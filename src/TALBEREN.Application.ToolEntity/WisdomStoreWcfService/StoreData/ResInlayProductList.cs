@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResInlayProductList
     {
-            /// <summary>
+        /// <summary>
         /// ProductId
         /// </summary>
         public string ProductId { get; set; }
@@ -108,5 +108,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Title
         /// </summary>
         public string Title { get; set; }
-}
+    }
 }

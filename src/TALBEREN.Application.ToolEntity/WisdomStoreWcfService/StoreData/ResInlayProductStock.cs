@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResInlayProductStock
     {
-            /// <summary>
+        /// <summary>
         /// Clarity
         /// </summary>
         public string Clarity { get; set; }
@@ -72,5 +72,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Title
         /// </summary>
         public string Title { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResLimitActivityFatModel
     {
-            /// <summary>
+        /// <summary>
         /// ProductInfoList
         /// </summary>
         public List<ProductConfigInfo> ProductInfoList { get; set; }
@@ -24,5 +24,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// TotalCount
         /// </summary>
         public int TotalCount { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResPlusCartList
     {
-            /// <summary>
+        /// <summary>
         /// GoodsId
         /// </summary>
         public string GoodsId { get; set; }
@@ -112,5 +112,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Title
         /// </summary>
         public string Title { get; set; }
-}
+    }
 }

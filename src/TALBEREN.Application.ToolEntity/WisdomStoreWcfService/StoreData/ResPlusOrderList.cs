@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResPlusOrderList
     {
-            /// <summary>
+        /// <summary>
         /// BuyAgainMark
         /// </summary>
         public int BuyAgainMark { get; set; }
@@ -68,5 +68,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// PaymentState
         /// </summary>
         public int PaymentState { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResProduct
     {
-            /// <summary>
+        /// <summary>
         /// FlashSale
         /// </summary>
         public FlashSaleInfo FlashSale { get; set; }
@@ -192,5 +192,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// UnitName
         /// </summary>
         public string UnitName { get; set; }
-}
+    }
 }

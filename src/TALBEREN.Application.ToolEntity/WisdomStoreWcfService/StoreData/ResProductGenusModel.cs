@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResProductGenusModel
     {
-            /// <summary>
+        /// <summary>
         /// CategoryList
         /// </summary>
         public List<ResCategoryData> CategoryList { get; set; }
@@ -44,5 +44,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SortCode
         /// </summary>
         public int SortCode { get; set; }
-}
+    }
 }

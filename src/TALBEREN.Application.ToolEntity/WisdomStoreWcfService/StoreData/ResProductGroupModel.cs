@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResProductGroupModel
     {
-            /// <summary>
+        /// <summary>
         /// CategoryId
         /// </summary>
         public string CategoryId { get; set; }
@@ -56,5 +56,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// TagItemName
         /// </summary>
         public string TagItemName { get; set; }
-}
+    }
 }

@@ -8,9 +8,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResProductListConditionModel
     {
-            /// <summary>
+        /// <summary>
         /// WinProductListConditionItems
         /// </summary>
         public List<ProductListConditionModel> WinProductListConditionItems { get; set; }
-}
+    }
 }

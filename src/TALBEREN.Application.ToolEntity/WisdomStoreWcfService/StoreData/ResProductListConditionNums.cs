@@ -8,9 +8,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResProductListConditionNums
     {
-            /// <summary>
+        /// <summary>
         /// GoodsNums
         /// </summary>
         public int GoodsNums { get; set; }
-}
+    }
 }

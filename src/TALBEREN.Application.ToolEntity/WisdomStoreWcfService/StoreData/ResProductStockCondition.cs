@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResProductStockCondition
     {
-            /// <summary>
+        /// <summary>
         /// GoldWeightStrs
         /// </summary>
         public string[] GoldWeightStrs { get; set; }
@@ -20,5 +20,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SizeStrs
         /// </summary>
         public string[] SizeStrs { get; set; }
-}
+    }
 }

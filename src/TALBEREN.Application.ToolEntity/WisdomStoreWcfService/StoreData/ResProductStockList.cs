@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResProductStockList
     {
-            /// <summary>
+        /// <summary>
         /// AccessoryFeePrice
         /// </summary>
         public double AccessoryFeePrice { get; set; }
@@ -108,5 +108,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SaleFeePrice
         /// </summary>
         public double SaleFeePrice { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResRaffleActivityFatModel
     {
-            /// <summary>
+        /// <summary>
         /// ActivityAwardsModels
         /// </summary>
         public List<ResActivityAwardsModel> ActivityAwardsModels { get; set; }
@@ -20,5 +20,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// RaffleActivityModel
         /// </summary>
         public ResRaffleActivityModel RaffleActivityModel { get; set; }
-}
+    }
 }

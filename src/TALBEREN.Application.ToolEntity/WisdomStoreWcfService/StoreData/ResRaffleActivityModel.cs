@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResRaffleActivityModel
     {
-            /// <summary>
+        /// <summary>
         /// ActivityId
         /// </summary>
         public string ActivityId { get; set; }
@@ -20,5 +20,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// StartDate
         /// </summary>
         public DateTime? StartDate { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResSearchProductByPic
     {
-            /// <summary>
+        /// <summary>
         /// PicInfo
         /// </summary>
         public string PicInfo { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// productList
         /// </summary>
         public List<ResProductList> productList { get; set; }
-}
+    }
 }

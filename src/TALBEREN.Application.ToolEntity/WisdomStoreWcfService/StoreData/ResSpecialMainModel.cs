@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResSpecialMainModel
     {
-            /// <summary>
+        /// <summary>
         /// FunctionalModule
         /// </summary>
         public StoreFunctionalModule FunctionalModule { get; set; }
@@ -24,5 +24,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// EndDate
         /// </summary>
         public DateTime? EndDate { get; set; }
-}
+    }
 }

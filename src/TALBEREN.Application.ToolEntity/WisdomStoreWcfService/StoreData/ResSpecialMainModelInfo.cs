@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResSpecialMainModelInfo
     {
-            /// <summary>
+        /// <summary>
         /// ActivityStatus
         /// </summary>
         public int ActivityStatus { get; set; }
@@ -20,5 +20,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// EnabledMark
         /// </summary>
         public int EnabledMark { get; set; }
-}
+    }
 }

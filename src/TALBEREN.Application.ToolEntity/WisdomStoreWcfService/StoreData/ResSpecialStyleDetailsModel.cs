@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResSpecialStyleDetailsModel
     {
-            /// <summary>
+        /// <summary>
         /// DataCategory
         /// </summary>
         public int? DataCategory { get; set; }
@@ -20,5 +20,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ForegroundImage
         /// </summary>
         public string ForegroundImage { get; set; }
-}
+    }
 }

@@ -8,9 +8,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResSpecialStyleMainModel
     {
-            /// <summary>
+        /// <summary>
         /// StyleMainId
         /// </summary>
         public string StyleMainId { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResStyleModel
     {
-            /// <summary>
+        /// <summary>
         /// CategoryList
         /// </summary>
         public List<ResSpecialCategoryData> CategoryList { get; set; }
@@ -20,5 +20,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// StyleName
         /// </summary>
         public string StyleName { get; set; }
-}
+    }
 }

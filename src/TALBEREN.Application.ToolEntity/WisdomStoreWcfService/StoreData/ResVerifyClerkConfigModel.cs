@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResVerifyClerkConfigModel
     {
-            /// <summary>
+        /// <summary>
         /// CustomerClerkId
         /// </summary>
         public string CustomerClerkId { get; set; }
@@ -20,5 +20,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// CreateDate
         /// </summary>
         public DateTime? CreateDate { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResWinCartList
     {
-            /// <summary>
+        /// <summary>
         /// GoodsId
         /// </summary>
         public string GoodsId { get; set; }
@@ -28,5 +28,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SaleOtherFeePrice
         /// </summary>
         public double SaleOtherFeePrice { get; set; }
-}
+    }
 }

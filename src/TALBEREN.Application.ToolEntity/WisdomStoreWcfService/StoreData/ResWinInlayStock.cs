@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResWinInlayStock
     {
-            /// <summary>
+        /// <summary>
         /// Barcode
         /// </summary>
         public string Barcode { get; set; }
@@ -60,5 +60,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// StockTotalWeight
         /// </summary>
         public double StockTotalWeight { get; set; }
-}
+    }
 }

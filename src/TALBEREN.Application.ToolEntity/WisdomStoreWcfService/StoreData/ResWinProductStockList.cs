@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResWinProductStockList
     {
-            /// <summary>
+        /// <summary>
         /// Barcode
         /// </summary>
         public string Barcode { get; set; }
@@ -40,5 +40,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SaleOtherFeePrice
         /// </summary>
         public double SaleOtherFeePrice { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class SearchExpendModel
     {
-            /// <summary>
+        /// <summary>
         /// CustomerId
         /// </summary>
         public string CustomerId { get; set; }
@@ -24,5 +24,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// WxPayMark
         /// </summary>
         public bool WxPayMark { get; set; }
-}
+    }
 }

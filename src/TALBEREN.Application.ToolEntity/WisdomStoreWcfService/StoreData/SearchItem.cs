@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class SearchItem
     {
-            /// <summary>
+        /// <summary>
         /// Id
         /// </summary>
         public string Id { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Name
         /// </summary>
         public string Name { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class SearchProductByPicModel
     {
-            /// <summary>
+        /// <summary>
         /// Auctions
         /// </summary>
         public List<PicAuction> Auctions { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// PicInfo
         /// </summary>
         public string PicInfo { get; set; }
-}
+    }
 }

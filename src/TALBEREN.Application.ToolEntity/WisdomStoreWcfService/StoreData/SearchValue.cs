@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class SearchValue
     {
-            /// <summary>
+        /// <summary>
         /// EndVallue
         /// </summary>
         public string EndVallue { get; set; }
@@ -20,5 +20,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// StartValue
         /// </summary>
         public string StartValue { get; set; }
-}
+    }
 }

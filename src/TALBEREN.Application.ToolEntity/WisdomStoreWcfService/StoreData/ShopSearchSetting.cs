@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ShopSearchSetting
     {
-            /// <summary>
+        /// <summary>
         /// ClassificationId
         /// </summary>
         public string ClassificationId { get; set; }
@@ -80,5 +80,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// GoldWeightJson
         /// </summary>
         public string GoldWeightJson { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class StockExpandModel
     {
-            /// <summary>
+        /// <summary>
         /// CertificateNo
         /// </summary>
         public string CertificateNo { get; set; }
@@ -52,5 +52,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// StockTotalWeight
         /// </summary>
         public double StockTotalWeight { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class StockGoldWeightModel
     {
-            /// <summary>
+        /// <summary>
         /// GoldWeight
         /// </summary>
         public double GoldWeight { get; set; }
@@ -20,5 +20,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// WeightQty
         /// </summary>
         public long? WeightQty { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class StoreFunctionalModule
     {
-            /// <summary>
+        /// <summary>
         /// AppProjectId
         /// </summary>
         public int AppProjectId { get; set; }
@@ -40,5 +40,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SortCode
         /// </summary>
         public int SortCode { get; set; }
-}
+    }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class StrategyItemModel
     {
-            /// <summary>
+        /// <summary>
         /// ItemContent
         /// </summary>
         public string ItemContent { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ItemTitle
         /// </summary>
         public string ItemTitle { get; set; }
-}
+    }
 }

@@ -16,7 +16,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         [Key]
         public string TagItemId { get; set; }
-            /// <summary>
+        /// <summary>
         /// SortCode
         /// </summary>
         public int? SortCode { get; set; }
@@ -28,5 +28,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// TagItemName
         /// </summary>
         public string TagItemName { get; set; }
-}
+    }
 }

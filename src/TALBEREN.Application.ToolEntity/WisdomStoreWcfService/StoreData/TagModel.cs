@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class TagModel
     {
-            /// <summary>
+        /// <summary>
         /// Id
         /// </summary>
         public string Id { get; set; }
@@ -16,5 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Value
         /// </summary>
         public string Value { get; set; }
-}
+    }
 }

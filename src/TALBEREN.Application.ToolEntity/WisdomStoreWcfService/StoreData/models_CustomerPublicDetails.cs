@@ -8,9 +8,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class models_CustomerPublicDetails
     {
-            /// <summary>
+        /// <summary>
         /// OrderCountMode
         /// </summary>
         public int OrderCountMode { get; set; }
-}
+    }
 }

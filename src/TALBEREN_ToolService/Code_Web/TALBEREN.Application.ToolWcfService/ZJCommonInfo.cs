@@ -2,6 +2,7 @@ using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
+using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Cache.Factory;
 using Learun.Cache.Base;
 using Learun.Cache.Redis;

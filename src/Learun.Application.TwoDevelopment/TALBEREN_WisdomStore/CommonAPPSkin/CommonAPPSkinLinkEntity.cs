@@ -1,0 +1,70 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 客户使用的皮肤
+    /// </summary>
+    [Table("TJ_WisdomStore_CommonAPPSkinLink")]
+    public class CommonAPPSkinLinkEntity
+    {
+        #region 实体成员
+        /// <summary>
+        /// 关联ID
+        /// </summary>
+        [Key]
+        public string APPSkinLinkId { get; set; }
+        /// <summary>
+        /// 皮肤ID
+        /// </summary>
+        public string APPSkinId { get; set; }
+        /// <summary>
+        /// 客户ID
+        /// </summary>
+        public string CustomerId { get; set; }
+        /// <summary>
+        /// 门店账号ID
+        /// </summary>
+        public string StoreCustomerId { get; set; }
+        /// <summary>
+        /// 创建时间
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+        #endregion
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string CommonAPPSkinLinkId { get; set; }
+        /// <summary>
+        /// DeleteMark
+        /// </summary>
+        public int? DeleteMark { get; set; }
+        /// <summary>
+        /// EnabledMark
+        /// </summary>
+        public int? EnabledMark { get; set; }
+
+        #region 扩展操作
+        /// <summary>
+        /// 新增调用：生成主键（keyMark 为 true 时），填写创建时间与创建人
+        /// </summary>
+        public void Create<TUser>(TUser user, bool keyMark = true)
+        {
+            var entity = this;
+            Learun.Util.Common.CommonMethod.Create(user, ref entity, keyMark);
+        }
+
+        /// <summary>
+        /// 修改调用：填写修改时间与修改人
+        /// </summary>
+        public void Modify<TUser>(TUser user)
+        {
+            var entity = this;
+            Learun.Util.Common.CommonMethod.Modify(user, ref entity);
+        }
+        #endregion
+    }
+}

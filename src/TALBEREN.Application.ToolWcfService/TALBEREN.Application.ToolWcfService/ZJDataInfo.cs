@@ -73,7 +73,7 @@ namespace TALBEREN.Application.ToolWcfService
             {
                 client = Client;
             }
-            ResEntity<ResSearchProductModel> result = new ResEntity<ResSearchProductModel>().Create();
+            ResEntity<ResSearchProductModel> result = new ResEntity<ResSearchProductModel>() { Data = new ResSearchProductModel() }.Create();
             var SearchInventoryProductListresult = dataService.SearchProductStockList(new ReqProductStockList() { Barcodes = new List<string>() { data.SearchCode } });
             if (SearchInventoryProductListresult.IsNotEmptyList() && SearchInventoryProductListresult.Count() == 1)
             {

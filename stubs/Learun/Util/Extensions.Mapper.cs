@@ -40,8 +40,30 @@ namespace Learun.Util
                 {
                     tp.SetValue(boxed, value, null);
                 }
+                else if (IsNumber(targetType) && IsNumber(value.GetType()))
+                {
+                    // 数值之间按目标类型转换（int、long、decimal、double 等）
+                    tp.SetValue(boxed, Convert.ChangeType(value, targetType), null);
+                }
             }
             target = (TTarget)boxed;
+        }
+
+        private static bool IsNumber(Type type)
+        {
+            switch (Type.GetTypeCode(type))
+            {
+                case TypeCode.Byte:
+                case TypeCode.Int16:
+                case TypeCode.Int32:
+                case TypeCode.Int64:
+                case TypeCode.Single:
+                case TypeCode.Double:
+                case TypeCode.Decimal:
+                    return !type.IsEnum;
+                default:
+                    return false;
+            }
         }
     }
 }

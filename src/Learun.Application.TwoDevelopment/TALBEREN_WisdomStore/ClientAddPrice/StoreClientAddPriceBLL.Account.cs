@@ -14,7 +14,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 获取客户成色加价
         /// </summary>
-        /// <param name="queryJson">查询参数：customerIds（逗号分隔）、fromMark</param>
+        /// <param name="queryJson">查询参数（其余字段按同名属性过滤）：customerIds（逗号分隔）、fromMark</param>
         public IEnumerable<ClientAddPriceEntity> GetList(string queryJson)
         {
             JObject queryParam = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
@@ -31,7 +31,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 int mark = fromMark.ToInt();
                 expression = expression.And(t => t.FromMark == mark);
             }
-            return new RepositoryFactory().BaseRepository("WisdomStore").FindList(expression).ToList();
+            return new RepositoryFactory().BaseRepository("WisdomStore").FindList(expression).Where(StoreQueryBLL<ClientAddPriceEntity>.Filter(queryJson)).ToList();
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 获取加价区间
         /// </summary>
-        /// <param name="queryJson">查询参数：ClientAddPriceIds（逗号分隔）</param>
+        /// <param name="queryJson">查询参数（其余字段按同名属性过滤）：ClientAddPriceIds（逗号分隔）</param>
         public IEnumerable<ClientAddPriceBatchEntity> GetList(string queryJson)
         {
             JObject queryParam = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
@@ -25,7 +25,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 List<string> ids = clientAddPriceIds.Split(',').ToList();
                 expression = expression.And(t => ids.Contains(t.ClientAddPriceId));
             }
-            return new RepositoryFactory().BaseRepository("WisdomStore").FindList(expression).OrderBy(t => t.SortCode).ToList();
+            return new RepositoryFactory().BaseRepository("WisdomStore").FindList(expression).Where(StoreQueryBLL<ClientAddPriceBatchEntity>.Filter(queryJson)).OrderBy(t => t.SortCode).ToList();
         }
     }
 }

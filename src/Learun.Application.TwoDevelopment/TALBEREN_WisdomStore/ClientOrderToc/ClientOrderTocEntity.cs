@@ -62,11 +62,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public DateTime? CreateDate { get; set; }
         #endregion
         /// <summary>
-        /// 主键
-        /// </summary>
-        [Key]
-        public string ClientOrderTocId { get; set; }
-        /// <summary>
         /// AcceptType
         /// </summary>
         public int? AcceptType { get; set; }

@@ -51,11 +51,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public int? GoldPriceMark { get; set; }
         #endregion
         /// <summary>
-        /// 主键
-        /// </summary>
-        [Key]
-        public string ClientShopSearchId { get; set; }
-        /// <summary>
         /// CategoryId
         /// </summary>
         public int? CategoryId { get; set; }

@@ -14,7 +14,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 获取客户成色展示设置
         /// </summary>
-        /// <param name="queryJson">查询参数：customerIds（逗号分隔）</param>
+        /// <param name="queryJson">查询参数（其余字段按同名属性过滤）：customerIds（逗号分隔）</param>
         public IEnumerable<ClientShopSearchEntity> GetWcfList(string queryJson)
         {
             JObject queryParam = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
@@ -25,7 +25,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 List<string> ids = customerIds.Split(',').ToList();
                 expression = expression.And(t => ids.Contains(t.CustomerId));
             }
-            return new RepositoryFactory().BaseRepository("WisdomStore").FindList(expression).ToList();
+            return new RepositoryFactory().BaseRepository("WisdomStore").FindList(expression).Where(StoreQueryBLL<ClientShopSearchEntity>.Filter(queryJson)).ToList();
         }
     }
 }

@@ -11,7 +11,7 @@ using System.Reflection;
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 商城数据的通用查询与保存：queryJson 的每个字段按同名属性过滤（不区分大小写；xxxIds 为逗号分隔的 xxxId 集合）
+    /// 商城数据的通用查询与保存：queryJson 的每个字段按同名属性过滤（不区分大小写；xxxIds 为逗号分隔的 xxxId 集合；null 与整数 0 视为未给出）
     /// </summary>
     public class StoreQueryBLL<T> where T : class, new()
     {
@@ -41,7 +41,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             var tests = new List<Func<T, bool>>();
             foreach (var field in query.Properties())
             {
-                if (field.Value == null || field.Value.Type == JTokenType.Null)
+                // 未给出的条件：null，以及请求模型中未赋值的整数 0
+                if (field.Value == null || field.Value.Type == JTokenType.Null || (field.Value.Type == JTokenType.Integer && (long)field.Value == 0))
                 {
                     continue;
                 }

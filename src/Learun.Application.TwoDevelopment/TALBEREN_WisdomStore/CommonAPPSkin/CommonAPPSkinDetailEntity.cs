@@ -45,10 +45,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public int? SortCode { get; set; }
         #endregion
-        /// <summary>
-        /// 主键
-        /// </summary>
-        [Key]
-        public string CommonAPPSkinDetailId { get; set; }
     }
 }

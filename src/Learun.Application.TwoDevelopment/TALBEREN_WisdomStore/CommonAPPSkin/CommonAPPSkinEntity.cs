@@ -29,10 +29,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public DateTime? CreateDate { get; set; }
         #endregion
-        /// <summary>
-        /// 主键
-        /// </summary>
-        [Key]
-        public string CommonAPPSkinId { get; set; }
     }
 }

@@ -34,11 +34,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public DateTime? CreateDate { get; set; }
         #endregion
         /// <summary>
-        /// 主键
-        /// </summary>
-        [Key]
-        public string CommonAPPSkinLinkId { get; set; }
-        /// <summary>
         /// DeleteMark
         /// </summary>
         public int? DeleteMark { get; set; }

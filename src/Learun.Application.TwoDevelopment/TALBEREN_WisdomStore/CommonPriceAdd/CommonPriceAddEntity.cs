@@ -26,11 +26,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public int? SortCode { get; set; }
         #endregion
         /// <summary>
-        /// 主键
-        /// </summary>
-        [Key]
-        public string CommonPriceAddId { get; set; }
-        /// <summary>
         /// CategoryId
         /// </summary>
         public int? CategoryId { get; set; }

@@ -14,7 +14,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 获取成色列表
         /// </summary>
-        /// <param name="queryJson">查询参数：PriceAddIds（逗号分隔，不分大小写）</param>
+        /// <param name="queryJson">查询参数（其余字段按同名属性过滤）：PriceAddIds（逗号分隔，不分大小写）</param>
         public IEnumerable<CommonPriceAddEntity> GetList(string queryJson)
         {
             JObject queryParam = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
@@ -25,7 +25,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 List<string> ids = priceAddIds.Split(',').Where(t => t.IsNotEmpty()).Select(t => t.ToUpper()).ToList();
                 expression = expression.And(t => ids.Contains(t.PriceAddId.ToUpper()));
             }
-            return new RepositoryFactory().BaseRepository("WisdomStore").FindList(expression).OrderBy(t => t.SortCode).ToList();
+            return new RepositoryFactory().BaseRepository("WisdomStore").FindList(expression).Where(StoreQueryBLL<CommonPriceAddEntity>.Filter(queryJson)).OrderBy(t => t.SortCode).ToList();
         }
     }
 }

@@ -62,11 +62,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public DateTime? ModifyDate { get; set; }
         #endregion
         /// <summary>
-        /// 主键
-        /// </summary>
-        [Key]
-        public string ClientConsumerMainId { get; set; }
-        /// <summary>
         /// ShareConsumerId
         /// </summary>
         public string ShareConsumerId { get; set; }

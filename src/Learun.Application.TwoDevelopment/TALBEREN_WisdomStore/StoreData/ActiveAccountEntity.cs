@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ActiveAccountEntity
     /// </summary>
-    [Table("STORE_ActiveAccount")]
+    [Table("TJ_WisdomStore_ActiveAccount")]
     public class ActiveAccountEntity
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ActiveChannels
     /// </summary>
-    [Table("STORE_ActiveChannels")]
+    [Table("TJ_WisdomStore_ActiveChannels")]
     public class ActiveChannelsEntity
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ActivityAwards
     /// </summary>
-    [Table("STORE_ActivityAwards")]
+    [Table("TJ_WisdomStore_ActivityAwards")]
     public class ActivityAwardsEntity
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ActivityPrize
     /// </summary>
-    [Table("STORE_ActivityPrize")]
+    [Table("TJ_WisdomStore_ActivityPrize")]
     public class ActivityPrizeEntity
     {
         /// <summary>

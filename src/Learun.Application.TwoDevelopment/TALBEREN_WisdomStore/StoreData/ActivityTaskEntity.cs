@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ActivityTask
     /// </summary>
-    [Table("STORE_ActivityTask")]
+    [Table("TJ_WisdomStore_ActivityTask")]
     public class ActivityTaskEntity
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// AwardLog
     /// </summary>
-    [Table("STORE_AwardLog")]
+    [Table("TJ_WisdomStore_AwardLog")]
     public class AwardLogEntity
     {
         /// <summary>

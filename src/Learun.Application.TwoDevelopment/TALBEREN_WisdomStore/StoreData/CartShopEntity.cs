@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CartShopEntity
     /// </summary>
-    [Table("STORE_CartShop")]
+    [Table("TJ_WisdomStore_CartShop")]
     public class CartShopEntity
     {
         /// <summary>

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CertificateAlbumsProductEntity
     /// </summary>
-    [Table("STORE_CertificateAlbumsProduct")]
+    [Table("TJ_WisdomStore_CertificateAlbumsProduct")]
     public class CertificateAlbumsProductEntity
     {
         /// <summary>

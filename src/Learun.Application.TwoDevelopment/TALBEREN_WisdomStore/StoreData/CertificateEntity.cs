@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CertificateEntity
     /// </summary>
-    [Table("STORE_Certificate")]
+    [Table("TJ_WisdomStore_Certificate")]
     public class CertificateEntity
     {
         /// <summary>

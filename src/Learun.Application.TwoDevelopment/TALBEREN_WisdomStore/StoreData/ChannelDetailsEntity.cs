@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ChannelDetailsEntity
     /// </summary>
-    [Table("STORE_ChannelDetails")]
+    [Table("TJ_WisdomStore_ChannelDetails")]
     public class ChannelDetailsEntity
     {
         /// <summary>

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ChannelDetailsExpandEntity
     /// </summary>
-    [Table("STORE_ChannelDetailsExpand")]
+    [Table("TJ_WisdomStore_ChannelDetailsExpand")]
     public class ChannelDetailsExpandEntity
     {
         /// <summary>

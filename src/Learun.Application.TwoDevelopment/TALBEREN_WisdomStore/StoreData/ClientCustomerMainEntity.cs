@@ -6,16 +6,11 @@ using System.Collections.Generic;
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// ClientCustomerMainEntity
+    /// 门店客户（与 ClientCustomerMain 同表）
     /// </summary>
-    [Table("STORE_ClientCustomerMain")]
+    [Table("TJ_WisdomStore_ClientCustomerMain")]
     public class ClientCustomerMainEntity
     {
-        /// <summary>
-        /// 主键
-        /// </summary>
-        [Key]
-        public string ClientCustomerMainId { get; set; }
         /// <summary>
         /// CustomerIntId
         /// </summary>
@@ -27,6 +22,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// CustomerId
         /// </summary>
+        [Key]
         public string CustomerId { get; set; }
         /// <summary>
         /// EnCode

@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ClientOrderEntity
     /// </summary>
-    [Table("STORE_ClientOrder")]
+    [Table("TJ_WisdomStore_ClientOrder")]
     public class ClientOrderEntity
     {
         /// <summary>

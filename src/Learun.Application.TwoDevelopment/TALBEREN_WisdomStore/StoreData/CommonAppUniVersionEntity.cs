@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CommonAppUniVersion
     /// </summary>
-    [Table("STORE_CommonAppUniVersion")]
+    [Table("TJ_WisdomStore_CommonAppUniVersion")]
     public class CommonAppUniVersionEntity
     {
         /// <summary>

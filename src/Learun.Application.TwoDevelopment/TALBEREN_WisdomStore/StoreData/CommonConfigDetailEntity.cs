@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CommonConfigDetail
     /// </summary>
-    [Table("STORE_CommonConfigDetail")]
+    [Table("TJ_WisdomStore_CommonConfigDetail")]
     public class CommonConfigDetailEntity
     {
         /// <summary>

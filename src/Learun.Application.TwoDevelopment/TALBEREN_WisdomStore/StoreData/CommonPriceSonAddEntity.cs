@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CommonPriceSonAddEntity
     /// </summary>
-    [Table("STORE_CommonPriceSonAdd")]
+    [Table("TJ_WisdomStore_CommonPriceSonAdd")]
     public class CommonPriceSonAddEntity
     {
         /// <summary>
@@ -24,5 +24,25 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// SortCode
         /// </summary>
         public int? SortCode { get; set; }
-    }
+            /// <summary>
+        /// AddPriceCategory
+        /// </summary>
+        public int? AddPriceCategory { get; set; }
+        /// <summary>
+        /// StartSearch
+        /// </summary>
+        public decimal? StartSearch { get; set; }
+        /// <summary>
+        /// EndSearch
+        /// </summary>
+        public decimal? EndSearch { get; set; }
+        /// <summary>
+        /// AddPriceValue
+        /// </summary>
+        public decimal? AddPriceValue { get; set; }
+        /// <summary>
+        /// PriceSonAddName
+        /// </summary>
+        public string PriceSonAddName { get; set; }
+}
 }

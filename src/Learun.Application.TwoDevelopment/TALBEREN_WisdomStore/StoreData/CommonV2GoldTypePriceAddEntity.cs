@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CommonV2GoldTypePriceAddEntity
     /// </summary>
-    [Table("STORE_CommonV2GoldTypePriceAdd")]
+    [Table("TJ_WisdomStore_CommonV2GoldTypePriceAdd")]
     public class CommonV2GoldTypePriceAddEntity
     {
         /// <summary>

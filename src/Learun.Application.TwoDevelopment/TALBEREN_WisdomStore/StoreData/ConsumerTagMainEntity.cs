@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ConsumerTagMainEntity
     /// </summary>
-    [Table("STORE_ConsumerTagMain")]
+    [Table("TJ_WisdomStore_ConsumerTagMain")]
     public class ConsumerTagMainEntity
     {
         /// <summary>

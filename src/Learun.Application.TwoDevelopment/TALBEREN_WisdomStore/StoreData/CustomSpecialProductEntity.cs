@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CustomSpecialProductEntity
     /// </summary>
-    [Table("STORE_CustomSpecialProduct")]
+    [Table("TJ_WisdomStore_CustomSpecialProduct")]
     public class CustomSpecialProductEntity
     {
         /// <summary>

@@ -50,14 +50,26 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 消费者的浏览记录（按微信号）
+        /// 高浏览商品：按 GetBrowseHistory 的条件取门店的浏览记录，每个商品一行（Pageviews 为浏览次数，CreateDate 为最近一次），
+        /// 按浏览次数、最近浏览时间倒序分页
         /// </summary>
         public IEnumerable<ResBrowseHistory> GetConsumerBrowseHistory(ReqBrowseProduct data, Pagination pagination)
         {
-            string customerId = data.CustomerId;
-            string wechatId = data.WechatId ?? data.VisitorId;
-            var list = BaseRepository().FindList<CustomerApiLogEntity>(t => t.CustomerId == customerId && t.WechatId == wechatId);
-            return ToHistory(SortByDate(list, pagination));
+            var rows = GetBrowseHistory(data, null).Where(t => t.ProductId.IsNotEmpty()).GroupBy(t => t.ProductId).Select(g => new ResBrowseHistory
+            {
+                ProductId = g.Key,
+                Pageviews = g.Count(),
+                CreateDate = g.Max(t => t.CreateDate),
+                Category = g.First().Category
+            }).OrderByDescending(t => t.Pageviews).ThenByDescending(t => t.CreateDate).ToList();
+            if (pagination == null)
+            {
+                return rows;
+            }
+            pagination.records = rows.Count;
+            int size = pagination.rows > 0 ? pagination.rows : 20;
+            int page = pagination.page > 0 ? pagination.page : 1;
+            return rows.Skip((page - 1) * size).Take(size).ToList();
         }
 
         /// <summary>

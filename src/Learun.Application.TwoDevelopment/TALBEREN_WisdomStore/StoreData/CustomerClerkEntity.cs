@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CustomerClerkEntity
     /// </summary>
-    [Table("STORE_CustomerClerk")]
+    [Table("TJ_WisdomStore_CustomerClerk")]
     public class CustomerClerkEntity
     {
         /// <summary>

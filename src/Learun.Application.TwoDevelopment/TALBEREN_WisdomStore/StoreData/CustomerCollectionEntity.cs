@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CustomerCollectionEntity
     /// </summary>
-    [Table("STORE_CustomerCollection")]
+    [Table("TJ_WisdomStore_CustomerCollection")]
     public class CustomerCollectionEntity
     {
         /// <summary>

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CustomerPlusEntity
     /// </summary>
-    [Table("STORE_CustomerPlus")]
+    [Table("TJ_WisdomStore_CustomerPlus")]
     public class CustomerPlusEntity
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// FunctionalConfig
     /// </summary>
-    [Table("STORE_FunctionalConfig")]
+    [Table("TJ_WisdomStore_FunctionalConfig")]
     public class FunctionalConfigEntity
     {
         /// <summary>

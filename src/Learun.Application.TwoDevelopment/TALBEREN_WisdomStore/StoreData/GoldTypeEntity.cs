@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// GoldTypeEntity
     /// </summary>
-    [Table("STORE_GoldType")]
+    [Table("TJ_WisdomStore_GoldType")]
     public class GoldTypeEntity
     {
         /// <summary>

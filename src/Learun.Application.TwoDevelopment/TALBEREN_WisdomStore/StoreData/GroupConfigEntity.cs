@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// GroupConfigEntity
     /// </summary>
-    [Table("STORE_GroupConfig")]
+    [Table("TJ_WisdomStore_GroupConfig")]
     public class GroupConfigEntity
     {
         /// <summary>

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ImageAlbumsEntity
     /// </summary>
-    [Table("STORE_ImageAlbums")]
+    [Table("TJ_WisdomStore_ImageAlbums")]
     public class ImageAlbumsEntity
     {
         /// <summary>

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// LimitProductsEntity
     /// </summary>
-    [Table("STORE_LimitProducts")]
+    [Table("TJ_WisdomStore_LimitProducts")]
     public class LimitProductsEntity
     {
         /// <summary>

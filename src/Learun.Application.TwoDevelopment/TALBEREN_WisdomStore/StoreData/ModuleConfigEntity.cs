@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ModuleConfig
     /// </summary>
-    [Table("STORE_ModuleConfig")]
+    [Table("TJ_WisdomStore_ModuleConfig")]
     public class ModuleConfigEntity
     {
         /// <summary>

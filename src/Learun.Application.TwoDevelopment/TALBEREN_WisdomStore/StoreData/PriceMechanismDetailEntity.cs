@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// PriceMechanismDetailEntity
     /// </summary>
-    [Table("STORE_PriceMechanismDetail")]
+    [Table("TJ_WisdomStore_PriceMechanismDetail")]
     public class PriceMechanismDetailEntity
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ProductExpandMainEntity
     /// </summary>
-    [Table("STORE_ProductExpandMain")]
+    [Table("TJ_WisdomStore_ProductExpandMain")]
     public class ProductExpandMainEntity
     {
         /// <summary>

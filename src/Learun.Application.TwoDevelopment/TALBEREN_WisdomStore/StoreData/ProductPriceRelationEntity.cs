@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ProductPriceRelationEntity
     /// </summary>
-    [Table("STORE_ProductPriceRelation")]
+    [Table("TJ_WisdomStore_ProductPriceRelation")]
     public class ProductPriceRelationEntity
     {
         /// <summary>

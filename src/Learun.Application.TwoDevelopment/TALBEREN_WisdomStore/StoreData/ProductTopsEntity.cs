@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ProductTopsEntity
     /// </summary>
-    [Table("STORE_ProductTops")]
+    [Table("TJ_WisdomStore_ProductTops")]
     public class ProductTopsEntity
     {
         /// <summary>

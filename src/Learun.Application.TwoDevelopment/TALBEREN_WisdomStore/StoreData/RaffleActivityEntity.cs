@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// RaffleActivity
     /// </summary>
-    [Table("STORE_RaffleActivity")]
+    [Table("TJ_WisdomStore_RaffleActivity")]
     public class RaffleActivityEntity
     {
         /// <summary>

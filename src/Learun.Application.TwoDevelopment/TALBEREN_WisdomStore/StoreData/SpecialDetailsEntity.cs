@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// SpecialDetailsEntity
     /// </summary>
-    [Table("STORE_SpecialDetails")]
+    [Table("TJ_WisdomStore_SpecialDetails")]
     public class SpecialDetailsEntity
     {
         /// <summary>

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// SpecialMainEntity
     /// </summary>
-    [Table("STORE_SpecialMain")]
+    [Table("TJ_WisdomStore_SpecialMain")]
     public class SpecialMainEntity
     {
         /// <summary>

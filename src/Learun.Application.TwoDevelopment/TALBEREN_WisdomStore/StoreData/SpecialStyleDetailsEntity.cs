@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// SpecialStyleDetails
     /// </summary>
-    [Table("STORE_SpecialStyleDetails")]
+    [Table("TJ_WisdomStore_SpecialStyleDetails")]
     public class SpecialStyleDetailsEntity
     {
         /// <summary>

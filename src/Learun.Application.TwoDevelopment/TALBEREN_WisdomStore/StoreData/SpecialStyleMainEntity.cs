@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// SpecialStyleMain
     /// </summary>
-    [Table("STORE_SpecialStyleMain")]
+    [Table("TJ_WisdomStore_SpecialStyleMain")]
     public class SpecialStyleMainEntity
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// SpecialTypeEntity
     /// </summary>
-    [Table("STORE_SpecialType")]
+    [Table("TJ_WisdomStore_SpecialType")]
     public class SpecialTypeEntity
     {
         /// <summary>

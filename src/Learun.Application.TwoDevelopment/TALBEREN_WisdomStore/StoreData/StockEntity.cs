@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StockEntity
     /// </summary>
-    [Table("STORE_Stock")]
+    [Table("TJ_WisdomStore_Stock")]
     public class StockEntity
     {
         /// <summary>

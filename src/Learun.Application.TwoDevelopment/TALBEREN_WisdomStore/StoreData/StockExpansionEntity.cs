@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StockExpansionEntity
     /// </summary>
-    [Table("STORE_StockExpansion")]
+    [Table("TJ_WisdomStore_StockExpansion")]
     public class StockExpansionEntity
     {
         /// <summary>

@@ -70,17 +70,21 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                     var shopSearch = item.ShopSearchEntity;
                     if (shopSearch != null)
                     {
+                        // 表的主键为 ShopSearchId，商城代码以 CustomerShopSearchId 称之：两者取同一值
                         shopSearch.PriceAddId = shopSearch.PriceAddId ?? addPrice?.PriceAddId;
-                        if (shopSearch.CustomerShopSearchId.IsEmpty() || db.FindEntity<ClientShopSearchEntity>(shopSearch.CustomerShopSearchId) == null)
+                        shopSearch.ShopSearchId = shopSearch.ShopSearchId.IsNotEmpty() ? shopSearch.ShopSearchId : shopSearch.CustomerShopSearchId;
+                        if (shopSearch.ShopSearchId.IsEmpty() || db.FindEntity<ClientShopSearchEntity>(shopSearch.ShopSearchId) == null)
                         {
-                            if (shopSearch.CustomerShopSearchId.IsEmpty())
+                            if (shopSearch.ShopSearchId.IsEmpty())
                             {
-                                shopSearch.CustomerShopSearchId = Guid.NewGuid().ToString();
+                                shopSearch.ShopSearchId = Guid.NewGuid().ToString();
                             }
+                            shopSearch.CustomerShopSearchId = shopSearch.ShopSearchId;
                             db.Insert(shopSearch);
                         }
                         else
                         {
+                            shopSearch.CustomerShopSearchId = shopSearch.ShopSearchId;
                             db.Update(shopSearch);
                         }
                     }

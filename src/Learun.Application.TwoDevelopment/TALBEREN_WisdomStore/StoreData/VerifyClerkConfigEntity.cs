@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// VerifyClerkConfig
     /// </summary>
-    [Table("STORE_VerifyClerkConfig")]
+    [Table("TJ_WisdomStore_VerifyClerkConfig")]
     public class VerifyClerkConfigEntity
     {
         /// <summary>

@@ -15,7 +15,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// AddPriceValue
         /// </summary>
-        public int AddPriceValue { get; set; }
+        public decimal? AddPriceValue { get; set; }
         /// <summary>
         /// ClientAddPriceBatchId
         /// </summary>

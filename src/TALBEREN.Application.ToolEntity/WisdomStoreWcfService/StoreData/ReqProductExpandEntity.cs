@@ -15,6 +15,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// ProductId
         /// </summary>
-        public string ProductId { get; set; }
+        public List<string> ProductId { get; set; }
     }
 }

@@ -8,5 +8,13 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResProductExpandMainEntity
     {
-    }
+            /// <summary>
+        /// ProductExpandMainId
+        /// </summary>
+        public string ProductExpandMainId { get; set; }
+        /// <summary>
+        /// ProductId
+        /// </summary>
+        public string ProductId { get; set; }
+}
 }

@@ -12,7 +12,7 @@ namespace TALBEREN.Application.ToolWcfService
     public partial class StoreData : IStoreData
     {
         /// <summary>
-        /// 获取产品种属：每个有产品的品类（或请求中的品类）一组，带其最新产品
+        /// 获取产品种属：首页品类（金特色、金料等）中每个有产品的一组（或只取请求中的品类），带其最新产品
         /// </summary>
         /// <param name="data">CategoryId：只取该品类；Rows：每组产品数（默认 6）</param>
         /// <returns></returns>
@@ -49,10 +49,16 @@ namespace TALBEREN.Application.ToolWcfService
                 var genusList = new List<ResInlayProductGenusModel>();
                 foreach (var category in categoryData)
                 {
+                    // 按品类的搜索字段（CategoryId、ClassificationId、GoldTypeItemId、TagItemId）取其产品
+                    var search = new Newtonsoft.Json.Linq.JObject
+                    {
+                        ["Platform"] = 1,
+                        [category.SearchCategoryKey.IsEmpty() ? "CategoryId" : category.SearchCategoryKey] = new Newtonsoft.Json.Linq.JArray(category.CategoryId)
+                    };
                     var products = new ZJDataInfo(client).ProductList(new ReqProductList
                     {
                         UserId = user.UserId,
-                        ProductSearch = new ProductSearch { CategoryId = new List<string> { category.CategoryId }, Platform = 1 },
+                        ProductSearch = search.ToObject<ProductSearch>(),
                         Pagination = new TALBEREN.Application.ToolEntity.Common.Pagination { Page = 1, Rows = rows, Sidx = "CreateDate", Sord = "Desc" }
                     }, client);
                     if (products.Code == EnumCode.Success && products.Data.IsNotEmptyList())

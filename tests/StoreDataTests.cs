@@ -31,6 +31,9 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         /// The ERP's data: 品类 戒指 (2 products) and 项链 (1, inlaid); 金特色 足金 and 18K; 款式 简约; two tags;
         /// stock for the ring G001; one help article; common price add-ons.
         /// </summary>
+        // 成色：足金 999.9、18K 金（EnumGoldType 的编号）
+        private const string G9999 = "b001d938-7f4e-3ffa-46d2-2d8d69afa54f";
+        private const string G18K = "f2a936bb-a06e-eead-49aa-6b72f08b9e03";
         private const string Au = "CDF954E5-D8A8-5DA0-BDD2-747DD45940F4";
         private const string Au750 = "6D49D46C-9FFC-5E80-9BBF-A0131C0EB385";
 
@@ -40,9 +43,24 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             program.Sql("INSERT OR REPLACE INTO ERP_Category (CategoryId, ParentId, CategoryName, GroupName, ImageUrl, SortCode) VALUES ('C1', NULL, '戒指', '品类', 'c1.png', 1), ('C2', NULL, '项链', '品类', 'c2.png', 2), ('K1', NULL, '足金', '金特色', 'k1.png', 1), ('K2', NULL, '18K', '金特色', 'k2.png', 2), ('S1', NULL, '简约', '款式', 's1.png', 1), ('CI1', NULL, '素金戒', '品类项', 'ci1.png', 1), ('CI2', NULL, '镶嵌链', '品类项', 'ci2.png', 2)");
             program.Sql("CREATE TABLE IF NOT EXISTS ERP_Product (ProductId TEXT PRIMARY KEY, ProductCode TEXT, ProductName TEXT, ProductIntId INTEGER, CategoryItemId TEXT, CategoryId TEXT, ClassificationId TEXT, GoldTypeId TEXT, GoldTypeName TEXT, PriceMechanismId TEXT, Tags TEXT, ImageUrl TEXT, GoldWeight REAL, WorkFee REAL, OtherFee REAL, InlayMark INTEGER, TopEnCode TEXT, SortCode INTEGER, CreateDate TEXT)");
             program.Sql("INSERT OR REPLACE INTO ERP_Product (ProductId, ProductCode, ProductName, ProductIntId, CategoryItemId, CategoryId, ClassificationId, GoldTypeId, GoldTypeName, PriceMechanismId, Tags, ImageUrl, GoldWeight, WorkFee, OtherFee, InlayMark, TopEnCode, SortCode, CreateDate) VALUES " +
-                "('P1', 'G001', '足金戒指', 1, 'CI1', 'C1', 'K1', '9999', '足金', '" + Au + "', 'T1', 'p1.png', 3.5, 10, 20, 0, 'HOT', 1, '2026-01-01 10:00:00'), " +
-                "('P2', 'G002', '18K项链', 2, 'CI2', 'C2', 'K2', '18K', '18K金', '" + Au750 + "', 'T2', 'p2.png', 2.0, 30, 50, 1, NULL, 2, '2026-01-02 10:00:00'), " +
-                "('P3', 'G003', '足金素圈', 3, 'CI1', 'C1', 'K1', '9999', '足金', '" + Au + "', 'T1,T2', 'p3.png', 5.0, 12, 0, 0, 'HOT', 3, '2026-01-03 10:00:00')");
+                "('P1', 'G001', '足金戒指', 1, 'CI1', 'C1', 'K1', '" + G9999 + "', '足金', '" + Au + "', 'T1', 'p1.png', 3.5, 10, 20, 0, 'HOT', 1, '2026-01-01 10:00:00'), " +
+                "('P2', 'G002', '18K项链', 2, 'CI2', 'C2', 'K2', '" + G18K + "', '18K金', '" + Au750 + "', 'T2', 'p2.png', 2.0, 30, 50, 1, NULL, 2, '2026-01-02 10:00:00'), " +
+                "('P3', 'G003', '足金素圈', 3, 'CI1', 'C1', 'K1', '" + G9999 + "', '足金', '" + Au + "', 'T1,T2', 'p3.png', 5.0, 12, 0, 0, 'HOT', 3, '2026-01-03 10:00:00')");
+            // 门店的品类、金特色与库存统计（商城首页、数据中心读取）：与 ERP 的品类和产品一致，每个产品一件
+            program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_Category (CategoryId TEXT PRIMARY KEY, CategoryName TEXT, ParentId TEXT, ImageUrl TEXT, SortCode INTEGER, VersionMark INTEGER, EnabledMark INTEGER)");
+            program.Sql("INSERT OR REPLACE INTO TJ_WisdomStore_Category (CategoryId, CategoryName, ParentId, ImageUrl, SortCode, VersionMark, EnabledMark) VALUES ('C1', '戒指', '0', 'c1.png', 1, NULL, 1), ('C2', '项链', '0', 'c2.png', 2, NULL, 1), ('C3', '戒指', '0', 'c3.png', 1, 2, 1)");
+            program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_Classification (ClassificationId TEXT PRIMARY KEY, ClassificationName TEXT, SortCode INTEGER)");
+            program.Sql("INSERT OR REPLACE INTO TJ_WisdomStore_Classification (ClassificationId, ClassificationName, SortCode) VALUES ('K1', '足金', 1), ('K2', '18K', 2)");
+            program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_ProductStock (ProductStockId TEXT PRIMARY KEY, CustomerId TEXT, ProductId TEXT, CategoryId TEXT, CategoryItemId TEXT, ClassificationId TEXT, GoldTypeId TEXT, PriceMechanismId TEXT, TagItemId TEXT, MainStoneMark INTEGER, Nums INTEGER)");
+            foreach (var customer in new[] { "C-store001", "C-store002" })
+            {
+                program.Sql("INSERT OR REPLACE INTO TJ_WisdomStore_ProductStock (ProductStockId, CustomerId, ProductId, CategoryId, CategoryItemId, ClassificationId, GoldTypeId, PriceMechanismId, TagItemId, MainStoneMark, Nums) VALUES " +
+                    $"('{customer}-P1', '{customer}', 'P1', 'C1', 'CI1', 'K1', '{G9999}', '{Au}', 'T1', 2, 1), " +
+                    $"('{customer}-P2', '{customer}', 'P2', 'C2', 'CI2', 'K2', '{G18K}', '{Au750}', 'T2', 1, 1), " +
+                    $"('{customer}-P3', '{customer}', 'P3', 'C1', 'CI1', 'K1', '{G9999}', '{Au}', 'T1', 2, 1), " +
+                    // 新版（VersionMark 2）品类树中的戒指
+                    $"('{customer}-P1-V2', '{customer}', 'P1', 'C3', '', '', '', '', '', 2, 1), ('{customer}-P3-V2', '{customer}', 'P3', 'C3', '', '', '', '', '', 2, 1)");
+            }
             program.Sql("CREATE TABLE IF NOT EXISTS ERP_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, BarCode TEXT, GoldWeight REAL, Size TEXT, SellPrice REAL, Nums INTEGER, WorkFee REAL)");
             program.Sql("INSERT OR REPLACE INTO ERP_Stock (StockId, ProductId, BarCode, GoldWeight, Size, SellPrice, Nums, WorkFee) VALUES ('ST1', 'P1', 'B001', 3.5, '12', 2100, 1, 10), ('ST2', 'P1', 'B002', 3.8, '13', 2300, 1, 10), ('ST3', 'P2', 'B003', 2.0, '45', 3600, 1, 30)");
             program.Sql("CREATE TABLE IF NOT EXISTS ERP_Tag (TagId TEXT PRIMARY KEY, TagName TEXT, TagGroup TEXT, SortCode INTEGER)");
@@ -52,7 +70,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_CommonPriceAdd (CommonPriceAddId TEXT PRIMARY KEY, PriceAddId TEXT, PriceAddName TEXT, SortCode INTEGER, CategoryId INTEGER, DefaultCateogry INTEGER, DefaultModel INTEGER, GoldPriceCategory INTEGER)");
             program.Sql("INSERT OR REPLACE INTO TJ_WisdomStore_CommonPriceAdd (CommonPriceAddId, PriceAddId, PriceAddName, SortCode, CategoryId, DefaultCateogry, DefaultModel, GoldPriceCategory) VALUES ('CPA1', 'PA-RING', '戒指加价', 1, 3, 2, 2, 1), ('CPA2', 'PA-CHAIN', '项链加价', 2, 3, 2, 2, 1)");
             program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_ProductPriceRelation (ProductPriceRelationId TEXT PRIMARY KEY, GoldTypeId TEXT, PriceMechanismId TEXT, PriceAddId TEXT, ClassificationId TEXT, EnabledMark INTEGER, ParameterA TEXT)");
-            program.Sql("INSERT OR REPLACE INTO TJ_WisdomStore_ProductPriceRelation (ProductPriceRelationId, GoldTypeId, PriceMechanismId, PriceAddId, ClassificationId, EnabledMark, ParameterA) VALUES ('R1', '9999', '" + Au + "', 'PA-RING', 'K1', 1, 'BaseAU'), ('R2', '18K', '" + Au750 + "', 'PA-CHAIN', 'K2', 1, 'AU750')");
+            program.Sql("INSERT OR REPLACE INTO TJ_WisdomStore_ProductPriceRelation (ProductPriceRelationId, GoldTypeId, PriceMechanismId, PriceAddId, ClassificationId, EnabledMark, ParameterA) VALUES ('R1', '" + G9999 + "', '" + Au + "', 'PA-RING', 'K1', 1, 'BaseAU'), ('R2', '" + G18K + "', '" + Au750 + "', 'PA-CHAIN', 'K2', 1, 'AU750')");
             program.Sql("CREATE TABLE IF NOT EXISTS ERP_GoldPrice (GoldName TEXT PRIMARY KEY, Title TEXT, Price REAL, UpTime TEXT)");
             program.Sql("INSERT OR REPLACE INTO ERP_GoldPrice (GoldName, Title, Price, UpTime) VALUES ('BaseAU', '足金料价', 600, '2026-01-01 09:00:00'), ('AU750', 'K金料价', 450, '2026-01-01 09:00:00')");
             // 门店的戒指加价：按工费（AddPriceModel 2、AddPriceCategory 2），未配批次时商城价为成本价的 2 倍
@@ -274,7 +292,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         public void GetClassificationListCountsTheGoldTypes()
         {
             var res = Ok(Call("GetClassificationList"));
-            Assert.Equal(2, (int)res["Data"].First(t => (string)t["CategoryId"] == "9999")["CategoryValue"]);
+            Assert.Equal(2, (int)res["Data"].First(t => (string)t["CategoryId"] == G9999)["CategoryValue"]);
         }
 
         [Fact]
@@ -289,7 +307,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         public void GetIndexSpecialListCountsTheGoldClassifications()
         {
             var res = Ok(Call("GetIndexSpecialList"));
-            Assert.Equal(2, (int)res["Data"].First(t => (string)t["CategoryId"] == "9999")["CategoryValue"]);
+            Assert.Equal(2, (int)res["Data"].First(t => (string)t["CategoryId"] == G9999)["CategoryValue"]);
         }
 
         [Fact]
@@ -319,21 +337,21 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         public void GetGeneralCategoryListListsTheStyleCategoriesWithCounts()
         {
             var res = Ok(Call("GetGeneralCategoryList", new { DataType = 12 }));
-            Assert.Equal(2, (int)res["Data"].Single()["CategoryData"].First(t => (string)t["CategoryId"] == "C1")["CategoryValue"]);
+            Assert.Equal(2, (int)res["Data"].Single()["CategoryData"].First(t => (string)t["CategoryId"] == "C3")["CategoryValue"]);
         }
 
         [Fact]
         public void GetGeneralCategoryModelReadsOneCategoryBlock()
         {
             var res = Ok(Call("GetGeneralCategoryModel", new { DataType = 12, MainStoneMark = 2 }));
-            Assert.Equal(new[] { "C1" }, res["Data"]["CategoryData"].Select(t => (string)t["CategoryId"]));
+            Assert.Equal(new[] { "C3" }, res["Data"]["CategoryData"].Select(t => (string)t["CategoryId"]));
         }
 
         [Fact]
         public void GetIndexGeneralCategoryListCountsTheFinishedProducts()
         {
             var res = Ok(Call("GetIndexGeneralCategoryList", new { DataType = 3 }));
-            Assert.Equal(2, (int)res["Data"]["CategoryData"].First(t => (string)t["CategoryId"] == "C1")["CategoryValue"]);
+            Assert.Equal(2, (int)res["Data"]["CategoryData"].First(t => (string)t["CategoryId"] == "C3")["CategoryValue"]);
         }
 
         [Fact]

@@ -1,57 +1,68 @@
 namespace TALBEREN.Application.ToolEntity
 {
     /// <summary>
-    /// 金特色品类主键
+    /// 大类编号
     /// </summary>
     public static partial class EnumClassification
     {
         /// <summary>
-        /// AU3D
+        /// 足金999
         /// </summary>
-        public const string AU3D = "AU3D";
+        public const string AU999 = "9668d5bc-37a9-4a52-c9ab-d2fb3e78c654";
+
         /// <summary>
-        /// AU5G
+        /// 3D硬金
         /// </summary>
-        public const string AU5G = "AU5G";
+        public const string AU3D = "5c4b101d-288f-fdf4-35f5-a7293e208d7e";
+
         /// <summary>
-        /// AU750Fense
+        /// 5G黄金
         /// </summary>
-        public const string AU750Fense = "AU750Fense";
+        public const string AU5G = "716ccd40-ee91-1dcf-24ca-82546dacfd1f";
+
         /// <summary>
-        /// AU750GoldenYellow
+        /// 18K粉色
         /// </summary>
-        public const string AU750GoldenYellow = "AU750GoldenYellow";
+        public const string AU750Fense = "131eee96-91bf-c0e1-38ab-2895951b1f3d";
+
         /// <summary>
-        /// AU750Red
+        /// 18K金黄
         /// </summary>
-        public const string AU750Red = "AU750Red";
+        public const string AU750GoldenYellow = "2d45d4d8-9f57-a079-50fc-28c1897d33e9";
+
         /// <summary>
-        /// AU750White
+        /// 18K红色
         /// </summary>
-        public const string AU750White = "AU750White";
+        public const string AU750Red = "1482aedf-efcb-c966-c237-4de931d4270c";
+
         /// <summary>
-        /// AU750Yellow
+        /// 18K白色
         /// </summary>
-        public const string AU750Yellow = "AU750Yellow";
+        public const string AU750White = "72b081ef-865d-bff7-7346-500daed750db";
+
         /// <summary>
-        /// AU999
+        /// 18K黄色
         /// </summary>
-        public const string AU999 = "AU999";
+        public const string AU750Yellow = "b14f4228-5461-3b17-5be9-e3627b3c4eab";
+
         /// <summary>
-        /// AUGF
+        /// 古法金
         /// </summary>
-        public const string AUGF = "AUGF";
+        public const string AUGF = "28be821c-1097-9ef5-f8a9-be0f16d8ca07";
+
         /// <summary>
-        /// AUJXY
+        /// 金镶玉
         /// </summary>
-        public const string AUJXY = "AUJXY";
+        public const string AUJXY = "d1084dd4-a557-2956-d434-e1327af66c94";
+
         /// <summary>
-        /// AUZZ
+        /// 足金镶嵌
         /// </summary>
-        public const string AUZZ = "AUZZ";
+        public const string AUZZ = "87b4c611-1ba4-f554-d9d1-cd7ea6fc7890";
+
         /// <summary>
-        /// PT950
+        /// 铂金PT950
         /// </summary>
-        public const string PT950 = "PT950";
+        public const string PT950 = "5cbe4605-2fb7-1296-d580-97e7c81be36e";
     }
 }

@@ -28,8 +28,12 @@ namespace TALBEREN.Application.ToolEntity
         public const string PriceMechanismYS = "E7B268D1-2A3A-535F-8430-F3A3EA300ADE";
         public const string PriceMechanismZSXQ = "FE177967-6E29-59F0-9A0D-4335D03725CC";
         public const string ZHPriceMechanism = "4A8E97D5-5CE3-5C97-B711-1341A7CCE0B1";
+
+        /// <summary>
+        /// 精品黄金
+        /// </summary>
+        public const string PriceMechanismJPHJ = "33D92EB0-0AEB-A9E4-4C0C-F529F62E407C";
         public const string PriceMechanismLDXL = "PriceMechanismLDXL";
-        public const string PriceMechanismJPHJ = "PriceMechanismJPHJ";
         public const string PriceMechanismPT999 = "PriceMechanismPT999";
     }
 }

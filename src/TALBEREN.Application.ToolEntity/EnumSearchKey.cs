@@ -1,53 +1,48 @@
 namespace TALBEREN.Application.ToolEntity
 {
     /// <summary>
-    /// 商品搜索字段名
+    /// 搜索键
     /// </summary>
     public static partial class EnumSearchKey
     {
         /// <summary>
-        /// CategoryId
+        /// 品类
         /// </summary>
         public const string CategoryId = "CategoryId";
+
         /// <summary>
-        /// CategoryItemId
+        /// 品类子项
         /// </summary>
         public const string CategoryItemId = "CategoryItemId";
+
         /// <summary>
-        /// Claritys
-        /// </summary>
-        public const string Claritys = "Claritys";
-        /// <summary>
-        /// ClassificationId
+        /// 大类
         /// </summary>
         public const string ClassificationId = "ClassificationId";
+
         /// <summary>
-        /// Colors
-        /// </summary>
-        public const string Colors = "Colors";
-        /// <summary>
-        /// GoldTypeItemId
+        /// 成色
         /// </summary>
         public const string GoldTypeItemId = "GoldTypeItemId";
+
         /// <summary>
-        /// GoldWeight
-        /// </summary>
-        public const string GoldWeight = "GoldWeight";
-        /// <summary>
-        /// PriceMechanismIds
+        /// 标价机制
         /// </summary>
         public const string PriceMechanismIds = "PriceMechanismIds";
+
         /// <summary>
-        /// StockSizes
-        /// </summary>
-        public const string StockSizes = "StockSizes";
-        /// <summary>
-        /// StoneWeights
-        /// </summary>
-        public const string StoneWeights = "StoneWeights";
-        /// <summary>
-        /// TagItemId
+        /// 标签
         /// </summary>
         public const string TagItemId = "TagItemId";
+
+        /// <summary>
+        /// 金重
+        /// </summary>
+        public const string GoldWeight = "GoldWeight";
+
+        public const string Claritys = "Claritys";
+        public const string Colors = "Colors";
+        public const string StockSizes = "StockSizes";
+        public const string StoneWeights = "StoneWeights";
     }
 }

@@ -16,9 +16,5 @@ namespace TALBEREN.Application.ToolEntity
     /// </summary>
     public partial class ResEntity<T>
     {
-        /// <summary>
-        /// 记录数
-        /// </summary>
-        public int RecordCount { get; set; }
     }
 }

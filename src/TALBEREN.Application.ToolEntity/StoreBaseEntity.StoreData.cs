@@ -5,9 +5,5 @@ namespace TALBEREN.Application.ToolEntity
     /// </summary>
     public partial class StoreBaseEntity
     {
-        /// <summary>
-        /// 主石标记
-        /// </summary>
-        public int? MainStoneMark { get; set; }
     }
 }

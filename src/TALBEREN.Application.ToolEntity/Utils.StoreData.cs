@@ -30,13 +30,6 @@ namespace TALBEREN.Application.ToolEntity
             return new OrderCountdown { CountdownMinutes = Math.Max(conversionMinutes - passed, 0) };
         }
 
-        /// <summary>
-        /// 写信息日志
-        /// </summary>
-        public static void WriteLog(string message)
-        {
-            WriteLog("INFO", "", message);
-        }
 
     }
 

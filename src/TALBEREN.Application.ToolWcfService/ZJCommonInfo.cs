@@ -1,6 +1,7 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
+using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Redis;
@@ -16,6 +17,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Reflection;
 using Weixin.CommonService;
+using OperationSource = Learun.Util.Operat.OperationSource;
 
 namespace TALBEREN.Application.ToolWcfService
 {

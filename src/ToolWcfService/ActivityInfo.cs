@@ -84,7 +84,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                 }
 
-                var enabledMark = StoreCommon.GetCurrAppId(this.client) == 2 ? 1 : 0;
+                var enabledMark = Common.StoreCommon.GetCurrAppId(this.client) == 2 ? 1 : 0;
 
                 var raffleActivityModel = activityBLL.GetEntitiesByQuery(new { ActivityId = data.ActivityId, EnabledMark = enabledMark, CustomerId = client.CustomerId }.ToJson()).FirstOrDefault();
 
@@ -122,7 +122,7 @@ namespace TALBEREN.Application.ToolWcfService
             try
             {
                 var client = TjCommon.GetUser(this.client);
-                var key = $"ToolWcfService_ActivityInfo_GetRaffleActivityFatModel_{client.CustomerEnCode}_{StoreCommon.GetCurrAppId(this.client)}";
+                var key = $"ToolWcfService_ActivityInfo_GetRaffleActivityFatModel_{client.CustomerEnCode}_{Common.StoreCommon.GetCurrAppId(this.client)}";
 
 
                 if (data.IsEmpty())
@@ -147,7 +147,7 @@ namespace TALBEREN.Application.ToolWcfService
 
                 if (data.ActivityId.IsEmpty())
                 {
-                    if (StoreCommon.GetCurrAppId(this.client) != 2)
+                    if (Common.StoreCommon.GetCurrAppId(this.client) != 2)
                     {
                         var activityTaskModels = activityTaskBLL.GetEntitiesByQuery(new { SystemMark = 1, EnabledMark = 1 }.ToJson()).ToList();
 
@@ -190,7 +190,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                 }
 
-                var enabledMark = StoreCommon.GetCurrAppId(this.client) == 2 ? 1 : 0;
+                var enabledMark = Common.StoreCommon.GetCurrAppId(this.client) == 2 ? 1 : 0;
 
                 if (raffleActivityFatModel.RaffleActivityModel.IsEmpty())
                 {
@@ -256,10 +256,10 @@ namespace TALBEREN.Application.ToolWcfService
 
                 }
 
-                data.EnabledMark = StoreCommon.GetCurrAppId(this.client) == 2 ? 1 : 0;
+                data.EnabledMark = Common.StoreCommon.GetCurrAppId(this.client) == 2 ? 1 : 0;
                 if (data.ActivityId.IsNotEmpty())
                 {
-                    key += $"_{client.CustomerEnCode}_{data.ActivityId}_{StoreCommon.GetCurrAppId(this.client)}";
+                    key += $"_{client.CustomerEnCode}_{data.ActivityId}_{Common.StoreCommon.GetCurrAppId(this.client)}";
                 }
                 else
                 {
@@ -573,7 +573,7 @@ namespace TALBEREN.Application.ToolWcfService
                 bool isCache = true;
                 data.CustomerId = client.CustomerId;
                 data.EnabledMark = 1;
-                var key = $"ToolWcfService_ActivityInfo_GetResActivityPrizes_{client.CustomerEnCode}_{StoreCommon.GetCurrAppId(this.client)}";
+                var key = $"ToolWcfService_ActivityInfo_GetResActivityPrizes_{client.CustomerEnCode}_{Common.StoreCommon.GetCurrAppId(this.client)}";
                 if (data.IsEmpty())
                 {
                     res.Msg = "请求数据不能为空！";
@@ -586,7 +586,7 @@ namespace TALBEREN.Application.ToolWcfService
                     res.Code = EnumCode.提示错误;
                     return res;
                 }
-                if (StoreCommon.GetCurrAppId(this.client) == (int)AppID.推推)
+                if (Common.StoreCommon.GetCurrAppId(this.client) == (int)AppID.推推)
                 {
                     if (data.ActivityId.IsEmpty())
                     {
@@ -757,7 +757,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                 }
 
-                if (StoreCommon.GetCurrAppId(this.client) != (int)AppID.推推)
+                if (Common.StoreCommon.GetCurrAppId(this.client) != (int)AppID.推推)
                 {
                     isCache = false;
                 }
@@ -1016,7 +1016,7 @@ namespace TALBEREN.Application.ToolWcfService
                     var model = account.GetEntitiesByQuery(new { CustomerId = client.CustomerId, VisitId = data.VisitId }.ToJson()).FirstOrDefault();
                     if (model.IsEmpty())
                     {
-                        int category = StoreCommon.GetCategoryId(this.client);
+                        int category = Common.StoreCommon.GetCategoryId(this.client);
                         ActiveAccountEntity activeAccountEntity = new ActiveAccountEntity
                         {
                             CustomerId = client.CustomerId,
@@ -1086,7 +1086,7 @@ namespace TALBEREN.Application.ToolWcfService
             try
             {
                 var client = TjCommon.GetUser(this.client);
-                var appId = StoreCommon.GetCurrAppId(this.client);
+                var appId = Common.StoreCommon.GetCurrAppId(this.client);
                 var key = $"ToolWcfService_ActivityInfo_GetLimitActivityFatModel_{client.CustomerEnCode}_{appId}";
                 bool isCache = true;
                 if (isCache)

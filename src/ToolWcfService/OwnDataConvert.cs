@@ -11,6 +11,7 @@ using System.Web;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Learun.Util.Common;
+using EnumPlusMark = TALBEREN.Application.ToolEntity.WisdomStoreWcfService.EnumPlusMark;
 
 namespace TALBEREN.Application.ToolWcfService
 {

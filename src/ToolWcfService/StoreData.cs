@@ -38,7 +38,7 @@ namespace TALBEREN.Application.ToolWcfService
                 string semaphoreKey = "";
                 bool hasRedisSemaphore = true;
                 var user = TjCommon.GetUser(client);
-                semaphoreKey = $"ToolWcfService_StoreData_{MethodBase.GetCurrentMethod().Name}_{user?.CustomerId}_{StoreCommon.GetCurrAppId(client)}";
+                semaphoreKey = $"ToolWcfService_StoreData_{MethodBase.GetCurrentMethod().Name}_{user?.CustomerId}_{Common.StoreCommon.GetCurrAppId(client)}";
                 if (hasRedisSemaphore)
                 {
                     ResEntity<List<ResCategoryData>> getRes = redisCache.GetCache<ResEntity<List<ResCategoryData>>>(semaphoreKey);
@@ -49,7 +49,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                 }
                 //------------ 获取缓存 --------------
-                string cacheKey = $"ToolWcfService_StoreData_CategoryData_{user?.CustomerId}_{StoreCommon.GetCurrAppId(client)}";
+                string cacheKey = $"ToolWcfService_StoreData_CategoryData_{user?.CustomerId}_{Common.StoreCommon.GetCurrAppId(client)}";
                 var cacheInfo = redisCache.GetCache<List<ResCategoryData>>(cacheKey);
                 if (!cacheInfo.IsNotEmptyList())
                 {
@@ -121,7 +121,7 @@ namespace TALBEREN.Application.ToolWcfService
                 var user = TjCommon.GetUser(client);
                 string semaphoreKey = "";
                 bool hasRedisSemaphore = false;
-                semaphoreKey = $"ToolWcfService_StoreData_{MethodBase.GetCurrentMethod().Name}_{ StoreCommon.GetCurrAppId(client)}_{user.CustomerId}";
+                semaphoreKey = $"ToolWcfService_StoreData_{MethodBase.GetCurrentMethod().Name}_{ Common.StoreCommon.GetCurrAppId(client)}_{user.CustomerId}";
                 if (hasRedisSemaphore)
                 {
                     ResEntity<List<ResCategoryData>> getRes = redisCache.GetCache<ResEntity<List<ResCategoryData>>>(semaphoreKey);

@@ -1,3 +1,4 @@
+using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;

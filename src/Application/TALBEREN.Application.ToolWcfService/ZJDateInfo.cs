@@ -9,6 +9,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using evrador_Client_References.ICyteVexCommonServiceReference;
+using RabbitMQHelper = TALBEREN.Application.ToolService.WisdomStoreWcfService.RabbitMQHelper;
+using WcfBaseEntity = evrador_Client_References.ICyteVexCommonServiceReference.WcfBaseEntity;
 
 namespace TALBEREN.Application.ToolWcfService
 {

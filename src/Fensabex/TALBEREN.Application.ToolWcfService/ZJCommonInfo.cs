@@ -4,6 +4,7 @@ using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Application.Base.SystemModule;
 using Learun.Application.TwoDevelopment;
+using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
@@ -103,7 +104,7 @@ namespace TALBEREN.Application.ToolWcfService
                 string innerAccounts = Config.GetValue("InnerAccounts").ToString();
                 var innerChannelKey = Config.GetValue("InnerOpen_ChannelKey").ToString();
                 var innerFunctionalCode = Config.GetValue("InnerOpen_FunctionalCode").ToString();
-                string cutLink = StoreCommon.GetLinkSuffix(client);
+                string cutLink = Common.StoreCommon.GetLinkSuffix(client);
                 if (cutLink.Length == 0)
                 {
                     throw new Exception("出错啦，请重试！");
@@ -143,7 +144,7 @@ namespace TALBEREN.Application.ToolWcfService
                             continue;
                         }
                         //仅理财师可见的功能
-                        if (functionalModule?.PlusMark == 1 && clientInfo?.PlusMark != "2")
+                        if (functionalModule?.PlusMark == 1 && clientInfo?.PlusMark != 2)
                         {
                             continue;
                         }

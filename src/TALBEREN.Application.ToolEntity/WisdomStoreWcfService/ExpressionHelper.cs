@@ -1,3 +1,4 @@
+using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Newtonsoft.Json.Linq;
 using System;

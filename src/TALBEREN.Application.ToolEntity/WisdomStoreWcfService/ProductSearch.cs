@@ -5,7 +5,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 商品筛选
     /// </summary>
-    public class ProductSearch
+    public partial class ProductSearch
     {
         /// <summary>
         /// 商品ID

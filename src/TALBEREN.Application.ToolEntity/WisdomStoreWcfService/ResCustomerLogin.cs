@@ -92,5 +92,15 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 企业版标识
         /// </summary>
         public string PlusMark { get; set; }
+
+        /// <summary>
+        /// 管理员ID
+        /// </summary>
+        public string CustomerAdminMainId { get; set; }
+
+        /// <summary>
+        /// 姓名
+        /// </summary>
+        public string RealName { get; set; }
     }
 }

@@ -12,16 +12,15 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
 {
     public partial class DataCenter
     {
-        #region 客户
         /// <summary>
-        /// 门店客户（按主键或编码）
+        /// 门店客户（按主键）
         /// </summary>
-        public ClientCustomerMainEntity GetAccountInfo(string customerId, string enCode = null)
+        public ClientCustomerMainEntity GetAccountInfo(string customerId)
         {
-            return Db().FindList<ClientCustomerMainEntity>(t => true)
-                .FirstOrDefault(t => (customerId.IsNotEmpty() && t.CustomerId == customerId) || (enCode.IsNotEmpty() && t.EnCode == enCode));
+            return GetAccountInfo(customerId, null);
         }
 
+        #region 客户
         /// <summary>
         /// 用户的收藏
         /// </summary>
@@ -35,7 +34,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         /// <summary>
         /// 客户的商城搜索设置，并补上客户没有的公共设置（公共设置的 CustomerId 为空）
         /// </summary>
-        public IEnumerable<ShopSearchSetting> GetShopSearchSetting(string queryJson)
+        public List<ShopSearchSetting> GetShopSearchSetting(string queryJson)
         {
             JObject query = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
             string customerId = (query["CustomerId"] ?? query["customerId"] ?? query["Id"])?.ToString();
@@ -49,33 +48,20 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         /// <summary>
         /// 公共商城搜索设置
         /// </summary>
-        public IEnumerable<ShopSearchSetting> GetCommShopSearchSetting()
+        public List<ShopSearchSetting> GetCommShopSearchSetting()
         {
             return Db().FindList<ClientShopSearchEntity>(t => true).Where(t => t.CustomerId.IsEmpty()).Select(ToSetting).ToList();
         }
 
         private static ShopSearchSetting ToSetting(ClientShopSearchEntity entity)
         {
-            var setting = new ShopSearchSetting();
+            var setting = new ShopSearchSetting { ShopSearchSettingId = entity.ShopSearchId };
             Learun.Util.Extensions.Mapper(entity, ref setting);
             if (entity.GoldWeightJson.IsNotEmpty())
             {
                 setting.GoldWeightList = entity.GoldWeightJson.ToObject<List<GoldWeightItem>>();
             }
             return setting;
-        }
-
-        /// <summary>
-        /// 客户的价格体系关联（由商城搜索设置得到）
-        /// </summary>
-        public List<PriceAddRelationModel> GetPriceAddRelationList(string customerId)
-        {
-            return GetShopSearchSetting(new { CustomerId = customerId }.ToJson()).Select(t => new PriceAddRelationModel
-            {
-                PriceAddId = t.PriceAddId,
-                PriceMechanismId = t.PriceMechanismId,
-                PriceAddMark = t.PriceAddMark
-            }).ToList();
         }
 
         /// <summary>
@@ -101,22 +87,6 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         }
 
         /// <summary>
-        /// 款式品类
-        /// </summary>
-        public List<CategoryModel> GetCategoryModelList()
-        {
-            return ToCategoryModels(Erp().Categories("品类"));
-        }
-
-        /// <summary>
-        /// 款式品类（V2）
-        /// </summary>
-        public List<CategoryModel> GetV2CategoryModelList()
-        {
-            return GetCategoryModelList();
-        }
-
-        /// <summary>
         /// 全部品类
         /// </summary>
         public IEnumerable<CategoryModel> GetCategoryModels()
@@ -125,17 +95,9 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         }
 
         /// <summary>
-        /// 首页推荐品类（分组“推荐”，type 为上级）
-        /// </summary>
-        public List<CategoryModel> IndexRecommendCategory(string type)
-        {
-            return ToCategoryModels(Erp().Categories("推荐").Where(c => c.ParentId.IsEmpty() || c.ParentId == type || c.ParentId == "0"));
-        }
-
-        /// <summary>
         /// 金特色品类
         /// </summary>
-        public List<ClassificationModel> GetClassificationModelList()
+        public IEnumerable<ClassificationModel> GetClassificationModels()
         {
             return Erp().Categories("金特色").Select(c => new ClassificationModel
             {
@@ -147,14 +109,6 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         }
 
         /// <summary>
-        /// 金特色品类
-        /// </summary>
-        public IEnumerable<ClassificationModel> GetClassificationModels()
-        {
-            return GetClassificationModelList();
-        }
-
-        /// <summary>
         /// 金料
         /// </summary>
         public IEnumerable<GoldTypeEntity> GetGoldTypes()
@@ -163,37 +117,6 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
                 .Select(g => new GoldTypeEntity { GoldTypeId = g.Key, GoldTypeName = g.First().GoldTypeName }).ToList();
         }
 
-        /// <summary>
-        /// 产品的品类统计行（每个产品一行，Nums 为 1）
-        /// </summary>
-        public List<ProductRow> GetProductCategoryList(StoreBaseEntity data)
-        {
-            return SearchProducts(new { MainStoneMark = data?.MainStoneMark });
-        }
-
-        /// <summary>
-        /// 产品的品类项统计行
-        /// </summary>
-        public List<ProductRow> GetProductCategoryItemList(StoreBaseEntity data)
-        {
-            return GetProductCategoryList(data);
-        }
-
-        /// <summary>
-        /// 符合条件的产品统计行
-        /// </summary>
-        public List<ProductRow> GetProductStockNums(ProductSearch search, StoreBaseEntity resource = null)
-        {
-            return SearchProducts(search);
-        }
-
-        /// <summary>
-        /// 有标签的产品数
-        /// </summary>
-        public int GetProductTagsStockNums(StoreBaseEntity data)
-        {
-            return SearchProducts(new { MainStoneMark = data?.MainStoneMark }).Count(r => r.Tags.IsNotEmpty());
-        }
         #endregion
 
         /// <summary>
@@ -202,7 +125,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         public List<CategoryModel> GetCategoryList(ProductSearch search)
         {
             var ids = SearchProducts(search).Select(r => r.CategoryId).Distinct().ToList();
-            return GetCategoryModelList().Where(c => ids.Contains(c.CategoryId)).ToList();
+            return ToCategoryModels(Erp().Categories("品类")).Where(c => ids.Contains(c.CategoryId)).ToList();
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using Learun.Util;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
+using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 namespace TALBEREN.Application.ToolWcfService;
 public partial class ZJDataInfo
 {

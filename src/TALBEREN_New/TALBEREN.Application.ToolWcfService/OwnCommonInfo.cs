@@ -8,6 +8,7 @@ using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
+using EnumPlusMark = TALBEREN.Application.ToolEntity.WisdomStoreWcfService.EnumPlusMark;
 
 namespace TALBEREN.Application.ToolWcfService
 {

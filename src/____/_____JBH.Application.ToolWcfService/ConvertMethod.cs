@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using ApiResultData = TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ApiResultData;
 
 namespace TALBEREN.Application.ToolWcfService
 {

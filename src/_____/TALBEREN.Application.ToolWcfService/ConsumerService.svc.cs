@@ -24,6 +24,7 @@ using TALBEREN.Application.ToolWcfService.Common;
 using Weixin.CommonService;
 using System.Text;
 using Learun.Util.Operat;
+using OssImage = TALBEREN.Application.ToolEntity.AliOss.OssImage;
 
 namespace TALBEREN.Application.ToolWcfService
 {
@@ -199,11 +200,11 @@ namespace TALBEREN.Application.ToolWcfService
                     return res;
                 }
                 //敏感词汇
-                ResValueEntity<bool> containsRes = new ZJCommonInfo(client).IsContains(new ReqContains()
+                ResValueEntity<bool> containsRes = new ZJCommonInfo(this.client).IsContains(new ReqContains()
                 {
                     Context = data.ToJsonIgnoreNull(),
                 }, null);
-                if (!containsRes.Data && containsRes.Code != EnumCode.Ok)
+                if (!containsRes.Data.ToBool() && containsRes.Code != EnumCode.Ok)
                 {
                     res.Code = EnumCode.Error;
                     res.Msg = containsRes.Msg;
@@ -319,11 +320,11 @@ namespace TALBEREN.Application.ToolWcfService
                         return res;
                     }
                     //敏感词汇
-                    ResValueEntity<bool> containsRes = new ZJCommonInfo(client).IsContains(new ReqContains()
+                    ResValueEntity<bool> containsRes = new ZJCommonInfo(this.client).IsContains(new ReqContains()
                     {
                         Context = data.ToJsonIgnoreNull(),
                     }, null);
-                    if (!containsRes.Data && containsRes.Code != EnumCode.Ok)
+                    if (!containsRes.Data.ToBool() && containsRes.Code != EnumCode.Ok)
                     {
                         res.Code = EnumCode.Error;
                         res.Msg = containsRes.Msg;
@@ -1861,7 +1862,7 @@ namespace TALBEREN.Application.ToolWcfService
                     else if (data.CategoryId == "MiniProMall" || data.CategoryId == "UserMall")
                     {
                         scene = $@"{EnumMiniProCodeType.A01}_{EnumMiniProCodeType.P01},{EnumMiniProCodeType.A02}_{userInfo.EnCode}";
-                        if (client.PlusMark == 2)
+                        if (client.PlusMark.ToInt() == 2)
                         {
                             var appInfo = new APPMainBLL().GetEntityByQuery(new { customerId = client.CustomerId, categoryType = 1 }.ToJson());
                             if (appInfo != null)
@@ -2500,7 +2501,7 @@ namespace TALBEREN.Application.ToolWcfService
             var timerStart = CommonHelper.TimerStart();
             try
             {
-                var appId = StoreCommon.GetCurrAppId(this.client);
+                var appId = Common.StoreCommon.GetCurrAppId(this.client);
                 #region 客户反馈接口仅开放在钱袋掌柜
                 if (data.UniqueId.IsEmpty() && appId == 2)
                 {
@@ -2556,7 +2557,7 @@ namespace TALBEREN.Application.ToolWcfService
         {
             var res = new ResEntity<ResFeedbackModel>();
             VerificationHelp vf = new VerificationHelp();
-            var appId = StoreCommon.GetCurrAppId(vf.client);
+            var appId = Common.StoreCommon.GetCurrAppId(vf.client);
             this.client = appId == 2 ? vf.Verification() : vf.Verification2();
 
             //签名验证

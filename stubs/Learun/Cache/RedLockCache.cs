@@ -1,28 +1,36 @@
-// Stand-in for Learun.Cache.Redis (Learun framework): RedLockCache, Redis string values and a distributed lock, kept in process.
+// Stand-in for Learun.Cache.Redis (Learun framework, StackExchange.Redis with RedLock): RedLockCache,
+// here string values in the in-process cache and a process-wide lock.
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
+using Learun.Cache.Base;
+using Learun.Cache.Factory;
 
 namespace Learun.Cache.Redis
 {
     /// <summary>
-    /// Redis 分布式锁与字符串值
+    /// Redis 分布式锁
     /// </summary>
     public static class RedLockCache
     {
         /// <summary>
-        /// 字符串值
+        /// Redis 库（字符串读写）
         /// </summary>
-        public static readonly RedisStrings _db = new RedisStrings();
+        public static readonly RedisStringDb _db = new RedisStringDb();
 
         private static readonly ConcurrentDictionary<string, object> locks = new ConcurrentDictionary<string, object>();
 
         /// <summary>
-        /// 在锁内执行：得到锁时返回 (true, 结果)，等待 waitSeconds 秒仍得不到锁时返回 (false, 默认值)
+        /// 在锁内执行，返回（是否取得锁，结果）
         /// </summary>
+        /// <param name="lockKey">锁名</param>
+        /// <param name="func">执行的方法</param>
+        /// <param name="expirySeconds">锁过期秒数</param>
+        /// <param name="waitSeconds">等待秒数</param>
+        /// <param name="retryMilliseconds">重试间隔毫秒</param>
         public static Tuple<bool, T> GetRedisLock<T>(string lockKey, Func<T> func, int expirySeconds, int waitSeconds, int retryMilliseconds)
         {
-            var gate = locks.GetOrAdd(lockKey, k => new object());
+            object gate = locks.GetOrAdd(lockKey, k => new object());
             if (!Monitor.TryEnter(gate, TimeSpan.FromSeconds(waitSeconds)))
             {
                 return Tuple.Create(false, default(T));
@@ -36,35 +44,37 @@ namespace Learun.Cache.Redis
                 Monitor.Exit(gate);
             }
         }
+    }
+
+    /// <summary>
+    /// Redis 字符串读写
+    /// </summary>
+    public class RedisStringDb
+    {
+        private readonly IStackCache cache = CacheFactory.StackCaChe();
 
         /// <summary>
-        /// Redis 字符串值
+        /// 读
         /// </summary>
-        public class RedisStrings
+        public string StringGet(string key)
         {
-            private readonly ConcurrentDictionary<string, Tuple<string, DateTime>> values = new ConcurrentDictionary<string, Tuple<string, DateTime>>();
+            return cache.GetCache<string>(key);
+        }
 
-            /// <summary>
-            /// 读取（过期或不存在为 null）
-            /// </summary>
-            public string StringGet(string key)
+        /// <summary>
+        /// 写，带过期时长
+        /// </summary>
+        public bool StringSet(string key, string value, TimeSpan? expiry = null)
+        {
+            if (expiry.HasValue)
             {
-                Tuple<string, DateTime> value;
-                if (values.TryGetValue(key, out value) && value.Item2 > DateTime.Now)
-                {
-                    return value.Item1;
-                }
-                return null;
+                cache.WriteCache(value, key, DateTime.Now.Add(expiry.Value));
             }
-
-            /// <summary>
-            /// 写入
-            /// </summary>
-            public bool StringSet(string key, string value, TimeSpan? expiry = null)
+            else
             {
-                values[key] = Tuple.Create(value, expiry.HasValue ? DateTime.Now.Add(expiry.Value) : DateTime.MaxValue);
-                return true;
+                cache.WriteCache(value, key);
             }
+            return true;
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Learun.Util
     public static partial class Extensions
     {
         /// <summary>
-        /// 把源对象的同名属性值复制到目标对象（只复制非 null 的值，类型须可赋值）
+        /// 把源对象的同名属性值复制到目标对象（只复制非 null 的值，类型须可赋值，数值类型之间按值转换）
         /// </summary>
         /// <param name="source">源对象</param>
         /// <param name="target">目标对象</param>
@@ -81,23 +81,6 @@ namespace Learun.Util
         public static void Mapper<TSource, TTarget>(this TSource source, out TTarget target) where TTarget : new()
         {
             target = new TTarget();
-            Extensions.Mapper(source, ref target);
-        }
-    }
-}
-
-namespace Learun.Util
-{
-    /// <summary>
-    /// 对象映射扩展（复制到已有对象）
-    /// </summary>
-    public static class ExtensionsMapperInto
-    {
-        /// <summary>
-        /// 把源对象的同名属性值复制到已有的目标对象
-        /// </summary>
-        public static void Mapper<TSource, TTarget>(this TSource source, TTarget target) where TTarget : class
-        {
             Extensions.Mapper(source, ref target);
         }
     }

@@ -9,29 +9,6 @@ namespace Learun.Util
 {
     public static partial class Extensions
     {
-        /// <summary>
-        /// 非 ASCII 字符转为 \uXXXX
-        /// </summary>
-        public static string StringToUnicode(this string text)
-        {
-            if (text == null)
-            {
-                return null;
-            }
-            var sb = new StringBuilder();
-            foreach (char c in text)
-            {
-                if (c > 127)
-                {
-                    sb.Append("\\u").Append(((int)c).ToString("x4"));
-                }
-                else
-                {
-                    sb.Append(c);
-                }
-            }
-            return sb.ToString();
-        }
 
         /// <summary>
         /// 集合为 null 或无元素

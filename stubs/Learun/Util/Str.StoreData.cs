@@ -25,23 +25,6 @@ namespace Learun.Util
             return sb.ToString();
         }
 
-        /// <summary>
-        /// 长整数转 32 进制编码
-        /// </summary>
-        public static string getLongEncode32(long value)
-        {
-            if (value <= 0)
-            {
-                return "0";
-            }
-            var sb = new StringBuilder();
-            while (value > 0)
-            {
-                sb.Insert(0, Encode32Chars[(int)(value % 32)]);
-                value /= 32;
-            }
-            return sb.ToString();
-        }
 
         /// <summary>
         /// 客户编号与产品编号组成的产品码
@@ -51,12 +34,5 @@ namespace Learun.Util
             return getLongEncode32(customerIntId) + "-" + getLongEncode32(productIntId ?? 0);
         }
 
-        /// <summary>
-        /// Base64 编码
-        /// </summary>
-        public static string Base64Encode(Encoding encoding, string text)
-        {
-            return Convert.ToBase64String(encoding.GetBytes(text ?? ""));
-        }
     }
 }

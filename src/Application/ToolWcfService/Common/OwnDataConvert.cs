@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
+using EnumPlusMark = TALBEREN.Application.ToolEntity.WisdomStoreWcfService.EnumPlusMark;
 
 
 namespace TALBEREN.Application.ToolWcfService

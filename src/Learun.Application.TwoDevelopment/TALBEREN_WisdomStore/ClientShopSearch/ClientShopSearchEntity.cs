@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 客户成色展示设置
     /// </summary>
     [Table("TJ_WisdomStore_ClientShopSearch")]
-    public class ClientShopSearchEntity
+    public partial class ClientShopSearchEntity
     {
         #region 实体成员
         /// <summary>
@@ -49,19 +49,27 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 展示金价
         /// </summary>
         public int? GoldPriceMark { get; set; }
-        #endregion
         /// <summary>
-        /// CategoryId
+        /// 设置类别（3 零售金价/首页分类，4 回收金价）
         /// </summary>
         public int? CategoryId { get; set; }
+        /// <summary>
+        /// 大类ID
+        /// </summary>
+        public string ClassificationId { get; set; }
+        /// <summary>
+        /// 成色ID
+        /// </summary>
+        public string GoldTypeId { get; set; }
+        /// <summary>
+        /// 标价机制ID
+        /// </summary>
+        public string PriceMechanismId { get; set; }
+        #endregion
         /// <summary>
         /// CustomerShopSearchId
         /// </summary>
         public string CustomerShopSearchId { get; set; }
-        /// <summary>
-        /// GoldTypeId
-        /// </summary>
-        public string GoldTypeId { get; set; }
         /// <summary>
         /// MaxGoldWeight
         /// </summary>
@@ -70,9 +78,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// MinGoldWeight
         /// </summary>
         public double? MinGoldWeight { get; set; }
-        /// <summary>
-        /// PriceMechanismId
-        /// </summary>
-        public string PriceMechanismId { get; set; }
     }
 }

@@ -98,7 +98,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 按 queryJson 取列表
         /// </summary>
-        public IEnumerable<T> GetList(string queryJson)
+        public virtual IEnumerable<T> GetList(string queryJson)
         {
             return BaseRepository().FindList<T>(t => true).Where(Filter(queryJson)).ToList();
         }

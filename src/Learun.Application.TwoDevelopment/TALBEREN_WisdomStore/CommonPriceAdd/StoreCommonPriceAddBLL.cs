@@ -25,7 +25,14 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 List<string> ids = priceAddIds.Split(',').Where(t => t.IsNotEmpty()).Select(t => t.ToUpper()).ToList();
                 expression = expression.And(t => ids.Contains(t.PriceAddId.ToUpper()));
             }
-            return new RepositoryFactory().BaseRepository("WisdomStore").FindList(expression).Where(StoreQueryBLL<CommonPriceAddEntity>.Filter(queryJson)).OrderBy(t => t.SortCode).ToList();
+            string customerId = queryParam["CustomerId"]?.ToString();
+            if (customerId.IsNotEmpty())
+            {
+                expression = expression.And(t => (t.CustomerId == null || t.CustomerId == "" || t.CustomerId == customerId) && t.EnabledMark != 0);
+            }
+            // 其余字段按同名属性过滤（CustomerId 已按“公共或本店”处理）
+            queryParam.Remove("CustomerId");
+            return new RepositoryFactory().BaseRepository("WisdomStore").FindList(expression).Where(StoreQueryBLL<CommonPriceAddEntity>.Filter(queryParam.ToString())).OrderBy(t => t.SortCode).ToList();
         }
     }
 }

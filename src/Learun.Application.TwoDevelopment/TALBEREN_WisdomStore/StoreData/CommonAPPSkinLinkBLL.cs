@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CommonAPPSkinLinkBLL
     /// </summary>
-    public class CommonAPPSkinLinkBLL : StoreQueryBLL<CommonAPPSkinLinkEntity>
+    public partial class CommonAPPSkinLinkBLL : StoreQueryBLL<CommonAPPSkinLinkEntity>
     {
     }
 }

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CommonAppUniVersion
     /// </summary>
-    public class CommonAppUniVersionBLL : StoreQueryBLL<CommonAppUniVersionEntity>
+    public partial class CommonAppUniVersionBLL : StoreQueryBLL<CommonAppUniVersionEntity>
     {
     }
 }

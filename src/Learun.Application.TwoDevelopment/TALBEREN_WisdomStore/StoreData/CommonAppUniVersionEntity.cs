@@ -7,8 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CommonAppUniVersion
     /// </summary>
-    [Table("TJ_WisdomStore_CommonAppUniVersion")]
-    public class CommonAppUniVersionEntity
+    public partial class CommonAppUniVersionEntity
     {
         /// <summary>
         /// 主键

@@ -7,8 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CommonConfigDetail
     /// </summary>
-    [Table("TJ_WisdomStore_CommonConfigDetail")]
-    public class CommonConfigDetailEntity
+    public partial class CommonConfigDetailEntity
     {
         /// <summary>
         /// 主键

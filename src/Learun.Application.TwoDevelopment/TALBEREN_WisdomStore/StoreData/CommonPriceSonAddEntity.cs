@@ -8,22 +8,13 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CommonPriceSonAddEntity
     /// </summary>
-    [Table("TJ_WisdomStore_CommonPriceSonAdd")]
-    public class CommonPriceSonAddEntity
+    public partial class CommonPriceSonAddEntity
     {
         /// <summary>
         /// 主键
         /// </summary>
         [Key]
         public string CommonPriceSonAddId { get; set; }
-        /// <summary>
-        /// PriceAddId
-        /// </summary>
-        public string PriceAddId { get; set; }
-        /// <summary>
-        /// SortCode
-        /// </summary>
-        public int? SortCode { get; set; }
             /// <summary>
         /// AddPriceCategory
         /// </summary>
@@ -40,9 +31,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// AddPriceValue
         /// </summary>
         public decimal? AddPriceValue { get; set; }
-        /// <summary>
-        /// PriceSonAddName
-        /// </summary>
-        public string PriceSonAddName { get; set; }
 }
 }

@@ -7,14 +7,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ConsumerTagMainEntity
     /// </summary>
-    [Table("TJ_WisdomStore_ConsumerTagMain")]
-    public class ConsumerTagMainEntity
+    public partial class ConsumerTagMainEntity
     {
-        /// <summary>
-        /// 主键
-        /// </summary>
-        [Key]
-        public string ConsumerTagMainId { get; set; }
         /// <summary>
         /// OpenId
         /// </summary>

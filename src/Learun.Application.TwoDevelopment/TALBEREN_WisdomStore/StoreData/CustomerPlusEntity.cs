@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// CustomerPlusEntity
     /// </summary>
     [Table("TJ_WisdomStore_CustomerPlus")]
-    public class CustomerPlusEntity
+    public partial class CustomerPlusEntity
     {
         /// <summary>
         /// 主键

@@ -8,17 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// GoldTypeEntity
     /// </summary>
-    [Table("TJ_WisdomStore_GoldType")]
-    public class GoldTypeEntity
+    public partial class GoldTypeEntity
     {
-        /// <summary>
-        /// GoldTypeId
-        /// </summary>
-        [Key]
-        public string GoldTypeId { get; set; }
-        /// <summary>
-        /// GoldTypeName
-        /// </summary>
-        public string GoldTypeName { get; set; }
     }
 }

@@ -8,17 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// SpecialDetailsEntity
     /// </summary>
-    [Table("TJ_WisdomStore_SpecialDetails")]
-    public class SpecialDetailsEntity
+    public partial class SpecialDetailsEntity
     {
-        /// <summary>
-        /// 主键
-        /// </summary>
-        [Key]
-        public string SpecialDetailsId { get; set; }
-        /// <summary>
-        /// DataId
-        /// </summary>
-        public string DataId { get; set; }
     }
 }

@@ -8,14 +8,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// SpecialMainEntity
     /// </summary>
-    [Table("TJ_WisdomStore_SpecialMain")]
-    public class SpecialMainEntity
+    public partial class SpecialMainEntity
     {
-        /// <summary>
-        /// 主键
-        /// </summary>
-        [Key]
-        public string SpecialMainId { get; set; }
         /// <summary>
         /// DiscountType
         /// </summary>

@@ -7,13 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// SpecialTypeEntity
     /// </summary>
-    [Table("TJ_WisdomStore_SpecialType")]
-    public class SpecialTypeEntity
+    public partial class SpecialTypeEntity
     {
-        /// <summary>
-        /// 主键
-        /// </summary>
-        [Key]
-        public string SpecialTypeId { get; set; }
     }
 }

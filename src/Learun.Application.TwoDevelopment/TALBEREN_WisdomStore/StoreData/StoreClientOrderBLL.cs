@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreClientOrderBLL
     /// </summary>
-    public class StoreClientOrderBLL : StoreQueryBLL<ClientOrderEntity>
+    public partial class StoreClientOrderBLL : StoreQueryBLL<ClientOrderEntity>
     {
         /// <summary>
         /// 订单数

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreCommonConfigDetail
     /// </summary>
-    public class StoreCommonConfigDetailBLL : StoreModelBLL<CommonConfigDetailEntity, ResConfigDetailModel>
+    public partial class StoreCommonConfigDetailBLL : StoreModelBLL<CommonConfigDetailEntity, ResConfigDetailModel>
     {
     }
 }

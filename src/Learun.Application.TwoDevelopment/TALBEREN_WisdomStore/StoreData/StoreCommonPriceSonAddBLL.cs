@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreCommonPriceSonAddBLL
     /// </summary>
-    public class StoreCommonPriceSonAddBLL : StoreQueryBLL<CommonPriceSonAddEntity>
+    public partial class StoreCommonPriceSonAddBLL : StoreQueryBLL<CommonPriceSonAddEntity>
     {
         /// <summary>
         /// 公共加价体系子集列表（返回模型，按排序）

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreCustomerCollectionBLL
     /// </summary>
-    public class StoreCustomerCollectionBLL : StoreQueryBLL<CustomerCollectionEntity>
+    public partial class StoreCustomerCollectionBLL : StoreQueryBLL<CustomerCollectionEntity>
     {
     }
 }

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreProductPriceRelation
     /// </summary>
-    public class StoreProductPriceRelationBLL : StoreQueryBLL<ProductPriceRelationEntity>
+    public partial class StoreProductPriceRelationBLL : StoreQueryBLL<ProductPriceRelationEntity>
     {
     }
 }

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreSpecialDetailsBLL
     /// </summary>
-    public class StoreSpecialDetailsBLL : StoreQueryBLL<SpecialDetailsEntity>
+    public partial class StoreSpecialDetailsBLL : StoreQueryBLL<SpecialDetailsEntity>
     {
     }
 }

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreSpecialMainBLL
     /// </summary>
-    public class StoreSpecialMainBLL : StoreQueryBLL<SpecialMainEntity>
+    public partial class StoreSpecialMainBLL : StoreQueryBLL<SpecialMainEntity>
     {
     }
 }

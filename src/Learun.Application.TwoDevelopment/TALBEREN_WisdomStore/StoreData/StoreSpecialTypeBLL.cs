@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreSpecialTypeBLL
     /// </summary>
-    public class StoreSpecialTypeBLL : StoreModelBLL<SpecialTypeEntity, ResSpecialTypeModel>
+    public partial class StoreSpecialTypeBLL : StoreModelBLL<SpecialTypeEntity, ResSpecialTypeModel>
     {
     }
 }

@@ -6,35 +6,11 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// AddPriceBatchModel
     /// </summary>
-    public class AddPriceBatchModel
+    public partial class AddPriceBatchModel
     {
-        /// <summary>
-        /// AddPriceCategory
-        /// </summary>
-        public int AddPriceCategory { get; set; }
-        /// <summary>
-        /// AddPriceValue
-        /// </summary>
-        public decimal? AddPriceValue { get; set; }
-        /// <summary>
-        /// ClientAddPriceBatchId
-        /// </summary>
-        public string ClientAddPriceBatchId { get; set; }
-        /// <summary>
-        /// ClientAddPriceId
-        /// </summary>
-        public string ClientAddPriceId { get; set; }
-        /// <summary>
-        /// EndSearch
-        /// </summary>
-        public decimal? EndSearch { get; set; }
         /// <summary>
         /// SortCode
         /// </summary>
         public int SortCode { get; set; }
-        /// <summary>
-        /// StartSearch
-        /// </summary>
-        public decimal? StartSearch { get; set; }
     }
 }

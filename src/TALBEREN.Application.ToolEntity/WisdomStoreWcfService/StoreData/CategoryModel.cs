@@ -6,24 +6,12 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// CategoryModel
     /// </summary>
-    public class CategoryModel
+    public partial class CategoryModel
     {
-        /// <summary>
-        /// CategoryId
-        /// </summary>
-        public string CategoryId { get; set; }
-        /// <summary>
-        /// CategoryName
-        /// </summary>
-        public string CategoryName { get; set; }
         /// <summary>
         /// EnCode
         /// </summary>
         public string EnCode { get; set; }
-        /// <summary>
-        /// ImageUrl
-        /// </summary>
-        public string ImageUrl { get; set; }
         /// <summary>
         /// ParentId
         /// </summary>

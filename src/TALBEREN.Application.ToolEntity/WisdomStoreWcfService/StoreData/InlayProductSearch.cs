@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// InlayProductSearch
     /// </summary>
-    public class InlayProductSearch : ProductSearch
+    public partial class InlayProductSearch : ProductSearch
     {
     }
 }

@@ -6,15 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// PlusTag
     /// </summary>
-    public class PlusTag
+    public partial class PlusTag
     {
-        /// <summary>
-        /// TagId
-        /// </summary>
-        public string TagId { get; set; }
-        /// <summary>
-        /// TagName
-        /// </summary>
-        public string TagName { get; set; }
     }
 }

@@ -6,20 +6,8 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// PlusTagItems
     /// </summary>
-    public class PlusTagItems
+    public partial class PlusTagItems
     {
-        /// <summary>
-        /// TagId
-        /// </summary>
-        public string TagId { get; set; }
-        /// <summary>
-        /// TagItemId
-        /// </summary>
-        public string TagItemId { get; set; }
-        /// <summary>
-        /// TagItemName
-        /// </summary>
-        public string TagItemName { get; set; }
         /// <summary>
         /// TagName
         /// </summary>

@@ -6,15 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ReqConsumerModel
     /// </summary>
-    public class ReqConsumerModel
+    public partial class ReqConsumerModel
     {
-        /// <summary>
-        /// CustomerId
-        /// </summary>
-        public string CustomerId { get; set; }
-        /// <summary>
-        /// UniqueId
-        /// </summary>
-        public string UniqueId { get; set; }
     }
 }

@@ -6,15 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ReqInlayProductList
     /// </summary>
-    public class ReqInlayProductList
+    public partial class ReqInlayProductList
     {
-        /// <summary>
-        /// Pagination
-        /// </summary>
-        public TALBEREN.Application.ToolEntity.Common.Pagination Pagination { get; set; }
-        /// <summary>
-        /// ProductSearch
-        /// </summary>
-        public ProductSearch ProductSearch { get; set; }
     }
 }

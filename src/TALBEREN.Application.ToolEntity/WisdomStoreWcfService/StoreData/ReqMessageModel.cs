@@ -6,11 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ReqMessageModel
     /// </summary>
-    public class ReqMessageModel
+    public partial class ReqMessageModel
     {
-        /// <summary>
-        /// Pagination
-        /// </summary>
-        public TALBEREN.Application.ToolEntity.Common.Pagination Pagination { get; set; }
     }
 }

@@ -6,11 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ReqPlusOrderEntry
     /// </summary>
-    public class ReqPlusOrderEntry
+    public partial class ReqPlusOrderEntry
     {
-        /// <summary>
-        /// OrderId
-        /// </summary>
-        public string OrderId { get; set; }
     }
 }

@@ -6,20 +6,12 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ReqPriceAddModel
     /// </summary>
-    public class ReqPriceAddModel
+    public partial class ReqPriceAddModel
     {
-        /// <summary>
-        /// CategoryId
-        /// </summary>
-        public int CategoryId { get; set; }
         /// <summary>
         /// ClientAddPriceId
         /// </summary>
         public string ClientAddPriceId { get; set; }
-        /// <summary>
-        /// CustomerId
-        /// </summary>
-        public string CustomerId { get; set; }
         /// <summary>
         /// Pagination
         /// </summary>

@@ -6,15 +6,11 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ReqProductListCondition
     /// </summary>
-    public class ReqProductListCondition
+    public partial class ReqProductListCondition
     {
         /// <summary>
         /// CustomerId
         /// </summary>
         public string CustomerId { get; set; }
-        /// <summary>
-        /// ProductSearch
-        /// </summary>
-        public ProductSearch ProductSearch { get; set; }
     }
 }

@@ -6,23 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ReqPushMsgModel
     /// </summary>
-    public class ReqPushMsgModel
+    public partial class ReqPushMsgModel
     {
-        /// <summary>
-        /// Msg
-        /// </summary>
-        public string Msg { get; set; }
-        /// <summary>
-        /// OrderId
-        /// </summary>
-        public string OrderId { get; set; }
-        /// <summary>
-        /// Token
-        /// </summary>
-        public string Token { get; set; }
-        /// <summary>
-        /// UserId
-        /// </summary>
-        public string UserId { get; set; }
     }
 }

@@ -6,12 +6,8 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ReqSpecialMainModel
     /// </summary>
-    public class ReqSpecialMainModel
+    public partial class ReqSpecialMainModel
     {
-        /// <summary>
-        /// SpecialMainId
-        /// </summary>
-        public string SpecialMainId { get; set; }
         /// <summary>
         /// StyleMainId
         /// </summary>

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ReqUniAPPVersion
     /// </summary>
-    public class ReqUniAPPVersion
+    public partial class ReqUniAPPVersion
     {
         /// <summary>
         /// AppVersionCode

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ReqUpdateReadStatus
     /// </summary>
-    public class ReqUpdateReadStatus
+    public partial class ReqUpdateReadStatus
     {
     }
 }

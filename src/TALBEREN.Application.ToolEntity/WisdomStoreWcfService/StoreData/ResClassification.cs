@@ -6,15 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResClassification
     /// </summary>
-    public class ResClassification
+    public partial class ResClassification
     {
-        /// <summary>
-        /// ClassificationId
-        /// </summary>
-        public string ClassificationId { get; set; }
-        /// <summary>
-        /// ClassificationName
-        /// </summary>
-        public string ClassificationName { get; set; }
     }
 }

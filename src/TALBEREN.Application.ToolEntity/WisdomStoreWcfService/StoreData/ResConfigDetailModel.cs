@@ -6,15 +6,11 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResConfigDetailModel
     /// </summary>
-    public class ResConfigDetailModel
+    public partial class ResConfigDetailModel
     {
         /// <summary>
         /// ParameterName
         /// </summary>
         public string ParameterName { get; set; }
-        /// <summary>
-        /// ParameterValue
-        /// </summary>
-        public string ParameterValue { get; set; }
     }
 }

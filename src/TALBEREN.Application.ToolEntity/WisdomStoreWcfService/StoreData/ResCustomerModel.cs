@@ -6,11 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResCustomerModel
     /// </summary>
-    public class ResCustomerModel
+    public partial class ResCustomerModel
     {
-        /// <summary>
-        /// CustomerEnCode
-        /// </summary>
-        public string CustomerEnCode { get; set; }
     }
 }

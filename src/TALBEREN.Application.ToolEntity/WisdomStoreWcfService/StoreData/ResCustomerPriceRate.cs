@@ -6,11 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResCustomerPriceRate
     /// </summary>
-    public class ResCustomerPriceRate
+    public partial class ResCustomerPriceRate
     {
-        /// <summary>
-        /// ClientAddPriceList
-        /// </summary>
-        public List<ClientAddPriceModel> ClientAddPriceList { get; set; }
     }
 }

@@ -6,19 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResFeatureChannel
     /// </summary>
-    public class ResFeatureChannel
+    public partial class ResFeatureChannel
     {
-        /// <summary>
-        /// ChannelKey
-        /// </summary>
-        public string ChannelKey { get; set; }
-        /// <summary>
-        /// ChannelName
-        /// </summary>
-        public string ChannelName { get; set; }
-        /// <summary>
-        /// ModuleModelDatas
-        /// </summary>
-        public List<ModuleModelData> ModuleModelDatas { get; set; }
     }
 }

@@ -6,23 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResIndexCategoryData
     /// </summary>
-    public class ResIndexCategoryData
+    public partial class ResIndexCategoryData
     {
-        /// <summary>
-        /// CategoryData
-        /// </summary>
-        public List<ResCategoryData> CategoryData { get; set; }
-        /// <summary>
-        /// CategoryName
-        /// </summary>
-        public string CategoryName { get; set; }
-        /// <summary>
-        /// ImgMark
-        /// </summary>
-        public int ImgMark { get; set; }
-        /// <summary>
-        /// LineImgNum
-        /// </summary>
-        public int LineImgNum { get; set; }
     }
 }

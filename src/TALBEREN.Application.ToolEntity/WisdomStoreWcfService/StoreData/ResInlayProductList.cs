@@ -6,12 +6,8 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResInlayProductList
     /// </summary>
-    public class ResInlayProductList
+    public partial class ResInlayProductList
     {
-        /// <summary>
-        /// ProductId
-        /// </summary>
-        public string ProductId { get; set; }
         /// <summary>
         /// SellPrice
         /// </summary>

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResMessageModel
     /// </summary>
-    public class ResMessageModel
+    public partial class ResMessageModel
     {
     }
 }

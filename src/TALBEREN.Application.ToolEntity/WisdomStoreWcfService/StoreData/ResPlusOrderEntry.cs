@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResPlusOrderEntry
     /// </summary>
-    public class ResPlusOrderEntry
+    public partial class ResPlusOrderEntry
     {
         /// <summary>
         /// BuyAgainMark
@@ -45,18 +45,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public double OrderCloseTime { get; set; }
         /// <summary>
-        /// OrderState
-        /// </summary>
-        public int OrderState { get; set; }
-        /// <summary>
-        /// OrderStateKey
-        /// </summary>
-        public string OrderStateKey { get; set; }
-        /// <summary>
-        /// OrderStateName
-        /// </summary>
-        public string OrderStateName { get; set; }
-        /// <summary>
         /// PayMentOrderTime
         /// </summary>
         public string PayMentOrderTime { get; set; }
@@ -64,9 +52,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// PaymentNo
         /// </summary>
         public string PaymentNo { get; set; }
-        /// <summary>
-        /// PaymentState
-        /// </summary>
-        public int PaymentState { get; set; }
     }
 }

@@ -6,11 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResProductListConditionModel
     /// </summary>
-    public class ResProductListConditionModel
+    public partial class ResProductListConditionModel
     {
-        /// <summary>
-        /// WinProductListConditionItems
-        /// </summary>
-        public List<ProductListConditionModel> WinProductListConditionItems { get; set; }
     }
 }

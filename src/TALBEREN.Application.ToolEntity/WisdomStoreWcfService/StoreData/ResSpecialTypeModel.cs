@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResSpecialTypeModel
     /// </summary>
-    public class ResSpecialTypeModel
+    public partial class ResSpecialTypeModel
     {
     }
 }

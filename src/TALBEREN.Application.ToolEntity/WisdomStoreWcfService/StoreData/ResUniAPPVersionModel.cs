@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResUniAPPVersionModel
     /// </summary>
-    public class ResUniAPPVersionModel
+    public partial class ResUniAPPVersionModel
     {
     }
 }

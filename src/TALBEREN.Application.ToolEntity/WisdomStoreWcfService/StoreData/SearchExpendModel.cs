@@ -6,16 +6,12 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// SearchExpendModel
     /// </summary>
-    public class SearchExpendModel
+    public partial class SearchExpendModel
     {
         /// <summary>
         /// CustomerId
         /// </summary>
         public string CustomerId { get; set; }
-        /// <summary>
-        /// Four9ToThree9Mark
-        /// </summary>
-        public bool Four9ToThree9Mark { get; set; }
         /// <summary>
         /// BaotouRange
         /// </summary>

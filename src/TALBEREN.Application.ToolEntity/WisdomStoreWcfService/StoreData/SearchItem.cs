@@ -6,15 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// SearchItem
     /// </summary>
-    public class SearchItem
+    public partial class SearchItem
     {
-        /// <summary>
-        /// Id
-        /// </summary>
-        public string Id { get; set; }
-        /// <summary>
-        /// Name
-        /// </summary>
-        public string Name { get; set; }
     }
 }

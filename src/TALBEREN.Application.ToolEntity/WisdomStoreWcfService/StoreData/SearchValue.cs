@@ -6,19 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// SearchValue
     /// </summary>
-    public class SearchValue
+    public partial class SearchValue
     {
-        /// <summary>
-        /// EndVallue
-        /// </summary>
-        public string EndVallue { get; set; }
-        /// <summary>
-        /// InputType
-        /// </summary>
-        public string InputType { get; set; }
-        /// <summary>
-        /// StartValue
-        /// </summary>
-        public string StartValue { get; set; }
     }
 }

@@ -6,32 +6,8 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// StoreFunctionalModule
     /// </summary>
-    public class StoreFunctionalModule
+    public partial class StoreFunctionalModule
     {
-        /// <summary>
-        /// AppProjectId
-        /// </summary>
-        public int AppProjectId { get; set; }
-        /// <summary>
-        /// ChannelKey
-        /// </summary>
-        public string ChannelKey { get; set; }
-        /// <summary>
-        /// FunctionalCode
-        /// </summary>
-        public string FunctionalCode { get; set; }
-        /// <summary>
-        /// FunctionalMode
-        /// </summary>
-        public int FunctionalMode { get; set; }
-        /// <summary>
-        /// FunctionalValue
-        /// </summary>
-        public string FunctionalValue { get; set; }
-        /// <summary>
-        /// ModuleCode
-        /// </summary>
-        public string ModuleCode { get; set; }
         /// <summary>
         /// ModuleName
         /// </summary>

@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
+using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
     /// TagModel
     /// </summary>
-    public class TagModel
+    public partial class TagModel
     {
         /// <summary>
         /// Id

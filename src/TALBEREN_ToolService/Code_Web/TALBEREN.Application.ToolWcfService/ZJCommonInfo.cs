@@ -1,6 +1,7 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
+using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Cache.Factory;
@@ -18,6 +19,7 @@ using System.Diagnostics;
 using System.Threading;
 using static TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ReqV1GetMemberDetailModel;
 using static TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ResV1GetMemberDetailModel;
+using ApiResultData = TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ApiResultData;
 
 namespace TALBEREN.Application.ToolWcfService
 {

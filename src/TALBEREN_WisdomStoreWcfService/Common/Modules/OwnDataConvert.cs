@@ -6,6 +6,7 @@ using Learun.Util;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
+using EnumPlusMark = TALBEREN.Application.ToolEntity.WisdomStoreWcfService.EnumPlusMark;
 
 namespace TALBEREN.Application.ToolWcfService
 {

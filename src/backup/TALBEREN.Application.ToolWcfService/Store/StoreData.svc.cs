@@ -44,7 +44,7 @@ namespace TALBEREN.Application.ToolWcfService
                 var startCategory = true;
 
                 ClientEntity user = TjCommon.GetUser(client);
-                int appId = StoreCommon.GetCurrAppId(client);
+                int appId = Common.StoreCommon.GetCurrAppId(client);
                 cacheKey = String.Format("ToolWcfService_StoreData_GetIndexGeneralCategoryList_{0}_{1}", user?.CustomerId, appId);
                 if (data.IsEmpty() || data.DataType.IsEmpty())
                 {
@@ -126,7 +126,7 @@ namespace TALBEREN.Application.ToolWcfService
                 else if (data.DataType == EnumStoreIndexDataType.FinishedData)
                 {
                     var cacheKeyV1= String.Format("ToolWcfService_StoreData_GetV2IndexCategoryList_{0}_{1}", user?.CustomerId,
-                        StoreCommon.GetCurrAppId(client));
+                        Common.StoreCommon.GetCurrAppId(client));
                     categoryData = redisCache.GetCache<List<ResGeneralCategoryData>>(cacheKeyV1);
                     if (!categoryData.IsNotEmptyList())
                     {

@@ -32,7 +32,7 @@ namespace TALBEREN.Application.ToolWcfService
                 var user = TjCommon.GetUser(client);
                 string redisKey = "";
                 Boolean IsRedis = false;
-                redisKey = $"{nameof(ToolWcfService)}_{nameof(StoreData)}_{System.Reflection.MethodBase.GetCurrentMethod().Name}_{StoreCommon.GetCurrAppId(client)}_{user.CustomerId}";
+                redisKey = $"{nameof(ToolWcfService)}_{nameof(StoreData)}_{System.Reflection.MethodBase.GetCurrentMethod().Name}_{Common.StoreCommon.GetCurrAppId(client)}_{user.CustomerId}";
                 if (IsRedis)
                 {
                     var data = redisCache.GetCache<ResListEntity<List<ResProductGenusModel>>>(redisKey);

@@ -14,6 +14,15 @@ namespace Learun.Util.Common
         /// </summary>
         public static void Create<TUser, T>(TUser user, ref T entity, bool keyMark = true)
         {
+            var create = user?.GetType().GetMethod("Create");
+            if (create != null && create.IsGenericMethodDefinition)
+            {
+                // 用户对象自带的 Create<T>（账号模块的写法）
+                object[] args = { entity, keyMark };
+                create.MakeGenericMethod(typeof(T)).Invoke(user, args);
+                entity = (T)args[0];
+                return;
+            }
             object boxed = entity;
             var type = boxed.GetType();
             if (keyMark)

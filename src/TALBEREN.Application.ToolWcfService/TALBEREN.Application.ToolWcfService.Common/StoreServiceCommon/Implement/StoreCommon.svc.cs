@@ -7,8 +7,6 @@ using System.Linq;
 using System.ServiceModel;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using evrador_Client_References.ICyteVexCommonServiceReference;
-using evrador_Client_References.IOSSCommonServiceReference;
-using TALBEREN.Application.ToolEntity.Common.Result;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using TALBEREN.Application.ToolWcfService.Common;
@@ -16,13 +14,13 @@ using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
-using TALBEREN.Application.ToolEntity.WisdomStoreWcfService.IPublicInfo;
 using Learun.DataBase.Repository;
-using Senparc.Weixin.Work.Services;
 using TALBEREN.Application.ToolService.ToolWcfService;
 using Learun.Util.Common;
 using System.Collections;
 using System.Threading.Tasks;
+using WcfBaseEntity = evrador_Client_References.ICyteVexCommonServiceReference.WcfBaseEntity;
+using OrderPrintService = TALBEREN.Application.ToolService.ToolWcfService.OrderPrintService;
 
 namespace TALBEREN.Application.ToolWcfService
 {

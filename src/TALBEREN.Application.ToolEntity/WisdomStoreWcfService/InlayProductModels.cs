@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using TALBEREN.Application.ToolEntity.Common;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// 镶嵌商品列表请求
+    /// </summary>
+    public partial class ReqInlayProductList
+    {
+        /// <summary>
+        /// 搜索条件
+        /// </summary>
+        public InlayProductSearch ProductSearch { get; set; }
+
+        /// <summary>
+        /// 分页
+        /// </summary>
+        public Pagination Pagination { get; set; }
+    }
+
+    /// <summary>
+    /// 镶嵌商品搜索条件
+    /// </summary>
+    public partial class InlayProductSearch
+    {
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+    }
+
+    /// <summary>
+    /// 镶嵌商品
+    /// </summary>
+    public partial class ResInlayProductList
+    {
+        /// <summary>
+        /// 商品ID
+        /// </summary>
+        public string ProductId { get; set; }
+
+        /// <summary>
+        /// 名称
+        /// </summary>
+        public string ProductName { get; set; }
+    }
+
+    /// <summary>
+    /// 专区类型查询条件
+    /// </summary>
+    public partial class gc<T>
+    {
+        /// <summary>
+        /// 专区类型ID
+        /// </summary>
+        public T SpecialTypeId { get; set; }
+
+        public gc(T specialTypeId) { SpecialTypeId = specialTypeId; }
+    }
+
+    /// <summary>
+    /// 收藏查询条件
+    /// </summary>
+    public partial class fj<T>
+    {
+        /// <summary>
+        /// 收藏人ID
+        /// </summary>
+        public T CollectorId { get; set; }
+
+        public fj(T collectorId) { CollectorId = collectorId; }
+    }
+}

@@ -2,11 +2,9 @@ using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
-using TALBEREN.Application.ToolWcfService.Facade;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Learun.Util.Common;
-using Learun.Util.Transaction;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
@@ -88,7 +86,7 @@ namespace TALBEREN.Application.ToolWcfService
                     ClientSaleRateAddFeeEntity entity = new ClientSaleRateAddFeeEntity();
                     CommonMethod.Mapper(data, ref entity);
                     CommonMethod.Create(client.Data, ref entity, true);
-                    entity.SaleRateId = System.Guid.NewGuid().ToString();
+                    entity.SaleRateAddFeeId = System.Guid.NewGuid().ToString();
                     new CommonNaturalBLL<ClientSaleRateAddFeeEntity>().SaveEntity(entity);
                 }
 

@@ -21,8 +21,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.ServiceModel;
@@ -144,7 +142,7 @@ namespace TALBEREN.Application.ToolWcfService
                             continue;
                         }
                         //仅理财师可见的功能
-                        if (functionalModule?.PlusMark == 1 && clientInfo?.PlusMark != 2)
+                        if (functionalModule?.PlusMark == 1 && clientInfo?.PlusMark.ToInt() != 2)
                         {
                             continue;
                         }

@@ -7,8 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ActiveChannels
     /// </summary>
-    [Table("TJ_WisdomStore_ActiveChannels")]
-    public class ActiveChannelsEntity
+    public partial class ActiveChannelsEntity
     {
         /// <summary>
         /// 主键

@@ -8,8 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ChannelDetailsEntity
     /// </summary>
-    [Table("TJ_WisdomStore_ChannelDetails")]
-    public class ChannelDetailsEntity
+    public partial class ChannelDetailsEntity
     {
         /// <summary>
         /// 主键

@@ -8,13 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ChannelDetailsExpandEntity
     /// </summary>
-    [Table("TJ_WisdomStore_ChannelDetailsExpand")]
-    public class ChannelDetailsExpandEntity
+    public partial class ChannelDetailsExpandEntity
     {
-        /// <summary>
-        /// 主键
-        /// </summary>
-        [Key]
-        public string ChannelDetailsExpandId { get; set; }
     }
 }

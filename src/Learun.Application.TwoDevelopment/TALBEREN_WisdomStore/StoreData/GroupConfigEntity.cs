@@ -7,13 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// GroupConfigEntity
     /// </summary>
-    [Table("TJ_WisdomStore_GroupConfig")]
-    public class GroupConfigEntity
+    public partial class GroupConfigEntity
     {
-        /// <summary>
-        /// 主键
-        /// </summary>
-        [Key]
-        public string GroupConfigId { get; set; }
     }
 }

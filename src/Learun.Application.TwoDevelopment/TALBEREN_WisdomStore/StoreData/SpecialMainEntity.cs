@@ -14,21 +14,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// DiscountType
         /// </summary>
         public int? DiscountType { get; set; }
-        /// <summary>
-        /// EndDate
-        /// </summary>
-        public DateTime? EndDate { get; set; }
-        /// <summary>
-        /// StartDate
-        /// </summary>
-        public DateTime? StartDate { get; set; }
-        /// <summary>
-        /// StyleMainId
-        /// </summary>
-        public string StyleMainId { get; set; }
-        /// <summary>
-        /// Title
-        /// </summary>
-        public string Title { get; set; }
     }
 }

@@ -7,8 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// SpecialStyleDetails
     /// </summary>
-    [Table("TJ_WisdomStore_SpecialStyleDetails")]
-    public class SpecialStyleDetailsEntity
+    public partial class SpecialStyleDetailsEntity
     {
         /// <summary>
         /// 主键

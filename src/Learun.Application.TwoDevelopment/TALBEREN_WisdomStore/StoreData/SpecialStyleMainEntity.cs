@@ -7,8 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// SpecialStyleMain
     /// </summary>
-    [Table("TJ_WisdomStore_SpecialStyleMain")]
-    public class SpecialStyleMainEntity
+    public partial class SpecialStyleMainEntity
     {
         /// <summary>
         /// 主键

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreActiveChannels
     /// </summary>
-    public class StoreActiveChannelsBLL : StoreQueryBLL<ActiveChannelsEntity>
+    public partial class StoreActiveChannelsBLL : StoreQueryBLL<ActiveChannelsEntity>
     {
         /// <summary>
         /// 渠道明细

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreChannelDetailsExpand
     /// </summary>
-    public class StoreChannelDetailsExpandBLL : StoreQueryBLL<ChannelDetailsExpandEntity>
+    public partial class StoreChannelDetailsExpandBLL : StoreQueryBLL<ChannelDetailsExpandEntity>
     {
     }
 }

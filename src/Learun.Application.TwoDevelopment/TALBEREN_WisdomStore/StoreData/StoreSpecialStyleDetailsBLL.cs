@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreSpecialStyleDetails
     /// </summary>
-    public class StoreSpecialStyleDetailsBLL : StoreModelBLL<SpecialStyleDetailsEntity, ResSpecialStyleDetailsModel>
+    public partial class StoreSpecialStyleDetailsBLL : StoreModelBLL<SpecialStyleDetailsEntity, ResSpecialStyleDetailsModel>
     {
     }
 }

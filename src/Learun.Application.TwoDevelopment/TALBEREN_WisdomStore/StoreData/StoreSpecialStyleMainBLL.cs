@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreSpecialStyleMain
     /// </summary>
-    public class StoreSpecialStyleMainBLL : StoreModelBLL<SpecialStyleMainEntity, ResSpecialStyleMainModel>
+    public partial class StoreSpecialStyleMainBLL : StoreModelBLL<SpecialStyleMainEntity, ResSpecialStyleMainModel>
     {
     }
 }

@@ -2,12 +2,6 @@ using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
-using Learun.Application.Organization;
-using Learun.Application.TwoDevelopment.AppDatabase;
-using Learun.Application.TwoDevelopment.TALBEREN_Base;
-using Learun.Application.TwoDevelopment.TALBEREN_Physical;
-using Learun.Application.TwoDevelopment.TALBEREN_Print;
-using Learun.Application.TwoDevelopment.TALBEREN_Pushjw;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Learun.Util.Operat;
@@ -439,9 +433,9 @@ namespace TALBEREN.Application.ToolWcfService
                     var entity = new StoreClientSaleRateBLL().GetEntitysByField(t => t.SaleRateId == item.SaleRateId).FirstOrDefault();
                     if (entity != null && data != null)
                     {
-                        data.Mapper(ref entity);
+                        item.Mapper(ref entity);
                         client.Data.Modify(ref entity);
-                        data.Mapper(ref entity);
+                        item.Mapper(ref entity);
 
                         if (entity.GoldTypeFeeId.IsEmpty())
                         {

@@ -8,9 +8,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public partial class ReqSpecialMainModel
     {
-        /// <summary>
-        /// StyleMainId
-        /// </summary>
-        public string StyleMainId { get; set; }
     }
 }

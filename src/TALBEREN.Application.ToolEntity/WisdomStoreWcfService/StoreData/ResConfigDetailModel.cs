@@ -8,9 +8,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public partial class ResConfigDetailModel
     {
-        /// <summary>
-        /// ParameterName
-        /// </summary>
-        public string ParameterName { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResSpecialMainModel
     /// </summary>
-    public class ResSpecialMainModel
+    public partial class ResSpecialMainModel
     {
         /// <summary>
         /// FunctionalModule
@@ -16,13 +16,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// LimitSecond
         /// </summary>
         public int LimitSecond { get; set; }
-        /// <summary>
-        /// StyleMainId
-        /// </summary>
-        public string StyleMainId { get; set; }
-        /// <summary>
-        /// EndDate
-        /// </summary>
-        public DateTime? EndDate { get; set; }
     }
 }

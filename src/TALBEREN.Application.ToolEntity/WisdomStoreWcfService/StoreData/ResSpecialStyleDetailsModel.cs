@@ -6,19 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResSpecialStyleDetailsModel
     /// </summary>
-    public class ResSpecialStyleDetailsModel
+    public partial class ResSpecialStyleDetailsModel
     {
-        /// <summary>
-        /// DataCategory
-        /// </summary>
-        public int? DataCategory { get; set; }
-        /// <summary>
-        /// StyleMainId
-        /// </summary>
-        public string StyleMainId { get; set; }
-        /// <summary>
-        /// ForegroundImage
-        /// </summary>
-        public string ForegroundImage { get; set; }
     }
 }

@@ -6,11 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResSpecialStyleMainModel
     /// </summary>
-    public class ResSpecialStyleMainModel
+    public partial class ResSpecialStyleMainModel
     {
-        /// <summary>
-        /// StyleMainId
-        /// </summary>
-        public string StyleMainId { get; set; }
     }
 }

@@ -12,20 +12,20 @@ namespace Learun.Util.Common
         /// <summary>
         /// 新增时填写主键（keyMark 为 true 且主键为空时）、创建时间与创建人
         /// </summary>
-        public static void Create<TUser, T>(TUser user, ref T entity, bool keyMark = true)
+        public static void Create<TUser, T>(TUser user, ref T entity, bool? keyMark = null)
         {
             var create = user?.GetType().GetMethod("Create");
             if (create != null && create.IsGenericMethodDefinition)
             {
                 // 用户对象自带的 Create<T>（账号模块的写法）
-                object[] args = { entity, keyMark };
+                object[] args = { entity, keyMark ?? false };
                 create.MakeGenericMethod(typeof(T)).Invoke(user, args);
                 entity = (T)args[0];
                 return;
             }
             object boxed = entity;
             var type = boxed.GetType();
-            if (keyMark)
+            if (keyMark ?? true)
             {
                 var key = type.GetProperty(type.Name.EndsWith("Entity") ? type.Name.Substring(0, type.Name.Length - 6) + "Id" : type.Name + "Id");
                 if (key != null && key.PropertyType == typeof(string) && string.IsNullOrEmpty((string)key.GetValue(boxed)))

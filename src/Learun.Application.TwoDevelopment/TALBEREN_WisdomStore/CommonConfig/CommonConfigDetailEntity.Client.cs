@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 通用配置明细（客户服务用到的字段）
+    /// </summary>
+    public partial class CommonConfigDetailEntity
+    {
+        /// <summary>
+        /// 配置ID
+        /// </summary>
+        public string CommonConfigId { get; set; }
+
+        /// <summary>
+        /// 参数名称
+        /// </summary>
+        public string ParameterName { get; set; }
+
+        /// <summary>
+        /// 删除标记
+        /// </summary>
+        public int? DeleteMark { get; set; }
+
+        /// <summary>
+        /// 备注
+        /// </summary>
+        public string Description { get; set; }
+
+        /// <summary>
+        /// 创建日期
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+
+        /// <summary>
+        /// 创建用户主键
+        /// </summary>
+        public string CreateUserId { get; set; }
+
+        /// <summary>
+        /// 创建用户
+        /// </summary>
+        public string CreateUserName { get; set; }
+
+        /// <summary>
+        /// 修改日期
+        /// </summary>
+        public DateTime? ModifyDate { get; set; }
+
+        /// <summary>
+        /// 修改用户主键
+        /// </summary>
+        public string ModifyUserId { get; set; }
+
+        /// <summary>
+        /// 修改用户
+        /// </summary>
+        public string ModifyUserName { get; set; }
+    }
+}

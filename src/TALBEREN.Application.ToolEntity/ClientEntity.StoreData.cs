@@ -5,9 +5,5 @@ namespace TALBEREN.Application.ToolEntity
     /// </summary>
     public partial class ClientEntity
     {
-        /// <summary>
-        /// 手机号
-        /// </summary>
-        public string Mobile { get; set; }
     }
 }

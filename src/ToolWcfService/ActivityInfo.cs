@@ -2,6 +2,7 @@ using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.Common;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
+using Learun.Application.TwoDevelopment.TALBEREN_StoreActivity;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
@@ -13,6 +14,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using static TALBEREN.Application.ToolEntity.Common.ConstSetting;
 
 namespace TALBEREN.Application.ToolWcfService
 {
@@ -404,7 +406,7 @@ namespace TALBEREN.Application.ToolWcfService
                         }
                         catch (Exception ex)
                         {
-                            Utils.Info("GetConsumserActivityTaskList_Func", "ErrMsg:=" + ex.Message);
+                            Learun.Util.Utils.Info("GetConsumserActivityTaskList_Func", "ErrMsg:=" + ex.Message);
 
                         }
                         return resTaskModels;
@@ -944,7 +946,7 @@ namespace TALBEREN.Application.ToolWcfService
             }
             catch (Exception ex)
             {
-                Utils.WriteLog("WARN", new StackTrace().GetFrame(0).GetMethod().Name, data.ToJson() + "；ErrMsg=" + ex.Message);
+                Learun.Util.Utils.WriteLog("WARN", new StackTrace().GetFrame(0).GetMethod().Name, data.ToJson() + "；ErrMsg=" + ex.Message);
             }
 
             return res;

@@ -43,7 +43,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// Four9ToThree9Mark
         /// </summary>
-        public int Four9ToThree9Mark { get; set; }
+        public int? Four9ToThree9Mark { get; set; }
         /// <summary>
         /// GoldTypeItemId
         /// </summary>
@@ -71,7 +71,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// MainStoneMark
         /// </summary>
-        public int MainStoneMark { get; set; }
+        public int? MainStoneMark { get; set; }
         /// <summary>
         /// NotProductId
         /// </summary>
@@ -116,5 +116,15 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// TagItemId
         /// </summary>
         public List<string> TagItemId { get; set; }
+
+        /// <summary>
+        /// 专题ID
+        /// </summary>
+        public string SpecialMainId { get; set; }
+
+        /// <summary>
+        /// 最小库存
+        /// </summary>
+        public int? MinStockQuantity { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 编辑首页斜格子区域样式
     /// </summary>
-    public class ReqEditSpecialMainModel
+    public partial class ReqEditSpecialMainModel
     {
         /// <summary>
         /// 专题ID（为空时新增）
@@ -46,12 +46,12 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// 开始时间
         /// </summary>
-        public DateTime? StartDate { get; set; }
+        public string StartDate { get; set; }
 
         /// <summary>
         /// 结束时间
         /// </summary>
-        public DateTime? EndDate { get; set; }
+        public string EndDate { get; set; }
 
         /// <summary>
         /// 自定义样式

@@ -78,7 +78,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// MainStoneMark
         /// </summary>
-        public int MainStoneMark { get; set; }
+        public int? MainStoneMark { get; set; }
         /// <summary>
         /// MaxCostPrice
         /// </summary>
@@ -187,5 +187,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SellPriceType
         /// </summary>
         public int SellPriceType { get; set; }
-}
+        /// <summary>
+        /// 材质
+        /// </summary>
+        public string MaterialId { get; set; }
+    }
 }

@@ -5,6 +5,7 @@ using System.ServiceModel;
 using System.ServiceModel.Web;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.Common;
+using Pagination = TALBEREN.Application.ToolEntity.Common.Pagination;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
@@ -23,7 +24,7 @@ namespace TALBEREN.Application.ToolWcfService
 
         public ResEntity<List<TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ProductConfigInfo>> AddProductConfig(List<WisdomStoreWcfService.ReqAddProductConfig> data)
         {
-            var send = new ResEntity<List<TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ProductConfigInfo>>().Create();
+            var send = new ResEntity<List<TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ProductConfigInfo>>().Create(); send.Data = new List<TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ProductConfigInfo>();
             client = new VerificationHelp().Verification();
             if (client.Code != EnumCode.成功)
             {

@@ -263,7 +263,7 @@ namespace TALBEREN.Application.ToolWcfService
                 StoreVerifyClerkConfigBLL storeVerifyClerkConfigBLL = new StoreVerifyClerkConfigBLL();
                 if (data.EnabledMark.IsEmpty())
                 {
-                    data.EnabledMark = StoreCommon.GetCurrAppId(client) == 2 ? 1 : 0;     // 新零售不需要“核销”按钮
+                    data.EnabledMark = Common.StoreCommon.GetCurrAppId(client) == 2 ? 1 : 0;     // 新零售不需要“核销”按钮
                 }
                 var configList = storeVerifyClerkConfigBLL.GetEntitiesByQuery(data.ToJson()).ToList();
 

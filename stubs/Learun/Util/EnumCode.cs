@@ -202,7 +202,6 @@ namespace Learun.Util
         /// Token失效
         /// </summary>
         tokenFailure = GLOBALTOKENEXPIRE,
-        正常 = Success,
         查询数据完成 = Success,
         False = Fail,
         NO = Fail,
@@ -221,7 +220,6 @@ namespace Learun.Util
         /// 提示（业务提示，非成功）
         /// </summary>
         提示 = 3,
-        提示错误 = 提示,
         Warning = 提示,
 
         /// <summary>
@@ -281,6 +279,28 @@ namespace Learun.Util
         Defeate = Fail,
         错误码_0000_成功 = Success,
         错误码_0005_通过 = Success,
-        错误码_0001_参数错误 = 传参错误
+        错误码_0001_参数错误 = 传参错误,
+
+        /// <summary>
+        /// 成功（活动服务的写法）
+        /// </summary>
+        ZERO = Success,
+        正常 = Success,
+
+        /// <summary>
+        /// 失败（活动服务的写法）
+        /// </summary>
+        ONE = Fail,
+        业务异常 = Fail,
+
+        /// <summary>
+        /// 提示错误（自定义提示信息）
+        /// </summary>
+        提示错误 = Error,
+
+        /// <summary>
+        /// 保存异常
+        /// </summary>
+        THREE = 3
     }
 }

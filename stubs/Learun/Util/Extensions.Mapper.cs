@@ -11,11 +11,11 @@ namespace Learun.Util
     public static partial class Extensions
     {
         /// <summary>
-        /// 把源对象的同名属性值复制到目标对象（只复制非 null 的值，类型须可赋值，数值类型之间按值转换）
+        /// 把源对象的同名属性值复制到目标对象（只复制非 null 的值；类型不同时转换时间与文本、数值类型之间按值转换）
         /// </summary>
         /// <param name="source">源对象</param>
         /// <param name="target">目标对象</param>
-        public static void Mapper<TSource, TTarget>(this TSource source, ref TTarget target)
+        public static void Mapper<TTarget, TSource>(this TSource source, ref TTarget target)
         {
             if (source == null)
                 return;
@@ -40,13 +40,35 @@ namespace Learun.Util
                 {
                     tp.SetValue(boxed, value, null);
                 }
-                else if (IsNumber(targetType) && IsNumber(value.GetType()))
+                else if (TryConvert(value, targetType, out object converted))
                 {
-                    // 数值之间按目标类型转换（int、long、decimal、double 等）
-                    tp.SetValue(boxed, Convert.ChangeType(value, targetType), null);
+                    tp.SetValue(boxed, converted, null);
                 }
             }
             target = (TTarget)boxed;
+        }
+
+        /// <summary>
+        /// 时间与文本、数值类型（double、decimal、int ...）之间的转换
+        /// </summary>
+        private static bool TryConvert(object value, Type targetType, out object converted)
+        {
+            converted = null;
+            if (targetType == typeof(DateTime) && value is string text)
+            {
+                DateTime date;
+                if (DateTime.TryParse(text, out date))
+                    converted = date;
+            }
+            else if (targetType == typeof(string) && value is DateTime time)
+            {
+                converted = time.ToString("yyyy-MM-dd HH:mm:ss");
+            }
+            else if (IsNumber(targetType) && IsNumber(value.GetType()))
+            {
+                converted = Convert.ChangeType(value, targetType);
+            }
+            return converted != null;
         }
 
         private static bool IsNumber(Type type)

@@ -10,13 +10,6 @@ namespace Learun.Util
     public static partial class Extensions
     {
 
-        /// <summary>
-        /// 集合为 null 或无元素
-        /// </summary>
-        public static bool IsEmptyList<T>(this IEnumerable<T> list)
-        {
-            return list == null || !list.Any();
-        }
 
         /// <summary>
         /// 集合为 null 或无元素

@@ -1,6 +1,7 @@
 using Learun.DataBase.Repository;
 using Learun.Util;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
@@ -12,12 +13,20 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 获取设置
         /// </summary>
-        /// <param name="queryJson">CustomerId、SpecialMainId</param>
+        /// <param name="queryJson">CustomerId（设置所属门店，或频道明细所属门店）、SpecialMainId/activeDataId（活动）、ChannelDetailId</param>
         public IEnumerable<ChannelDetailsExpandEntity> GetList(string queryJson)
         {
             var query = QueryJson.Parse(queryJson);
-            var expression = QueryJson.Where<ChannelDetailsExpandEntity>(query, "CustomerId", "SpecialMainId").And(t => t.DeleteMark != 1);
-            return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName).FindList(expression);
+            string customerId = query.Text("CustomerId");
+            string specialMainId = query.Text("SpecialMainId", "activeDataId");
+            string detailId = query.Text("ChannelDetailId");
+            HashSet<string> detailIds = customerId == null ? null
+                : new HashSet<string>(new StoreActiveChannelsBLL().GetChannelDetails(new { CustomerId = customerId }.ToJson()).Select(t => t.ChannelDetailId));
+            return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName).FindList<ChannelDetailsExpandEntity>(t =>
+                t.DeleteMark != 1
+                && (customerId == null || t.CustomerId == customerId || detailIds.Contains(t.ChannelDetailId))
+                && (specialMainId == null || t.SpecialMainId == specialMainId || t.ActiveDataId == specialMainId)
+                && (detailId == null || t.ChannelDetailId == detailId)).ToList();
         }
     }
 }

@@ -9,7 +9,7 @@ using System.Reflection;
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 查询条件（queryJson）解析：逐个字段生成筛选条件
+    /// 查询条件（queryJson）解析：逐个字段生成筛选条件；取文本、整数、时间、列表参数（键不区分大小写，空值视为未传）
     /// </summary>
     public static class QueryJson
     {
@@ -22,13 +22,13 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 取查询条件中第一个不为空的字段值
+        /// 取查询条件中第一个不为空的字段值（字段名不区分大小写）
         /// </summary>
         public static string Value(this JObject query, params string[] names)
         {
             foreach (var name in names)
             {
-                var token = query[name];
+                var token = query.GetValue(name, StringComparison.OrdinalIgnoreCase);
                 if (token != null && token.Type != JTokenType.Null && token.ToString().IsNotEmpty())
                     return token.ToString();
             }
@@ -96,6 +96,65 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             if (entityValue is DateTime)
                 return (DateTime)entityValue == value.ToDate();
             return string.Equals(Convert.ToString(entityValue, System.Globalization.CultureInfo.InvariantCulture), value, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// 取文本参数，未传或为空时返回 null
+        /// </summary>
+        public static string Text(this JObject query, params string[] keys)
+        {
+            foreach (string key in keys)
+            {
+                JToken token = query.GetValue(key, StringComparison.OrdinalIgnoreCase);
+                if (token != null && token.Type != JTokenType.Null && token.ToString().IsNotEmpty())
+                {
+                    return token.Type == JTokenType.Date ? token.ToObject<DateTime>().ToString("yyyy-MM-dd HH:mm:ss") : token.ToString();
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// 取整数参数，未传或为空时返回 null
+        /// </summary>
+        public static int? Int(this JObject query, params string[] keys)
+        {
+            string value = query.Text(keys);
+            return value == null ? (int?)null : value.ToInt();
+        }
+
+        /// <summary>
+        /// 取时间参数，未传或为空时返回 null
+        /// </summary>
+        public static DateTime? Date(this JObject query, params string[] keys)
+        {
+            string value = query.Text(keys);
+            return value == null ? null : value.ToDateOrNull();
+        }
+
+        /// <summary>
+        /// 取数组参数（JSON 数组或逗号分隔的文本）
+        /// </summary>
+        public static List<string> List(this JObject query, params string[] keys)
+        {
+            foreach (string key in keys)
+            {
+                JToken token = query.GetValue(key, StringComparison.OrdinalIgnoreCase);
+                if (token is JArray array)
+                {
+                    return array.Select(t => t.ToString()).Where(t => t.IsNotEmpty()).ToList();
+                }
+            }
+            string text = query.Text(keys);
+            return text == null ? null : text.Split(',').Where(t => t.IsNotEmpty()).ToList();
+        }
+
+        /// <summary>
+        /// 分页或全部
+        /// </summary>
+        public static List<T> Page<T>(IEnumerable<T> rows, Pagination pagination)
+        {
+            return pagination == null ? rows.ToList() : Learun.DataBase.Repository.PageSort.Page(rows, pagination);
         }
     }
 }

@@ -48,6 +48,30 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// 库存
+        /// </summary>
+        public int? StockQuantity { get; set; }
+        /// <summary>
+        /// 成本价
+        /// </summary>
+        public double? CostPrice { get; set; }
+        /// <summary>
+        /// 最小金重
+        /// </summary>
+        public double? MinGoldWeight { get; set; }
+        /// <summary>
+        /// 最大金重
+        /// </summary>
+        public double? MaxGoldWeight { get; set; }
+        /// <summary>
+        /// 主石标志
+        /// </summary>
+        public int? MainStoneMark { get; set; }
+        /// <summary>
+        /// 材质ID
+        /// </summary>
+        public string MaterialId { get; set; }
         #endregion
     }
 }

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 自定义专栏样式
     /// </summary>
     [Table("TJ_WisdomStore_CustomSpecialStyle")]
-    public class CustomSpecialStyleEntity
+    public partial class CustomSpecialStyleEntity
     {
         /// <summary>
         /// 样式ID

@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 自定义专栏样式
     /// </summary>
-    public class StoreCustomSpecialStyleBLL
+    public partial class StoreCustomSpecialStyleBLL
     {
         /// <summary>
         /// 获取专题的自定义样式

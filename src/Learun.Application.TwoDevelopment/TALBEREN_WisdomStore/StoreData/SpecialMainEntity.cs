@@ -10,9 +10,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public partial class SpecialMainEntity
     {
-        /// <summary>
-        /// DiscountType
-        /// </summary>
-        public int? DiscountType { get; set; }
     }
 }

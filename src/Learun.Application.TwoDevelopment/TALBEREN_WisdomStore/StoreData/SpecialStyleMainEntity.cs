@@ -9,10 +9,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public partial class SpecialStyleMainEntity
     {
-        /// <summary>
-        /// 主键
-        /// </summary>
-        [Key]
-        public string SpecialStyleMainId { get; set; }
     }
 }

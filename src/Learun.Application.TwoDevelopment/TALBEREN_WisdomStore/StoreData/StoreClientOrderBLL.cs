@@ -11,12 +11,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public partial class StoreClientOrderBLL : StoreQueryBLL<ClientOrderEntity>
     {
-        /// <summary>
-        /// 订单数
-        /// </summary>
-        public int GetStoreOrderNum(string queryJson)
-        {
-            return GetList(queryJson).Count();
-        }
 }
 }

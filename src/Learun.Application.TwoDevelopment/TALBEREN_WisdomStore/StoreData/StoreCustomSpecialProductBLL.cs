@@ -9,14 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreCustomSpecialProductBLL
     /// </summary>
-    public class StoreCustomSpecialProductBLL : StoreQueryBLL<CustomSpecialProductEntity>
+    public partial class StoreCustomSpecialProductBLL : StoreQueryBLL<CustomSpecialProductEntity>
     {
-        /// <summary>
-        /// 专题产品
-        /// </summary>
-        public IEnumerable<CustomSpecialProductEntity> GetSpecialProductList(string queryJson)
-        {
-            return GetList(queryJson);
-        }
 }
 }

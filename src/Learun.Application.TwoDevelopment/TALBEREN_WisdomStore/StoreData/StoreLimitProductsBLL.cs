@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreLimitProducts
     /// </summary>
-    public class StoreLimitProductsBLL : StoreQueryBLL<LimitProductsEntity>
+    public partial class StoreLimitProductsBLL : StoreQueryBLL<LimitProductsEntity>
     {
     }
 }

@@ -44,7 +44,7 @@ namespace TALBEREN.Application.ToolWcfService
                 activityDicAwardsDic.Add(_index, item);
                 _index++;
             }
-            redisCache.WriteCache<Dictionary<int, ResActivityAwardsModel>>(activityDicAwardsDic, AwardsKey, DateTime.Now.AddMinutes(ZJCommonInfo.LongDataExpireTime));
+            redisCache.WriteCache<Dictionary<int, ResActivityAwardsModel>>(activityDicAwardsDic, AwardsKey, DateTime.Now.AddMinutes(ActivityInfo.LongDataExpireTime));
         }
         /// <summary>
         /// 获取中奖奖品

@@ -6,40 +6,8 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// FlashSaleInfo
     /// </summary>
-    public class FlashSaleInfo
+    public partial class FlashSaleInfo
     {
-        /// <summary>
-        /// MarketPrice
-        /// </summary>
-        public double? MarketPrice { get; set; }
-        /// <summary>
-        /// PriceValue
-        /// </summary>
-        public double? PriceValue { get; set; }
-        /// <summary>
-        /// DetailBackdrop
-        /// </summary>
-        public string DetailBackdrop { get; set; }
-        /// <summary>
-        /// DiscountType
-        /// </summary>
-        public int? DiscountType { get; set; }
-        /// <summary>
-        /// DiscountedPrice
-        /// </summary>
-        public double DiscountedPrice { get; set; }
-        /// <summary>
-        /// EndDate
-        /// </summary>
-        public string EndDate { get; set; }
-        /// <summary>
-        /// LimitSecond
-        /// </summary>
-        public int LimitSecond { get; set; }
-        /// <summary>
-        /// ProductId
-        /// </summary>
-        public string ProductId { get; set; }
         /// <summary>
         /// OriginalPrice
         /// </summary>

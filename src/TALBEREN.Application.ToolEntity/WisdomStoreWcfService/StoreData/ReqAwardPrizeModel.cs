@@ -6,23 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ReqAwardPrizeModel
     /// </summary>
-    public class ReqAwardPrizeModel
+    public partial class ReqAwardPrizeModel
     {
-        /// <summary>
-        /// ActivityId
-        /// </summary>
-        public string ActivityId { get; set; }
-        /// <summary>
-        /// CustomerId
-        /// </summary>
-        public string CustomerId { get; set; }
-        /// <summary>
-        /// EnabledMark
-        /// </summary>
-        public int EnabledMark { get; set; }
-        /// <summary>
-        /// PrizeType
-        /// </summary>
-        public int PrizeType { get; set; }
     }
 }

@@ -6,15 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ReqQueryProductConfig
     /// </summary>
-    public class ReqQueryProductConfig
+    public partial class ReqQueryProductConfig
     {
-        /// <summary>
-        /// Keyword
-        /// </summary>
-        public string Keyword { get; set; }
-        /// <summary>
-        /// SpecialMainId
-        /// </summary>
-        public string SpecialMainId { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResActiveAccountModel
     /// </summary>
-    public class ResActiveAccountModel
+    public partial class ResActiveAccountModel
     {
     }
 }

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResActivityPrizeModel
     /// </summary>
-    public class ResActivityPrizeModel
+    public partial class ResActivityPrizeModel
     {
     }
 }

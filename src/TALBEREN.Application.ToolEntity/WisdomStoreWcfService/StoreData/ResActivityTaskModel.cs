@@ -6,27 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResActivityTaskModel
     /// </summary>
-    public class ResActivityTaskModel
+    public partial class ResActivityTaskModel
     {
-        /// <summary>
-        /// AwardCount
-        /// </summary>
-        public int AwardCount { get; set; }
-        /// <summary>
-        /// TaskNo
-        /// </summary>
-        public string TaskNo { get; set; }
-        /// <summary>
-        /// TotalMaxCount
-        /// </summary>
-        public int TotalMaxCount { get; set; }
-        /// <summary>
-        /// SystemMark
-        /// </summary>
-        public int SystemMark { get; set; }
-        /// <summary>
-        /// TaskId
-        /// </summary>
-        public string TaskId { get; set; }
     }
 }

@@ -6,23 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResLimitActivityFatModel
     /// </summary>
-    public class ResLimitActivityFatModel
+    public partial class ResLimitActivityFatModel
     {
-        /// <summary>
-        /// ProductInfoList
-        /// </summary>
-        public List<ProductConfigInfo> ProductInfoList { get; set; }
-        /// <summary>
-        /// SpecialMainModel
-        /// </summary>
-        public ResSpecialMainModel SpecialMainModel { get; set; }
-        /// <summary>
-        /// SpecialStyleMainModel
-        /// </summary>
-        public ResSpecialStyleMainModel SpecialStyleMainModel { get; set; }
-        /// <summary>
-        /// TotalCount
-        /// </summary>
-        public int TotalCount { get; set; }
     }
 }

@@ -6,19 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResRaffleActivityFatModel
     /// </summary>
-    public class ResRaffleActivityFatModel
+    public partial class ResRaffleActivityFatModel
     {
-        /// <summary>
-        /// ActivityAwardsModels
-        /// </summary>
-        public List<ResActivityAwardsModel> ActivityAwardsModels { get; set; }
-        /// <summary>
-        /// ActivityTaskModels
-        /// </summary>
-        public List<ResActivityTaskModel> ActivityTaskModels { get; set; }
-        /// <summary>
-        /// RaffleActivityModel
-        /// </summary>
-        public ResRaffleActivityModel RaffleActivityModel { get; set; }
     }
 }

@@ -8,13 +8,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public partial class ResSpecialMainModel
     {
-        /// <summary>
-        /// FunctionalModule
-        /// </summary>
-        public StoreFunctionalModule FunctionalModule { get; set; }
-        /// <summary>
-        /// LimitSecond
-        /// </summary>
-        public int LimitSecond { get; set; }
     }
 }

@@ -6,19 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResVerifyClerkConfigModel
     /// </summary>
-    public class ResVerifyClerkConfigModel
+    public partial class ResVerifyClerkConfigModel
     {
-        /// <summary>
-        /// CustomerClerkId
-        /// </summary>
-        public string CustomerClerkId { get; set; }
-        /// <summary>
-        /// EnabledMark
-        /// </summary>
-        public int EnabledMark { get; set; }
-        /// <summary>
-        /// CreateDate
-        /// </summary>
-        public DateTime? CreateDate { get; set; }
     }
 }

@@ -8,13 +8,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public partial class StoreFunctionalModule
     {
-        /// <summary>
-        /// ModuleName
-        /// </summary>
-        public string ModuleName { get; set; }
-        /// <summary>
-        /// SortCode
-        /// </summary>
-        public int SortCode { get; set; }
     }
 }

@@ -1,17 +1,13 @@
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolEntity.System;
 using TALBEREN.Application.ToolService;
-using TALBEREN.Application.ToolService.Silian;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
-using TALBEREN.Application.ToolWcfService.SilianService;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
 using Learun.Util;
 using Learun.Util.Common;
 using Learun.Util.Operat;
-using Learun.Weixin.MP.Domain.SnsApiModel;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -133,7 +129,7 @@ namespace TALBEREN.Application.ToolWcfService
                 resEntity.Data.EndDate = specialMain.EndDate.ToDate().ToString("yyyy-MM-dd HH:mm:ss");
                 resEntity.Data.Title = specialMain.SubTitle;
                 resEntity.Data.StyleMainInfo = styleModel;
-                if (StoreCommon.GetCurrAppId(client) == (int)AppDataType.AS)
+                if (Common.StoreCommon.GetCurrAppId(client) == (int)AppDataType.AS)
                 {
                     resEntity.Data.ProductInfoList = productInfos.Where(x => x.SellPrice >= x.CostPrice).ToList();
                 }

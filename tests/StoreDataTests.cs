@@ -27,13 +27,13 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Seed(program);
         }
 
+        // 成色：足金 999.9、18K 金（EnumGoldType 的编号）
+        private const string G9999 = "b001d938-7f4e-3ffa-46d2-2d8d69afa54f";
+        private const string G18K = "f2a936bb-a06e-eead-49aa-6b72f08b9e03";
         /// <summary>
         /// The ERP's data: 品类 戒指 (2 products) and 项链 (1, inlaid); 金特色 足金 and 18K; 款式 简约; two tags;
         /// stock for the ring G001; one help article; common price add-ons.
         /// </summary>
-        // 成色：足金 999.9、18K 金（EnumGoldType 的编号）
-        private const string G9999 = "b001d938-7f4e-3ffa-46d2-2d8d69afa54f";
-        private const string G18K = "f2a936bb-a06e-eead-49aa-6b72f08b9e03";
         private const string Au = "CDF954E5-D8A8-5DA0-BDD2-747DD45940F4";
         private const string Au750 = "6D49D46C-9FFC-5E80-9BBF-A0131C0EB385";
 
@@ -450,16 +450,32 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
-        public void EditCustomerAddPriceSavesTheBatchesAndResetRestoresTheCommonOnes()
+        public void EditCustomerAddPriceSavesTheBatches()
         {
             var batch = new { AddPriceCategory = 2, StartSearch = 0, EndSearch = 100, AddPriceValue = 30, SortCode = 1 };
             Ok(Edit("EditCustomerAddPrice", new { ClientAddPriceModel = new { ClientAddPriceId = "CAP21", PriceAddId = "PA-RING", CategoryId = 3, AddPriceModel = 2, AddPriceCategory = 2, WorkFeeCategory = 1, ShopSearchSetting = new { PriceAddId = "PA-RING" }, AddPriceBatchList = new[] { batch } } }));
             var batches = Ok(Edit("GetResAddPriceBatchList", new { Pagination = Page() }))["Data"].Where(t => (string)t["ClientAddPriceId"] == "CAP21");
             Assert.Equal(30, (double)batches.Single()["AddPriceValue"]);
+        }
 
+        [Fact]
+        public void ResetCustomerAddPriceRestoresTheCommonBatches()
+        {
             Ok(Edit("ResetCustomerAddPrice", new { PriceAddId = "PA-RING", ClientAddPriceId = "CAP21" }));
-            batches = Ok(Edit("GetResAddPriceBatchList", new { Pagination = Page() }))["Data"].Where(t => (string)t["ClientAddPriceId"] == "CAP21");
+            var batches = Ok(Edit("GetResAddPriceBatchList", new { Pagination = Page() }))["Data"].Where(t => (string)t["ClientAddPriceId"] == "CAP21");
             Assert.Equal(new[] { 10.0, 20.0 }, batches.Select(t => (double)t["AddPriceValue"]).OrderBy(t => t));
+        }
+
+        [Fact]
+        public void GetResAddPriceBatchListListsTheAddOnBatches()
+        {
+            Ok(Call("GetResAddPriceBatchList", new { Pagination = Page() }));
+            program.Sql("INSERT OR REPLACE INTO TJ_WisdomStore_ClientAddPriceBatch (ClientAddPriceBatchId, ClientAddPriceId, AddPriceCategory, StartSearch, EndSearch, AddPriceValue, SortCode) VALUES ('B-CAP2', 'CAP2', 2, 0, 50, 15, 1)");
+            // 首次提交的调用不带条件：列出全部批次
+            var res = Ok(Call("GetResAddPriceBatchList", new { Pagination = Page(100) }));
+            var batch = res["Data"].Single(t => (string)t["ClientAddPriceBatchId"] == "B-CAP2");
+            Assert.Equal(15, (double)batch["AddPriceValue"]);
+            Assert.Equal("CAP2", (string)batch["ClientAddPriceId"]);
         }
 
         [Fact]
@@ -501,6 +517,15 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void GetCollectProductListListsTheCollectedProducts()
+        {
+            Ok(Call("EidtCustomerCollection", new { ProductId = "P2" }));
+            var list = Ok(Call("GetCollectProductList", new { Pagination = Page() }));
+            Ok(Call("RemoveCustomerCollection", new { ProductIds = new[] { "P2" }, DeleteMark = 1 }));
+            Assert.Contains("P2", list["Data"].Select(t => (string)t["ProductId"]));
+        }
+
+        [Fact]
         public void EidtCustomerCollectionWithDeleteMarkRemovesTheCollection()
         {
             Ok(Call("EidtCustomerCollection", new { ProductId = "P3" }));
@@ -516,23 +541,43 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         #endregion
 
         #region 浏览
-        [Fact]
-        public void BrowsingIsLoggedAndSummed()
+        private void Browse(string visitor, params string[] productIds)
         {
-            Ok(Call("SaveBrowseApiLog", new { ProductId = "P1", Category = 2, WechatId = "wx-sum", WechatNickName = "小李" }));
-            Ok(Call("SaveBrowseApiLog", new { ProductId = "P1", Category = 2, WechatId = "wx-sum", WechatNickName = "小李" }));
-            Ok(Call("SaveBrowseApiLog", new { ProductId = "P3", Category = 2, WechatId = "wx-sum", WechatNickName = "小李" }));
+            foreach (var productId in productIds)
+            {
+                Ok(Call("SaveBrowseApiLog", new { ProductId = productId, Category = 2, WechatId = visitor, WechatNickName = "小李" }));
+            }
+        }
 
-            var history = Ok(Call("GetBrowseHistory", new { Category = 2, VisitorId = "wx-sum", Pagination = Page() }));
+        [Fact]
+        public void GetBrowseHistoryListsTheVisitorsBrowsing()
+        {
+            Browse("wx-history", "P1", "P1", "P3");
+            var history = Ok(Call("GetBrowseHistory", new { Category = 2, VisitorId = "wx-history", Pagination = Page() }));
             Assert.Equal(3, (int)history["RecordCount"]);
+        }
 
+        [Fact]
+        public void GetBrowseProductModelCountsTheStoresBrowsing()
+        {
+            Browse("wx-model", "P1");
             var model = Ok(Call("GetBrowseProductModel", new { DateType = 1 }));
             Assert.Equal(Scalar("SELECT COUNT(*) FROM TJ_WisdomStore_CustomerApiLog WHERE CustomerId = 'C-store001' AND Category = 2"), (string)model["Data"].First(t => (int)t["Category"] == 2)["RowCnt"]);
+        }
 
-            var top = Ok(Call("GetBrowseProductData", new { Category = 2, VisitorId = "wx-sum", Pagination = Page() }));
+        [Fact]
+        public void GetBrowseProductDataListsTheBrowsedProducts()
+        {
+            Browse("wx-top", "P1", "P1", "P3");
+            var top = Ok(Call("GetBrowseProductData", new { Category = 2, VisitorId = "wx-top", Pagination = Page() }));
             Assert.Equal(new[] { "P1", "P3" }, top["Data"].Select(t => (string)t["WinProduct"]["ProductId"]).OrderBy(t => t));
+        }
 
-            var latest = Ok(Call("GetBrowseProductData1", new { Category = 2, VisitorId = "wx-sum", Pagination = Page() }));
+        [Fact]
+        public void GetBrowseProductData1ListsEachBrowsing()
+        {
+            Browse("wx-latest", "P1", "P1", "P3");
+            var latest = Ok(Call("GetBrowseProductData1", new { Category = 2, VisitorId = "wx-latest", Pagination = Page() }));
             Assert.Equal(3, latest["Data"].Count());
         }
 

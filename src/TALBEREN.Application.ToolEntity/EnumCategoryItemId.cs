@@ -9,5 +9,10 @@ namespace TALBEREN.Application.ToolEntity
         /// 投资金条
         /// </summary>
         public const string CategoryItemIdTZJT = "6C5E2F3A-1B84-4D2A-9E2B-7A1F0C9D4E31";
+
+        /// <summary>
+        /// CategoryItemIdLFSZ
+        /// </summary>
+        public const string CategoryItemIdLFSZ = "LFSZ";
     }
 }

@@ -33,5 +33,7 @@ namespace TALBEREN.Application.ToolEntity
         /// 精品黄金
         /// </summary>
         public const string PriceMechanismJPHJ = "33D92EB0-0AEB-A9E4-4C0C-F529F62E407C";
+        public const string PriceMechanismLDXL = "PriceMechanismLDXL";
+        public const string PriceMechanismPT999 = "PriceMechanismPT999";
     }
 }

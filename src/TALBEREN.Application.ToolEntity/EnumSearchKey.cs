@@ -39,5 +39,10 @@ namespace TALBEREN.Application.ToolEntity
         /// 金重
         /// </summary>
         public const string GoldWeight = "GoldWeight";
+
+        public const string Claritys = "Claritys";
+        public const string Colors = "Colors";
+        public const string StockSizes = "StockSizes";
+        public const string StoneWeights = "StoneWeights";
     }
 }

@@ -1,11 +1,11 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Redis;
+using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Util;
 using Learun.Util.Common;
 using Learun.Util.Operat;
@@ -14,8 +14,10 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
 using System.Reflection;
 using Weixin.CommonService;
+using OperationSource = Learun.Util.Operat.OperationSource;
 
 namespace TALBEREN.Application.ToolWcfService
 {
@@ -36,7 +38,7 @@ namespace TALBEREN.Application.ToolWcfService
         {
             ResValueEntity<int> resData = new ResValueEntity<int>().Create();
             if (Client != null) client = Client;
-            resData.Data = false;
+            resData.Data = 0;
             try
             {
                 ClientEntity clientInfo = TjCommon.GetUser(client);
@@ -66,7 +68,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     resData.Code = EnumCode.Fail;
                     resData.Msg = "参数异常，请确认数据无误";
-                    resData.Data = null;
+                    resData.Data = 0;
                     return resData;
                 }
             }

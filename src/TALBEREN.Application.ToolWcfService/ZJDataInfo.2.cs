@@ -61,7 +61,7 @@ namespace TALBEREN.Application.ToolWcfService
                         resAddPriceModel.GoldPriceCategory = CommonEntity2.GoldPriceCategory ?? 1;
                         resAddPriceModel.CustomerId = user.CustomerId;
                         resAddPriceModel.GroupGoldWeight = 0.0;
-                        resAddPriceModel.AccessoryAddPrice = 2.0;
+                        resAddPriceModel.AccessoryAddPrice = 2.0M;
                         resAddPriceModel.CategoryId = CommonEntity2.CategoryId;
                     }
                     else
@@ -124,7 +124,7 @@ namespace TALBEREN.Application.ToolWcfService
                         resAddPriceModel.GoldPriceCategory = CommonEntity.GoldPriceCategory ?? 1;
                         resAddPriceModel.CustomerId = user.CustomerId;
                         resAddPriceModel.GroupGoldWeight = 0.0;
-                        resAddPriceModel.AccessoryAddPrice = 2.0;
+                        resAddPriceModel.AccessoryAddPrice = 2.0M;
                         resAddPriceModel.CategoryId = CommonEntity.CategoryId;
                     }
                     else

@@ -1,6 +1,5 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
@@ -8,15 +7,10 @@ using Learun.Cache.Base;
 using Learun.Cache.Redis;
 using Learun.Util;
 using Learun.Util.Common;
-using Learun.Util.Common.LoggerConvert;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Senparc.CO2NET;
-using Senparc.CO2NET.Cache;
 using Senparc.Weixin;
-using Senparc.Weixin.MP;
-using Senparc.Weixin.MP.AdvancedAPIs.TemplateMessage;
-using Senparc.Weixin.MP.CommonAPIs;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -24,8 +18,6 @@ using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Web;
-using WeixinCommonService;
-using TALBEREN.Application.ToolService.WisdomStore;
 using Learun.Util.Operat;
 using System.Reflection;
 
@@ -51,7 +43,7 @@ namespace TALBEREN.Application.ToolWcfService
             {
                 if (data.ClientAddPriceModel == null)
                 {
-                    res.Code = 1;
+                    res.Code = (EnumCode)1;
                     res.Msg = "价格体系不能为空！";
                     return res;
                 }
@@ -93,7 +85,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     if (client_add_price.ShopSearchSetting.GoldWeightList.Count() > 5)
                     {
-                        res.Code = 1;
+                        res.Code = (EnumCode)1;
                         res.Msg = "最大只能配置 5条 金重区间！";
                         return res;
 
@@ -132,7 +124,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                     else {
                         res.Msg = "固定品牌设置，不可修改!";
-                        res.Code = 1;
+                        res.Code = (EnumCode)1;
                         return res;
                     }
                 }
@@ -159,7 +151,7 @@ namespace TALBEREN.Application.ToolWcfService
                 }
                 catch (Exception error)
                 {
-                    res.Code = 1;
+                    res.Code = (EnumCode)1;
                     res.Msg = error.Message;
                     return res;
                 }
@@ -231,7 +223,7 @@ namespace TALBEREN.Application.ToolWcfService
                         }
                         catch (Exception error)
                         {
-                            res.Code = 1;
+                            res.Code = (EnumCode)1;
                             res.Msg = error.Message;
                             return res;
                         }
@@ -306,7 +298,7 @@ namespace TALBEREN.Application.ToolWcfService
             {
                 if (data.ClientAddPriceModel == null)
                 {
-                    res.Code = 1;
+                    res.Code = (EnumCode)1;
                     res.Msg = "价格体系不能为空！";
                     return res;
                 }
@@ -347,7 +339,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     if (client_add_price.ShopSearchSetting.GoldWeightList.Count() > 5)
                     {
-                        res.Code = 1;
+                        res.Code = (EnumCode)1;
                         res.Msg = "最大只能配置 5条 金重区间！";
                         return res;
 

@@ -16,11 +16,6 @@ namespace TALBEREN.Application.ToolWcfService
 {
     public partial class ZJDataInfo
     {
-        public static IStackCache redisCache;
-        public static DataCenter dataService;
-        public static int DataExpireTime;
-        public static int LongDataExpireTime;
-        private RequestHead<ClientEntity> client;
         /// <summary>
         /// 获取商品详情信息 针对正价专柜商品 组货时使用
         /// </summary>
@@ -81,12 +76,12 @@ namespace TALBEREN.Application.ToolWcfService
                         if (openId.IsNotEmpty())
                         {
                             var customerCollectionCacheKey = "ToolWcfService_ZJDataInfo_Collect_" + openId;
-                            var collections = redisCache.GetCache<List<CustomerCollectionEntity>>(customerCollectionCacheKey);
+                            var collectionCache = redisCache.GetCache<List<CustomerCollectionEntity>>(customerCollectionCacheKey);
                             List<CustomerCollectionEntity> list = new List<CustomerCollectionEntity>();
                             resultValue.IsCollect = 0;
-                            if (collections != null)
+                            if (collectionCache != null)
                             {
-                                list = collections;
+                                list = collectionCache;
                             }
                             else
                             {

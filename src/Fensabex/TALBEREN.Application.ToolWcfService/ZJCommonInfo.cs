@@ -15,6 +15,7 @@ using Learun.Util.Common;
 using Learun.Util.Operat;
 using Newtonsoft.Json;
 using System;
+using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;

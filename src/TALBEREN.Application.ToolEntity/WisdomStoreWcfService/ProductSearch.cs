@@ -16,76 +16,106 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 平台
         /// </summary>
         public int? Platform { get; set; }
-
         /// <summary>
-        /// 门店客户ID
-        /// </summary>
-        public string CustomerId { get; set; }
-
-        /// <summary>
-        /// 四九转三九标识
-        /// </summary>
-        public int? Four9ToThree9Mark { get; set; }
-
-        /// <summary>
-        /// 主石标识
-        /// </summary>
-        public int? MainStoneMark { get; set; }
-
-        /// <summary>
-        /// 品类
+        /// CategoryId
         /// </summary>
         public List<string> CategoryId { get; set; }
-
         /// <summary>
-        /// 大类
-        /// </summary>
-        public List<string> ClassificationId { get; set; }
-
-        /// <summary>
-        /// 品类子项
+        /// CategoryItemId
         /// </summary>
         public List<string> CategoryItemId { get; set; }
-
         /// <summary>
-        /// 成色
+        /// ClassificationId
+        /// </summary>
+        public List<string> ClassificationId { get; set; }
+        /// <summary>
+        /// CollectorId
+        /// </summary>
+        public string CollectorId { get; set; }
+        /// <summary>
+        /// CustomerId
+        /// </summary>
+        public string CustomerId { get; set; }
+        /// <summary>
+        /// CustomerSpecialMainId
+        /// </summary>
+        public List<string> CustomerSpecialMainId { get; set; }
+        /// <summary>
+        /// Four9ToThree9Mark
+        /// </summary>
+        public int? Four9ToThree9Mark { get; set; }
+        /// <summary>
+        /// GoldTypeItemId
         /// </summary>
         public List<string> GoldTypeItemId { get; set; }
-
         /// <summary>
-        /// 标签
+        /// GoldWeightEnd
         /// </summary>
-        public List<string> TagItemId { get; set; }
-
+        public double? GoldWeightEnd { get; set; }
         /// <summary>
-        /// 关键字
+        /// GoldWeightStart
         /// </summary>
-        public string SearchString { get; set; }
-
+        public double? GoldWeightStart { get; set; }
         /// <summary>
-        /// 商品标识
+        /// GoodsMark
         /// </summary>
         public string GoodsMark { get; set; }
-
         /// <summary>
-        /// 金重起
+        /// GoodsNos
         /// </summary>
-        public double GoldWeightStart { get; set; }
-
+        public List<string> GoodsNos { get; set; }
         /// <summary>
-        /// 金重止
+        /// HideKeys
         /// </summary>
-        public double GoldWeightEnd { get; set; }
-
+        public List<string> HideKeys { get; set; }
         /// <summary>
-        /// 尺寸起
+        /// MainStoneMark
         /// </summary>
-        public string SizeStrStart { get; set; }
-
+        public int? MainStoneMark { get; set; }
         /// <summary>
-        /// 尺寸止
+        /// NotProductId
+        /// </summary>
+        public List<string> NotProductId { get; set; }
+        /// <summary>
+        /// PriceAddId
+        /// </summary>
+        public List<string> PriceAddId { get; set; }
+        /// <summary>
+        /// PriceMechanismIds
+        /// </summary>
+        public List<string> PriceMechanismIds { get; set; }
+        /// <summary>
+        /// ProductIntId
+        /// </summary>
+        public string ProductIntId { get; set; }
+        /// <summary>
+        /// ProductTopId
+        /// </summary>
+        public List<string> ProductTopId { get; set; }
+        /// <summary>
+        /// SearchString
+        /// </summary>
+        public string SearchString { get; set; }
+        /// <summary>
+        /// SizeStrEnd
         /// </summary>
         public string SizeStrEnd { get; set; }
+        /// <summary>
+        /// SizeStrStart
+        /// </summary>
+        public string SizeStrStart { get; set; }
+        /// <summary>
+        /// SpecialTypeId
+        /// </summary>
+        public List<string> SpecialTypeId { get; set; }
+        /// <summary>
+        /// StoneWeights
+        /// </summary>
+        public List<string> StoneWeights { get; set; }
+        /// <summary>
+        /// TagItemId
+        /// </summary>
+        public List<string> TagItemId { get; set; }
 
         /// <summary>
         /// 专题ID

@@ -46,5 +46,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 分页参数
         /// </summary>
         public Pagination Pagination { get; set; }
+        /// <summary>
+        /// WechatId
+        /// </summary>
+        public string WechatId { get; set; }
     }
 }

@@ -17,8 +17,20 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public Pagination Pagination { get; set; }
         /// <summary>
-        /// 设备类型
+        /// CustomerId
         /// </summary>
-        public string Device { get; set; }
+        public string CustomerId { get; set; }
+        /// <summary>
+        /// Device
+        /// </summary>
+        public int Device { get; set; }
+        /// <summary>
+        /// UserId
+        /// </summary>
+        public string UserId { get; set; }
+        /// <summary>
+        /// MainStoneMark
+        /// </summary>
+        public int MainStoneMark { get; set; }
     }
 }

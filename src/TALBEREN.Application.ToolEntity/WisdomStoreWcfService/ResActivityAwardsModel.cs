@@ -61,5 +61,13 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public string ReturnValueB { get; set; }
         public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// AwardsId
+        /// </summary>
+        public string AwardsId { get; set; }
+        /// <summary>
+        /// DrawNums
+        /// </summary>
+        public int DrawNums { get; set; }
     }
 }

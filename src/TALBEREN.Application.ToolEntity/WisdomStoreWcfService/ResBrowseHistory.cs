@@ -21,5 +21,21 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 最近浏览时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// Category
+        /// </summary>
+        public int? Category { get; set; }
+        /// <summary>
+        /// WechatId
+        /// </summary>
+        public string WechatId { get; set; }
+        /// <summary>
+        /// WechatNickName
+        /// </summary>
+        public string WechatNickName { get; set; }
+        /// <summary>
+        /// StoreCustomerId
+        /// </summary>
+        public string StoreCustomerId { get; set; }
     }
 }

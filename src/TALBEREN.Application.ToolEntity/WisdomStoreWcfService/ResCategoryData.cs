@@ -27,35 +27,29 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 排序
         /// </summary>
         public int Sort { get; set; }
-
         /// <summary>
-        /// 搜索键
+        /// CategoryValue
         /// </summary>
-        public string SearchCategoryKey { get; set; }
-
+        public int CategoryValue { get; set; }
         /// <summary>
-        /// 商品数量
+        /// DataType
         /// </summary>
-        public int? CategoryValue { get; set; }
-
+        public int DataType { get; set; }
         /// <summary>
-        /// 单位
+        /// JumpType
         /// </summary>
-        public string Unit { get; set; }
-
+        public int JumpType { get; set; }
         /// <summary>
-        /// 标价机制ID
+        /// PriceMechanismId
         /// </summary>
         public string PriceMechanismId { get; set; }
-
         /// <summary>
-        /// 跳转类型
+        /// SearchCategoryKey
         /// </summary>
-        public int? JumpType { get; set; }
-
+        public string SearchCategoryKey { get; set; }
         /// <summary>
-        /// 数据类型
+        /// Unit
         /// </summary>
-        public int? DataType { get; set; }
+        public string Unit { get; set; }
     }
 }

@@ -27,50 +27,41 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 排序
         /// </summary>
         public int Sort { get; set; }
-
         /// <summary>
-        /// 副标题
-        /// </summary>
-        public string SubCategoryName { get; set; }
-
-        /// <summary>
-        /// 背景色
+        /// BackgroundColor
         /// </summary>
         public string BackgroundColor { get; set; }
-
         /// <summary>
-        /// 搜索参数（JSON）
+        /// CategoryValue
         /// </summary>
-        public string SearchParam { get; set; }
-
+        public int CategoryValue { get; set; }
         /// <summary>
-        /// 搜索键
+        /// DataType
         /// </summary>
-        public string SearchCategoryKey { get; set; }
-
+        public int DataType { get; set; }
         /// <summary>
-        /// 商品数量
+        /// JumpType
         /// </summary>
-        public int? CategoryValue { get; set; }
-
+        public int JumpType { get; set; }
         /// <summary>
-        /// 单位
-        /// </summary>
-        public string Unit { get; set; }
-
-        /// <summary>
-        /// 标价机制ID
+        /// PriceMechanismId
         /// </summary>
         public string PriceMechanismId { get; set; }
-
         /// <summary>
-        /// 跳转类型
+        /// SearchParam
         /// </summary>
-        public int? JumpType { get; set; }
-
+        public string SearchParam { get; set; }
         /// <summary>
-        /// 数据类型
+        /// SubCategoryName
         /// </summary>
-        public int? DataType { get; set; }
+        public string SubCategoryName { get; set; }
+        /// <summary>
+        /// Unit
+        /// </summary>
+        public string Unit { get; set; }
+        /// <summary>
+        /// SearchCategoryKey
+        /// </summary>
+        public string SearchCategoryKey { get; set; }
     }
 }

@@ -5,5 +5,17 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class ResProductAlbums
     {
+        /// <summary>
+        /// ProductIntId
+        /// </summary>
+        public int ProductIntId { get; set; }
+        /// <summary>
+        /// TagItemId
+        /// </summary>
+        public string TagItemId { get; set; }
+        /// <summary>
+        /// ProductId
+        /// </summary>
+        public string ProductId { get; set; }
     }
 }

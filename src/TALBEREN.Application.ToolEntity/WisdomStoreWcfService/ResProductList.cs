@@ -47,38 +47,149 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
-
         /// <summary>
-        /// 主石标记
+        /// AddFeeStr
+        /// </summary>
+        public string AddFeeStr { get; set; }
+        /// <summary>
+        /// CategoryItemId
+        /// </summary>
+        public string CategoryItemId { get; set; }
+        /// <summary>
+        /// CssStyle
+        /// </summary>
+        public int CssStyle { get; set; }
+        /// <summary>
+        /// FeeStr
+        /// </summary>
+        public string FeeStr { get; set; }
+        /// <summary>
+        /// Four9ToThree9Mark
+        /// </summary>
+        public int Four9ToThree9Mark { get; set; }
+        /// <summary>
+        /// GoldPrice
+        /// </summary>
+        public double GoldPrice { get; set; }
+        /// <summary>
+        /// GoldTypeId
+        /// </summary>
+        public string GoldTypeId { get; set; }
+        /// <summary>
+        /// MainStoneMark
         /// </summary>
         public int? MainStoneMark { get; set; }
         /// <summary>
-        /// 材质ID
-        /// </summary>
-        public string MaterialId { get; set; }
-        /// <summary>
-        /// 库存
-        /// </summary>
-        public int StockQuantity { get; set; }
-        /// <summary>
-        /// 最高售价
-        /// </summary>
-        public double MaxSellPeice { get; set; }
-        /// <summary>
-        /// 最高成本价
+        /// MaxCostPrice
         /// </summary>
         public double MaxCostPrice { get; set; }
         /// <summary>
-        /// 最小金重
-        /// </summary>
-        public double MinGoldWeight { get; set; }
-        /// <summary>
-        /// 最大金重
+        /// MaxGoldWeight
         /// </summary>
         public double MaxGoldWeight { get; set; }
         /// <summary>
-        /// 标签
+        /// MaxSellPeice
+        /// </summary>
+        public double MaxSellPeice { get; set; }
+        /// <summary>
+        /// NoStockMark
+        /// </summary>
+        public int NoStockMark { get; set; }
+        /// <summary>
+        /// OrderCount
+        /// </summary>
+        public int OrderCount { get; set; }
+        /// <summary>
+        /// PriceMechanismId
+        /// </summary>
+        public string PriceMechanismId { get; set; }
+        /// <summary>
+        /// PriceMechanismMark
+        /// </summary>
+        public int PriceMechanismMark { get; set; }
+        /// <summary>
+        /// PriceMechanismType
+        /// </summary>
+        public int PriceMechanismType { get; set; }
+        /// <summary>
+        /// ProductIntId
+        /// </summary>
+        public int ProductIntId { get; set; }
+        /// <summary>
+        /// SaleOtherFeePrice
+        /// </summary>
+        public double SaleOtherFeePrice { get; set; }
+        /// <summary>
+        /// Score
+        /// </summary>
+        public string Score { get; set; }
+        /// <summary>
+        /// SpecialMark
+        /// </summary>
+        public int SpecialMark { get; set; }
+        /// <summary>
+        /// StockShowModel
+        /// </summary>
+        public int StockShowModel { get; set; }
+        /// <summary>
+        /// Tags
         /// </summary>
         public List<NormalTag> Tags { get; set; }
+        /// <summary>
+        /// TagsStr
+        /// </summary>
+        public string TagsStr { get; set; }
+        /// <summary>
+        /// StockQuantity
+        /// </summary>
+        public int StockQuantity { get; set; }
+        /// <summary>
+        /// CategoryName
+        /// </summary>
+        public string CategoryName { get; set; }
+        /// <summary>
+        /// GoldTypeName
+        /// </summary>
+        public string GoldTypeName { get; set; }
+        /// <summary>
+        /// PriceAddId
+        /// </summary>
+        public string PriceAddId { get; set; }
+            /// <summary>
+        /// AccessoryFeePrice
+        /// </summary>
+        public double AccessoryFeePrice { get; set; }
+        /// <summary>
+        /// CostPrice
+        /// </summary>
+        public double CostPrice { get; set; }
+        /// <summary>
+        /// MinGoldWeight
+        /// </summary>
+        public double MinGoldWeight { get; set; }
+        /// <summary>
+        /// OtherFeePrice
+        /// </summary>
+        public double OtherFeePrice { get; set; }
+        /// <summary>
+        /// SaleFeePrice
+        /// </summary>
+        public double SaleFeePrice { get; set; }
+        /// <summary>
+        /// SaleFeePriceUnit
+        /// </summary>
+        public int SaleFeePriceUnit { get; set; }
+        /// <summary>
+        /// SaleOtherFeePriceUnit
+        /// </summary>
+        public int SaleOtherFeePriceUnit { get; set; }
+        /// <summary>
+        /// SellPriceType
+        /// </summary>
+        public int SellPriceType { get; set; }
+        /// <summary>
+        /// 材质
+        /// </summary>
+        public string MaterialId { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 专题样式详情
     /// </summary>
-    public class ResSpecialStyleDetailsModel
+    public partial class ResSpecialStyleDetailsModel
     {
         /// <summary>
         /// 样式详情ID

@@ -5,5 +5,33 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public class SearchProductMainModel
     {
+        /// <summary>
+        /// CategoryId
+        /// </summary>
+        public string CategoryId { get; set; }
+        /// <summary>
+        /// CategoryItemId
+        /// </summary>
+        public string CategoryItemId { get; set; }
+        /// <summary>
+        /// ClassificationId
+        /// </summary>
+        public string ClassificationId { get; set; }
+        /// <summary>
+        /// GoldTypeId
+        /// </summary>
+        public string GoldTypeId { get; set; }
+        /// <summary>
+        /// ProductIntId
+        /// </summary>
+        public int ProductIntId { get; set; }
+        /// <summary>
+        /// GoodsNo
+        /// </summary>
+        public string GoodsNo { get; set; }
+        /// <summary>
+        /// ProductId
+        /// </summary>
+        public string ProductId { get; set; }
     }
 }

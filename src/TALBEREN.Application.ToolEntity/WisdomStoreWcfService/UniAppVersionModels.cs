@@ -8,10 +8,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// </summary>
     public partial class ReqUniAPPVersion
     {
-        /// <summary>
-        /// 程序编码
-        /// </summary>
-        public string AppVersionCode { get; set; }
 
         /// <summary>
         /// 程序编码

@@ -82,21 +82,6 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         }
 
         /// <summary>
-        /// 门店搜索（分类开放）设置，queryJson：CustomerId（或 Id）
-        /// </summary>
-        public List<ShopSearchSetting> GetShopSearchSetting(string queryJson)
-        {
-            JObject query = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
-            string customerId = (query["CustomerId"] ?? query["customerId"] ?? query["Id"])?.ToString();
-            return BaseRepository().FindList<ClientShopSearchEntity>(t => t.CustomerId == customerId).Select(t =>
-            {
-                var setting = new ShopSearchSetting { ShopSearchSettingId = t.ShopSearchId };
-                t.Mapper(ref setting);
-                return setting;
-            }).ToList();
-        }
-
-        /// <summary>
         /// 客户标价机制开放关系（首页分类设置）
         /// </summary>
         public List<PriceAddRelationModel> GetPriceAddRelationList(string customerId)

@@ -7,7 +7,6 @@ using TALBEREN.Application.ToolEntity;
 using Learun.Util;
 using Learun.Cache.Factory;
 using Learun.Application.Base.SystemModule;
-using TALBEREN.Application.ToolEntity.LogParam;
 using Learun.Cache.Redis;
 using Learun.Cache.Base;
 using System.Collections;
@@ -74,7 +73,7 @@ namespace TALBEREN.Application.ToolWcfService
             {
                 client = Client;
             }
-            ResEntity<ResSearchProductModel> result = new ResEntity<ResSearchProductModel>().Create();
+            ResEntity<ResSearchProductModel> result = new ResEntity<ResSearchProductModel>() { Data = new ResSearchProductModel() }.Create();
             var SearchInventoryProductListresult = dataService.SearchProductStockList(new ReqProductStockList() { Barcodes = new List<string>() { data.SearchCode } });
             if (SearchInventoryProductListresult.IsNotEmptyList() && SearchInventoryProductListresult.Count() == 1)
             {

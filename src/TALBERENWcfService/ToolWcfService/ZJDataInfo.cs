@@ -1,3 +1,11 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Learun.Util;
+using TALBEREN.Application.ToolEntity;
+using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
+using TALBEREN.Application.ToolWcfService.Common;
+using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 namespace TALBEREN.Application.ToolWcfService;
 public partial class ZJDataInfo
 {

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using static TALBEREN.Application.ToolWcfService.Common.CallWinWcfServer;
+using ApiResultData = TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ApiResultData;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -24,6 +24,7 @@ using TALBEREN.Application.ToolWcfService.Common;
 using Weixin.CommonService;
 using System.Text;
 using Learun.Util.Operat;
+using OssImage = TALBEREN.Application.ToolEntity.AliOss.OssImage;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -202,6 +202,31 @@ namespace Learun.Util
         /// Token失效
         /// </summary>
         tokenFailure = GLOBALTOKENEXPIRE,
+        查询数据完成 = Success,
+        False = Fail,
+        NO = Fail,
+        EnumFail = Fail,
+        UnknownFail = Fail,
+        ERRPARAM = 传参错误,
+        ParamErr = 传参错误,
+        无效的参数 = 传参错误,
+        ParameterVerificationFailed = 传参错误,
+        ErrorVerification = GLOBALINVALIDSIGN,
+        NoVerificationClientKey = GLOBALINVALIDSIGN,
+        NoAuthorization = GLOBALTOKENINVALID,
+        ServiceException = GLOBALEXCEPTION,
+
+        /// <summary>
+        /// 提示（业务提示，非成功）
+        /// </summary>
+        提示 = 3,
+        Warning = 提示,
+
+        /// <summary>
+        /// 商品已下架
+        /// </summary>
+        ProductOffShelf = 2209,
+        EnumProductOffShelf = ProductOffShelf,
 
         /// <summary>
         /// 异常（简称）

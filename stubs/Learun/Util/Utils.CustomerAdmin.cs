@@ -17,7 +17,7 @@ namespace Learun.Util
         /// 商城订单提单倒计时：下单后 conversionMinutes 分钟内可提单（Mark=0，CountdownMinutes 为剩余分钟）；
         /// 超时或当前时间在每日关单时段 [closeStartHour, closeEndHour) 内不可提单（Mark=1）
         /// </summary>
-        public static CountdownResult CheckCountdown_20210521(DateTime createDate, double conversionMinutes, double closeStartHour, double closeEndHour, int mode)
+        public static CountdownResult CheckCountdown_20210521(DateTime createDate, double conversionMinutes, double closeStartHour, double closeEndHour, int mode = 2)
         {
             var now = DateTime.Now;
             double remaining = (createDate.AddMinutes(conversionMinutes) - now).TotalMinutes;

@@ -52,5 +52,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_Collection
             this.CreateDate = DateTime.Now;
         }
         #endregion
+        /// <summary>
+        /// 产品
+        /// </summary>
+        public string ProductId { get; set; }
     }
 }

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 活动频道（客户ID为空的是总部频道）
     /// </summary>
     [Table("TJ_WisdomStore_ActiveChannels")]
-    public class ActiveChannelsEntity
+    public partial class ActiveChannelsEntity
     {
         /// <summary>
         /// 活动频道ID

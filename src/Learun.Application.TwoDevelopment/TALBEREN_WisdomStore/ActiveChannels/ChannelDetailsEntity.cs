@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 活动频道详情
     /// </summary>
     [Table("TJ_WisdomStore_ChannelDetails")]
-    public class ChannelDetailsEntity
+    public partial class ChannelDetailsEntity
     {
         /// <summary>
         /// 频道详情ID

@@ -86,5 +86,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public int? SortCode { get; set; }
         #endregion
+        /// <summary>
+        /// CustomMark
+        /// </summary>
+        public int? CustomMark { get; set; }
     }
 }

@@ -66,5 +66,17 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public string PriceMechanismId { get; set; }
         #endregion
+        /// <summary>
+        /// CustomerShopSearchId
+        /// </summary>
+        public string CustomerShopSearchId { get; set; }
+        /// <summary>
+        /// MaxGoldWeight
+        /// </summary>
+        public double? MaxGoldWeight { get; set; }
+        /// <summary>
+        /// MinGoldWeight
+        /// </summary>
+        public double? MinGoldWeight { get; set; }
     }
 }

@@ -11,7 +11,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// APP皮肤
     /// </summary>
-    public class CommonAPPSkinBLL
+    public partial class CommonAPPSkinBLL
     {
         private IRepository BaseRepository()
         {

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 门店皮肤关联
     /// </summary>
-    public class CommonAPPSkinLinkBLL : WisdomStoreBLL<CommonAPPSkinLinkEntity>
+    public partial class CommonAPPSkinLinkBLL
     {
         /// <summary>
         /// 按条件取列表

@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 应用版本
     /// </summary>
-    public class CommonAppUniVersionBLL : WisdomStoreBLL<CommonAppUniVersionEntity>
+    public partial class CommonAppUniVersionBLL
     {
         /// <summary>
         /// 版本列表（新发布的在前），queryJson：ProgramCode、ProgramCodes、MarkTypedata、UniTestMark、EnabledMark

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 通用配置明细
     /// </summary>
-    public class StoreCommonConfigDetailBLL : WisdomStoreBLL<CommonConfigDetailEntity>
+    public partial class StoreCommonConfigDetailBLL
     {
         /// <summary>
         /// 获取配置下指定编码的明细

@@ -57,5 +57,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public decimal? GoldPriceUnitA { get; set; }
         #endregion
+        /// <summary>
+        /// GoldPriceUnitB
+        /// </summary>
+        public decimal? GoldPriceUnitB { get; set; }
     }
 }

@@ -9,12 +9,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 成色
     /// </summary>
-    public class StoreCommonPriceAddBLL
+    public partial class StoreCommonPriceAddBLL
     {
         /// <summary>
         /// 获取成色列表
         /// </summary>
-        /// <param name="queryJson">查询参数：PriceAddIds（逗号分隔，不分大小写）</param>
+        /// <param name="queryJson">查询参数（其余字段按同名属性过滤）：PriceAddIds（逗号分隔，不分大小写）</param>
         public IEnumerable<CommonPriceAddEntity> GetList(string queryJson)
         {
             JObject queryParam = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
@@ -30,7 +30,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             {
                 expression = expression.And(t => (t.CustomerId == null || t.CustomerId == "" || t.CustomerId == customerId) && t.EnabledMark != 0);
             }
-            return new RepositoryFactory().BaseRepository("WisdomStore").FindList(expression).OrderBy(t => t.SortCode).ToList();
+            // 其余字段按同名属性过滤（CustomerId 已按“公共或本店”处理）
+            queryParam.Remove("CustomerId");
+            return new RepositoryFactory().BaseRepository("WisdomStore").FindList(expression).Where(StoreQueryBLL<CommonPriceAddEntity>.Filter(queryParam.ToString())).OrderBy(t => t.SortCode).ToList();
         }
     }
 }

@@ -3,7 +3,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 附加费子项
     /// </summary>
-    public class StoreCommonPriceSonAddBLL : WisdomStoreBLL<CommonPriceSonAddEntity>
+    public partial class StoreCommonPriceSonAddBLL
     {
     }
 }

@@ -77,6 +77,10 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public DateTime? ModifyDate { get; set; }
         /// <summary>
+        /// ShareConsumerId
+        /// </summary>
+        public string ShareConsumerId { get; set; }
+        /// <summary>
         /// UnionId
         /// </summary>
         public string UnionId { get; set; }

@@ -6,7 +6,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 自建活动商品
     /// </summary>
-    public class StoreCustomSpecialProductBLL
+    public partial class StoreCustomSpecialProductBLL
     {
         /// <summary>
         /// 活动的商品

@@ -49,5 +49,16 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public DateTime? CreateDate { get; set; }
         #endregion
+
+        #region 扩展操作
+        /// <summary>
+        /// 新增调用：生成主键，填写创建时间
+        /// </summary>
+        public void Create()
+        {
+            this.ApiLogId = Guid.NewGuid().ToString();
+            this.CreateDate = DateTime.Now;
+        }
+        #endregion
     }
 }

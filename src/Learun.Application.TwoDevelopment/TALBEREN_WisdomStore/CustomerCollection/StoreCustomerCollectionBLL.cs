@@ -5,7 +5,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 收藏
     /// </summary>
-    public class StoreCustomerCollectionBLL : WisdomStoreBLL<CustomerCollectionEntity>
+    public partial class StoreCustomerCollectionBLL
     {
         /// <summary>
         /// 收藏列表，queryJson：CollectorId

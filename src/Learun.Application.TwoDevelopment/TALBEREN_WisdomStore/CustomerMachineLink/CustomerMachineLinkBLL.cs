@@ -2,6 +2,7 @@ using Learun.DataBase.Repository;
 using Learun.Util;
 using Newtonsoft.Json.Linq;
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 
@@ -10,7 +11,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 门店与设备的关联
     /// </summary>
-    public class CustomerMachineLinkBLL : CustomerMachineLinkIBLL
+    public partial class CustomerMachineLinkBLL : CustomerMachineLinkIBLL
     {
         /// <summary>
         /// 按条件获取关联
@@ -46,6 +47,14 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             {
                 int mark = enabledMark.ToInt();
                 expression = expression.And(t => t.EnabledMark == mark);
+            }
+            // 设备码（设备的 MachineCode 或 EnCode）
+            string machineEncoding = queryParam["MachineEncoding"]?.ToString();
+            if (machineEncoding.IsNotEmpty())
+            {
+                var machineIds = new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName)
+                    .FindList<MachineMainEntity>(t => t.MachineCode == machineEncoding || t.EnCode == machineEncoding).Select(t => t.MachineId).ToList();
+                expression = expression.And(t => machineIds.Contains(t.MachineId));
             }
             return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName).FindList(expression);
         }

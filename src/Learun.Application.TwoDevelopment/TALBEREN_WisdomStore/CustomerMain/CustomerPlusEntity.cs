@@ -3,7 +3,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 门店客户的钻石会员资料
     /// </summary>
-    public class CustomerPlusEntity
+    public partial class CustomerPlusEntity
     {
         /// <summary>
         /// 客户ID

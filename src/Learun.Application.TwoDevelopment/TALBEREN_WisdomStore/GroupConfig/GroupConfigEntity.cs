@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 集团定制配置（品牌定制等，配置后门店不可修改）
     /// </summary>
     [Table("TJ_WisdomStore_GroupConfig")]
-    public class GroupConfigEntity
+    public partial class GroupConfigEntity
     {
         /// <summary>
         /// 配置ID

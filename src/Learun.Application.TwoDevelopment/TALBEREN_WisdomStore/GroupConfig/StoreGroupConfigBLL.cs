@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 集团定制配置
     /// </summary>
-    public class StoreGroupConfigBLL
+    public partial class StoreGroupConfigBLL
     {
         /// <summary>
         /// 门店的该类配置是否由集团定制（定制后门店不可修改）

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 活动产品配置
     /// </summary>
     [Table("TJ_WisdomStore_LimitProducts")]
-    public class LimitProductsEntity
+    public partial class LimitProductsEntity
     {
         #region 实体成员
         /// <summary>

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 活动产品配置
     /// </summary>
-    public class StoreLimitProductsBLL : StoreLimitProductsIBLL
+    public partial class StoreLimitProductsBLL : StoreLimitProductsIBLL
     {
         public IEnumerable<LimitProductsEntity> GetList(string queryJson)
         {

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 功能配置
     /// </summary>
-    public class StoreFunctionalConfigBLL : WisdomStoreBLL<FunctionalConfigEntity>
+    public partial class StoreFunctionalConfigBLL
     {
         /// <summary>
         /// 模块下的功能

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 频道/模块配置
     /// </summary>
-    public class StoreModuleConfigBLL : WisdomStoreBLL<ModuleConfigEntity>
+    public partial class StoreModuleConfigBLL
     {
         /// <summary>
         /// 频道及其模块：频道为上级为 0 的行，模块为上级是该频道编码的有效行

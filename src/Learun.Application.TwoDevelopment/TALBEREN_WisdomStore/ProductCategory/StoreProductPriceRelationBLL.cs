@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 金料金额关系
     /// </summary>
-    public class StoreProductPriceRelationBLL : WisdomStoreBLL<ProductPriceRelationEntity>
+    public partial class StoreProductPriceRelationBLL
     {
 
     }

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 专题样式详情
     /// </summary>
     [Table("TJ_WisdomStore_SpecialStyleDetails")]
-    public class SpecialStyleDetailsEntity
+    public partial class SpecialStyleDetailsEntity
     {
         /// <summary>
         /// 样式详情ID

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 专题
     /// </summary>
-    public partial class StoreSpecialMainBLL : WisdomStoreBLL<SpecialMainEntity>
+    public partial class StoreSpecialMainBLL
     {
         /// <summary>
         /// 按条件获取专题

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 专题样式详情
     /// </summary>
-    public class StoreSpecialStyleDetailsBLL
+    public partial class StoreSpecialStyleDetailsBLL
     {
         /// <summary>
         /// 获取样式详情列表

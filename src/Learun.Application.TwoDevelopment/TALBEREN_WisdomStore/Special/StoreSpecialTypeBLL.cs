@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 专题栏目
     /// </summary>
-    public class StoreSpecialTypeBLL : WisdomStoreBLL<SpecialTypeEntity>
+    public partial class StoreSpecialTypeBLL
     {
         /// <summary>
         /// 获取栏目列表

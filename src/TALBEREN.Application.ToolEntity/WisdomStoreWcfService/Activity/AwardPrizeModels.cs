@@ -7,7 +7,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 奖项/奖品/兑奖查询参数
     /// </summary>
-    public class ReqAwardPrizeModel
+    public partial class ReqAwardPrizeModel
     {
         public string ActivityId { get; set; }
         public string CustomerId { get; set; }
@@ -60,7 +60,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 奖品
     /// </summary>
-    public class ResActivityPrizeModel
+    public partial class ResActivityPrizeModel
     {
         public string PrizeId { get; set; }
         /// <summary>

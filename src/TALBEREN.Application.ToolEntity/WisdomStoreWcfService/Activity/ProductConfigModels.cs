@@ -46,7 +46,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 活动产品配置查询参数
     /// </summary>
-    public class ReqQueryProductConfig
+    public partial class ReqQueryProductConfig
     {
         public string SpecialMainId { get; set; }
         public string Keyword { get; set; }
@@ -55,7 +55,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 活动产品配置
     /// </summary>
-    public class ProductConfigInfo
+    public partial class ProductConfigInfo
     {
         public string LimitProductId { get; set; }
         public string SpecialMainId { get; set; }

@@ -7,7 +7,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 抽奖活动查询参数
     /// </summary>
-    public class ReqRaffleActivityModel
+    public partial class ReqRaffleActivityModel
     {
         /// <summary>
         /// 活动ID
@@ -66,7 +66,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 抽奖活动
     /// </summary>
-    public class ResRaffleActivityModel
+    public partial class ResRaffleActivityModel
     {
         public string ActivityId { get; set; }
         public string CustomerId { get; set; }
@@ -114,7 +114,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 抽奖活动详情（活动、奖项、任务）
     /// </summary>
-    public class ResRaffleActivityFatModel
+    public partial class ResRaffleActivityFatModel
     {
         public ResRaffleActivityModel RaffleActivityModel { get; set; }
         public List<ResActivityAwardsModel> ActivityAwardsModels { get; set; }
@@ -140,7 +140,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 活动账户
     /// </summary>
-    public class ResActiveAccountModel
+    public partial class ResActiveAccountModel
     {
         public string AccountId { get; set; }
         public string CustomerId { get; set; }

@@ -62,7 +62,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 专题活动
     /// </summary>
-    public class ResSpecialMainModelInfo
+    public partial class ResSpecialMainModelInfo
     {
         public string SpecialMainId { get; set; }
         public string CustomerId { get; set; }
@@ -141,7 +141,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 新人价/限时活动主题
     /// </summary>
-    public class ResLimitActivityFatModel
+    public partial class ResLimitActivityFatModel
     {
         public ResSpecialMainModel SpecialMainModel { get; set; }
         public ResSpecialStyleMainModel SpecialStyleMainModel { get; set; }

@@ -42,7 +42,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 限时特惠信息
     /// </summary>
-    public class FlashSaleInfo
+    public partial class FlashSaleInfo
     {
         public string ProductId { get; set; }
         public int? DiscountType { get; set; }

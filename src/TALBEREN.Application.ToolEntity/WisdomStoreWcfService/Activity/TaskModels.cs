@@ -5,7 +5,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 活动任务
     /// </summary>
-    public class ResActivityTaskModel
+    public partial class ResActivityTaskModel
     {
         public string TaskId { get; set; }
         /// <summary>

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 核销权限配置
     /// </summary>
-    public class ResVerifyClerkConfigModel
+    public partial class ResVerifyClerkConfigModel
     {
         public string VerifyClerkConfigId { get; set; }
         public string CustomerId { get; set; }

@@ -3,6 +3,7 @@ using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
+using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Cache.Factory;
 using Learun.Cache.Base;
 using Learun.Cache.Redis;
@@ -14,9 +15,11 @@ using System.Linq;
 using System.Reflection;
 using Learun.Util.Operat;
 using Newtonsoft.Json.Linq;
-using TALBEREN.Application.ToolService.ToolWcfService;
 using System.Diagnostics;
 using System.Threading;
+using static TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ReqV1GetMemberDetailModel;
+using static TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ResV1GetMemberDetailModel;
+using ApiResultData = TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ApiResultData;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -5,8 +5,8 @@ using Learun.Util;
 
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolEntity.AliOss;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
+using EnumPlusMark = TALBEREN.Application.ToolEntity.WisdomStoreWcfService.EnumPlusMark;
 
 namespace TALBEREN.Application.ToolWcfService
 {

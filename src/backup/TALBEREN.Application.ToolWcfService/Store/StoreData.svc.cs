@@ -1,11 +1,9 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using Learun.Application.TwoDevelopment;
-using Learun.Application.TwoDevelopment.TALBEREN_WeChatQR;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using System;
@@ -46,7 +44,7 @@ namespace TALBEREN.Application.ToolWcfService
                 var startCategory = true;
 
                 ClientEntity user = TjCommon.GetUser(client);
-                int appId = StoreCommon.GetCurrAppId(client);
+                int appId = Common.StoreCommon.GetCurrAppId(client);
                 cacheKey = String.Format("ToolWcfService_StoreData_GetIndexGeneralCategoryList_{0}_{1}", user?.CustomerId, appId);
                 if (data.IsEmpty() || data.DataType.IsEmpty())
                 {
@@ -128,7 +126,7 @@ namespace TALBEREN.Application.ToolWcfService
                 else if (data.DataType == EnumStoreIndexDataType.FinishedData)
                 {
                     var cacheKeyV1= String.Format("ToolWcfService_StoreData_GetV2IndexCategoryList_{0}_{1}", user?.CustomerId,
-                        StoreCommon.GetCurrAppId(client));
+                        Common.StoreCommon.GetCurrAppId(client));
                     categoryData = redisCache.GetCache<List<ResGeneralCategoryData>>(cacheKeyV1);
                     if (!categoryData.IsNotEmptyList())
                     {
@@ -158,7 +156,7 @@ namespace TALBEREN.Application.ToolWcfService
 
                     if (categoryData.IsNotEmptyList() && appId == 1)
                     {
-                        data2.CategoryData = ConvertMethod.GetTempCategoryData(categoryData, versionNumber: "v20231227").ToList();
+                        data2.CategoryData = ConvertMethod.GetTempCategoryData(categoryData, verFile: "v20231227").ToList();
                         data2.CategoryName = "ToB 款式";
                         data2.LineImgNum = 4;
                         data2.CategoryData = categoryData;
@@ -166,7 +164,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                     else if (categoryData.IsNotEmptyList() && appId == 2)
                     {
-                        data2.CategoryData = ConvertMethod.GetTempCategoryData(categoryData, versionNumber: "v20230522").ToList();
+                        data2.CategoryData = ConvertMethod.GetTempCategoryData(categoryData, verFile: "v20230522").ToList();
                         data2.CategoryName = "ToC 款式";
                         data2.LineImgNum = 4;
                         data2.CategoryData = categoryData;

@@ -1,19 +1,12 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.Common;
-using TALBEREN.Application.ToolEntity.Config;
-using TALBEREN.Application.ToolEntity.ResultEntity;
-using TALBEREN.Application.ToolEntity.ResultModel;
-using TALBEREN.Application.ToolEntity.TjProject.Model;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using Learun.Util;
-using StackExchange.Redis;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http.Headers;
 using System.ServiceModel;
 using System.Threading.Tasks;
 using Pagination = TALBEREN.Application.ToolEntity.Common.Pagination;
@@ -39,7 +32,7 @@ namespace TALBEREN.Application.ToolWcfService
                 var user = TjCommon.GetUser(client);
                 string redisKey = "";
                 Boolean IsRedis = false;
-                redisKey = $"{nameof(ToolWcfService)}_{nameof(StoreData)}_{System.Reflection.MethodBase.GetCurrentMethod().Name}_{StoreCommon.GetCurrAppId(client)}_{user.CustomerId}";
+                redisKey = $"{nameof(ToolWcfService)}_{nameof(StoreData)}_{System.Reflection.MethodBase.GetCurrentMethod().Name}_{Common.StoreCommon.GetCurrAppId(client)}_{user.CustomerId}";
                 if (IsRedis)
                 {
                     var data = redisCache.GetCache<ResListEntity<List<ResProductGenusModel>>>(redisKey);

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using evrador_Client_References.ICyteVexCommonServiceReference;
+using WcfBaseEntity = evrador_Client_References.ICyteVexCommonServiceReference.WcfBaseEntity;
 
 namespace TALBEREN.Application.ToolWcfService
 {

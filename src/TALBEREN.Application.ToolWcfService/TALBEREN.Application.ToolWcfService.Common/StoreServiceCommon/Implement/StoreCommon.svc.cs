@@ -19,6 +19,8 @@ using TALBEREN.Application.ToolService.ToolWcfService;
 using Learun.Util.Common;
 using System.Collections;
 using System.Threading.Tasks;
+using WcfBaseEntity = evrador_Client_References.ICyteVexCommonServiceReference.WcfBaseEntity;
+using OrderPrintService = TALBEREN.Application.ToolService.ToolWcfService.OrderPrintService;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -7,7 +7,6 @@ using TALBEREN.Application.ToolEntity;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.ServiceModel;
-using Weixin.CommonService;
 using Learun.Cache.Factory;
 using Learun.Cache.Base;
 using Learun.Util;

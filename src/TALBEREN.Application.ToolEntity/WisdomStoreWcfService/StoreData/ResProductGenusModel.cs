@@ -1,21 +1,20 @@
 using System;
 using System.Collections.Generic;
-using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// 标签
+    /// ResProductGenusModel
     /// </summary>
-    public partial class TagModel
+    public partial class ResProductGenusModel
     {
         /// <summary>
-        /// ID
+        /// ProductList
         /// </summary>
-        public string Id { get; set; }
+        public List<ResProductList> ProductList { get; set; }
         /// <summary>
-        /// 名称
+        /// SortCode
         /// </summary>
-        public string Value { get; set; }
+        public int SortCode { get; set; }
     }
 }

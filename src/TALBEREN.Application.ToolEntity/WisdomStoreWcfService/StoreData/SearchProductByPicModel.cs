@@ -4,18 +4,17 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// 活动攻略条目
+    /// SearchProductByPicModel
     /// </summary>
-    public class StrategyItemModel
+    public class SearchProductByPicModel
     {
         /// <summary>
-        /// 标题
+        /// Auctions
         /// </summary>
-        public string ItemTitle { get; set; }
-
+        public List<PicAuction> Auctions { get; set; }
         /// <summary>
-        /// 内容
+        /// PicInfo
         /// </summary>
-        public string ItemContent { get; set; }
+        public string PicInfo { get; set; }
     }
 }

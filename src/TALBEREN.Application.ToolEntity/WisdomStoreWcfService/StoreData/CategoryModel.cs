@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// CategoryModel
+    /// </summary>
+    public partial class CategoryModel
+    {
+        /// <summary>
+        /// EnCode
+        /// </summary>
+        public string EnCode { get; set; }
+        /// <summary>
+        /// ParentId
+        /// </summary>
+        public string ParentId { get; set; }
+        /// <summary>
+        /// SortCode
+        /// </summary>
+        public int SortCode { get; set; }
+        /// <summary>
+        /// Title
+        /// </summary>
+        public string Title { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// PlusTagItems
+    /// </summary>
+    public partial class PlusTagItems
+    {
+        /// <summary>
+        /// TagName
+        /// </summary>
+        public string TagName { get; set; }
+        /// <summary>
+        /// SortCode
+        /// </summary>
+        public int SortCode { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// ReqProductListCondition
+    /// </summary>
+    public partial class ReqProductListCondition
+    {
+        /// <summary>
+        /// CustomerId
+        /// </summary>
+        public string CustomerId { get; set; }
+    }
+}

@@ -100,5 +100,15 @@ namespace TALBEREN.Application.ToolEntity
                 property.SetValue(entity, value);
             }
         }
+
+        /// <summary>
+        /// PLUS会员标识
+        /// </summary>
+        public int? PlusMark { get; set; }
+
+        /// <summary>
+        /// 手机号
+        /// </summary>
+        public string Mobile { get; set; }
     }
 }

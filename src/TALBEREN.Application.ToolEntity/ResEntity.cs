@@ -16,6 +16,38 @@ namespace TALBEREN.Application.ToolEntity
         /// 返回信息
         /// </summary>
         public string Msg { get; set; }
+
+        /// <summary>
+        /// 耗时（毫秒）
+        /// </summary>
+        public string Costtime { get; set; }
+
+        /// <summary>
+        /// 异常返回：记录日志，返回系统异常
+        /// </summary>
+        /// <param name="ex">异常</param>
+        /// <param name="methodName">方法名</param>
+        public ResEntity Error(System.Exception ex, string methodName = null)
+        {
+            Code = ex is ExceptionApi api ? api.Code : EnumCode.系统异常;
+            Msg = ex.Message;
+            Utils.WriteLog("ERROR", methodName, ex.ToString());
+            return this;
+        }
+
+        public ResEntity Create()
+        {
+            Code = EnumCode.Success;
+            Msg = "请求成功";
+            return this;
+        }
+
+        public ResEntity Error(RequestHead<ClientEntity> client)
+        {
+            Code = client.Code;
+            Msg = client.Msg;
+            return this;
+        }
     }
 
     /// <summary>
@@ -49,6 +81,14 @@ namespace TALBEREN.Application.ToolEntity
         }
 
         /// <summary>
+        /// 成功返回（指定数据类型的写法）
+        /// </summary>
+        public ResEntity<T> Create<TData>()
+        {
+            return Create();
+        }
+
+        /// <summary>
         /// 取请求头校验的结果码和信息
         /// </summary>
         public ResEntity<T> Error(RequestHead<ClientEntity> client)
@@ -57,5 +97,28 @@ namespace TALBEREN.Application.ToolEntity
             Msg = client.Msg;
             return this;
         }
+
+        /// <summary>
+        /// 耗时（毫秒）
+        /// </summary>
+        public string Costtime { get; set; }
+
+        /// <summary>
+        /// 异常返回：记录日志，返回系统异常
+        /// </summary>
+        /// <param name="ex">异常</param>
+        /// <param name="methodName">方法名</param>
+        public ResEntity<T> Error(System.Exception ex, string methodName = null)
+        {
+            Code = ex is ExceptionApi api ? api.Code : EnumCode.系统异常;
+            Msg = ex.Message;
+            Utils.WriteLog("ERROR", methodName, ex.ToString());
+            return this;
+        }
+
+        /// <summary>
+        /// 总记录数
+        /// </summary>
+        public int RecordCount { get; set; }
     }
 }

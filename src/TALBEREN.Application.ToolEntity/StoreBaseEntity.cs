@@ -27,5 +27,15 @@ namespace TALBEREN.Application.ToolEntity
         public string Sign { get; set; }
 
         public string AppId { get; set; }
+
+        /// <summary>
+        /// 客户ID
+        /// </summary>
+        public string CustomerId { get; set; }
+
+        /// <summary>
+        /// 主石标识（1素金 2镶嵌）
+        /// </summary>
+        public int? MainStoneMark { get; set; }
     }
 }

@@ -33,5 +33,26 @@ namespace TALBEREN.Application.ToolEntity
                     break;
             }
         }
+    
+
+        /// <summary>
+        /// 写信息日志
+        /// </summary>
+        /// <param name="method">方法名</param>
+        /// <param name="message">内容</param>
+        public static void Info(string method, string message)
+        {
+            WriteLog("INFO", method, message);
+        }
+
+        /// <summary>
+        /// 写调试日志（isError 为 true 时写错误日志）
+        /// </summary>
+        /// <param name="message">内容</param>
+        /// <param name="isError">是否错误</param>
+        public static void WriteLog(string message, bool isError = false)
+        {
+            WriteLog(isError ? "ERROR" : "DEBUG", "WcfInterface", message);
+        }
     }
 }

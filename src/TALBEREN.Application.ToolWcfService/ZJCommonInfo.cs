@@ -1,12 +1,7 @@
-using Aliyun.OSS;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolWcfService.Common;
-using Learun.Application.TwoDevelopment.TALBEREN_ShopManager;
-using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
-using Learun.Application.TwoDevelopment.TALBEREN_WechatCoupon;
-using Learun.Application.TwoDevelopment.TALBEREN_WechatLuckyBag;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Redis;
@@ -19,10 +14,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
-using System.Net.Http.Formatting;
 using System.Reflection;
-using Weixin.CommonService;
-using WeChatThirdPartyService;
 
 namespace TALBEREN.Application.ToolWcfService
 {
@@ -43,7 +35,7 @@ namespace TALBEREN.Application.ToolWcfService
         {
             ResValueEntity<int> resData = new ResValueEntity<int>().Create();
             if (Client != null) client = Client;
-            resData.Data = false;
+            resData.Data = 0;
             try
             {
                 ClientEntity clientInfo = TjCommon.GetUser(client);
@@ -73,7 +65,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     resData.Code = EnumCode.Fail;
                     resData.Msg = "参数异常，请确认数据无误";
-                    resData.Data = null;
+                    resData.Data = 0;
                     return resData;
                 }
             }
@@ -189,7 +181,7 @@ namespace TALBEREN.Application.ToolWcfService
                     LogCommon.GetRequestJson(OperationSource.APPSide, OperationType.Modify, System.Reflection.MethodInfo.GetCurrentMethod().Name, link.ToJson(), $"关联 APPSkinId to {data.SearchString}");
                 }
                 var getResSkin = new ResCommonAPPSkin();
-                getResSkin.Mapper(skin);
+                skin.Mapper(ref getResSkin);
                 resData.Data = getResSkin;
                 redisCache.RemoveCache($"ToolWcfService_ZJCommonInfo_GetResCustomerAPPSkin_{client.Data.CustomerEnCode}");
             }

@@ -10,16 +10,9 @@ using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolEntity.WisdomStoreWcfService.OrderModel;
 
 using zbs_Client_References.ICyteVexDataApiServiceReference;
 
-using SysSettingController = TALBEREN.Application.ToolService.SysSettingService;
-using BasicDataController = TALBEREN.Application.ToolService.BasicDataService;
-using ZXMPServerController = TALBEREN.Application.ToolService.WisdomMPService;
-using UserController = TALBEREN.Application.ToolService.WisdomStoreWcfService.UserInfoV2;
-using WisdomStoreController = TALBEREN.Application.ToolService.WisdomStoreWcfService.WisdomStoreInfoV2;
-using WMP_ModuleController = TALBEREN.Application.ToolService.WisdomStoreWcfService.ModuleInformationV2;
 
 namespace TALBEREN.Application.ToolWcfService
 {

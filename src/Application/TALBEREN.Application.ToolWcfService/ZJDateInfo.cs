@@ -12,7 +12,7 @@ using evrador_Client_References.ICyteVexCommonServiceReference;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    public class ZJCommonInfo
+    public partial class ZJCommonInfo
     {
         /// <summary>静态数据缓存</summary>
         public static Learun.Cache.Base.IStackCache redisCache;

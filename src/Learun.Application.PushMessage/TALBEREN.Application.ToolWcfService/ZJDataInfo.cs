@@ -4,7 +4,7 @@ using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Web;
-using zbs_Client_References.IZhaoJinDataApiServiceReference;
+using zbs_Client_References.ICyteVexDataApiServiceReference;
 using Exp = System.Linq.Expressions.Expression;
 
 namespace TALBEREN.Application.ToolWcfService

@@ -24,5 +24,10 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 小程序页面
         /// </summary>
         public string Url { get; set; }
+
+        /// <summary>
+        /// Scene
+        /// </summary>
+        public string Scene { get; set; }
     }
 }

@@ -10,34 +10,20 @@ using TALBEREN.Application.ToolEntity;
 using Newtonsoft.Json;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService.ToolService;
-using TALBEREN.Application.ToolService.StoreService;
-using TALBEREN.Application.ToolService.StoreWcfService;
-using TALBEREN.Application.ToolService.StoreService.WXShopDataInfo;
 using Learun.DataBase.Repository;
-using WeChatThirdPartyService.RequestApp;
 using System.Web.Util;
 using TALBEREN.Application.ToolWcfService.Common;
-using TALBEREN.Application.ToolService.ToolThirdPartyService;
-using Weixin.Service;
-using TALBEREN.Application.ToolService.TaiWanWcfService;
-using TALBEREN.Application.ToolService.SysWcfService;
-using TALBEREN.Application.ToolService.WisdomStoreService;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    public class ZJDataInfo
+    public partial class ZJDataInfo
     {
         //01 缓存服务
-        public static IStackCache redisCache;
         //02 数据服务
-        public static DataCenter dataService;
 
-        public static int DataExpireTime;
         /// <summary>
         /// 公共请求头
         /// </summary>
-        private RequestHead<ClientEntity> client;
 
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolWcfService.Common
 {
     public static class ConvertObject
     {
-        public static Learun.Util.Pagination ComparePage(TALBEREN.Application.ToolEntity.Common.Pagination pagination)
+        public static Learun.Util.Pagination ComparePage(this TALBEREN.Application.ToolEntity.Common.Pagination pagination)
         {
             Learun.Util.Pagination page = new Learun.Util.Pagination();
             if (pagination == null)

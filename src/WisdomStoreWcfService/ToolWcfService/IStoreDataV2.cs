@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.Threading.Tasks;
-using evrador_Client_References.ICyteVexDataApiServiceReference;
+using zbs_Client_References.ICyteVexDataApiServiceReference;
 
 
 namespace TALBEREN.Application.ToolWcfService

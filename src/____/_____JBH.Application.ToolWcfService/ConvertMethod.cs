@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using static TALBEREN.Application.ToolWcfService.Common.CallWinWcfServer;
 
 namespace TALBEREN.Application.ToolWcfService
 {

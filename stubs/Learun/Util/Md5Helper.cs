@@ -28,7 +28,7 @@ namespace Learun.Util
             return strEncrypt;
         }
 
-        private static string Hash(string str)
+        public static string Hash(string str)
         {
             using (var md5 = MD5.Create())
             {

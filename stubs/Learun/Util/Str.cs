@@ -7,7 +7,7 @@ namespace Learun.Util
     /// <summary>
     /// 常用字符串方法
     /// </summary>
-    public class Str
+    public partial class Str
     {
         private static readonly Random random = new Random();
         private const string UniqueChars = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";

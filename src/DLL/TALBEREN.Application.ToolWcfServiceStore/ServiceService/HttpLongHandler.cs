@@ -12,16 +12,11 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Security.Cryptography;
 using System.ServiceModel;
-using EVRADOR.Aliyun;
-using TALBEREN.Application.ToolService.WisdomStoreService;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.Threading;
-using WeChatThirdPartyService.Service;
 using System.ServiceModel.Web;
-using WeChatThirdPartyService.Configs;
-using TALBEREN.Application.ToolService.SmsService;
 using TALBEREN.Application.ToolService;
 using System.Threading.Tasks;
 

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 门店与设备的关联
     /// </summary>
-    public class CustomerMachineLinkBLL
+    public partial class CustomerMachineLinkBLL
     {
         /// <summary>
         /// 按条件获取关联

@@ -10,8 +10,6 @@ using Learun.DataBase.Repository;
 using Learun.Cache.Base;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
-using TALBEREN.Application.ToolEntity.WindowsConfig;
-using TALBEREN.Application.ToolEntity.AliOss;
 using Learun.Application.TwoDevelopment;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 
@@ -88,12 +86,12 @@ namespace TALBEREN.Application.ToolWcfService
                 resmodel.MaxCostPrice = resmodel.MaxCostPrice < resmodel.CostPrice ? resmodel.CostPrice : resmodel.MaxCostPrice;
                 var sellingPriceModel = psrv.GetSellingPrice(basePrice, resmodel.CostPrice.ToString(), resmodel, resmodel.MinGoldWeight, resmodel.SaleOtherFeePrice, config);
                 var goldPrice = sellingPriceModel.goldPrice;
-                var sellPriceStr = sellingPriceModel.sellPriceStr;
-                var saleOtherFeePrice = sellingPriceModel.feePrice;
+                var sellPriceStr = sellingPriceModel.sellPrice;
+                var saleOtherFeePrice = sellingPriceModel.saleOtherFeePrice;
                 var accessoryFeePrice = sellingPriceModel.accessoryFeePrice;
 
                 var sellingPriceModel2 = psrv.GetSellingPrice(basePrice, resmodel.SellPrice.ToString(), resmodel, resmodel.MaxGoldWeight, resmodel.SaleOtherFeePrice, config);
-                var maxSellPriceStr = sellingPriceModel2.sellPriceStr;
+                var maxSellPriceStr = sellingPriceModel2.sellPrice;
 
                 resmodel.GoldPrice = Math.Round(goldPrice, 2, MidpointRounding.AwayFromZero);
                 resmodel.SellPrice = Math.Round(sellPriceStr.ToDouble(), 0, MidpointRounding.AwayFromZero);

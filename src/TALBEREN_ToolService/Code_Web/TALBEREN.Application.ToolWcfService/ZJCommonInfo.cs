@@ -1,27 +1,20 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
-using Learun.Application.TwoDevelopment.TALBEREN_OrderOrder;
-using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Factory;
 using Learun.Cache.Base;
 using Learun.Cache.Redis;
 using Learun.Util;
 using Learun.Util.Common;
-using Learun.Util.YoungNewPlatformTemplate;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Learun.Util.Operat;
 using Newtonsoft.Json.Linq;
-using TALBEREN.Application.ToolService.ToolWcfService;
 using System.Diagnostics;
 using System.Threading;
-using Learun.Util.Common.Extensions;
-using static TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ReqV1GetMemberDetailModel;
-using static TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ResV1GetMemberDetailModel;
 
 namespace TALBEREN.Application.ToolWcfService
 {

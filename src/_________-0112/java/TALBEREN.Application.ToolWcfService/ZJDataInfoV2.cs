@@ -2,8 +2,8 @@ using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
-using zbs_Client_References.IZhaoJinDataApiServiceReference;
-using zbs_Client_References.IZhaoJinOrderApiServiceReference;
+using zbs_Client_References.ICyteVexDataApiServiceReference;
+using zbs_Client_References.ICyteVexOrderApiServiceReference;
 
 using Learun.Util;
 using Learun.Util.Common;

@@ -11,14 +11,11 @@ using Learun.Util;
 using Learun.Cache.Factory;
 using Newtonsoft.Json;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.Application.TwoDevelopment.TALBEREN_Collection;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreDataV2 : IStoreDataV2
+    public partial class StoreDataV2 : IStoreDataV2
     {
-        RequestHead<ClientEntity> client;
         #region
         public ResListEntity<List<ResBrowseModel>> GetBrowseProductModel(ReqBrowseProduct data)//门店商品分析
         {

@@ -2,18 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Learun.Application.TwoDevelopment.TALBEREN_Tool;
 using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolEntity;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.ServiceModel;
-using Weixin.CommonService;
 using Learun.Cache.Factory;
 using Learun.Cache.Base;
 using Learun.Util;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.Application.TwoDevelopment.TALBEREN_MUserdata;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 
 namespace TALBEREN.Application.ToolWcfService

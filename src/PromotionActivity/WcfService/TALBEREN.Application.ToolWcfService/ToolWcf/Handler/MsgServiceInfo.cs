@@ -107,7 +107,7 @@ namespace TALBEREN.Application.ToolWcfService
                 res.Msg = "查无数据！";
                 return res;
             }
-            res.Data = response.Data ?? 0;
+            res.Data = response.Data;
 
             return res;
         }

@@ -1,3 +1,4 @@
+// Stand-in for Learun.Util (Learun framework): EnumCode, the answer codes that the service layer and the ERP share.
 namespace Learun.Util
 {
     /// <summary>
@@ -111,6 +112,67 @@ namespace Learun.Util
         /// <summary>
         /// 设备状态异常
         /// </summary>
-        设备状态异常 = 2103
+        设备状态异常 = 2103,
+
+        /// <summary>
+        /// 成功（其他写法）
+        /// </summary>
+        _0 = Success,
+        zero = Success,
+        N0000 = Success,
+        正常 = Success,
+
+        /// <summary>
+        /// 失败（其他写法）
+        /// </summary>
+        _1 = Fail,
+
+        /// <summary>
+        /// 系统异常（其他写法）
+        /// </summary>
+        未捕获异常 = GLOBALEXCEPTION,
+        系统错误 = GLOBALEXCEPTION,
+        服务报错 = GLOBALEXCEPTION,
+
+        /// <summary>
+        /// 参数错误（其他写法）
+        /// </summary>
+        请求格式错误 = 传参错误,
+        数据检验失败 = 传参错误,
+        标识为空 = 传参错误,
+        code = 传参错误,
+
+        /// <summary>
+        /// Token失败 / 签名验证失败（其他写法）
+        /// </summary>
+        token失败 = GLOBALTOKENINVALID,
+        验证数据错误 = GLOBALINVALIDSIGN,
+
+        /// <summary>
+        /// 数据为空
+        /// </summary>
+        数据为空 = 2005,
+        ZWSJ = 数据为空,
+
+        /// <summary>
+        /// 提示错误 / 警告（业务校验未通过）
+        /// </summary>
+        提示错误 = Fail,
+        警告 = Fail,
+
+        /// <summary>
+        /// 成功（其他写法）
+        /// </summary>
+        Sys_OK = Success,
+
+        /// <summary>
+        /// 未登录或登录失效
+        /// </summary>
+        Logic_Unauthorized = GLOBALTOKENINVALID,
+
+        /// <summary>
+        /// 数据不存在
+        /// </summary>
+        NotFound_4001 = 4001
     }
 }

@@ -1,0 +1,25 @@
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System;
+using System.Collections.Generic;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// APP皮肤样式明细
+    /// </summary>
+    [Table("TJ_WisdomStore_APPSkinStyleDetail")]
+    public partial class APPSkinStyleDetailEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string APPSkinStyleDetailId { get; set; }
+
+        /// <summary>
+        /// CustomerId
+        /// </summary>
+        public string CustomerId { get; set; }
+    }
+}

@@ -1,0 +1,32 @@
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System;
+using System.Collections.Generic;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 顾客订单
+    /// </summary>
+    [Table("TJ_WisdomStore_ClientOrderToc")]
+    public partial class ClientOrderTocEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string ClientOrderTocId { get; set; }
+        /// <summary>
+        /// OrderState
+        /// </summary>
+        public int? OrderState { get; set; }
+        /// <summary>
+        /// EnabledMark
+        /// </summary>
+        public int? EnabledMark { get; set; }
+        /// <summary>
+        /// AcceptType
+        /// </summary>
+        public int? AcceptType { get; set; }
+    }
+}

@@ -1,0 +1,33 @@
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System;
+using System.Collections.Generic;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// APP皮肤
+    /// </summary>
+    [Table("TJ_WisdomStore_CommonAPPSkin")]
+    public partial class CommonAPPSkinEntity : WisdomStoreEntityBase
+    {
+        /// <summary>
+        /// SystemMark
+        /// </summary>
+        public int? SystemMark { get; set; }
+        /// <summary>
+        /// UseMode
+        /// </summary>
+        public int? UseMode { get; set; }
+        /// <summary>
+        /// APPSkinId
+        /// </summary>
+        [Key]
+        public string APPSkinId { get; set; }
+
+        /// <summary>
+        /// CreateDate
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+    }
+}

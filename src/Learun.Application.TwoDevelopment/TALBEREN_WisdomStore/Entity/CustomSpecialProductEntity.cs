@@ -1,0 +1,25 @@
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System;
+using System.Collections.Generic;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 自定义专题商品
+    /// </summary>
+    [Table("TJ_WisdomStore_CustomSpecialProduct")]
+    public partial class CustomSpecialProductEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string CustomSpecialProductId { get; set; }
+
+        /// <summary>
+        /// DataId
+        /// </summary>
+        public string DataId { get; set; }
+    }
+}

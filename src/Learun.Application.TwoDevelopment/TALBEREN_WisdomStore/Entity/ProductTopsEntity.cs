@@ -1,0 +1,29 @@
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System;
+using System.Collections.Generic;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 推荐商品配置
+    /// </summary>
+    [Table("TJ_WisdomStore_ProductTops")]
+    public partial class ProductTopsEntity
+    {
+        /// <summary>
+        /// 主键
+        /// </summary>
+        [Key]
+        public string ProductTopsId { get; set; }
+        /// <summary>
+        /// SortCode
+        /// </summary>
+        public int? SortCode { get; set; }
+
+        /// <summary>
+        /// ProductTopId
+        /// </summary>
+        public string ProductTopId { get; set; }
+    }
+}

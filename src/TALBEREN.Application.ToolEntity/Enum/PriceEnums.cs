@@ -1,0 +1,326 @@
+namespace TALBEREN.Application.ToolEntity
+{
+    /// <summary>
+    /// 价格机制ID
+    /// </summary>
+    public static partial class EnumPriceMechanism
+    {
+        /// <summary>
+        /// 足金价格机制
+        /// </summary>
+        public const string AUPriceMechanism = "00000000-0000-0000-0000-000000000100";
+
+        /// <summary>
+        /// K金价格机制
+        /// </summary>
+        public const string AU750PriceMechanism = "00000000-0000-0000-0000-000000000101";
+
+        /// <summary>
+        /// 3D硬金价格机制
+        /// </summary>
+        public const string PriceMechanism3D = "00000000-0000-0000-0000-000000000102";
+
+        /// <summary>
+        /// 5D硬金价格机制
+        /// </summary>
+        public const string PriceMechanism5D = "00000000-0000-0000-0000-000000000103";
+
+        /// <summary>
+        /// 5G黄金价格机制
+        /// </summary>
+        public const string PriceMechanism5G = "00000000-0000-0000-0000-000000000104";
+
+        /// <summary>
+        /// 产品素材价格机制
+        /// </summary>
+        public const string PriceMechanismCPSC = "00000000-0000-0000-0000-000000000105";
+
+        /// <summary>
+        /// 古法黄金价格机制
+        /// </summary>
+        public const string PriceMechanismGF = "00000000-0000-0000-0000-000000000106";
+
+        /// <summary>
+        /// 黄金镶嵌价格机制
+        /// </summary>
+        public const string PriceMechanismHJXQ = "00000000-0000-0000-0000-000000000107";
+
+        /// <summary>
+        /// 精品黄金价格机制
+        /// </summary>
+        public const string PriceMechanismJPHJ = "00000000-0000-0000-0000-000000000108";
+
+        /// <summary>
+        /// 金条金价价格机制
+        /// </summary>
+        public const string PriceMechanismJTJJ = "00000000-0000-0000-0000-000000000109";
+
+        /// <summary>
+        /// 金镶玉价格机制
+        /// </summary>
+        public const string PriceMechanismJXY = "00000000-0000-0000-0000-000000000110";
+
+        /// <summary>
+        /// 铂金PT950价格机制
+        /// </summary>
+        public const string PriceMechanismPT950 = "00000000-0000-0000-0000-000000000111";
+
+        /// <summary>
+        /// 天津定制价格机制
+        /// </summary>
+        public const string PriceMechanismTJDZ = "00000000-0000-0000-0000-000000000112";
+
+        /// <summary>
+        /// 按件计价价格机制
+        /// </summary>
+        public const string PriceMechanismUnit = "00000000-0000-0000-0000-000000000113";
+
+        /// <summary>
+        /// 钻石镶嵌价格机制
+        /// </summary>
+        public const string PriceMechanismZSXQ = "00000000-0000-0000-0000-000000000114";
+
+        /// <summary>
+        /// 折合价格机制
+        /// </summary>
+        public const string ZHPriceMechanism = "00000000-0000-0000-0000-000000000120";
+
+        /// <summary>
+        /// 铜料价格机制
+        /// </summary>
+        public const string PriceMechanismTL = "00000000-0000-0000-0000-000000000121";
+
+        /// <summary>
+        /// 银饰价格机制
+        /// </summary>
+        public const string PriceMechanismYS = "00000000-0000-0000-0000-000000000122";
+
+        /// <summary>
+        /// 裸钻价格机制
+        /// </summary>
+        public const string PriceMechanismLZ = "00000000-0000-0000-0000-000000000123";
+
+        /// <summary>
+        /// IP联名价格机制
+        /// </summary>
+        public const string PriceMechanismIP = "00000000-0000-0000-0000-000000000124";
+
+        /// <summary>
+        /// 金次价格机制
+        /// </summary>
+        public const string PriceMechanismJC = "00000000-0000-0000-0000-000000000125";
+
+        /// <summary>
+        /// 金条价格机制
+        /// </summary>
+        public const string PriceMechanismJT = "00000000-0000-0000-0000-000000000126";
+
+        /// <summary>
+        /// 铂金镶嵌价格机制
+        /// </summary>
+        public const string PriceMechanismBJXQ = "00000000-0000-0000-0000-000000000127";
+
+        /// <summary>
+        /// 铂金PT950B价格机制
+        /// </summary>
+        public const string PriceMechanismPT950B = "00000000-0000-0000-0000-000000000128";
+
+        /// <summary>
+        /// 蓝调系列价格机制
+        /// </summary>
+        public const string PriceMechanismLDXL = "00000000-0000-0000-0000-000000000129";
+    }
+
+    /// <summary>
+    /// 加价机制ID
+    /// </summary>
+    public static partial class EnumPriceAddId
+    {
+        /// <summary>
+        /// 足金999加价机制
+        /// </summary>
+        public const string PriceAddId999 = "00000000-0000-0000-0000-000000000201";
+
+        /// <summary>
+        /// 足金9999加价机制
+        /// </summary>
+        public const string PriceAddId9999 = "00000000-0000-0000-0000-000000000202";
+    }
+
+    /// <summary>
+    /// 加价方式
+    /// </summary>
+    public enum Add_Price_Category
+    {
+        /// <summary>
+        /// 按件加价
+        /// </summary>
+        AddPriceByK = 1,
+        /// <summary>
+        /// 按克加价
+        /// </summary>
+        AddPriceByG = 2,
+        /// <summary>
+        /// 按件加按克
+        /// </summary>
+        AddPriceByKAndG = 3
+    }
+
+    /// <summary>
+    /// 加价模式
+    /// </summary>
+    public enum CommonPriceAddModelEnum
+    {
+        /// <summary>
+        /// 整体加价
+        /// </summary>
+        整体 = 1,
+        /// <summary>
+        /// 加价部分
+        /// </summary>
+        加价部分 = 2
+    }
+
+    /// <summary>
+    /// 加价类别
+    /// </summary>
+    public enum CommonPriceAddCateogryEnum
+    {
+        /// <summary>
+        /// 金料
+        /// </summary>
+        金料 = 1,
+        /// <summary>
+        /// 原料
+        /// </summary>
+        原料 = 2,
+        /// <summary>
+        /// 运费金料加价
+        /// </summary>
+        运费金料加价 = 3,
+        /// <summary>
+        /// 运费金料不加价
+        /// </summary>
+        运费金料不加价 = 4
+    }
+
+    /// <summary>
+    /// 加价类型
+    /// </summary>
+    public enum EnumPriceAdd
+    {
+        /// <summary>
+        /// 固定加价
+        /// </summary>
+        FixedPriceMarkup = 1,
+        /// <summary>
+        /// 倍率加价
+        /// </summary>
+        MultipleMarkup = 2
+    }
+
+    /// <summary>
+    /// 金价类型
+    /// </summary>
+    public enum EnumGoldPrice
+    {
+        /// <summary>
+        /// 系统金价
+        /// </summary>
+        SystemPrice = 1,
+        /// <summary>
+        /// 自定义金价
+        /// </summary>
+        CustomPrice = 2
+    }
+
+    /// <summary>
+    /// 配置加价类别
+    /// </summary>
+    public enum EnumConfigAddPriceCategory
+    {
+        /// <summary>
+        /// 按件计价
+        /// </summary>
+        UnitPrice = 1,
+        /// <summary>
+        /// 按克计价
+        /// </summary>
+        KSetPrice = 2
+    }
+
+    /// <summary>
+    /// 显示价格类型
+    /// </summary>
+    public enum EnumShowPriceType
+    {
+        /// <summary>
+        /// 商品价格
+        /// </summary>
+        ProductPrice = 1,
+        /// <summary>
+        /// 金价
+        /// </summary>
+        GoldPrice = 2
+    }
+
+    /// <summary>
+    /// 搜索价格来源
+    /// </summary>
+    public enum EnumSearchPriceFromType
+    {
+        /// <summary>
+        /// 金价
+        /// </summary>
+        Gold = 1,
+        /// <summary>
+        /// 工费
+        /// </summary>
+        Fee = 2
+    }
+
+    /// <summary>
+    /// 克重功能开关
+    /// </summary>
+    public enum GoldWeightShopMark
+    {
+        /// <summary>
+        /// 功能开启
+        /// </summary>
+        FuncOpen = 0,
+        /// <summary>
+        /// 功能屏蔽
+        /// </summary>
+        FuncBlock = 1
+    }
+
+    /// <summary>
+    /// 克重筛选开关
+    /// </summary>
+    public enum GramFilterMark
+    {
+        /// <summary>
+        /// 功能开启
+        /// </summary>
+        FuncOpen = 0,
+        /// <summary>
+        /// 功能屏蔽
+        /// </summary>
+        FuncBlock = 1
+    }
+
+    /// <summary>
+    /// PLUS价格标识
+    /// </summary>
+    public enum EnumPlusMark
+    {
+        /// <summary>
+        /// 不显示PLUS价
+        /// </summary>
+        NoPriceMark = 0,
+        /// <summary>
+        /// 显示PLUS价
+        /// </summary>
+        PriceMark = 1
+    }
+}

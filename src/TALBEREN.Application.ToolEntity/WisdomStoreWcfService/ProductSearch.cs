@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// ProductSearch
+    /// </summary>
+    public partial class ProductSearch
+    {
+        /// <summary>
+        /// ProductId
+        /// </summary>
+        public List<string> ProductId { get; set; }
+        /// <summary>
+        /// GoldTypeItemId
+        /// </summary>
+        public List<string> GoldTypeItemId { get; set; }
+        /// <summary>
+        /// Platform
+        /// </summary>
+        public int? Platform { get; set; }
+        /// <summary>
+        /// ClassificationId
+        /// </summary>
+        public List<string> ClassificationId { get; set; }
+        /// <summary>
+        /// CollectorId
+        /// </summary>
+        public string CollectorId { get; set; }
+        /// <summary>
+        /// CustomerId
+        /// </summary>
+        public string CustomerId { get; set; }
+        /// <summary>
+        /// ProductTopId
+        /// </summary>
+        public List<string> ProductTopId { get; set; }
+        /// <summary>
+        /// GoodsNos
+        /// </summary>
+        public List<string> GoodsNos { get; set; }
+        /// <summary>
+        /// ProductIntId
+        /// </summary>
+        public string ProductIntId { get; set; }
+        /// <summary>
+        /// Four9ToThree9Mark
+        /// </summary>
+        public int? Four9ToThree9Mark { get; set; }
+        /// <summary>
+        /// MainStoneMark
+        /// </summary>
+        public int? MainStoneMark { get; set; }
+        /// <summary>
+        /// SearchString
+        /// </summary>
+        public string SearchString { get; set; }
+
+        /// <summary>
+        /// NotProductId
+        /// </summary>
+        public List<string> NotProductId { get; set; }
+        /// <summary>
+        /// PriceMechanismIds
+        /// </summary>
+        public List<string> PriceMechanismIds { get; set; }
+        /// <summary>
+        /// PriceAddId
+        /// </summary>
+        public List<string> PriceAddId { get; set; }
+        /// <summary>
+        /// CategoryId
+        /// </summary>
+        public List<string> CategoryId { get; set; }
+        /// <summary>
+        /// CategoryItemId
+        /// </summary>
+        public List<string> CategoryItemId { get; set; }
+        /// <summary>
+        /// TagItemId
+        /// </summary>
+        public List<string> TagItemId { get; set; }
+        /// <summary>
+        /// GoldWeightStart
+        /// </summary>
+        public double? GoldWeightStart { get; set; }
+        /// <summary>
+        /// GoldWeightEnd
+        /// </summary>
+        public double? GoldWeightEnd { get; set; }
+        /// <summary>
+        /// SizeStrStart
+        /// </summary>
+        public string SizeStrStart { get; set; }
+        /// <summary>
+        /// SizeStrEnd
+        /// </summary>
+        public string SizeStrEnd { get; set; }
+        /// <summary>
+        /// GoodsMark
+        /// </summary>
+        public string GoodsMark { get; set; }
+        /// <summary>
+        /// CustomerSpecialMainId
+        /// </summary>
+        public List<string> CustomerSpecialMainId { get; set; }
+        /// <summary>
+        /// SpecialTypeId
+        /// </summary>
+        public List<string> SpecialTypeId { get; set; }
+        /// <summary>
+        /// HideKeys
+        /// </summary>
+        public List<string> HideKeys { get; set; }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+using TALBEREN.Application.ToolEntity.Common;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// ReqInlayProductList
+    /// </summary>
+    public partial class ReqInlayProductList
+    {
+        /// <summary>
+        /// ProductSearch
+        /// </summary>
+        public InlayProductSearch ProductSearch { get; set; }
+        /// <summary>
+        /// Pagination
+        /// </summary>
+        public Pagination Pagination { get; set; }
+        /// <summary>
+        /// Device
+        /// </summary>
+        public string Device { get; set; }
+        /// <summary>
+        /// UserId
+        /// </summary>
+        public string UserId { get; set; }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using TALBEREN.Application.ToolEntity.Common;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// ReqProductList
+    /// </summary>
+    public partial class ReqProductList
+    {
+        /// <summary>
+        /// Pagination
+        /// </summary>
+        public Pagination Pagination { get; set; }
+        /// <summary>
+        /// ProductSearch
+        /// </summary>
+        public ProductSearch ProductSearch { get; set; }
+        /// <summary>
+        /// MainStoneMark
+        /// </summary>
+        public int? MainStoneMark { get; set; }
+        /// <summary>
+        /// CustomerId
+        /// </summary>
+        public string CustomerId { get; set; }
+        /// <summary>
+        /// UserId
+        /// </summary>
+        public string UserId { get; set; }
+        /// <summary>
+        /// Device
+        /// </summary>
+        public string Device { get; set; }
+    }
+}

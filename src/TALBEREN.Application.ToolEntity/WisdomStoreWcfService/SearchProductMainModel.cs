@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// SearchProductMainModel
+    /// </summary>
+    public partial class SearchProductMainModel
+    {
+        /// <summary>
+        /// ProductIntId
+        /// </summary>
+        public int ProductIntId { get; set; }
+        /// <summary>
+        /// CategoryId
+        /// </summary>
+        public string CategoryId { get; set; }
+        /// <summary>
+        /// ClassificationId
+        /// </summary>
+        public string ClassificationId { get; set; }
+        /// <summary>
+        /// GoldTypeId
+        /// </summary>
+        public string GoldTypeId { get; set; }
+        /// <summary>
+        /// CategoryItemId
+        /// </summary>
+        public string CategoryItemId { get; set; }
+    }
+}

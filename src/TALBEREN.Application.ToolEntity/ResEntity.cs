@@ -5,7 +5,7 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 接口返回结果
     /// </summary>
-    public class ResEntity
+    public partial class ResEntity
     {
         /// <summary>
         /// 返回码（0 成功）
@@ -17,43 +17,12 @@ namespace TALBEREN.Application.ToolEntity
         /// </summary>
         public string Msg { get; set; }
 
-        /// <summary>
-        /// 耗时（毫秒）
-        /// </summary>
-        public string Costtime { get; set; }
-
-        /// <summary>
-        /// 异常返回：记录日志，返回系统异常
-        /// </summary>
-        /// <param name="ex">异常</param>
-        /// <param name="methodName">方法名</param>
-        public ResEntity Error(System.Exception ex, string methodName = null)
-        {
-            Code = ex is ExceptionApi api ? api.Code : EnumCode.系统异常;
-            Msg = ex.Message;
-            Utils.WriteLog("ERROR", methodName, ex.ToString());
-            return this;
-        }
-
-        public ResEntity Create()
-        {
-            Code = EnumCode.Success;
-            Msg = "请求成功";
-            return this;
-        }
-
-        public ResEntity Error(RequestHead<ClientEntity> client)
-        {
-            Code = client.Code;
-            Msg = client.Msg;
-            return this;
-        }
     }
 
     /// <summary>
     /// 接口返回结果（带对象数据）
     /// </summary>
-    public class ResEntity<T>
+    public partial class ResEntity<T>
     {
         /// <summary>
         /// 返回码（0 成功）
@@ -95,24 +64,6 @@ namespace TALBEREN.Application.ToolEntity
         {
             Code = client.Code;
             Msg = client.Msg;
-            return this;
-        }
-
-        /// <summary>
-        /// 耗时（毫秒）
-        /// </summary>
-        public string Costtime { get; set; }
-
-        /// <summary>
-        /// 异常返回：记录日志，返回系统异常
-        /// </summary>
-        /// <param name="ex">异常</param>
-        /// <param name="methodName">方法名</param>
-        public ResEntity<T> Error(System.Exception ex, string methodName = null)
-        {
-            Code = ex is ExceptionApi api ? api.Code : EnumCode.系统异常;
-            Msg = ex.Message;
-            Utils.WriteLog("ERROR", methodName, ex.ToString());
             return this;
         }
 

@@ -142,7 +142,7 @@ namespace TALBEREN.Application.ToolWcfService
                             continue;
                         }
                         //仅理财师可见的功能
-                        if (functionalModule?.PlusMark == 1 && clientInfo?.PlusMark != 2)
+                        if (functionalModule?.PlusMark == 1 && clientInfo?.PlusMark != "2")
                         {
                             continue;
                         }

@@ -6,124 +6,9 @@ namespace TALBEREN.Application.ToolEntity
     public static partial class EnumPriceMechanism
     {
         /// <summary>
-        /// 足金价格机制
-        /// </summary>
-        public const string AUPriceMechanism = "00000000-0000-0000-0000-000000000100";
-
-        /// <summary>
-        /// K金价格机制
-        /// </summary>
-        public const string AU750PriceMechanism = "00000000-0000-0000-0000-000000000101";
-
-        /// <summary>
-        /// 3D硬金价格机制
-        /// </summary>
-        public const string PriceMechanism3D = "00000000-0000-0000-0000-000000000102";
-
-        /// <summary>
-        /// 5D硬金价格机制
-        /// </summary>
-        public const string PriceMechanism5D = "00000000-0000-0000-0000-000000000103";
-
-        /// <summary>
-        /// 5G黄金价格机制
-        /// </summary>
-        public const string PriceMechanism5G = "00000000-0000-0000-0000-000000000104";
-
-        /// <summary>
-        /// 产品素材价格机制
-        /// </summary>
-        public const string PriceMechanismCPSC = "00000000-0000-0000-0000-000000000105";
-
-        /// <summary>
-        /// 古法黄金价格机制
-        /// </summary>
-        public const string PriceMechanismGF = "00000000-0000-0000-0000-000000000106";
-
-        /// <summary>
-        /// 黄金镶嵌价格机制
-        /// </summary>
-        public const string PriceMechanismHJXQ = "00000000-0000-0000-0000-000000000107";
-
-        /// <summary>
         /// 精品黄金价格机制
         /// </summary>
         public const string PriceMechanismJPHJ = "00000000-0000-0000-0000-000000000108";
-
-        /// <summary>
-        /// 金条金价价格机制
-        /// </summary>
-        public const string PriceMechanismJTJJ = "00000000-0000-0000-0000-000000000109";
-
-        /// <summary>
-        /// 金镶玉价格机制
-        /// </summary>
-        public const string PriceMechanismJXY = "00000000-0000-0000-0000-000000000110";
-
-        /// <summary>
-        /// 铂金PT950价格机制
-        /// </summary>
-        public const string PriceMechanismPT950 = "00000000-0000-0000-0000-000000000111";
-
-        /// <summary>
-        /// 天津定制价格机制
-        /// </summary>
-        public const string PriceMechanismTJDZ = "00000000-0000-0000-0000-000000000112";
-
-        /// <summary>
-        /// 按件计价价格机制
-        /// </summary>
-        public const string PriceMechanismUnit = "00000000-0000-0000-0000-000000000113";
-
-        /// <summary>
-        /// 钻石镶嵌价格机制
-        /// </summary>
-        public const string PriceMechanismZSXQ = "00000000-0000-0000-0000-000000000114";
-
-        /// <summary>
-        /// 折合价格机制
-        /// </summary>
-        public const string ZHPriceMechanism = "00000000-0000-0000-0000-000000000120";
-
-        /// <summary>
-        /// 铜料价格机制
-        /// </summary>
-        public const string PriceMechanismTL = "00000000-0000-0000-0000-000000000121";
-
-        /// <summary>
-        /// 银饰价格机制
-        /// </summary>
-        public const string PriceMechanismYS = "00000000-0000-0000-0000-000000000122";
-
-        /// <summary>
-        /// 裸钻价格机制
-        /// </summary>
-        public const string PriceMechanismLZ = "00000000-0000-0000-0000-000000000123";
-
-        /// <summary>
-        /// IP联名价格机制
-        /// </summary>
-        public const string PriceMechanismIP = "00000000-0000-0000-0000-000000000124";
-
-        /// <summary>
-        /// 金次价格机制
-        /// </summary>
-        public const string PriceMechanismJC = "00000000-0000-0000-0000-000000000125";
-
-        /// <summary>
-        /// 金条价格机制
-        /// </summary>
-        public const string PriceMechanismJT = "00000000-0000-0000-0000-000000000126";
-
-        /// <summary>
-        /// 铂金镶嵌价格机制
-        /// </summary>
-        public const string PriceMechanismBJXQ = "00000000-0000-0000-0000-000000000127";
-
-        /// <summary>
-        /// 铂金PT950B价格机制
-        /// </summary>
-        public const string PriceMechanismPT950B = "00000000-0000-0000-0000-000000000128";
 
         /// <summary>
         /// 蓝调系列价格机制
@@ -136,15 +21,6 @@ namespace TALBEREN.Application.ToolEntity
     /// </summary>
     public static partial class EnumPriceAddId
     {
-        /// <summary>
-        /// 足金999加价机制
-        /// </summary>
-        public const string PriceAddId999 = "00000000-0000-0000-0000-000000000201";
-
-        /// <summary>
-        /// 足金9999加价机制
-        /// </summary>
-        public const string PriceAddId9999 = "00000000-0000-0000-0000-000000000202";
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ConsumerTagModel
+    /// 消费者标签条件
     /// </summary>
     public partial class ConsumerTagModel
     {
@@ -14,7 +14,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         public int? Type { get; set; }
 
         /// <summary>
-        /// Tags
+        /// 标签
         /// </summary>
         public List<TagModel> Tags { get; set; }
     }

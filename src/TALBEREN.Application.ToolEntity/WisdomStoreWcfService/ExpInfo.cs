@@ -4,18 +4,20 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ExpInfo
+    /// 物流轨迹
     /// </summary>
     public partial class ExpInfo
     {
         /// <summary>
-        /// Time
+        /// 时间
         /// </summary>
         public string Time { get; set; }
+
         /// <summary>
-        /// Context
+        /// 内容
         /// </summary>
         public string Context { get; set; }
+
         /// <summary>
         /// UpdateTime
         /// </summary>

@@ -4,22 +4,23 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ProductSearch
+    /// 商品筛选
     /// </summary>
     public partial class ProductSearch
     {
         /// <summary>
-        /// ProductId
+        /// 商品ID
         /// </summary>
         public List<string> ProductId { get; set; }
+
+        /// <summary>
+        /// 平台
+        /// </summary>
+        public int? Platform { get; set; }
         /// <summary>
         /// GoldTypeItemId
         /// </summary>
         public List<string> GoldTypeItemId { get; set; }
-        /// <summary>
-        /// Platform
-        /// </summary>
-        public int? Platform { get; set; }
         /// <summary>
         /// ClassificationId
         /// </summary>
@@ -56,7 +57,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SearchString
         /// </summary>
         public string SearchString { get; set; }
-
         /// <summary>
         /// NotProductId
         /// </summary>

@@ -4,17 +4,28 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ReqAccountPLUSInfo
+    /// 企业账号信息请求
     /// </summary>
     public partial class ReqAccountPLUSInfo
     {
         /// <summary>
-        /// CustomerId
+        /// 客户ID
+        /// </summary>
+        public string UserId { get; set; }
+
+        /// <summary>
+        /// 客户ID
         /// </summary>
         public string CustomerId { get; set; }
+
         /// <summary>
-        /// EnCode
+        /// 客户编码
         /// </summary>
         public string EnCode { get; set; }
+
+        /// <summary>
+        /// 小程序AppId
+        /// </summary>
+        public string WxAppID { get; set; }
     }
 }

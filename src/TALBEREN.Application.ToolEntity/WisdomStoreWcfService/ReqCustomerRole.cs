@@ -4,12 +4,12 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ReqCustomerRole
+    /// 客户功能权限
     /// </summary>
     public partial class ReqCustomerRole
     {
         /// <summary>
-        /// ChannelId
+        /// 功能标识
         /// </summary>
         public string ChannelId { get; set; }
     }

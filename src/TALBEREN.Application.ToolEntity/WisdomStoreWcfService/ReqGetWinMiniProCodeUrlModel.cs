@@ -26,7 +26,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         public string Url { get; set; }
 
         /// <summary>
-        /// Scene
+        /// 小程序码场景值
         /// </summary>
         public string Scene { get; set; }
     }

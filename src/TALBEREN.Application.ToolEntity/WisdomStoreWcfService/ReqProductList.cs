@@ -5,18 +5,19 @@ using TALBEREN.Application.ToolEntity.Common;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ReqProductList
+    /// 商品列表请求
     /// </summary>
     public partial class ReqProductList
     {
         /// <summary>
-        /// Pagination
-        /// </summary>
-        public Pagination Pagination { get; set; }
-        /// <summary>
-        /// ProductSearch
+        /// 商品筛选
         /// </summary>
         public ProductSearch ProductSearch { get; set; }
+
+        /// <summary>
+        /// 分页参数
+        /// </summary>
+        public Pagination Pagination { get; set; }
         /// <summary>
         /// MainStoneMark
         /// </summary>

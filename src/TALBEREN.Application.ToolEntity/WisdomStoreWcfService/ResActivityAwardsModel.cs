@@ -4,23 +4,24 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResActivityAwardsModel
+    /// 活动奖项
     /// </summary>
     public partial class ResActivityAwardsModel
     {
         /// <summary>
-        /// PrizeLevel
-        /// </summary>
-        public int? PrizeLevel { get; set; }
-        /// <summary>
-        /// AwardTitle
+        /// 奖项名称
         /// </summary>
         public string AwardTitle { get; set; }
+
         /// <summary>
-        /// PrizeType
+        /// 奖项等级
+        /// </summary>
+        public int? PrizeLevel { get; set; }
+
+        /// <summary>
+        /// 奖品类型（11实物 21积分 22优惠券）
         /// </summary>
         public int? PrizeType { get; set; }
-
         /// <summary>
         /// AwardsId
         /// </summary>
@@ -29,7 +30,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// DrawNums
         /// </summary>
         public int? DrawNums { get; set; }
-
         /// <summary>
         /// SortCode
         /// </summary>
@@ -38,7 +38,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// PrizeCategory
         /// </summary>
         public int? PrizeCategory { get; set; }
-
         /// <summary>
         /// PrizeId
         /// </summary>

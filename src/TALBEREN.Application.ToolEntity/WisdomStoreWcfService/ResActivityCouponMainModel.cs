@@ -4,24 +4,32 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResActivityCouponMainModel
+    /// 活动优惠券
     /// </summary>
     public partial class ResActivityCouponMainModel
     {
         /// <summary>
-        /// PriceAddIdList
+        /// 优惠券名称
+        /// </summary>
+        public string CouponName { get; set; }
+
+        /// <summary>
+        /// 成色
         /// </summary>
         public List<string> PriceAddIdList { get; set; }
+
         /// <summary>
-        /// ProductCategoryIdList
+        /// 品类
         /// </summary>
         public List<string> ProductCategoryIdList { get; set; }
+
         /// <summary>
-        /// ConsumerTagList
+        /// 消费者标签
         /// </summary>
         public List<ConsumerTagModel> ConsumerTagList { get; set; }
+
         /// <summary>
-        /// ConditionValues
+        /// 条件值
         /// </summary>
         public List<string> ConditionValues { get; set; }
     }

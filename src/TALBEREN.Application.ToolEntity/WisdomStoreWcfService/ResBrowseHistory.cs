@@ -1,23 +1,27 @@
-using System;
 using System.Collections.Generic;
+using System;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResBrowseHistory
+    /// 浏览历史（按商品）
     /// </summary>
     public partial class ResBrowseHistory
     {
         /// <summary>
-        /// ProductId
+        /// 商品ID
         /// </summary>
         public string ProductId { get; set; }
 
         /// <summary>
-        /// CreateDate
+        /// 浏览次数
+        /// </summary>
+        public int Pageviews { get; set; }
+
+        /// <summary>
+        /// 最近浏览时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
-
         /// <summary>
         /// ApiLogId
         /// </summary>

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResBrowseModel
+    /// 浏览记录数
     /// </summary>
     public partial class ResBrowseModel
     {
@@ -12,6 +11,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Category
         /// </summary>
         public int? Category { get; set; }
+
         /// <summary>
         /// RowCnt
         /// </summary>

@@ -4,24 +4,27 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResCategoryData
+    /// 产品类别
     /// </summary>
     public partial class ResCategoryData
     {
         /// <summary>
-        /// CategoryId
+        /// 类别ID
         /// </summary>
         public string CategoryId { get; set; }
+
         /// <summary>
-        /// CategoryName
+        /// 类别名称
         /// </summary>
         public string CategoryName { get; set; }
+
         /// <summary>
-        /// ImageUrl
+        /// 图片
         /// </summary>
         public string ImageUrl { get; set; }
+
         /// <summary>
-        /// Sort
+        /// 排序
         /// </summary>
         public int Sort { get; set; }
         /// <summary>

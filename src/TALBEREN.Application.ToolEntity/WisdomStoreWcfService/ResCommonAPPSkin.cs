@@ -4,22 +4,27 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResCommonAPPSkin
+    /// 客户应用皮肤
     /// </summary>
     public partial class ResCommonAPPSkin
     {
         /// <summary>
-        /// SystemMark
-        /// </summary>
-        public int? SystemMark { get; set; }
-        /// <summary>
-        /// APPSkinId
+        /// 皮肤ID
         /// </summary>
         public string APPSkinId { get; set; }
 
         /// <summary>
-        /// CreateDate
+        /// 皮肤名称
+        /// </summary>
+        public string SkinName { get; set; }
+
+        /// <summary>
+        /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// SystemMark
+        /// </summary>
+        public int? SystemMark { get; set; }
     }
 }

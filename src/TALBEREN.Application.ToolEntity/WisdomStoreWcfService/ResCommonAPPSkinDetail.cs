@@ -4,17 +4,43 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResCommonAPPSkinDetail
+    /// 应用皮肤明细
     /// </summary>
     public partial class ResCommonAPPSkinDetail
     {
         /// <summary>
-        /// SortCode
+        /// 皮肤ID
         /// </summary>
-        public int? SortCode { get; set; }
+        public string APPSkinId { get; set; }
+
         /// <summary>
-        /// ScenesId
+        /// 场景
         /// </summary>
         public string ScenesId { get; set; }
+
+        /// <summary>
+        /// 值A
+        /// </summary>
+        public string ValueA { get; set; }
+
+        /// <summary>
+        /// 值B
+        /// </summary>
+        public string ValueB { get; set; }
+
+        /// <summary>
+        /// 值C
+        /// </summary>
+        public string ValueC { get; set; }
+
+        /// <summary>
+        /// 值D
+        /// </summary>
+        public string ValueD { get; set; }
+
+        /// <summary>
+        /// 排序
+        /// </summary>
+        public int? SortCode { get; set; }
     }
 }

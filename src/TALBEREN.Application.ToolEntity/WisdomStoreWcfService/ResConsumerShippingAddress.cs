@@ -4,57 +4,68 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResConsumerShippingAddress
+    /// 消费者收货地址
     /// </summary>
     public partial class ResConsumerShippingAddress
     {
         /// <summary>
-        /// AcceptAddress
-        /// </summary>
-        public string AcceptAddress { get; set; }
-        /// <summary>
-        /// AcceptCity
-        /// </summary>
-        public string AcceptCity { get; set; }
-        /// <summary>
-        /// AcceptCounty
-        /// </summary>
-        public string AcceptCounty { get; set; }
-        /// <summary>
-        /// AcceptMobile
-        /// </summary>
-        public string AcceptMobile { get; set; }
-        /// <summary>
-        /// AcceptName
-        /// </summary>
-        public string AcceptName { get; set; }
-        /// <summary>
-        /// AcceptProvince
+        /// 省
         /// </summary>
         public string AcceptProvince { get; set; }
+
         /// <summary>
-        /// AcceptStreet
+        /// 市
         /// </summary>
-        public string AcceptStreet { get; set; }
+        public string AcceptCity { get; set; }
+
         /// <summary>
-        /// DefaultMark
+        /// 区
         /// </summary>
-        public int? DefaultMark { get; set; }
+        public string AcceptCounty { get; set; }
+
         /// <summary>
-        /// AddressCategory
+        /// 详细地址
         /// </summary>
-        public int? AddressCategory { get; set; }
+        public string AcceptAddress { get; set; }
+
         /// <summary>
-        /// ConsumerShippingAddressId
+        /// 电话
         /// </summary>
-        public string ConsumerShippingAddressId { get; set; }
+        public string AcceptMobile { get; set; }
+
         /// <summary>
-        /// Tags
+        /// 收货人
         /// </summary>
-        public string[] Tags { get; set; }
+        public string AcceptName { get; set; }
+
         /// <summary>
-        /// CategoryId
+        /// 分类
         /// </summary>
         public int? CategoryId { get; set; }
+
+        /// <summary>
+        /// 地址分类
+        /// </summary>
+        public int? AddressCategory { get; set; }
+
+        /// <summary>
+        /// 街道
+        /// </summary>
+        public string AcceptStreet { get; set; }
+
+        /// <summary>
+        /// 默认标识
+        /// </summary>
+        public int? DefaultMark { get; set; }
+
+        /// <summary>
+        /// 地址ID
+        /// </summary>
+        public string ConsumerShippingAddressId { get; set; }
+
+        /// <summary>
+        /// 标签
+        /// </summary>
+        public string[] Tags { get; set; }
     }
 }

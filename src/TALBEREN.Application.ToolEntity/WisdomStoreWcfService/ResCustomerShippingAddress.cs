@@ -4,48 +4,72 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResCustomerShippingAddress
+    /// 客户门店收货地址
     /// </summary>
     public partial class ResCustomerShippingAddress
     {
         /// <summary>
-        /// AcceptCity
+        /// 地址ID
         /// </summary>
-        public string AcceptCity { get; set; }
+        public string ShippingAddressId { get; set; }
+
         /// <summary>
-        /// AcceptCounty
+        /// 客户ID
         /// </summary>
-        public string AcceptCounty { get; set; }
+        public string CustomerId { get; set; }
+
         /// <summary>
-        /// AcceptStreet
-        /// </summary>
-        public string AcceptStreet { get; set; }
-        /// <summary>
-        /// AcceptAddress
-        /// </summary>
-        public string AcceptAddress { get; set; }
-        /// <summary>
-        /// AcceptMobile
-        /// </summary>
-        public string AcceptMobile { get; set; }
-        /// <summary>
-        /// AcceptName
-        /// </summary>
-        public string AcceptName { get; set; }
-        /// <summary>
-        /// DefaultMark
-        /// </summary>
-        public int? DefaultMark { get; set; }
-        /// <summary>
-        /// CategoryId
-        /// </summary>
-        public int? CategoryId { get; set; }
-        /// <summary>
-        /// AcceptProvince
+        /// 省
         /// </summary>
         public string AcceptProvince { get; set; }
+
         /// <summary>
-        /// Tags
+        /// 市
+        /// </summary>
+        public string AcceptCity { get; set; }
+
+        /// <summary>
+        /// 区
+        /// </summary>
+        public string AcceptCounty { get; set; }
+
+        /// <summary>
+        /// 详细地址
+        /// </summary>
+        public string AcceptAddress { get; set; }
+
+        /// <summary>
+        /// 电话
+        /// </summary>
+        public string AcceptMobile { get; set; }
+
+        /// <summary>
+        /// 收货人
+        /// </summary>
+        public string AcceptName { get; set; }
+
+        /// <summary>
+        /// 分类
+        /// </summary>
+        public int? CategoryId { get; set; }
+
+        /// <summary>
+        /// 地址分类
+        /// </summary>
+        public int? AddressCategory { get; set; }
+
+        /// <summary>
+        /// 默认标识
+        /// </summary>
+        public int? DefaultMark { get; set; }
+
+        /// <summary>
+        /// 街道
+        /// </summary>
+        public string AcceptStreet { get; set; }
+
+        /// <summary>
+        /// 标签（逗号分隔）
         /// </summary>
         public string Tags { get; set; }
     }

@@ -4,36 +4,42 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResExpressInfo
+    /// 物流信息
     /// </summary>
     public partial class ResExpressInfo
     {
         /// <summary>
-        /// ExpInfoNo
+        /// 运单号
         /// </summary>
         public string ExpInfoNo { get; set; }
+
         /// <summary>
-        /// ExpInfoTel
+        /// 电话
         /// </summary>
         public string ExpInfoTel { get; set; }
+
         /// <summary>
-        /// ExpInfoStatus
+        /// 状态
         /// </summary>
         public string ExpInfoStatus { get; set; }
+
         /// <summary>
-        /// ExpSpellName
+        /// 快递公司编码
         /// </summary>
         public string ExpSpellName { get; set; }
+
         /// <summary>
-        /// ExpTextName
+        /// 快递公司
         /// </summary>
         public string ExpTextName { get; set; }
+
         /// <summary>
-        /// UpdateTime
+        /// 更新时间
         /// </summary>
         public string UpdateTime { get; set; }
+
         /// <summary>
-        /// ExpInfo
+        /// 轨迹
         /// </summary>
         public List<ExpInfo> ExpInfo { get; set; }
     }

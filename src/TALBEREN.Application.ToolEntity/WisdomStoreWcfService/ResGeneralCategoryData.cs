@@ -4,16 +4,27 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResGeneralCategoryData
+    /// 通用产品类别
     /// </summary>
     public partial class ResGeneralCategoryData
     {
         /// <summary>
-        /// ImageUrl
+        /// 类别ID
+        /// </summary>
+        public string CategoryId { get; set; }
+
+        /// <summary>
+        /// 类别名称
+        /// </summary>
+        public string CategoryName { get; set; }
+
+        /// <summary>
+        /// 图片
         /// </summary>
         public string ImageUrl { get; set; }
+
         /// <summary>
-        /// Sort
+        /// 排序
         /// </summary>
         public int Sort { get; set; }
         /// <summary>
@@ -28,14 +39,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Unit
         /// </summary>
         public string Unit { get; set; }
-        /// <summary>
-        /// CategoryId
-        /// </summary>
-        public string CategoryId { get; set; }
-        /// <summary>
-        /// CategoryName
-        /// </summary>
-        public string CategoryName { get; set; }
         /// <summary>
         /// SubCategoryName
         /// </summary>

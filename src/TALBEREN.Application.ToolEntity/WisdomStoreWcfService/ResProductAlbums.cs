@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResProductAlbums
+    /// 商品相册
     /// </summary>
     public partial class ResProductAlbums
     {
@@ -12,7 +11,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ProductIntId
         /// </summary>
         public int ProductIntId { get; set; }
-
         /// <summary>
         /// TagItemId
         /// </summary>

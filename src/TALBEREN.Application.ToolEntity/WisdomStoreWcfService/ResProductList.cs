@@ -1,25 +1,56 @@
-using System;
 using System.Collections.Generic;
+using System;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResProductList
+    /// 商品列表项
     /// </summary>
     public partial class ResProductList : ProductModel
     {
         /// <summary>
-        /// Score
-        /// </summary>
-        public string Score { get; set; }
-        /// <summary>
-        /// ProductId
+        /// 商品ID
         /// </summary>
         public string ProductId { get; set; }
+
+        /// <summary>
+        /// 款号
+        /// </summary>
+        public string GoodsNo { get; set; }
+
+        /// <summary>
+        /// 标题
+        /// </summary>
+        public string Title { get; set; }
+
+        /// <summary>
+        /// 封面图
+        /// </summary>
+        public string CoverPicture { get; set; }
+
+        /// <summary>
+        /// 克重
+        /// </summary>
+        public double? GoldWeight { get; set; }
+
         /// <summary>
         /// SellPrice
         /// </summary>
         public double SellPrice { get; set; }
+
+        /// <summary>
+        /// 排序
+        /// </summary>
+        public int? SortCode { get; set; }
+
+        /// <summary>
+        /// 创建时间
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// Score
+        /// </summary>
+        public string Score { get; set; }
         /// <summary>
         /// StockShowModel
         /// </summary>
@@ -57,10 +88,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public List<NormalTag> Tags { get; set; }
         /// <summary>
-        /// CoverPicture
-        /// </summary>
-        public string CoverPicture { get; set; }
-        /// <summary>
         /// NoStockMark
         /// </summary>
         public int? NoStockMark { get; set; }
@@ -76,14 +103,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Four9ToThree9Mark
         /// </summary>
         public int? Four9ToThree9Mark { get; set; }
-        /// <summary>
-        /// Title
-        /// </summary>
-        public string Title { get; set; }
-        /// <summary>
-        /// GoodsNo
-        /// </summary>
-        public string GoodsNo { get; set; }
         /// <summary>
         /// ProductIntId
         /// </summary>
@@ -125,15 +144,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public int? MainStoneMark { get; set; }
         /// <summary>
-        /// CreateDate
-        /// </summary>
-        public DateTime? CreateDate { get; set; }
-
-        /// <summary>
         /// StockQuantity
         /// </summary>
         public int? StockQuantity { get; set; }
-
         /// <summary>
         /// CategoryName
         /// </summary>

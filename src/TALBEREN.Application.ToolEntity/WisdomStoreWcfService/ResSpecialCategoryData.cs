@@ -4,14 +4,15 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResSpecialCategoryData
+    /// 专区产品类别
     /// </summary>
     public partial class ResSpecialCategoryData
     {
         /// <summary>
-        /// ResWinCategoryData
+        /// 类别
         /// </summary>
         public ResCategoryData ResWinCategoryData { get; set; }
+
         /// <summary>
         /// SpecialGrade
         /// </summary>

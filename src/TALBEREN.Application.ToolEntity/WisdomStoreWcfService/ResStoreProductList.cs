@@ -1,19 +1,19 @@
 using System;
 using System.Collections.Generic;
-
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResStoreProductList
+    /// 浏览商品详情
     /// </summary>
     public partial class ResStoreProductList
     {
         /// <summary>
-        /// WinProduct
+        /// 商品
         /// </summary>
         public ResProductList WinProduct { get; set; }
+
         /// <summary>
-        /// CreateDate
+        /// 浏览时间
         /// </summary>
         public string CreateDate { get; set; }
     }

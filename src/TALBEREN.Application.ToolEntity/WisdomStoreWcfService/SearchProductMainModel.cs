@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// SearchProductMainModel
+    /// 商品搜索主表
     /// </summary>
     public partial class SearchProductMainModel
     {

@@ -4,16 +4,17 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// StrategyItemModel
+    /// 活动攻略条目
     /// </summary>
     public partial class StrategyItemModel
     {
         /// <summary>
-        /// ItemTitle
+        /// 标题
         /// </summary>
         public string ItemTitle { get; set; }
+
         /// <summary>
-        /// ItemContent
+        /// 内容
         /// </summary>
         public string ItemContent { get; set; }
     }

@@ -4,16 +4,17 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// TagModel
+    /// 标签
     /// </summary>
     public partial class TagModel
     {
         /// <summary>
-        /// Id
+        /// ID
         /// </summary>
         public string Id { get; set; }
+
         /// <summary>
-        /// Value
+        /// 名称
         /// </summary>
         public string Value { get; set; }
     }

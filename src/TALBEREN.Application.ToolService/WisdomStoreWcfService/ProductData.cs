@@ -27,7 +27,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         /// </summary>
         public static List<ProductEntity> Products()
         {
-            return Db().FindList<ProductEntity>(t => t.EnabledMark != 0).ToList();
+            return Db().FindList<ProductEntity>().Where(t => t.EnabledMark != 0).ToList();
         }
 
         private static bool In(List<string> list, string value)

@@ -9,14 +9,6 @@ namespace Learun.Util
         private const string Base32Chars = "0123456789ABCDEFGHJKMNPQRSTVWXYZ";
 
         /// <summary>
-        /// 生成唯一字符串（时间戳加随机码）
-        /// </summary>
-        public static string GenUniqueText()
-        {
-            return DateTime.Now.ToString("yyyyMMddHHmmssfff") + GenUnique6Text();
-        }
-
-        /// <summary>
         /// 生成指定位数的随机数字（首位不为0）
         /// </summary>
         /// <param name="length">位数</param>

@@ -20,10 +20,12 @@ namespace evrador_Client_References.ICyteVexCommonServiceReference
         /// </summary>
         public WcfResultEntityOf<ResGetWinAccountPLUSInfo> GetAccountPLUSInfo(ReqWinAccountPLUSInfo data)
         {
-            var row = db.FindList<ErpAccountPlusEntity>().FirstOrDefault(t => (!string.IsNullOrEmpty(data.UserId) && t.CustomerId == data.UserId) || (!string.IsNullOrEmpty(data.EnCode) && t.EnCode == data.EnCode));
-            if (row == null)
-                return new WcfResultEntityOf<ResGetWinAccountPLUSInfo> { Code = EnumCode.数据为空, Msg = "无PLUS会员信息" };
-            var info = new ResGetWinAccountPLUSInfo { CustomerId = row.CustomerId, EnCode = row.EnCode, PlusMark = row.PlusMark, PlusEndDate = row.PlusEndDate };
+            // 与 IZhaoJinCommonServiceReference 同一张 ERP 账号表
+            var row = new zbs_Client_References.IZhaoJinCommonServiceReference.CommonClient().GetAccountPLUSInfo(new zbs_Client_References.IZhaoJinCommonServiceReference.ReqWinAccountPLUSInfo { UserId = data.UserId, EnCode = data.EnCode });
+            if (row.Data == null)
+                return new WcfResultEntityOf<ResGetWinAccountPLUSInfo> { Code = EnumCode.数据为空, Msg = row.Msg };
+            var a = row.Data;
+            var info = new ResGetWinAccountPLUSInfo { CustomerId = a.CustomerId, EnCode = a.Encode, Encode = a.Encode, OnlineMark = a.OnlineMark, LicenseCheckMark = a.LicenseCheckMark, PlusTestMark = a.PlusTestMark, PlusMark = a.PlusMark, PFPlusShowGoldWeightMark = a.PFPlusShowGoldWeightMark };
             return new WcfResultEntityOf<ResGetWinAccountPLUSInfo> { Code = EnumCode.Success, Msg = "请求成功", Data = info, RecordCount = 1 };
         }
 

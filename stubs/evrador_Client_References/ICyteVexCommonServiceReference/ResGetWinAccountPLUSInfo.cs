@@ -24,5 +24,25 @@ namespace TALBEREN.Application.ToolEntity
         /// 会员到期时间
         /// </summary>
         public DateTime? PlusEndDate { get; set; }
+        /// <summary>
+        /// 账号编码（ERP 账号表的写法）
+        /// </summary>
+        public string Encode { get; set; }
+        /// <summary>
+        /// 在线标识
+        /// </summary>
+        public string OnlineMark { get; set; }
+        /// <summary>
+        /// 授权校验标识
+        /// </summary>
+        public int? LicenseCheckMark { get; set; }
+        /// <summary>
+        /// PLUS试用标识
+        /// </summary>
+        public int? PlusTestMark { get; set; }
+        /// <summary>
+        /// 批发PLUS显示克重标识
+        /// </summary>
+        public int PFPlusShowGoldWeightMark { get; set; }
     }
 }

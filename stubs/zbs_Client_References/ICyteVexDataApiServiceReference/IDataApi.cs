@@ -4,7 +4,7 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
     /// <summary>
     /// ERP数据接口
     /// </summary>
-    public interface IDataApi
+    public partial interface IDataApi
     {
         /// <summary>
         /// 首页品类数据

@@ -13,25 +13,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public partial class CommonAPPSkinBLL : WisdomStoreBLL<CommonAPPSkinEntity>
     {
-        /// <summary>
-        /// 客户的APP皮肤
-        /// </summary>
-        public IEnumerable<ResCommonAPPSkin> GetCustomerAPPSkin(string queryJson)
-        {
-            var query = queryJson.ToJObject();
-            string customerId = query["CustomerId"]?.ToString();
-            var links = BaseRepository().FindList<CommonAPPSkinLinkEntity>(t => t.StoreCustomerId == customerId && t.EnabledMark == 1).Select(t => t.APPSkinId).ToList();
-            return BaseRepository().FindList<CommonAPPSkinEntity>(t => links.Contains(t.APPSkinId)).Select(ToRes).ToList();
-        }
-
-        /// <summary>
-        /// 系统APP皮肤
-        /// </summary>
-        public IEnumerable<ResCommonAPPSkin> GetSysAPPSkins(string queryJson, Pagination pagination)
-        {
-            return Page(GetList(queryJson).Where(t => t.SystemMark == 1), pagination).Select(ToRes).ToList();
-        }
-
         private static ResCommonAPPSkin ToRes(CommonAPPSkinEntity entity)
         {
             var model = new ResCommonAPPSkin();

@@ -14,19 +14,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     public partial class CommonAPPSkinDetailBLL : WisdomStoreBLL<CommonAPPSkinDetailEntity>
     {
         /// <summary>
-        /// 皮肤明细（可分页）
-        /// </summary>
-        public IEnumerable<ResCommonAPPSkinDetail> GetResAPPSkins(Pagination pagination, string queryJson)
-        {
-            return Page(GetList(queryJson), pagination).Select(t =>
-            {
-                var model = new ResCommonAPPSkinDetail();
-                CommonMethod.Mapper(t, ref model);
-                return model;
-            }).ToList();
-        }
-
-        /// <summary>
         /// 皮肤的全部明细
         /// </summary>
         public IEnumerable<CommonAPPSkinDetailEntity> GetListByAPPSkinId(string appSkinId)

@@ -13,14 +13,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     public partial class CustomerApiLogBLL : WisdomStoreBLL<CustomerApiLogEntity>
     {
         /// <summary>
-        /// 按条件分页获取访问日志
-        /// </summary>
-        public IEnumerable<CustomerApiLogEntity> GetEntitysByField(Expression<Func<CustomerApiLogEntity, bool>> condition, Pagination pagination)
-        {
-            return Page(BaseRepository().FindList(condition), pagination);
-        }
-
-        /// <summary>
         /// 门店的商品浏览历史（Category 1：浏览商品）
         /// </summary>
         public IEnumerable<ResBrowseHistory> GetBrowseHistory(ReqBrowseProduct data, Pagination pagination)

@@ -8,7 +8,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 顾客订单
     /// </summary>
-    [Table("TJ_WisdomStore_ClientOrderToc")]
     public partial class ClientOrderTocEntity
     {
         /// <summary>
@@ -16,10 +15,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ClientOrderTocId { get; set; }
-        /// <summary>
-        /// OrderState
-        /// </summary>
-        public int? OrderState { get; set; }
         /// <summary>
         /// EnabledMark
         /// </summary>

@@ -8,7 +8,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// APP皮肤
     /// </summary>
-    [Table("TJ_WisdomStore_CommonAPPSkin")]
     public partial class CommonAPPSkinEntity : WisdomStoreEntityBase
     {
         /// <summary>
@@ -19,15 +18,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// UseMode
         /// </summary>
         public int? UseMode { get; set; }
-        /// <summary>
-        /// APPSkinId
-        /// </summary>
-        [Key]
-        public string APPSkinId { get; set; }
-
-        /// <summary>
-        /// CreateDate
-        /// </summary>
-        public DateTime? CreateDate { get; set; }
     }
 }

@@ -8,19 +8,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CommonAPPSkinLinkEntity
     /// </summary>
-    [Table("TJ_WisdomStore_CommonAPPSkinLink")]
     public partial class CommonAPPSkinLinkEntity : WisdomStoreEntityBase
     {
-        /// <summary>
-        /// APPSkinId
-        /// </summary>
-        [Key]
-        public string APPSkinId { get; set; }
-        /// <summary>
-        /// StoreCustomerId
-        /// </summary>
-        public string StoreCustomerId { get; set; }
-
         /// <summary>
         /// EnabledMark
         /// </summary>
@@ -29,9 +18,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// DeleteMark
         /// </summary>
         public int? DeleteMark { get; set; }
-        /// <summary>
-        /// APPSkinLinkId
-        /// </summary>
-        public string APPSkinLinkId { get; set; }
     }
 }

@@ -8,7 +8,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CommonPriceAddEntity
     /// </summary>
-    [Table("TJ_WisdomStore_CommonPriceAdd")]
     public partial class CommonPriceAddEntity
     {
         /// <summary>
@@ -16,21 +15,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public int? CategoryId { get; set; }
         /// <summary>
-        /// PriceAddId
-        /// </summary>
-        public string PriceAddId { get; set; }
-        /// <summary>
         /// DefaultModel
         /// </summary>
         public int? DefaultModel { get; set; }
-        /// <summary>
-        /// PriceAddName
-        /// </summary>
-        public string PriceAddName { get; set; }
-        /// <summary>
-        /// SortCode
-        /// </summary>
-        public int? SortCode { get; set; }
         /// <summary>
         /// DefaultCateogry
         /// </summary>

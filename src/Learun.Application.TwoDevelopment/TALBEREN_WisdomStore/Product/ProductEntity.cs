@@ -1,37 +1,63 @@
-using System;
 using System.Collections.Generic;
+using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 商品
+    /// 门店商品
     /// </summary>
     [Table("TJ_WisdomStore_Product")]
     public partial class ProductEntity
     {
+        #region 实体成员
         /// <summary>
         /// 商品ID
         /// </summary>
         [Key]
         public string ProductId { get; set; }
         /// <summary>
-        /// 商品数字ID
+        /// 门店客户ID
         /// </summary>
-        public int? ProductIntId { get; set; }
+        public string CustomerId { get; set; }
         /// <summary>
         /// 款号
         /// </summary>
         public string GoodsNo { get; set; }
         /// <summary>
-        /// 内部款号
-        /// </summary>
-        public string InternalGoodsNo { get; set; }
-        /// <summary>
         /// 标题
         /// </summary>
         public string Title { get; set; }
+        /// <summary>
+        /// 封面图
+        /// </summary>
+        public string CoverPicture { get; set; }
+        /// <summary>
+        /// 克重
+        /// </summary>
+        public double? GoldWeight { get; set; }
+        /// <summary>
+        /// 售价
+        /// </summary>
+        public double SellPrice { get; set; }
+        /// <summary>
+        /// 排序
+        /// </summary>
+        public int? SortCode { get; set; }
+        /// <summary>
+        /// 创建时间
+        /// </summary>
+        public DateTime? CreateDate { get; set; }
+        #endregion
+        /// <summary>
+        /// 商品数字ID
+        /// </summary>
+        public int? ProductIntId { get; set; }
+        /// <summary>
+        /// 内部款号
+        /// </summary>
+        public string InternalGoodsNo { get; set; }
         /// <summary>
         /// 品类ID
         /// </summary>
@@ -93,10 +119,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public int? Platform { get; set; }
         /// <summary>
-        /// 售价
-        /// </summary>
-        public double SellPrice { get; set; }
-        /// <summary>
         /// 售价类型（1填金价）
         /// </summary>
         public int SellPriceType { get; set; }
@@ -137,10 +159,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public double MaxGoldWeight { get; set; }
         /// <summary>
-        /// 封面图
-        /// </summary>
-        public string CoverPicture { get; set; }
-        /// <summary>
         /// 详情
         /// </summary>
         public string Content { get; set; }
@@ -168,10 +186,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 有效标识
         /// </summary>
         public int? EnabledMark { get; set; }
-        /// <summary>
-        /// 创建时间
-        /// </summary>
-        public DateTime? CreateDate { get; set; }
         /// <summary>
         /// 修改时间
         /// </summary>

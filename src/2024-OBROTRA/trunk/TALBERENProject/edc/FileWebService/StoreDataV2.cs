@@ -11,6 +11,7 @@ using Learun.Util;
 using Learun.Cache.Factory;
 using Newtonsoft.Json;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
+using Learun.Application.TwoDevelopment.TALBEREN_Collection;
 
 namespace TALBEREN.Application.ToolWcfService
 {

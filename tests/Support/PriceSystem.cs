@@ -8,23 +8,23 @@ namespace TALBEREN.Application.ToolWcfService.Tests.Support
     /// </summary>
     public static class PriceSystem
     {
-        public const string PriceAddId = "pa-gold";
+        public const string PriceAddId = "317be886-9185-4d69-91f2-eb27de00bd44";
         public const string GoldTypeId = "gt-999";
         public const string SystemSaveId = "sys-save-1";
         public const double BaseGoldPrice = 500;
 
         public static void SeedPriceSystem(this RunningProgram program)
         {
-            program.Sql("CREATE TABLE IF NOT EXISTS TalberenZJ_CommonV2PriceAdd (BuyCategoryId TEXT PRIMARY KEY, BuyCategoryName TEXT, CategoryId TEXT, SortCode INTEGER, GoldTypeIdMark INTEGER, EnabledMark INTEGER)");
-            program.Sql($"INSERT OR IGNORE INTO TalberenZJ_CommonV2PriceAdd (BuyCategoryId, BuyCategoryName, CategoryId, SortCode, GoldTypeIdMark, EnabledMark) VALUES ('{PriceAddId}', '足金', 'cat-gold', 1, 1, 1)");
+            program.Sql("CREATE TABLE IF NOT EXISTS TalberenZJ_CommonV2PriceAdd (BuyCategoryId TEXT PRIMARY KEY, BuyCategoryName TEXT, CategoryId INTEGER, SortCode INTEGER, GoldTypeIdMark INTEGER, EnabledMark INTEGER)");
+            program.Sql($"INSERT OR IGNORE INTO TalberenZJ_CommonV2PriceAdd (BuyCategoryId, BuyCategoryName, CategoryId, SortCode, GoldTypeIdMark, EnabledMark) VALUES ('{PriceAddId}', '足金', 1, 1, 1, 1)");
             program.Sql("CREATE TABLE IF NOT EXISTS TalberenZJ_CommonV2GoldTypePriceAdd (GoldTypePriceAddId TEXT PRIMARY KEY, PriceAddId TEXT, GoldTypeId TEXT, GoldTypeName TEXT, GoldTypePriceBase TEXT, SortCode INTEGER)");
             program.Sql($"INSERT OR IGNORE INTO TalberenZJ_CommonV2GoldTypePriceAdd (GoldTypePriceAddId, PriceAddId, GoldTypeId, GoldTypeName, GoldTypePriceBase, SortCode) VALUES ('gtpa-1', '{PriceAddId}', '{GoldTypeId}', '足金999', 'BaseAU', 1)");
             program.Sql("CREATE TABLE IF NOT EXISTS TalberenZJ_ClientV2AddPriceSave (AddPriceSaveId TEXT PRIMARY KEY, CustomerId TEXT, SaveName TEXT, SystemMark INTEGER, SortCode INTEGER, ReferenceId TEXT)");
             program.Sql($"INSERT OR IGNORE INTO TalberenZJ_ClientV2AddPriceSave (AddPriceSaveId, SaveName, SystemMark, SortCode) VALUES ('{SystemSaveId}', '系统推荐', 1, 1)");
             program.Sql("CREATE TABLE IF NOT EXISTS TalberenZJ_ClientV2AddPriceMain (ClientAddPriceId TEXT PRIMARY KEY, AddPriceSaveId TEXT, PriceAddId TEXT, SortCode INTEGER)");
             program.Sql($"INSERT OR IGNORE INTO TalberenZJ_ClientV2AddPriceMain (ClientAddPriceId, AddPriceSaveId, PriceAddId, SortCode) VALUES ('sys-main-1', '{SystemSaveId}', '{PriceAddId}', 1)");
-            program.Sql("CREATE TABLE IF NOT EXISTS TalberenZJ_ClientV2AddPriceGolds (ClientAddPriceGoldId TEXT PRIMARY KEY, ClientAddPriceId TEXT, GoldTypeId TEXT, GoldPriceCategory INTEGER, GoldPriceUnitA REAL, GoldPriceUnitB REAL, PriceAddMode INTEGER, FeeCategoryMode INTEGER)");
-            program.Sql($"INSERT OR IGNORE INTO TalberenZJ_ClientV2AddPriceGolds (ClientAddPriceGoldId, ClientAddPriceId, GoldTypeId, GoldPriceCategory, GoldPriceUnitA, PriceAddMode, FeeCategoryMode) VALUES ('sys-gold-1', 'sys-main-1', '{GoldTypeId}', 1, 20, 1, 1)");
+            program.Sql("CREATE TABLE IF NOT EXISTS TalberenZJ_ClientV2AddPriceGolds (ClientAddPriceGoldId TEXT PRIMARY KEY, ClientAddPriceId TEXT, GoldTypeId TEXT, GoldPriceCategory INTEGER, GoldPriceUnitA REAL, GoldPriceUnitB REAL, PriceAddMode INTEGER, FeeCategoryMode INTEGER, PriceNameMark INTEGER)");
+            program.Sql($"INSERT OR IGNORE INTO TalberenZJ_ClientV2AddPriceGolds (ClientAddPriceGoldId, ClientAddPriceId, GoldTypeId, GoldPriceCategory, GoldPriceUnitA, PriceAddMode, FeeCategoryMode, PriceNameMark) VALUES ('sys-gold-1', 'sys-main-1', '{GoldTypeId}', 1, 20, 1, 1, 1)");
             program.Sql("CREATE TABLE IF NOT EXISTS Erp_GoldPrice (GoldName TEXT PRIMARY KEY, Title TEXT, Price REAL, UpTime TEXT)");
             program.Sql($"INSERT OR IGNORE INTO Erp_GoldPrice (GoldName, Title, Price, UpTime) VALUES ('BaseAU', '黄金', {BaseGoldPrice}, '{DateTime.Now:yyyy-MM-dd HH:mm:ss}')");
         }

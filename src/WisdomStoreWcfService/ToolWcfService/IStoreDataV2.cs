@@ -11,7 +11,7 @@ using zbs_Client_References.ICyteVexDataApiServiceReference;
 namespace TALBEREN.Application.ToolWcfService
 {
     [ServiceContract(Name = "IStoreDataV2", Namespace = "api.store.example")]
-    public interface IStoreDataV2
+    public partial interface IStoreDataV2
     {
         [OperationContract]
         void DoWork();

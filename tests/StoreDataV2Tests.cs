@@ -30,6 +30,138 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             return saves["Data"]["AddPriceSave"].First(t => (string)t["Title"] == "自定义价格体系")["AddPriceSaveList"];
         }
 
+        private JObject Store(string loginName)
+        {
+            var login = program.LogIn(loginName);
+            string store = (string)login["CustomerId"];
+            program.SeedProduct("P1-" + loginName, store, "足金手镯", 1, "GN1-" + loginName);
+            program.SeedProduct("P2-" + loginName, store, "足金项链", 2, "GN2-" + loginName);
+            return login;
+        }
+
+        private void ErpData()
+        {
+            program.Sql("CREATE TABLE IF NOT EXISTS Erp_HelpNews (NewsId TEXT PRIMARY KEY, Title TEXT, Content TEXT, EnabledMark INTEGER, CreateDate TEXT)");
+            program.Sql("CREATE TABLE IF NOT EXISTS Erp_Classification (ClassificationId TEXT PRIMARY KEY, ClassificationName TEXT, ImageUrl TEXT, Sort INTEGER)");
+            program.Sql("CREATE TABLE IF NOT EXISTS Erp_IndexCategory (CategoryId TEXT PRIMARY KEY, CategoryName TEXT, GroupName TEXT, ImageUrl TEXT, Sort INTEGER)");
+            program.Sql("INSERT OR IGNORE INTO Erp_HelpNews (NewsId, Title, Content, EnabledMark) VALUES ('N-1', '如何下单', '步骤', 1), ('N-2', '旧闻', '停用', 0)");
+            program.Sql("INSERT OR IGNORE INTO Erp_Classification (ClassificationId, ClassificationName, Sort) VALUES ('cls-1', '古法金', 1)");
+            program.Sql("INSERT OR IGNORE INTO Erp_IndexCategory (CategoryId, CategoryName, GroupName, Sort) VALUES ('cat-1', '手镯', '款式', 1), ('cat-2', '戒指', '款式', 2)");
+        }
+
+        [Fact]
+        public void ProductListAndProductArePricedByTheStoresPriceSystem()
+        {
+            var login = Store("v2-products");
+
+            var list = Call(login, "ProductList", new { ProductSearch = new { ProductId = new[] { "P1-v2-products", "P2-v2-products" } }, Pagination = new { Page = 1, Rows = 10 } });
+            Assert.Equal(new[] { "GN1-v2-products", "GN2-v2-products" }, list["Data"].Select(t => (string)t["GoodsNo"]).OrderBy(t => t));
+            Assert.All(list["Data"], t => Assert.Equal(520, (double)t["GoldPrice"]));
+            Assert.All(list["Data"], t => Assert.Equal((10 + 520) * 10, (double)t["MaxSellPeice"]));
+
+            var product = Call(login, "Product", new { ProductId = "P1-v2-products" })["Data"];
+            Assert.Equal(("足金手镯", 520d), ((string)product["Title"], (double)product["GoldPrice"]));
+            Assert.Equal("商品已下架。", (string)Call(login, "Product", new { ProductId = "no-such" })["Msg"]);
+        }
+
+        [Fact]
+        public void ProductTopListAndBrowsedProductsArePricedProducts()
+        {
+            var login = Store("v2-tops");
+            Assert.Contains(Call(login, "ProductTopList")["Data"], t => (string)t["GoodsNo"] == "GN1-v2-tops");
+
+            Assert.Equal("保存成功", (string)Call(login, "SaveBrowseApiLog", new { ProductId = "P1-v2-tops", Category = 1, WechatId = "W-1", WechatNickName = "小王" })["Msg"]);
+            var history = Call(login, "GetBrowseHistory", new { Category = 1, Pagination = new { Page = 1, Rows = 10 } })["Data"].Single();
+            Assert.Equal(("P1-v2-tops", "小王"), ((string)history["ProductId"], (string)history["WechatNickName"]));
+            Assert.Equal(1, (int)Call(login, "GetBrowseProductModel")["Data"].First(t => (int)t["Category"] == 1)["RowCnt"]);
+            Assert.Equal("足金手镯", (string)Call(login, "GetBrowseProductData", new { Category = 1 })["Data"].Single()["WinProduct"]["Title"]);
+            Assert.Equal("足金手镯", (string)Call(login, "GetBrowseProductData1", new { Category = 1 })["Data"].Single()["WinProduct"]["Title"]);
+        }
+
+        [Fact]
+        public void ConditionsCountTheProductsAndListTheErpCategories()
+        {
+            ErpData();
+            var login = Store("v2-conditions");
+
+            Assert.True((int)Call(login, "ProductListConditionNums", new { ProductSearch = new { } })["Data"]["GoodsNums"] >= 2);
+            Assert.Equal(2, (int)Call(login, "ProductListConditionNums", new { ProductSearch = new { ProductId = new[] { "P1-v2-conditions", "P2-v2-conditions" } } })["Data"]["GoodsNums"]);
+            Assert.Equal(1, (int)Call(login, "InlayProductListConditionNums", new { ProductSearch = new { ProductId = new[] { "P1-v2-conditions" } } })["Data"]["GoodsNums"]);
+
+            var condition = Call(login, "ProductListCondition", new { ProductSearch = new { } })["Data"];
+            Assert.Equal(new[] { "手镯", "戒指" }, condition["Categorys"].Select(t => (string)t["CategoryName"]));
+            Assert.Equal("古法金", (string)condition["Classifications"].Single()["ClassificationName"]);
+            var groups = Call(login, "ProductListConditionModel2")["Data"]["CategoryGroups"].Single();
+            Assert.Equal(("款式", 2), ((string)groups["CategoryName"], groups["CategoryData"].Count()));
+            Assert.Equal("款式", (string)Call(login, "IndexCategoryData")["Data"].Single()["CategoryName"]);
+            Assert.Contains(Call(login, "ProductListConditionModel", new { ProductSearch = new { } })["Data"]["WinProductListConditionItems"], t => (string)t["Title"] == "金重");
+            Assert.Contains(Call(login, "InlayProductConditionModel", new { ProductSearch = new { } })["Data"]["WinProductListConditionItems"], t => (string)t["Title"] == "金重");
+            Assert.Equal("搜索参数不能为空！", (string)Call(login, "ProductListConditionModel", new { })["Msg"]);
+        }
+
+        [Fact]
+        public void StockConditionsComeFromTheStockRows()
+        {
+            var login = Store("v2-stock");
+            program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, GoodsNo TEXT, Barcode TEXT, GoldWeight REAL, StockSize TEXT, StockNums INTEGER, EnabledMark INTEGER)");
+            program.Sql("CREATE TABLE IF NOT EXISTS Erp_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, GoodsNo TEXT, Barcode TEXT, GoldWeight REAL, StockSize TEXT, EnabledMark INTEGER)");
+            program.Sql("INSERT INTO TJ_WisdomStore_Stock (StockId, ProductId, GoodsNo, Barcode, GoldWeight, StockSize, StockNums, EnabledMark) VALUES ('ST-1', 'P1-v2-stock', 'GN1-v2-stock', 'BC-1', 10.2, '16', 2, 1), ('ST-2', 'P1-v2-stock', 'GN1-v2-stock', 'BC-2', 9.8, '17', 1, 1)");
+            program.Sql("INSERT INTO Erp_Stock (StockId, ProductId, GoodsNo, Barcode, GoldWeight, StockSize, EnabledMark) VALUES ('ST-1', 'P1-v2-stock', 'GN1-v2-stock', 'BC-1', 10.2, '16', 1), ('ST-2', 'P1-v2-stock', 'GN1-v2-stock', 'BC-2', 9.8, '17', 1)");
+
+            Assert.Equal(new[] { "16", "17" }, Call(login, "ProductStockCondition", new { GoodsNo = "GN1-v2-stock" })["Data"]["SizeStrs"].Select(t => (string)t));
+            Assert.Equal("商品款号GoodsNo不能为空。", (string)Call(login, "ProductStockCondition", new { })["Msg"]);
+            Assert.Equal("商品编号不能为空。", (string)Call(login, "ProductStockListV2", new { })["Msg"]);
+            Assert.Equal("商品编号不能为空！", (string)Call(login, "InlayProductStockList", new { })["Msg"]);
+        }
+
+        [Fact]
+        public void ErpListsAnswerTheirRows()
+        {
+            ErpData();
+            var login = Store("v2-erp");
+            var news = Call(login, "GetHelpNewsList", new { Pagination = new { page = 1, rows = 10 } })["Data"];
+            Assert.Equal("如何下单", (string)news.Single()["Title"]);
+            Assert.Equal("古法金", (string)Call(login, "ClassificationList")["Data"].Single()["ClassificationName"]);
+        }
+
+        [Fact]
+        public void PriceSettingsAreReadBack()
+        {
+            var login = program.LogIn("v2-settings");
+            var category = Call(login, "GetProductCategorys", new { AddPriceSaveId = PriceSystem.SystemSaveId })["Data"].Single()["BuyCategoryList"].Single();
+            Assert.Equal(("足金", true), ((string)category["BuyCategoryName"], (bool)category["IsCompleteSetup"]));
+            Assert.Equal("请求数据不能为空！", (string)Call(login, "GetProductCategorys", new { })["Msg"]);
+
+            var subset = Call(login, "GetCategorySubset", new { AddPriceSaveId = PriceSystem.SystemSaveId, PriceAddId = PriceSystem.PriceAddId })["Data"].Single();
+            Assert.Equal(("足金999", 20d), ((string)subset["GoldTypeName"], (double)subset["GoldPriceUnitA"]));
+
+            var mechanism = Call(login, "GetPriceMechanism", new { ClientAddPriceGoldId = "sys-gold-1" })["Data"];
+            Assert.Equal((PriceSystem.BaseGoldPrice, 20d), ((double)mechanism["BaseGoldPrice"], (double)mechanism["GoldPriceUnitA"]));
+
+            var all = Call(login, "GetAll")["Data"].Single();
+            Assert.Equal(("足金", "BaseAU"), ((string)all["PriceAddName"], (string)all["GoldTypePriceBase"]));
+            var global = Call(login, "GetGlobalPriceList")["Data"]["ClientGlobalPriceList"].Single();
+            Assert.Equal(("BaseAU", PriceSystem.BaseGoldPrice), ((string)global["GoldName"], (double)global["Price"]));
+        }
+
+        [Fact]
+        public void PriceMechanismIsUpdatedOnTheStoresOwnSystem()
+        {
+            var login = program.LogIn("v2-mechanism");
+            string id = (string)Call(login, "GenerateAddPrice", new { SaveName = "工费体系" })["Data"];
+            var subset = Call(login, "GetCategorySubset", new { AddPriceSaveId = id, PriceAddId = PriceSystem.PriceAddId })["Data"].Single();
+            string goldId = (string)subset["ClientAddPriceGoldId"];
+
+            object Input(params object[] labor) => new { ClientAddPriceGoldId = goldId, ClientAddPriceId = (string)subset["ClientAddPriceId"], GoldTypeId = PriceSystem.GoldTypeId, PriceAddMode = 1, FeeCategoryMode = 1, GoldPriceCategory = 2, GoldPriceUnitB = 560, CostLaborList = labor, CostRateList = new object[0], CostAccessoriesList = new object[0], CostGramWeightList = new object[0] };
+            var labor8 = new { ClientAddPriceGoldId = goldId, FeeCategoryId = 1, FeeCategoryMode = 1, StartValue = 0, EndValue = 100, AddValue = 8 };
+            Assert.Equal("区间数据重复", (string)Call(login, "UpdatePriceMechanism", Input(labor8, labor8))["Msg"]);
+            Assert.Equal(0, (int)Call(login, "UpdatePriceMechanism", Input(labor8))["Code"]);
+
+            var mechanism = Call(login, "GetPriceMechanism", new { ClientAddPriceGoldId = goldId })["Data"];
+            Assert.Equal((2, 560d), ((int)mechanism["GoldPriceCategory"], (double)mechanism["GoldPriceUnitB"]));
+            Assert.Equal(8, (double)mechanism["CostLaborList"].Single()["AddValue"]);
+        }
+
         [Fact]
         public void PriceSystemIsGeneratedRenamedEnabledRestoredAndDeleted()
         {

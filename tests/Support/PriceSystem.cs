@@ -34,9 +34,9 @@ namespace TALBEREN.Application.ToolWcfService.Tests.Support
         /// </summary>
         public static void SeedProduct(this RunningProgram program, string productId, string customerId, string title, int sortCode, string goodsNo = null, string categoryId = "cat-gold")
         {
-            program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_Product (ProductId TEXT PRIMARY KEY, CustomerId TEXT, GoodsNo TEXT, Title TEXT, CoverPicture TEXT, SortCode INTEGER, PriceAddId TEXT, GoldTypeId TEXT, CategoryId TEXT, SellPriceType INTEGER, MinGoldWeight REAL, MaxGoldWeight REAL, SaleFeePrice REAL, SaleFeePriceUnit INTEGER, SaleOtherFeePriceUnit INTEGER, EnabledMark INTEGER)");
-            program.Sql($"INSERT INTO TJ_WisdomStore_Product (ProductId, CustomerId, GoodsNo, Title, CoverPicture, SortCode, PriceAddId, GoldTypeId, CategoryId, SellPriceType, MinGoldWeight, MaxGoldWeight, SaleFeePrice, SaleFeePriceUnit, SaleOtherFeePriceUnit, EnabledMark) "
-                + $"VALUES ('{productId}', '{customerId}', '{goodsNo ?? productId}', '{title}', '/img/{productId}.jpg', {sortCode}, '{PriceAddId}', '{GoldTypeId}', '{categoryId}', 1, 10, 10, 10, 1, 1, 1)");
+            program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_Product (ProductId TEXT PRIMARY KEY, CustomerId TEXT, GoodsNo TEXT, Title TEXT, CoverPicture TEXT, SortCode INTEGER, PriceAddId TEXT, GoldTypeId TEXT, CategoryId TEXT, CategoryItemId TEXT, ClassificationId TEXT, GoldTypeName TEXT, TagsStr TEXT, ProductIntId INTEGER, SellPrice REAL, SellPriceType INTEGER, MinGoldWeight REAL, MaxGoldWeight REAL, SaleFeePrice REAL, SaleFeePriceUnit INTEGER, SaleOtherFeePriceUnit INTEGER, EnabledMark INTEGER)");
+            program.Sql($"INSERT INTO TJ_WisdomStore_Product (ProductId, CustomerId, GoodsNo, Title, CoverPicture, SortCode, PriceAddId, GoldTypeId, CategoryId, CategoryItemId, ClassificationId, GoldTypeName, TagsStr, ProductIntId, SellPrice, SellPriceType, MinGoldWeight, MaxGoldWeight, SaleFeePrice, SaleFeePriceUnit, SaleOtherFeePriceUnit, EnabledMark) "
+                + $"VALUES ('{productId}', '{customerId}', '{goodsNo ?? productId}', '{title}', '/img/{productId}.jpg', {sortCode}, '{PriceAddId}', '{GoldTypeId}', '{categoryId}', 'ci-bangle', 'cls-1', '足金999', '足金', {sortCode}, 0, 1, 10, 10, 10, 1, 1, 1)");
         }
     }
 }

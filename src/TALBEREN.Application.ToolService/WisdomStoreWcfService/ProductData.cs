@@ -121,6 +121,16 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         {
             var model = new T();
             CommonMethod.Mapper(product, ref model);
+            // 接口模型里写成文本的数值（如售价）按文本给出
+            foreach (var target in typeof(T).GetProperties().Where(p => p.PropertyType == typeof(string) && p.CanWrite))
+            {
+                var source = typeof(ProductEntity).GetProperty(target.Name);
+                var value = source == null || source.PropertyType == typeof(string) ? null : source.GetValue(product);
+                if (value != null && target.GetValue(model) == null)
+                {
+                    target.SetValue(model, Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
+                }
+            }
             return model;
         }
         #endregion

@@ -10,30 +10,6 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
     public partial class ReqWinGetHelpNewsList : WcfBaseEntity
     {
         /// <summary>
-        /// UserId
-        /// </summary>
-        public string UserId { get; set; }
-        /// <summary>
-        /// Device
-        /// </summary>
-        public int Device { get; set; }
-        /// <summary>
-        /// OnlineMark
-        /// </summary>
-        public string OnlineMark { get; set; }
-        /// <summary>
-        /// Time
-        /// </summary>
-        public int Time { get; set; }
-        /// <summary>
-        /// VerId
-        /// </summary>
-        public string VerId { get; set; }
-        /// <summary>
-        /// Sign
-        /// </summary>
-        public string Sign { get; set; }
-        /// <summary>
         /// Pagination
         /// </summary>
         public Pagination Pagination { get; set; }

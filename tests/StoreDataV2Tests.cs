@@ -163,6 +163,46 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void CollectionsAreEditedListedAndRemoved()
+        {
+            var login = Store("v2-collect");
+            Assert.Equal("产品ID不能为空！", (string)Call(login, "EidtCustomerCollection", new { })["Msg"]);
+            Assert.Equal(0, (int)Call(login, "EidtCustomerCollection", new { ProductId = "P1-v2-collect" })["Code"]);
+            Call(login, "EidtCustomerCollection", new { ProductId = "P2-v2-collect" });
+
+            var listed = Call(login, "GetCollectProductList", new { Pagination = new { Page = 1, Rows = 10 } })["Data"];
+            Assert.Equal(new[] { "P1-v2-collect", "P2-v2-collect" }, listed.Select(t => (string)t["ProductId"]).OrderBy(t => t));
+
+            Assert.Equal("产品ID集合不能为空！", (string)Call(login, "RemoveCustomerCollection", new { })["Msg"]);
+            Assert.Equal(0, (int)Call(login, "RemoveCustomerCollection", new { ProductIds = new[] { "P1-v2-collect" }, DeleteMark = 1 })["Code"]);
+            Assert.Equal("P2-v2-collect", (string)Call(login, "GetCollectProductList", new { Pagination = new { Page = 1, Rows = 10 } })["Data"].Single()["ProductId"]);
+        }
+
+        [Fact]
+        public void RequestsTheCodeChecksGetItsAnswers()
+        {
+            var login = program.LogIn("v2-checks");
+            Assert.Equal("价格体系不能为空！", (string)Call(login, "EditCustomerAddPrice")["Msg"]);
+            Assert.Equal("价格体系不能为空！", (string)Call(login, "EditCustomerGlobalPrice")["Msg"]);
+            Assert.Equal("价格体系不能为空！", (string)Call(login, "EditReclaimAddPrice")["Msg"]);
+            Assert.Equal("加价机制不能为空", (string)Call(login, "GetAddPriceBatchList")["Msg"]);
+            Assert.Equal("参数不能为空！", (string)Call(login, "ResetCustomerAddPrice")["Msg"]);
+            Assert.Equal("条码不能为空！", (string)Call(login, "SearchProductByCode")["Msg"]);
+            Assert.Equal("请求参数不能为空!", (string)Call(login, "GetVisitHistory")["Msg"]);
+            Assert.Equal("请求对象不能为空！", (string)Call(login, "GetGeneralCategoryModel")["Msg"]);
+            Assert.Equal("请求对象不能为空！", (string)Call(login, "GetIndexGeneralCategoryList")["Msg"]);
+            Assert.Equal("商品已下架。", (string)Call(login, "InlayProduct", new { ProductId = "no-such" })["Msg"]);
+        }
+
+        [Fact]
+        public void OperationsRefuseARequestWithoutAValidToken()
+        {
+            var res = program.Post(Service, "GetAddPriceSave", new { }, token: "no-such-token");
+            Assert.NotEqual(0, (int)res["Code"]);
+            Assert.Null(res["Data"]?.Type == JTokenType.Null ? null : res["Data"]);
+        }
+
+        [Fact]
         public void PriceSystemIsGeneratedRenamedEnabledRestoredAndDeleted()
         {
             var login = program.LogIn("v2-price");

@@ -55,6 +55,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                     continue;
                 }
                 PropertyInfo prop = typeof(T).GetProperty(field.Name, BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance);
+                if (prop == null && field.Name.Length > 1 && field.Name.EndsWith("s", StringComparison.OrdinalIgnoreCase) && value.Type == JTokenType.String)
+                {
+                    // 复数字段（如 productIds）：逗号分隔的多个值，按单数字段筛选
+                    prop = typeof(T).GetProperty(field.Name.Substring(0, field.Name.Length - 1), BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance);
+                    value = new JArray(value.ToString().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+                }
                 if (prop == null)
                     continue;
                 List<string> wanted = value.Type == JTokenType.Array

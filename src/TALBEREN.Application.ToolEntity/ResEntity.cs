@@ -67,9 +67,5 @@ namespace TALBEREN.Application.ToolEntity
             return this;
         }
 
-        /// <summary>
-        /// 总记录数
-        /// </summary>
-        public int RecordCount { get; set; }
     }
 }

@@ -3,7 +3,7 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 门店接口全局请求参数
     /// </summary>
-    public class StoreBaseEntity
+    public partial class StoreBaseEntity
     {
         public string UserId { get; set; }
 
@@ -33,9 +33,5 @@ namespace TALBEREN.Application.ToolEntity
         /// </summary>
         public string CustomerId { get; set; }
 
-        /// <summary>
-        /// 主石标识（1素金 2镶嵌）
-        /// </summary>
-        public int? MainStoneMark { get; set; }
     }
 }

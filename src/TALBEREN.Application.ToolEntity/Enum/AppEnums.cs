@@ -16,16 +16,6 @@ namespace TALBEREN.Application.ToolEntity
         public const int ToC = 2;
     }
 
-    /// <summary>
-    /// 应用ID
-    /// </summary>
-    public enum EnumAppId
-    {
-        /// <summary>
-        /// 黄金狐模特
-        /// </summary>
-        HjFoxModels = 41
-    }
 
     /// <summary>
     /// 应用

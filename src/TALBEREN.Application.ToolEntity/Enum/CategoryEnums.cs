@@ -6,41 +6,6 @@ namespace TALBEREN.Application.ToolEntity
     public static partial class EnumSearchKey
     {
         /// <summary>
-        /// 品类
-        /// </summary>
-        public const string CategoryId = "CategoryId";
-
-        /// <summary>
-        /// 品类子项
-        /// </summary>
-        public const string CategoryItemId = "CategoryItemId";
-
-        /// <summary>
-        /// 分类
-        /// </summary>
-        public const string ClassificationId = "ClassificationId";
-
-        /// <summary>
-        /// 成色子项
-        /// </summary>
-        public const string GoldTypeItemId = "GoldTypeItemId";
-
-        /// <summary>
-        /// 克重
-        /// </summary>
-        public const string GoldWeight = "GoldWeight";
-
-        /// <summary>
-        /// 价格机制
-        /// </summary>
-        public const string PriceMechanismIds = "PriceMechanismIds";
-
-        /// <summary>
-        /// 标签子项
-        /// </summary>
-        public const string TagItemId = "TagItemId";
-
-        /// <summary>
         /// 石重
         /// </summary>
         public const string StoneWeights = "StoneWeights";
@@ -66,25 +31,6 @@ namespace TALBEREN.Application.ToolEntity
     /// </summary>
     public static partial class EnumGoldType
     {
-        /// <summary>
-        /// 足金999
-        /// </summary>
-        public const string GoldTypeId999 = "00000000-0000-0000-0000-000000000301";
-
-        /// <summary>
-        /// 足金9999
-        /// </summary>
-        public const string GoldTypeId9999 = "00000000-0000-0000-0000-000000000302";
-
-        /// <summary>
-        /// 足金99999
-        /// </summary>
-        public const string GoldTypeId99999 = "00000000-0000-0000-0000-000000000303";
-
-        /// <summary>
-        /// 18K金
-        /// </summary>
-        public const string GoldTypeId18K = "00000000-0000-0000-0000-000000000304";
     }
 
     /// <summary>
@@ -92,65 +38,6 @@ namespace TALBEREN.Application.ToolEntity
     /// </summary>
     public static partial class EnumClassification
     {
-        /// <summary>
-        /// 足金999
-        /// </summary>
-        public const string AU999 = "00000000-0000-0000-0000-000000000400";
-
-        /// <summary>
-        /// 3D硬金
-        /// </summary>
-        public const string AU3D = "00000000-0000-0000-0000-000000000401";
-
-        /// <summary>
-        /// 5G黄金
-        /// </summary>
-        public const string AU5G = "00000000-0000-0000-0000-000000000402";
-
-        /// <summary>
-        /// 古法黄金
-        /// </summary>
-        public const string AUGF = "00000000-0000-0000-0000-000000000403";
-
-        /// <summary>
-        /// 金镶玉
-        /// </summary>
-        public const string AUJXY = "00000000-0000-0000-0000-000000000404";
-
-        /// <summary>
-        /// 18K黄
-        /// </summary>
-        public const string AU750Yellow = "00000000-0000-0000-0000-000000000405";
-
-        /// <summary>
-        /// 18K白
-        /// </summary>
-        public const string AU750White = "00000000-0000-0000-0000-000000000406";
-
-        /// <summary>
-        /// 18K红
-        /// </summary>
-        public const string AU750Red = "00000000-0000-0000-0000-000000000407";
-
-        /// <summary>
-        /// 18K金黄
-        /// </summary>
-        public const string AU750GoldenYellow = "00000000-0000-0000-0000-000000000408";
-
-        /// <summary>
-        /// 18K分色
-        /// </summary>
-        public const string AU750Fense = "00000000-0000-0000-0000-000000000409";
-
-        /// <summary>
-        /// 铂金PT950
-        /// </summary>
-        public const string PT950 = "00000000-0000-0000-0000-000000000410";
-
-        /// <summary>
-        /// 足金转珠
-        /// </summary>
-        public const string AUZZ = "00000000-0000-0000-0000-000000000411";
     }
 
     /// <summary>
@@ -266,11 +153,6 @@ namespace TALBEREN.Application.ToolEntity
     /// </summary>
     public static partial class EnumCategoryItemId
     {
-        /// <summary>
-        /// 投资金条
-        /// </summary>
-        public const string CategoryItemIdTZJT = "00000000-0000-0000-0000-000000000501";
-
         /// <summary>
         /// 龙凤手镯
         /// </summary>

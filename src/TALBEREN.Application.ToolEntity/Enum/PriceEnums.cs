@@ -6,11 +6,6 @@ namespace TALBEREN.Application.ToolEntity
     public static partial class EnumPriceMechanism
     {
         /// <summary>
-        /// 精品黄金价格机制
-        /// </summary>
-        public const string PriceMechanismJPHJ = "00000000-0000-0000-0000-000000000108";
-
-        /// <summary>
         /// 蓝调系列价格机制
         /// </summary>
         public const string PriceMechanismLDXL = "00000000-0000-0000-0000-000000000129";
@@ -80,35 +75,7 @@ namespace TALBEREN.Application.ToolEntity
         运费金料不加价 = 4
     }
 
-    /// <summary>
-    /// 加价类型
-    /// </summary>
-    public enum EnumPriceAdd
-    {
-        /// <summary>
-        /// 固定加价
-        /// </summary>
-        FixedPriceMarkup = 1,
-        /// <summary>
-        /// 倍率加价
-        /// </summary>
-        MultipleMarkup = 2
-    }
 
-    /// <summary>
-    /// 金价类型
-    /// </summary>
-    public enum EnumGoldPrice
-    {
-        /// <summary>
-        /// 系统金价
-        /// </summary>
-        SystemPrice = 1,
-        /// <summary>
-        /// 自定义金价
-        /// </summary>
-        CustomPrice = 2
-    }
 
     /// <summary>
     /// 配置加价类别
@@ -185,18 +152,4 @@ namespace TALBEREN.Application.ToolEntity
         FuncBlock = 1
     }
 
-    /// <summary>
-    /// PLUS价格标识
-    /// </summary>
-    public enum EnumPlusMark
-    {
-        /// <summary>
-        /// 不显示PLUS价
-        /// </summary>
-        NoPriceMark = 0,
-        /// <summary>
-        /// 显示PLUS价
-        /// </summary>
-        PriceMark = 1
-    }
 }

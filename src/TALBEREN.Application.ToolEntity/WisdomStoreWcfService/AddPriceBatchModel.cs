@@ -9,32 +9,8 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     public partial class AddPriceBatchModel
     {
         /// <summary>
-        /// ClientAddPriceId
-        /// </summary>
-        public string ClientAddPriceId { get; set; }
-        /// <summary>
-        /// AddPriceCategory
-        /// </summary>
-        public int? AddPriceCategory { get; set; }
-        /// <summary>
-        /// EndSearch
-        /// </summary>
-        public decimal? EndSearch { get; set; }
-        /// <summary>
-        /// StartSearch
-        /// </summary>
-        public decimal? StartSearch { get; set; }
-        /// <summary>
-        /// AddPriceValue
-        /// </summary>
-        public decimal? AddPriceValue { get; set; }
-        /// <summary>
         /// SortCode
         /// </summary>
         public int? SortCode { get; set; }
-        /// <summary>
-        /// ClientAddPriceBatchId
-        /// </summary>
-        public string ClientAddPriceBatchId { get; set; }
     }
 }

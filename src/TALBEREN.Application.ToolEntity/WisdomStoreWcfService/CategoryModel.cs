@@ -4,19 +4,35 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// CategoryModel
+    /// 类别请求
+    /// </summary>
+    public partial class ReqCategoryModel
+    {
+        /// <summary>
+        /// 类别
+        /// </summary>
+        public string CategoryId { get; set; }
+    }
+
+    /// <summary>
+    /// 类别（图片）
     /// </summary>
     public partial class CategoryModel
     {
         /// <summary>
-        /// CategoryId
+        /// 类别
         /// </summary>
         public string CategoryId { get; set; }
+
         /// <summary>
-        /// CategoryName
+        /// 类别名称
         /// </summary>
         public string CategoryName { get; set; }
 
+        /// <summary>
+        /// 图片
+        /// </summary>
+        public string ImageUrl { get; set; }
         /// <summary>
         /// ParentId
         /// </summary>
@@ -25,10 +41,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SortCode
         /// </summary>
         public int? SortCode { get; set; }
-
-        /// <summary>
-        /// ImageUrl
-        /// </summary>
-        public string ImageUrl { get; set; }
     }
 }

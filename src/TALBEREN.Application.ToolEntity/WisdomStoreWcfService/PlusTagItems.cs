@@ -9,20 +9,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     public partial class PlusTagItems
     {
         /// <summary>
-        /// TagId
-        /// </summary>
-        public double? TagId { get; set; }
-
-        /// <summary>
-        /// TagItemId
-        /// </summary>
-        public string TagItemId { get; set; }
-        /// <summary>
-        /// TagItemName
-        /// </summary>
-        public string TagItemName { get; set; }
-
-        /// <summary>
         /// TagName
         /// </summary>
         public string TagName { get; set; }

@@ -17,22 +17,80 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 平台
         /// </summary>
         public int? Platform { get; set; }
+
         /// <summary>
-        /// GoldTypeItemId
+        /// 门店客户ID
         /// </summary>
-        public List<string> GoldTypeItemId { get; set; }
+        public string CustomerId { get; set; }
+
         /// <summary>
-        /// ClassificationId
+        /// 四九转三九标识
+        /// </summary>
+        public int? Four9ToThree9Mark { get; set; }
+
+        /// <summary>
+        /// 主石标识
+        /// </summary>
+        public int? MainStoneMark { get; set; }
+
+        /// <summary>
+        /// 品类
+        /// </summary>
+        public List<string> CategoryId { get; set; }
+
+        /// <summary>
+        /// 大类
         /// </summary>
         public List<string> ClassificationId { get; set; }
+
+        /// <summary>
+        /// 品类子项
+        /// </summary>
+        public List<string> CategoryItemId { get; set; }
+
+        /// <summary>
+        /// 成色
+        /// </summary>
+        public List<string> GoldTypeItemId { get; set; }
+
+        /// <summary>
+        /// 标签
+        /// </summary>
+        public List<string> TagItemId { get; set; }
+
+        /// <summary>
+        /// 关键字
+        /// </summary>
+        public string SearchString { get; set; }
+
+        /// <summary>
+        /// 商品标识
+        /// </summary>
+        public string GoodsMark { get; set; }
+
+        /// <summary>
+        /// 金重起
+        /// </summary>
+        public double GoldWeightStart { get; set; }
+
+        /// <summary>
+        /// 金重止
+        /// </summary>
+        public double GoldWeightEnd { get; set; }
+
+        /// <summary>
+        /// 尺寸起
+        /// </summary>
+        public string SizeStrStart { get; set; }
+
+        /// <summary>
+        /// 尺寸止
+        /// </summary>
+        public string SizeStrEnd { get; set; }
         /// <summary>
         /// CollectorId
         /// </summary>
         public string CollectorId { get; set; }
-        /// <summary>
-        /// CustomerId
-        /// </summary>
-        public string CustomerId { get; set; }
         /// <summary>
         /// ProductTopId
         /// </summary>
@@ -46,18 +104,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public string ProductIntId { get; set; }
         /// <summary>
-        /// Four9ToThree9Mark
-        /// </summary>
-        public int? Four9ToThree9Mark { get; set; }
-        /// <summary>
-        /// MainStoneMark
-        /// </summary>
-        public int? MainStoneMark { get; set; }
-        /// <summary>
-        /// SearchString
-        /// </summary>
-        public string SearchString { get; set; }
-        /// <summary>
         /// NotProductId
         /// </summary>
         public List<string> NotProductId { get; set; }
@@ -69,38 +115,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// PriceAddId
         /// </summary>
         public List<string> PriceAddId { get; set; }
-        /// <summary>
-        /// CategoryId
-        /// </summary>
-        public List<string> CategoryId { get; set; }
-        /// <summary>
-        /// CategoryItemId
-        /// </summary>
-        public List<string> CategoryItemId { get; set; }
-        /// <summary>
-        /// TagItemId
-        /// </summary>
-        public List<string> TagItemId { get; set; }
-        /// <summary>
-        /// GoldWeightStart
-        /// </summary>
-        public double? GoldWeightStart { get; set; }
-        /// <summary>
-        /// GoldWeightEnd
-        /// </summary>
-        public double? GoldWeightEnd { get; set; }
-        /// <summary>
-        /// SizeStrStart
-        /// </summary>
-        public string SizeStrStart { get; set; }
-        /// <summary>
-        /// SizeStrEnd
-        /// </summary>
-        public string SizeStrEnd { get; set; }
-        /// <summary>
-        /// GoodsMark
-        /// </summary>
-        public string GoodsMark { get; set; }
         /// <summary>
         /// CustomerSpecialMainId
         /// </summary>

@@ -4,16 +4,17 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ReqInlayCategory
+    /// 首页品类请求
     /// </summary>
     public partial class ReqInlayCategory
     {
         /// <summary>
-        /// DataType
+        /// 数据类型
         /// </summary>
         public int? DataType { get; set; }
+
         /// <summary>
-        /// MainStoneMark
+        /// 主石标识
         /// </summary>
         public int? MainStoneMark { get; set; }
     }

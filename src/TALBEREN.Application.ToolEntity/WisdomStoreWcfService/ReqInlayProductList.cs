@@ -10,14 +10,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     public partial class ReqInlayProductList
     {
         /// <summary>
-        /// ProductSearch
-        /// </summary>
-        public InlayProductSearch ProductSearch { get; set; }
-        /// <summary>
-        /// Pagination
-        /// </summary>
-        public Pagination Pagination { get; set; }
-        /// <summary>
         /// Device
         /// </summary>
         public string Device { get; set; }

@@ -1,20 +1,21 @@
+using TALBEREN.Application.ToolEntity.Common;
 using System;
 using System.Collections.Generic;
-using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ReqPriceAddModel
+    /// 附加费（金价）请求
     /// </summary>
     public partial class ReqPriceAddModel
     {
         /// <summary>
-        /// CategoryId
+        /// 类别（3 零售金价，4 回收金价）
         /// </summary>
         public int? CategoryId { get; set; }
+
         /// <summary>
-        /// CustomerId
+        /// 客户ID
         /// </summary>
         public string CustomerId { get; set; }
         /// <summary>

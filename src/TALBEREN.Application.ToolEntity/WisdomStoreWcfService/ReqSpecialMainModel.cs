@@ -9,10 +9,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     public partial class ReqSpecialMainModel
     {
         /// <summary>
-        /// SpecialMainId
-        /// </summary>
-        public string SpecialMainId { get; set; }
-        /// <summary>
         /// StyleMainId
         /// </summary>
         public string StyleMainId { get; set; }

@@ -27,28 +27,34 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 排序
         /// </summary>
         public int Sort { get; set; }
+
         /// <summary>
-        /// SearchCategoryKey
+        /// 搜索键
         /// </summary>
         public string SearchCategoryKey { get; set; }
+
         /// <summary>
-        /// CategoryValue
+        /// 商品数量
         /// </summary>
         public int? CategoryValue { get; set; }
+
         /// <summary>
-        /// Unit
+        /// 单位
         /// </summary>
         public string Unit { get; set; }
+
         /// <summary>
-        /// PriceMechanismId
+        /// 标价机制ID
         /// </summary>
         public string PriceMechanismId { get; set; }
+
         /// <summary>
-        /// JumpType
+        /// 跳转类型
         /// </summary>
         public int? JumpType { get; set; }
+
         /// <summary>
-        /// DataType
+        /// 数据类型
         /// </summary>
         public int? DataType { get; set; }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
@@ -12,24 +13,24 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 分类ID
         /// </summary>
         public string FeedbackCategoryId { get; set; }
-
         /// <summary>
-        /// 上级ID
+        /// 上级分类ID
         /// </summary>
         public string ParentId { get; set; }
-
         /// <summary>
         /// 分类名称
         /// </summary>
         public string CategoryName { get; set; }
-
+        /// <summary>
+        /// 分类层级
+        /// </summary>
+        public int? CategoryLevel { get; set; }
         /// <summary>
         /// 排序
         /// </summary>
         public int? SortCode { get; set; }
-
         /// <summary>
-        /// 下级分类
+        /// 子分类
         /// </summary>
         public List<ResFeedbackCategoryList> FeedbackCategoryModels { get; set; }
     }

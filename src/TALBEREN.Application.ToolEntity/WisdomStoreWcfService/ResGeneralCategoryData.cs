@@ -27,42 +27,51 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 排序
         /// </summary>
         public int Sort { get; set; }
+
         /// <summary>
-        /// SearchParam
-        /// </summary>
-        public string SearchParam { get; set; }
-        /// <summary>
-        /// CategoryValue
-        /// </summary>
-        public double? CategoryValue { get; set; }
-        /// <summary>
-        /// Unit
-        /// </summary>
-        public string Unit { get; set; }
-        /// <summary>
-        /// SubCategoryName
+        /// 副标题
         /// </summary>
         public string SubCategoryName { get; set; }
+
         /// <summary>
-        /// BackgroundColor
+        /// 背景色
         /// </summary>
         public string BackgroundColor { get; set; }
+
         /// <summary>
-        /// PriceMechanismId
+        /// 搜索参数（JSON）
         /// </summary>
-        public string PriceMechanismId { get; set; }
+        public string SearchParam { get; set; }
+
         /// <summary>
-        /// JumpType
-        /// </summary>
-        public int? JumpType { get; set; }
-        /// <summary>
-        /// DataType
-        /// </summary>
-        public int? DataType { get; set; }
-        /// <summary>
-        /// SearchCategoryKey
+        /// 搜索键
         /// </summary>
         public string SearchCategoryKey { get; set; }
+
+        /// <summary>
+        /// 商品数量
+        /// </summary>
+        public int? CategoryValue { get; set; }
+
+        /// <summary>
+        /// 单位
+        /// </summary>
+        public string Unit { get; set; }
+
+        /// <summary>
+        /// 标价机制ID
+        /// </summary>
+        public string PriceMechanismId { get; set; }
+
+        /// <summary>
+        /// 跳转类型
+        /// </summary>
+        public int? JumpType { get; set; }
+
+        /// <summary>
+        /// 数据类型
+        /// </summary>
+        public int? DataType { get; set; }
         /// <summary>
         /// PriceAddId
         /// </summary>

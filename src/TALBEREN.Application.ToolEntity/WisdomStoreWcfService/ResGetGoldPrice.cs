@@ -4,29 +4,33 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResGetGoldPrice
+    /// 金价
     /// </summary>
     public partial class ResGetGoldPrice
     {
         /// <summary>
-        /// GoldName
+        /// 金价名称
         /// </summary>
         public string GoldName { get; set; }
+
         /// <summary>
-        /// Price
+        /// 价格
         /// </summary>
-        public double? Price { get; set; }
+        public double Price { get; set; }
+
         /// <summary>
-        /// DateTime
+        /// 更新时间
         /// </summary>
         public string DateTime { get; set; }
+
         /// <summary>
-        /// Title
+        /// 标题
         /// </summary>
         public string Title { get; set; }
+
         /// <summary>
-        /// SortCode
+        /// 排序
         /// </summary>
-        public int? SortCode { get; set; }
+        public int SortCode { get; set; }
     }
 }

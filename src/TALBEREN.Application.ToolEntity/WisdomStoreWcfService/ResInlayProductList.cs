@@ -9,10 +9,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     public partial class ResInlayProductList : ProductModel
     {
         /// <summary>
-        /// ProductId
-        /// </summary>
-        public string ProductId { get; set; }
-        /// <summary>
         /// Four9ToThree9Mark
         /// </summary>
         public int? Four9ToThree9Mark { get; set; }

@@ -39,7 +39,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// TagId
         /// </summary>
-        public double? TagId { get; set; }
+        public string TagId { get; set; }
         /// <summary>
         /// TagName
         /// </summary>

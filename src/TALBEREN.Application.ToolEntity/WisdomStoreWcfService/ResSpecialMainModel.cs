@@ -19,7 +19,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// FunctionalModule
         /// </summary>
-        public Learun.Application.TwoDevelopment.TALBEREN_WisdomStore.StoreFunctionalModule FunctionalModule { get; set; }
+        public TALBEREN.Application.ToolEntity.WisdomStoreWcfService.StoreFunctionalModule FunctionalModule { get; set; }
 
         /// <summary>
         /// EndDate

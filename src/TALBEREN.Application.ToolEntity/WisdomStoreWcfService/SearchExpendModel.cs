@@ -1,15 +1,15 @@
-using System;
 using System.Collections.Generic;
+using System;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// SearchExpendModel
+    /// 搜索扩展条件
     /// </summary>
     public partial class SearchExpendModel
     {
         /// <summary>
-        /// Four9ToThree9Mark
+        /// 神话会员标识
         /// </summary>
         public bool Four9ToThree9Mark { get; set; }
         /// <summary>

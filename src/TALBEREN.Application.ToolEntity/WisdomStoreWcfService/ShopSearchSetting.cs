@@ -82,5 +82,10 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// CategoryId
         /// </summary>
         public int? CategoryId { get; set; }
+
+        /// <summary>
+        /// 主键
+        /// </summary>
+        public string ShopSearchSettingId { get; set; }
     }
 }

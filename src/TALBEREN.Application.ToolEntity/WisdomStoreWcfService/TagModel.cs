@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
@@ -12,7 +13,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ID
         /// </summary>
         public string Id { get; set; }
-
         /// <summary>
         /// 名称
         /// </summary>

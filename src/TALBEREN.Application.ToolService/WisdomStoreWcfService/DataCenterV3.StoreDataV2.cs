@@ -61,22 +61,6 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         }
 
         /// <summary>
-        /// 客户是否为该加价品类单独配置过（有客户自己的搜索配置）
-        /// </summary>
-        public bool GetGroupConfigUser(string customerId, string priceAddId)
-        {
-            return ProductData.Db().FindList<ClientShopSearchEntity>(t => t.CustomerId == customerId && t.PriceAddId == priceAddId).Any();
-        }
-
-        /// <summary>
-        /// 商城搜索配置
-        /// </summary>
-        public IEnumerable<ShopSearchSetting> GetShopSearchSetting(string queryJson)
-        {
-            return ProductData.ShopSearchSettings(queryJson);
-        }
-
-        /// <summary>
         /// 系统通用商城搜索配置
         /// </summary>
         public IEnumerable<ShopSearchSetting> GetCommShopSearchSetting()
@@ -355,24 +339,6 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         }
 
         /// <summary>
-        /// 商品涉及的品类
-        /// </summary>
-        public IEnumerable<CategoryModel> GetCategoryList(ProductSearch search)
-        {
-            var ids = ProductData.Filter(ProductData.Products(), search).Select(p => p.CategoryId).Distinct().ToList();
-            return GetCategoryModelList().Where(t => ids.Contains(t.CategoryId)).ToList();
-        }
-
-        /// <summary>
-        /// 商品涉及的品类子项
-        /// </summary>
-        public IEnumerable<CategoryModel> GetCategoryItemList(ProductSearch search)
-        {
-            var ids = ProductData.Filter(ProductData.Products(), search).Select(p => p.CategoryItemId).Distinct().ToList();
-            return GetCategoryModelList().Where(t => ids.Contains(t.CategoryId)).ToList();
-        }
-
-        /// <summary>
         /// 分类
         /// </summary>
         public IEnumerable<ClassificationEntity> GetClassificationModelList()
@@ -389,54 +355,11 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         }
 
         /// <summary>
-        /// 商品涉及的分类
-        /// </summary>
-        public IEnumerable<ResClassification> GetResClassificationList(ProductSearch search)
-        {
-            var ids = ProductData.Filter(ProductData.Products(), search).Select(p => p.ClassificationId).Distinct().ToList();
-            return GetClassificationModels().Where(t => ids.Contains(t.ClassificationId)).ToList();
-        }
-
-        /// <summary>
         /// 成色
         /// </summary>
         public IEnumerable<GoldTypeEntity> GetGoldTypes()
         {
             return ProductData.Db().FindList<GoldTypeEntity>().OrderBy(t => t.SortCode).ToList();
-        }
-
-        /// <summary>
-        /// 商品涉及的成色
-        /// </summary>
-        public IEnumerable<GoldTypeEntity> GetGoldTypeList(ProductSearch search)
-        {
-            var ids = ProductData.Filter(ProductData.Products(), search).Select(p => p.GoldTypeId).Distinct().ToList();
-            return GetGoldTypes().Where(t => ids.Contains(t.GoldTypeId)).ToList();
-        }
-
-        /// <summary>
-        /// 标签子项
-        /// </summary>
-        public IEnumerable<TagItemEntity> GetTagItemList(List<string> tagItemIds)
-        {
-            return ProductData.Db().FindList<TagItemEntity>().Where(t => tagItemIds == null || tagItemIds.Contains(t.TagItemId)).OrderBy(t => t.SortCode).ToList();
-        }
-
-        /// <summary>
-        /// 商品涉及的标签子项
-        /// </summary>
-        public IEnumerable<PlusTagItems> GetTagItemList(ProductSearch search)
-        {
-            var ids = ProductData.Filter(ProductData.Products(), search).SelectMany(p => (p.TagItemIds ?? "").Split(',')).Distinct().ToList();
-            return GetSearchBaseTags().Where(t => ids.Contains(t.TagItemId)).ToList();
-        }
-
-        /// <summary>
-        /// 商品涉及的标签
-        /// </summary>
-        public IEnumerable<PlusTag> GetTagsList(ProductSearch search)
-        {
-            return GetTagItemList(search).GroupBy(t => new { t.TagId, t.TagName }).Select(g => new PlusTag { TagId = g.Key.TagId, TagName = g.Key.TagName }).ToList();
         }
 
         /// <summary>

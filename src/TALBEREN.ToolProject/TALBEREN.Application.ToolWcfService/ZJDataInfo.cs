@@ -18,13 +18,6 @@ namespace TALBEREN.Application.ToolWcfService
 {
     public partial class ZJDataInfo
     {
-        //01 缓存服务
-        //02 数据服务
-
-        /// <summary>
-        /// 公共请求头
-        /// </summary>
-
 
         /// <summary>
         /// 获取分类列表
@@ -42,7 +35,7 @@ namespace TALBEREN.Application.ToolWcfService
                 List<ResIndexCategoryData> resDataList = new List<ResIndexCategoryData>();
                 string uiVersion = "v20211117";
                 ResIndexCategoryData resData = new ResIndexCategoryData();
-                int appId = StoreCommon.GetCurrAppId(client);
+                int appId = Common.StoreCommon.GetCurrAppId(client);
                 var redisKey = string.Format("zhaojinapi_IndexCategoryData_{0}_{1}_{2}", new System.Diagnostics.StackTrace().GetFrame(0).GetMethod().Name, appId == 1 ? 1 : client.AppId.ToInt(), loginInfo?.CustomerId);
                 List<ResCategoryData> result = new List<ResCategoryData>();
                 result = redisCache.GetCache<List<ResCategoryData>>(redisKey);

@@ -1,4 +1,4 @@
-// Stand-in for Learun.Util (Learun framework): EnumCode, the answer codes that the service layer and the ERP share.
+// Stand-in for Learun.Util (Learun framework): EnumCode, the answer codes shared by the service layer and the ERP service references.
 namespace Learun.Util
 {
     /// <summary>
@@ -159,6 +159,41 @@ namespace Learun.Util
         Logic_Unauthorized = GLOBALTOKENINVALID,
 
         /// <summary>
+        /// 鉴权错误（Token无效）
+        /// </summary>
+        鉴权错误 = GLOBALTOKENINVALID,
+
+        /// <summary>
+        /// 数据返回成功
+        /// </summary>
+        数据返回成功 = Success,
+
+        /// <summary>
+        /// App版本未授权
+        /// </summary>
+        App版本Authorize = 2209,
+
+        /// <summary>
+        /// 非报错（业务提示）
+        /// </summary>
+        非报错 = 2210,
+
+        /// <summary>
+        /// 警告（无数据等提示）
+        /// </summary>
+        警告 = 2211,
+
+        /// <summary>
+        /// 请求错误（参数不全、查无数据等）
+        /// </summary>
+        请求错误 = Error,
+
+        /// <summary>
+        /// 请求异常
+        /// </summary>
+        请求异常 = GLOBALEXCEPTION,
+
+        /// <summary>
         /// 签名校验失败
         /// </summary>
         verifyCodeFailure = GLOBALINVALIDSIGN,
@@ -167,6 +202,55 @@ namespace Learun.Util
         /// Token失效
         /// </summary>
         tokenFailure = GLOBALTOKENEXPIRE,
+
+        /// <summary>
+        /// 异常（简称）
+        /// </summary>
+        Exc = GLOBALEXCEPTION,
+
+        /// <summary>
+        /// Token过期（简称）
+        /// </summary>
+        Expired = GLOBALTOKENEXPIRE,
+
+        /// 业务参数异常
+        /// </summary>
+        Error业务参数异常 = 2005,
+
+        /// <summary>
+        /// 接口升级异常
+        /// </summary>
+        ErrorApi接口升级异常 = 2104,
+
+        /// <summary>
+        /// 成功
+        /// </summary>
+        S0000 = Success,
+
+        /// <summary>
+        /// 失败
+        /// </summary>
+        S0001 = Fail,
+
+        /// <summary>
+        /// 未授权
+        /// </summary>
+        S1006 = 1006,
+
+        /// <summary>
+        /// 密码错误
+        /// </summary>
+        PWDError = 2006,
+
+        /// <summary>
+        /// 服务端数据异常
+        /// </summary>
+        ServerDataException = GLOBALEXCEPTION,
+
+        /// <summary>
+        /// 手机号未验证
+        /// </summary>
+        PhoneNotVerify = 2007,
 
         /// <summary>
         /// 成功（其他写法）
@@ -206,7 +290,6 @@ namespace Learun.Util
         /// 提示错误 / 警告（业务校验未通过）
         /// </summary>
         提示错误 = Fail,
-        警告 = Fail,
 
         /// <summary>
         /// 数据不存在

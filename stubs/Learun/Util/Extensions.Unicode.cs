@@ -1,4 +1,4 @@
-// Stand-in for Learun.Util (Learun framework): Extensions, the string to \u escape conversion.
+// Stand-in for Learun.Util (Learun framework): Extensions, the string-to-unicode escape.
 using System.Text;
 
 namespace Learun.Util
@@ -6,19 +6,25 @@ namespace Learun.Util
     public static partial class Extensions
     {
         /// <summary>
-        /// 字符串转Unicode（非ASCII字符转为\uXXXX）
+        /// 非 ASCII 字符转为 \uXXXX
         /// </summary>
-        public static string StringToUnicode(this string source)
+        public static string StringToUnicode(this string value)
         {
-            if (source == null)
+            if (value == null)
+            {
                 return null;
+            }
             var sb = new StringBuilder();
-            foreach (char c in source)
+            foreach (char c in value)
             {
                 if (c > 127)
+                {
                     sb.Append("\\u").Append(((int)c).ToString("x4"));
+                }
                 else
+                {
                     sb.Append(c);
+                }
             }
             return sb.ToString();
         }

@@ -6,8 +6,6 @@ namespace Learun.Util
 {
     public partial class Str
     {
-        private const string Base32Chars = "0123456789ABCDEFGHJKMNPQRSTVWXYZ";
-
         /// <summary>
         /// 生成指定位数的随机数字（首位不为0）
         /// </summary>
@@ -23,31 +21,6 @@ namespace Learun.Util
                 }
             }
             return sb.ToString();
-        }
-
-        /// <summary>
-        /// Base64编码
-        /// </summary>
-        public static string Base64Encode(Encoding encoding, string text)
-        {
-            return Convert.ToBase64String(encoding.GetBytes(text ?? ""));
-        }
-
-        /// <summary>
-        /// 数字转32进制编码
-        /// </summary>
-        public static string getLongEncode32(long value)
-        {
-            if (value == 0)
-                return "0";
-            var sb = new StringBuilder();
-            long v = Math.Abs(value);
-            while (v > 0)
-            {
-                sb.Insert(0, Base32Chars[(int)(v % 32)]);
-                v /= 32;
-            }
-            return (value < 0 ? "-" : "") + sb;
         }
 
         /// <summary>

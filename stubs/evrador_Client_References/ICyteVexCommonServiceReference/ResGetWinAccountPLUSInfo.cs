@@ -1,10 +1,8 @@
-// Stand-in for evrador_Client_References.ICyteVexCommonServiceReference (the ERP's common API service reference): a data contract that it answers and the product names from TALBEREN.Application.ToolEntity.
-using System;
-
-namespace TALBEREN.Application.ToolEntity
+// Stand-in for evrador_Client_References.ICyteVexCommonServiceReference (the ERP's common WCF service reference): ResGetWinAccountPLUSInfo, its account contract.
+namespace evrador_Client_References.ICyteVexCommonServiceReference
 {
     /// <summary>
-    /// 账号PLUS会员信息
+    /// 账户信息（plus）
     /// </summary>
     public partial class ResGetWinAccountPLUSInfo
     {
@@ -12,37 +10,54 @@ namespace TALBEREN.Application.ToolEntity
         /// 客户ID
         /// </summary>
         public string CustomerId { get; set; }
+
         /// <summary>
         /// 客户编号
         /// </summary>
-        public string EnCode { get; set; }
-        /// <summary>
-        /// PLUS会员标识
-        /// </summary>
-        public int? PlusMark { get; set; }
-        /// <summary>
-        /// 会员到期时间
-        /// </summary>
-        public DateTime? PlusEndDate { get; set; }
-        /// <summary>
-        /// 账号编码（ERP 账号表的写法）
-        /// </summary>
         public string Encode { get; set; }
+
+        /// <summary>
+        /// 客户编号（同 Encode）
+        /// </summary>
+        public string EnCode
+        {
+            get { return Encode; }
+            set { Encode = value; }
+        }
+
         /// <summary>
         /// 在线标识
         /// </summary>
         public string OnlineMark { get; set; }
+
         /// <summary>
-        /// 授权校验标识
+        /// 执照审核标识
         /// </summary>
         public int? LicenseCheckMark { get; set; }
+
         /// <summary>
-        /// PLUS试用标识
+        /// 试用标识
         /// </summary>
         public int? PlusTestMark { get; set; }
+
         /// <summary>
-        /// 批发PLUS显示克重标识
+        /// plus 标识
+        /// </summary>
+        public int? PlusMark { get; set; }
+
+        /// <summary>
+        /// 批发 plus 显示金重标识
         /// </summary>
         public int PFPlusShowGoldWeightMark { get; set; }
+
+        /// <summary>
+        /// 新版金价设置标识
+        /// </summary>
+        public int? ShopGoldPriceV2SetMark { get; set; }
+
+        /// <summary>
+        /// 企业版商城标志图
+        /// </summary>
+        public string PlusMallLogo { get; set; }
     }
 }

@@ -10,7 +10,7 @@ namespace zbs_Client_References.IZhaoJinCommonServiceReference
     /// </summary>
     [DataContract]
     [Table("ZBS_Common_AccountPLUSInfo")]
-    public class ResGetWinAccountPLUSInfo
+    public partial class ResGetWinAccountPLUSInfo
     {
         /// <summary>
         /// 客户ID
@@ -48,6 +48,24 @@ namespace zbs_Client_References.IZhaoJinCommonServiceReference
         /// </summary>
         [DataMember]
         public int PFPlusShowGoldWeightMark { get; set; }
+
+        /// <summary>
+        /// 新版金价设置标识
+        /// </summary>
+        [DataMember]
+        public int? ShopGoldPriceV2SetMark { get; set; }
+
+        /// <summary>
+        /// 联系人（注册时的姓名）
+        /// </summary>
+        [DataMember]
+        public string RealName { get; set; }
+
+        /// <summary>
+        /// 手机
+        /// </summary>
+        [DataMember]
+        public string Mobile { get; set; }
     }
 
     /// <summary>

@@ -20,18 +20,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             return BaseRepository().FindList<CommonConfigDetailEntity>(t => t.ConfigId == configId && t.ParamKey == paramKey).FirstOrDefault();
         }
 
-        /// <summary>
-        /// 公共配置明细
-        /// </summary>
-        public new IEnumerable<ResConfigDetailModel> GetWcfList(string queryJson, Pagination pagination = null)
-        {
-            return Page(GetList(queryJson), pagination).Select(t =>
-            {
-                var model = new ResConfigDetailModel();
-                CommonMethod.Mapper(t, ref model);
-                return model;
-            }).ToList();
-        }
-
     }
 }

@@ -13,17 +13,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public partial class StoreFunctionalConfigBLL : WisdomStoreBLL<FunctionalConfigEntity>
     {
-        /// <summary>
-        /// 模块下的功能
-        /// </summary>
-        public IEnumerable<FunctionalModule> GetFunctionByModuleId(List<string> moduleConfigIds)
-        {
-            return BaseRepository().FindList<FunctionalConfigEntity>(t => t.EnabledMark != 0 && moduleConfigIds.Contains(t.ModuleConfigId)).Select(t =>
-            {
-                var model = new FunctionalModule();
-                CommonMethod.Mapper(t, ref model);
-                return model;
-            }).ToList();
-        }
     }
 }

@@ -45,6 +45,18 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// 名称
+        /// </summary>
+        public string PriceSonAddName { get; set; }
+        /// <summary>
+        /// 创建人
+        /// </summary>
+        public string CreateUserId { get; set; }
+        /// <summary>
+        /// 创建人
+        /// </summary>
+        public string CreateUserName { get; set; }
         #endregion
     }
 }

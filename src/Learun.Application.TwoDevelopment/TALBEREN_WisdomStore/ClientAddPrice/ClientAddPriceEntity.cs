@@ -65,6 +65,26 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// 加价方式
+        /// </summary>
+        public int? AddPriceModel { get; set; }
+        /// <summary>
+        /// 基础金价
+        /// </summary>
+        public decimal? BaseGoldPrice { get; set; }
+        /// <summary>
+        /// 类别（3 零售金价，4 回收金价）
+        /// </summary>
+        public int? CategoryId { get; set; }
+        /// <summary>
+        /// 附加费名称
+        /// </summary>
+        public string PriceAddName { get; set; }
+        /// <summary>
+        /// 排序
+        /// </summary>
+        public int? SortCode { get; set; }
         #endregion
     }
 }

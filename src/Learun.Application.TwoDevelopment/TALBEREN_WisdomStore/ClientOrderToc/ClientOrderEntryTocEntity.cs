@@ -83,6 +83,10 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 封面图
         /// </summary>
         public string CoverPicture { get; set; }
+        /// <summary>
+        /// 商品ID
+        /// </summary>
+        public string GoodsId { get; set; }
         #endregion
     }
 }

@@ -36,6 +36,14 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         /// <param name="queryJson">查询参数：APPSkinId、IsDefault</param>
         /// <param name="pagination">分页（为空不分页）</param>
+        /// <summary>
+        /// 按主键取皮肤
+        /// </summary>
+        public CommonAPPSkinEntity GetEntity(string keyValue)
+        {
+            return BaseRepository().FindEntity<CommonAPPSkinEntity>(keyValue);
+        }
+
         public IEnumerable<ResCommonAPPSkin> GetSysAPPSkins(string queryJson, Pagination pagination)
         {
             var expression = QueryFilter.Build<CommonAPPSkinEntity>(queryJson, "APPSkinId", "IsDefault");

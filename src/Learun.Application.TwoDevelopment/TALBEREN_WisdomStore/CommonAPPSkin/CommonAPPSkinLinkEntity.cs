@@ -32,6 +32,34 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// 有效
+        /// </summary>
+        public int? EnabledMark { get; set; }
+        /// <summary>
+        /// 删除
+        /// </summary>
+        public int? DeleteMark { get; set; }
+        /// <summary>
+        /// 创建人
+        /// </summary>
+        public string CreateUserId { get; set; }
+        /// <summary>
+        /// 创建人
+        /// </summary>
+        public string CreateUserName { get; set; }
+        /// <summary>
+        /// 修改时间
+        /// </summary>
+        public DateTime? ModifyDate { get; set; }
+        /// <summary>
+        /// 修改人
+        /// </summary>
+        public string ModifyUserId { get; set; }
+        /// <summary>
+        /// 修改人
+        /// </summary>
+        public string ModifyUserName { get; set; }
         #endregion
     }
 }

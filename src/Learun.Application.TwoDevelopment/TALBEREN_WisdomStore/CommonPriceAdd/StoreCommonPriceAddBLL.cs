@@ -25,6 +25,11 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 List<string> ids = priceAddIds.Split(',').Where(t => t.IsNotEmpty()).Select(t => t.ToUpper()).ToList();
                 expression = expression.And(t => ids.Contains(t.PriceAddId.ToUpper()));
             }
+            string customerId = queryParam["CustomerId"]?.ToString();
+            if (customerId.IsNotEmpty())
+            {
+                expression = expression.And(t => (t.CustomerId == null || t.CustomerId == "" || t.CustomerId == customerId) && t.EnabledMark != 0);
+            }
             return new RepositoryFactory().BaseRepository("WisdomStore").FindList(expression).OrderBy(t => t.SortCode).ToList();
         }
     }

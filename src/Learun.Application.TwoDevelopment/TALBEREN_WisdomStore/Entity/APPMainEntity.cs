@@ -10,9 +10,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public partial class APPMainEntity
     {
-        /// <summary>
-        /// UserName
-        /// </summary>
-        public string UserName { get; set; }
     }
 }

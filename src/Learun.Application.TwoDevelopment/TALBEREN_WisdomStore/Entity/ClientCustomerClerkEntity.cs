@@ -8,13 +8,11 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 门店店员
     /// </summary>
-    [Table("TJ_WisdomStore_ClientCustomerClerk")]
     public partial class ClientCustomerClerkEntity
     {
         /// <summary>
         /// 主键
         /// </summary>
-        [Key]
         public string ClientCustomerClerkId { get; set; }
     }
 }

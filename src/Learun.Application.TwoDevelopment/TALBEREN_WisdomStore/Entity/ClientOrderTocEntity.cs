@@ -15,13 +15,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         [Key]
         public string ClientOrderTocId { get; set; }
-        /// <summary>
-        /// EnabledMark
-        /// </summary>
-        public int? EnabledMark { get; set; }
-        /// <summary>
-        /// AcceptType
-        /// </summary>
-        public int? AcceptType { get; set; }
     }
 }

@@ -10,13 +10,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public partial class CommonAPPSkinLinkEntity : WisdomStoreEntityBase
     {
-        /// <summary>
-        /// EnabledMark
-        /// </summary>
-        public int? EnabledMark { get; set; }
-        /// <summary>
-        /// DeleteMark
-        /// </summary>
-        public int? DeleteMark { get; set; }
     }
 }

@@ -8,24 +8,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ConsumerTagMainEntity
     /// </summary>
-    [Table("TJ_WisdomStore_ConsumerTagMain")]
     public partial class ConsumerTagMainEntity
     {
-        /// <summary>
-        /// 主键
-        /// </summary>
-        [Key]
-        public string ConsumerTagMainId { get; set; }
-        /// <summary>
-        /// CreateDate
-        /// </summary>
-        public DateTime? CreateDate { get; set; }
-
-        /// <summary>
-        /// TagMainName
-        /// </summary>
-        public string TagMainName { get; set; }
-
         /// <summary>
         /// TagId
         /// </summary>
@@ -34,9 +18,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// ConsumerMainId
         /// </summary>
         public string ConsumerMainId { get; set; }
-        /// <summary>
-        /// CustomerId
-        /// </summary>
-        public string CustomerId { get; set; }
     }
 }

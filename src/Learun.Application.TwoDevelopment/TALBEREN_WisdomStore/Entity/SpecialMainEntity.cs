@@ -20,11 +20,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public DateTime? StartDate { get; set; }
         /// <summary>
-        /// SpecialMainId
-        /// </summary>
-        [Key]
-        public string SpecialMainId { get; set; }
-        /// <summary>
         /// DiscountType
         /// </summary>
         public int? DiscountType { get; set; }

@@ -10,9 +10,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public partial class ClientAddPriceBatchEntity
     {
-        /// <summary>
-        /// PriceSonAddName
-        /// </summary>
-        public string PriceSonAddName { get; set; }
     }
 }

@@ -11,25 +11,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     public partial class ClientAddPriceEntity : WisdomStoreEntityBase
     {
         /// <summary>
-        /// CategoryId
-        /// </summary>
-        public int? CategoryId { get; set; }
-        /// <summary>
-        /// AddPriceModel
-        /// </summary>
-        public int? AddPriceModel { get; set; }
-        /// <summary>
         /// CustomMark
         /// </summary>
         public int? CustomMark { get; set; }
-        /// <summary>
-        /// PriceAddName
-        /// </summary>
-        public string PriceAddName { get; set; }
-        /// <summary>
-        /// SortCode
-        /// </summary>
-        public int? SortCode { get; set; }
         /// <summary>
         /// CategoryItemId
         /// </summary>

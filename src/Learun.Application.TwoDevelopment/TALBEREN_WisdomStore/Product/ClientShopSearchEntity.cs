@@ -16,22 +16,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         [Key]
         public string CustomerShopSearchId { get; set; }
         /// <summary>
-        /// 价格机制ID
-        /// </summary>
-        public string PriceMechanismId { get; set; }
-        /// <summary>
-        /// 成色ID
-        /// </summary>
-        public string GoldTypeId { get; set; }
-        /// <summary>
-        /// 分类ID
-        /// </summary>
-        public string ClassificationId { get; set; }
-        /// <summary>
-        /// 大类
-        /// </summary>
-        public int? CategoryId { get; set; }
-        /// <summary>
         /// 最小克重
         /// </summary>
         public double? MinGoldWeight { get; set; }

@@ -1,3 +1,4 @@
+using TALBEREN.Application.ToolEntity.AliOss;
 using Learun.Util;
 using System;
 using System.Collections.Generic;

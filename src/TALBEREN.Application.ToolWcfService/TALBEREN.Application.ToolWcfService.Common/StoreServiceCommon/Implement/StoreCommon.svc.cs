@@ -7,8 +7,6 @@ using System.Linq;
 using System.ServiceModel;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using evrador_Client_References.ICyteVexCommonServiceReference;
-using evrador_Client_References.IOSSCommonServiceReference;
-using TALBEREN.Application.ToolEntity.Common.Result;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using TALBEREN.Application.ToolWcfService.Common;
@@ -16,9 +14,7 @@ using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
-using TALBEREN.Application.ToolEntity.WisdomStoreWcfService.IPublicInfo;
 using Learun.DataBase.Repository;
-using Senparc.Weixin.Work.Services;
 using TALBEREN.Application.ToolService.ToolWcfService;
 using Learun.Util.Common;
 using System.Collections;
@@ -31,7 +27,7 @@ namespace TALBEREN.Application.ToolWcfService
     /// </summary>
     // 注意: 为了启动 WCF 测试客户端以测试此服务，请在解决方案资源管理器中选择 StoreCommon.svc 或 StoreCommon.svc.cs，然后开始调试。
     [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreCommon : IStoreCommon
+    public partial class StoreCommon : IStoreCommon
     {
         public static IStackCache redisCache = CacheFactory.StackCaChe();
         /// <summary>

@@ -1,3 +1,4 @@
+using TALBEREN.Application.ToolEntity.AliOss;
 using Dapper;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;

@@ -166,7 +166,7 @@ namespace TALBEREN.Application.ToolWcfService
                     {
                         link.APPSkinId = data.SearchString;
                         link.DeleteMark = 0;
-                        link.Modify(client.Data);
+                        client.Data.Modify(ref link);
                         new CommonNaturalBLL<CommonAPPSkinLinkEntity>().SaveEntity(link, link.APPSkinLinkId);
                         resData.Code = 0;
                         resData.Msg = "修改完成";
@@ -177,7 +177,7 @@ namespace TALBEREN.Application.ToolWcfService
                 else
                 {
                     link = new CommonAPPSkinLinkEntity() { StoreCustomerId = client.Data.CustomerId, APPSkinId = data.SearchString };
-                    link.Create(client.Data, true);
+                    client.Data.Create(ref link, true);
                     link.APPSkinLinkId = Guid.NewGuid().ToString();
                     new CommonNaturalBLL<CommonAPPSkinLinkEntity>().SaveEntity(link, "");
                     LogCommon.GetRequestJson(OperationSource.APPSide, OperationType.Modify, System.Reflection.MethodInfo.GetCurrentMethod().Name, link.ToJson(), $"关联 APPSkinId to {data.SearchString}");

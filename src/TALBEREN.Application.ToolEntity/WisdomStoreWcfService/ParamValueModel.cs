@@ -9,12 +9,18 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     public partial class ParamValueModel<T>
     {
         /// <summary>
-        /// 值
+        /// 编码
         /// </summary>
-        public T Id { get; set; }
+        public string Id { get; set; }
+
         /// <summary>
         /// 名称
         /// </summary>
         public string Lable { get; set; }
+
+        /// <summary>
+        /// 值
+        /// </summary>
+        public T Value { get; set; }
     }
 }

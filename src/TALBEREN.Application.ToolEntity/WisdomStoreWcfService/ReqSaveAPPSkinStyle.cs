@@ -4,17 +4,18 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ReqSaveAPPSkinStyle
+    /// 保存样式
     /// </summary>
     public partial class ReqSaveAPPSkinStyle
     {
         /// <summary>
-        /// ParamSettings
-        /// </summary>
-        public Dictionary<string, string> ParamSettings { get; set; }
-        /// <summary>
-        /// StyleId
+        /// 样式ID
         /// </summary>
         public string StyleId { get; set; }
+
+        /// <summary>
+        /// 参数设置（参数-值）
+        /// </summary>
+        public Dictionary<string, string> ParamSettings { get; set; }
     }
 }

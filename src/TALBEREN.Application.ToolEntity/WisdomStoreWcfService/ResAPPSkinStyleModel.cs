@@ -4,12 +4,12 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResAPPSkinStyleModel
+    /// 样式配置
     /// </summary>
     public partial class ResAPPSkinStyleModel
     {
         /// <summary>
-        /// APPSkinStyleItem
+        /// 配置项
         /// </summary>
         public List<APPSkinStyleItem> APPSkinStyleItem { get; set; }
     }

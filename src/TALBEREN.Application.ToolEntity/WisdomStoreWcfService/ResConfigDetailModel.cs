@@ -57,9 +57,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 关联功能
         /// </summary>
         public FunctionalModule FunctionalModule { get; set; }
-        /// <summary>
-        /// ParameterName
-        /// </summary>
-        public string ParameterName { get; set; }
     }
 }

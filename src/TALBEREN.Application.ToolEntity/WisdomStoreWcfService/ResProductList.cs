@@ -34,7 +34,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         public double? GoldWeight { get; set; }
 
         /// <summary>
-        /// SellPrice
+        /// 销售价
         /// </summary>
         public double SellPrice { get; set; }
 
@@ -47,6 +47,11 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
+
+        /// <summary>
+        /// 主石标记
+        /// </summary>
+        public int? MainStoneMark { get; set; }
         /// <summary>
         /// Score
         /// </summary>
@@ -139,10 +144,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ProductFixedPriceMark
         /// </summary>
         public int? ProductFixedPriceMark { get; set; }
-        /// <summary>
-        /// MainStoneMark
-        /// </summary>
-        public int? MainStoneMark { get; set; }
         /// <summary>
         /// StockQuantity
         /// </summary>

@@ -4,9 +4,18 @@ using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
-    /// ResUniAPPVersionModel
+    /// UniAPP版本
     /// </summary>
     public partial class ResUniAPPVersionModel
     {
+        /// <summary>
+        /// 应用编码
+        /// </summary>
+        public string AppVersionCode { get; set; }
+
+        /// <summary>
+        /// 说明
+        /// </summary>
+        public string Description { get; set; }
     }
 }

@@ -52,6 +52,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
                 return products;
             return products.Where(p =>
                 In(s.ProductId, p.ProductId)
+                && (s.CustomerId.IsEmpty() || p.CustomerId.IsEmpty() || string.Equals(p.CustomerId, s.CustomerId, StringComparison.OrdinalIgnoreCase))
                 && In(s.GoodsNos, p.GoodsNo)
                 && (s.ProductIntId.IsEmpty() || p.ProductIntId.ToString() == s.ProductIntId)
                 && In(s.CategoryId, p.CategoryId)

@@ -44,7 +44,7 @@ namespace TALBEREN.Application.ToolWcfService
                     model.GlobalBackground = model.GlobalBackground?.Replace("skin-assets.oss.example", "img.example");
                     var idsJson = data?.ResCommonAPPSkinDetails?.Where(p => p.ScenesId != "APPSkinStyleInfo").Select(p => p.ValueB).ToJson();
                     var isChange = new ZJCommonInfo(client).IsContains(new ReqContains { Context = idsJson});
-                    if (!isChange.Data && isChange.Code != EnumCode.Success)
+                    if (!isChange.Data.ToBool() && isChange.Code != EnumCode.Success)
                     {
                         res.Code = EnumCode.Fail;
                         res.Msg = isChange.Msg;
@@ -55,13 +55,13 @@ namespace TALBEREN.Application.ToolWcfService
                     {
                         var SensitiveBand = Config.GetValue("SensitiveBand")?.Split(',');
                         string message = "";
-                        if (!TjCommon.CheckSensitiveList(SensitiveBand, isbrand.ValueB, out message))
+                        if (!TjCommon.CheckSensitiveList(SensitiveBand, isbrand.ValueB, ref message))
                         {
                             res.Msg = "平台暂不支持该品牌信息配置，敬请谅解!";
                             res.Code = EnumCode.Fail;
                             return res;
                         }
-                        if (!TjCommon.CheckSensitiveList(SensitiveBand, isbrand.ValueC, out message))
+                        if (!TjCommon.CheckSensitiveList(SensitiveBand, isbrand.ValueC, ref message))
                         {
                             res.Msg = "平台暂不支持该品牌信息配置，敬请谅解!";
                             res.Code = EnumCode.Fail;
@@ -201,7 +201,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     APPSkinId = new q<string>(data?.APPSkinId).ToJson();
                 }
-                var models = new ZJCommonInfo(client).GetResAPPSkinDetails(APPSkinId: APPSkinId).OrderBy(t => t.SortCode).ToList();
+                var models = new ZJCommonInfo(client).GetResAPPSkinDetails(null, APPSkinId).OrderBy(t => t.SortCode).ToList();
                 if (data.APPSkinDetailId.IsNotEmpty())
                 {
                     models = models.Where(t => t.APPSkinDetailId == data?.APPSkinDetailId).ToList();
@@ -223,7 +223,7 @@ namespace TALBEREN.Application.ToolWcfService
 
         public ResEntity ChangeAPPSkinDetail(List<ResCommonAPPSkinDetail> data)
         {
-            var res = new ResListEntity<List<ResCommonAPPSkinDetail>>().Create();
+            var res = new ResEntity().Create();
 
             if(IsLog =="true")
             {
@@ -239,7 +239,7 @@ namespace TALBEREN.Application.ToolWcfService
             {
                 var ids = data?.Where(t => t.ScenesId == "StoreAddressInfo" || t.ScenesId == "BrandInfo"||t.ScenesId=="CustomerServiceInfo").Select(t =>t.ValueB+","+t.ValueC+","+t.ValueD).ToJson();
                 var isChange = new ZJCommonInfo(client).IsContains(new ReqContains { Context = ids});
-                if (!isChange.Data && isChange.Code != EnumCode.Success)
+                if (!isChange.Data.ToBool() && isChange.Code != EnumCode.Success)
                 {
                     res.Code = EnumCode.Fail;
                     res.Msg = isChange.Msg;
@@ -250,13 +250,13 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     var SensitiveBand = Config.GetValue("SensitiveBand")?.Split(',');
                     string message = "";
-                    if (!TjCommon.CheckSensitiveList(SensitiveBand, isbrand.ValueB, out message))
+                    if (!TjCommon.CheckSensitiveList(SensitiveBand, isbrand.ValueB, ref message))
                     {
                         res.Msg = "平台暂不支持该品牌信息配置，敬请谅解!";
                         res.Code = EnumCode.Fail;
                         return res;
                     }
-                    if (!TjCommon.CheckSensitiveList(SensitiveBand, isbrand.ValueC, out message))
+                    if (!TjCommon.CheckSensitiveList(SensitiveBand, isbrand.ValueC, ref message))
                     {
                         res.Msg = "平台暂不支持该品牌信息配置，敬请谅解!";
                         res.Code = EnumCode.Fail;

@@ -251,7 +251,10 @@ namespace Learun.Util
         /// 手机号未验证
         /// </summary>
         PhoneNotVerify = 2007,
-
+        Defeate = Fail,
+        错误码_0000_成功 = Success,
+        错误码_0005_通过 = Success,
+        错误码_0001_参数错误 = 传参错误,
         /// <summary>
         /// 成功（其他写法）
         /// </summary>

@@ -13,12 +13,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public partial class CommonAPPSkinDetailBLL : WisdomStoreBLL<CommonAPPSkinDetailEntity>
     {
-        /// <summary>
-        /// 皮肤的全部明细
-        /// </summary>
-        public IEnumerable<CommonAPPSkinDetailEntity> GetListByAPPSkinId(string appSkinId)
-        {
-            return BaseRepository().FindList<CommonAPPSkinDetailEntity>(t => t.APPSkinId == appSkinId).ToList();
-        }
     }
 }

@@ -13,18 +13,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public partial class StoreAPPSkinStyleBLL : WisdomStoreBLL<APPSkinStyleEntity>
     {
-        /// <summary>
-        /// 皮肤的样式
-        /// </summary>
-        public IEnumerable<ResAPPSkinStyleList> GetAPPSkinStyleModels(string queryJson)
-        {
-            return GetList(queryJson).Select(t =>
-            {
-                var model = new ResAPPSkinStyleList();
-                CommonMethod.Mapper(t, ref model);
-                return model;
-            }).ToList();
-        }
-
     }
 }

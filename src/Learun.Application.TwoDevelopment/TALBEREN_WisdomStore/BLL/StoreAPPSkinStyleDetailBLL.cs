@@ -13,20 +13,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public partial class StoreAPPSkinStyleDetailBLL : WisdomStoreBLL<APPSkinStyleDetailEntity>
     {
-        /// <summary>
-        /// 客户的样式项（systemMark 0：客户自己的，没有时取系统默认的）
-        /// </summary>
-        public IEnumerable<APPSkinStyleItem> GetAPPSkinStyleItem(string customerId, int systemMark)
-        {
-            var details = BaseRepository().FindList<APPSkinStyleDetailEntity>(t => t.CustomerId == customerId).ToList();
-            if (!details.Any())
-                details = BaseRepository().FindList<APPSkinStyleDetailEntity>(t => t.CustomerId == null || t.CustomerId == "").ToList();
-            return details.Select(t =>
-            {
-                var model = new APPSkinStyleItem();
-                CommonMethod.Mapper(t, ref model);
-                return model;
-            }).ToList();
-        }
     }
 }

@@ -12,13 +12,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public partial class StoreCommonConfigDetailBLL : WisdomStoreBLL<CommonConfigDetailEntity>
     {
-        /// <summary>
-        /// 配置项：配置ID与参数键
-        /// </summary>
-        public CommonConfigDetailEntity GetEntity(string configId, string paramKey)
-        {
-            return BaseRepository().FindList<CommonConfigDetailEntity>(t => t.ConfigId == configId && t.ParamKey == paramKey).FirstOrDefault();
-        }
-
     }
 }

@@ -8,13 +8,11 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// APP皮肤样式明细
     /// </summary>
-    [Table("TJ_WisdomStore_APPSkinStyleDetail")]
     public partial class APPSkinStyleDetailEntity
     {
         /// <summary>
         /// 主键
         /// </summary>
-        [Key]
         public string APPSkinStyleDetailId { get; set; }
 
         /// <summary>

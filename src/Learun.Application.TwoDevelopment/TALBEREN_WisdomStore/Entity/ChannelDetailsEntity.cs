@@ -8,13 +8,11 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// ChannelDetailsEntity
     /// </summary>
-    [Table("TJ_WisdomStore_ChannelDetails")]
     public partial class ChannelDetailsEntity
     {
         /// <summary>
         /// 主键
         /// </summary>
-        [Key]
         public string ChannelDetailsId { get; set; }
     }
 }

@@ -10,13 +10,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// </summary>
     public partial class CommonAPPSkinEntity : WisdomStoreEntityBase
     {
-        /// <summary>
-        /// SystemMark
-        /// </summary>
-        public int? SystemMark { get; set; }
-        /// <summary>
-        /// UseMode
-        /// </summary>
-        public int? UseMode { get; set; }
     }
 }

@@ -8,13 +8,11 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 专题样式
     /// </summary>
-    [Table("TJ_WisdomStore_SpecialStyleMain")]
     public partial class SpecialStyleMainEntity
     {
         /// <summary>
         /// 主键
         /// </summary>
-        [Key]
         public string SpecialStyleMainId { get; set; }
     }
 }

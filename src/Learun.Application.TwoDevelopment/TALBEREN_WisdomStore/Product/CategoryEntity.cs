@@ -8,7 +8,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 商品品类
     /// </summary>
-    [Table("TJ_WisdomStore_Category")]
     public partial class CategoryEntity
     {
         /// <summary>

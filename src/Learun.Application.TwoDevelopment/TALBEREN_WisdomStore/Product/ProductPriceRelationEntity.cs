@@ -8,7 +8,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 加价品类与基础金价的对应
     /// </summary>
-    [Table("TJ_WisdomStore_ProductPriceRelation")]
     public partial class ProductPriceRelationEntity
     {
         /// <summary>

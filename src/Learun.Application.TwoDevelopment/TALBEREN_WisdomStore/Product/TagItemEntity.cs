@@ -8,7 +8,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 标签子项
     /// </summary>
-    [Table("TJ_WisdomStore_TagItem")]
     public partial class TagItemEntity
     {
         /// <summary>

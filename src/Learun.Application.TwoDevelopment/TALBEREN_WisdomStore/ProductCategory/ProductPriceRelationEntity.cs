@@ -8,6 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 金料金额关系
     /// </summary>
+    [Table("TJ_WisdomStore_ProductPriceRelation")]
     public partial class ProductPriceRelationEntity
     {
         /// <summary>

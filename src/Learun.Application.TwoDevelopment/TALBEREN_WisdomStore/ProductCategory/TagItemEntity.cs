@@ -8,6 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 标签项
     /// </summary>
+    [Table("TJ_WisdomStore_TagItem")]
     public partial class TagItemEntity
     {
         /// <summary>

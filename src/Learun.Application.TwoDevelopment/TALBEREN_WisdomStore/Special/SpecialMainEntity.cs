@@ -8,6 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 专区
     /// </summary>
+    [Table("TJ_WeChat_SpecialMain")]
     public partial class SpecialMainEntity
     {
         /// <summary>

@@ -4,12 +4,12 @@ using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using Learun.Application.TwoDevelopment;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.Cache;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
 using Learun.Cache.Redis;
 using Learun.Util;
 using Learun.Util.Common;
+using Learun.Util.Operat;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,7 +46,7 @@ namespace TALBEREN.Application.ToolWcfService
                 ClientEntity clientV = client.Data;
                 bool IsCache = true;
                 var fieldValue = new { CustomerId = clientV.CustomerId }.ToJson();
-                if (StoreCommon.GetCurrAppId(client) == 2)
+                if (Common.StoreCommon.GetCurrAppId(client) == 2)
                 {
                     fieldValue = new { CustomerId = clientV.CustomerId, DateMark = 1 }.ToJson();
                 }
@@ -107,7 +107,7 @@ namespace TALBEREN.Application.ToolWcfService
                     var zj = new ZJCommonInfo(client);
                     ReqContains searchData = new ReqContains() { Context = data?.Name + "," + data?.SubName + ',' + data?.Notice };
                     var checkSensitive = zj.IsContains(searchData);
-                    if (checkSensitive.Data == false && checkSensitive.Code != ResultCode.Success)
+                    if (checkSensitive.Data.ToBool() == false && checkSensitive.Code != ResultCode.Success)
                     {
                         res.Code = ResultCode.Failed;
                         res.Msg = checkSensitive.Msg;

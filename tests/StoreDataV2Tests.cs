@@ -203,6 +203,39 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void AddPriceSettingsAreReadFromTheirRows()
+        {
+            var login = program.LogIn("v2-addprice");
+            string store = (string)login["CustomerId"];
+            Call(login, "GetResCommonPriceAddList");
+            Call(login, "GetResCommonPriceSonAddList");
+            Call(login, "GetResAddPriceList");
+            program.Sql("INSERT OR IGNORE INTO TJ_WisdomStore_CommonPriceAdd (PriceAddId, PriceAddName, SortCode, EnabledMark, CategoryId) VALUES ('PA-1', '足金加价', 1, 1, 1), ('PA-OFF', '停用', 2, 0, 1)");
+            program.Sql("INSERT OR IGNORE INTO TJ_WisdomStore_CommonPriceSonAdd (PriceSonAddId, PriceAddId, PriceSonAddName, SortCode) VALUES ('PS-1', 'PA-1', '足金子项', 1)");
+            program.Sql($"INSERT INTO TJ_WisdomStore_ClientAddPrice (ClientAddPriceId, CustomerId, PriceAddId, AddPriceCategory, GoldPriceCategory, GoldPriceUnitA, AddWorkFeeValue) VALUES ('CAP-{store}', '{store}', 'PA-1', 1, 1, 15, 12)");
+
+            Assert.Equal("足金加价", (string)Call(login, "GetResCommonPriceAddList")["Data"].Single()["PriceAddName"]);
+            Assert.Equal("足金子项", (string)Call(login, "GetResCommonPriceSonAddList", new { PriceAddId = "PA-1" })["Data"].Single()["PriceSonAddName"]);
+            var own = Call(login, "GetResAddPriceList")["Data"].Single();
+            Assert.Equal(("PA-1", 15d, 12d), ((string)own["PriceAddId"], (double)own["GoldPriceUnitA"], (double)own["AddWorkFeeValue"]));
+            var batch = Call(login, "GetAddPriceBatchList", new { PriceAddId = "PA-1" })["Data"];
+            Assert.Equal(("CAP-" + store, 15d), ((string)batch["ClientAddPriceId"], (double)batch["GoldPriceUnitA"]));
+            Assert.Empty(Call(login, "GetResAddPriceBatchList", new { ClientAddPriceId = "CAP-" + store })["Data"]);
+            Assert.Equal("区间加价值不能为空！", (string)Call(login, "ResetCustomerAddPrice", new { PriceAddId = "PA-1" })["Msg"]);
+        }
+
+        [Fact]
+        public void FixedListsAndStoreOnlyLookupsAnswerAsTheCodeSays()
+        {
+            var login = Store("v2-fixed");
+            Assert.Contains(Call(login, "GetClassificationList")["Data"], t => (string)t["CategoryName"] == "足金999");
+            Assert.Contains(Call(login, "GetIndexSpecialList")["Data"], t => (string)t["CategoryName"] == "足金999");
+            Assert.Equal("暂无数据！", (string)Call(login, "SearchProductByCode", new { SearchCode = "no-such-code" })["Msg"]);
+            Assert.Equal("用户非顾问，无法修改会员信息!", (string)Call(login, "GetVisitHistory", new { CustomerId = (string)login["CustomerId"], UniqueId = "U-1", Pagination = new { Page = 1, Rows = 10 } })["Msg"]);
+            Assert.Empty(Call(login, "InlayProductList", new { ProductSearch = new { ProductId = new[] { "no-such" } }, Pagination = new { Page = 1, Rows = 10 } })["Data"]);
+        }
+
+        [Fact]
         public void PriceSystemIsGeneratedRenamedEnabledRestoredAndDeleted()
         {
             var login = program.LogIn("v2-price");

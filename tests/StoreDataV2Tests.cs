@@ -104,11 +104,14 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         {
             var login = Store("v2-stock");
             program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, GoodsNo TEXT, Barcode TEXT, GoldWeight REAL, StockSize TEXT, StockNums INTEGER, EnabledMark INTEGER)");
-            program.Sql("CREATE TABLE IF NOT EXISTS Erp_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, GoodsNo TEXT, Barcode TEXT, GoldWeight REAL, StockSize TEXT, EnabledMark INTEGER)");
+            program.Sql("CREATE TABLE IF NOT EXISTS Erp_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, GoodsNo TEXT, Barcode TEXT, InnerNumber TEXT, GoldWeight REAL, CostPrice REAL, SaleOtherFeePrice REAL, StockSize TEXT, CertificateNo TEXT, StockTotalWeight REAL, MSWeight REAL, MSNums INTEGER, Color TEXT, Clarity TEXT, FSWeight REAL, FSNums INTEGER, EnabledMark INTEGER)");
             program.Sql("INSERT INTO TJ_WisdomStore_Stock (StockId, ProductId, GoodsNo, Barcode, GoldWeight, StockSize, StockNums, EnabledMark) VALUES ('ST-1', 'P1-v2-stock', 'GN1-v2-stock', 'BC-1', 10.2, '16', 2, 1), ('ST-2', 'P1-v2-stock', 'GN1-v2-stock', 'BC-2', 9.8, '17', 1, 1)");
-            program.Sql("INSERT INTO Erp_Stock (StockId, ProductId, GoodsNo, Barcode, GoldWeight, StockSize, EnabledMark) VALUES ('ST-1', 'P1-v2-stock', 'GN1-v2-stock', 'BC-1', 10.2, '16', 1), ('ST-2', 'P1-v2-stock', 'GN1-v2-stock', 'BC-2', 9.8, '17', 1)");
+            program.Sql("INSERT INTO Erp_Stock (StockId, ProductId, GoodsNo, Barcode, InnerNumber, GoldWeight, CostPrice, SaleOtherFeePrice, StockSize, StockTotalWeight, MSWeight, MSNums, FSWeight, FSNums, EnabledMark) VALUES ('ST-1', 'P1-v2-stock', 'GN1-v2-stock', 'BC-1', 'IN-1', 10.2, 0, 0, '16', 10.2, 0, 0, 0, 0, 1), ('ST-2', 'P1-v2-stock', 'GN1-v2-stock', 'BC-2', 'IN-2', 9.8, 0, 0, '17', 9.8, 0, 0, 0, 0, 1)");
 
             Assert.Equal(new[] { "16", "17" }, Call(login, "ProductStockCondition", new { GoodsNo = "GN1-v2-stock" })["Data"]["SizeStrs"].Select(t => (string)t));
+            // each piece priced by its own weight at the store's gold price (500 + 20)
+            var stock = Call(login, "ProductStockList", new { GoodsNo = "GN1-v2-stock" })["Data"];
+            Assert.Equal(new[] { 5096d, 5304d }, stock.Select(t => (double)t["SellPrice"]).OrderBy(t => t));
             Assert.Equal("商品款号GoodsNo不能为空。", (string)Call(login, "ProductStockCondition", new { })["Msg"]);
             Assert.Equal("商品编号不能为空。", (string)Call(login, "ProductStockListV2", new { })["Msg"]);
             Assert.Equal("商品编号不能为空！", (string)Call(login, "InlayProductStockList", new { })["Msg"]);

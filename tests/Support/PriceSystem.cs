@@ -23,8 +23,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests.Support
             program.Sql($"INSERT OR IGNORE INTO TalberenZJ_ClientV2AddPriceSave (AddPriceSaveId, SaveName, SystemMark, SortCode) VALUES ('{SystemSaveId}', '系统推荐', 1, 1)");
             program.Sql("CREATE TABLE IF NOT EXISTS TalberenZJ_ClientV2AddPriceMain (ClientAddPriceId TEXT PRIMARY KEY, AddPriceSaveId TEXT, PriceAddId TEXT, SortCode INTEGER)");
             program.Sql($"INSERT OR IGNORE INTO TalberenZJ_ClientV2AddPriceMain (ClientAddPriceId, AddPriceSaveId, PriceAddId, SortCode) VALUES ('sys-main-1', '{SystemSaveId}', '{PriceAddId}', 1)");
-            program.Sql("CREATE TABLE IF NOT EXISTS TalberenZJ_ClientV2AddPriceGolds (ClientAddPriceGoldId TEXT PRIMARY KEY, ClientAddPriceId TEXT, GoldTypeId TEXT, GoldPriceCategory INTEGER, GoldPriceUnitA REAL, GoldPriceUnitB REAL, PriceAddMode INTEGER, FeeCategoryMode INTEGER, PriceNameMark INTEGER)");
-            program.Sql($"INSERT OR IGNORE INTO TalberenZJ_ClientV2AddPriceGolds (ClientAddPriceGoldId, ClientAddPriceId, GoldTypeId, GoldPriceCategory, GoldPriceUnitA, PriceAddMode, FeeCategoryMode, PriceNameMark) VALUES ('sys-gold-1', 'sys-main-1', '{GoldTypeId}', 1, 20, 1, 1, 1)");
+            program.Sql("CREATE TABLE IF NOT EXISTS TalberenZJ_ClientV2AddPriceGolds (ClientAddPriceGoldId TEXT PRIMARY KEY, ClientAddPriceId TEXT, GoldTypeId TEXT, GoldPriceCategory INTEGER, GoldPriceUnitA REAL, GoldPriceUnitB REAL, PriceAddMode INTEGER, FeeCategoryMode INTEGER, PriceNameMark INTEGER, GroupGoldWeight REAL)");
+            program.Sql($"INSERT OR IGNORE INTO TalberenZJ_ClientV2AddPriceGolds (ClientAddPriceGoldId, ClientAddPriceId, GoldTypeId, GoldPriceCategory, GoldPriceUnitA, PriceAddMode, FeeCategoryMode, PriceNameMark, GroupGoldWeight) VALUES ('sys-gold-1', 'sys-main-1', '{GoldTypeId}', 1, 20, 1, 1, 1, 0)");
             program.Sql("CREATE TABLE IF NOT EXISTS ERP_GoldPrice (GoldName TEXT PRIMARY KEY, Title TEXT, Price REAL, UpTime TEXT)");
             program.Sql($"INSERT OR IGNORE INTO ERP_GoldPrice (GoldName, Title, Price, UpTime) VALUES ('BaseAU', '黄金', {BaseGoldPrice}, '{DateTime.Now:yyyy-MM-dd HH:mm:ss}')");
         }

@@ -110,5 +110,10 @@ namespace TALBEREN.Application.ToolEntity
                 property.SetValue(entity, value);
             }
         }
+
+        /// <summary>
+        /// 手机号
+        /// </summary>
+        public string Mobile { get; set; }
     }
 }

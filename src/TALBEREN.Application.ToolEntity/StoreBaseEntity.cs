@@ -32,5 +32,10 @@ namespace TALBEREN.Application.ToolEntity
         /// 客户ID
         /// </summary>
         public string CustomerId { get; set; }
+
+        /// <summary>
+        /// 主石标识（1素金 2镶嵌）
+        /// </summary>
+        public int? MainStoneMark { get; set; }
     }
 }

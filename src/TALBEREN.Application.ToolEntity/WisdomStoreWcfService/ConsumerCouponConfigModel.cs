@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 活动优惠券配置（消费者）
     /// </summary>
-    public class ConsumerCouponConfigModel
+    public partial class ConsumerCouponConfigModel
     {
         /// <summary>
         /// 优惠券名称
@@ -24,13 +24,13 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         public int? DiscountType { get; set; }
 
         /// <summary>
-        /// 满足金额
+        /// ConditionMinAmount
         /// </summary>
-        public decimal? ConditionMinAmount { get; set; }
+        public double? ConditionMinAmount { get; set; }
 
         /// <summary>
-        /// 金额/折扣
+        /// Amount
         /// </summary>
-        public decimal? Amount { get; set; }
+        public double? Amount { get; set; }
     }
 }

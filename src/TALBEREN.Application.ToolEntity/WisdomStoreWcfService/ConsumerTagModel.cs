@@ -6,12 +6,12 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 消费者标签条件
     /// </summary>
-    public class ConsumerTagModel
+    public partial class ConsumerTagModel
     {
         /// <summary>
-        /// 类型（1成色 2品类）
+        /// Type
         /// </summary>
-        public int Type { get; set; }
+        public int? Type { get; set; }
 
         /// <summary>
         /// 标签

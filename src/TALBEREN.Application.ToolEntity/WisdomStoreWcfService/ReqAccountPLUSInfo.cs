@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 企业账号信息请求
     /// </summary>
-    public class ReqAccountPLUSInfo
+    public partial class ReqAccountPLUSInfo
     {
         /// <summary>
         /// 客户ID

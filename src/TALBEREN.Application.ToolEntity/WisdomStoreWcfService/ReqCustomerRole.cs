@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 客户功能权限
     /// </summary>
-    public class ReqCustomerRole
+    public partial class ReqCustomerRole
     {
         /// <summary>
         /// 功能标识

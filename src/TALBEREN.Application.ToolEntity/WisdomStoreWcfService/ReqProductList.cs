@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
@@ -5,7 +7,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 商品列表请求
     /// </summary>
-    public class ReqProductList
+    public partial class ReqProductList
     {
         /// <summary>
         /// 商品筛选
@@ -16,5 +18,21 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 分页参数
         /// </summary>
         public Pagination Pagination { get; set; }
+        /// <summary>
+        /// MainStoneMark
+        /// </summary>
+        public int? MainStoneMark { get; set; }
+        /// <summary>
+        /// CustomerId
+        /// </summary>
+        public string CustomerId { get; set; }
+        /// <summary>
+        /// UserId
+        /// </summary>
+        public string UserId { get; set; }
+        /// <summary>
+        /// Device
+        /// </summary>
+        public string Device { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 活动奖项
     /// </summary>
-    public class ResActivityAwardsModel
+    public partial class ResActivityAwardsModel
     {
         /// <summary>
         /// 奖项名称
@@ -22,5 +22,25 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 奖品类型（11实物 21积分 22优惠券）
         /// </summary>
         public int? PrizeType { get; set; }
+        /// <summary>
+        /// AwardsId
+        /// </summary>
+        public string AwardsId { get; set; }
+        /// <summary>
+        /// DrawNums
+        /// </summary>
+        public int? DrawNums { get; set; }
+        /// <summary>
+        /// SortCode
+        /// </summary>
+        public int? SortCode { get; set; }
+        /// <summary>
+        /// PrizeCategory
+        /// </summary>
+        public int? PrizeCategory { get; set; }
+        /// <summary>
+        /// PrizeId
+        /// </summary>
+        public string PrizeId { get; set; }
     }
 }

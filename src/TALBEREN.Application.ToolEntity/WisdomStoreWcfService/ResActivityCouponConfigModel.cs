@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 活动优惠券配置
     /// </summary>
-    public class ResActivityCouponConfigModel
+    public partial class ResActivityCouponConfigModel
     {
         /// <summary>
         /// 优惠券名称
@@ -24,24 +24,24 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         public int? DiscountType { get; set; }
 
         /// <summary>
-        /// 满足金额
+        /// ConditionMinAmount
         /// </summary>
-        public decimal? ConditionMinAmount { get; set; }
+        public double? ConditionMinAmount { get; set; }
 
         /// <summary>
-        /// 金额/折扣
+        /// Amount
         /// </summary>
-        public decimal? Amount { get; set; }
+        public double? Amount { get; set; }
 
         /// <summary>
-        /// 成色（逗号分隔）
+        /// PriceAddIds
         /// </summary>
-        public string PriceAddIds { get; set; }
+        public List<string> PriceAddIds { get; set; }
 
         /// <summary>
-        /// 品类（逗号分隔）
+        /// ProductCategoryIds
         /// </summary>
-        public string ProductCategoryIds { get; set; }
+        public List<string> ProductCategoryIds { get; set; }
 
         /// <summary>
         /// 消费者标签（Json）

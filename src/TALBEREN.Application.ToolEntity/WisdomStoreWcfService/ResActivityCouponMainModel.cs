@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 活动优惠券
     /// </summary>
-    public class ResActivityCouponMainModel
+    public partial class ResActivityCouponMainModel
     {
         /// <summary>
         /// 优惠券名称

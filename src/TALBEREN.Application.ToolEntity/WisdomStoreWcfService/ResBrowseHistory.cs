@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
@@ -5,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 浏览历史（按商品）
     /// </summary>
-    public class ResBrowseHistory
+    public partial class ResBrowseHistory
     {
         /// <summary>
         /// 商品ID
@@ -21,5 +22,21 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 最近浏览时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// ApiLogId
+        /// </summary>
+        public string ApiLogId { get; set; }
+        /// <summary>
+        /// WechatId
+        /// </summary>
+        public string WechatId { get; set; }
+        /// <summary>
+        /// WechatNickName
+        /// </summary>
+        public string WechatNickName { get; set; }
+        /// <summary>
+        /// Category
+        /// </summary>
+        public int? Category { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 产品类别
     /// </summary>
-    public class ResCategoryData
+    public partial class ResCategoryData
     {
         /// <summary>
         /// 类别ID
@@ -27,5 +27,29 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 排序
         /// </summary>
         public int Sort { get; set; }
+        /// <summary>
+        /// SearchCategoryKey
+        /// </summary>
+        public string SearchCategoryKey { get; set; }
+        /// <summary>
+        /// CategoryValue
+        /// </summary>
+        public int? CategoryValue { get; set; }
+        /// <summary>
+        /// Unit
+        /// </summary>
+        public string Unit { get; set; }
+        /// <summary>
+        /// PriceMechanismId
+        /// </summary>
+        public string PriceMechanismId { get; set; }
+        /// <summary>
+        /// JumpType
+        /// </summary>
+        public int? JumpType { get; set; }
+        /// <summary>
+        /// DataType
+        /// </summary>
+        public int? DataType { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 客户应用皮肤
     /// </summary>
-    public class ResCommonAPPSkin
+    public partial class ResCommonAPPSkin
     {
         /// <summary>
         /// 皮肤ID
@@ -22,5 +22,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// SystemMark
+        /// </summary>
+        public int? SystemMark { get; set; }
     }
 }

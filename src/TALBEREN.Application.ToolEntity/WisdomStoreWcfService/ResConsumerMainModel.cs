@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 消费者
     /// </summary>
-    public class ResConsumerMainModel
+    public partial class ResConsumerMainModel
     {
         /// <summary>
         /// 消费者ID

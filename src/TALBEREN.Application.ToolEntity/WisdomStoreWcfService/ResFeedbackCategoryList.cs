@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 反馈分类
     /// </summary>
-    public class ResFeedbackCategoryList
+    public partial class ResFeedbackCategoryList
     {
         /// <summary>
         /// 分类ID

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 通用产品类别
     /// </summary>
-    public class ResGeneralCategoryData
+    public partial class ResGeneralCategoryData
     {
         /// <summary>
         /// 类别ID
@@ -27,5 +27,45 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 排序
         /// </summary>
         public int Sort { get; set; }
+        /// <summary>
+        /// SearchParam
+        /// </summary>
+        public string SearchParam { get; set; }
+        /// <summary>
+        /// CategoryValue
+        /// </summary>
+        public double? CategoryValue { get; set; }
+        /// <summary>
+        /// Unit
+        /// </summary>
+        public string Unit { get; set; }
+        /// <summary>
+        /// SubCategoryName
+        /// </summary>
+        public string SubCategoryName { get; set; }
+        /// <summary>
+        /// BackgroundColor
+        /// </summary>
+        public string BackgroundColor { get; set; }
+        /// <summary>
+        /// PriceMechanismId
+        /// </summary>
+        public string PriceMechanismId { get; set; }
+        /// <summary>
+        /// JumpType
+        /// </summary>
+        public int? JumpType { get; set; }
+        /// <summary>
+        /// DataType
+        /// </summary>
+        public int? DataType { get; set; }
+        /// <summary>
+        /// SearchCategoryKey
+        /// </summary>
+        public string SearchCategoryKey { get; set; }
+        /// <summary>
+        /// PriceAddId
+        /// </summary>
+        public string PriceAddId { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
@@ -5,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 商品列表项
     /// </summary>
-    public class ResProductList
+    public partial class ResProductList : ProductModel
     {
         /// <summary>
         /// 商品ID
@@ -33,9 +34,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         public double? GoldWeight { get; set; }
 
         /// <summary>
-        /// 销售价
+        /// SellPrice
         /// </summary>
-        public double? SellPrice { get; set; }
+        public double SellPrice { get; set; }
 
         /// <summary>
         /// 排序
@@ -46,5 +47,113 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 创建时间
         /// </summary>
         public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// Score
+        /// </summary>
+        public string Score { get; set; }
+        /// <summary>
+        /// StockShowModel
+        /// </summary>
+        public int? StockShowModel { get; set; }
+        /// <summary>
+        /// MaxGoldWeight
+        /// </summary>
+        public double MaxGoldWeight { get; set; }
+        /// <summary>
+        /// SaleOtherFeePrice
+        /// </summary>
+        public double SaleOtherFeePrice { get; set; }
+        /// <summary>
+        /// FeeStr
+        /// </summary>
+        public string FeeStr { get; set; }
+        /// <summary>
+        /// PriceMechanismId
+        /// </summary>
+        public string PriceMechanismId { get; set; }
+        /// <summary>
+        /// AddFeeStr
+        /// </summary>
+        public string AddFeeStr { get; set; }
+        /// <summary>
+        /// TagsStr
+        /// </summary>
+        public string TagsStr { get; set; }
+        /// <summary>
+        /// CategoryItemId
+        /// </summary>
+        public string CategoryItemId { get; set; }
+        /// <summary>
+        /// Tags
+        /// </summary>
+        public List<NormalTag> Tags { get; set; }
+        /// <summary>
+        /// NoStockMark
+        /// </summary>
+        public int? NoStockMark { get; set; }
+        /// <summary>
+        /// CssStyle
+        /// </summary>
+        public int? CssStyle { get; set; }
+        /// <summary>
+        /// OrderCount
+        /// </summary>
+        public int? OrderCount { get; set; }
+        /// <summary>
+        /// Four9ToThree9Mark
+        /// </summary>
+        public int? Four9ToThree9Mark { get; set; }
+        /// <summary>
+        /// ProductIntId
+        /// </summary>
+        public int? ProductIntId { get; set; }
+        /// <summary>
+        /// GoldTypeId
+        /// </summary>
+        public string GoldTypeId { get; set; }
+        /// <summary>
+        /// PriceAddId
+        /// </summary>
+        public string PriceAddId { get; set; }
+        /// <summary>
+        /// PriceMechanismMark
+        /// </summary>
+        public int? PriceMechanismMark { get; set; }
+        /// <summary>
+        /// PriceMechanismType
+        /// </summary>
+        public int? PriceMechanismType { get; set; }
+        /// <summary>
+        /// MaxCostPrice
+        /// </summary>
+        public double? MaxCostPrice { get; set; }
+        /// <summary>
+        /// GoldPrice
+        /// </summary>
+        public double? GoldPrice { get; set; }
+        /// <summary>
+        /// MaxSellPeice
+        /// </summary>
+        public double? MaxSellPeice { get; set; }
+        /// <summary>
+        /// ProductFixedPriceMark
+        /// </summary>
+        public int? ProductFixedPriceMark { get; set; }
+        /// <summary>
+        /// MainStoneMark
+        /// </summary>
+        public int? MainStoneMark { get; set; }
+        /// <summary>
+        /// StockQuantity
+        /// </summary>
+        public int? StockQuantity { get; set; }
+        /// <summary>
+        /// CategoryName
+        /// </summary>
+        public string CategoryName { get; set; }
+        /// <summary>
+        /// GoldTypeName
+        /// </summary>
+        public string GoldTypeName { get; set; }
     }
 }

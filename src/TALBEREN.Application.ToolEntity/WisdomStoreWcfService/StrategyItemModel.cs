@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 活动攻略条目
     /// </summary>
-    public class StrategyItemModel
+    public partial class StrategyItemModel
     {
         /// <summary>
         /// 标题

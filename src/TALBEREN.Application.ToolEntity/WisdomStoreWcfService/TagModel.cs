@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 标签
     /// </summary>
-    public class TagModel
+    public partial class TagModel
     {
         /// <summary>
         /// ID

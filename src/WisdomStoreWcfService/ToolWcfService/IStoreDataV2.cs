@@ -5,13 +5,13 @@ using System.ComponentModel;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.Threading.Tasks;
-using evrador_Client_References.ICyteVexDataApiServiceReference;
+using zbs_Client_References.ICyteVexDataApiServiceReference;
 
 
 namespace TALBEREN.Application.ToolWcfService
 {
     [ServiceContract(Name = "IStoreDataV2", Namespace = "api.store.example")]
-    public interface IStoreDataV2
+    public partial interface IStoreDataV2
     {
         [OperationContract]
         void DoWork();

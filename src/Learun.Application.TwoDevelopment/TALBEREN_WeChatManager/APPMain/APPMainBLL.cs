@@ -4,14 +4,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 
-namespace Learun.Application.TwoDevelopment.TALBEREN_WeChatManager
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
     /// 小程序应用
     /// </summary>
-    public class APPMainBLL
+    public partial class APPMainBLL : WisdomStoreBLL<APPMainEntity>
     {
         private IRepository BaseRepository()
         {

@@ -2,13 +2,13 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
-namespace Learun.Application.TwoDevelopment.TALBEREN_WeChatManager
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
     /// 小程序应用
     /// </summary>
     [Table("TJ_WeChat_APPMain")]
-    public class APPMainEntity
+    public partial class APPMainEntity
     {
         #region 实体成员
         /// <summary>

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 客户成色加价（旧版）
     /// </summary>
     [Table("TJ_WisdomStore_ClientAddPrice")]
-    public class ClientAddPriceEntity
+    public partial class ClientAddPriceEntity
     {
         #region 实体成员
         /// <summary>

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 客户成色展示设置
     /// </summary>
     [Table("TJ_WisdomStore_ClientShopSearch")]
-    public class ClientShopSearchEntity
+    public partial class ClientShopSearchEntity
     {
         #region 实体成员
         /// <summary>

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 应用皮肤
     /// </summary>
-    public class CommonAPPSkinBLL
+    public partial class CommonAPPSkinBLL
     {
         private IRepository BaseRepository()
         {

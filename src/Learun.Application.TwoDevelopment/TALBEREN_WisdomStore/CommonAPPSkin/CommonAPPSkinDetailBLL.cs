@@ -10,7 +10,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 皮肤明细
     /// </summary>
-    public class CommonAPPSkinDetailBLL
+    public partial class CommonAPPSkinDetailBLL
     {
         /// <summary>
         /// 获取皮肤明细

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 皮肤明细
     /// </summary>
     [Table("TJ_WisdomStore_CommonAPPSkinDetail")]
-    public class CommonAPPSkinDetailEntity
+    public partial class CommonAPPSkinDetailEntity
     {
         #region 实体成员
         /// <summary>

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 应用皮肤
     /// </summary>
     [Table("TJ_WisdomStore_CommonAPPSkin")]
-    public class CommonAPPSkinEntity
+    public partial class CommonAPPSkinEntity
     {
         #region 实体成员
         /// <summary>

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 客户使用的皮肤
     /// </summary>
     [Table("TJ_WisdomStore_CommonAPPSkinLink")]
-    public class CommonAPPSkinLinkEntity
+    public partial class CommonAPPSkinLinkEntity
     {
         #region 实体成员
         /// <summary>

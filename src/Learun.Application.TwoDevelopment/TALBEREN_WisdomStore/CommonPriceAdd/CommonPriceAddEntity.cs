@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 成色
     /// </summary>
     [Table("TJ_WisdomStore_CommonPriceAdd")]
-    public class CommonPriceAddEntity
+    public partial class CommonPriceAddEntity
     {
         #region 实体成员
         /// <summary>

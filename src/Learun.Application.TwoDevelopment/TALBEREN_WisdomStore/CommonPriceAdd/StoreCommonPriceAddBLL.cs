@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 成色
     /// </summary>
-    public class StoreCommonPriceAddBLL
+    public partial class StoreCommonPriceAddBLL
     {
         /// <summary>
         /// 获取成色列表

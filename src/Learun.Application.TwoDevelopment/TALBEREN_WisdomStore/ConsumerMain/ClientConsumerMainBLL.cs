@@ -10,7 +10,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 消费者
     /// </summary>
-    public class ClientConsumerMainBLL
+    public partial class ClientConsumerMainBLL
     {
         private IRepository BaseRepository()
         {

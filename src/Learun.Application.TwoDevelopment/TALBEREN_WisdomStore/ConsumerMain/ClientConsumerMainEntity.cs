@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 消费者
     /// </summary>
     [Table("TJ_WisdomStore_ConsumerMain")]
-    public class ClientConsumerMainEntity
+    public partial class ClientConsumerMainEntity
     {
         #region 实体成员
         /// <summary>

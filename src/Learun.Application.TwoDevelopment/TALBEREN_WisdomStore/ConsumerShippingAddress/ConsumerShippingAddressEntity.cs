@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 消费者收货地址
     /// </summary>
     [Table("TJ_WisdomStore_ConsumerShippingAddress")]
-    public class ConsumerShippingAddressEntity
+    public partial class ConsumerShippingAddressEntity
     {
         #region 实体成员
         /// <summary>

@@ -10,7 +10,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 消费者标签
     /// </summary>
-    public class ConsumerTagMainBLL
+    public partial class ConsumerTagMainBLL : WisdomStoreBLL<ConsumerTagMainEntity>
     {
         /// <summary>
         /// 获取带有任一标签的消费者

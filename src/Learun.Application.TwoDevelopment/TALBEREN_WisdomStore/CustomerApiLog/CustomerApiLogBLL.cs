@@ -12,7 +12,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 访客接口记录
     /// </summary>
-    public class CustomerApiLogBLL
+    public partial class CustomerApiLogBLL
     {
         private IRepository Db()
         {

@@ -10,7 +10,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 门店与设备的关联
     /// </summary>
-    public class CustomerMachineLinkBLL : CustomerMachineLinkIBLL
+    public partial class CustomerMachineLinkBLL : CustomerMachineLinkIBLL
     {
         /// <summary>
         /// 按条件获取关联

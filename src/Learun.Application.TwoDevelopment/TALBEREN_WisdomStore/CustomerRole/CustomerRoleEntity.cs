@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 客户功能权限
     /// </summary>
     [Table("TJ_WisdomStore_CustomerRole")]
-    public class CustomerRoleEntity
+    public partial class CustomerRoleEntity
     {
         #region 实体成员
         /// <summary>

@@ -26,22 +26,22 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// ConditionMinAmount
         /// </summary>
-        public double? ConditionMinAmount { get; set; }
+        public decimal? ConditionMinAmount { get; set; }
 
         /// <summary>
         /// Amount
         /// </summary>
-        public double? Amount { get; set; }
+        public decimal? Amount { get; set; }
 
         /// <summary>
         /// PriceAddIds
         /// </summary>
-        public List<string> PriceAddIds { get; set; }
+        public string PriceAddIds { get; set; }
 
         /// <summary>
         /// ProductCategoryIds
         /// </summary>
-        public List<string> ProductCategoryIds { get; set; }
+        public string ProductCategoryIds { get; set; }
 
         /// <summary>
         /// 消费者标签（Json）

@@ -16,6 +16,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// GoldWeight
         /// </summary>
-        public decimal? GoldWeight { get; set; }
+        public double? GoldWeight { get; set; }
     }
 }

@@ -211,6 +211,21 @@ namespace Learun.Util
         /// <summary>
         /// 数据不存在
         /// </summary>
-        NotFound_4001 = 4001
+        NotFound_4001 = 4001,
+
+        /// <summary>
+        /// 成功
+        /// </summary>
+        S0000 = Success,
+
+        /// <summary>
+        /// 失败
+        /// </summary>
+        S0001 = Fail,
+
+        /// <summary>
+        /// 未授权（未完成微信授权）
+        /// </summary>
+        S1006 = 1006
     }
 }

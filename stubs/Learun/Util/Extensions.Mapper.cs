@@ -15,7 +15,7 @@ namespace Learun.Util
         /// </summary>
         /// <param name="source">源对象</param>
         /// <param name="target">目标对象</param>
-        public static void Mapper<TSource, TTarget>(this TSource source, ref TTarget target)
+        public static void Mapper<TTarget, TSource>(this TSource source, ref TTarget target)
         {
             if (source == null)
                 return;

@@ -1,0 +1,14 @@
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    public partial class ClientConsumerMainEntity
+    {
+        /// <summary>
+        /// 真实姓名
+        /// </summary>
+        public string RealName { get; set; }
+        /// <summary>
+        /// 专属顾问ID
+        /// </summary>
+        public string CustomerClerkId { get; set; }
+    }
+}

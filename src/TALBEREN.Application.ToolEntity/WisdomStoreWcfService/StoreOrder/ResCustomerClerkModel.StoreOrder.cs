@@ -1,0 +1,10 @@
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    public partial class ResCustomerClerkModel
+    {
+        /// <summary>
+        /// 顾问昵称
+        /// </summary>
+        public string Nickname { get; set; }
+    }
+}

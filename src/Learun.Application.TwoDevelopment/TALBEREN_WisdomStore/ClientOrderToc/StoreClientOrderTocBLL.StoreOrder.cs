@@ -10,7 +10,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 商城（零售）订单
     /// </summary>
-    public partial class StoreClientOrderTocBLL
+    public partial class StoreClientOrderTocBLL : StoreClientOrderTocIBLL
     {
         /// <summary>
         /// queryJson 中的订单ID：keyword（逗号分隔）与 ids（数组）

@@ -1,0 +1,20 @@
+using Learun.DataBase.Repository;
+using System.Collections.Generic;
+
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
+{
+    /// <summary>
+    /// 商城（零售）订单明细
+    /// </summary>
+    public class StoreClientOrderEntryTocBLL : StoreClientOrderEntryTocIBLL
+    {
+        /// <summary>
+        /// 按条件获取明细
+        /// </summary>
+        /// <param name="queryJson">查询参数：OrderId</param>
+        public IEnumerable<ClientOrderEntryTocEntity> GetOrderEntitiesByQuery(string queryJson)
+        {
+            return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName).FindList(QueryFilter.Build<ClientOrderEntryTocEntity>(queryJson, "OrderId"));
+        }
+    }
+}

@@ -1,6 +1,3 @@
-using Learun.DataBase.Repository;
-using Learun.Util;
-using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -12,20 +9,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     public partial class StoreClientAddPriceBatchBLL
     {
         /// <summary>
-        /// 获取加价区间
+        /// 获取加价区间（按排序码）
         /// </summary>
-        /// <param name="queryJson">查询参数（其余字段按同名属性过滤）：ClientAddPriceIds（逗号分隔）</param>
-        public IEnumerable<ClientAddPriceBatchEntity> GetList(string queryJson)
+        /// <param name="queryJson">查询参数（字段按同名属性过滤，ClientAddPriceIds 为逗号分隔的集合）</param>
+        public new IEnumerable<ClientAddPriceBatchEntity> GetList(string queryJson)
         {
-            JObject queryParam = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
-            var expression = LinqExtensions.True<ClientAddPriceBatchEntity>();
-            string clientAddPriceIds = queryParam["ClientAddPriceIds"]?.ToString();
-            if (clientAddPriceIds.IsNotEmpty())
-            {
-                List<string> ids = clientAddPriceIds.Split(',').ToList();
-                expression = expression.And(t => ids.Contains(t.ClientAddPriceId));
-            }
-            return new RepositoryFactory().BaseRepository("WisdomStore").FindList(expression).Where(StoreQueryBLL<ClientAddPriceBatchEntity>.Filter(queryJson)).OrderBy(t => t.SortCode).ToList();
+            return base.GetList(queryJson).OrderBy(t => t.SortCode).ToList();
         }
     }
 }

@@ -300,7 +300,7 @@ namespace TALBEREN.Application.ToolWcfService
                 List<CustomerCollectionEntity> customerCollections = null;
                 if (data.ProductSearch.CollectorId.IsNotEmpty())
                 {
-                    customerCollections = new StoreCustomerCollectionBLL().GetWcfPageList(new { ProductId = data.ProductSearch.CollectorId }.ToJson()).ToList();
+                    customerCollections = new StoreCustomerCollectionBLL().GetWcfPageList(new { UserId = data.ProductSearch.CollectorId }.ToJson()).ToList();
 
                     if (!customerCollections.IsNotEmptyList())
                     {

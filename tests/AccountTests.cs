@@ -274,8 +274,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         {
             JObject login = program.LogIn("acc-transf");
             program.Sql("UPDATE TJ_WisdomStore_ClientCustomerMain SET LoginName = 'acc-transf' WHERE CustomerId = 'C-acc-transf'");
-            program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_ClientV2AddPriceMain (ClientAddPriceId TEXT PRIMARY KEY, AddPriceSaveId TEXT, AppId INTEGER, CustomerId TEXT, PriceAddId TEXT, PriceAddName TEXT, SortCode INTEGER, CheckMark INTEGER)");
-            program.Sql("INSERT OR REPLACE INTO TJ_WisdomStore_ClientV2AddPriceMain VALUES ('T-1', '', 1, '0', '317be886-9185-4d69-91f2-eb27de00bd44', '足金999', 1, 0)");
+            program.Sql("CREATE TABLE IF NOT EXISTS TalberenZJ_ClientV2AddPriceMain (ClientAddPriceId TEXT PRIMARY KEY, AddPriceSaveId TEXT, AppId INTEGER, CustomerId TEXT, PriceAddId TEXT, PriceAddName TEXT, SortCode INTEGER, CheckMark INTEGER)");
+            program.Sql("INSERT OR REPLACE INTO TalberenZJ_ClientV2AddPriceMain (ClientAddPriceId, AddPriceSaveId, AppId, CustomerId, PriceAddId, PriceAddName, SortCode, CheckMark) VALUES ('T-1', '', 1, '0', '317be886-9185-4d69-91f2-eb27de00bd44', '足金999', 1, 0)");
             program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_ClientAddPrice (ClientAddPriceId TEXT PRIMARY KEY, CustomerId TEXT, PriceAddId TEXT, FromMark INTEGER, AddPriceCategory INTEGER, WorkFeeCategory INTEGER, GoldPriceCategory INTEGER, AddWorkFeeValue NUMERIC, AccessoryAddPrice NUMERIC)");
             program.Sql("INSERT OR REPLACE INTO TJ_WisdomStore_ClientAddPrice VALUES ('CA-1', 'C-acc-transf', '8B06D35C-B666-4C64-BB70-0EEEB3AB9C38', 3, 1, 1, 1, 20, 1.5)");
             program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_ClientAddPriceBatch (ClientAddPriceBatchId TEXT PRIMARY KEY, ClientAddPriceId TEXT, AddPriceCategory INTEGER, StartSearch NUMERIC, EndSearch NUMERIC, AddPriceValue NUMERIC, SortCode INTEGER)");
@@ -285,10 +285,10 @@ namespace TALBEREN.Application.ToolWcfService.Tests
 
             var res = Post("TransfAccountAddPriceGold", new { SaveName = "转让方案", LoginNames = new[] { "acc-transf" } }, login);
             Assert.Equal(0, (int)res["Code"]);
-            Assert.Equal("转让方案", (string)program.Scalar("SELECT SaveName FROM TJ_WisdomStore_ClientV2AddPriceSave WHERE CustomerId = 'C-acc-transf'"));
+            Assert.Equal("转让方案", (string)program.Scalar("SELECT SaveName FROM TalberenZJ_ClientV2AddPriceSave WHERE CustomerId = 'C-acc-transf'"));
             Assert.Equal(1, program.Count("SELECT ShopGoldPriceV2SetMark FROM TJ_WisdomStore_ClientCustomerMain WHERE CustomerId = 'C-acc-transf'"));
             // two work-fee ranges, the accessory fee: three fees on the one gold of 足金999
-            Assert.Equal(3, program.Count("SELECT COUNT(*) FROM TJ_WisdomStore_ClientAddPriceFees"));
+            Assert.Equal(3, program.Count("SELECT COUNT(*) FROM TalberenZJ_ClientAddPriceFees"));
         }
 
         [Fact]

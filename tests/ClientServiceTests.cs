@@ -550,8 +550,9 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         public void GetSpecialStaticMainFatModelKeepsOnlyTheStoresProducts()
         {
             string customer = Customer("store052");
-            Seed("TJ_WisdomStore_Product", new { ProductId = "P-052", CustomerId = customer, Title = "古法手镯", SortCode = 1 });
-            Seed("TJ_WisdomStore_Product", new { ProductId = "P-OTHER", CustomerId = "C-OTHER", Title = "别家的", SortCode = 1 });
+            program.SeedPriceSystem();
+            program.SeedProduct("P-052", customer, "古法手镯", 1);
+            program.SeedProduct("P-OTHER", "C-OTHER", "别家的", 1);
             Seed("TJ_WisdomStore_SpecialStaticMain", new { SpecialStaticMainId = "SSM-52", CustomerId = "", ChannelCode = "7", Title = "国潮", BackPicture = "guochao.png", EnabledMark = 1, DeleteMark = 0 });
             Seed("TJ_WisdomStore_SpecialStaticDetails", new { SpecialStaticDetailId = "SSD-52A", SpecialStaticMainId = "SSM-52", DataCategoryId = 1, DataId = "P-052", EnabledMark = 1, DeleteMark = 0, SortCode = 1 });
             Seed("TJ_WisdomStore_SpecialStaticDetails", new { SpecialStaticDetailId = "SSD-52B", SpecialStaticMainId = "SSM-52", DataCategoryId = 1, DataId = "P-OTHER", EnabledMark = 1, DeleteMark = 0, SortCode = 2 });

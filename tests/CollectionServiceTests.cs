@@ -136,7 +136,10 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Call(login, "CustomerInfoAnalysis", new { });
             ApiLogs(store, (1, "V-1", "a", "G-1", 0), (1, "V-1", "a", "G-2", 0), (2, "W-1", "b", "G-3", 0));
             Assert.Empty(Call(login, "GetBrowseProductData", new { Category = 1 })["Data"]);
-            program.Sql($"insert into TJ_WisdomStore_Product (ProductId, CustomerId, Title, SortCode) values ('G-1', '{store}', '足金手镯', 1), ('G-2', '{store}', '黄金项链', 2), ('G-3', '{store}', '金条', 3)");
+            program.SeedPriceSystem();
+            program.SeedProduct("G-1", store, "足金手镯", 1);
+            program.SeedProduct("G-2", store, "黄金项链", 2);
+            program.SeedProduct("G-3", store, "金条", 3);
 
             var res = Call(login, "GetBrowseProductData", new { Category = 1 });
 

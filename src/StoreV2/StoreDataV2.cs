@@ -2,7 +2,6 @@ using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
-using TALBEREN.Busines.ToolBusines.StoreBusinesV2;
 using Learun.Util;
 using System;
 using System.Collections.Generic;
@@ -17,7 +16,6 @@ namespace TALBEREN.Application.ToolWcfService
     /// </summary>
     public partial class StoreDataV2 : IStoreDataV2
     {
-        RequestHead<ClientEntity> client;
         #region 获取产品列表
 
         /// <summary>

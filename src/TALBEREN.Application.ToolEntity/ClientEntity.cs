@@ -129,5 +129,6 @@ namespace TALBEREN.Application.ToolEntity
                 property.SetValue(entity, value);
             }
         }
+
     }
 }

@@ -3,7 +3,7 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 成色ID
     /// </summary>
-    public static class EnumPriceAddId
+    public static partial class EnumPriceAddId
     {
         /// <summary>
         /// 足金999

@@ -3,7 +3,7 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 标价机制ID
     /// </summary>
-    public static class EnumPriceMechanism
+    public static partial class EnumPriceMechanism
     {
         public const string AU750PriceMechanism = "6D49D46C-9FFC-5E80-9BBF-A0131C0EB385";
         public const string AUPriceMechanism = "CDF954E5-D8A8-5DA0-BDD2-747DD45940F4";

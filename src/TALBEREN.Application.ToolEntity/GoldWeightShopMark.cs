@@ -12,6 +12,16 @@ namespace TALBEREN.Application.ToolEntity
         /// <summary>
         /// NotShowGoldWeight
         /// </summary>
-        NotShowGoldWeight = 1
+        NotShowGoldWeight = 1,
+
+        /// <summary>
+        /// 功能开启
+        /// </summary>
+        FuncOpen = 0,
+
+        /// <summary>
+        /// 功能屏蔽
+        /// </summary>
+        FuncBlock = 1
     }
 }

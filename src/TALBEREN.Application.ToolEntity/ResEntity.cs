@@ -16,6 +16,7 @@ namespace TALBEREN.Application.ToolEntity
         /// 返回信息
         /// </summary>
         public string Msg { get; set; }
+
     }
 
     /// <summary>
@@ -49,6 +50,14 @@ namespace TALBEREN.Application.ToolEntity
         }
 
         /// <summary>
+        /// 成功返回（指定数据类型的写法）
+        /// </summary>
+        public ResEntity<T> Create<TData>()
+        {
+            return Create();
+        }
+
+        /// <summary>
         /// 取请求头校验的结果码和信息
         /// </summary>
         public ResEntity<T> Error(RequestHead<ClientEntity> client)
@@ -57,5 +66,6 @@ namespace TALBEREN.Application.ToolEntity
             Msg = client.Msg;
             return this;
         }
+
     }
 }

@@ -31,5 +31,18 @@ namespace TALBEREN.Application.ToolEntity
             Msg = client.Msg;
             return this;
         }
+
+        /// <summary>
+        /// 异常返回：记录日志，返回系统异常
+        /// </summary>
+        /// <param name="ex">异常</param>
+        /// <param name="methodName">方法名</param>
+        public ResValueEntity<T> Error(System.Exception ex, string methodName = null)
+        {
+            Code = ex is ExceptionApi api ? api.Code : EnumCode.系统异常;
+            Msg = ex.Message;
+            Utils.WriteLog("ERROR", methodName, ex.ToString());
+            return this;
+        }
     }
 }

@@ -32,5 +32,6 @@ namespace TALBEREN.Application.ToolEntity
         /// 客户ID
         /// </summary>
         public string CustomerId { get; set; }
+
     }
 }

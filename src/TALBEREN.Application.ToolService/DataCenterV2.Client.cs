@@ -1,7 +1,7 @@
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 
-namespace TALBEREN.Application.ToolService
+namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
 {
     /// <summary>
     /// 数据中心V2：营业时间、集团定制（客户服务所用部分）

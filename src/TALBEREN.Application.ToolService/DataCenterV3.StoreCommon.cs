@@ -6,7 +6,7 @@ using System.Linq;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 
-namespace TALBEREN.Application.ToolService
+namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
 {
     public partial class DataCenterV3
     {

@@ -1,5 +1,6 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.Common;
+using Pagination = TALBEREN.Application.ToolEntity.Common.Pagination;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,19 +15,10 @@ using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using TALBEREN.Application.ToolWcfService.Common;
-using TALBEREN.Application.ToolService.WisdomStoreWcfService.Common;
-using static TALBEREN.Application.ToolWcfService.Common.tencent_sms;
 using Newtonsoft.Json;
-using TALBEREN.Application.ToolEntity.Accompanying;
 using System.Data;
-using TALBEREN.Application.TwoDevelopment.ThreeDimensional;
 using System.Security.Cryptography;
 using System.CodeDom;
-using Senparc.Weixin.Cache.Redis;
-using TALBEREN.Application.ToolWcfService.Common.API.Helper;
-using TALBEREN.Application.ToolEntity.SmallShop;
-using Operat;
-using Senparc.Weixin.MP.AdvancedAPIs.GroupBuyingPurchase;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -3,7 +3,6 @@ using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
-using Learun.Application.Organization;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.DataBase.Repository;
 using Learun.Util;
@@ -15,9 +14,6 @@ using System.Data;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
-using TM_Application.App_Code;
-using static TALBEREN.Application.ToolEntity.WisdomStoreWcfService.BackCustomerManageModel;
-using static TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ProductList;
 using static Learun.Util.Common.CommonMethod;
 
 namespace TALBEREN.Application.ToolWcfService

@@ -17,11 +17,8 @@ namespace TALBEREN.Application.ToolWcfService
     /// <summary>
     /// 提供零售数据，类型：全部共6张表
     /// </summary>
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreDataV2 : IStoreDataV2
+    public partial class StoreDataV2 : IStoreDataV2
     {
-        private RequestHead<ClientEntity> client;
-        private PriceMechanismCenter priceMechanismCenter = new PriceMechanismCenter();
 
         #region 首页
         /// <summary>

@@ -8,6 +8,7 @@ using System.ServiceModel;
 
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolService;
+using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 
 using zbs_Client_References.ICyteVexDataApiServiceReference;

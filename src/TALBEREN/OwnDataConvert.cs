@@ -7,6 +7,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using evrador_Client_References.ICyteVexDataApiServiceReference;
+using ResWinCartList = zbs_Client_References.ICyteVexOrderApiServiceReference.ResWinCartList;
+using ResWinProductStockList = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinProductStockList;
+using StockExpandModel = zbs_Client_References.ICyteVexDataApiServiceReference.StockExpandModel;
 
 namespace TALBEREN.Application.ToolWcfService
 {

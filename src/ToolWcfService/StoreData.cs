@@ -18,6 +18,9 @@ using System.Reflection;
 using Newtonsoft.Json.Linq;
 using System.Collections.Concurrent;
 using evrador_Client_References.ICyteVexDataApiServiceReference;
+using ReqWinProductListCondition = zbs_Client_References.ICyteVexDataApiServiceReference.ReqWinProductListCondition;
+using ResWinProductListCondition = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinProductListCondition;
+using ResWinProductListConditionModel = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinProductListConditionModel;
 namespace TALBEREN.Application.ToolWcfService
 {
     public partial class StoreData : IStoreData

@@ -12,6 +12,10 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using evrador_Client_References.ICyteVexDataApiServiceReference;
+using ResWinCategoryData = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinCategoryData;
+using ResWinClassificationList = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinClassificationList;
+using ResWinIndexCategoryData = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinIndexCategoryData;
+using WcfBaseEntity = zbs_Client_References.ICyteVexDataApiServiceReference.WcfBaseEntity;
 
 namespace TALBEREN.Application.ToolWcfService
 {

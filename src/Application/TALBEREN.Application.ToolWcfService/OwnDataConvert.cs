@@ -9,6 +9,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using evrador_Client_References.ICyteVexDataApiServiceReference;
+using ResWinCartList = zbs_Client_References.ICyteVexOrderApiServiceReference.ResWinCartList;
+using ResWinInlayStock = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinInlayStock;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -1,8 +1,8 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
-using TALBEREN.Application.ToolWcfService.Kingdee;
 using TALBEREN.Application.ToolEntity.Common;
+using Pagination = TALBEREN.Application.ToolEntity.Common.Pagination;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;

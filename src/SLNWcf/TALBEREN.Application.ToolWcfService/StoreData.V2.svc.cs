@@ -16,15 +16,14 @@ using System.ServiceModel;
 using zbs_Client_References;
 using zbs_Client_References.ICyteVexDataApiServiceReference;
 using Learun.Util.Common;
+using ReqWinProductListCondition = zbs_Client_References.ICyteVexDataApiServiceReference.ReqWinProductListCondition;
+using ResWinProductListCondition = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinProductListCondition;
+using ResWinProductListConditionModel = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinProductListConditionModel;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreDataV2 : IStoreDataV2
+    public partial class StoreDataV2 : IStoreDataV2
     {
-        public static IStackCache redisCache;
-        public static IDataApi dataService;
-        private RequestHead<ClientEntity> client;
 
         /// <summary>
         /// 项目网页端首页,类型与品类接口
@@ -175,7 +174,7 @@ namespace TALBEREN.Application.ToolWcfService
             return result;
         }
 
-        public ResEntity<ICyteVexDataApiServiceReference.ResWinProductListCondition> ProductListCondition(ReqWinProductListCondition data)
+        public ResEntity<ResWinProductListCondition> ProductListCondition(ReqWinProductListCondition data)
         {
             var result = new ResEntity<ResWinProductListCondition>().Create();
             client = new VerificationHelp().Verification();
@@ -187,7 +186,7 @@ namespace TALBEREN.Application.ToolWcfService
             Stopwatch Stopwatch = CommonHelper.TimerStart();
             try
             {
-                var wcfbaseentity = data as ICyteVexDataApiServiceReference.WcfBaseEntity;
+                var wcfbaseentity = data as WcfBaseEntity;
                 var user = TjCommon.GetUser(client);
                 wcfbaseentity.UserId = user.CustomerId;
                 wcfbaseentity.Device = 34;
@@ -235,7 +234,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     CommonMethod.Mapper(data, ref reqdata);
                 }
-                var wcfbaseentity = reqdata as ICyteVexDataApiServiceReference.WcfBaseEntity;
+                var wcfbaseentity = reqdata as WcfBaseEntity;
                 var user = TjCommon.GetUser(client);
                 wcfbaseentity.UserId = user.CustomerId;
                 wcfbaseentity.Device = 34;

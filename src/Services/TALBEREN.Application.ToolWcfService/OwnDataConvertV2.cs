@@ -1,5 +1,5 @@
-using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.AliOss;
+using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
@@ -11,8 +11,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
-using evrador_Client_References.ICyteVexDataApiServiceReference;
-using evrador_Client_References.ICyteVexOrderApiServiceReference;
+using zbs_Client_References.ICyteVexDataApiServiceReference;
+using zbs_Client_References.ICyteVexOrderApiServiceReference;
+using ResWinCartList = zbs_Client_References.ICyteVexOrderApiServiceReference.ResWinCartList;
+using ResWinInlayStock = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinInlayStock;
+using OssImage = TALBEREN.Application.ToolEntity.AliOss.OssImage;
 
 namespace TALBEREN.Application.ToolWcfService
 {
@@ -21,7 +24,7 @@ namespace TALBEREN.Application.ToolWcfService
         /// <summary>
         /// 商品列表转换
         /// </summary>
-        public static List<ResInlayProductList> ResInlayProductList(List<ResInlayProductList> Products, int Device, List<ResGetGoldPrice> winGoldPriceList, List<ClientAddPriceModel> ClientAddPriceList, ClientCustomerMainEntity customer, SearchExpendModel expendModel = null)
+        public static List<ResInlayProductList> ResInlayProductList(this List<ResInlayProductList> Products, int Device, List<ResGetGoldPrice> winGoldPriceList, List<ClientAddPriceModel> ClientAddPriceList, ClientCustomerMainEntity customer, SearchExpendModel expendModel = null)
         {
             PriceMechanismUtil util = new PriceMechanismUtil(null);
             List<ResInlayProductList> list = new List<ResInlayProductList>();

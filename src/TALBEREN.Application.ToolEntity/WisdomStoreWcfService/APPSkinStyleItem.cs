@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 门店样式参数
     /// </summary>
-    public class APPSkinStyleItem
+    public partial class APPSkinStyleItem
     {
         /// <summary>
         /// 参数ID

@@ -33,5 +33,13 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 图片
         /// </summary>
         public string ImageUrl { get; set; }
+        /// <summary>
+        /// ParentId
+        /// </summary>
+        public string ParentId { get; set; }
+        /// <summary>
+        /// SortCode
+        /// </summary>
+        public int? SortCode { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 物流轨迹
     /// </summary>
-    public class ExpInfo
+    public partial class ExpInfo
     {
         /// <summary>
         /// 时间
@@ -19,8 +19,8 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         public string Context { get; set; }
 
         /// <summary>
-        /// 更新时间
+        /// UpdateTime
         /// </summary>
-        public DateTime UpdateTime { get; set; }
+        public DateTime? UpdateTime { get; set; }
     }
 }

@@ -11,7 +11,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 商品搜索条件转为表达式
     /// </summary>
-    public static class ExpressionHelper
+    public static partial class ExpressionHelper
     {
         /// <summary>
         /// 按商品搜索条件（品类、金特色、金料、品类项、产品、款号，逗号或数组）叠加条件；

@@ -226,6 +226,8 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 应用项目
         /// </summary>
         public int? AppProjectId { get; set; }
+
+
     }
 
     /// <summary>

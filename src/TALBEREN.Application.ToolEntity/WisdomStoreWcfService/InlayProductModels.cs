@@ -32,6 +32,10 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 
 
 
+        /// <summary>
+        /// 石重范围
+        /// </summary>
+        public List<decimal> StoneWeights { get; set; }
 
 
 

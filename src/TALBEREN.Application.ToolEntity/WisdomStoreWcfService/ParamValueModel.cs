@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 参数可选值
     /// </summary>
-    public class ParamValueModel<T>
+    public partial class ParamValueModel<T>
     {
         /// <summary>
         /// 编码

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
@@ -126,5 +127,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 最小库存
         /// </summary>
         public int? MinStockQuantity { get; set; }
+
+
+
+
     }
 }

@@ -42,5 +42,13 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 数量
         /// </summary>
         public int Nums { get; set; }
+        /// <summary>
+        /// 商品ID
+        /// </summary>
+        public string ProductId { get; set; }
+        /// <summary>
+        /// 加价品类ID
+        /// </summary>
+        public string PriceAddId { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
@@ -5,7 +7,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 浏览记录查询
     /// </summary>
-    public class ReqBrowseProduct
+    public partial class ReqBrowseProduct
     {
         /// <summary>
         /// 类别：1 微金，2 足金

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System;
 using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService

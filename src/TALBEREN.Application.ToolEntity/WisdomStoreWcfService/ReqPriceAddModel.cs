@@ -1,3 +1,4 @@
+using TALBEREN.Application.ToolEntity.Common;
 using System;
 using System.Collections.Generic;
 
@@ -17,5 +18,17 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 客户ID
         /// </summary>
         public string CustomerId { get; set; }
+        /// <summary>
+        /// PriceAddId
+        /// </summary>
+        public string PriceAddId { get; set; }
+        /// <summary>
+        /// ClientAddPriceId
+        /// </summary>
+        public string ClientAddPriceId { get; set; }
+        /// <summary>
+        /// Pagination
+        /// </summary>
+        public Pagination Pagination { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using TALBEREN.Application.ToolEntity.Common;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
@@ -5,7 +7,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 商品列表请求
     /// </summary>
-    public class ReqProductList
+    public partial class ReqProductList
     {
         /// <summary>
         /// 商品筛选
@@ -17,20 +19,20 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public Pagination Pagination { get; set; }
         /// <summary>
+        /// MainStoneMark
+        /// </summary>
+        public int? MainStoneMark { get; set; }
+        /// <summary>
         /// CustomerId
         /// </summary>
         public string CustomerId { get; set; }
-        /// <summary>
-        /// Device
-        /// </summary>
-        public int Device { get; set; }
         /// <summary>
         /// UserId
         /// </summary>
         public string UserId { get; set; }
         /// <summary>
-        /// MainStoneMark
+        /// Device
         /// </summary>
-        public int MainStoneMark { get; set; }
+        public string Device { get; set; }
     }
 }

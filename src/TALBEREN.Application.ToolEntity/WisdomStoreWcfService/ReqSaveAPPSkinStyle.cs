@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 保存样式
     /// </summary>
-    public class ReqSaveAPPSkinStyle
+    public partial class ReqSaveAPPSkinStyle
     {
         /// <summary>
         /// 样式ID

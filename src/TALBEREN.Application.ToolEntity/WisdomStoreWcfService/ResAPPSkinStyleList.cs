@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 小程序样式
     /// </summary>
-    public class ResAPPSkinStyleList
+    public partial class ResAPPSkinStyleList
     {
         /// <summary>
         /// 样式ID

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 样式配置
     /// </summary>
-    public class ResAPPSkinStyleModel
+    public partial class ResAPPSkinStyleModel
     {
         /// <summary>
         /// 配置项

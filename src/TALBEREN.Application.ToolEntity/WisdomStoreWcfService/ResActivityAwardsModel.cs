@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 活动奖项
     /// </summary>
-    public class ResActivityAwardsModel
+    public partial class ResActivityAwardsModel
     {
         /// <summary>
         /// 奖项名称
@@ -25,11 +25,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 
         public string AwardId { get; set; }
         public string ActivityId { get; set; }
-        /// <summary>
-        /// 奖品分类（1实物 2虚拟 3谢谢参与）
-        /// </summary>
-        public int? PrizeCategory { get; set; }
-        public string PrizeId { get; set; }
         /// <summary>
         /// 中奖概率（%）
         /// </summary>
@@ -55,7 +50,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public int? ActivityAwardsType { get; set; }
         public string CoverPicture { get; set; }
-        public int? SortCode { get; set; }
         /// <summary>
         /// 抽奖返回值
         /// </summary>
@@ -68,6 +62,18 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// DrawNums
         /// </summary>
-        public int DrawNums { get; set; }
+        public int? DrawNums { get; set; }
+        /// <summary>
+        /// SortCode
+        /// </summary>
+        public int? SortCode { get; set; }
+        /// <summary>
+        /// PrizeCategory
+        /// </summary>
+        public int? PrizeCategory { get; set; }
+        /// <summary>
+        /// PrizeId
+        /// </summary>
+        public string PrizeId { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
@@ -5,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 浏览历史（按商品）
     /// </summary>
-    public class ResBrowseHistory
+    public partial class ResBrowseHistory
     {
         /// <summary>
         /// 商品ID
@@ -22,9 +23,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public DateTime? CreateDate { get; set; }
         /// <summary>
-        /// Category
+        /// ApiLogId
         /// </summary>
-        public int? Category { get; set; }
+        public string ApiLogId { get; set; }
         /// <summary>
         /// WechatId
         /// </summary>
@@ -37,5 +38,8 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// StoreCustomerId
         /// </summary>
         public string StoreCustomerId { get; set; }
+        /// Category
+        /// </summary>
+        public int? Category { get; set; }
     }
 }

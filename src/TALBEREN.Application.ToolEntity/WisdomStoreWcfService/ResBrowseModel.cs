@@ -1,18 +1,20 @@
+using System;
+using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
     /// 浏览记录数
     /// </summary>
-    public class ResBrowseModel
+    public partial class ResBrowseModel
     {
         /// <summary>
-        /// 类别：1 微金，2 足金
+        /// Category
         /// </summary>
-        public int Category { get; set; }
+        public int? Category { get; set; }
 
         /// <summary>
-        /// 记录数
+        /// RowCnt
         /// </summary>
-        public int RowCnt { get; set; }
+        public int? RowCnt { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 产品类别
     /// </summary>
-    public class ResCategoryData
+    public partial class ResCategoryData
     {
         /// <summary>
         /// 类别ID

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 客户应用皮肤
     /// </summary>
-    public class ResCommonAPPSkin
+    public partial class ResCommonAPPSkin
     {
         /// <summary>
         /// 皮肤ID

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 应用皮肤明细
     /// </summary>
-    public class ResCommonAPPSkinDetail
+    public partial class ResCommonAPPSkinDetail
     {
         /// <summary>
         /// 皮肤ID

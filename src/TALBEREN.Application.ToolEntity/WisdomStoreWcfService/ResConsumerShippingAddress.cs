@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 消费者收货地址
     /// </summary>
-    public class ResConsumerShippingAddress
+    public partial class ResConsumerShippingAddress
     {
         /// <summary>
         /// 省

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 客户门店收货地址
     /// </summary>
-    public class ResCustomerShippingAddress
+    public partial class ResCustomerShippingAddress
     {
         /// <summary>
         /// 地址ID

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 物流信息
     /// </summary>
-    public class ResExpressInfo
+    public partial class ResExpressInfo
     {
         /// <summary>
         /// 运单号

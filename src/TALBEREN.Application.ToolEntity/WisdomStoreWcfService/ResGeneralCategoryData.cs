@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 通用产品类别
     /// </summary>
-    public class ResGeneralCategoryData
+    public partial class ResGeneralCategoryData
     {
         /// <summary>
         /// 类别ID
@@ -63,5 +63,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// SearchCategoryKey
         /// </summary>
         public string SearchCategoryKey { get; set; }
+        /// <summary>
+        /// PriceAddId
+        /// </summary>
+        public string PriceAddId { get; set; }
     }
 }

@@ -1,9 +1,11 @@
+using System;
+using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
     /// 商品相册
     /// </summary>
-    public class ResProductAlbums
+    public partial class ResProductAlbums
     {
         /// <summary>
         /// ProductIntId

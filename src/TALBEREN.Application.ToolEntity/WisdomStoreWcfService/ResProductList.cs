@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Collections.Generic;
 
@@ -6,7 +7,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 商品列表项
     /// </summary>
-    public class ResProductList
+    public partial class ResProductList : ProductModel
     {
         /// <summary>
         /// 商品ID
@@ -80,17 +81,36 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public int? MainStoneMark { get; set; }
         /// <summary>
-        /// MaxCostPrice
+        /// Score
         /// </summary>
-        public double MaxCostPrice { get; set; }
+        public string Score { get; set; }
+        /// <summary>
+        /// SpecialMark
+        /// </summary>
+        public int SpecialMark { get; set; }
+        /// StockShowModel
+        /// </summary>
+        public int StockShowModel { get; set; }
         /// <summary>
         /// MaxGoldWeight
         /// </summary>
         public double MaxGoldWeight { get; set; }
         /// <summary>
-        /// MaxSellPeice
+        /// SaleOtherFeePrice
         /// </summary>
-        public double MaxSellPeice { get; set; }
+        public double SaleOtherFeePrice { get; set; }
+        /// <summary>
+        /// PriceMechanismId
+        /// </summary>
+        public string PriceMechanismId { get; set; }
+        /// <summary>
+        /// TagsStr
+        /// </summary>
+        public string TagsStr { get; set; }
+        /// <summary>
+        /// Tags
+        /// </summary>
+        public List<NormalTag> Tags { get; set; }
         /// <summary>
         /// NoStockMark
         /// </summary>
@@ -100,9 +120,13 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public int OrderCount { get; set; }
         /// <summary>
-        /// PriceMechanismId
+        /// ProductIntId
         /// </summary>
-        public string PriceMechanismId { get; set; }
+        public int ProductIntId { get; set; }
+        /// <summary>
+        /// PriceAddId
+        /// </summary>
+        public string PriceAddId { get; set; }
         /// <summary>
         /// PriceMechanismMark
         /// </summary>
@@ -112,33 +136,17 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public int PriceMechanismType { get; set; }
         /// <summary>
-        /// ProductIntId
+        /// MaxCostPrice
         /// </summary>
-        public int ProductIntId { get; set; }
+        public double MaxCostPrice { get; set; }
         /// <summary>
-        /// SaleOtherFeePrice
+        /// MaxSellPeice
         /// </summary>
-        public double SaleOtherFeePrice { get; set; }
+        public double MaxSellPeice { get; set; }
         /// <summary>
-        /// Score
+        /// ProductFixedPriceMark
         /// </summary>
-        public string Score { get; set; }
-        /// <summary>
-        /// SpecialMark
-        /// </summary>
-        public int SpecialMark { get; set; }
-        /// <summary>
-        /// StockShowModel
-        /// </summary>
-        public int StockShowModel { get; set; }
-        /// <summary>
-        /// Tags
-        /// </summary>
-        public List<NormalTag> Tags { get; set; }
-        /// <summary>
-        /// TagsStr
-        /// </summary>
-        public string TagsStr { get; set; }
+        public int? ProductFixedPriceMark { get; set; }
         /// <summary>
         /// StockQuantity
         /// </summary>
@@ -151,10 +159,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// GoldTypeName
         /// </summary>
         public string GoldTypeName { get; set; }
-        /// <summary>
-        /// PriceAddId
-        /// </summary>
-        public string PriceAddId { get; set; }
             /// <summary>
         /// AccessoryFeePrice
         /// </summary>

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 专区产品类别
     /// </summary>
-    public class ResSpecialCategoryData
+    public partial class ResSpecialCategoryData
     {
         /// <summary>
         /// 类别
@@ -14,8 +14,8 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         public ResCategoryData ResWinCategoryData { get; set; }
 
         /// <summary>
-        /// 专区级别
+        /// SpecialGrade
         /// </summary>
-        public int SpecialGrade { get; set; }
+        public int? SpecialGrade { get; set; }
     }
 }

@@ -1,9 +1,11 @@
+using System;
+using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
     /// 浏览商品详情
     /// </summary>
-    public class ResStoreProductList
+    public partial class ResStoreProductList
     {
         /// <summary>
         /// 商品

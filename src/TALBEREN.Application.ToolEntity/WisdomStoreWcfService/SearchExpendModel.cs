@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System;
 
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
@@ -10,5 +12,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 神话会员标识
         /// </summary>
         public bool Four9ToThree9Mark { get; set; }
+        /// <summary>
+        /// CustomerId
+        /// </summary>
+        public string CustomerId { get; set; }
     }
 }

@@ -1,18 +1,20 @@
+using System;
+using System.Collections.Generic;
 namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     /// <summary>
     /// 商品搜索主表
     /// </summary>
-    public class SearchProductMainModel
+    public partial class SearchProductMainModel
     {
+        /// <summary>
+        /// ProductIntId
+        /// </summary>
+        public int ProductIntId { get; set; }
         /// <summary>
         /// CategoryId
         /// </summary>
         public string CategoryId { get; set; }
-        /// <summary>
-        /// CategoryItemId
-        /// </summary>
-        public string CategoryItemId { get; set; }
         /// <summary>
         /// ClassificationId
         /// </summary>
@@ -22,10 +24,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public string GoldTypeId { get; set; }
         /// <summary>
-        /// ProductIntId
-        /// </summary>
-        public int ProductIntId { get; set; }
-        /// <summary>
         /// GoodsNo
         /// </summary>
         public string GoodsNo { get; set; }
@@ -33,5 +31,8 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ProductId
         /// </summary>
         public string ProductId { get; set; }
+        /// CategoryItemId
+        /// </summary>
+        public string CategoryItemId { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolService.WisdomStore
     /// <summary>
     /// 金料加价的费用（V2）
     /// </summary>
-    [Table("TJ_WisdomStore_ClientAddPriceFees")]
+    [Table("TalberenZJ_ClientAddPriceFees")]
     public class ClientAddPriceFees
     {
         #region 实体成员

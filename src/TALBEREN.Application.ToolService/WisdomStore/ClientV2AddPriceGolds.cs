@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolService.WisdomStore
     /// <summary>
     /// 成色的金料加价（V2）
     /// </summary>
-    [Table("TJ_WisdomStore_ClientV2AddPriceGolds")]
+    [Table("TalberenZJ_ClientV2AddPriceGolds")]
     public class ClientV2AddPriceGolds
     {
         #region 实体成员

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolService.WisdomStore
     /// <summary>
     /// 客户售价方案的成色（V2）
     /// </summary>
-    [Table("TJ_WisdomStore_ClientV2AddPriceMain")]
+    [Table("TalberenZJ_ClientV2AddPriceMain")]
     public class ClientV2AddPriceMain
     {
         #region 实体成员

@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolService.WisdomStore
     /// <summary>
     /// 客户售价方案（V2）
     /// </summary>
-    [Table("TJ_WisdomStore_ClientV2AddPriceSave")]
+    [Table("TalberenZJ_ClientV2AddPriceSave")]
     public class ClientV2AddPriceSave
     {
         #region 实体成员

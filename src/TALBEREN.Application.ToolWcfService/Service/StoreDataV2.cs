@@ -11,12 +11,12 @@ using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
 using System.Threading.Tasks;
-using evrador_Client_References.ICyteVexDataApiServiceReference;
+using zbs_Client_References.ICyteVexDataApiServiceReference;
 
 namespace TALBEREN.Application.ToolWcfService
 {
     [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreDataV2 : IStoreDataV2
+    public partial class StoreDataV2 : IStoreDataV2
     {
 
         public static IStackCache redisCache;
@@ -172,28 +172,28 @@ namespace TALBEREN.Application.ToolWcfService
                 if (list.Where(n => n.CustomerId == client.Data.CustomerId).Count() >= 3)
                 {
                     result.Code = EnumCode.请求格式错误;
-                    result.Data = false;
+                    result.Data = null;
                     result.Msg = "自定义价格体系最多为三个！";
                     return result;
                 }
                 if (input.SaveName.IsEmpty())
                 {
                     result.Code = EnumCode.请求格式错误;
-                    result.Data = false;
+                    result.Data = null;
                     result.Msg = "名称不能为空！";
                     return result;
                 }
                 if (list.Any(n => n.SaveName == input.SaveName))
                 {
                     result.Code = EnumCode.请求格式错误;
-                    result.Data = false;
+                    result.Data = null;
                     result.Msg = "名称重复！";
                     return result;
                 }
                 if (input.SaveName.Length > 50)
                 {
                     result.Code = EnumCode.请求格式错误;
-                    result.Data = false;
+                    result.Data = null;
                     result.Msg = "名称过长！";
                     return result;
                 }
@@ -202,7 +202,7 @@ namespace TALBEREN.Application.ToolWcfService
             }
             catch (Exception ex)
             {
-                result.Data = false;
+                result.Data = null;
                 result.Error(ex, MethodBase.GetCurrentMethod().Name);
             }
 

@@ -3,7 +3,6 @@ using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
-using TALBEREN.Application.ToolWcfService.Common.Util;
 using Learun.Application.Base.SystemModule;
 using Learun.Application.TwoDevelopment;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;

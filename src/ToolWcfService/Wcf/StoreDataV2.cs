@@ -11,8 +11,6 @@ using Learun.Cache.Factory;
 using Learun.Util.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService.AdminManagementWcfService;
-using TALBEREN.Application.ToolService.CommonWacService;
 using TALBEREN.Application.ToolWcfService.Common;
 using Dapper;
 using System.Net.Http;

@@ -2,7 +2,6 @@ using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
-using TALBEREN.Application.ToolWcfService.Enum;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -12,17 +11,11 @@ using System.ServiceModel;
 using System.ServiceModel.Web;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
-using ZBS.Aliyun.OSS;
 using Learun.Cache.Base;
-using TALBEREN.Application.ToolWcfService.Sms;
-using TALBEREN.Application.ToolWcfService.Weixin.WxPayWcfSevices;
 using Learun.Cache.Factory;
-using TALBEREN.Application.ToolService.WisdomStoreWcfService.Authority;
 using System.Diagnostics;
 using System.Web;
 using System.Security.Cryptography;
-using Learun.Util.Sort;
-using static TALBEREN.Application.ToolWcfService.TwoUtilities.UtilConstants;
 
 namespace TALBEREN.Application.ToolWcfService
 {
@@ -342,7 +335,7 @@ namespace TALBEREN.Application.ToolWcfService
                             new ZJCommonInfo(client).PushMqMsg(new ReqPushMsgModel()
                             {
                                 OrderId = data.ProductId
-                            }, client: client, asyncModel: true);
+                            }, Client: client, MqMark: true);
                         }
                     }
                     catch (Exception e)

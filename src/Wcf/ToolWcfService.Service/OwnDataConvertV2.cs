@@ -4,7 +4,6 @@ using System.Linq;
 using Learun.Util;
 using Learun.Util.Common;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService.WisdomStoreMainService;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Factory;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;

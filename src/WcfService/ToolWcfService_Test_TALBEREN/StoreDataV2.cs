@@ -11,13 +11,10 @@ using System.ServiceModel;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreDataV2 : IStoreDataV2
+    public partial class StoreDataV2 : IStoreDataV2
     {
         #region 私有变量
-        private RequestHead<ClientEntity> client;
         //价格机制
-        private PriceMechanismCenter priceMechanismCenter;
         #endregion
 
         #region 商城小程序

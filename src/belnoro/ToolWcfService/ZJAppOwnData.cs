@@ -1,7 +1,4 @@
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolEntity.GYBankEntity;
-using TALBEREN.Application.ToolEntity.PaymentAllEntity;
-using TALBEREN.Application.ToolEntity.WageEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
@@ -194,7 +191,7 @@ namespace TALBEREN.Application.ToolWcfService
                 var totalGoldWeightStr = dataResStocks.Sum(t => t.WeightQty);
                 if (goldWeightStrs.IsNotEmptyList() || totalGoldWeightStr > 1)//重量可分
                 {
-                    bool IsSystemCustomerRole = new ZJCommonInfo(client).GetCustomerRoleMark(new ReqCustomerRole() { ChannelId = "Four9ToThree9Mark" }) is ResValueEntity<bool> ? ((ResValueEntity<bool>)new ZJCommonInfo(client).GetCustomerRoleMark(new ReqCustomerRole() { ChannelId = "Four9ToThree9Mark" })).Data : false;
+                    bool IsSystemCustomerRole = new ZJCommonInfo(client).GetCustomerRoleMark(new ReqCustomerRole() { ChannelId = "Four9ToThree9Mark" }).Data.ToBool();
                     var clientPriceMechanism = myCache.DataService.GetAllPriceMechanismDetails(tClientEntity.CustomerId);
                     var updatePriceMechanismInput =
                           new PriceMechanismUtil(null).GetPriceMechanismDetails(PriceMechanismHelper.AllPriceMechanismModels, product.PriceAddId, product.GoldTypeId, IsSystemCustomerRole);
@@ -305,7 +302,7 @@ namespace TALBEREN.Application.ToolWcfService
 
                 IEnumerable<StockExpansionEntity> stockExpansions = dataService.GetStockExpansionList(list.Select(x => x.StockId).ToList());
 
-                List<ResGetGoldPrice> resGetGoldPriceModel = ((ResEntity<List<ResGetGoldPrice>>)new ZJCommonInfo(client).GetBaseGoldPrice(null)).Data;
+                List<ResGetGoldPrice> resGetGoldPriceModel = new ZJCommonInfo(client).GetBaseGoldPrice(null).Data;
                 var exModel = new SearchExpendModel();
                 exModel.Four9ToThree9Mark = new ZJCommonInfo(null).GetCustomerRoleMark(new ReqCustomerRole() { ChannelId = "Four9ToThree9Mark" }).Data.ToBool();
 

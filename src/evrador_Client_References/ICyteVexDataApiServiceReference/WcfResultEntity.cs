@@ -2,6 +2,8 @@
 // its result wrappers, as the service reference generated them.
 using Learun.Util;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
+using ResWinClassificationList = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinClassificationList;
+using ResWinIndexCategoryData = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinIndexCategoryData;
 
 namespace evrador_Client_References.ICyteVexDataApiServiceReference
 {

@@ -9,6 +9,14 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
     /// </summary>
     public interface IDataApi : evrador_Client_References.ICyteVexDataApiServiceReference.IDataApi
     {
+        /// <summary>
+        /// 推荐商品（本服务引用的返回类型）
+        /// </summary>
+        new WcfResultExtendEntityOfArrayOfResWinProductListYSshX9Ua ProductTopList(ReqWinProductTopList data);
+        /// <summary>
+        /// 帮助文章（本服务引用的返回类型）
+        /// </summary>
+        new WcfResultExtendEntityOfArrayOfResWinHomeNewsListYSshX9Ua GetHelpNewsList(ReqWinGetHelpNewsList data);
     }
 
     /// <summary>
@@ -16,6 +24,23 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
     /// </summary>
     public class DataApiClient : evrador_Client_References.ICyteVexDataApiServiceReference.DataApiClient, IDataApi
     {
+        /// <summary>
+        /// 推荐商品（本服务引用的返回类型）
+        /// </summary>
+        public new WcfResultExtendEntityOfArrayOfResWinProductListYSshX9Ua ProductTopList(ReqWinProductTopList data)
+        {
+            var r = base.ProductTopList(data);
+            return new WcfResultExtendEntityOfArrayOfResWinProductListYSshX9Ua { Code = r.Code, Msg = r.Msg, RecordCount = r.RecordCount, Data = r.Data == null ? null : r.Data.ToJson().ToObject<ResWinProductList[]>() };
+        }
+
+        /// <summary>
+        /// 帮助文章（本服务引用的返回类型）
+        /// </summary>
+        public new WcfResultExtendEntityOfArrayOfResWinHomeNewsListYSshX9Ua GetHelpNewsList(ReqWinGetHelpNewsList data)
+        {
+            var r = base.GetHelpNewsList(data);
+            return new WcfResultExtendEntityOfArrayOfResWinHomeNewsListYSshX9Ua { Code = r.Code, Msg = r.Msg, RecordCount = r.RecordCount, Data = r.Data };
+        }
     }
 
     /// <summary>

@@ -301,6 +301,43 @@ namespace Learun.Util
         /// <summary>
         /// 保存异常
         /// </summary>
-        THREE = 3
+        THREE = 3,
+        /// <summary>
+        /// 成功（其他写法）
+        /// </summary>
+        zero = Success,
+        N0000 = Success,
+
+        /// <summary>
+        /// 系统异常（其他写法）
+        /// </summary>
+        未捕获异常 = GLOBALEXCEPTION,
+        系统错误 = GLOBALEXCEPTION,
+        服务报错 = GLOBALEXCEPTION,
+
+        /// <summary>
+        /// 参数错误（其他写法）
+        /// </summary>
+        请求格式错误 = 传参错误,
+        数据检验失败 = 传参错误,
+        标识为空 = 传参错误,
+        code = 传参错误,
+
+        /// <summary>
+        /// Token失败 / 签名验证失败（其他写法）
+        /// </summary>
+        token失败 = GLOBALTOKENINVALID,
+        验证数据错误 = GLOBALINVALIDSIGN,
+
+        /// <summary>
+        /// 数据为空
+        /// </summary>
+        数据为空 = 2005,
+        ZWSJ = 数据为空,
+
+        /// <summary>
+        /// 数据不存在
+        /// </summary>
+        NotFound_4001 = 4001
     }
 }

@@ -19,18 +19,4 @@ namespace Learun.Util
             return list == null || !list.Any();
         }
     }
-
-    /// <summary>
-    /// 网页帮助
-    /// </summary>
-    public static class WebHelper
-    {
-        /// <summary>
-        /// HTML 解码
-        /// </summary>
-        public static string HtmlDecode(string html)
-        {
-            return System.Net.WebUtility.HtmlDecode(html);
-        }
-    }
 }

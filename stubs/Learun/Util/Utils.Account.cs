@@ -11,7 +11,7 @@ namespace Learun.Util
         /// </summary>
         /// <param name="message">内容</param>
         /// <param name="isError">是否为错误</param>
-        public static void WriteLog(string message, bool isError)
+        public static void WriteLog(string message, bool isError = false)
         {
             WriteLog(isError ? "ERROR" : "DEBUG", "", message);
         }

@@ -6,8 +6,10 @@ using QRCoder;
 using System;
 using System.IO;
 using System.Web.Hosting;
+using Weixin.CommonService;
 
-namespace Weixin.CommonService
+// 首次提交的三个调用文件都只共同引用 Learun.Util，故放在该命名空间
+namespace Learun.Util
 {
     /// <summary>
     /// 微信小程序公共方法

@@ -34,5 +34,13 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
         /// </summary>
         [DataMember]
         public int Records { get; set; }
+
+        /// <summary>
+        /// 与框架的分页参数互换（同一份分页数据）
+        /// </summary>
+        public static implicit operator Learun.Util.Pagination(Pagination p)
+        {
+            return p == null ? null : new Learun.Util.Pagination { page = p.Page, rows = p.Rows, sidx = p.Sidx, sord = p.Sord, records = p.Records };
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 // Stand-in for zbs_Client_References.ICyteVexDataApiServiceReference (the ERP's WCF service reference): ResWinCategoryData, its category data contract.
 using System.Runtime.Serialization;
 
@@ -7,7 +9,7 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
     /// 产品类别
     /// </summary>
     [DataContract]
-    public class ResWinCategoryData
+    public partial class ResWinCategoryData
     {
         /// <summary>
         /// 类别ID
@@ -29,5 +31,17 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
         /// </summary>
         [DataMember]
         public int Sort { get; set; }
+        /// <summary>
+        /// 搜索键
+        /// </summary>
+        public string SearchCategoryKey { get; set; }
+        /// <summary>
+        /// 排序
+        /// </summary>
+        public int SortCode { get; set; }
+        /// <summary>
+        /// 数量
+        /// </summary>
+        public int Nums { get; set; }
     }
 }

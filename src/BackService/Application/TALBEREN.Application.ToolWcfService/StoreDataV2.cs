@@ -14,11 +14,8 @@ using System.Web;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreDataV2 : IStoreDataV2
+    public partial class StoreDataV2 : IStoreDataV2
     {
-        public static IStackCache redisCache = RedisCacheHelper.Redis;
-        private RequestHead<ClientEntity> client;
 
         /// <summary>
         /// 获取品类足迹列表
@@ -76,7 +73,7 @@ namespace TALBEREN.Application.ToolWcfService
                         ProductSearch = data1,
                         Pagination = data2
                     };
-                    var res1 = new ZJDataInfoV2(client).ProductList(reqProductList1, client, "", "");
+                    var res1 = new ZJDataInfoV2(client).ProductList(reqProductList1, client, null, null);
                     if (res1.RecordCount > 0 && res1.Code == EnumCode.成功)
                     {
                         CommonMethod.Mapper(t, ref obj);

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
-namespace Learun.Application.TwoDevelopment.TALBEREN_Collection
+namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
     /// 采集数据（客户端上传的浏览记录）

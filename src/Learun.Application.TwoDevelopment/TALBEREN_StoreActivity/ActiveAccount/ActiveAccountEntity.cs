@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
     /// 活动账户
     /// </summary>
     [Table("TJ_StoreActivity_ActiveAccount")]
-    public class ActiveAccountEntity
+    public partial class ActiveAccountEntity
     {
         #region 实体成员
         /// <summary>

@@ -10,7 +10,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
     /// <summary>
     /// 活动账户
     /// </summary>
-    public class StoreActiveAccountBLL : StoreActiveAccountIBLL
+    public partial class StoreActiveAccountBLL : StoreActiveAccountIBLL
     {
         public IEnumerable<ResActiveAccountModel> GetEntitiesByQuery(string queryJson)
         {

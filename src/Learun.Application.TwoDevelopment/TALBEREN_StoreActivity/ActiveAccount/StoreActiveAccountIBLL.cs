@@ -6,7 +6,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
     /// <summary>
     /// 活动账户
     /// </summary>
-    public interface StoreActiveAccountIBLL
+    public partial interface StoreActiveAccountIBLL
     {
         /// <summary>
         /// 查询活动账户

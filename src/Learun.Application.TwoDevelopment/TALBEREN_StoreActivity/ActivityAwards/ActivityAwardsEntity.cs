@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
     /// 活动奖项
     /// </summary>
     [Table("TJ_StoreActivity_ActivityAwards")]
-    public class ActivityAwardsEntity
+    public partial class ActivityAwardsEntity
     {
         #region 实体成员
         /// <summary>

@@ -10,7 +10,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
     /// <summary>
     /// 活动奖项
     /// </summary>
-    public class StoreActivityAwardsBLL : StoreActivityAwardsIBLL
+    public partial class StoreActivityAwardsBLL : StoreActivityAwardsIBLL
     {
         public IEnumerable<ResActivityAwardsModel> GetEntitiesByQuery(string queryJson)
         {

@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
     /// <summary>
     /// 活动奖项
     /// </summary>
-    public interface StoreActivityAwardsIBLL
+    public partial interface StoreActivityAwardsIBLL
     {
         /// <summary>
         /// 查询奖项（按排序）

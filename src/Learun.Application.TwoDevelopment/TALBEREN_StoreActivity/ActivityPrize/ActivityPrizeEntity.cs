@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
     /// 奖品池
     /// </summary>
     [Table("TJ_StoreActivity_ActivityPrize")]
-    public class ActivityPrizeEntity
+    public partial class ActivityPrizeEntity
     {
         #region 实体成员
         /// <summary>

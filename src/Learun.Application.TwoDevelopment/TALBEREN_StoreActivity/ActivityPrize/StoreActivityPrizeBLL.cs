@@ -11,7 +11,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
     /// <summary>
     /// 奖品池
     /// </summary>
-    public class StoreActivityPrizeBLL : StoreActivityPrizeIBLL
+    public partial class StoreActivityPrizeBLL : StoreActivityPrizeIBLL
     {
         public IEnumerable<ActivityPrizeEntity> GetList(string queryJson)
         {

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
     /// 活动任务
     /// </summary>
     [Table("TJ_StoreActivity_ActivityTask")]
-    public class ActivityTaskEntity
+    public partial class ActivityTaskEntity
     {
         #region 实体成员
         /// <summary>

@@ -10,7 +10,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
     /// <summary>
     /// 活动任务
     /// </summary>
-    public class StoreActivityTaskBLL : StoreActivityTaskIBLL
+    public partial class StoreActivityTaskBLL : StoreActivityTaskIBLL
     {
         public IEnumerable<ResActivityTaskModel> GetEntitiesByQuery(string queryJson)
         {

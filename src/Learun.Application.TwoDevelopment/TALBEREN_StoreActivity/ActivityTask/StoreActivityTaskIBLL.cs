@@ -6,7 +6,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
     /// <summary>
     /// 活动任务
     /// </summary>
-    public interface StoreActivityTaskIBLL
+    public partial interface StoreActivityTaskIBLL
     {
         /// <summary>
         /// 查询任务

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
     /// 抽奖记录
     /// </summary>
     [Table("TJ_StoreActivity_AwardLog")]
-    public class AwardLogEntity
+    public partial class AwardLogEntity
     {
         #region 实体成员
         /// <summary>

@@ -10,7 +10,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
     /// <summary>
     /// 抽奖记录
     /// </summary>
-    public class StoreAwardLogBLL
+    public partial class StoreAwardLogBLL
     {
         /// <summary>
         /// 活动账户已抽奖次数

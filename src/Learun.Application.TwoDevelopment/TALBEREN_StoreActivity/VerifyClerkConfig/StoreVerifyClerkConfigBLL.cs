@@ -10,7 +10,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
     /// <summary>
     /// 核销权限配置
     /// </summary>
-    public class StoreVerifyClerkConfigBLL
+    public partial class StoreVerifyClerkConfigBLL
     {
         /// <summary>
         /// 查询核销权限配置

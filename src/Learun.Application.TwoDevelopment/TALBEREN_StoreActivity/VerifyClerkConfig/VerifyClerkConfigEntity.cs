@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
     /// 核销权限配置
     /// </summary>
     [Table("TJ_StoreActivity_VerifyClerkConfig")]
-    public class VerifyClerkConfigEntity
+    public partial class VerifyClerkConfigEntity
     {
         #region 实体成员
         /// <summary>

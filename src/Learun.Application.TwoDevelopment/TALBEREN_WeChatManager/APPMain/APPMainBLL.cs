@@ -2,13 +2,14 @@ using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.DataBase.Repository;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 
 namespace Learun.Application.TwoDevelopment.TALBEREN_WeChatManager
 {
     /// <summary>
     /// 小程序应用
     /// </summary>
-    public partial class APPMainBLL
+    public partial class APPMainBLL : WisdomStoreBLL<APPMainEntity>
     {
         private IRepository BaseRepository()
         {

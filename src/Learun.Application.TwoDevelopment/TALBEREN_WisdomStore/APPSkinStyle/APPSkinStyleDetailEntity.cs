@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 小程序样式参数
     /// </summary>
     [Table("TJ_WisdomStore_APPSkinStyleDetail")]
-    public class APPSkinStyleDetailEntity
+    public partial class APPSkinStyleDetailEntity
     {
         /// <summary>
         /// 参数ID

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 小程序样式
     /// </summary>
     [Table("TJ_WisdomStore_APPSkinStyle")]
-    public class APPSkinStyleEntity
+    public partial class APPSkinStyleEntity
     {
         /// <summary>
         /// 样式ID

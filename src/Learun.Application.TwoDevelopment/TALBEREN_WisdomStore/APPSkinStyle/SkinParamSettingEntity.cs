@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 门店样式参数设置
     /// </summary>
     [Table("TJ_WisdomStore_SkinParamSetting")]
-    public class SkinParamSettingEntity
+    public partial class SkinParamSettingEntity
     {
         /// <summary>
         /// 设置ID

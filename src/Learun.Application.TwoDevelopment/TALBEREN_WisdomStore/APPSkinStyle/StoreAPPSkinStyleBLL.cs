@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 小程序样式
     /// </summary>
-    public class StoreAPPSkinStyleBLL
+    public partial class StoreAPPSkinStyleBLL
     {
         private IRepository BaseRepository()
         {

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 小程序样式参数
     /// </summary>
-    public class StoreAPPSkinStyleDetailBLL
+    public partial class StoreAPPSkinStyleDetailBLL
     {
         private IRepository BaseRepository()
         {

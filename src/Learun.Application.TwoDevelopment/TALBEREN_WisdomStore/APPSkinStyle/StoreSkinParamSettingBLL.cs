@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 门店样式参数设置
     /// </summary>
-    public class StoreSkinParamSettingBLL
+    public partial class StoreSkinParamSettingBLL
     {
         private IRepository BaseRepository()
         {

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 客户成色加价区间（旧版）
     /// </summary>
     [Table("TJ_WisdomStore_ClientAddPriceBatch")]
-    public class ClientAddPriceBatchEntity
+    public partial class ClientAddPriceBatchEntity
     {
         #region 实体成员
         /// <summary>

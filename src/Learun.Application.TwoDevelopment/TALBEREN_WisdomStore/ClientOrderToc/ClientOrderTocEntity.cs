@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 零售订单
     /// </summary>
     [Table("TJ_WisdomStore_ClientOrderToc")]
-    public class ClientOrderTocEntity
+    public partial class ClientOrderTocEntity
     {
         #region 实体成员
         /// <summary>

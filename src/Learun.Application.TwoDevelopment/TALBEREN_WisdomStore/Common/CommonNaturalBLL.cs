@@ -33,5 +33,14 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 db.Update(entity);
             }
         }
+
+        /// <summary>
+        /// 新增实体
+        /// </summary>
+        /// <param name="entity">实体</param>
+        public void SaveEntity(T entity)
+        {
+            SaveEntity(entity, null);
+        }
     }
 }

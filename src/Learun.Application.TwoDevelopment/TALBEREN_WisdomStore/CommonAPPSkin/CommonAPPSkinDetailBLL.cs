@@ -11,7 +11,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// APP皮肤详情
     /// </summary>
-    public class CommonAPPSkinDetailBLL
+    public partial class CommonAPPSkinDetailBLL
     {
         /// <summary>
         /// 样式配色模块的场景编号

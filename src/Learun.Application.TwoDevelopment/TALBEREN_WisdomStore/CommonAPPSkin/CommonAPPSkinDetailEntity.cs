@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// APP皮肤详情
     /// </summary>
     [Table("TJ_WisdomStore_CommonAPPSkinDetail")]
-    public class CommonAPPSkinDetailEntity
+    public partial class CommonAPPSkinDetailEntity
     {
         /// <summary>
         /// 皮肤详情ID

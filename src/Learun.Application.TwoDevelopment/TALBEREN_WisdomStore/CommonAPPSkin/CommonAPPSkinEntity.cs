@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// APP皮肤
     /// </summary>
     [Table("TJ_WisdomStore_CommonAPPSkin")]
-    public class CommonAPPSkinEntity
+    public partial class CommonAPPSkinEntity
     {
         /// <summary>
         /// 皮肤ID

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 访客接口记录（商品浏览）
     /// </summary>
     [Table("TJ_WisdomStore_CustomerApiLog")]
-    public class CustomerApiLogEntity
+    public partial class CustomerApiLogEntity : WisdomStoreEntityBase
     {
         #region 实体成员
         /// <summary>

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 客户角色权限
     /// </summary>
-    public partial class CustomerRoleBLL
+    public partial class CustomerRoleBLL : WisdomStoreBLL<CustomerRoleEntity>
     {
         private IRepository BaseRepository()
         {

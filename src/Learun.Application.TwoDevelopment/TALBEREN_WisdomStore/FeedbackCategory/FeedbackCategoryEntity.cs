@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 反馈分类
     /// </summary>
     [Table("TJ_WisdomStore_FeedbackCategory")]
-    public class FeedbackCategoryEntity
+    public partial class FeedbackCategoryEntity
     {
         #region 实体成员
         /// <summary>

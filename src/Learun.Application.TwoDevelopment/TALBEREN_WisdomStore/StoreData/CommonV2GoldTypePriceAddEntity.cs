@@ -8,13 +8,12 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// CommonV2GoldTypePriceAddEntity
     /// </summary>
-    [Table("TJ_WisdomStore_CommonV2GoldTypePriceAdd")]
-    public class CommonV2GoldTypePriceAddEntity
+    [Table("TalberenZJ_CommonV2GoldTypePriceAdd")]
+    public partial class CommonV2GoldTypePriceAddEntity
     {
         /// <summary>
         /// 主键
         /// </summary>
-        [Key]
         public string CommonV2GoldTypePriceAddId { get; set; }
         /// <summary>
         /// GoldTypeId

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// CustomSpecialProductEntity
     /// </summary>
     [Table("TJ_WisdomStore_CustomSpecialProduct")]
-    public class CustomSpecialProductEntity
+    public partial class CustomSpecialProductEntity
     {
         /// <summary>
         /// 主键

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// ImageAlbumsEntity
     /// </summary>
     [Table("TJ_WisdomStore_ImageAlbums")]
-    public class ImageAlbumsEntity
+    public partial class ImageAlbumsEntity
     {
         /// <summary>
         /// 主键

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// ProductExpandMainEntity
     /// </summary>
     [Table("TJ_WisdomStore_ProductExpandMain")]
-    public class ProductExpandMainEntity
+    public partial class ProductExpandMainEntity
     {
         /// <summary>
         /// 主键

@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// ProductTopsEntity
     /// </summary>
     [Table("TJ_WisdomStore_ProductTops")]
-    public class ProductTopsEntity
+    public partial class ProductTopsEntity
     {
         /// <summary>
         /// 主键

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// StockEntity
     /// </summary>
     [Table("TJ_WisdomStore_Stock")]
-    public class StockEntity
+    public partial class StockEntity
     {
         /// <summary>
         /// 主键

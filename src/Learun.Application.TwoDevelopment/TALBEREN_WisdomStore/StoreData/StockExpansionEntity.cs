@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// StockExpansionEntity
     /// </summary>
     [Table("TJ_WisdomStore_StockExpansion")]
-    public class StockExpansionEntity
+    public partial class StockExpansionEntity
     {
         /// <summary>
         /// 主键

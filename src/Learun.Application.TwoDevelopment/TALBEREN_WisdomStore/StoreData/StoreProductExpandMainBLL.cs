@@ -12,7 +12,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreProductExpandMainBLL
     /// </summary>
-    public class StoreProductExpandMainBLL : StoreQueryBLL<ProductExpandMainEntity>
+    public partial class StoreProductExpandMainBLL : StoreQueryBLL<ProductExpandMainEntity>
     {
         /// <summary>
         /// 产品扩展列表（queryJson 的 ProductId 为产品主键集合）

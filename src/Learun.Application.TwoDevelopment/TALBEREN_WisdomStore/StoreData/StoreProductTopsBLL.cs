@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// StoreProductTopsBLL
     /// </summary>
-    public class StoreProductTopsBLL : StoreQueryBLL<ProductTopsEntity>
+    public partial class StoreProductTopsBLL : StoreQueryBLL<ProductTopsEntity>
     {
     }
 }

@@ -17,18 +17,15 @@ namespace TALBEREN.Application.ToolWcfService
     /// <summary>
     /// 智慧门店
     /// </summary>
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreDataV2 : IStoreDataV2
+    public partial class StoreDataV2 : IStoreDataV2
     {
         /// <summary>
         /// redis
         /// </summary>
-        public static IStackCache redisCache;
 
         /// <summary>
         /// 请求头
         /// </summary>
-        RequestHead<ClientEntity> client;
 
         #region 智慧门店V2.0
 

@@ -1,21 +1,14 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.Common;
-using TALBEREN.Application.ToolEntity.Enum;
-using TALBEREN.Application.ToolEntity.Request;
-using TALBEREN.Application.ToolEntity.Response;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.Application.TwoDevelopment.WeChatPublic;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
 using Learun.Loger;
 using Learun.Util;
-using Learun_Application_WeChat;
 using Microsoft.CSharp.RuntimeBinder;
-using Senparc.Weixin.MP.AdvancedAPIs;
-using Senparc.Weixin.MP.AdvancedAPIs.TemplateMessage;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -24,7 +17,6 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.ServiceModel;
-using ZBS.Aliyun.OuterInterface;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// AllPriceMechanismList
     /// </summary>
-    public class AllPriceMechanismList
+    public partial class AllPriceMechanismList
     {
         /// <summary>
         /// GoldTypeId

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// AllPriceMechanismModel
     /// </summary>
-    public class AllPriceMechanismModel
+    public partial class AllPriceMechanismModel
     {
         /// <summary>
         /// FeeOpenMark
@@ -27,7 +27,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// PriceAddMode
         /// </summary>
-        public int PriceAddMode { get; set; }
+        public int? PriceAddMode { get; set; }
         /// <summary>
         /// CostAccessoriesList
         /// </summary>

@@ -13,14 +13,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public string EnCode { get; set; }
         /// <summary>
-        /// ParentId
-        /// </summary>
-        public string ParentId { get; set; }
-        /// <summary>
-        /// SortCode
-        /// </summary>
-        public int SortCode { get; set; }
-        /// <summary>
         /// Title
         /// </summary>
         public string Title { get; set; }

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// PriceMechanismIntervalModel
     /// </summary>
-    public class PriceMechanismIntervalModel
+    public partial class PriceMechanismIntervalModel
     {
         /// <summary>
         /// AddValue

@@ -36,5 +36,13 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ProductId
         /// </summary>
         public string ProductId { get; set; }
+        /// <summary>
+        /// 尺寸
+        /// </summary>
+        public string StockSize { get; set; }
+        /// <summary>
+        /// 数量
+        /// </summary>
+        public int? Nums { get; set; }
     }
 }

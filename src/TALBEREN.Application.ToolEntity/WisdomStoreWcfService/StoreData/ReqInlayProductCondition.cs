@@ -11,6 +11,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// ProductSearch
         /// </summary>
-        public ProductSearch ProductSearch { get; set; }
+        public InlayProductSearch ProductSearch { get; set; }
     }
 }

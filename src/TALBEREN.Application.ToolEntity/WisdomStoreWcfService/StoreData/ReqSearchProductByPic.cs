@@ -15,7 +15,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// Num
         /// </summary>
-        public int Num { get; set; }
+        public int? Num { get; set; }
         /// <summary>
         /// Pagination
         /// </summary>

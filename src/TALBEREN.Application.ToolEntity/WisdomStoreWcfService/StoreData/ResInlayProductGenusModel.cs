@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResInlayProductGenusModel
     /// </summary>
-    public class ResInlayProductGenusModel
+    public partial class ResInlayProductGenusModel
     {
         /// <summary>
         /// CategoryList
@@ -19,7 +19,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// ProductList
         /// </summary>
-        public List<ResProductList> ProductList { get; set; }
+        public List<ResInlayProductList> ProductList { get; set; }
         /// <summary>
         /// ProductNums
         /// </summary>

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResInlayProductStock
     /// </summary>
-    public class ResInlayProductStock
+    public partial class ResInlayProductStock
     {
         /// <summary>
         /// Clarity

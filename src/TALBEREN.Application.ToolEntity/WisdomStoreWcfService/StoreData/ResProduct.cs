@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResProduct
     /// </summary>
-    public class ResProduct
+    public partial class ResProduct
     {
         /// <summary>
         /// FlashSale

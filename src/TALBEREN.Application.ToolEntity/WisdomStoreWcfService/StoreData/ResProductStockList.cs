@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResProductStockList
     /// </summary>
-    public class ResProductStockList
+    public partial class ResProductStockList
     {
         /// <summary>
         /// AccessoryFeePrice

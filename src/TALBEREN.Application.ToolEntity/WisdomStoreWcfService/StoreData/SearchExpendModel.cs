@@ -9,10 +9,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     public partial class SearchExpendModel
     {
         /// <summary>
-        /// CustomerId
-        /// </summary>
-        public string CustomerId { get; set; }
-        /// <summary>
         /// BaotouRange
         /// </summary>
         public int BaotouRange { get; set; }

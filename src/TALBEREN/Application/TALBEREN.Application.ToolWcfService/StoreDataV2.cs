@@ -14,16 +14,16 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
-using zbs_Client_References.IZhaoJinDataApiServiceReference;
+using zbs_Client_References.ICyteVexDataApiServiceReference;
+using ResWinCategoryData = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinCategoryData;
+using ResWinClassificationList = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinClassificationList;
+using ResWinIndexCategoryData = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinIndexCategoryData;
+using WcfBaseEntity = zbs_Client_References.ICyteVexDataApiServiceReference.WcfBaseEntity;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    [System.ServiceModel.ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreDataV2 : IStoreDataV2
+    public partial class StoreDataV2 : IStoreDataV2
     {
-        public static IStackCache redisCache = new CacheFactory().CreateCache(CacheType.Redis);
-        public static IDataApi dataService = new IDataApiClient();
-        private RequestHead<ClientEntity> client;
         #region 查询类目
 
         public ResListEntity<List<ResWinCategoryData>> GetCategory(WcfBaseEntity data)

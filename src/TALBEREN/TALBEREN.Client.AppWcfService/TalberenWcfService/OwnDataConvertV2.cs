@@ -1,3 +1,4 @@
+using TALBEREN.Application.ToolEntity.AliOss;
 using Learun.Util;
 using System;
 using System.Collections.Generic;
@@ -12,6 +13,7 @@ using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Application.TwoDevelopment;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
+using OssImage = TALBEREN.Application.ToolEntity.AliOss.OssImage;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -8,7 +8,6 @@ using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
 using Learun.DataBase.Repository;
-using Learun.DataBase.Repository.SqlServer;
 using Learun.Util;
 using Learun.Util.Common;
 using TALBEREN.Application.ToolEntity;
@@ -16,31 +15,20 @@ using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common.Help;
-using Weixin.CommonService;
-using TALBEREN.Application.ToolService.V2_WisdomStoreServices;
 using System.Web;
 using System.Web.UI;
 using System.Security.Cryptography;
-using Learun.Application.TwoDevelopment.TALBEREN_Supplier;
-using Learun.Application.TwoDevelopment.TALBEREN_Channel;
-using Weixin.CommonService.Template.V2ProcurementService;
 using System.Web.Hosting;
 using System.ServiceModel;
 using Newtonsoft.Json;
-using static Weixin.CommonService.Component.EventMessage;
 using System.Data.Common;
-using Senparc.Weixin.MP.Entities.Request;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreDataV2 : IStoreDataV2
+    public partial class StoreDataV2 : IStoreDataV2
     {
-        public static IStackCache redisCache;
 
-        private RequestHead<ClientEntity> client;
 
-        private PriceMechanismCenter priceMechanismCenter;
 
 
         /// <summary>
@@ -226,7 +214,7 @@ namespace TALBEREN.Application.ToolWcfService
                     if (saveMode.SystemMark == 1)
                     {
                         result.Code = EnumCode.失败;
-                        result.Data = false;
+                        result.Data = null;
                         result.Msg = "系统模式，禁止恢复默认！";
                         return result;
                     }
@@ -235,7 +223,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (referenceMode == null || referenceMode.SystemMark != 1)
                 {
                     result.Code = EnumCode.失败;
-                    result.Data = false;
+                    result.Data = null;
                     result.Msg = "未引用系统模式，不可恢复默认设置！";
                     return result;
                 }

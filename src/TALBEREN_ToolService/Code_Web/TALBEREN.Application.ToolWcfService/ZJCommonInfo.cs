@@ -1,3 +1,4 @@
+using TALBEREN.Application.ToolService.ToolWcfService;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
@@ -20,6 +21,7 @@ using System.Threading;
 using static TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ReqV1GetMemberDetailModel;
 using static TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ResV1GetMemberDetailModel;
 using ApiResultData = TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ApiResultData;
+using OrderPrintService = Learun.Util.Common.OrderPrintService;
 
 namespace TALBEREN.Application.ToolWcfService
 {

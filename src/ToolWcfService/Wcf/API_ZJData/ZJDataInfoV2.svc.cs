@@ -18,7 +18,6 @@ using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.ServiceModel.Web;
 using System.Web;
-using WeChatThirdPartyService;
 
 namespace TALBEREN.Application.ToolWcfService
 {
@@ -26,21 +25,8 @@ namespace TALBEREN.Application.ToolWcfService
     /// 接口实现类
     /// zhaojin 数据部分 v2版本，兼容v1版本，接口可以返回 ToolEntity中Type中的 nums 字段
     /// </summary>
-    public class ZJDataInfoV2
+    public partial class ZJDataInfoV2
     {
-        /// <summary>
-        /// redisCache
-        /// </summary>
-        public static IStackCache redisCache = CacheFactory.CaChe();
-        /// <summary>
-        /// DataCenter接口服务
-        /// </summary>
-        public static DataCenterV3 dataService = new DataCenterV3();
-        /// <summary>
-        /// 缓存过期时间
-        /// </summary>
-        public static int DataExpireTime = GlobalContext.SystemConfig.WeixinCacheTimeout;
-        private RequestHead<ClientEntity> client;
 
 
         /// <summary>

@@ -11,7 +11,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
-using zbs_Client_References.IZhaoJinDataApiServiceReference;
+using zbs_Client_References.ICyteVexDataApiServiceReference;
+using ReqWinGetHelpNewsList = zbs_Client_References.ICyteVexDataApiServiceReference.ReqWinGetHelpNewsList;
+using ReqWinProductTopList = zbs_Client_References.ICyteVexDataApiServiceReference.ReqWinProductTopList;
+using ResWinHomeNewsList = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinHomeNewsList;
 
 namespace TALBEREN.Application.ToolWcfService
 {
@@ -73,7 +76,7 @@ namespace TALBEREN.Application.ToolWcfService
                 resListEntity.Data = default(List<ResProductList>);
                 resListEntity.Msg = wcfResultEntityOfArrayOfResWinProductList.Msg;
                 resListEntity.Code = wcfResultEntityOfArrayOfResWinProductList.Code;
-                if (wcfResultEntityOfArrayOfResWinProductList.Code != zbs_Client_References.IZhaoJinDataApiServiceReference.Code.Success) return resListEntity;
+                if (wcfResultEntityOfArrayOfResWinProductList.Code != zbs_Client_References.ICyteVexDataApiServiceReference.Code.Success) return resListEntity;
 
                 var productIds = wcfResultEntityOfArrayOfResWinProductList.Data.Select(t => t.ProductId).ToList();
 
@@ -132,11 +135,11 @@ namespace TALBEREN.Application.ToolWcfService
 
                 if (reqGetHelpNewsList.Pagination == null)
                 {
-                    reqGetHelpNewsList.Pagination = new zbs_Client_References.IZhaoJinDataApiServiceReference.Pagination();
+                    reqGetHelpNewsList.Pagination = new zbs_Client_References.ICyteVexDataApiServiceReference.Pagination();
                 }
                 WcfResultExtendEntityOfArrayOfResWinHomeNewsListYSshX9Ua wcfResultExtendEntityOfArrayOfResWinHomeNewsList = dataService.GetHelpNewsList(reqGetHelpNewsList);
                 resListEntity.Data = default(List<ResWinHomeNewsList>);
-                if (wcfResultExtendEntityOfArrayOfResWinHomeNewsList.Code == zbs_Client_References.IZhaoJinDataApiServiceReference.Code.Success)
+                if (wcfResultExtendEntityOfArrayOfResWinHomeNewsList.Code == zbs_Client_References.ICyteVexDataApiServiceReference.Code.Success)
                 {
                     resListEntity.Data = wcfResultExtendEntityOfArrayOfResWinHomeNewsList.Data.ToList();
                     resListEntity.RecordCount = wcfResultExtendEntityOfArrayOfResWinHomeNewsList.RecordCount;

@@ -2,8 +2,6 @@ using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
-using Learun.Application.TwoDevelopment.TALBEREN_Collection;
-using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
@@ -12,15 +10,11 @@ using Learun.Util.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static Learun.Util.Common.ClientTypeData;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    [System.ServiceModel.ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreDataV2 : IStoreDataV2
+    public partial class StoreDataV2 : IStoreDataV2
     {
-        public static IStackCache redisCache;
-        private RequestHead<ClientEntity> client;
 
         public ResEntity SaveBrowseApiLog(ReqBrowseHistory data)
         {
@@ -145,7 +139,7 @@ namespace TALBEREN.Application.ToolWcfService
                 res.Code = EnumCode.成功;
                 try
                 {
-                    ResEntity<object> roleRes = new ZJCommonInfo(client).GetCustomerRoleMark(new ReqCustomerRole() { ChannelId = "MarketMsgPushMark" });
+                    var roleRes = new ZJCommonInfo(client).GetCustomerRoleMark(new ReqCustomerRole() { ChannelId = "MarketMsgPushMark" });
                     var roleMark = roleRes.Data.ToBool();
                     if (resFlag && roleMark)
                         new ZJCommonInfo(client).PushMqMsg(new ReqPushMsgModel()

@@ -2,8 +2,8 @@ using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
-using zbs_Client_References.IZhaoJinDataApiServiceReference;
-using zbs_Client_References.IZhaoJinOrderApiServiceReference;
+using zbs_Client_References.ICyteVexDataApiServiceReference;
+using zbs_Client_References.ICyteVexOrderApiServiceReference;
 
 using Learun.Util;
 using Learun.Util.Common;
@@ -14,6 +14,7 @@ using System;
 using System.Reflection;
 using System.Collections.Generic;
 using System.Linq;
+using ResWinCartList = zbs_Client_References.ICyteVexOrderApiServiceReference.ResWinCartList;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -71,7 +71,7 @@ namespace TALBEREN.Application.ToolWcfService
                             CategoryList = new List<ResCategoryData> { category },
                             SortCode = category.Sort,
                             ProductNums = products.RecordCount,
-                            ProductList = products.Data
+                            ProductList = products.Data.Select(t => t.ToJson().ToObject<ResInlayProductList>()).ToList()
                         });
                     }
                 }

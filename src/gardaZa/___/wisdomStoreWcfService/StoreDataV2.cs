@@ -15,14 +15,10 @@ using Newtonsoft.Json;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-	[ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-	public class StoreDataV2 : IStoreDataV2
+	public partial class StoreDataV2 : IStoreDataV2
 	{
-		public static IStackCache redisCache;
 
-		private RequestHead<ClientEntity> client;
 
-		private PriceMechanismCenter priceMechanismCenter;
 
 		public ResListEntity<List<ProductCategorysOutput>> GetProductCategorysToC()
 		{

@@ -11,6 +11,9 @@ using TALBEREN.Application.ToolEntity;
 using Learun.Util.Common;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using evrador_Client_References.ICyteVexDataApiServiceReference;
+using ReqWinGetHelpNewsList = zbs_Client_References.ICyteVexDataApiServiceReference.ReqWinGetHelpNewsList;
+using ReqWinProductTopList = zbs_Client_References.ICyteVexDataApiServiceReference.ReqWinProductTopList;
+using ResWinHomeNewsList = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinHomeNewsList;
 
 namespace TALBEREN.Application.ToolWcfService
 {

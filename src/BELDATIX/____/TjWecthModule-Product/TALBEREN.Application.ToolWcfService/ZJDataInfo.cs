@@ -11,6 +11,8 @@ using System.Linq;
 using System.Reflection;
 using zbs_Client_References.IZhaoJinDataApiServiceReference;
 using Pagination = TALBEREN.Application.ToolEntity.Common.Pagination;
+using ResWinCartList = zbs_Client_References.ICyteVexOrderApiServiceReference.ResWinCartList;
+using ReqWinProductStockList = zbs_Client_References.ICyteVexDataApiServiceReference.ReqWinProductStockList;
 
 namespace TALBEREN.Application.ToolWcfService
 

@@ -29,7 +29,7 @@ namespace TALBEREN.Application.ToolWcfService
     /// </summary>
     // 注意: 为了启动 WCF 测试客户端以测试此服务，请在解决方案资源管理器中选择 StoreCommon.svc 或 StoreCommon.svc.cs，然后开始调试。
     [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreCommon : IStoreCommon
+    public partial class StoreCommon : IStoreCommon
     {
         public static IStackCache redisCache = CacheFactory.StackCaChe();
         /// <summary>

@@ -1,19 +1,13 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.Common;
-using TALBEREN.Application.ToolEntity.SampleServiceEntity;
-using TALBEREN.Application.ToolEntity.SampleServiceEntity.ClientContainerService;
-using TALBEREN.Application.ToolEntity.SampleServiceEntity.ClientContainerThirdEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService;
-using TALBEREN.Application.ToolService.Repository;
 using TALBEREN.Application.ToolWcfService.Common;
-using Learun.Application.TwoDevelopment.TALBEREN_Reports;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Factory;
 using Learun.Cache.Redis;
 using Learun.Loger;
 using Learun.Util;
-using Learun.Util.Sort;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -23,12 +17,6 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using UnionPay.Common;
-using Weixin.CommonService;
-using Weixin.CommonService.Utils.Helpers;
-using WeixinPaySDK;
-using WWSClient;
-using static TALBEREN.Application.ToolService.Repository.SearchWhere;
 
 namespace TALBEREN.Application.ToolWcfService
 {

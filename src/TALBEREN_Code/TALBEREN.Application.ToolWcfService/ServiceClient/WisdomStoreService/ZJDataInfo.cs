@@ -21,6 +21,7 @@ using System.Web.UI;
 using zbs_Client_References.ICyteVexDataApiServiceReference;
 using zbs_Client_References.ICyteVexOrderApiServiceReference;
 using System.Diagnostics;
+using ResWinCartList = zbs_Client_References.ICyteVexOrderApiServiceReference.ResWinCartList;
 namespace TALBEREN.Application.ToolWcfService
 {
     public partial class ZJDataInfo

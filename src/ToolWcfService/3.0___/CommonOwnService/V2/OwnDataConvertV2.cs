@@ -1,7 +1,6 @@
+using TALBEREN.Application.ToolEntity.AliOss;
 using Dapper;
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolEntity.AliOss;
-using TALBEREN.Application.ToolEntity.DesignerV3WcfService;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
@@ -9,17 +8,17 @@ using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Learun.Util.Common;
 using Senparc.CO2NET;
-using StackExchange.Redis;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Text;
 using Tasks = System.Threading.Tasks;
+using OssImage = TALBEREN.Application.ToolEntity.AliOss.OssImage;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    public static class OwnDataConvertV2
+    public static partial class OwnDataConvertV2
     {
         /// <summary>
         /// 处理产品信息
@@ -113,10 +112,10 @@ namespace TALBEREN.Application.ToolWcfService
             //价格机制价格加价转精品售价
             //2023-10-12 V2新增素女足金类型价格添加
             var dataResult = pmUtil.GetSellingPrice<ResProduct>(basePrice, model.CostPrice.ToString(), model, model.MinGoldWeight, model.MinSaleOtherFeePrice, userPriceMechanismCache);
-            var goldPrice = dataResult.GoldPrice;
-            var sellPrice = dataResult.SellPrice;
-            var priceRecord = dataResult.PriceRecord;
-            double sametal = dataResult.sametal;
+            var goldPrice = dataResult.goldPrice;
+            var sellPrice = dataResult.sellPrice;
+            var priceRecord = dataResult.accessoryFeePrice;
+            double sametal = dataResult.saleOtherFeePrice;
 
             model.GoldPrice = Math.Round(goldPrice, 2, MidpointRounding.AwayFromZero);//金价   ---- 值让前段没有作用
             model.SellPrice = Math.Round(sellPrice.ToDouble(), 0, MidpointRounding.AwayFromZero).ToString();//售价  ---- 就是结果值

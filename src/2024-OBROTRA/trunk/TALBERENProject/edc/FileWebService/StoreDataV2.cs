@@ -15,10 +15,8 @@ using Learun.Application.TwoDevelopment.TALBEREN_Collection;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreDataV2 : IStoreDataV2
+    public partial class StoreDataV2 : IStoreDataV2
     {
-        RequestHead<ClientEntity> client;
         #region
         public ResListEntity<List<ResBrowseModel>> GetBrowseProductModel(ReqBrowseProduct data)//门店商品分析
         {

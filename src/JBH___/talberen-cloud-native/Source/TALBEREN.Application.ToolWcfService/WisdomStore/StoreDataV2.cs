@@ -1,4 +1,3 @@
-using TALBEREN.Application.ToolService.WisdomStoreBase;
 using Learun.Cache;
 using Learun.Cache.Base;
 using Learun.Util;
@@ -584,7 +583,7 @@ namespace TALBEREN.Application.ToolWcfService
                         {
                             var searchSetting = dataCenter.GetShopSearchSetting(new { CustomerId = client?.CustomerId }.ToJson()).Where(t => t.CategoryId == EnumHomeCategoryKey.GoldByKey).ToList();
 
-                            resGeneralCategoryData = resGeneralCategoryData.GetMatchingCategoryData(searchSetting);
+                            resGeneralCategoryData = OwnDataConvert.GetMatchingCategoryData(resGeneralCategoryData, searchSetting);
 
                             pCGeneralCategoryData.CategoryName = "ToB 开放金特色";
                         }
@@ -597,7 +596,7 @@ namespace TALBEREN.Application.ToolWcfService
 
                         var searchSetting = dataCenter.GetShopSearchSetting(new { CustomerId = client?.CustomerId }.ToJson()).Where(t => t.CategoryId == EnumHomeCategoryKey.GoldByKey).ToList();
 
-                        resGeneralCategoryData = resGeneralCategoryData.GetMatchingCategoryData(searchSetting);
+                        resGeneralCategoryData = OwnDataConvert.GetMatchingCategoryData(resGeneralCategoryData, searchSetting);
 
                         pCGeneralCategoryData.CategoryName = "ToC 金特色品类";
                         pCGeneralCategoryData.LineImgNum = 4;

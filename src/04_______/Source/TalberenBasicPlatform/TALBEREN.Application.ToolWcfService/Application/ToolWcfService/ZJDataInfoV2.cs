@@ -1,5 +1,6 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.Common;
+using Pagination = TALBEREN.Application.ToolEntity.Common.Pagination;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Cache.Base;
@@ -12,11 +13,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Security.Policy;
-using zbs_Client_References.IZhaoJinDataApiServiceReference;
-using zbs_Client_References.IZhaoJinFourApiServiceReference;
-using zbs_Client_References.IZhaoJinHomeApiServiceReference;
-using zbs_Client_References.IZhaoJinOrderApiServiceReference;
-using zbs_Client_References.IZhaoJinUserApiServiceReference;
+using zbs_Client_References.ICyteVexDataApiServiceReference;
+using zbs_Client_References.ICyteVexOrderApiServiceReference;
+using ResWinCartList = zbs_Client_References.ICyteVexOrderApiServiceReference.ResWinCartList;
 
 namespace TALBEREN.Application.ToolWcfService
 {
@@ -56,7 +55,7 @@ namespace TALBEREN.Application.ToolWcfService
 
                 var product_result = dataClient.GetInlayProductStockList(reqWinProductStockList);
 
-                if (product_result.Code == zbs_Client_References.IZhaoJinDataApiServiceReference.Code.成功 && (product_result.Data.Length > 0 || resWinCarts != null))
+                if (product_result.Code == zbs_Client_References.ICyteVexDataApiServiceReference.Code.成功 && (product_result.Data.Length > 0 || resWinCarts != null))
                 {
 
                     if (!resInlayProducts.IsNotEmptyList())

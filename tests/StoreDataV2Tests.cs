@@ -1,0 +1,306 @@
+using Newtonsoft.Json.Linq;
+using System.Linq;
+using TALBEREN.Application.ToolWcfService.Tests.Support;
+using Xunit;
+
+namespace TALBEREN.Application.ToolWcfService.Tests
+{
+    /// <summary>
+    /// The StoreDataV2 service's operations (price systems, gold prices, products, collections, browsing), through the running program.
+    /// </summary>
+    public class StoreDataV2Tests : IClassFixture<RunningProgram>
+    {
+        private const string Service = "StoreDataV2";
+
+        private readonly RunningProgram program;
+
+        public StoreDataV2Tests(RunningProgram program)
+        {
+            this.program = program;
+            program.SeedPriceSystem();
+        }
+
+        private JObject Call(JObject login, string operation, object data = null)
+        {
+            return program.Post(Service, operation, data ?? new { }, token: (string)login["Token"]);
+        }
+
+        private static JToken Custom(JObject saves)
+        {
+            return saves["Data"]["AddPriceSave"].First(t => (string)t["Title"] == "自定义价格体系")["AddPriceSaveList"];
+        }
+
+        private JObject Store(string loginName)
+        {
+            var login = program.LogIn(loginName);
+            string store = (string)login["CustomerId"];
+            program.SeedProduct("P1-" + loginName, store, "足金手镯", 1, "GN1-" + loginName);
+            program.SeedProduct("P2-" + loginName, store, "足金项链", 2, "GN2-" + loginName);
+            return login;
+        }
+
+        private void ErpData()
+        {
+            program.Sql("CREATE TABLE IF NOT EXISTS Erp_HelpNews (NewsId TEXT PRIMARY KEY, Title TEXT, Content TEXT, EnabledMark INTEGER, CreateDate TEXT)");
+            program.Sql("CREATE TABLE IF NOT EXISTS Erp_Classification (ClassificationId TEXT PRIMARY KEY, ClassificationName TEXT, ImageUrl TEXT, Sort INTEGER)");
+            program.Sql("CREATE TABLE IF NOT EXISTS Erp_IndexCategory (CategoryId TEXT PRIMARY KEY, CategoryName TEXT, GroupName TEXT, ImageUrl TEXT, Sort INTEGER)");
+            program.Sql("INSERT OR IGNORE INTO Erp_HelpNews (NewsId, Title, Content, EnabledMark) VALUES ('N-1', '如何下单', '步骤', 1), ('N-2', '旧闻', '停用', 0)");
+            program.Sql("INSERT OR IGNORE INTO Erp_Classification (ClassificationId, ClassificationName, Sort) VALUES ('cls-1', '古法金', 1)");
+            program.Sql("INSERT OR IGNORE INTO Erp_IndexCategory (CategoryId, CategoryName, GroupName, Sort) VALUES ('cat-1', '手镯', '款式', 1), ('cat-2', '戒指', '款式', 2)");
+        }
+
+        [Fact]
+        public void ProductListAndProductArePricedByTheStoresPriceSystem()
+        {
+            var login = Store("v2-products");
+
+            var list = Call(login, "ProductList", new { ProductSearch = new { ProductId = new[] { "P1-v2-products", "P2-v2-products" } }, Pagination = new { Page = 1, Rows = 10 } });
+            Assert.Equal(new[] { "GN1-v2-products", "GN2-v2-products" }, list["Data"].Select(t => (string)t["GoodsNo"]).OrderBy(t => t));
+            Assert.All(list["Data"], t => Assert.Equal(520, (double)t["GoldPrice"]));
+            Assert.All(list["Data"], t => Assert.Equal((10 + 520) * 10, (double)t["MaxSellPeice"]));
+
+            var product = Call(login, "Product", new { ProductId = "P1-v2-products" })["Data"];
+            Assert.Equal(("足金手镯", 520d), ((string)product["Title"], (double)product["GoldPrice"]));
+            Assert.Equal("商品已下架。", (string)Call(login, "Product", new { ProductId = "no-such" })["Msg"]);
+        }
+
+        [Fact]
+        public void ProductTopListAndBrowsedProductsArePricedProducts()
+        {
+            var login = Store("v2-tops");
+            Assert.Contains(Call(login, "ProductTopList")["Data"], t => (string)t["GoodsNo"] == "GN1-v2-tops");
+
+            Assert.Equal("保存成功", (string)Call(login, "SaveBrowseApiLog", new { ProductId = "P1-v2-tops", Category = 1, WechatId = "W-1", WechatNickName = "小王" })["Msg"]);
+            var history = Call(login, "GetBrowseHistory", new { Category = 1, Pagination = new { Page = 1, Rows = 10 } })["Data"].Single();
+            Assert.Equal(("P1-v2-tops", "小王"), ((string)history["ProductId"], (string)history["WechatNickName"]));
+            Assert.Equal(1, (int)Call(login, "GetBrowseProductModel")["Data"].First(t => (int)t["Category"] == 1)["RowCnt"]);
+            Assert.Equal("足金手镯", (string)Call(login, "GetBrowseProductData", new { Category = 1 })["Data"].Single()["WinProduct"]["Title"]);
+            Assert.Equal("足金手镯", (string)Call(login, "GetBrowseProductData1", new { Category = 1 })["Data"].Single()["WinProduct"]["Title"]);
+        }
+
+        [Fact]
+        public void ConditionsCountTheProductsAndListTheErpCategories()
+        {
+            ErpData();
+            var login = Store("v2-conditions");
+
+            Assert.True((int)Call(login, "ProductListConditionNums", new { ProductSearch = new { } })["Data"]["GoodsNums"] >= 2);
+            Assert.Equal(2, (int)Call(login, "ProductListConditionNums", new { ProductSearch = new { ProductId = new[] { "P1-v2-conditions", "P2-v2-conditions" } } })["Data"]["GoodsNums"]);
+            Assert.Equal(1, (int)Call(login, "InlayProductListConditionNums", new { ProductSearch = new { ProductId = new[] { "P1-v2-conditions" } } })["Data"]["GoodsNums"]);
+
+            var condition = Call(login, "ProductListCondition", new { ProductSearch = new { } })["Data"];
+            Assert.Equal(new[] { "手镯", "戒指" }, condition["Categorys"].Select(t => (string)t["CategoryName"]));
+            Assert.Equal("古法金", (string)condition["Classifications"].Single()["ClassificationName"]);
+            var groups = Call(login, "ProductListConditionModel2")["Data"]["CategoryGroups"].Single();
+            Assert.Equal(("款式", 2), ((string)groups["CategoryName"], groups["CategoryData"].Count()));
+            Assert.Equal("款式", (string)Call(login, "IndexCategoryData")["Data"].Single()["CategoryName"]);
+            Assert.Contains(Call(login, "ProductListConditionModel", new { ProductSearch = new { } })["Data"]["WinProductListConditionItems"], t => (string)t["Title"] == "金重");
+            Assert.Contains(Call(login, "InlayProductConditionModel", new { ProductSearch = new { } })["Data"]["WinProductListConditionItems"], t => (string)t["Title"] == "金重");
+            Assert.Equal("搜索参数不能为空！", (string)Call(login, "ProductListConditionModel", new { })["Msg"]);
+        }
+
+        [Fact]
+        public void StockConditionsComeFromTheStockRows()
+        {
+            var login = Store("v2-stock");
+            program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, GoodsNo TEXT, Barcode TEXT, GoldWeight REAL, StockSize TEXT, StockNums INTEGER, EnabledMark INTEGER)");
+            program.Sql("CREATE TABLE IF NOT EXISTS Erp_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, GoodsNo TEXT, Barcode TEXT, InnerNumber TEXT, GoldWeight REAL, CostPrice REAL, SaleOtherFeePrice REAL, StockSize TEXT, CertificateNo TEXT, StockTotalWeight REAL, MSWeight REAL, MSNums INTEGER, Color TEXT, Clarity TEXT, FSWeight REAL, FSNums INTEGER, EnabledMark INTEGER)");
+            program.Sql("INSERT INTO TJ_WisdomStore_Stock (StockId, ProductId, GoodsNo, Barcode, GoldWeight, StockSize, StockNums, EnabledMark) VALUES ('ST-1', 'P1-v2-stock', 'GN1-v2-stock', 'BC-1', 10.2, '16', 2, 1), ('ST-2', 'P1-v2-stock', 'GN1-v2-stock', 'BC-2', 9.8, '17', 1, 1)");
+            program.Sql("INSERT INTO Erp_Stock (StockId, ProductId, GoodsNo, Barcode, InnerNumber, GoldWeight, CostPrice, SaleOtherFeePrice, StockSize, StockTotalWeight, MSWeight, MSNums, FSWeight, FSNums, EnabledMark) VALUES ('ST-1', 'P1-v2-stock', 'GN1-v2-stock', 'BC-1', 'IN-1', 10.2, 0, 0, '16', 10.2, 0, 0, 0, 0, 1), ('ST-2', 'P1-v2-stock', 'GN1-v2-stock', 'BC-2', 'IN-2', 9.8, 0, 0, '17', 9.8, 0, 0, 0, 0, 1)");
+
+            Assert.Equal(new[] { "16", "17" }, Call(login, "ProductStockCondition", new { GoodsNo = "GN1-v2-stock" })["Data"]["SizeStrs"].Select(t => (string)t));
+            // each piece priced by its own weight at the store's gold price (500 + 20)
+            var stock = Call(login, "ProductStockList", new { GoodsNo = "GN1-v2-stock" })["Data"];
+            Assert.Equal(new[] { 5096d, 5304d }, stock.Select(t => (double)t["SellPrice"]).OrderBy(t => t));
+            Assert.Equal("商品款号GoodsNo不能为空。", (string)Call(login, "ProductStockCondition", new { })["Msg"]);
+            Assert.Equal("商品编号不能为空。", (string)Call(login, "ProductStockListV2", new { })["Msg"]);
+            Assert.Equal("商品编号不能为空！", (string)Call(login, "InlayProductStockList", new { })["Msg"]);
+        }
+
+        [Fact]
+        public void ErpListsAnswerTheirRows()
+        {
+            ErpData();
+            var login = Store("v2-erp");
+            var news = Call(login, "GetHelpNewsList", new { Pagination = new { page = 1, rows = 10 } })["Data"];
+            Assert.Equal("如何下单", (string)news.Single()["Title"]);
+            Assert.Equal("古法金", (string)Call(login, "ClassificationList")["Data"].Single()["ClassificationName"]);
+        }
+
+        [Fact]
+        public void PriceSettingsAreReadBack()
+        {
+            var login = program.LogIn("v2-settings");
+            var category = Call(login, "GetProductCategorys", new { AddPriceSaveId = PriceSystem.SystemSaveId })["Data"].Single()["BuyCategoryList"].Single();
+            Assert.Equal(("足金", true), ((string)category["BuyCategoryName"], (bool)category["IsCompleteSetup"]));
+            Assert.Equal("请求数据不能为空！", (string)Call(login, "GetProductCategorys", new { })["Msg"]);
+
+            var subset = Call(login, "GetCategorySubset", new { AddPriceSaveId = PriceSystem.SystemSaveId, PriceAddId = PriceSystem.PriceAddId })["Data"].Single();
+            Assert.Equal(("足金999", 20d), ((string)subset["GoldTypeName"], (double)subset["GoldPriceUnitA"]));
+
+            var mechanism = Call(login, "GetPriceMechanism", new { ClientAddPriceGoldId = "sys-gold-1" })["Data"];
+            Assert.Equal((PriceSystem.BaseGoldPrice, 20d), ((double)mechanism["BaseGoldPrice"], (double)mechanism["GoldPriceUnitA"]));
+
+            var all = Call(login, "GetAll")["Data"].Single();
+            Assert.Equal(("足金", "BaseAU"), ((string)all["PriceAddName"], (string)all["GoldTypePriceBase"]));
+            var global = Call(login, "GetGlobalPriceList")["Data"]["ClientGlobalPriceList"].Single();
+            Assert.Equal(("BaseAU", PriceSystem.BaseGoldPrice), ((string)global["GoldName"], (double)global["Price"]));
+        }
+
+        [Fact]
+        public void PriceMechanismIsUpdatedOnTheStoresOwnSystem()
+        {
+            var login = program.LogIn("v2-mechanism");
+            string id = (string)Call(login, "GenerateAddPrice", new { SaveName = "工费体系" })["Data"];
+            var subset = Call(login, "GetCategorySubset", new { AddPriceSaveId = id, PriceAddId = PriceSystem.PriceAddId })["Data"].Single();
+            string goldId = (string)subset["ClientAddPriceGoldId"];
+
+            object Input(params object[] labor) => new { ClientAddPriceGoldId = goldId, ClientAddPriceId = (string)subset["ClientAddPriceId"], GoldTypeId = PriceSystem.GoldTypeId, PriceAddMode = 1, FeeCategoryMode = 1, GoldPriceCategory = 2, GoldPriceUnitB = 560, CostLaborList = labor, CostRateList = new object[0], CostAccessoriesList = new object[0], CostGramWeightList = new object[0] };
+            var labor8 = new { ClientAddPriceGoldId = goldId, FeeCategoryId = 1, FeeCategoryMode = 1, StartValue = 0, EndValue = 100, AddValue = 8 };
+            Assert.Equal("区间数据重复", (string)Call(login, "UpdatePriceMechanism", Input(labor8, labor8))["Msg"]);
+            Assert.Equal(0, (int)Call(login, "UpdatePriceMechanism", Input(labor8))["Code"]);
+
+            var mechanism = Call(login, "GetPriceMechanism", new { ClientAddPriceGoldId = goldId })["Data"];
+            Assert.Equal((2, 560d), ((int)mechanism["GoldPriceCategory"], (double)mechanism["GoldPriceUnitB"]));
+            Assert.Equal(8, (double)mechanism["CostLaborList"].Single()["AddValue"]);
+        }
+
+        [Fact]
+        public void CollectionsAreEditedListedAndRemoved()
+        {
+            var login = Store("v2-collect");
+            Assert.Equal("产品ID不能为空！", (string)Call(login, "EidtCustomerCollection", new { })["Msg"]);
+            Assert.Equal(0, (int)Call(login, "EidtCustomerCollection", new { ProductId = "P1-v2-collect" })["Code"]);
+            Call(login, "EidtCustomerCollection", new { ProductId = "P2-v2-collect" });
+
+            var listed = Call(login, "GetCollectProductList", new { Pagination = new { Page = 1, Rows = 10 } })["Data"];
+            Assert.Equal(new[] { "P1-v2-collect", "P2-v2-collect" }, listed.Select(t => (string)t["ProductId"]).OrderBy(t => t));
+
+            Assert.Equal("产品ID集合不能为空！", (string)Call(login, "RemoveCustomerCollection", new { })["Msg"]);
+            Assert.Equal(0, (int)Call(login, "RemoveCustomerCollection", new { ProductIds = new[] { "P1-v2-collect" }, DeleteMark = 1 })["Code"]);
+            Assert.Equal("P2-v2-collect", (string)Call(login, "GetCollectProductList", new { Pagination = new { Page = 1, Rows = 10 } })["Data"].Single()["ProductId"]);
+        }
+
+        [Fact]
+        public void RequestsTheCodeChecksGetItsAnswers()
+        {
+            var login = program.LogIn("v2-checks");
+            Assert.Equal("价格体系不能为空！", (string)Call(login, "EditCustomerAddPrice")["Msg"]);
+            Assert.Equal("价格体系不能为空！", (string)Call(login, "EditCustomerGlobalPrice")["Msg"]);
+            Assert.Equal("价格体系不能为空！", (string)Call(login, "EditReclaimAddPrice")["Msg"]);
+            Assert.Equal("加价机制不能为空", (string)Call(login, "GetAddPriceBatchList")["Msg"]);
+            Assert.Equal("参数不能为空！", (string)Call(login, "ResetCustomerAddPrice")["Msg"]);
+            Assert.Equal("条码不能为空！", (string)Call(login, "SearchProductByCode")["Msg"]);
+            Assert.Equal("请求参数不能为空!", (string)Call(login, "GetVisitHistory")["Msg"]);
+            Assert.Equal("请求对象不能为空！", (string)Call(login, "GetGeneralCategoryModel")["Msg"]);
+            Assert.Equal("请求对象不能为空！", (string)Call(login, "GetIndexGeneralCategoryList")["Msg"]);
+            Assert.Equal("商品已下架。", (string)Call(login, "InlayProduct", new { ProductId = "no-such" })["Msg"]);
+        }
+
+        [Fact]
+        public void OperationsRefuseARequestWithoutAValidToken()
+        {
+            var res = program.Post(Service, "GetAddPriceSave", new { }, token: "no-such-token");
+            Assert.NotEqual(0, (int)res["Code"]);
+            Assert.Null(res["Data"]?.Type == JTokenType.Null ? null : res["Data"]);
+        }
+
+        [Fact]
+        public void AddPriceSettingsAreReadFromTheirRows()
+        {
+            var login = program.LogIn("v2-addprice");
+            string store = (string)login["CustomerId"];
+            Call(login, "GetResCommonPriceAddList");
+            Call(login, "GetResCommonPriceSonAddList");
+            Call(login, "GetResAddPriceList");
+            program.Sql("INSERT OR IGNORE INTO TJ_WisdomStore_CommonPriceAdd (PriceAddId, PriceAddName, SortCode, EnabledMark, CategoryId) VALUES ('PA-1', '足金加价', 1, 1, 1), ('PA-OFF', '停用', 2, 0, 1)");
+            program.Sql("INSERT OR IGNORE INTO TJ_WisdomStore_CommonPriceSonAdd (PriceSonAddId, PriceAddId, PriceSonAddName, SortCode) VALUES ('PS-1', 'PA-1', '足金子项', 1)");
+            program.Sql($"INSERT INTO TJ_WisdomStore_ClientAddPrice (ClientAddPriceId, CustomerId, PriceAddId, AddPriceCategory, GoldPriceCategory, GoldPriceUnitA, AddWorkFeeValue) VALUES ('CAP-{store}', '{store}', 'PA-1', 1, 1, 15, 12)");
+
+            Assert.Equal("足金加价", (string)Call(login, "GetResCommonPriceAddList")["Data"].Single()["PriceAddName"]);
+            Assert.Equal("足金子项", (string)Call(login, "GetResCommonPriceSonAddList", new { PriceAddId = "PA-1" })["Data"].Single()["PriceSonAddName"]);
+            var own = Call(login, "GetResAddPriceList")["Data"].Single();
+            Assert.Equal(("PA-1", 15d, 12d), ((string)own["PriceAddId"], (double)own["GoldPriceUnitA"], (double)own["AddWorkFeeValue"]));
+            var batch = Call(login, "GetAddPriceBatchList", new { PriceAddId = "PA-1" })["Data"];
+            Assert.Equal(("CAP-" + store, 15d), ((string)batch["ClientAddPriceId"], (double)batch["GoldPriceUnitA"]));
+            Assert.Empty(Call(login, "GetResAddPriceBatchList", new { ClientAddPriceId = "CAP-" + store })["Data"]);
+            Assert.Equal("区间加价值不能为空！", (string)Call(login, "ResetCustomerAddPrice", new { PriceAddId = "PA-1" })["Msg"]);
+        }
+
+        [Fact]
+        public void FixedListsAndStoreOnlyLookupsAnswerAsTheCodeSays()
+        {
+            var login = Store("v2-fixed");
+            Assert.Contains(Call(login, "GetClassificationList")["Data"], t => (string)t["CategoryName"] == "足金999");
+            Assert.Contains(Call(login, "GetIndexSpecialList")["Data"], t => (string)t["CategoryName"] == "足金999");
+            Assert.Equal("暂无数据！", (string)Call(login, "SearchProductByCode", new { SearchCode = "no-such-code" })["Msg"]);
+            Assert.Equal("用户非顾问，无法修改会员信息!", (string)Call(login, "GetVisitHistory", new { CustomerId = (string)login["CustomerId"], UniqueId = "U-1", Pagination = new { Page = 1, Rows = 10 } })["Msg"]);
+            Assert.Empty(Call(login, "InlayProductList", new { ProductSearch = new { ProductId = new[] { "no-such" } }, Pagination = new { Page = 1, Rows = 10 } })["Data"]);
+        }
+
+        [Fact]
+        public void PriceSystemIsGeneratedRenamedEnabledRestoredAndDeleted()
+        {
+            var login = program.LogIn("v2-price");
+
+            string id = (string)Call(login, "GenerateAddPrice", new { SaveName = "我的体系" })["Data"];
+            var saves = Call(login, "GetAddPriceSave");
+            Assert.Equal(PriceSystem.SystemSaveId, (string)saves["Data"]["AddPriceSaveId"]);
+            Assert.Equal(("我的体系", true), ((string)Custom(saves).Single()["SaveName"], (bool)Custom(saves).Single()["IsCompleteSetup"]));
+
+            Assert.True((bool)Call(login, "UpdateSaveName", new { AddPriceSaveId = id, SaveName = "门店体系" })["Data"]);
+            Assert.True((bool)Call(login, "EnableMode", new { AddPriceSaveId = id })["Data"]);
+            saves = Call(login, "GetAddPriceSave");
+            Assert.Equal(id, (string)saves["Data"]["AddPriceSaveId"]);
+            Assert.Equal("门店体系", (string)Custom(saves).Single()["SaveName"]);
+
+            program.Sql($"update TalberenZJ_ClientV2AddPriceGolds set GoldPriceUnitA = 99 where ClientAddPriceId in (select ClientAddPriceId from TalberenZJ_ClientV2AddPriceMain where AddPriceSaveId = '{id}')");
+            Assert.Equal(99, (double)Call(login, "GetAll")["Data"].Single()["GoldPriceUnitA"]);
+            Assert.Equal(id, (string)Call(login, "RestoreDefault", new { AddPriceSaveId = id })["Data"]);
+            Assert.Equal(20, (double)Call(login, "GetAll")["Data"].Single()["GoldPriceUnitA"]);
+
+            Assert.Equal("当前模式正在使用，禁止删除！", (string)Call(login, "DeleteAddPriceSave", new { AddPriceSaveId = id })["Msg"]);
+            Call(login, "EnableMode", new { AddPriceSaveId = PriceSystem.SystemSaveId });
+            Assert.True((bool)Call(login, "DeleteAddPriceSave", new { AddPriceSaveId = id })["Data"]);
+            Assert.Empty(Custom(Call(login, "GetAddPriceSave")));
+        }
+
+        [Fact]
+        public void PriceSystemChecksNamesCountAndSystemSaves()
+        {
+            var login = program.LogIn("v2-price-rules");
+            Assert.Equal("名称不能为空！", (string)Call(login, "GenerateAddPrice", new { SaveName = "" })["Msg"]);
+            Assert.Equal("名称重复！", (string)Call(login, "GenerateAddPrice", new { SaveName = "系统推荐" })["Msg"]);
+            Assert.Equal("名称过长！", (string)Call(login, "GenerateAddPrice", new { SaveName = new string('金', 51) })["Msg"]);
+            foreach (var name in new[] { "一", "二", "三" })
+            {
+                Assert.Equal(0, (int)Call(login, "GenerateAddPrice", new { SaveName = name })["Code"]);
+            }
+            Assert.Equal("自定义价格体系最多为三个！", (string)Call(login, "GenerateAddPrice", new { SaveName = "四" })["Msg"]);
+
+            Assert.Equal("系统模式，禁止修改！", (string)Call(login, "UpdateSaveName", new { AddPriceSaveId = PriceSystem.SystemSaveId, SaveName = "改名" })["Msg"]);
+            Assert.Equal("系统模式，禁止删除！", (string)Call(login, "DeleteAddPriceSave", new { AddPriceSaveId = PriceSystem.SystemSaveId })["Msg"]);
+            Assert.Equal("系统模式，禁止恢复默认！", (string)Call(login, "RestoreDefault", new { AddPriceSaveId = PriceSystem.SystemSaveId })["Msg"]);
+
+            string id = (string)Custom(Call(login, "GetAddPriceSave")).First()["AddPriceSaveId"];
+            program.Sql($"update TalberenZJ_ClientV2AddPriceGolds set GoldPriceUnitA = null where ClientAddPriceId in (select ClientAddPriceId from TalberenZJ_ClientV2AddPriceMain where AddPriceSaveId = '{id}')");
+            Assert.Equal("价格体系未设置完整，禁止启用！", (string)Call(login, "EnableMode", new { AddPriceSaveId = id })["Msg"]);
+        }
+
+        [Fact]
+        public void GoldPricesAreSetAndReadInRealTime()
+        {
+            var login = program.LogIn("v2-gold");
+            var global = Call(login, "GetGlobalGoldPrice")["Data"].Single(t => (string)t["GoldName"] == "BaseAU");
+            Assert.Equal(PriceSystem.BaseGoldPrice, (double)global["Price"]);
+            Assert.Equal(520, (double)Call(login, "GetRealTimeGoldPrice")["Data"][0]["Datas"].Single()["GoldPrice"]);
+
+            string id = (string)Call(login, "GenerateAddPrice", new { SaveName = "金价体系" })["Data"];
+            Call(login, "EnableMode", new { AddPriceSaveId = id });
+            Assert.True((bool)Call(login, "UpdateGlobalGoldPrice", new { AddPriceSaveId = id, ClientGlobalPrices = new[] { new { GoldName = "BaseAU", GoldPriceCategory = 1, GoldPriceUnitA = 30 } } })["Data"]);
+
+            Assert.Equal(530, (double)Call(login, "GetRealTimeGoldPrice")["Data"][0]["Datas"].Single()["GoldPrice"]);
+            Assert.Equal(530, (double)Call(login, "GetAllRealTimeGoldPrice")["Data"][0]["Datas"].Single()["GoldPrice"]);
+        }
+    }
+}

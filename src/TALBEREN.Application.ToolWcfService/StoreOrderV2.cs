@@ -1,7 +1,6 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService.WisdomStoreWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
@@ -13,7 +12,6 @@ using System.ServiceModel;
 using evrador_Client_References.ICyteVexOrderApiServiceReference;
 using System.Transactions;
 using System.Reflection;
-using TALBEREN.Application.ToolWcfService.Common.Model;
 using Learun.Util.Common;
 using TALBEREN.Application.ToolWcfService.Common;
 

@@ -10,7 +10,6 @@ namespace TALBEREN.Application.ToolWcfService
     using System.Diagnostics;
     using System.ServiceModel;
     using TALBEREN.Application.ToolEntity;
-    using Learun.Util.Extend.Entity;
     using TALBEREN.Application.ToolWcfService.Common.Help;
     using TALBEREN.Application.ToolWcfService.Common;
     using Learun.Cache.Factory;
@@ -20,14 +19,10 @@ namespace TALBEREN.Application.ToolWcfService
     /// <summary>
     /// 描 述：订单信息
     /// </summary>
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]//抛出异常详细信息
-    public class StoreOrderV2 : IStoreOrderV2
+    public partial class StoreOrderV2 : IStoreOrderV2
     {
         // 校验接口
-        RequestHead<ClientEntity> client;
 
-        public static IOrderApi dataService = null;
-        public static StoreClientOrderTocIBLL storeClientOrderTocIBLL = new StoreClientOrderTocBLL();
 
         public ResEntity<ResAddWinOrder> AddOrderV1(TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ReqAddStoreOrder data)
         {

@@ -9,12 +9,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using zbs_Client_References.IZhaoJinCommonServiceReference;
-using zbs_Client_References.IZhaoJinOrderApiServiceReference;
-using static TALBEREN.Application.ToolService.WisdomStoreWcfService.PcCommon;
+using zbs_Client_References.ICyteVexOrderApiServiceReference;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    public static class OwnDataConvertV2
+    public static partial class OwnDataConvertV2
     {
         /// <summary>
         /// 转换类 查询数据 不能变动数据内容

@@ -12,7 +12,7 @@ namespace TALBEREN.Application.ToolWcfService
     /// <summary>
     /// 门店对象类型处理方法2（V2）
     /// </summary>
-    public static class OwnDataConvertV2
+    public static partial class OwnDataConvertV2
     {
         /// <summary>
         /// 预结算获取优惠券

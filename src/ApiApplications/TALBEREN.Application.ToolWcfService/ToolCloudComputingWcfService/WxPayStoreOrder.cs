@@ -1,9 +1,6 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using Learun.Application.Base.OrganizationModule;
-using Learun.Application.Organization;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.Application.WeChat;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
 using Learun.Util;
@@ -159,7 +156,7 @@ namespace TALBEREN.Application.ToolWcfService
                     WxPayResourceDecryptModel resourceModel = JsonConvert.DeserializeObject<WxPayResourceDecryptModel>(text);
 
                     StoreConsumerPayLogIBLL storePayLog = new StoreConsumerPayLogBLL();
-                    var consumerPayLog = storePayLog.GetList(new { PayLogNo = resourceModel.out_trade_no }.ToJson());
+                    var consumerPayLog = storePayLog.GetList(new { OrderNo = resourceModel.out_trade_no }.ToJson());
                     ConsumerPayLogEntity consumerPayLogList = consumerPayLog.OrderByDescending(n => n.CreateDate).ToList().FirstOrDefault();
                     if (consumerPayLogList != null)
                     {
@@ -202,7 +199,7 @@ namespace TALBEREN.Application.ToolWcfService
                                 PayMark = 1,
                                 PaymentMode = "微信支付",
                                 PaymentNo = consumerPayLogList.PayLogNo,
-                            });
+                            }, null, true);
                         }
                         Utils.WriteLog("consumerPayLog ==>>> " + consumerPayLogList.ToJson());
                     }                    

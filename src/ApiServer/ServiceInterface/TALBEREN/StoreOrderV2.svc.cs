@@ -4,7 +4,6 @@ using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using Learun.Application.Base.SystemModule;
-using Learun.Application.Organization;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using System;
@@ -17,15 +16,11 @@ namespace TALBEREN.Application.ToolWcfService
     ///<summary>
     ///自有店订单2.0 使用
     ///</summary>
-    [System.ServiceModel.ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreOrderV2 : IStoreOrderV2
+    public partial class StoreOrderV2 : IStoreOrderV2
     {
-        RequestHead<ClientEntity> client;
 
         #region 订单
-        public static IOrderApi dataService;
 
-        public static StoreClientOrderTocIBLL storeClientOrderTocIBLL;
         #endregion
 
         #region 加购

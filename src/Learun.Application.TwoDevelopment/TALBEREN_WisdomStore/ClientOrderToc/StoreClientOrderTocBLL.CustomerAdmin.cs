@@ -46,15 +46,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 一个商城订单：按订单ID或订单号，限门店
-        /// </summary>
-        public ClientOrderTocEntity GetOrder(string orderId, string customerId, string uniqueId)
-        {
-            return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName).FindList<ClientOrderTocEntity>()
-                .FirstOrDefault(t => (t.OrderId == orderId || t.OrderNo == orderId) && (customerId.IsEmpty() || t.CustomerId == customerId));
-        }
-
-        /// <summary>
         /// 商城订单：orderIds（逗号分隔）、customerId
         /// </summary>
         public IEnumerable<ClientOrderTocEntity> GetPageList(Pagination pagination, string queryJson)

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 会员优惠券
     /// </summary>
-    public class StoreCouponBLL
+    public partial class StoreCouponBLL
     {
         private IRepository BaseRepository()
         {

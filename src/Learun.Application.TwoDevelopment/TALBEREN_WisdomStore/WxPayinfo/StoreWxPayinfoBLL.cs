@@ -1,5 +1,6 @@
 using Learun.DataBase.Repository;
 using Learun.Util;
+using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
@@ -7,16 +8,20 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 门店微信支付配置
     /// </summary>
-    public class StoreWxPayinfoBLL
+    public class StoreWxPayinfoBLL : StoreWxPayinfoIBLL
     {
         /// <summary>
-        /// 获取配置
+        /// 获取配置（未删除的）
         /// </summary>
-        /// <param name="queryJson">StoreCustomerId</param>
+        /// <param name="queryJson">查询参数：MchId、APPMainId（或 AppMainId）、StoreCustomerId</param>
         public IEnumerable<WxPayinfoEntity> GetList(string queryJson)
         {
-            var query = QueryJson.Parse(queryJson);
-            var expression = QueryJson.Where<WxPayinfoEntity>(query, "StoreCustomerId").And(t => t.DeleteMark != 1);
+            JObject query = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
+            if (query["AppMainId"] != null && query["APPMainId"] == null)
+            {
+                query["APPMainId"] = query["AppMainId"];
+            }
+            var expression = QueryFilter.Build<WxPayinfoEntity>(query.ToString(), "MchId", "APPMainId", "StoreCustomerId").And(t => t.DeleteMark != 1);
             return new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName).FindList(expression);
         }
     }

@@ -23,6 +23,11 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public string StoreCustomerId { get; set; }
 
         /// <summary>
+        /// 小程序应用ID（APPMain）
+        /// </summary>
+        public string APPMainId { get; set; }
+
+        /// <summary>
         /// 公众号/小程序AppId
         /// </summary>
         public string AppId { get; set; }
@@ -31,6 +36,21 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 商户号
         /// </summary>
         public string MchId { get; set; }
+
+        /// <summary>
+        /// 商户API私钥
+        /// </summary>
+        public string SecretKey { get; set; }
+
+        /// <summary>
+        /// 商户证书序列号
+        /// </summary>
+        public string SerialNo { get; set; }
+
+        /// <summary>
+        /// APIv3密钥
+        /// </summary>
+        public string APIV3Key { get; set; }
 
         /// <summary>
         /// 排序码

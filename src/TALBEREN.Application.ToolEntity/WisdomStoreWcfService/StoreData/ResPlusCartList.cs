@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResPlusCartList
     /// </summary>
-    public class ResPlusCartList
+    public partial class ResPlusCartList
     {
         /// <summary>
         /// GoodsId
@@ -19,7 +19,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// GoldWeight
         /// </summary>
-        public double GoldWeight { get; set; }
+        public double? GoldWeight { get; set; }
         /// <summary>
         /// SaleFeePrice
         /// </summary>

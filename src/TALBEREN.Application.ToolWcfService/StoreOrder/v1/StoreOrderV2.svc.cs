@@ -1,9 +1,7 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService;
-using Learun.Application.Organization;
 using Learun.Application.TwoDevelopment;
-using Learun.Application.TwoDevelopment.TALBEREN_ScientificEnforcement;
 using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;

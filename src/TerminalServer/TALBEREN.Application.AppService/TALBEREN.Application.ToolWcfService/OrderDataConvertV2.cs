@@ -1,5 +1,4 @@
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolEntity.AliOss;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;

@@ -1,19 +1,16 @@
 using TALBEREN.Application.ToolEntity;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore.IBLL;
 using Learun.Util;
 using Learun.Util.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using TALBEREN.Application.ToolService.WisdomStoreService;
 using System.Security.Cryptography;
 using System.ServiceModel;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using TALBEREN.Application.ToolWcfService.Common;
-using TALBEREN.Application.ToolService.WisdomStoreService.IBLLs;
 using zbs_Client_References.ICyteVexOrderApiServiceReference;
 
 namespace TALBEREN.Application.ToolWcfService

@@ -1,27 +1,23 @@
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolService.WisdomBase;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using Learun.Application.Base.SystemModule;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Learun.Util.Common;
-using Learun.Util.In;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using WeChatThirdPartyService.WXPayment;
-using TALBEREN.Application.ToolEntity.Weichat;
 using Learun.Cache.Redis;
 using Learun.Loger;
-using Senparc.Weixin.Exceptions;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 
 namespace TALBEREN.Application.ToolWcfService
 {
     [System.ServiceModel.ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class StoreOrderV2 : IStoreOrderV2
+    public partial class StoreOrderV2 : IStoreOrderV2
     {
         RequestHead<ClientEntity> client;
         public static evrador_Client_References.ICyteVexOrderApiServiceReference.IOrderApi dataService;

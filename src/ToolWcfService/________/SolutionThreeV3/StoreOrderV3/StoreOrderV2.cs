@@ -4,10 +4,9 @@ using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using zbs_Client_References.IZhaoJinOrderApiServiceReference;
+using zbs_Client_References.ICyteVexOrderApiServiceReference;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.Common;
-using TALBEREN.Application.ToolEntity.RedisEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
@@ -16,7 +15,7 @@ using Learun.Util;
 using Learun.Util.Common;
 using Learun.Util.Operat;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Pagination = zbs_Client_References.IZhaoJinOrderApiServiceReference.Pagination;
+using Pagination = zbs_Client_References.ICyteVexOrderApiServiceReference.Pagination;
 
 namespace TALBEREN.Application.ToolWcfService
 {

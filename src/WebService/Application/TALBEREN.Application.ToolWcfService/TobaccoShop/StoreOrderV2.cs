@@ -14,7 +14,7 @@ using Learun.Cache.Base;
 using Learun.DataBase.Repository;
 using Learun.Util;
 using Learun.Util.WXPayment;
-using zbs_Client_References.IZhaoJinOrderApiServiceReference;
+using zbs_Client_References.ICyteVexOrderApiServiceReference;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -3,7 +3,6 @@ using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
-using Learun.Application.TwoDevelopment.TALBEREN_Base;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using System;
 using System.Data;
@@ -13,36 +12,26 @@ using System.Threading.Tasks;
 using WeChatThirdPartyService;
 using ZBS.Aliyun;
 using Learun.Util;
-using TALBEREN.Application.ToolWcfService.Common.CyteVexWcfService;
 using Learun.Cache.Factory;
 using Learun.Cache.Base;
-using static TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ResForTocStoreOrder;
-using static TALBEREN.Application.ToolEntity.CyteVexWcfService.ResConsumDynamicOrder;
-using static TALBEREN.Application.ToolEntity.CyteVexWcfService.ResSaleConsumption;
 using zbs_Client_References.ICyteVexOrderApiServiceReference;
-using TALBEREN.Application.ToolEntity.CyteVexWcfService;
 using Newtonsoft.Json;
 using FastReport;
 using Learun.Application.TwoDevelopment.TALBEREN_WeChatManager;
 using Learun.Util.WXPayment;
-using Learun.Domain;
 using Newtonsoft.Json.Linq;
 using System.Linq;
 using Learun.Util;
 using WeChatThirdPartyService.WXPayment;
 using System.Xml;
 using Learun.Application.TwoDevelopment;
-using TALBEREN.Application.ToolWcfService.Common.CyteVexWcfService;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using System.Linq;
 using System.IO;
 using Newtonsoft.Json;
 using System.Xml;
-using TALBEREN.Application.ToolEntity.Entrys;
-using TALBEREN.Application.ToolEntity.CyteVexWcfService;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using System.IO;
-using TALBEREN.Application.ToolWcfService.Common.MD5Crypt;
 using Newtonsoft.Json;
 using System;
 using WeChatThirdPartyService.WXPayment;
@@ -54,8 +43,6 @@ using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using ZBS.Aliyun;
 using System.Data;
-using FastReport;
-using Senparc.Weixin.TenPay.V3;
 
 namespace TALBEREN.Application.ToolWcfService
 {
@@ -65,11 +52,8 @@ namespace TALBEREN.Application.ToolWcfService
         /// <summary> redis缓存 </summary>
         public static IStackCache redisCache = CacheFactory.StackCaChe();
         /// <summary> 拿金订单接口 </summary>
-        public static IOrderApi dataService = null;
         /// <summary> 云中心 </summary>
-        public static DataCenter dataCenter = null;
         /// <summary> 客户端订单  </summary>
-        public static StoreClientOrderTocIBLL storeClientOrderTocIBLL = null;
         /// <summary> 订单明细表  </summary>
         public static StoreClientOrderEntryTocIBLL orderEntryTocIBLL = null;
         #endregion

@@ -1,0 +1,6 @@
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    public partial class ResCustomerClerkModel
+    {
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using TALBEREN.Application.ToolEntity.Common;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    /// <summary>
+    /// 加购商品
+    /// </summary>
+    public partial class StoreCartGoods
+    {
+        /// <summary>
+        /// 商品ID
+        /// </summary>
+        public string ProductId { get; set; }
+        /// <summary>
+        /// 条码
+        /// </summary>
+        public string Barcode { get; set; }
+        /// <summary>
+        /// 数量
+        /// </summary>
+        public int? Quantity { get; set; }
+        /// <summary>
+        /// 金价
+        /// </summary>
+        public double? GoldPrice { get; set; }
+        /// <summary>
+        /// 售价
+        /// </summary>
+        public double? SellPrice { get; set; }
+        /// <summary>
+        /// 工费
+        /// </summary>
+        public double? SaleFeePrice { get; set; }
+        /// <summary>
+        /// 附加工费
+        /// </summary>
+        public double? SaleOtherFeePrice { get; set; }
+    }
+}

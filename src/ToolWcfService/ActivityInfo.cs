@@ -14,6 +14,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using static TALBEREN.Application.ToolEntity.Common.ConstSetting;
 using StoreRaffleActivityBLL = Learun.Application.TwoDevelopment.TALBEREN_StoreActivity.StoreRaffleActivityBLL;
 
 namespace TALBEREN.Application.ToolWcfService
@@ -406,7 +407,7 @@ namespace TALBEREN.Application.ToolWcfService
                         }
                         catch (Exception ex)
                         {
-                            Utils.Info("GetConsumserActivityTaskList_Func", "ErrMsg:=" + ex.Message);
+                            Learun.Util.Utils.Info("GetConsumserActivityTaskList_Func", "ErrMsg:=" + ex.Message);
 
                         }
                         return resTaskModels;
@@ -946,7 +947,7 @@ namespace TALBEREN.Application.ToolWcfService
             }
             catch (Exception ex)
             {
-                Utils.WriteLog("WARN", new StackTrace().GetFrame(0).GetMethod().Name, data.ToJson() + "；ErrMsg=" + ex.Message);
+                Learun.Util.Utils.WriteLog("WARN", new StackTrace().GetFrame(0).GetMethod().Name, data.ToJson() + "；ErrMsg=" + ex.Message);
             }
 
             return res;

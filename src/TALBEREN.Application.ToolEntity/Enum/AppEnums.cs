@@ -18,17 +18,6 @@ namespace TALBEREN.Application.ToolEntity
 
 
     /// <summary>
-    /// 应用
-    /// </summary>
-    public enum AppID
-    {
-        /// <summary>
-        /// 推推
-        /// </summary>
-        推推 = 51
-    }
-
-    /// <summary>
     /// 平台
     /// </summary>
     public enum EnumPlaform
@@ -105,25 +94,6 @@ namespace TALBEREN.Application.ToolEntity
         /// 品类
         /// </summary>
         Category = 2
-    }
-
-    /// <summary>
-    /// 奖品类别
-    /// </summary>
-    public enum PrizeCategory
-    {
-        /// <summary>
-        /// 谢谢参与
-        /// </summary>
-        谢谢参与 = 0,
-        /// <summary>
-        /// 优惠券
-        /// </summary>
-        优惠券 = 1,
-        /// <summary>
-        /// 第三方外部平台
-        /// </summary>
-        第三方外部平台 = 2
     }
 
     /// <summary>

@@ -32,10 +32,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 
 
 
-        /// <summary>
-        /// 石重范围
-        /// </summary>
-        public List<decimal> StoneWeights { get; set; }
 
 
 

@@ -112,7 +112,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// StoneWeights
         /// </summary>
-        public List<string> StoneWeights { get; set; }
+        public List<decimal> StoneWeights { get; set; }
         /// <summary>
         /// TagItemId
         /// </summary>

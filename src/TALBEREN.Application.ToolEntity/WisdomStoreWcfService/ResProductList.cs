@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System;
 using System.Collections.Generic;
 
@@ -159,38 +158,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// GoldTypeName
         /// </summary>
         public string GoldTypeName { get; set; }
-            /// <summary>
-        /// AccessoryFeePrice
-        /// </summary>
-        public double AccessoryFeePrice { get; set; }
-        /// <summary>
-        /// CostPrice
-        /// </summary>
-        public double CostPrice { get; set; }
-        /// <summary>
-        /// MinGoldWeight
-        /// </summary>
-        public double MinGoldWeight { get; set; }
-        /// <summary>
-        /// OtherFeePrice
-        /// </summary>
-        public double OtherFeePrice { get; set; }
-        /// <summary>
-        /// SaleFeePrice
-        /// </summary>
-        public double SaleFeePrice { get; set; }
-        /// <summary>
-        /// SaleFeePriceUnit
-        /// </summary>
-        public int SaleFeePriceUnit { get; set; }
-        /// <summary>
-        /// SaleOtherFeePriceUnit
-        /// </summary>
-        public int SaleOtherFeePriceUnit { get; set; }
-        /// <summary>
-        /// SellPriceType
-        /// </summary>
-        public int SellPriceType { get; set; }
         /// <summary>
         /// 材质
         /// </summary>

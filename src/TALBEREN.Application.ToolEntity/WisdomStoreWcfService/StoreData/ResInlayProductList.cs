@@ -45,10 +45,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public double MaxGoldWeight { get; set; }
         /// <summary>
-        /// MinGoldWeight
-        /// </summary>
-        public double MinGoldWeight { get; set; }
-        /// <summary>
         /// NoStockMark
         /// </summary>
         public int NoStockMark { get; set; }

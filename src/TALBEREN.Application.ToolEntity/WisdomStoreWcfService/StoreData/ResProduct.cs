@@ -29,10 +29,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public double MaxGoldWeight { get; set; }
         /// <summary>
-        /// MinGoldWeight
-        /// </summary>
-        public double MinGoldWeight { get; set; }
-        /// <summary>
         /// MinSaleOtherFeePrice
         /// </summary>
         public double MinSaleOtherFeePrice { get; set; }
@@ -53,10 +49,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public string TipsHtml { get; set; }
         /// <summary>
-        /// AccessoryFeePrice
-        /// </summary>
-        public double AccessoryFeePrice { get; set; }
-        /// <summary>
         /// CategoryId
         /// </summary>
         public string CategoryId { get; set; }
@@ -68,10 +60,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// Content
         /// </summary>
         public string Content { get; set; }
-        /// <summary>
-        /// CostPrice
-        /// </summary>
-        public double CostPrice { get; set; }
         /// <summary>
         /// CoverPicture
         /// </summary>
@@ -121,10 +109,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public int OrderCount { get; set; }
         /// <summary>
-        /// OtherFeePrice
-        /// </summary>
-        public double OtherFeePrice { get; set; }
-        /// <summary>
         /// Pictures
         /// </summary>
         public List<PlusPictures> Pictures { get; set; }
@@ -148,14 +132,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// ProductIntId
         /// </summary>
         public int ProductIntId { get; set; }
-        /// <summary>
-        /// SaleFeePriceUnit
-        /// </summary>
-        public string SaleFeePriceUnit { get; set; }
-        /// <summary>
-        /// SaleOtherFeePriceUnit
-        /// </summary>
-        public string SaleOtherFeePriceUnit { get; set; }
         /// <summary>
         /// SpecialMark
         /// </summary>

@@ -9,17 +9,9 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     public partial class ResProductStockList
     {
         /// <summary>
-        /// AccessoryFeePrice
-        /// </summary>
-        public double AccessoryFeePrice { get; set; }
-        /// <summary>
         /// CategoryName
         /// </summary>
         public string CategoryName { get; set; }
-        /// <summary>
-        /// CostPrice
-        /// </summary>
-        public double CostPrice { get; set; }
         /// <summary>
         /// ExpansionMark
         /// </summary>
@@ -104,9 +96,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// GoodsNo
         /// </summary>
         public string GoodsNo { get; set; }
-        /// <summary>
-        /// SaleFeePrice
-        /// </summary>
-        public double SaleFeePrice { get; set; }
     }
 }

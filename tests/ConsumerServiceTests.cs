@@ -219,9 +219,14 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         #endregion
 
         #region 优惠券
+        /// <summary>
+        /// 券的会员标签条件：包含“全部会员”，无排除
+        /// </summary>
+        private const string AllMembers = "[{\"Type\":1,\"Tags\":[{\"Id\":\"02FFA261-A121-46CF-BB92-550FB3FF2FED\"}]},{\"Type\":2,\"Tags\":[]}]";
+
         private void CouponConfig(string id, string conditionValue)
         {
-            program.Row("TJ_WisdomStore_CouponConfig", new { CouponConfigId = id, CustomerId = store, ConditionValue = conditionValue, DiscountType = 2, Amount = 50m, ConditionMinAmount = 500m, DateMark = 2, ValidDay = 30, EnabledMark = 1 });
+            program.Row("TJ_WisdomStore_CouponConfig", new { CouponConfigId = id, CustomerId = store, ConditionValue = conditionValue, DiscountType = 2, Amount = 50m, ConditionMinAmount = 500m, DateMark = 2, ValidDay = 30, EnabledMark = 1, ConsumerTags = AllMembers, PriceAddIds = "", ProductCategoryIds = "" });
         }
 
         [Fact]

@@ -41,6 +41,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         {
             program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = id, OrderNo = "NO-" + id, CustomerId = customerId, UniqueId = uniqueId, NickName = "顾客", OrderState = orderState, PaymentState = paymentState, AcceptType = acceptType, TotalPrice = total, OrderCategory = 6, EnabledMark = 1, CreateDate = created ?? DateTime.Now });
             program.Row("TJ_WisdomStore_ClientOrderEntryToc", new { OrderEntryId = "E-" + id, OrderId = id, GoodsId = "G1", Title = "足金手镯", Barcode = "B-" + id, Quantity = 1, GoldWeight = 10.5m, SellPrice = total });
+            // 商城订单也在 ERP 的订单里（EditOrder 经 ERP 订单接口改单）
+            program.Row("CyteVex_Order", new { OrderId = id, OrderNo = "NO-" + id, UserId = customerId, UniqueId = uniqueId, OrderState = orderState, PayMark = 0, EnabledMark = 1, DeleteMark = 0, TotalSellPrice = total });
         }
 
         private JObject Post(string operation, object data = null, string with = null)
@@ -226,7 +228,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         {
             MallOrder("T-ed1", "S1", 1, 1, 1, 99m);
             MallOrder("T-ed2", "S1", 2, 3, 1, 99m);
-            Assert.Equal("操作成功！", (string)Post("EditOrder", new { CustomerId = "S1", OrderId = "T-ed1", PayMark = 1, PaymentNo = "P-1" })["Msg"]);
+            Assert.Equal("修改成功", (string)Post("EditOrder", new { CustomerId = "S1", OrderId = "T-ed1", PayMark = 1, PaymentNo = "P-1" })["Msg"]);
             Assert.Equal(3, (int)Post("GetMallOrderEntry", new { CustomerId = "S1", OrderId = "T-ed1" })["Data"]["PaymentState"]);
             Assert.Equal("平台微订单已确认！", (string)Post("EditOrder", new { CustomerId = "S1", OrderId = "T-ed2", PayMark = 1 })["Msg"]);
         }
@@ -235,7 +237,9 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         public void TransferredMallOrderBecomesAStoreOrder()
         {
             MallOrder("T-tr1", "S1", 1, 3, 2, 2000m);
-            Assert.Equal("操作成功！", (string)Post("ApiTransferOrder", new { CustomerId = "S1", ShopOrderId = "T-tr1" })["Msg"]);
+            // ERP 已把商城订单转成的门店订单（OrderId 由 ERP 给出），转单把商城订单的顾客、单号记到它上面
+            program.Row("TJ_WisdomStore_ClientOrder", new { OrderId = "SO-tr1", OrderNo = "B-T-tr1", CustomerId = "S1", OrderState = 1, AcceptType = 2, TotalPrice = 2000m, EnabledMark = 1, CreateDate = DateTime.Now });
+            Assert.Equal("操作成功！", (string)Post("ApiTransferOrder", new { CustomerId = "S1", ShopOrderId = "T-tr1", OrderId = "SO-tr1" })["Msg"]);
             Assert.Equal(2, (int)Post("GetMallOrderEntry", new { CustomerId = "S1", OrderId = "T-tr1" })["Data"]["OrderState"]);
             var order = Post("GetOrderList", new { CustomerId = "S1", OrderSearch = new { SearchString = "B-T-tr1" } })["Data"].Single();
             Assert.Equal(2000m, (decimal)order["TotalPrice"]);

@@ -321,14 +321,14 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         [Fact]
         public void GetCouponMainConfigListDescribesTheCoupons()
         {
-            Seed("TJ_WisdomStore_CommonPriceAdd", new { PriceAddId = PriceAdd999, PriceAddName = "千足金", SortCode = 1 });
+            program.SeedPriceSystem();
             Seed("TJ_WisdomStore_CommonCategory", new { CategoryId = "CAT-RING", CategoryName = "戒指", EnabledMark = 1, SortCode = 1 });
             Call("store128", "EditActiveCouponModel", new { ActiveCouponMainModel = Coupon("元旦满减") });
             string id = (string)Call("store128", "GetResActiveCenterList", new { })["Data"].Single()["ActivityCenterId"];
             var coupon = Call("store128", "GetCouponMainConfigList", new { ActivityCenterId = id })["Data"].Single();
             Assert.Equal("满1000可全额抵扣", (string)coupon["CouponName"]);
             Assert.StartsWith("仅限成色（", (string)coupon["Description"]);
-            Assert.Contains(PriceAdd999, (string)coupon["Description"]);
+            Assert.StartsWith("仅限成色（足金）", (string)coupon["Description"]);
         }
 
         #endregion

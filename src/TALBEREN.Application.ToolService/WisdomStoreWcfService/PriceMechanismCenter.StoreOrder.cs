@@ -12,7 +12,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         /// <param name="buyCategoryIds">加价品类ID</param>
         public List<CommonV2PriceAddEntity> GetCommonV2PriceAddList(List<string> buyCategoryIds)
         {
-            return GetCommonV2PriceAddList().Where(t => buyCategoryIds.Contains(t.BuyCategoryId)).ToList();
+            return GetCommonV2PriceAddList().Where(t => buyCategoryIds.Any(id => string.Equals(id, t.BuyCategoryId, System.StringComparison.OrdinalIgnoreCase))).ToList();
         }
     }
 }

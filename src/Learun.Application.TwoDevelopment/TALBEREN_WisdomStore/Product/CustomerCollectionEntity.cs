@@ -11,10 +11,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     public partial class CustomerCollectionEntity
     {
         /// <summary>
-        /// 门店客户ID
-        /// </summary>
-        public string CustomerId { get; set; }
-        /// <summary>
         /// 删除标识
         /// </summary>
         public int? DeleteMark { get; set; }

@@ -679,10 +679,18 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         #endregion
 
         #region 自建活动
+        /// <summary>
+        /// Two 足金 products of the store under the platform's price system (商品列表 prices a product only by a price system):
+        /// 足金手镯 G001 with 5 in stock, 足金吊坠 G002 with none.
+        /// </summary>
         private void Products(Store store)
         {
-            Insert("TJ_WisdomStore_Product", new { ProductId = "PA-" + store.CustomerId, CustomerId = store.CustomerId, Title = "足金手镯", GoodsNo = "G001", StockQuantity = 5, SellPrice = 1000.0, CostPrice = 700.0, MinGoldWeight = 10.5, MaxGoldWeight = 10.5, CreateDate = DateTime.Now });
-            Insert("TJ_WisdomStore_Product", new { ProductId = "PB-" + store.CustomerId, CustomerId = store.CustomerId, Title = "足金吊坠", GoodsNo = "G002", StockQuantity = 0, SellPrice = 500.0, CostPrice = 300.0, CreateDate = DateTime.Now.AddMinutes(-1) });
+            program.SeedPriceSystem();
+            program.SeedProduct("PA-" + store.CustomerId, store.CustomerId, "足金手镯", 1, "G001");
+            program.SeedProduct("PB-" + store.CustomerId, store.CustomerId, "足金吊坠", 2, "G002");
+            Insert("TJ_WisdomStore_Product", new { ProductId = "PA-" + store.CustomerId, StockQuantity = 5, CreateDate = DateTime.Now });
+            program.Sql($"UPDATE TJ_WisdomStore_Product SET StockQuantity = 5, CreateDate = '{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff}' WHERE ProductId = 'PA-{store.CustomerId}'");
+            program.Sql($"UPDATE TJ_WisdomStore_Product SET StockQuantity = 0, CreateDate = '{DateTime.Now.AddMinutes(-1):yyyy-MM-dd HH:mm:ss.fff}' WHERE ProductId = 'PB-{store.CustomerId}'");
         }
 
         private string NewCustomActivity(Store store, string title, string color = null)

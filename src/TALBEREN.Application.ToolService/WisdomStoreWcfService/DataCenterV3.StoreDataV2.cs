@@ -76,10 +76,14 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         public IEnumerable<ResProductList> GetProductList(Pagination pagination, ProductSearch search)
         {
             var nums = ProductData.StockNums();
-            return ProductData.Page(ProductData.Filter(ProductData.Products(), search), pagination).Select(p =>
+            // 库存：有库存行时按库存行合计，否则取商品的库存数；给出最小库存时只取库存够的商品
+            Func<ProductEntity, int> stock = p => nums.TryGetValue(p.ProductId, out int n) ? n : p.StockQuantity ?? 0;
+            var products = ProductData.Filter(ProductData.Products(), search)
+                .Where(p => (search?.MinStockQuantity ?? 0) <= 0 || stock(p) >= search.MinStockQuantity);
+            return ProductData.Page(products, pagination).Select(p =>
             {
                 var model = ProductData.Map<ResProductList>(p);
-                model.StockQuantity = nums.TryGetValue(p.ProductId, out int n) ? n : 0;
+                model.StockQuantity = stock(p);
                 return model;
             }).ToList();
         }

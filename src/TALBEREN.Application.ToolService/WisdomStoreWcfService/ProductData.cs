@@ -65,8 +65,8 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
                 && (s.NotProductId == null || !s.NotProductId.Contains(p.ProductId))
                 && (!s.MainStoneMark.HasValue || s.MainStoneMark == 0 || p.MainStoneMark == s.MainStoneMark)
                 && (s.SearchString.IsEmpty() || (p.Title ?? "").Contains(s.SearchString) || (p.GoodsNo ?? "").Contains(s.SearchString))
-                && (s.GoldWeightStart == 0 || p.MaxGoldWeight >= s.GoldWeightStart)
-                && (s.GoldWeightEnd == 0 || p.MinGoldWeight <= s.GoldWeightEnd));
+                && (!(s.GoldWeightStart > 0) || p.MaxGoldWeight >= s.GoldWeightStart)
+                && (!(s.GoldWeightEnd > 0) || p.MinGoldWeight <= s.GoldWeightEnd));
         }
 
         /// <summary>

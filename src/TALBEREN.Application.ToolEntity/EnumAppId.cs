@@ -13,6 +13,11 @@ namespace TALBEREN.Application.ToolEntity
         /// <summary>
         /// 新版充电柜（AppId 21、31）
         /// </summary>
-        ChargingCabinet = 2
+        ChargingCabinet = 2,
+
+        /// <summary>
+        /// 微信小程序
+        /// </summary>
+        微信小程序 = 2
     }
 }

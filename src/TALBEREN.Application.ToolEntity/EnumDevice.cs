@@ -18,6 +18,16 @@ namespace TALBEREN.Application.ToolEntity
         /// <summary>
         /// 门店
         /// </summary>
-        Store = 6
+        Store = 6,
+
+        /// <summary>
+        /// 智慧门店
+        /// </summary>
+        wisdomStore = Store,
+
+        /// <summary>
+        /// WCF 服务
+        /// </summary>
+        wcf = 8
     }
 }

@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// 营业时间
     /// </summary>
-    public class BusinessHoursOutput
+    public partial class BusinessHoursOutput
     {
         /// <summary>
         /// 开始时间

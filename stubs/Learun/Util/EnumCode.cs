@@ -338,6 +338,16 @@ namespace Learun.Util
         /// <summary>
         /// 数据不存在
         /// </summary>
-        NotFound_4001 = 4001
+        NotFound_4001 = 4001,
+
+        /// <summary>
+        /// 序列化成功（成功）
+        /// </summary>
+        序列化成功 = Success,
+
+        /// <summary>
+        /// 其他错误
+        /// </summary>
+        其他错误 = Fail
     }
 }

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// CartShopEntity
     /// </summary>
     [Table("TJ_WisdomStore_CartShop")]
-    public class CartShopEntity
+    public partial class CartShopEntity
     {
         /// <summary>
         /// 主键

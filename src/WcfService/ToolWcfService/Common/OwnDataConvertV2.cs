@@ -2,7 +2,6 @@ using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
-using Learun.Application.OrganizationCustomerOrder;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Factory;
 using Learun.Util;
@@ -11,8 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using evrador_Client_References.ICyteVex_InOrderServiceReference;
-using evrador_Client_References.ICyteVexOrderApiServiceReference;
+using zbs_Client_References.ICyteVexOrderApiServiceReference;
 
 namespace TALBEREN.Application.ToolWcfService
 {

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    public partial class BusinessHoursOutput
+    {
+        /// <summary>
+        /// IsBusinessHours
+        /// </summary>
+        public bool IsBusinessHours { get; set; }
+    }
+}

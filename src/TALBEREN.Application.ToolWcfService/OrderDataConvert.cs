@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolEntity.AliOss;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;

@@ -20,7 +20,7 @@ using Newtonsoft.Json;
 using WeChatThirdPartyService.WXPayment;
 using Learun.Application.Base.SystemModule;
 using evrador_Client_References;
-using static evrador_Client_References.ICyteVexOrderApiServiceReference;
+using evrador_Client_References.ICyteVexOrderApiServiceReference;
 using Learun.Application.TwoDevelopment;
 
 namespace TALBEREN.Application.ToolWcfService

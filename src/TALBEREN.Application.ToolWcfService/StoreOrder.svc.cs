@@ -14,12 +14,8 @@ using zbs_Client_References.ICyteVexOrderApiServiceReference;
 
 namespace TALBEREN.Application.ToolWcfService
 {
-    [System.ServiceModel.ServiceBehaviorAttribute(IncludeExceptionDetailInFaults = true)]
-    public class StoreOrder : IStoreOrder
+    public partial class StoreOrder : IStoreOrder
     {
-        private RequestHead<ClientEntity> client;
-        public static IOrderApi dataService = OrderHelp.GetClientService();
-        public static StoreClientOrderTocIBLL storeClientOrderTocIBLL = new StoreClientOrderTocBLL();
 
         /// <summary>
         /// 新增采购订单

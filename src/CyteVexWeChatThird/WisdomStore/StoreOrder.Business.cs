@@ -8,7 +8,6 @@ using System.ServiceModel;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.Common;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService.Other;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
@@ -17,7 +16,6 @@ using Learun.DataBase.Repository;
 using Learun.Util;
 using Learun.Util.Common;
 using evrador_Client_References.ICyteVexOrderApiServiceReference;
-using evrador_Client_References.ICyteVexWCF025ServiceReference;
 using WcfBaseEntity = evrador_Client_References.ICyteVexOrderApiServiceReference.WcfBaseEntity;
 
 namespace TALBEREN.Application.ToolWcfService

@@ -6,7 +6,6 @@ using TALBEREN.Application.ToolWcfService.Common.Help;
 using Learun.Util;
 using Learun.Util.Common;
 using Newtonsoft.Json;
-using Senparc.CO2NET.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -10,7 +10,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.ServiceModel;
 using evrador_Client_References.ICyteVexOrderApiServiceReference;
-using Code = evrador_Client_References.ICyteVexOrderApiServiceReference.Code;
 
 namespace TALBEREN.Application.ToolWcfService
 {

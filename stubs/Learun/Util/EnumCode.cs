@@ -338,6 +338,34 @@ namespace Learun.Util
         /// <summary>
         /// 数据不存在
         /// </summary>
-        NotFound_4001 = 4001
+        NotFound_4001 = 4001,
+
+        /// <summary>
+        /// 是（校验通过）/ 否（校验未通过）
+        /// </summary>
+        是 = Success,
+        否 = Fail,
+        IsSuccess = Success,
+        NONE = Success,
+
+        /// <summary>
+        /// 校验未通过 / 提示错误
+        /// </summary>
+        validation = 传参错误,
+        ToastError = Error,
+        INVALID = Invalid,
+        读取数据有误 = DataError,
+        导购未支持校验 = 2212,
+
+        /// <summary>
+        /// 微信支付：订单查询失败 / 订单不存在
+        /// </summary>
+        C0001 = 2213,
+        C0002 = 2214,
+
+        /// <summary>
+        /// 未完成微信授权
+        /// </summary>
+        WechatAuth = S1006
     }
 }

@@ -4,7 +4,6 @@ using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolService.WisdomStore;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
-using Learun.Application.Base.Areas.LogManage;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Learun.Util.Common;
@@ -15,7 +14,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
-using zbs_Client_References.IZhaoJinOrderApiServiceReference;
+using zbs_Client_References.ICyteVexOrderApiServiceReference;
 using System.Net.Http;
 using zbs_Client_References;
 

@@ -1,13 +1,12 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
-using TALBEREN.Application.ToolWcfService.Dto;
 using Learun.Application.Base;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Learun.Util.WXPayment;
+using WXPayment = Learun.Util.WXPayment;
 using Newtonsoft.Json;
-using Senparc.Weixin.MP.Helpers;
 using System;
 using System.Diagnostics;
 using System.Linq;
@@ -16,19 +15,14 @@ using System.ServiceModel.Web;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
-using EVRADOR.BaseFramework.Contract.Application.ErpManagement.Core.StoreRetailModule.Contract;
 using evrador_Client_References;
-using evrador_Client_References.IProductApiServiceReference;
-using evrador_Client_References.IUserApiServiceReference;
 using evrador_Client_References.ICyteVexOrderApiServiceReference;
-using evrador_Client_References.iStockApiServiceReference;
 
 namespace TALBEREN.Application.ToolWcfService
 {
     /// <summary>
     /// api接口
     /// </summary>
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
     public partial class StoreOrder : IStoreOrder
     {
 

@@ -3,7 +3,7 @@ using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
 using TALBEREN.Application.ToolWcfService.Common.Help;
-using zbs_Client_References.IZhaoJinOrderApiServiceReference;
+using zbs_Client_References.ICyteVexOrderApiServiceReference;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Learun.Util.Common;

@@ -5,7 +5,7 @@ namespace TALBEREN.Application.ToolEntity
     /// <summary>
     /// 请求头信息及其校验结果
     /// </summary>
-    public class RequestHead
+    public partial class RequestHead
     {
         public string Token { get; set; }
 

@@ -7,7 +7,6 @@ using Learun.Util;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolService.WisdomStoreWcfService;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService.Common;
 using TALBEREN.Application.ToolService;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 

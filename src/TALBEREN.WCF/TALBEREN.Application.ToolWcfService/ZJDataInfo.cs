@@ -26,7 +26,7 @@ namespace TALBEREN.Application.ToolWcfService
         /// <param name="Client"></param>
         /// <param name="resWinCarts"></param>
         /// <returns></returns>
-        public ResListEntity<List<ResProductStockList>> ProductStockList(ReqProductStockList data, ref List<ResProductList> resProductLists, RequestHead<ClientEntity> Client = null, List<zbs_Client_References.IZhaoJinOrderApiServiceReference.ResWinCartList> resWinCarts = null)
+        public ResListEntity<List<ResProductStockList>> ProductStockList(ReqProductStockList data, ref List<ResProductList> resProductLists, RequestHead<ClientEntity> Client = null, List<zbs_Client_References.ICyteVexOrderApiServiceReference.ResWinCartList> resWinCarts = null)
         {
             var res = new ResListEntity<List<ResProductStockList>>().Create();
             if (Client != null)

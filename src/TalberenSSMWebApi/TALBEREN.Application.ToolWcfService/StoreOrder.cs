@@ -60,7 +60,7 @@ namespace TALBEREN.Application.ToolWcfService
 
                     var service = new ZJDataInfo(client);
                     List<ResProductList> productData = new();
-                    var productStockRes = service.ProductStockList(reqProductStockList, ref productData, custWins: serviceRes?.Data?.ToList());
+                    var productStockRes = service.ProductStockList(reqProductStockList, ref productData, resWinCarts: serviceRes?.Data?.ToList());
                     if (productStockRes.Code != EnumCode.Success)//获取商品详情数据失败
                     {
                         res.Data = null;

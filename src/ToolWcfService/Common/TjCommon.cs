@@ -10,7 +10,7 @@ using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 
 namespace TALBEREN.Application.ToolWcfService.Common
 {
-    public static class TjCommon
+    public static partial class TjCommon
     {
 
         /// <summary>

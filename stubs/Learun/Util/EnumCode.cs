@@ -345,7 +345,6 @@ namespace Learun.Util
         /// </summary>
         是 = Success,
         否 = Fail,
-        IsSuccess = Success,
         NONE = Success,
 
         /// <summary>
@@ -366,6 +365,11 @@ namespace Learun.Util
         /// <summary>
         /// 未完成微信授权
         /// </summary>
-        WechatAuth = S1006
+        WechatAuth = S1006,
+
+        /// <summary>
+        /// 成功（公共返回码）
+        /// </summary>
+        Common_Success = Success
     }
 }

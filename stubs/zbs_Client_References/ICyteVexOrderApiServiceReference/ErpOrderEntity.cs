@@ -80,7 +80,7 @@ namespace zbs_Client_References.ICyteVexOrderApiServiceReference
         /// <summary>
         /// 订单来源
         /// </summary>
-        public int? OrderFrom { get; set; }
+        public string OrderFrom { get; set; }
         /// <summary>
         /// 金价标识
         /// </summary>

@@ -29,7 +29,7 @@ namespace zbs_Client_References.ICyteVexOrderApiServiceReference
         /// <summary>
         /// 订单来源
         /// </summary>
-        public int? OrderFrom { get; set; }
+        public string OrderFrom { get; set; }
         /// <summary>
         /// 优惠金额
         /// </summary>

@@ -1,7 +1,6 @@
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolWcfService.Common;
-using TALBEREN.Application.ToolWcfService.Common.ZJ;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Learun.Util.Common;
@@ -23,7 +22,7 @@ namespace TALBEREN.Application.ToolWcfService
         /// </summary>
         /// <param name="winGetPlusOrderEntry"></param>
         /// <returns></returns>
-        public static ResPlusOrderEntry GetResOrderEntry(ResWinGetPlusOrderEntry winGetPlusOrderEntry, List<ClientAddPriceModel> ClientAddPriceList, List<SearchProductMainModel> searchProducts = null)
+        public static ResPlusOrderEntry GetResOrderEntry(this ResWinGetPlusOrderEntry winGetPlusOrderEntry, List<ClientAddPriceModel> ClientAddPriceList, List<SearchProductMainModel> searchProducts = null)
         {
             ResPlusOrderEntry resort = new ResPlusOrderEntry();
 
@@ -128,7 +127,7 @@ namespace TALBEREN.Application.ToolWcfService
         /// <param name="clientOrderTocs"></param>
         /// <param name="searchProducts"></param>
         /// <returns></returns>
-        public static List<ResPlusOrderList> GetResOrderList(List<ResWinGetPlusOrderList> orderLists, List<ClientAddPriceModel> ClientAddPriceList, IEnumerable<ClientOrderTocEntity> clientOrderTocs, List<SearchProductMainModel> searchProducts = null, RequestHead<ClientEntity> client = null)
+        public static List<ResPlusOrderList> GetResOrderList(this List<ResWinGetPlusOrderList> orderLists, List<ClientAddPriceModel> ClientAddPriceList, IEnumerable<ClientOrderTocEntity> clientOrderTocs, List<SearchProductMainModel> searchProducts = null, RequestHead<ClientEntity> client = null)
         {
             List<ResPlusOrderList> res = new List<ResPlusOrderList>();
             ResPlusOrderList resPlusOrder = new ResPlusOrderList();

@@ -7,7 +7,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// 零售订单明细
     /// </summary>
     [Table("TJ_WisdomStore_ClientOrderEntryToc")]
-    public class ClientOrderEntryTocEntity
+    public partial class ClientOrderEntryTocEntity
     {
         #region 实体成员
         /// <summary>

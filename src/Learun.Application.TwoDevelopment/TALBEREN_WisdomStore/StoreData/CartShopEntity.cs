@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// CartShopEntity
     /// </summary>
     [Table("TJ_WisdomStore_CartShop")]
-    public class CartShopEntity
+    public partial class CartShopEntity
     {
         /// <summary>
         /// 主键
@@ -31,7 +31,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// CostPrice
         /// </summary>
-        public double? CostPrice { get; set; }
+        public decimal? CostPrice { get; set; }
         /// <summary>
         /// CreateDate
         /// </summary>
@@ -47,11 +47,11 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// GoldPrice
         /// </summary>
-        public double? GoldPrice { get; set; }
+        public decimal? GoldPrice { get; set; }
         /// <summary>
         /// GoldWeight
         /// </summary>
-        public double? GoldWeight { get; set; }
+        public decimal? GoldWeight { get; set; }
         /// <summary>
         /// GoodsId
         /// </summary>
@@ -79,7 +79,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// SellPrice
         /// </summary>
-        public double? SellPrice { get; set; }
+        public decimal? SellPrice { get; set; }
         /// <summary>
         /// Title
         /// </summary>

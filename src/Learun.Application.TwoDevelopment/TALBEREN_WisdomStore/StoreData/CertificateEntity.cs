@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// CertificateEntity
     /// </summary>
     [Table("TJ_WisdomStore_Certificate")]
-    public class CertificateEntity
+    public partial class CertificateEntity
     {
         /// <summary>
         /// 主键

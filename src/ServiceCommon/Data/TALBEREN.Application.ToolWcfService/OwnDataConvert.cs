@@ -2,23 +2,13 @@ using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService;
 using TALBEREN.Application.ToolWcfService.Common;
-using Learun.Application.Base.AuthorizeModule;
 using Learun.Util;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using Learun.Cache.BaseCache;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Learun.Application.TwoDevelopment.TALBEREN_QT;
-using Learun.Application.TwoDevelopment.TALBEREN_Common;
-using Client_Common;
-using TALBEREN.Application.ToolEntity.AliOss;
-using TALBEREN.Application.ToolEntity.WisdomStoreWcfService.Enum;
 using Learun.Util.Common;
 using System.Security.Cryptography;
-using TALBEREN.Application.ToolEntity.PublicClass;
-using WeChatThirdPartyService.Ali;
-using TALBEREN.Application.ToolEntity.Project.Data;
 using evrador_Client_References.ICyteVexOrderApiServiceReference;
 
 namespace TALBEREN.Application.ToolWcfService

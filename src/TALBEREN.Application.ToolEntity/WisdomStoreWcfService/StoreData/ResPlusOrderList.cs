@@ -6,7 +6,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     /// <summary>
     /// ResPlusOrderList
     /// </summary>
-    public class ResPlusOrderList
+    public partial class ResPlusOrderList
     {
         /// <summary>
         /// BuyAgainMark

@@ -35,7 +35,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// 数量
         /// </summary>
-        public int? Quantity { get; set; }
+        public int Quantity { get; set; }
         /// <summary>
         /// 金价
         /// </summary>

@@ -12,7 +12,7 @@ namespace Learun.Util.Common
         /// <summary>
         /// 新增时填写主键（keyMark 为 true 且主键为空时）、创建时间与创建人
         /// </summary>
-        public static void Create<TUser, T>(TUser user, ref T entity, bool? keyMark = null)
+        public static void Create<T, TUser>(TUser user, ref T entity, bool? keyMark = null)
         {
             var create = user?.GetType().GetMethod("Create");
             if (create != null && create.IsGenericMethodDefinition)

@@ -1,0 +1,14 @@
+// ERP 订单接口的契约只有一份（zbs_Client_References.ICyteVexOrderApiServiceReference）；StoreOrder 的 first-commit 文件
+// 也从 evrador_Client_References.ICyteVexOrderApiServiceReference 引用它们。
+global using ResWinGetPlusOrderEntry = zbs_Client_References.ICyteVexOrderApiServiceReference.ResWinGetPlusOrderEntry;
+global using ReqGetWinCartList = zbs_Client_References.ICyteVexOrderApiServiceReference.ReqGetWinCartList;
+global using ReqWinGetPlusOrderEntry = zbs_Client_References.ICyteVexOrderApiServiceReference.ReqWinGetPlusOrderEntry;
+global using ReqWinGetPlusOrderList = zbs_Client_References.ICyteVexOrderApiServiceReference.ReqWinGetPlusOrderList;
+global using WinOrderSearch = zbs_Client_References.ICyteVexOrderApiServiceReference.WinOrderSearch;
+global using WinCartNew = zbs_Client_References.ICyteVexOrderApiServiceReference.WinCartNew;
+global using WinOutAccept = zbs_Client_References.ICyteVexOrderApiServiceReference.WinOutAccept;
+global using WinOutCertificate = zbs_Client_References.ICyteVexOrderApiServiceReference.WinOutCertificate;
+global using WinOutOrderEntry = zbs_Client_References.ICyteVexOrderApiServiceReference.WinOutOrderEntry;
+// 订单列表的查询条件（客户端）即 OrderSearchModel；提单倒计时即 Learun 的 Utils.CountdownResult。
+global using ResOrderSearch = TALBEREN.Application.ToolEntity.WisdomStoreWcfService.OrderSearchModel;
+global using RtCountdown = Learun.Util.Utils.CountdownResult;

@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+
+namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
+{
+    public partial class ReqEditCart
+    {
+        /// <summary>
+        /// 上级员工ID
+        /// </summary>
+        public string ParentCustomerEmployeeId { get; set; }
+
+        /// <summary>
+        /// 员工ID
+        /// </summary>
+        public string CustomerEmployeeId { get; set; }
+    }
+}

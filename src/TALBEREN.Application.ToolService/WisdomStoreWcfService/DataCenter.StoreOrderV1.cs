@@ -1,0 +1,30 @@
+using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
+using Learun.DataBase.Repository;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
+{
+    /// <summary>
+    /// 数据中心：StoreOrder 用到的加盟证书查询
+    /// </summary>
+    public partial class DataCenter
+    {
+        /// <summary>
+        /// 加盟证书
+        /// </summary>
+        public CertificateEntity GetCertificateEntity(string certificateId)
+        {
+            return new RepositoryFactory().BaseRepository("WisdomStore").FindList<CertificateEntity>(t => t.CertificateId == certificateId).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// 证书组下这些产品的证书相册（证书价）
+        /// </summary>
+        public IEnumerable<CertificateAlbumsProductEntity> GetCertificateAlbumsOrderList(List<string> productIds, string certificateCategoryId)
+        {
+            return new RepositoryFactory().BaseRepository("WisdomStore")
+                .FindList<CertificateAlbumsProductEntity>(t => t.CertificateCategoryId == certificateCategoryId && productIds.Contains(t.ProductId)).ToList();
+        }
+    }
+}

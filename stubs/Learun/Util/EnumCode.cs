@@ -341,6 +341,7 @@ namespace Learun.Util
         NotFound_4001 = 4001,
 
         /// <summary>
+<<<<<<< HEAD
         /// 序列化成功（成功）
         /// </summary>
         序列化成功 = Success,
@@ -349,5 +350,37 @@ namespace Learun.Util
         /// 其他错误
         /// </summary>
         其他错误 = Fail
+=======
+        /// 是（校验通过）/ 否（校验未通过）
+        /// </summary>
+        是 = Success,
+        否 = Fail,
+        NONE = Success,
+
+        /// <summary>
+        /// 校验未通过 / 提示错误
+        /// </summary>
+        validation = 传参错误,
+        ToastError = Error,
+        INVALID = Invalid,
+        读取数据有误 = DataError,
+        导购未支持校验 = 2212,
+
+        /// <summary>
+        /// 微信支付：订单查询失败 / 订单不存在
+        /// </summary>
+        C0001 = 2213,
+        C0002 = 2214,
+
+        /// <summary>
+        /// 未完成微信授权
+        /// </summary>
+        WechatAuth = S1006,
+
+        /// <summary>
+        /// 成功（公共返回码）
+        /// </summary>
+        Common_Success = Success
+>>>>>>> o7v1
     }
 }

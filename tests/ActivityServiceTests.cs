@@ -681,14 +681,15 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         #region 自建活动
         /// <summary>
         /// Two 足金 products of the store under the platform's price system (商品列表 prices a product only by a price system):
-        /// 足金手镯 G001 with 5 in stock, 足金吊坠 G002 with none.
+        /// 足金手镯 G001 (cost BangleCost, price BanglePrice) with 5 in stock, 足金吊坠 G002 with none; both plain gold (MainStoneMark 2, 无主石).
         /// </summary>
         private void Products(Store store)
         {
             program.SeedPriceSystem();
             program.SeedProduct("PA-" + store.CustomerId, store.CustomerId, "足金手镯", 1, "G001");
             program.SeedProduct("PB-" + store.CustomerId, store.CustomerId, "足金吊坠", 2, "G002");
-            Insert("TJ_WisdomStore_Product", new { ProductId = "PA-" + store.CustomerId, StockQuantity = 5, CreateDate = DateTime.Now });
+            Insert("TJ_WisdomStore_Product", new { ProductId = "PA-" + store.CustomerId, StockQuantity = 5, MainStoneMark = 2, CreateDate = DateTime.Now });
+            program.Sql($"UPDATE TJ_WisdomStore_Product SET MainStoneMark = 2 WHERE ProductId IN ('PA-{store.CustomerId}', 'PB-{store.CustomerId}')");
             program.Sql($"UPDATE TJ_WisdomStore_Product SET StockQuantity = 5, CreateDate = '{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff}' WHERE ProductId = 'PA-{store.CustomerId}'");
             program.Sql($"UPDATE TJ_WisdomStore_Product SET StockQuantity = 0, CreateDate = '{DateTime.Now.AddMinutes(-1):yyyy-MM-dd HH:mm:ss.fff}' WHERE ProductId = 'PB-{store.CustomerId}'");
         }
@@ -787,6 +788,10 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             return (string)res["Data"]["SpecialMainId"];
         }
 
+        // 足金手镯 10 g：成本价 (金价 + 工费 10/g) × 10，售价另加价格体系的 20/g
+        private const double BangleCost = (PriceSystem.BaseGoldPrice + 10) * 10;
+        private const double BanglePrice = (PriceSystem.BaseGoldPrice + 20 + 10) * 10;
+
         private string AddConfig(Store store, string specialId, int price = 800)
         {
             var res = Admin(store, "AddProductConfig", new[] { new { SpecialMainId = specialId, DataId = "PA-" + store.CustomerId, DataCategory = 1, PriceValue = price, MarketPrice = 1200 } });
@@ -804,12 +809,12 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("金店限时特惠", (string)info["SubTitle"]);
             Assert.Equal(LimitStyle, (string)info["StyleMainId"]);
             string configId = AddConfig(store, id);
-            var edit = new { SpecialMainId = id, Title = "双十一", ActivityType = 2, DiscountType = 1, StartDate = Day(-1), EndDate = Day(5), ProductConfigList = new[] { new { LimitProductId = configId, SpecialMainId = id, DataId = "PA-" + store.CustomerId, DataCategory = 1, PriceValue = 900, MarketPrice = 1500 } } };
+            var edit = new { SpecialMainId = id, Title = "双十一", ActivityType = 2, DiscountType = 1, StartDate = Day(-1), EndDate = Day(5), ProductConfigList = new[] { new { LimitProductId = configId, SpecialMainId = id, DataId = "PA-" + store.CustomerId, DataCategory = 1, PriceValue = (int)BangleCost + 100, MarketPrice = 6000 } } };
             Assert.Equal("操作成功！", (string)Admin(store, "EditSpecialMainModel", edit)["Msg"]);
             var config = Admin(store, "QueryProductConfig", new { SpecialMainId = id })["Data"].Single();
-            Assert.Equal(900, (int)config["PriceValue"]);
-            Assert.Equal(900d, (double)config["SellPrice"]);
-            var cheap = new { SpecialMainId = id, Title = "双十一", ActivityType = 2, DiscountType = 1, StartDate = Day(-1), EndDate = Day(5), ProductConfigList = new[] { new { LimitProductId = configId, SpecialMainId = id, DataId = "PA-" + store.CustomerId, DataCategory = 1, PriceValue = 600, MarketPrice = 1500 } } };
+            Assert.Equal(BangleCost + 100, (double)config["PriceValue"]);
+            Assert.Equal(BangleCost + 100, (double)config["SellPrice"]);
+            var cheap = new { SpecialMainId = id, Title = "双十一", ActivityType = 2, DiscountType = 1, StartDate = Day(-1), EndDate = Day(5), ProductConfigList = new[] { new { LimitProductId = configId, SpecialMainId = id, DataId = "PA-" + store.CustomerId, DataCategory = 1, PriceValue = (int)BangleCost - 100, MarketPrice = 6000 } } };
             Assert.Equal("抢购价不能小于成本价！", (string)Admin(store, "EditSpecialMainModel", cheap)["Msg"]);
             Assert.Equal("结束时间不能小于开始时间！", (string)Admin(store, "EditSpecialMainModel", new { Title = "倒序", StartDate = Day(3), EndDate = Day(1) })["Msg"]);
         }
@@ -856,7 +861,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var res = Admin(store, "AddProductConfig", new[] { new { SpecialMainId = id, DataId = "PA-" + store.CustomerId, DataCategory = 1, PriceValue = 800, MarketPrice = 1200 } });
             var config = res["Data"].Single();
             Assert.Equal("足金手镯", (string)config["Title"]);
-            Assert.Equal(1000d, (double)config["OriginalPrice"]);
+            Assert.Equal(BanglePrice, (double)config["OriginalPrice"]);
             Assert.Empty(Admin(store, "AddProductConfig", new[] { new { SpecialMainId = id, DataId = "PA-" + store.CustomerId, DataCategory = 1, PriceValue = 800, MarketPrice = 1200 } })["Data"]);
             program.Sql($"UPDATE TJ_WeChat_SpecialMain SET EnabledMark = 1 WHERE SpecialMainId = '{id}'");
             Assert.Equal("上线的活动不允许新增配置！", (string)Admin(store, "AddProductConfig", new[] { new { SpecialMainId = id, DataId = "PB-" + store.CustomerId } })["Msg"]);
@@ -872,7 +877,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             program.Sql($"UPDATE TJ_WeChat_SpecialMain SET DiscountType = 2 WHERE SpecialMainId = '{id}'");
             var res = Admin(store, "QueryProductConfig", new { SpecialMainId = id });
             Assert.Equal(1, (int)res["RecordCount"]);
-            Assert.Equal(850d, (double)res["Data"][0]["SellPrice"]);
+            Assert.Equal(BanglePrice - 150, (double)res["Data"][0]["SellPrice"]);
         }
 
         [Fact]

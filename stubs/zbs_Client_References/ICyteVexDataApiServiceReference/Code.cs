@@ -11,5 +11,9 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
         public const EnumCode Successful = EnumCode.Success;
         public const EnumCode 请求成功 = EnumCode.Success;
         public const EnumCode Error = EnumCode.Error;
+        public const EnumCode Success = EnumCode.Success;
+        public const EnumCode SUCCESS = EnumCode.Success;
+        public const EnumCode 成功 = EnumCode.Success;
+        public const EnumCode Fail = EnumCode.Fail;
     }
 }

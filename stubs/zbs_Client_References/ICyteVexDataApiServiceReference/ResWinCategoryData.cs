@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 // Stand-in for zbs_Client_References.ICyteVexDataApiServiceReference (the ERP's WCF service reference): ResWinCategoryData, its category data contract.
 using System.Runtime.Serialization;
 
@@ -34,14 +32,17 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
         /// <summary>
         /// 搜索键
         /// </summary>
+        [DataMember]
         public string SearchCategoryKey { get; set; }
         /// <summary>
         /// 排序
         /// </summary>
+        [DataMember]
         public int SortCode { get; set; }
         /// <summary>
         /// 数量
         /// </summary>
+        [DataMember]
         public int Nums { get; set; }
     }
 }

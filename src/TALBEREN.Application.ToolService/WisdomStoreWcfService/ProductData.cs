@@ -44,7 +44,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         }
 
         /// <summary>
-        /// 按商品搜索条件筛选（每个给出的条件都须满足）
+        /// 按商品搜索条件筛选（每个给出的条件都须满足；数字ID 0 与未给出的金重上下限不作条件）
         /// </summary>
         public static IEnumerable<ProductEntity> Filter(IEnumerable<ProductEntity> products, ProductSearch s)
         {
@@ -54,7 +54,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
                 In(s.ProductId, p.ProductId)
                 && (s.CustomerId.IsEmpty() || p.CustomerId.IsEmpty() || string.Equals(p.CustomerId, s.CustomerId, StringComparison.OrdinalIgnoreCase))
                 && In(s.GoodsNos, p.GoodsNo)
-                && (s.ProductIntId.IsEmpty() || p.ProductIntId.ToString() == s.ProductIntId)
+                && (s.ProductIntId.IsEmpty() || s.ProductIntId == "0" || p.ProductIntId.ToString() == s.ProductIntId)
                 && In(s.CategoryId, p.CategoryId)
                 && In(s.CategoryItemId, p.CategoryItemId)
                 && In(s.ClassificationId, p.ClassificationId)

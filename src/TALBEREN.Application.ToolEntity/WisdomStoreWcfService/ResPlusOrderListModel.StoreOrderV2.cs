@@ -8,7 +8,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// OrderEntry
         /// </summary>
-        public List<PlusOrderEntry> OrderEntry { get; set; }
+        public List<ResPlusOrderEntityModel> OrderEntry { get; set; }
         /// <summary>
         /// CommentMark
         /// </summary>
@@ -40,7 +40,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// EnabledMark
         /// </summary>
-        public int EnabledMark { get; set; }
+        public double EnabledMark { get; set; }
         /// <summary>
         /// Description
         /// </summary>
@@ -76,7 +76,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// TotalCouponPrice
         /// </summary>
-        public double TotalCouponPrice { get; set; }
+        public decimal TotalCouponPrice { get; set; }
         /// <summary>
         /// CertificateCategoryId
         /// </summary>

@@ -15,10 +15,5 @@ namespace zbs_Client_References.ICyteVexOrderApiServiceReference
         /// 品类ID
         /// </summary>
         public string CategoryItemId { get; set; }
-
-        /// <summary>
-        /// 成本价
-        /// </summary>
-        public double? CostPrice { get; set; }
     }
 }

@@ -11,16 +11,6 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         public string CustomerId { get; set; }
 
         /// <summary>
-        /// 员工ID
-        /// </summary>
-        public string CustomerEmployeeId { get; set; }
-
-        /// <summary>
-        /// 会员OpenId
-        /// </summary>
-        public string UniqueId { get; set; }
-
-        /// <summary>
         /// 金价
         /// </summary>
         public decimal? PLUSGoldPrice { get; set; }

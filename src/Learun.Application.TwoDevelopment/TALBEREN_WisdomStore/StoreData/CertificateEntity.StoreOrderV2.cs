@@ -8,7 +8,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// CategoryId
         /// </summary>
-        public string CategoryId { get; set; }
+        public int? CategoryId { get; set; }
         /// <summary>
         /// LogoUrl
         /// </summary>

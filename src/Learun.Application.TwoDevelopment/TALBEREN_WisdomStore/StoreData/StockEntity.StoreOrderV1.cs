@@ -5,9 +5,5 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     public partial class StockEntity
     {
-        /// <summary>
-        /// 尺寸
-        /// </summary>
-        public string SizeStr { get; set; }
     }
 }

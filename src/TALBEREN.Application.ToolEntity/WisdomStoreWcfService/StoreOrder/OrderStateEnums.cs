@@ -1,4 +1,3 @@
-<<<<<<< HEAD
 namespace TALBEREN.Application.ToolEntity
 {
     /// <summary>
@@ -139,20 +138,29 @@ namespace TALBEREN.Application.ToolEntity
 
     /// <summary>
     /// 订单状态（订单详情的判断）
-=======
-namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
-{
-    /// <summary>
-    /// 商城订单状态
->>>>>>> o7v1
     /// </summary>
     public enum OrderStateEnum
     {
         /// <summary>
-<<<<<<< HEAD
         /// 未付款
         /// </summary>
-        未付款 = 1
+        未付款 = 1,
+        /// <summary>
+        /// 待付款（商城订单）
+        /// </summary>
+        OrderState1 = 1,
+        /// <summary>
+        /// 待发货
+        /// </summary>
+        OrderState2 = 2,
+        /// <summary>
+        /// 已完成
+        /// </summary>
+        OrderState3 = 3,
+        /// <summary>
+        /// 已取消
+        /// </summary>
+        OrderState4 = 4
     }
 
     /// <summary>
@@ -207,22 +215,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 虚拟库存
         /// </summary>
         虚拟库存 = 2
-=======
-        /// 待付款
-        /// </summary>
-        OrderState1 = 1,
-        /// <summary>
-        /// 待发货
-        /// </summary>
-        OrderState2 = 2,
-        /// <summary>
-        /// 已完成
-        /// </summary>
-        OrderState3 = 3,
-        /// <summary>
-        /// 已取消
-        /// </summary>
-        OrderState4 = 4
     }
 
     /// <summary>
@@ -253,6 +245,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 已发货
         /// </summary>
         ExpressStateIsSh = 2
->>>>>>> o7v1
     }
 }

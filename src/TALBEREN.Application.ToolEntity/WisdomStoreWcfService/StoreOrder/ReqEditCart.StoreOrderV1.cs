@@ -5,14 +5,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
 {
     public partial class ReqEditCart
     {
-        /// <summary>
-        /// 上级员工ID
-        /// </summary>
-        public string ParentCustomerEmployeeId { get; set; }
-
-        /// <summary>
-        /// 员工ID
-        /// </summary>
-        public string CustomerEmployeeId { get; set; }
     }
 }

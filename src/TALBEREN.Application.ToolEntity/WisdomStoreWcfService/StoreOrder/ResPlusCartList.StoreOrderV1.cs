@@ -9,10 +9,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 价格机制ID
         /// </summary>
         public string PriceMechanismId { get; set; }
-
-        /// <summary>
-        /// 限时抢购
-        /// </summary>
-        public FlashSaleInfo FlashSale { get; set; }
     }
 }

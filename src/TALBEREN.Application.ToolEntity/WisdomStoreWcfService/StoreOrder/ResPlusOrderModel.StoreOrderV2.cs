@@ -12,7 +12,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// TotalCouponPrice
         /// </summary>
-        public double TotalCouponPrice { get; set; }
+        public decimal TotalCouponPrice { get; set; }
         /// <summary>
         /// OrderState
         /// </summary>
@@ -44,7 +44,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// OrderCategory
         /// </summary>
-        public int OrderCategory { get; set; }
+        public int? OrderCategory { get; set; }
         /// <summary>
         /// CommentDate
         /// </summary>

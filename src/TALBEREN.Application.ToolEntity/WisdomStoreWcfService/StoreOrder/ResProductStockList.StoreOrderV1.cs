@@ -6,11 +6,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     public partial class ResProductStockList
     {
         /// <summary>
-        /// 库存ID
-        /// </summary>
-        public string StockId { get; set; }
-
-        /// <summary>
         /// 内部编号
         /// </summary>
         public string InnerNumber { get; set; }

@@ -1,0 +1,165 @@
+using Newtonsoft.Json.Linq;
+using System;
+using System.Linq;
+using TALBEREN.Application.ToolWcfService.Tests.Support;
+using Xunit;
+
+namespace TALBEREN.Application.ToolWcfService.Tests
+{
+    /// <summary>
+    /// The StoreOrder service's operations, through the running program.
+    /// </summary>
+    public class StoreOrderTests : IClassFixture<RunningProgram>
+    {
+        private readonly RunningProgram program;
+
+        public StoreOrderTests(RunningProgram program)
+        {
+            this.program = program;
+        }
+
+        private JObject Post(string operation, object data, JObject login)
+        {
+            return program.Post("StoreOrder", operation, data, token: (string)login["Token"]);
+        }
+
+        /// <summary>
+        /// An ERP cart row of the store (CyteVex_OrderCart).
+        /// </summary>
+        private void Cart(string cartId, string customerId, string barcode, int quantity, double sellPrice, string uniqueId = null)
+        {
+            program.Row("CyteVex_OrderCart", new { CartId = cartId, UserId = customerId, UniqueId = uniqueId, GoodsId = "P-" + barcode, GoodsNo = "G-" + barcode, Barcode = barcode, Title = "足金手镯" + barcode, Quantity = quantity, SellPrice = sellPrice, GoldPrice = 500.0, DeleteMark = 0, CreateDate = DateTime.Now });
+        }
+
+        /// <summary>
+        /// An ERP order row of the store (CyteVex_Order), unpaid.
+        /// </summary>
+        private void ErpOrder(string orderId, string customerId, string employeeId, double total, string uniqueId = null)
+        {
+            program.Row("CyteVex_Order", new { OrderId = orderId, OrderNo = "NO-" + orderId, UserId = customerId, UniqueId = uniqueId, CustomerEmployeeId = employeeId, OrderState = 1, PayMark = 0, EnabledMark = 1, DeleteMark = 0, TotalQuantity = 1, TotalSellPrice = total, AcceptName = "张三", AcceptMobile = "13700000000", CreateDate = DateTime.Now });
+        }
+
+        [Fact]
+        public void CartNumsSumTheQuantitiesOfTheStoresCart()
+        {
+            JObject login = program.LogIn("so-nums");
+            Cart("c-n1", "C-so-nums", "B1", 2, 1000);
+            Cart("c-n2", "C-so-nums", "B2", 3, 2000);
+            Cart("c-n3", "C-other", "B3", 7, 2000);
+            var res = Post("GetCartNums", new { }, login);
+            Assert.Equal(5, (int)res["Data"]);
+        }
+
+        [Fact]
+        public void CartBarcodesAreTheStoresCartBarcodes()
+        {
+            JObject login = program.LogIn("so-bar");
+            Cart("c-b1", "C-so-bar", "BB1", 1, 1000);
+            Cart("c-b2", "C-so-bar", "BB2", 1, 1000);
+            var res = Post("GetCartBarcodeList", new { }, login);
+            Assert.Equal(new[] { "BB1", "BB2" }, res["Data"].Select(t => (string)t).OrderBy(t => t).ToArray());
+        }
+
+        [Fact]
+        public void EditCartChangesTheQuantityAndAnEmptyEditIsRefused()
+        {
+            JObject login = program.LogIn("so-edit");
+            Cart("c-e1", "C-so-edit", "E1", 1, 1000);
+            Cart("c-e2", "C-so-edit", "E2", 1, 1000);
+            var res = Post("EditCart", new { CartList = new[] { new { CartId = "c-e1", Quantity = 4 } } }, login);
+            Assert.Equal(0, (int)res["Code"]);
+            Assert.Equal("5", (string)res["Data"]);
+            Assert.Equal(4, program.Count("SELECT Quantity FROM CyteVex_OrderCart WHERE CartId = 'c-e1'"));
+            Assert.NotEqual(0, (int)Post("EditCart", new { }, login)["Code"]);
+        }
+
+        [Fact]
+        public void EditOrderPaysTheErpOrderAndTheMallOrder()
+        {
+            JObject login = program.LogIn("so-pay");
+            ErpOrder("o-pay", "C-so-pay", "MID-so-pay", 3000);
+            program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = "o-pay", OrderNo = "NO-o-pay", CustomerId = "C-so-pay", OrderState = 1, PaymentState = 1, EnabledMark = 1, DeleteMark = 0, CreateDate = DateTime.Now });
+            var res = Post("EditOrder", new { OrderId = "o-pay", PayMark = 1, PaymentNo = "WX1" }, login);
+            Assert.Equal(0, (int)res["Code"]);
+            Assert.Equal(1, program.Count("SELECT PayMark FROM CyteVex_Order WHERE OrderId = 'o-pay'"));
+            Assert.Equal(3, program.Count("SELECT PaymentState FROM TJ_WisdomStore_ClientOrderToc WHERE OrderId = 'o-pay'"));
+            Assert.Equal("订单已支付", (string)Post("EditOrder", new { OrderId = "o-pay", PayMark = 1 }, login)["Msg"]);
+        }
+
+        [Fact]
+        public void OrderListTocListsTheDevicesErpOrders()
+        {
+            JObject login = program.LogIn("so-list");
+            ErpOrder("o-l1", "C-so-list", "MID-so-list", 1000);
+            ErpOrder("o-l2", "C-so-list", "MID-so-list", 2000);
+            ErpOrder("o-l3", "C-so-list", "MID-other", 4000);
+            var res = Post("GetOrderListToc", new { OrderSearch = new { } }, login);
+            Assert.Equal(new[] { "o-l1", "o-l2" }, res["Data"].Select(t => (string)t["OrderId"]).OrderBy(t => t).ToArray());
+        }
+
+        [Fact]
+        public void OrderConditionNumsCountTheStoresMallOrdersInTheState()
+        {
+            JObject login = program.LogIn("so-cnt");
+            program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = "t-c1", CustomerId = "C-so-cnt", OrderState = 1, EnabledMark = 1, DeleteMark = 0, CreateDate = DateTime.Now });
+            program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = "t-c2", CustomerId = "C-so-cnt", OrderState = 1, EnabledMark = 1, DeleteMark = 0, CreateDate = DateTime.Now });
+            program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = "t-c3", CustomerId = "C-so-cnt", OrderState = 3, EnabledMark = 1, DeleteMark = 0, CreateDate = DateTime.Now });
+            var res = Post("OrderListConditionNums", new { OrderSearch = new { OrderState = 1 } }, login);
+            Assert.Equal(2, (int)res["Data"]["GoodsNums"]);
+        }
+
+        [Fact]
+        public void PayLogsOfTheStoreAreListedByOrder()
+        {
+            JObject login = program.LogIn("so-log");
+            program.Row("TJ_WisdomStore_ConsumerPayLog", new { PayLogId = "pl1", PayLogNo = "PL1", OrderId = "o1", OrderNo = "NO-1", CustomerId = "C-so-log", Amount = 100.5, CreateDate = DateTime.Now });
+            program.Row("TJ_WisdomStore_ConsumerPayLog", new { PayLogId = "pl2", PayLogNo = "PL2", OrderId = "o2", OrderNo = "NO-2", CustomerId = "C-other", Amount = 9.0, CreateDate = DateTime.Now });
+            var res = Post("GetResPayLogList", new { OrderSearch = new { } }, login);
+            Assert.Equal("PL1", (string)res["Data"].Single()["PayLogNo"]);
+        }
+        [Fact]
+        public void OrderStateTempIsKeptForAnOrderAndRefusedWithoutOne()
+        {
+            JObject login = program.LogIn("so-temp");
+            Assert.Equal(0, (int)Post("UpOrderStateTemp", new { OrderId = "o-temp" }, login)["Code"]);
+            Assert.Equal("参数缺失，更新失败！", (string)Post("UpOrderStateTemp", new { }, login)["Msg"]);
+        }
+
+        [Fact]
+        public void ApiEditOrderStatusConfirmsCompletesAndRefusesToDeleteALiveOrder()
+        {
+            JObject login = program.LogIn("so-api");
+            program.Row("TJ_WisdomStore_ClientOrder", new { OrderId = "co-1", CustomerId = "C-so-api", OrderState = 1, EnabledMark = 1, CreateDate = DateTime.Now });
+            Assert.Equal(0, (int)Post("ApiEditOrderStatus", new { OrderId = "co-1", ConfirmMark = 1 }, login)["Code"]);
+            Assert.Equal(2, program.Count("SELECT OrderState FROM TJ_WisdomStore_ClientOrder WHERE OrderId = 'co-1'"));
+            Assert.Equal("当前定单状态不能确认。", (string)Post("ApiEditOrderStatus", new { OrderId = "co-1", ConfirmMark = 1 }, login)["Msg"]);
+            Assert.Equal(0, (int)Post("ApiEditOrderStatus", new { OrderId = "co-1", CompleteMark = 1 }, login)["Code"]);
+            Assert.Equal(3, program.Count("SELECT OrderState FROM TJ_WisdomStore_ClientOrder WHERE OrderId = 'co-1'"));
+            Assert.Equal("只有取消的定单才能删除。", (string)Post("ApiEditOrderStatus", new { OrderId = "co-1", DeleteMark = 1 }, login)["Msg"]);
+            Assert.Equal("订单不存在！", (string)Post("ApiEditOrderStatus", new { OrderId = "co-none", ConfirmMark = 1 }, login)["Msg"]);
+        }
+
+        [Fact]
+        public void ShopPayCategoriesAreTheStoresEnabledOnes()
+        {
+            JObject login = program.LogIn("so-paycat");
+            program.Row("TJ_WisdomStore_CustomerShopPayCategory", new { CustomerShopPayCategoryId = "pc1", CustomerId = "C-so-paycat", PayCategoryName = "微信", PayCategory = 1, SortCode = 1, EnabledMark = 1, DeleteMark = 0 });
+            program.Row("TJ_WisdomStore_CustomerShopPayCategory", new { CustomerShopPayCategoryId = "pc2", CustomerId = "C-so-paycat", PayCategoryName = "停用", PayCategory = 2, SortCode = 2, EnabledMark = 0, DeleteMark = 0 });
+            var list = Post("CustomerShopPayCategoryList", new { }, login);
+            Assert.Equal("pc1", (string)list["Data"].Single()["CustomerShopPayCategoryId"]);
+            var one = Post("CustomerShopPayCategory", new { CustomerShopPayCategoryId = "pc1" }, login);
+            Assert.Equal("微信", (string)one["Data"]["PayCategoryName"]);
+        }
+
+        [Fact]
+        public void OrderConditionModelOffersTheStoresClerks()
+        {
+            JObject login = program.LogIn("so-cond");
+            program.Row("TJ_WisdomStore_CustomerClerk", new { CustomerClerkId = "k1", CustomerId = "C-so-cond", NickName = "小王", WechatId = "wx-k1", EnabledMark = 1, DeleteMark = 0 });
+            var res = Post("GetStoreOrderConditionModel", null, login);
+            var groups = res["Data"]["WinProductListConditionItems"];
+            Assert.Equal(new[] { "CreateDateMark", "OrderLinkMark", "CustomerClerkId" }, groups.Select(t => (string)t["SearchKey"]).ToArray());
+            Assert.Equal("k1", (string)groups[2]["SelectdItems"].Single()["Id"]);
+        }
+    }
+}

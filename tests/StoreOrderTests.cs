@@ -161,5 +161,47 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(new[] { "CreateDateMark", "OrderLinkMark", "CustomerClerkId" }, groups.Select(t => (string)t["SearchKey"]).ToArray());
             Assert.Equal("k1", (string)groups[2]["SelectdItems"].Single()["Id"]);
         }
+        /// <summary>
+        /// An ERP order entry (CyteVex_OrderEntry) of a gold item whose price mechanism maps to the store's add-price "PA-SO".
+        /// </summary>
+        private void ErpEntry(string entryId, string orderId, string barcode, int quantity, double sellPrice, string customerId)
+        {
+            program.Row("TJ_WisdomStore_ProductPriceRelation", new { ProductPriceRelationId = "ppr-so", PriceAddId = "PA-SO", PriceMechanismId = "PM-GOLD", GoldTypeId = "GT-SO", EnabledMark = 1 });
+            program.Row("TJ_WisdomStore_ClientAddPrice", new { ClientAddPriceId = "cap-" + customerId, CustomerId = customerId, PriceAddId = "PA-SO", AddPriceCategory = 2, WorkFeeCategory = 2, AddPriceModel = 2, CategoryId = 3, PriceAddName = "足金加价", SortCode = 1, CustomMark = 1 });
+            program.Row("CyteVex_OrderEntry", new { OrderEntryId = entryId, OrderId = orderId, GoodsId = "P-" + barcode, GoodsNo = "G-" + barcode, Barcode = barcode, Title = "足金吊坠" + barcode, Parameters = "足金", Quantity = quantity, SellPrice = sellPrice, GoldWeight = 2.5, PriceMechanismId = "PM-GOLD", CategoryItemId = "ci-pendant", GoldTypeId = "GT-SO" });
+        }
+
+        [Fact]
+        public void OrderEntriesAreReadFromTheErpOrder()
+        {
+            JObject login = program.LogIn("so-entry");
+            ErpOrder("o-en", "C-so-entry", "MID-so-entry", 3500, "wx-en");
+            ErpEntry("e-1", "o-en", "EN1", 1, 1500, "C-so-entry");
+            ErpEntry("e-2", "o-en", "EN2", 2, 1000, "C-so-entry");
+            program.Row("TJ_WisdomStore_CustomerClerk", new { CustomerClerkId = "k-en", CustomerId = "C-so-entry", NickName = "小李", WechatId = "wx-k-en", EnabledMark = 1, DeleteMark = 0 });
+            foreach (var operation in new[] { "GetOrderEntryToc", "GetOrderEntry", "GetClerkOrderEntry" })
+            {
+                var res = Post(operation, new { OrderId = "o-en", UniqueId = "wx-en" }, login);
+                Assert.True(0 == (int)res["Code"], operation + ": " + res["Msg"]);
+                Assert.Equal("NO-o-en", (string)res["Data"]["OrderNo"]);
+                Assert.Equal(new[] { "EN1", "EN2" }, res["Data"]["OrderEntry"].Select(t => (string)t["Barcode"]).OrderBy(t => t).ToArray());
+            }
+            Assert.NotEqual(0, (int)Post("GetOrderEntryToc", new { OrderId = "o-none" }, login)["Code"]);
+        }
+
+        [Fact]
+        public void ConsumerOrderListsAreTheConsumersErpOrders()
+        {
+            JObject login = program.LogIn("so-cons");
+            ErpOrder("o-c1", "C-so-cons", "MID-so-cons", 1000, "wx-c");
+            ErpOrder("o-c2", "C-so-cons", "MID-so-cons", 2000, "wx-other");
+            ErpEntry("e-c1", "o-c1", "C1", 1, 1000, "C-so-cons");
+            var list = Post("GetOrderList", new { UniqueId = "wx-c", OrderSearch = new { } }, login);
+            Assert.Equal("o-c1", (string)list["Data"].Single()["OrderId"]);
+            // 耗材顾客的订单列表只答出条数（first commit 未填列表）
+            var consumer = Post("GetConsumerOrderListToc", new { UniqueId = "wx-c", OrderSearch = new { } }, login);
+            Assert.Equal(1, (int)consumer["RecordCount"]);
+            Assert.Empty(consumer["Data"]);
+        }
     }
 }

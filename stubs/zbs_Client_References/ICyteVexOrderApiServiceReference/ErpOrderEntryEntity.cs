@@ -9,7 +9,7 @@ namespace zbs_Client_References.ICyteVexOrderApiServiceReference
     /// ERP 订单明细
     /// </summary>
     [Table("CyteVex_OrderEntry")]
-    public class ErpOrderEntryEntity
+    public partial class ErpOrderEntryEntity
     {
         [Key]
         /// <summary>

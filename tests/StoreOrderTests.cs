@@ -203,5 +203,30 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(1, (int)consumer["RecordCount"]);
             Assert.Empty(consumer["Data"]);
         }
+        /// <summary>
+        /// A mall order of the store (TJ_WisdomStore_ClientOrderToc).
+        /// </summary>
+        private void MallOrder(string orderId, string customerId, int orderState, decimal total, string uniqueId = "wx-mall")
+        {
+            program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = orderId, OrderNo = "NO-" + orderId, CustomerId = customerId, UniqueId = uniqueId, OrderState = orderState, PaymentState = 1, ExpressState = 1, EnabledMark = 1, DeleteMark = 0, OrderCategory = 1, TotalPrice = total, TotalSellPrice = total, AcceptName = "王五", CreateDate = DateTime.Now });
+        }
+
+        [Fact]
+        public void StoreOrderListAndEntryAreTheStoresMallOrders()
+        {
+            JObject login = program.LogIn("so-mall");
+            MallOrder("m-1", "C-so-mall", 1, 1000);
+            MallOrder("m-2", "C-so-mall", 3, 2000);
+            MallOrder("m-3", "C-other", 1, 4000);
+            var list = Post("GetStoreOrderList", new { OrderSearch = new { }, Pagination = new { Page = 1, Rows = 10 } }, login);
+            Assert.True(0 == (int)list["Code"], (string)list["Msg"]);
+            Assert.Equal(new[] { "m-1", "m-2" }, list["Data"].Select(t => (string)t["OrderId"]).OrderBy(t => t).ToArray());
+            Assert.Equal("查询参数不能为null！", (string)Post("GetStoreOrderList", new { Pagination = new { Page = 1, Rows = 10 } }, login)["Msg"]);
+
+            var entry = Post("GetStoreOrderEntry", new { OrderId = "m-2" }, login);
+            Assert.True(0 == (int)entry["Code"], (string)entry["Msg"]);
+            Assert.Equal("NO-m-2", (string)entry["Data"]["OrderNo"]);
+            Assert.Equal("没有找到您的定单！", (string)Post("GetStoreOrderEntry", new { OrderId = "m-3" }, login)["Msg"]);
+        }
     }
 }

@@ -228,5 +228,46 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("NO-m-2", (string)entry["Data"]["OrderNo"]);
             Assert.Equal("没有找到您的定单！", (string)Post("GetStoreOrderEntry", new { OrderId = "m-3" }, login)["Msg"]);
         }
+        [Fact]
+        public void ClerkStatisticsCountTheClerksMallOrders()
+        {
+            JObject login = program.LogIn("so-stat");
+            program.Row("TJ_WisdomStore_CustomerClerk", new { CustomerClerkId = "k-st", CustomerId = "C-so-stat", NickName = "小张", WechatId = "wx-k-st", EnabledMark = 1, DeleteMark = 0 });
+            program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = "s-1", CustomerId = "C-so-stat", CustomerEmployeeId = "k-st", PaymentState = 3, TotalPrice = 1000.0, EnabledMark = 1, DeleteMark = 0, CreateDate = DateTime.Now });
+            program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = "s-2", CustomerId = "C-so-stat", CustomerEmployeeId = "k-st", PaymentState = 1, TotalPrice = 500.0, EnabledMark = 1, DeleteMark = 0, CreateDate = DateTime.Now });
+            program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = "s-3", CustomerId = "C-so-stat", CustomerEmployeeId = "k-other", PaymentState = 3, TotalPrice = 900.0, EnabledMark = 1, DeleteMark = 0, CreateDate = DateTime.Now });
+            var res = Post("GetStatisticClerkOrderModel", new { CustomerClerkId = "k-st" }, login);
+            Assert.Equal(2, (int)res["Data"]["OrderCount"]);
+            Assert.Equal(1500m, (decimal)res["Data"]["TotalPrice"]);
+            Assert.Equal(1, (int)res["Data"]["PaidCount"]);
+            Assert.Equal(1000m, (decimal)res["Data"]["PaidPrice"]);
+        }
+
+        [Fact]
+        public void ClerkOrderListIsTheClerksErpOrdersAndNeedsAClerk()
+        {
+            JObject login = program.LogIn("so-clist");
+            program.Row("TJ_WisdomStore_CustomerClerk", new { CustomerClerkId = "k-cl", CustomerId = "C-so-clist", NickName = "小赵", WechatId = "wx-k-cl", EnabledMark = 1, DeleteMark = 0 });
+            ErpOrder("o-k1", "C-so-clist", "k-cl", 1000);
+            ErpOrder("o-k2", "C-so-clist", "k-else", 2000);
+            var res = Post("GetClerkOrderList", new { UniqueId = "wx-k-cl" }, login);
+            Assert.True(0 == (int)res["Code"], (string)res["Msg"]);
+            Assert.Equal("o-k1", (string)res["Data"].Single()["OrderId"]);
+            Assert.Equal("用户非顾问!", (string)Post("GetClerkOrderList", new { UniqueId = "wx-nobody" }, login)["Msg"]);
+            Assert.Equal("请求参数异常！", (string)Post("GetClerkOrderList", new { }, login)["Msg"]);
+        }
+
+        [Fact]
+        public void EditOrderTocCancelsTheErpAndMallOrderOnce()
+        {
+            JObject login = program.LogIn("so-cancel");
+            ErpOrder("o-x", "C-so-cancel", "MID-so-cancel", 800);
+            MallOrder("o-x", "C-so-cancel", 1, 800, null);
+            var res = Post("EditOrderToc", new { OrderId = "o-x", EnabledMark = 1 }, login);
+            Assert.True(0 == (int)res["Code"], (string)res["Msg"]);
+            Assert.Equal(-1, program.Count("SELECT OrderState FROM CyteVex_Order WHERE OrderId = 'o-x'"));
+            Assert.Equal(4, program.Count("SELECT OrderState FROM TJ_WisdomStore_ClientOrderToc WHERE OrderId = 'o-x'"));
+            Assert.Equal("订单已取消", (string)Post("EditOrderToc", new { OrderId = "o-x", EnabledMark = 1 }, login)["Msg"]);
+        }
     }
 }

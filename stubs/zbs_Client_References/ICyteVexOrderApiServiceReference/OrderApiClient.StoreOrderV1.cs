@@ -20,7 +20,7 @@ namespace zbs_Client_References.ICyteVexOrderApiServiceReference
             var orders = Db().FindList<ErpOrderEntity>(t => t.UserId == data.UserId && t.DeleteMark != 1).Where(t =>
                 (data.UniqueId.IsEmpty() || t.UniqueId == data.UniqueId)
                 && (search.CustomerEmployeeId.IsEmpty() || t.CustomerEmployeeId == search.CustomerEmployeeId)
-                && (search.OrderState == null || t.OrderState == search.OrderState)
+                && (search.OrderState == null || search.OrderState == 0 || t.OrderState == search.OrderState)
                 && (search.StartDate == null || t.CreateDate >= search.StartDate)
                 && (search.EndDate == null || t.CreateDate <= search.EndDate)
                 && (search.SearchString.IsEmpty() || (t.OrderNo ?? "").Contains(search.SearchString)

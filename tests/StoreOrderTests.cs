@@ -24,6 +24,20 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         /// <summary>
+        /// Calls an operation that answers no body (void, Task).
+        /// </summary>
+        private void PostVoid(string operation, object data, JObject login)
+        {
+            try
+            {
+                Post(operation, data, login);
+            }
+            catch (Newtonsoft.Json.JsonReaderException)
+            {
+            }
+        }
+
+        /// <summary>
         /// An ERP cart row of the store (CyteVex_OrderCart).
         /// </summary>
         private void Cart(string cartId, string customerId, string barcode, int quantity, double sellPrice, string uniqueId = null)
@@ -268,6 +282,45 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(-1, program.Count("SELECT OrderState FROM CyteVex_Order WHERE OrderId = 'o-x'"));
             Assert.Equal(4, program.Count("SELECT OrderState FROM TJ_WisdomStore_ClientOrderToc WHERE OrderId = 'o-x'"));
             Assert.Equal("订单已取消", (string)Post("EditOrderToc", new { OrderId = "o-x", EnabledMark = 1 }, login)["Msg"]);
+        }
+        /// <summary>
+        /// The store's mini program (TJ_WeChat_APPMain) and its WeChat Pay merchant (TJ_WisdomStore_WxPayinfo).
+        /// </summary>
+        private void WxPayMerchant(string customerId, string mchId)
+        {
+            program.Row("TJ_WeChat_APPMain", new { APPMainId = "APP-" + customerId, CustomerId = customerId, CategoryId = 1, AppId = "wx-" + customerId, AppSecret = "secret", Source = 1, Enable = 1 });
+            program.Row("TJ_WisdomStore_WxPayinfo", new { WxPayinfoId = "WXP-" + customerId, StoreCustomerId = customerId, APPMainId = "APP-" + customerId, MchId = mchId, SecretKey = "key", SerialNo = "serial", APIV3Key = "v3key", DeleteMark = 0, EnabledMark = 1 });
+        }
+
+        [Fact]
+        public void WxPayPlaceOrderLogsThePaymentOfTheOrderAndCloseMarksItClosed()
+        {
+            JObject login = program.LogIn("so-wx");
+            WxPayMerchant("C-so-wx", "mch-so-wx");
+            ErpOrder("o-wx", "C-so-wx", "MID-so-wx", 1288);
+            var res = Post("WxPayPlaceOrder", new { OpenId = "wx-buyer", orderEntry = new { OrderId = "o-wx" } }, login);
+            Assert.True(0 == (int)res["Code"], (string)res["Msg"]);
+            Assert.NotNull(res["Data"]);
+            Assert.Equal(1288, program.Count("SELECT Amount FROM TJ_WisdomStore_ConsumerPayLog WHERE OrderId = 'o-wx' AND PayMark = 1"));
+
+            PostVoid("CloseWxPayOrder", new { MchId = "mch-so-wx", OrderNo = "NO-o-wx" }, login);
+            Assert.Equal(4, program.Count("SELECT PayMark FROM TJ_WisdomStore_ConsumerPayLog WHERE OrderId = 'o-wx'"));
+        }
+
+        [Fact]
+        public void WxPayPlaceOrderNeedsTheStoresMerchant()
+        {
+            JObject login = program.LogIn("so-nowx");
+            program.Row("TJ_WeChat_APPMain", new { APPMainId = "APP-C-so-nowx", CustomerId = "C-so-nowx", CategoryId = 1, AppId = "wx-nowx", AppSecret = "secret", Source = 1, Enable = 1 });
+            ErpOrder("o-nowx", "C-so-nowx", "MID-so-nowx", 100);
+            Assert.Equal("支付信息不存在", (string)Post("WxPayPlaceOrder", new { OpenId = "wx-buyer", orderEntry = new { OrderId = "o-nowx" } }, login)["Msg"]);
+        }
+        [Fact]
+        public void DoWorkAnswers()
+        {
+            JObject login = program.LogIn("so-work");
+            PostVoid("DoWork", null, login);
+            Assert.Equal(0, (int)Post("GetCartNums", new { }, login)["Code"]);
         }
     }
 }

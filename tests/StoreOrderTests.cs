@@ -322,5 +322,28 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             PostVoid("DoWork", null, login);
             Assert.Equal(0, (int)Post("GetCartNums", new { }, login)["Code"]);
         }
+        [Fact]
+        public void PaidWxPayOrderIsBookedAndRefunded()
+        {
+            JObject login = program.LogIn("so-rf");
+            WxPayMerchant("C-so-rf", "mch-so-rf");
+            ErpOrder("o-rf", "C-so-rf", "MID-so-rf", 500);
+            MallOrder("o-rf", "C-so-rf", 1, 500, null);
+            Post("WxPayPlaceOrder", new { OpenId = "wx-payer", orderEntry = new { OrderId = "o-rf" } }, login);
+            Assert.Equal("订单未支付", (string)Post("WxPayRefund", new { out_trade_no = "NO-o-rf", out_refund_no = "RF-1", refund = 10000 }, login)["Msg"]);
+
+            program.Sql("UPDATE WxPay_StandIn_Order SET trade_state = 'SUCCESS' WHERE out_trade_no = 'NO-o-rf'");
+            var entry = Post("GetWxPayOrderEntry", new { OrderNo = "NO-o-rf" }, login);
+            Assert.Equal("NO-o-rf", (string)entry["Data"]["OrderNo"]);
+            Assert.Equal(2, program.Count("SELECT PayMark FROM TJ_WisdomStore_ConsumerPayLog WHERE OrderId = 'o-rf'"));
+            Assert.Equal(1, program.Count("SELECT PayMark FROM CyteVex_Order WHERE OrderId = 'o-rf'"));
+            Assert.Equal(3, program.Count("SELECT PaymentState FROM TJ_WisdomStore_ClientOrderToc WHERE OrderId = 'o-rf'"));
+
+            var refund = Post("WxPayRefund", new { out_trade_no = "NO-o-rf", out_refund_no = "RF-1", refund = 10000 }, login);
+            Assert.Equal("PROCESSING", (string)refund["Data"]["status"]);
+            var query = Post("QueryWxPayRefund", new { out_refund_no = "RF-1" }, login);
+            Assert.Equal(10000, (int)query["Data"]["refund"]);
+            Assert.Equal(50000, (int)query["Data"]["total"]);
+        }
     }
 }

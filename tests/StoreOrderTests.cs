@@ -345,5 +345,18 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(10000, (int)query["Data"]["refund"]);
             Assert.Equal(50000, (int)query["Data"]["total"]);
         }
+        [Fact]
+        public void ApiTransferOrderTurnsTheMallOrderIntoAStoreOrder()
+        {
+            JObject login = program.LogIn("so-tr");
+            MallOrder("m-tr", "C-so-tr", 1, 700);
+            var res = Post("ApiTransferOrder", new { ShopOrderId = "m-tr", OrderId = "co-tr", OrderNo = "PO-tr" }, login);
+            Assert.Equal("操作成功！", (string)res["Msg"]);
+            Assert.Equal(2, program.Count("SELECT OrderState FROM TJ_WisdomStore_ClientOrderToc WHERE OrderId = 'm-tr'"));
+            Assert.Equal("PO-tr", (string)program.Scalar("SELECT PalletOrderNo FROM TJ_WisdomStore_ClientOrderToc WHERE OrderId = 'm-tr'"));
+            Assert.Equal(1, program.Count("SELECT COUNT(*) FROM TJ_WisdomStore_ClientOrder WHERE OrderNo = 'PO-tr' AND CustomerId = 'C-so-tr'"));
+            Assert.Equal("查无对应商城订单，直接转单！", (string)Post("ApiTransferOrder", new { ShopOrderId = "m-none" }, login)["Msg"]);
+            Assert.Equal("商城订单Id不能为空！", (string)Post("ApiTransferOrder", new { }, login)["Msg"]);
+        }
     }
 }

@@ -358,5 +358,21 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("查无对应商城订单，直接转单！", (string)Post("ApiTransferOrder", new { ShopOrderId = "m-none" }, login)["Msg"]);
             Assert.Equal("商城订单Id不能为空！", (string)Post("ApiTransferOrder", new { }, login)["Msg"]);
         }
+        [Fact]
+        public void EditOrderDetailHandsTheOrderToTheConsumersClerk()
+        {
+            JObject login = program.LogIn("so-det");
+            program.Row("TJ_WisdomStore_CustomerClerkConsumerLink", new { CustomerClerkConsumerLinkId = "lk-det", CustomerId = "C-so-det", CustomerClerkId = "k-det", ConsumerId = "cm-det" });
+            ErpOrder("o-det", "C-so-det", "MID-so-det", 900);
+            MallOrder("o-det", "C-so-det", 1, 900, null);
+            var res = Post("EditOrderDetail", new { OrderId = "o-det", UniqueId = "wx-det" }, login);
+            Assert.True(0 == (int)res["Code"], (string)res["Msg"]);
+            Assert.Equal("k-det", (string)program.Scalar("SELECT CustomerEmployeeId FROM CyteVex_Order WHERE OrderId = 'o-det'"));
+            Assert.Equal("wx-det", (string)program.Scalar("SELECT UniqueId FROM CyteVex_Order WHERE OrderId = 'o-det'"));
+            Assert.Equal("k-det", (string)program.Scalar("SELECT CustomerEmployeeId FROM TJ_WisdomStore_ClientOrderToc WHERE OrderId = 'o-det'"));
+            Assert.Equal("OpenId不能为空！", (string)Post("EditOrderDetail", new { OrderId = "o-det" }, login)["Msg"]);
+            JObject other = program.LogIn("so-det2");
+            Assert.Equal("请先关联专属顾问！", (string)Post("EditOrderDetail", new { OrderId = "o-det", UniqueId = "wx-det" }, other)["Msg"]);
+        }
     }
 }

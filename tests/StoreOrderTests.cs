@@ -374,5 +374,17 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             JObject other = program.LogIn("so-det2");
             Assert.Equal("请先关联专属顾问！", (string)Post("EditOrderDetail", new { OrderId = "o-det", UniqueId = "wx-det" }, other)["Msg"]);
         }
+        [Fact]
+        public void EditCartTocDeletesTheCartsSetToNone()
+        {
+            JObject login = program.LogIn("so-ct");
+            program.Row("TJ_WisdomStore_CartShop", new { CartShopId = "cs-1", CartId = "ct-1", CreateUserId = "S-so-ct", CustomerEmployeeId = "MID-so-ct", GoodsId = "P-1", Barcode = "CT1", Quantity = 1, EnabledMark = 1, CreateDate = DateTime.Now });
+            program.Row("TJ_WisdomStore_CartShop", new { CartShopId = "cs-2", CartId = "ct-2", CreateUserId = "S-so-ct", CustomerEmployeeId = "MID-so-ct", GoodsId = "P-2", Barcode = "CT2", Quantity = 1, EnabledMark = 1, CreateDate = DateTime.Now });
+            var res = Post("EditCartToc", new { CartList = new[] { new { CartId = "ct-1", Quantity = 0 } } }, login);
+            Assert.Equal("删除成功", (string)res["Msg"]);
+            Assert.Equal(0, program.Count("SELECT EnabledMark FROM TJ_WisdomStore_CartShop WHERE CartId = 'ct-1'"));
+            Assert.Equal(1, program.Count("SELECT EnabledMark FROM TJ_WisdomStore_CartShop WHERE CartId = 'ct-2'"));
+            Assert.Equal("购物车数组不能为空。", (string)Post("EditCartToc", new { }, login)["Msg"]);
+        }
     }
 }

@@ -386,5 +386,16 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(1, program.Count("SELECT EnabledMark FROM TJ_WisdomStore_CartShop WHERE CartId = 'ct-2'"));
             Assert.Equal("购物车数组不能为空。", (string)Post("EditCartToc", new { }, login)["Msg"]);
         }
+        [Fact]
+        public void ExpressInfoNeedsAShippedDeliveredOrderWithItsWaybill()
+        {
+            JObject login = program.LogIn("so-sf");
+            program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = "m-sf", CustomerId = "C-so-sf", OrderState = 2, AcceptType = 1, EnabledMark = 1, DeleteMark = 0, CreateDate = DateTime.Now });
+            program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = "m-sf-new", CustomerId = "C-so-sf", OrderState = 1, AcceptType = 1, EnabledMark = 1, DeleteMark = 0, CreateDate = DateTime.Now });
+            program.Row("TJ_WisdomStore_ClientOrder", new { OrderId = "co-sf", CustomerId = "C-so-sf", ReqOrderToc = "m-sf", AcceptMobile = "13812345678", OrderState = 2, EnabledMark = 1, CreateDate = DateTime.Now });
+            Assert.Equal("订单暂无快递信息", (string)Post("GetExpressInfoSF", new { OrderId = "m-sf" }, login)["Msg"]);
+            Assert.Equal("查无匹配数据", (string)Post("GetExpressInfoSF", new { OrderId = "m-sf-new" }, login)["Msg"]);
+            Assert.Equal("订单Id不能为空！", (string)Post("GetExpressInfoSF", new { }, login)["Msg"]);
+        }
     }
 }

@@ -397,5 +397,37 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("查无匹配数据", (string)Post("GetExpressInfoSF", new { OrderId = "m-sf-new" }, login)["Msg"]);
             Assert.Equal("订单Id不能为空！", (string)Post("GetExpressInfoSF", new { }, login)["Msg"]);
         }
+        [Fact]
+        public void CartAddingRefusesEmptyGoodsAndUnknownOrders()
+        {
+            JObject login = program.LogIn("so-add");
+            Assert.Equal("请选择要加入购物车的产品", (string)Post("AddCart", new { GoodsList = new object[0] }, login)["Msg"]);
+            Assert.Equal("商品数组不能为空。", (string)Post("AddCartToc", new { Barcodes = new[] { "X1" }, GoodsList = new[] { new { Barcode = "X1", Quantity = 1 } } }, login)["Msg"]);
+            Assert.Equal("定单号不能为空！", (string)Post("AddCartAgain", new { }, login)["Msg"]);
+            Assert.Equal("未能查询到该定单！", (string)Post("AddCartAgain", new { OrderId = "m-none" }, login)["Msg"]);
+            MallOrder("m-live", "C-so-add", 1, 100, null);
+            Assert.Equal("有效定单不能重购！", (string)Post("AddCartAgain", new { OrderId = "m-live" }, login)["Msg"]);
+        }
+
+        [Fact]
+        public void OrderPlacingNeedsTheConsumersClerkAndCartGoods()
+        {
+            JObject login = program.LogIn("so-ord");
+            Assert.Equal("请先关联专属顾问！", (string)Post("AddOrder", new { UniqueId = "wx-ord", CartIds = new[] { "c-none" } }, login)["Msg"]);
+            Assert.Equal("提交失败，请重试！", (string)Post("AddOrderV1", new { CartIds = new[] { "c-none" } }, login)["Msg"]);
+            Assert.Equal("用户数据不存在!", (string)Post("PreSettlementDiscount", new { CartIds = new[] { "c-none" } }, login)["Msg"]);
+            Assert.Equal("请选择产品!", (string)Post("PreSettlementDiscount", new { UniqueId = "wx-ord" }, login)["Msg"]);
+        }
+
+        [Fact]
+        public void EmptyCartsListNothing()
+        {
+            JObject login = program.LogIn("so-empty");
+            var cart = Post("GetCartList", new { }, login);
+            Assert.Equal(0, (int)cart["Code"]);
+            Assert.True(cart["Data"] == null || !cart["Data"].HasValues);
+            var toc = Post("GetCartListToc", new { }, login);
+            Assert.True(toc["Data"] == null || !toc["Data"].HasValues);
+        }
     }
 }

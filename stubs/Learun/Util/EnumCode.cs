@@ -341,16 +341,6 @@ namespace Learun.Util
         NotFound_4001 = 4001,
 
         /// <summary>
-<<<<<<< HEAD
-        /// 序列化成功（成功）
-        /// </summary>
-        序列化成功 = Success,
-
-        /// <summary>
-        /// 其他错误
-        /// </summary>
-        其他错误 = Fail
-=======
         /// 是（校验通过）/ 否（校验未通过）
         /// </summary>
         是 = Success,
@@ -380,7 +370,16 @@ namespace Learun.Util
         /// <summary>
         /// 成功（公共返回码）
         /// </summary>
-        Common_Success = Success
->>>>>>> o7v1
+        Common_Success = Success,
+
+        /// <summary>
+        /// 序列化成功（成功）
+        /// </summary>
+        序列化成功 = Success,
+
+        /// <summary>
+        /// 其他错误
+        /// </summary>
+        其他错误 = Fail
     }
 }

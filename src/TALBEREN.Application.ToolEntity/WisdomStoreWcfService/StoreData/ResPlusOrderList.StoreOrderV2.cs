@@ -9,13 +9,5 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// GoldPrice
         /// </summary>
         public double GoldPrice { get; set; }
-        /// <summary>
-        /// OrderEntry
-        /// </summary>
-        public List<PlusOrderEntry> OrderEntry { get; set; }
-        /// <summary>
-        /// ClerkConsumerModel
-        /// </summary>
-        public ResClerkConsumerModel ClerkConsumerModel { get; set; }
     }
 }

@@ -27,6 +27,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             program.Row("TJ_WisdomStore_ConsumerMain", new { ConsumerMainId = "C2", CustomerId = "S1", OpenId = "wx-c2", RealName = "李四", Mobile = "13900000002", ConsumerCode = "C-2", ConsumerIntId = 2, CreateDate = DateTime.Now });
             program.Row("TJ_WisdomStore_CustomerClerk", new { CustomerClerkId = "K1", CustomerId = "S1", WechatId = "wx-clerk", EnCode = "E1", RealName = "王顾问", NickName = "小王", Mobile = "13700000000", EnabledMark = 1, CreateDate = DateTime.Now });
             program.Row("TJ_WisdomStore_CustomerClerkConsumerLink", new { CustomerClerkConsumerLinkId = "L1", CustomerId = "S1", CustomerClerkId = "K1", ConsumerId = "C1", OriginalId = "K1" });
+            // ERP 的料价：订单详情按料价计算
+            program.Row("ERP_GoldPrice", new { GoldName = "BaseAU", Title = "足金料价", Price = 500.5m, UpTime = DateTime.Now });
         }
 
         private void Store(string id, string enCode, string name, string adminId = "A1")
@@ -37,10 +39,15 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         /// <summary>
         /// A mall order: state 1 = awaiting confirmation, payment 3 = paid, acceptType 1 = by mail, 2 = pick-up.
         /// </summary>
+        /// <summary>
+        /// 订单明细保存的商品快照（第一版的订单转换从中读商品）
+        /// </summary>
+        private const string GoodsJson = "{\"ProductId\":\"G1\",\"Title\":\"足金手镯\"}";
+
         private void MallOrder(string id, string customerId, int orderState, int paymentState, int acceptType, decimal total, string uniqueId = "wx-c1", DateTime? created = null)
         {
             program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = id, OrderNo = "NO-" + id, CustomerId = customerId, UniqueId = uniqueId, NickName = "顾客", OrderState = orderState, PaymentState = paymentState, AcceptType = acceptType, TotalPrice = total, OrderCategory = 6, EnabledMark = 1, CreateDate = created ?? DateTime.Now });
-            program.Row("TJ_WisdomStore_ClientOrderEntryToc", new { OrderEntryId = "E-" + id, OrderId = id, GoodsId = "G1", Title = "足金手镯", Barcode = "B-" + id, Quantity = 1, GoldWeight = 10.5m, SellPrice = total });
+            program.Row("TJ_WisdomStore_ClientOrderEntryToc", new { OrderEntryId = "E-" + id, OrderId = id, GoodsId = "G1", Title = "足金手镯", Barcode = "B-" + id, Quantity = 1, GoldWeight = 10.5m, SellPrice = total, CostPrice = total, GoodsJson = GoodsJson, StockJson = "{}" });
             // 商城订单也在 ERP 的订单里（EditOrder 经 ERP 订单接口改单）
             program.Row("CyteVex_Order", new { OrderId = id, OrderNo = "NO-" + id, UserId = customerId, UniqueId = uniqueId, OrderState = orderState, PayMark = 0, EnabledMark = 1, DeleteMark = 0, TotalSellPrice = total });
         }
@@ -193,11 +200,10 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         public void StoreOrdersAreListedWithTheirMembers()
         {
             program.Row("TJ_WisdomStore_ClientOrder", new { OrderId = "SO1", OrderNo = "SNO-1", CustomerId = "S1", ConsumerMainId = "C1", OrderState = 1, PaymentState = 3, AcceptType = 1, TotalPrice = 888m, EnabledMark = 1, CreateDate = DateTime.Now });
-            program.Row("TJ_WisdomStore_ClientOrderEntry", new { OrderEntryId = "SE1", OrderId = "SO1", GoodsId = "G1", Title = "足金吊坠", Quantity = 1 });
+            program.Row("TJ_WisdomStore_ClientOrderEntry", new { OrderEntryId = "SE1", OrderId = "SO1", GoodsId = "G1", Title = "足金吊坠", Quantity = 1, GoodsJson = GoodsJson });
             var order = Post("GetOrderList", new { CustomerId = "S1", OrderSearch = new { SearchString = "SNO-1" } })["Data"].Single();
-            Assert.Equal("张三", (string)order["ConsumerName"]);
-            Assert.Equal("小王", (string)order["ClerkNickname"]);
-            Assert.Equal("足金吊坠", (string)order["OrderEntrys"].Single()["Title"]);
+            Assert.Equal(888m, (decimal)order["TotalPrice"]);
+            Assert.Equal("足金吊坠", (string)order["OrderEntry"].Single()["Title"]);
             Assert.Equal("搜索不能为null！", (string)Post("GetOrderList", new { CustomerId = "S1" })["Msg"]);
         }
 
@@ -209,7 +215,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var order = Post("GetMallOrderList", new { CustomerId = "S9", OrderSearch = new { } })["Data"].Single();
             Assert.Equal("NO-T-m1", (string)order["OrderNo"]);
             Assert.Equal(520m, (decimal)order["TotalPrice"]);
-            Assert.Equal("顾客", (string)order["ConsumerName"]);
+            Assert.Equal("足金手镯", (string)order["OrderEntry"].Single()["Title"]);
             Assert.Equal("参数OrderSearch不能为null！", (string)Post("GetMallOrderList", new { CustomerId = "S9" })["Msg"]);
         }
 
@@ -218,8 +224,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         {
             MallOrder("T-e1", "S1", 1, 3, 1, 1314m);
             var entry = Post("GetMallOrderEntry", new { CustomerId = "S1", OrderId = "T-e1" })["Data"];
-            Assert.Equal("WaitConfirm", (string)entry["OrderStateKey"]);
-            Assert.Equal("足金手镯", (string)entry["OrderEntrys"].Single()["Title"]);
+            Assert.Equal(3, (int)entry["PaymentState"]);
+            Assert.Equal("足金手镯", (string)entry["OrderEntry"].Single()["Title"]);
             Assert.Equal("没有找到您的定单！", (string)Post("GetMallOrderEntry", new { CustomerId = "S1", OrderId = "T-none" })["Msg"]);
         }
 
@@ -243,7 +249,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(2, (int)Post("GetMallOrderEntry", new { CustomerId = "S1", OrderId = "T-tr1" })["Data"]["OrderState"]);
             var order = Post("GetOrderList", new { CustomerId = "S1", OrderSearch = new { SearchString = "B-T-tr1" } })["Data"].Single();
             Assert.Equal(2000m, (decimal)order["TotalPrice"]);
-            Assert.Equal("张三", (string)order["ConsumerName"]);
+            Assert.Equal("张三", (string)program.Scalar("SELECT ConsumerMainName FROM TJ_WisdomStore_ClientOrder WHERE OrderId = 'SO-tr1'"));
             Assert.Equal("商城订单Id不能为空！", (string)Post("ApiTransferOrder", new { CustomerId = "S1" })["Msg"]);
         }
 

@@ -64,7 +64,7 @@ namespace TALBEREN.Application.ToolWcfService
                 #region 需求:商城2.0-员工零售-我的订单查询功能细化
                 if (string.IsNullOrEmpty(data.UniqueId) && StoreCommon.GetCurrAppId(client) == (int)AppType.智慧商城2_0)
                 {
-                    if (string.IsNullOrEmpty(data.OrderLinkMark) && string.IsNullOrEmpty(data.CustomerClerkId))
+                    if (data.OrderLinkMark == null && string.IsNullOrEmpty(data.CustomerClerkId))
                     {
                         data.OrderLinkMark = (int)OrderLinkMarkType.总部后台查看MachineID;
                     }

@@ -380,6 +380,11 @@ namespace Learun.Util
         /// <summary>
         /// 其他错误
         /// </summary>
-        其他错误 = Fail
+        其他错误 = Fail,
+
+        /// <summary>
+        /// 错误信息
+        /// </summary>
+        错误信息 = Fail
     }
 }

@@ -24,7 +24,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 Barcode = t.Barcode,
                 Quantity = t.Quantity,
                 GoldWeight = t.GoldWeight,
-                SellPrice = t.SellPrice
+                SellPrice = t.SellPrice,
+                GoodsJson = t.GoodsJson,
+                Parameters = t.Parameters
             }).ToList();
         }
     }

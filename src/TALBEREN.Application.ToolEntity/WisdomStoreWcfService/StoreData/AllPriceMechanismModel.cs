@@ -23,7 +23,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// GroupGoldWeight
         /// </summary>
-        public double? GroupGoldWeight { get; set; }
+        public decimal? GroupGoldWeight { get; set; }
         /// <summary>
         /// PriceAddMode
         /// </summary>

@@ -20,7 +20,12 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// 已取消
         /// </summary>
-        OrderState4 = 4
+        OrderState4 = 4,
+
+        /// <summary>
+        /// 未付款
+        /// </summary>
+        未付款 = 1
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// 订单关联标识
         /// </summary>
-        public string OrderLinkMark { get; set; }
+        public int? OrderLinkMark { get; set; }
 
         /// <summary>
         /// 导购ID集合

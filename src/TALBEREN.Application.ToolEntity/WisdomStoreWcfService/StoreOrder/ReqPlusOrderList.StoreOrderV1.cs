@@ -23,6 +23,6 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// <summary>
         /// 订单关联标识
         /// </summary>
-        public string OrderLinkMark { get; set; }
+        public int? OrderLinkMark { get; set; }
     }
 }

@@ -93,7 +93,7 @@ namespace TALBEREN.Application.ToolWcfService
                     ReqClerkConsumerModel clerk = new ReqClerkConsumerModel();
                     clerk.ShopOrderIds = ids;
                     var ResClerkConsumerModelList = zJOrderInfo.GetResClerkConsumerList(clerk, client)?.Data;
-                    productSearch = OwnDataConvertV2.GetResOrderList2(result.Data.ToList(), ResClerkConsumerModelList: ResClerkConsumerModelList, client: client);
+                    productSearch = OwnDataConvertV2.GetResOrderList2(result.Data.ToList(), null, clerkConsumerModels: ResClerkConsumerModelList, Client: client);
                 }
                 //返回数据
                 res.Data = productSearch;
@@ -162,7 +162,7 @@ namespace TALBEREN.Application.ToolWcfService
                         }
                     }
                     var productSearch = new ZJDataInfoV2(client).GetSearchProductMainModels(new ProductSearch() { ProductId = goodsIds });
-                    res.Data = OwnDataConvertV2.GetResOrderEntry2(result.Data, productData: productSearch, client: client);
+                    res.Data = OwnDataConvertV2.GetResOrderEntry2(result.Data, null, searchProducts: productSearch, Client: client);
                     #region 开启微信，线上支付方式处理
                     if (new ZJCommonInfo(client).GetCustomerRoleMark(new ReqCustomerRole() { ChannelId = "WxPayMark" }).Data.ToBool() && res.Data.OrderState == 1 && res.Data.PaymentState != 3)
                     {
@@ -280,7 +280,7 @@ namespace TALBEREN.Application.ToolWcfService
                 List<ResPlusOrderList> productSearch = new List<ResPlusOrderList>();
                 if (result.Code == 0 && result.Data.IsNotEmptyList())
                 {
-                    productSearch = OwnDataConvertV2.GetResOrderList2(result.Data.ToList(), client: client);
+                    productSearch = OwnDataConvertV2.GetResOrderList2(result.Data.ToList(), null, Client: client);
                 }
                 //返回数据
                 res.Data = productSearch;

@@ -1,0 +1,9 @@
+// ERP 订单接口的契约只有一份（zbs_Client_References.ICyteVexOrderApiServiceReference）；StoreOrderV2 的 first-commit 部分
+// 也从 evrador_Client_References 引用它们，按服务引用生成的名字写返回类型，或写作 ICyteVexOrderApiServiceReference.Xxx。
+global using ICyteVexOrderApiServiceReference = zbs_Client_References.ICyteVexOrderApiServiceReference;
+global using ReqAddWinOrder = zbs_Client_References.ICyteVexOrderApiServiceReference.ReqAddWinOrder;
+global using WinAccept = zbs_Client_References.ICyteVexOrderApiServiceReference.WinAccept;
+global using WcfResultExtendEntityOfArrayOfResWinGetPlusOrderListYSshX9Ua = zbs_Client_References.ICyteVexOrderApiServiceReference.OrderApiResult<zbs_Client_References.ICyteVexOrderApiServiceReference.ResWinGetPlusOrderList[]>;
+global using WcfResultExtendEntityOfResWinGetPlusOrderEntryYSshX9Ua = zbs_Client_References.ICyteVexOrderApiServiceReference.OrderApiResult<zbs_Client_References.ICyteVexOrderApiServiceReference.ResWinGetPlusOrderEntry>;
+global using WinOrderEntry = zbs_Client_References.ICyteVexOrderApiServiceReference.WinOutOrderListEntry;
+global using ReqCouponModel = TALBEREN.Application.ToolEntity.WisdomStoreWcfService.ReqCouponModel;

@@ -1,0 +1,205 @@
+using Newtonsoft.Json.Linq;
+using System;
+using System.Linq;
+using TALBEREN.Application.ToolWcfService.Tests.Support;
+using Xunit;
+
+namespace TALBEREN.Application.ToolWcfService.Tests
+{
+    /// <summary>
+    /// StoreOrderV2's operations, through the running program: the logged-in store's carts and orders (the ERP's cart and
+    /// order tables, the mall's order tables), pay requests, refunds and pay logs.
+    /// </summary>
+    public class StoreOrderV2Tests : IClassFixture<RunningProgram>
+    {
+        private const string GoodsJson = "{\"ProductId\":\"G1\",\"Title\":\"足金手镯\"}";
+        private readonly RunningProgram program;
+        private readonly string token;
+        private readonly string store;
+
+        public StoreOrderV2Tests(RunningProgram program)
+        {
+            this.program = program;
+            var login = program.LogIn();
+            token = (string)login["Token"];
+            store = (string)login["CustomerId"];
+            program.Row("TJ_WisdomStore_ConsumerMain", new { ConsumerMainId = "C1", CustomerId = store, OpenId = "wx-c1", RealName = "张三", Mobile = "13800000001", ConsumerCode = "C-1", ConsumerIntId = 1, CreateDate = DateTime.Now });
+            program.Row("ERP_GoldPrice", new { GoldName = "BaseAU", Title = "足金料价", Price = 500.5m, UpTime = DateTime.Now });
+        }
+
+        private JObject Post(string operation, object data = null)
+        {
+            return program.Post("StoreOrderV2", operation, data ?? new { }, token: token);
+        }
+
+        /// <summary>
+        /// 商城订单：商城的订单行与明细，ERP 的订单行与明细
+        /// </summary>
+        private void Order(string id, int orderState = 1, int paymentState = 1, decimal total = 520m, string uniqueId = "wx-c1")
+        {
+            program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = id, OrderNo = "NO-" + id, CustomerId = store, UniqueId = uniqueId, NickName = "顾客", OrderState = orderState, PaymentState = paymentState, ExpressState = 1, AcceptType = 1, TotalPrice = total, TotalSellPrice = total, OrderCategory = 6, EnabledMark = 1, DeleteMark = 0, CreateDate = DateTime.Now });
+            program.Row("TJ_WisdomStore_ClientOrderEntryToc", new { OrderEntryId = "E-" + id, OrderId = id, GoodsId = "G1", Title = "足金手镯", Barcode = "B-" + id, Quantity = 1, GoldWeight = 10.5m, SellPrice = total, CostPrice = total, GoodsJson = GoodsJson, StockJson = "{}" });
+            program.Row("CyteVex_Order", new { OrderId = id, OrderNo = "NO-" + id, UserId = store, UniqueId = uniqueId, OrderState = orderState, PayMark = 0, EnabledMark = 1, DeleteMark = 0, TotalQuantity = 1, TotalSellPrice = (double)total, CreateDate = DateTime.Now });
+            program.Row("CyteVex_OrderEntry", new { OrderEntryId = "E-" + id, OrderId = id, GoodsId = "G1", Barcode = "B-" + id, Title = "足金手镯", Quantity = 1, GoldWeight = 10.5, SellPrice = (double)total, PartGoodsJson = "{}" });
+        }
+
+        private void Cart(string id, string barcode, int quantity = 1, string uniqueId = "wx-c1")
+        {
+            program.Row("CyteVex_OrderCart", new { CartId = id, UserId = store, UniqueId = uniqueId, GoodsId = "G1", GoodsNo = "GN1", Barcode = barcode, Title = "足金手镯", Quantity = quantity, SellPrice = 520.0, DeleteMark = 0, CreateDate = DateTime.Now });
+        }
+
+        private static string Msg(JObject answer)
+        {
+            return (string)answer["Msg"];
+        }
+
+        #region 购物车
+        [Fact]
+        public void GetCartNumsSumsTheMembersCartQuantities()
+        {
+            Cart("K-n1", "B-n1", 1, "wx-n");
+            Cart("K-n2", "B-n2", 3, "wx-n");
+            Cart("K-o1", "B-o1", 5, "wx-other");
+            Assert.Equal(4, (int)Post("GetCartNums", new { UniqueId = "wx-n" })["Data"]);
+        }
+
+        [Fact]
+        public void CartChecksAnswerTheCodesMessages()
+        {
+            Assert.Equal("查无数据", Msg(Post("GetCartListToc", new { UniqueId = "wx-none" })));
+            Assert.Equal("购物车数组不能为空。", Msg(Post("EditCartToc", new { UniqueId = "wx-c1", Quantity = 3 })));
+            Assert.Equal("请选择要修改的购物车商品", Msg(Post("EditCart", new { UniqueId = "wx-c1" })));
+            Assert.Equal("请先关联专属顾问！", Msg(Post("AddCartToc", new { UniqueId = "wx-c1", Barcodes = new[] { "B9" } })));
+        }
+
+        [Fact]
+        public void AddCartAgainRefusesAnOrderStillValid()
+        {
+            Order("O-again");
+            Assert.Equal("有效定单不能重购！", Msg(Post("AddCartAgain", new { UniqueId = "wx-c1", OrderId = "O-again" })));
+        }
+        #endregion
+
+        #region 订单
+        [Fact]
+        public void OrderEntriesAnswerTheOrderAndItsGoods()
+        {
+            Order("O-e1", total: 1314m);
+            var toc = Post("GetOrderEntryToc", new { UniqueId = "wx-c1", OrderId = "O-e1" })["Data"];
+            Assert.Equal("NO-O-e1", (string)toc["OrderNo"]);
+            Assert.Equal("足金手镯", (string)toc["OrderEntry"].First()["Title"]);
+            Assert.Equal("NO-O-e1", (string)Post("GetOrderEntry", new { UniqueId = "wx-c1", OrderId = "O-e1" })["Data"]["OrderNo"]);
+            var store = Post("GetStoreOrderEntry", new { OrderId = "O-e1" })["Data"];
+            Assert.Equal("NO-O-e1", (string)store["OrderNo"]);
+            Assert.Equal(1314m, (decimal)store["OrderEntry"].First()["CostPrice"]);
+        }
+
+        [Fact]
+        public void OrderListConditionNumsCountsTheStoresOrders()
+        {
+            var other = new RunningProgramStore(program, "store702");
+            other.Order("O-c1");
+            other.Order("O-c2");
+            Assert.Equal(2, (int)other.Post("OrderListConditionNums", new { })["Data"]["GoodsNums"]);
+        }
+
+        [Fact]
+        public void GetStoreOrderConditionModelOffersTheDateRanges()
+        {
+            var items = Post("GetStoreOrderConditionModel")["Data"]["WinProductListConditionItems"];
+            var dates = items.First(t => (string)t["SearchKey"] == "CreateDateMark")["SelectdItems"];
+            Assert.Equal(new[] { "近3天", "1个月内", "3个月内", "半年内" }, dates.Select(t => (string)t["Name"]));
+        }
+
+        [Fact]
+        public void EditOrderChangesTheErpOrder()
+        {
+            Order("O-ed");
+            var answer = Post("EditOrder", new { OrderId = "O-ed", UserId = store, PayMark = 1, PaymentNo = "P-1" });
+            Assert.Equal("修改成功", Msg(answer));
+            Assert.Equal(1L, program.Scalar("SELECT PayMark FROM CyteVex_Order WHERE OrderId = 'O-ed'"));
+            Assert.Equal("订单已支付", Msg(Post("EditOrder", new { OrderId = "O-ed", UserId = store, PayMark = 1 })));
+        }
+
+        [Fact]
+        public void ApiTransferOrderConfirmsTheMallOrder()
+        {
+            Order("O-tr");
+            Assert.Equal("操作成功！", Msg(Post("ApiTransferOrder", new { ShopOrderId = "O-tr" })));
+            Assert.Equal(2L, program.Scalar("SELECT OrderState FROM TJ_WisdomStore_ClientOrderToc WHERE OrderId = 'O-tr'"));
+        }
+
+        [Fact]
+        public void OrderChecksAnswerTheCodesMessages()
+        {
+            Assert.Equal("用户非顾问!", Msg(Post("GetClerkOrderList", new { UniqueId = "wx-c1" })));
+            Assert.Equal("用户非顾问，无法获取订单列表!", Msg(Post("GetClerkOrderEntry", new { OrderId = "O1", UniqueId = "wx-c1" })));
+            Assert.Equal("用户非顾问，无法获取订单列表!", Msg(Post("GetStatisticClerkOrderModel", new { UniqueId = "wx-c1" })));
+            Assert.Equal("查询参数不能为null！", Msg(Post("GetStoreOrderList", new { })));
+            Assert.Equal("分页参数不能为null！", Msg(Post("GetStoreOrderList", new { OrderSearch = new { } })));
+            Assert.Equal("OpenId不能为空！", Msg(Post("EditOrderDetail", new { OrderId = "O1", UserId = store })));
+            Assert.Equal("请先关联专属顾问！", Msg(Post("EditOrderToc", new { OrderId = "O1", UniqueId = "wx-c1", ExpressMark = 1 })));
+            Assert.Equal("订单不存在！", Msg(Post("ApiEditOrderStatus", new { OrderId = "O-none", ConfirmMark = 1 })));
+            Assert.Equal("请求参数不能为空!", Msg(Post("GetReportPath", new { })));
+            Assert.Equal("查无匹配数据", Msg(Post("GetExpressInfoSF", new { OrderId = "O-none" })));
+        }
+
+        [Fact]
+        public void PreSettlementWithoutCouponsDiscountsNothing()
+        {
+            Cart("K-pre", "B-pre");
+            var data = Post("PreSettlementDiscount", new { UniqueId = "wx-c1", CartIds = new[] { "K-pre" } })["Data"];
+            Assert.Equal(0m, (decimal)data["DefaultAmount"]);
+        }
+
+        [Fact]
+        public void UpOrderStateTempAnswersSuccess()
+        {
+            Assert.Equal(0, (int)Post("UpOrderStateTemp", new { OrderId = "O1" })["Code"]);
+        }
+        #endregion
+
+        #region 支付与退款
+        [Fact]
+        public void PayAndRefundNeedTheStoresPaySettings()
+        {
+            Order("O-pay");
+            Assert.Equal(0, Post("CustomerShopPayCategoryList", new { })["Data"].Count());
+            Assert.Equal("编号不能为空", Msg(Post("CustomerShopPayCategory", new { })));
+            Assert.Equal("小程序正在加急申请中，请等待...", Msg(Post("WxPayPlaceOrder", new { OrderId = "O-pay", UniqueId = "wx-c1" })));
+            Assert.Equal("支付信息不存在", Msg(Post("WxPayRefund", new { OrderId = "O-pay" })));
+            Assert.Equal("支付信息不存在", Msg(Post("QueryWxPayRefund", new { OutRefundNo = "R-pay" })));
+            Assert.Equal("支付信息不存在", Msg(Post("ExecQueryRefund", new { OrderId = "O-pay" })));
+        }
+        #endregion
+
+        /// <summary>
+        /// 另一家门店（自己的登录），其订单计数不受别的测试影响
+        /// </summary>
+        private class RunningProgramStore
+        {
+            private readonly RunningProgram program;
+            private readonly string token;
+            private readonly string store;
+
+            public RunningProgramStore(RunningProgram program, string loginName)
+            {
+                this.program = program;
+                var login = program.LogIn(loginName);
+                token = (string)login["Token"];
+                store = (string)login["CustomerId"];
+            }
+
+            public JObject Post(string operation, object data)
+            {
+                return program.Post("StoreOrderV2", operation, data, token: token);
+            }
+
+            public void Order(string id)
+            {
+                program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = id, OrderNo = "NO-" + id, CustomerId = store, UniqueId = "wx-c1", OrderState = 1, PaymentState = 1, ExpressState = 1, AcceptType = 1, TotalPrice = 100m, OrderCategory = 6, EnabledMark = 1, DeleteMark = 0, CreateDate = DateTime.Now });
+                program.Row("CyteVex_Order", new { OrderId = id, OrderNo = "NO-" + id, UserId = store, UniqueId = "wx-c1", OrderState = 1, PayMark = 0, EnabledMark = 1, DeleteMark = 0, TotalQuantity = 1, TotalSellPrice = 100.0, CreateDate = DateTime.Now });
+            }
+        }
+    }
+}

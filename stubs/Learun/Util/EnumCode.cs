@@ -341,16 +341,6 @@ namespace Learun.Util
         NotFound_4001 = 4001,
 
         /// <summary>
-        /// 序列化成功（成功）
-        /// </summary>
-        序列化成功 = Success,
-
-        /// <summary>
-        /// 其他错误
-        /// </summary>
-        其他错误 = Fail,
-
-        /// <summary>
         /// 是（校验通过）/ 否（校验未通过）
         /// </summary>
         是 = Success,
@@ -380,6 +370,21 @@ namespace Learun.Util
         /// <summary>
         /// 成功（公共返回码）
         /// </summary>
-        Common_Success = Success
+        Common_Success = Success,
+
+        /// <summary>
+        /// 序列化成功（成功）
+        /// </summary>
+        序列化成功 = Success,
+
+        /// <summary>
+        /// 其他错误
+        /// </summary>
+        其他错误 = Fail,
+
+        /// <summary>
+        /// 错误信息
+        /// </summary>
+        错误信息 = Fail
     }
 }

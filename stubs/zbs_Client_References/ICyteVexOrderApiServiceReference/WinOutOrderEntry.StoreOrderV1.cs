@@ -15,5 +15,10 @@ namespace zbs_Client_References.ICyteVexOrderApiServiceReference
         /// 品类ID
         /// </summary>
         public string CategoryItemId { get; set; }
+
+        /// <summary>
+        /// 成本价
+        /// </summary>
+        public double? CostPrice { get; set; }
     }
 }

@@ -49,5 +49,15 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 备注
         /// </summary>
         public string Description { get; set; }
+
+        /// <summary>
+        /// 导购会员信息
+        /// </summary>
+        public ResClerkConsumerModel ClerkConsumerModel { get; set; }
+
+        /// <summary>
+        /// 订单明细
+        /// </summary>
+        public List<PlusOrderEntry> OrderEntry { get; set; }
     }
 }

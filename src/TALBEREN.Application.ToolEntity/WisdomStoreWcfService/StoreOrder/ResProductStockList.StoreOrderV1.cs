@@ -6,6 +6,11 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
     public partial class ResProductStockList
     {
         /// <summary>
+        /// 库存ID
+        /// </summary>
+        public string StockId { get; set; }
+
+        /// <summary>
         /// 内部编号
         /// </summary>
         public string InnerNumber { get; set; }

@@ -1,14 +1,11 @@
 // Stand-in for zbs_Client_References.ICyteVexOrderApiServiceReference (the ERP's order API service reference): a data contract.
-using System;
-using System.Collections.Generic;
-
 namespace zbs_Client_References.ICyteVexOrderApiServiceReference
 {
-    public partial class ResWinGetPlusOrderEntry
+    public partial class WinOutOrderListEntry
     {
         /// <summary>
-        /// ExpressState
+        /// 下单时的商品资料（JSON：BuyCategoryId 等）
         /// </summary>
-        public int? ExpressState { get; set; }
+        public string PartGoodsJson { get; set; }
     }
 }

@@ -4,11 +4,11 @@ using System.Collections.Generic;
 
 namespace zbs_Client_References.ICyteVexOrderApiServiceReference
 {
-    public partial class WinOutOrderEntry
+    public partial class ResWinGetPlusOrderEntry
     {
         /// <summary>
-        /// CostPrice
+        /// 发货状态
         /// </summary>
-        public decimal? CostPrice { get; set; }
+        public int? ExpressState { get; set; }
     }
 }

@@ -40,12 +40,16 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         private static void Seed(RunningProgram program)
         {
             program.Sql("CREATE TABLE IF NOT EXISTS ERP_Category (CategoryId TEXT PRIMARY KEY, ParentId TEXT, CategoryName TEXT, GroupName TEXT, ImageUrl TEXT, SortCode INTEGER)");
-            program.Sql("INSERT OR REPLACE INTO ERP_Category (CategoryId, ParentId, CategoryName, GroupName, ImageUrl, SortCode) VALUES ('C1', NULL, '戒指', '品类', 'c1.png', 1), ('C2', NULL, '项链', '品类', 'c2.png', 2), ('K1', NULL, '足金', '金特色', 'k1.png', 1), ('K2', NULL, '18K', '金特色', 'k2.png', 2), ('S1', NULL, '简约', '款式', 's1.png', 1), ('CI1', NULL, '素金戒', '品类项', 'ci1.png', 1), ('CI2', NULL, '镶嵌链', '品类项', 'ci2.png', 2)");
-            program.Sql("CREATE TABLE IF NOT EXISTS ERP_Product (ProductId TEXT PRIMARY KEY, ProductCode TEXT, ProductName TEXT, ProductIntId INTEGER, CategoryItemId TEXT, CategoryId TEXT, ClassificationId TEXT, GoldTypeId TEXT, GoldTypeName TEXT, PriceMechanismId TEXT, Tags TEXT, ImageUrl TEXT, GoldWeight REAL, WorkFee REAL, OtherFee REAL, InlayMark INTEGER, TopEnCode TEXT, SortCode INTEGER, CreateDate TEXT)");
-            program.Sql("INSERT OR REPLACE INTO ERP_Product (ProductId, ProductCode, ProductName, ProductIntId, CategoryItemId, CategoryId, ClassificationId, GoldTypeId, GoldTypeName, PriceMechanismId, Tags, ImageUrl, GoldWeight, WorkFee, OtherFee, InlayMark, TopEnCode, SortCode, CreateDate) VALUES " +
-                "('P1', 'G001', '足金戒指', 1, 'CI1', 'C1', 'K1', '" + G9999 + "', '足金', '" + Au + "', 'T1', 'p1.png', 3.5, 10, 20, 0, 'HOT', 1, '2026-01-01 10:00:00'), " +
-                "('P2', 'G002', '18K项链', 2, 'CI2', 'C2', 'K2', '" + G18K + "', '18K金', '" + Au750 + "', 'T2', 'p2.png', 2.0, 30, 50, 1, NULL, 2, '2026-01-02 10:00:00'), " +
-                "('P3', 'G003', '足金素圈', 3, 'CI1', 'C1', 'K1', '" + G9999 + "', '足金', '" + Au + "', 'T1,T2', 'p3.png', 5.0, 12, 0, 0, 'HOT', 3, '2026-01-03 10:00:00')");
+            program.Sql("INSERT OR REPLACE INTO ERP_Category (CategoryId, ParentId, CategoryName, GroupName, ImageUrl, SortCode) VALUES ('C1', NULL, '戒指', '品类', 'c1.png', 1), ('C2', NULL, '项链', '品类', 'c2.png', 2), ('S1', NULL, '简约', '款式', 's1.png', 1), ('CI1', NULL, '素金戒', '品类项', 'ci1.png', 1), ('CI2', NULL, '镶嵌链', '品类项', 'ci2.png', 2)");
+            program.Sql("CREATE TABLE IF NOT EXISTS ERP_Classification (ClassificationId TEXT PRIMARY KEY, ClassificationName TEXT, ImageUrl TEXT, SortCode INTEGER)");
+            program.Sql("INSERT OR REPLACE INTO ERP_Classification (ClassificationId, ClassificationName, ImageUrl, SortCode) VALUES ('K1', '足金', 'k1.png', 1), ('K2', '18K', 'k2.png', 2)");
+            program.Sql("CREATE TABLE IF NOT EXISTS ERP_Product (ProductId TEXT PRIMARY KEY, ProductCode TEXT, ProductName TEXT, ProductIntId INTEGER, CategoryItemId TEXT, CategoryId TEXT, ClassificationId TEXT, GoldTypeId TEXT, GoldTypeName TEXT, PriceMechanismId TEXT, Tags TEXT, ImageUrl TEXT, GoldWeight REAL, WorkFee REAL, OtherFee REAL, InlayMark INTEGER, SortCode INTEGER, CreateDate TEXT)");
+            program.Sql("INSERT OR REPLACE INTO ERP_Product (ProductId, ProductCode, ProductName, ProductIntId, CategoryItemId, CategoryId, ClassificationId, GoldTypeId, GoldTypeName, PriceMechanismId, Tags, ImageUrl, GoldWeight, WorkFee, OtherFee, InlayMark, SortCode, CreateDate) VALUES " +
+                "('P1', 'G001', '足金戒指', 1, 'CI1', 'C1', 'K1', '" + G9999 + "', '足金', '" + Au + "', 'T1', 'p1.png', 3.5, 10, 20, 0, 1, '2026-01-01 10:00:00'), " +
+                "('P2', 'G002', '18K项链', 2, 'CI2', 'C2', 'K2', '" + G18K + "', '18K金', '" + Au750 + "', 'T2', 'p2.png', 2.0, 30, 50, 1, 2, '2026-01-02 10:00:00'), " +
+                "('P3', 'G003', '足金素圈', 3, 'CI1', 'C1', 'K1', '" + G9999 + "', '足金', '" + Au + "', 'T1,T2', 'p3.png', 5.0, 12, 0, 0, 3, '2026-01-03 10:00:00')");
+            program.Sql("CREATE TABLE IF NOT EXISTS ERP_ProductTop (ProductTopId TEXT PRIMARY KEY, EnCode TEXT, ProductId TEXT, SortCode INTEGER)");
+            program.Sql("INSERT OR REPLACE INTO ERP_ProductTop (ProductTopId, EnCode, ProductId, SortCode) VALUES ('TOP-P1', 'HOT', 'P1', 1), ('TOP-P3', 'HOT', 'P3', 3)");
             // 门店的品类、金特色与库存统计（商城首页、数据中心读取）：与 ERP 的品类和产品一致，每个产品一件
             program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_Category (CategoryId TEXT PRIMARY KEY, CategoryName TEXT, ParentId TEXT, ImageUrl TEXT, SortCode INTEGER, VersionMark INTEGER, EnabledMark INTEGER)");
             program.Sql("INSERT OR REPLACE INTO TJ_WisdomStore_Category (CategoryId, CategoryName, ParentId, ImageUrl, SortCode, VersionMark, EnabledMark) VALUES ('C1', '戒指', '0', 'c1.png', 1, NULL, 1), ('C2', '项链', '0', 'c2.png', 2, NULL, 1), ('C3', '戒指', '0', 'c3.png', 1, 2, 1)");
@@ -61,12 +65,12 @@ namespace TALBEREN.Application.ToolWcfService.Tests
                     // 新版（VersionMark 2）品类树中的戒指
                     $"('{customer}-P1-V2', '{customer}', 'P1', 'C3', '', '', '', '', '', 2, 1), ('{customer}-P3-V2', '{customer}', 'P3', 'C3', '', '', '', '', '', 2, 1)");
             }
-            program.Sql("CREATE TABLE IF NOT EXISTS ERP_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, BarCode TEXT, GoldWeight REAL, Size TEXT, SellPrice REAL, Nums INTEGER, WorkFee REAL)");
-            program.Sql("INSERT OR REPLACE INTO ERP_Stock (StockId, ProductId, BarCode, GoldWeight, Size, SellPrice, Nums, WorkFee) VALUES ('ST1', 'P1', 'B001', 3.5, '12', 2100, 1, 10), ('ST2', 'P1', 'B002', 3.8, '13', 2300, 1, 10), ('ST3', 'P2', 'B003', 2.0, '45', 3600, 1, 30)");
+            program.Sql("CREATE TABLE IF NOT EXISTS ERP_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, Barcode TEXT, GoldWeight REAL, StockSize TEXT, CostPrice REAL, Nums INTEGER, WorkFee REAL)");
+            program.Sql("INSERT OR REPLACE INTO ERP_Stock (StockId, ProductId, Barcode, GoldWeight, StockSize, CostPrice, Nums, WorkFee) VALUES ('ST1', 'P1', 'B001', 3.5, '12', 2100, 1, 10), ('ST2', 'P1', 'B002', 3.8, '13', 2300, 1, 10), ('ST3', 'P2', 'B003', 2.0, '45', 3600, 1, 30)");
             program.Sql("CREATE TABLE IF NOT EXISTS ERP_Tag (TagId TEXT PRIMARY KEY, TagName TEXT, TagGroup TEXT, SortCode INTEGER)");
             program.Sql("INSERT OR REPLACE INTO ERP_Tag (TagId, TagName, TagGroup, SortCode) VALUES ('T1', '热卖', '风格', 1), ('T2', '新品', '风格', 2)");
-            program.Sql("CREATE TABLE IF NOT EXISTS ERP_News (NewsId TEXT PRIMARY KEY, Title TEXT, Category TEXT, Content TEXT, ReleaseTime TEXT)");
-            program.Sql("INSERT OR REPLACE INTO ERP_News (NewsId, Title, Category, Content, ReleaseTime) VALUES ('N1', '如何下单', '帮助', '先选款', '2026-01-05 09:00:00'), ('N2', '售后说明', '帮助', '七天', '2026-01-06 09:00:00')");
+            program.Sql("CREATE TABLE IF NOT EXISTS ERP_HelpNews (NewsId TEXT PRIMARY KEY, Title TEXT, Category TEXT, Content TEXT, EnabledMark INTEGER, CreateDate TEXT)");
+            program.Sql("INSERT OR REPLACE INTO ERP_HelpNews (NewsId, Title, Category, Content, EnabledMark, CreateDate) VALUES ('N1', '如何下单', '帮助', '先选款', 1, '2026-01-05 09:00:00'), ('N2', '售后说明', '帮助', '七天', 1, '2026-01-06 09:00:00')");
             program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_CommonPriceAdd (CommonPriceAddId TEXT PRIMARY KEY, PriceAddId TEXT, PriceAddName TEXT, SortCode INTEGER, CategoryId INTEGER, DefaultCateogry INTEGER, DefaultModel INTEGER, GoldPriceCategory INTEGER)");
             program.Sql("INSERT OR REPLACE INTO TJ_WisdomStore_CommonPriceAdd (CommonPriceAddId, PriceAddId, PriceAddName, SortCode, CategoryId, DefaultCateogry, DefaultModel, GoldPriceCategory) VALUES ('CPA1', 'PA-RING', '戒指加价', 1, 3, 2, 2, 1), ('CPA2', 'PA-CHAIN', '项链加价', 2, 3, 2, 2, 1)");
             program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_ProductPriceRelation (ProductPriceRelationId TEXT PRIMARY KEY, GoldTypeId TEXT, PriceMechanismId TEXT, PriceAddId TEXT, ClassificationId TEXT, EnabledMark INTEGER, ParameterA TEXT)");

@@ -41,12 +41,12 @@ namespace TALBEREN.Application.ToolWcfService.Tests
 
         private void ErpData()
         {
-            program.Sql("CREATE TABLE IF NOT EXISTS Erp_HelpNews (NewsId TEXT PRIMARY KEY, Title TEXT, Content TEXT, EnabledMark INTEGER, CreateDate TEXT)");
-            program.Sql("CREATE TABLE IF NOT EXISTS Erp_Classification (ClassificationId TEXT PRIMARY KEY, ClassificationName TEXT, ImageUrl TEXT, Sort INTEGER)");
-            program.Sql("CREATE TABLE IF NOT EXISTS Erp_IndexCategory (CategoryId TEXT PRIMARY KEY, CategoryName TEXT, GroupName TEXT, ImageUrl TEXT, Sort INTEGER)");
-            program.Sql("INSERT OR IGNORE INTO Erp_HelpNews (NewsId, Title, Content, EnabledMark) VALUES ('N-1', '如何下单', '步骤', 1), ('N-2', '旧闻', '停用', 0)");
-            program.Sql("INSERT OR IGNORE INTO Erp_Classification (ClassificationId, ClassificationName, Sort) VALUES ('cls-1', '古法金', 1)");
-            program.Sql("INSERT OR IGNORE INTO Erp_IndexCategory (CategoryId, CategoryName, GroupName, Sort) VALUES ('cat-1', '手镯', '款式', 1), ('cat-2', '戒指', '款式', 2)");
+            program.Sql("CREATE TABLE IF NOT EXISTS ERP_HelpNews (NewsId TEXT PRIMARY KEY, Title TEXT, Category TEXT, Content TEXT, EnabledMark INTEGER, CreateDate TEXT)");
+            program.Sql("CREATE TABLE IF NOT EXISTS ERP_Classification (ClassificationId TEXT PRIMARY KEY, ClassificationName TEXT, ImageUrl TEXT, SortCode INTEGER)");
+            program.Sql("CREATE TABLE IF NOT EXISTS ERP_Category (CategoryId TEXT PRIMARY KEY, ParentId TEXT, CategoryName TEXT, GroupName TEXT, ImageUrl TEXT, SortCode INTEGER)");
+            program.Sql("INSERT OR IGNORE INTO ERP_HelpNews (NewsId, Title, Content, EnabledMark) VALUES ('N-1', '如何下单', '步骤', 1), ('N-2', '旧闻', '停用', 0)");
+            program.Sql("INSERT OR IGNORE INTO ERP_Classification (ClassificationId, ClassificationName, SortCode) VALUES ('cls-1', '古法金', 1)");
+            program.Sql("INSERT OR IGNORE INTO ERP_Category (CategoryId, CategoryName, GroupName, SortCode) VALUES ('cat-1', '手镯', '款式', 1), ('cat-2', '戒指', '款式', 2)");
         }
 
         [Fact]
@@ -104,9 +104,9 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         {
             var login = Store("v2-stock");
             program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, GoodsNo TEXT, Barcode TEXT, GoldWeight REAL, StockSize TEXT, StockNums INTEGER, EnabledMark INTEGER)");
-            program.Sql("CREATE TABLE IF NOT EXISTS Erp_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, GoodsNo TEXT, Barcode TEXT, InnerNumber TEXT, GoldWeight REAL, CostPrice REAL, SaleOtherFeePrice REAL, StockSize TEXT, CertificateNo TEXT, StockTotalWeight REAL, MSWeight REAL, MSNums INTEGER, Color TEXT, Clarity TEXT, FSWeight REAL, FSNums INTEGER, EnabledMark INTEGER)");
+            program.Sql("CREATE TABLE IF NOT EXISTS ERP_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, GoodsNo TEXT, Barcode TEXT, InnerNumber TEXT, GoldWeight REAL, CostPrice REAL, WorkFee REAL, SaleOtherFeePrice REAL, Nums INTEGER, StockSize TEXT, CertificateNo TEXT, StockTotalWeight REAL, MSWeight REAL, MSNums INTEGER, Color TEXT, Clarity TEXT, FSWeight REAL, FSNums INTEGER, EnabledMark INTEGER)");
             program.Sql("INSERT INTO TJ_WisdomStore_Stock (StockId, ProductId, GoodsNo, Barcode, GoldWeight, StockSize, StockNums, EnabledMark) VALUES ('ST-1', 'P1-v2-stock', 'GN1-v2-stock', 'BC-1', 10.2, '16', 2, 1), ('ST-2', 'P1-v2-stock', 'GN1-v2-stock', 'BC-2', 9.8, '17', 1, 1)");
-            program.Sql("INSERT INTO Erp_Stock (StockId, ProductId, GoodsNo, Barcode, InnerNumber, GoldWeight, CostPrice, SaleOtherFeePrice, StockSize, StockTotalWeight, MSWeight, MSNums, FSWeight, FSNums, EnabledMark) VALUES ('ST-1', 'P1-v2-stock', 'GN1-v2-stock', 'BC-1', 'IN-1', 10.2, 0, 0, '16', 10.2, 0, 0, 0, 0, 1), ('ST-2', 'P1-v2-stock', 'GN1-v2-stock', 'BC-2', 'IN-2', 9.8, 0, 0, '17', 9.8, 0, 0, 0, 0, 1)");
+            program.Sql("INSERT INTO ERP_Stock (StockId, ProductId, GoodsNo, Barcode, InnerNumber, GoldWeight, CostPrice, SaleOtherFeePrice, StockSize, StockTotalWeight, MSWeight, MSNums, FSWeight, FSNums, EnabledMark) VALUES ('ST-1', 'P1-v2-stock', 'GN1-v2-stock', 'BC-1', 'IN-1', 10.2, 0, 0, '16', 10.2, 0, 0, 0, 0, 1), ('ST-2', 'P1-v2-stock', 'GN1-v2-stock', 'BC-2', 'IN-2', 9.8, 0, 0, '17', 9.8, 0, 0, 0, 0, 1)");
 
             Assert.Equal(new[] { "16", "17" }, Call(login, "ProductStockCondition", new { GoodsNo = "GN1-v2-stock" })["Data"]["SizeStrs"].Select(t => (string)t));
             // each piece priced by its own weight at the store's gold price (500 + 20)

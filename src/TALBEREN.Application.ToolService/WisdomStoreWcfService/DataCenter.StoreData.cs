@@ -84,6 +84,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
             JObject search = productSearch == null ? new JObject() : JObject.FromObject(productSearch);
             var api = Erp();
             var stocks = api.Stocks();
+            var tops = api.ProductTops();
             var rows = api.Products().Select(p =>
             {
                 var own = stocks.Where(s => s.ProductId == p.ProductId).ToList();
@@ -113,7 +114,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
                     MainStoneMark = p.InlayMark == 1 ? 1 : 2,
                     StockQuantity = own.Sum(s => s.Nums ?? 1),
                     Nums = 1,
-                    TopEnCode = p.TopEnCode,
+                    TopEnCode = tops.FirstOrDefault(t => t.ProductId == p.ProductId)?.EnCode,
                     SortCode = p.SortCode ?? 0,
                     CreateDate = p.CreateDate
                 };
@@ -148,7 +149,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
                 && !notIds.Contains(r.ProductId)
                 && (goodsNos.Count == 0 || goodsNos.Contains(r.GoodsNo))
                 && (priceMechanismIds.Count == 0 || priceMechanismIds.Contains(r.PriceMechanismId))
-                && (topIds.Count == 0 || topIds.Contains(r.TopEnCode))
+                && (topIds.Count == 0 || tops.Any(t => t.ProductId == r.ProductId && topIds.Contains(t.EnCode)))
                 && (keyword.IsEmpty() || (r.Title ?? "").Contains(keyword) || (r.GoodsNo ?? "").Contains(keyword))
                 && (mainStoneMark == 0 || r.MainStoneMark == mainStoneMark)
                 && (start <= 0 || r.MaxGoldWeight >= start)

@@ -7,6 +7,9 @@ using System.Collections.Generic;
 using System.Linq;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
+using ErpCategoryEntity = zbs_Client_References.ICyteVexDataApiServiceReference.ErpCategoryEntity;
+using ErpProductEntity = zbs_Client_References.ICyteVexDataApiServiceReference.ErpProductEntity;
+using ErpStockEntity = zbs_Client_References.ICyteVexDataApiServiceReference.ErpStockEntity;
 
 namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
 {
@@ -95,14 +98,14 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         }
 
         /// <summary>
-        /// 金特色品类
+        /// 金特色品类（ERP 分类）
         /// </summary>
         public IEnumerable<ClassificationModel> GetClassificationModels()
         {
-            return Erp().Categories("金特色").Select(c => new ClassificationModel
+            return Erp().Classifications().Select(c => new ClassificationModel
             {
-                ClassificationId = c.CategoryId,
-                ClassificationName = c.CategoryName,
+                ClassificationId = c.ClassificationId,
+                ClassificationName = c.ClassificationName,
                 ImageUrl = c.ImageUrl,
                 SortCode = c.SortCode ?? 0
             }).ToList();
@@ -181,6 +184,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         {
             var api = Erp();
             var categories = api.Categories().ToDictionary(c => c.CategoryId, c => c.CategoryName);
+            var classifications = api.Classifications().ToDictionary(c => c.ClassificationId, c => c.ClassificationName);
             var tags = api.Tags();
             Func<string, string> name = id => id != null && categories.ContainsKey(id) ? categories[id] : null;
             return SearchProducts(search).SelectMany(r =>
@@ -196,7 +200,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
                         CategoryItemId = r.CategoryItemId,
                         CategoryItemName = name(r.CategoryItemId),
                         ClassificationId = r.ClassificationId,
-                        ClassificationName = name(r.ClassificationId),
+                        ClassificationName = r.ClassificationId != null && classifications.ContainsKey(r.ClassificationId) ? classifications[r.ClassificationId] : null,
                         GoldTypeId = r.GoldTypeId,
                         GoldTypeName = r.GoldTypeName,
                         TagId = tag?.TagGroup,
@@ -320,12 +324,12 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
                 {
                     StockId = s.StockId,
                     ProductId = s.ProductId,
-                    GoodsNo = p?.ProductCode,
-                    Barcode = s.BarCode,
+                    GoodsNo = s.GoodsNo ?? p?.ProductCode,
+                    Barcode = s.Barcode,
                     GoldWeight = s.GoldWeight,
-                    StockSize = s.Size,
+                    StockSize = s.StockSize,
                     Quantity = s.Nums ?? 1,
-                    SellPrice = s.SellPrice,
+                    SellPrice = s.CostPrice,
                     SaleFeePrice = s.WorkFee ?? p?.WorkFee
                 };
             }).ToList();
@@ -370,13 +374,13 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         public IEnumerable<ProductStockSizeEntity> GetProductStockSizes(ProductSearch search)
         {
             var ids = SearchProducts(search).Select(r => r.ProductId).ToList();
-            return Erp().Stocks().Where(s => ids.Contains(s.ProductId) && s.Size.IsNotEmpty()).Select(s => new ProductStockSizeEntity
+            return Erp().Stocks().Where(s => ids.Contains(s.ProductId) && s.StockSize.IsNotEmpty()).Select(s => new ProductStockSizeEntity
             {
                 ProductId = s.ProductId,
                 CategoryId = (short)TalberenDicTypeEnum.尺寸,
-                ValueStr = s.Size,
-                StockName = s.Size,
-                ValueDec = s.Size.ToDecimal()
+                ValueStr = s.StockSize,
+                StockName = s.StockSize,
+                ValueDec = s.StockSize.ToDecimal()
             }).ToList();
         }
 

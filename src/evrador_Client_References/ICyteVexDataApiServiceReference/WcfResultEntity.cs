@@ -1,7 +1,6 @@
 // Stand-in for evrador_Client_References.ICyteVexDataApiServiceReference (the ERP data API's WCF service reference):
 // its result wrappers, as the service reference generated them.
 using Learun.Util;
-using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using ResWinClassificationList = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinClassificationList;
 using ResWinIndexCategoryData = zbs_Client_References.ICyteVexDataApiServiceReference.ResWinIndexCategoryData;
 
@@ -28,6 +27,14 @@ namespace evrador_Client_References.ICyteVexDataApiServiceReference
         /// 记录数
         /// </summary>
         public int RecordCount { get; set; }
+
+        /// <summary>
+        /// 同一 ERP 接口在另一服务引用下的回答，换成本引用的结果类型
+        /// </summary>
+        public static TResult From<TResult>(zbs_Client_References.ICyteVexDataApiServiceReference.WcfResultEntityOf<T> answer) where TResult : WcfResultEntity<T>, new()
+        {
+            return new TResult { Code = answer.Code, Msg = answer.Msg, Data = answer.Data, RecordCount = answer.RecordCount };
+        }
     }
 
     /// <summary>

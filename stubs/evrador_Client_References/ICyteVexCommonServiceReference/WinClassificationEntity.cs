@@ -7,7 +7,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace evrador_Client_References.ICyteVexCommonServiceReference
 {
     /// <summary>
-    /// ERP 行业分类
+    /// ERP 行业分类（共用数据接口读的分类表）
     /// </summary>
     [Table("ERP_Classification")]
     public partial class WinClassificationEntity
@@ -22,6 +22,11 @@ namespace evrador_Client_References.ICyteVexCommonServiceReference
         /// 名称
         /// </summary>
         public string ClassificationName { get; set; }
+
+        /// <summary>
+        /// 图片
+        /// </summary>
+        public string ImageUrl { get; set; }
 
         /// <summary>
         /// 排序

@@ -1,6 +1,5 @@
 // Stand-in for the ERP's data API: one of its own tables, kept in the program's database.
 using System;
-using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
@@ -9,7 +8,7 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
     /// <summary>
     /// ERP帮助中心文章
     /// </summary>
-    [Table("Erp_HelpNews")]
+    [Table("ERP_HelpNews")]
     public partial class ErpHelpNewsEntity
     {
         /// <summary>
@@ -22,13 +21,17 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
         /// </summary>
         public string Title { get; set; }
         /// <summary>
+        /// 分类
+        /// </summary>
+        public string Category { get; set; }
+        /// <summary>
         /// 内容
         /// </summary>
         public string Content { get; set; }
         /// <summary>
-        /// 有效标识
+        /// 有效标识（0 停用，空或 1 有效）
         /// </summary>
-        public int EnabledMark { get; set; }
+        public int? EnabledMark { get; set; }
         /// <summary>
         /// 发布时间
         /// </summary>

@@ -1,6 +1,4 @@
 // Stand-in for the ERP's data API: one of its own tables, kept in the program's database.
-using System;
-using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
@@ -9,7 +7,7 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
     /// <summary>
     /// ERP推荐商品
     /// </summary>
-    [Table("Erp_ProductTop")]
+    [Table("ERP_ProductTop")]
     public partial class ErpProductTopEntity
     {
         /// <summary>
@@ -28,6 +26,6 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
         /// <summary>
         /// 排序
         /// </summary>
-        public int SortCode { get; set; }
+        public int? SortCode { get; set; }
     }
 }

@@ -9,7 +9,7 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
     /// <summary>
     /// ERP库存
     /// </summary>
-    [Table("Erp_Stock")]
+    [Table("ERP_Stock")]
     public partial class ErpStockEntity
     {
         /// <summary>
@@ -22,7 +22,7 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
         /// </summary>
         public string ProductId { get; set; }
         /// <summary>
-        /// 款号
+        /// 款号（空时为产品的款号）
         /// </summary>
         public string GoodsNo { get; set; }
         /// <summary>
@@ -36,17 +36,25 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
         /// <summary>
         /// 金重
         /// </summary>
-        public double GoldWeight { get; set; }
+        public double? GoldWeight { get; set; }
         /// <summary>
-        /// 成本价
+        /// 成本价（ERP 给门店的售价）
         /// </summary>
-        public double CostPrice { get; set; }
+        public double? CostPrice { get; set; }
         /// <summary>
-        /// 其他费用
+        /// 工费（空时用产品的克工费）
         /// </summary>
-        public double SaleOtherFeePrice { get; set; }
+        public double? WorkFee { get; set; }
         /// <summary>
-        /// 尺寸
+        /// 其他费用（空时用产品的附加工费）
+        /// </summary>
+        public double? SaleOtherFeePrice { get; set; }
+        /// <summary>
+        /// 数量
+        /// </summary>
+        public int? Nums { get; set; }
+        /// <summary>
+        /// 尺寸（手寸）
         /// </summary>
         public string StockSize { get; set; }
         /// <summary>
@@ -82,8 +90,8 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
         /// </summary>
         public int? FSNums { get; set; }
         /// <summary>
-        /// 有效标识
+        /// 有效标识（0 停用，空或 1 有效）
         /// </summary>
-        public int EnabledMark { get; set; }
+        public int? EnabledMark { get; set; }
     }
 }

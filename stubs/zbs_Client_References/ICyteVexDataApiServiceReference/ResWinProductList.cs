@@ -13,5 +13,9 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
         /// 商品ID
         /// </summary>
         public string ProductId { get; set; }
+        /// <summary>
+        /// 款号
+        /// </summary>
+        public string ProductCode { get; set; }
     }
 }

@@ -1,16 +1,14 @@
 // Stand-in for the ERP's data API: one of its own tables, kept in the program's database.
-using System;
-using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace zbs_Client_References.ICyteVexDataApiServiceReference
 {
     /// <summary>
-    /// ERP首页品类
+    /// ERP品类（GroupName：款式、品类、品类项、材质...）
     /// </summary>
-    [Table("Erp_IndexCategory")]
-    public partial class ErpIndexCategoryEntity
+    [Table("ERP_Category")]
+    public partial class ErpCategoryEntity
     {
         /// <summary>
         /// 品类ID
@@ -18,11 +16,15 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
         [Key]
         public string CategoryId { get; set; }
         /// <summary>
+        /// 上级品类（顶级为空或 0）
+        /// </summary>
+        public string ParentId { get; set; }
+        /// <summary>
         /// 品类名称
         /// </summary>
         public string CategoryName { get; set; }
         /// <summary>
-        /// 分组（款式/品类/材质...）
+        /// 分组
         /// </summary>
         public string GroupName { get; set; }
         /// <summary>
@@ -32,6 +34,6 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
         /// <summary>
         /// 排序
         /// </summary>
-        public int Sort { get; set; }
+        public int? SortCode { get; set; }
     }
 }

@@ -1,33 +1,31 @@
 // Stand-in for the ERP's data API: one of its own tables, kept in the program's database.
-using System;
-using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace zbs_Client_References.ICyteVexDataApiServiceReference
 {
     /// <summary>
-    /// ERP分类
+    /// ERP标签
     /// </summary>
-    [Table("Erp_Classification")]
-    public partial class ErpClassificationEntity
+    [Table("ERP_Tag")]
+    public partial class ErpTagEntity
     {
         /// <summary>
-        /// 分类ID
+        /// 标签ID
         /// </summary>
         [Key]
-        public string ClassificationId { get; set; }
+        public string TagId { get; set; }
         /// <summary>
-        /// 分类名称
+        /// 标签名称
         /// </summary>
-        public string ClassificationName { get; set; }
+        public string TagName { get; set; }
         /// <summary>
-        /// 图片
+        /// 标签分组
         /// </summary>
-        public string ImageUrl { get; set; }
+        public string TagGroup { get; set; }
         /// <summary>
         /// 排序
         /// </summary>
-        public int Sort { get; set; }
+        public int? SortCode { get; set; }
     }
 }

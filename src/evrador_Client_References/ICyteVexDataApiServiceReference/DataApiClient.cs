@@ -21,31 +21,49 @@ namespace evrador_Client_References.ICyteVexDataApiServiceReference
     /// </summary>
     public partial class DataApiClient : zbs_Client_References.ICyteVexDataApiServiceReference.DataApiClient, IDataApi
     {
+        /// <summary>
+        /// 首页品类（按分组）
+        /// </summary>
         public new WcfResultEntityOfArrayOfResWinIndexCategoryDataYSshX9Ua IndexCategoryData(WcfBaseEntity data)
         {
             return WcfResultEntity<zbs_Client_References.ICyteVexDataApiServiceReference.ResWinIndexCategoryData[]>.From<WcfResultEntityOfArrayOfResWinIndexCategoryDataYSshX9Ua>(base.IndexCategoryData(data));
         }
 
+        /// <summary>
+        /// 金特色品类
+        /// </summary>
         public new WcfResultEntityOfArrayOfResWinClassificationListYSshX9Ua ClassificationList(WcfBaseEntity data)
         {
             return WcfResultEntity<zbs_Client_References.ICyteVexDataApiServiceReference.ResWinClassificationList[]>.From<WcfResultEntityOfArrayOfResWinClassificationListYSshX9Ua>(base.ClassificationList(data));
         }
 
+        /// <summary>
+        /// 商品列表条件
+        /// </summary>
         public new WcfResultEntity<ResWinProductListCondition> ProductListCondition(ReqWinProductListCondition data)
         {
             return WcfResultEntity<ResWinProductListCondition>.From<WcfResultEntity<ResWinProductListCondition>>(base.ProductListCondition(data));
         }
 
+        /// <summary>
+        /// 商品列表条件（外部结构）
+        /// </summary>
         public new WcfResultEntity<ResWinProductListConditionModel> ProductListConditionModel(ReqWinProductListCondition data)
         {
             return WcfResultEntity<ResWinProductListConditionModel>.From<WcfResultEntity<ResWinProductListConditionModel>>(base.ProductListConditionModel(data));
         }
 
+        /// <summary>
+        /// 帮助中心列表
+        /// </summary>
         public new WcfResultEntity<ResWinHomeNewsList[]> GetHelpNewsList(ReqWinGetHelpNewsList data)
         {
             return WcfResultEntity<ResWinHomeNewsList[]>.From<WcfResultEntity<ResWinHomeNewsList[]>>(base.GetHelpNewsList(data));
         }
 
+        /// <summary>
+        /// 推荐产品
+        /// </summary>
         public new WcfResultEntity<ResWinProductTop[]> ProductTopList(ReqWinProductTopList data)
         {
             var tops = base.ProductTopList(data);
@@ -58,11 +76,17 @@ namespace evrador_Client_References.ICyteVexDataApiServiceReference
             };
         }
 
+        /// <summary>
+        /// 现货列表
+        /// </summary>
         public new WcfResultEntity<ResWinProductStockList[]> ProductStockList(ReqWinProductStockList data)
         {
             return WcfResultEntity<ResWinProductStockList[]>.From<WcfResultEntity<ResWinProductStockList[]>>(base.ProductStockList(data));
         }
 
+        /// <summary>
+        /// 镶嵌现货列表
+        /// </summary>
         public new WcfResultEntity<ResWinInlayStock[]> GetInlayProductStockList(ReqWinProductStockList data)
         {
             return WcfResultEntity<ResWinInlayStock[]>.From<WcfResultEntity<ResWinInlayStock[]>>(base.GetInlayProductStockList(data));

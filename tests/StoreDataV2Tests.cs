@@ -302,5 +302,131 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(530, (double)Call(login, "GetRealTimeGoldPrice")["Data"][0]["Datas"].Single()["GoldPrice"]);
             Assert.Equal(530, (double)Call(login, "GetAllRealTimeGoldPrice")["Data"][0]["Datas"].Single()["GoldPrice"]);
         }
+
+        #region 首页品类、加价与推荐（v2ops）
+
+        /// <summary>
+        /// A store with two 足金 products (MainStoneMark 2) in its own category, 2 + 1 pieces in stock.
+        /// </summary>
+        private JObject StockedStore(string name)
+        {
+            var login = program.LogIn(name);
+            string store = (string)login["CustomerId"];
+            program.SeedProduct(name + "-P1", store, "足金戒指", 1, null, "cat-" + name);
+            program.SeedProduct(name + "-P2", store, "足金吊坠", 2, null, "cat-" + name);
+            program.Row("TJ_WisdomStore_Product", new { ProductId = "widen", MainStoneMark = 0, OtherFeePrice = 0d, EnabledMark = 0 });
+            program.Sql($"UPDATE TJ_WisdomStore_Product SET MainStoneMark = 2 WHERE CustomerId = '{store}'");
+            program.Row("TJ_WisdomStore_Stock", new { StockId = name + "-S1", ProductId = name + "-P1", StockNums = 2, EnabledMark = 1 });
+            program.Row("TJ_WisdomStore_Stock", new { StockId = name + "-S2", ProductId = name + "-P2", StockNums = 1, EnabledMark = 1 });
+            return login;
+        }
+
+        [Fact]
+        public void GetCategoryListsTheErpStyleGroup()
+        {
+            var login = program.LogIn("v2-category");
+            program.Row("ERP_Category", new { CategoryId = "v2-style-1", CategoryName = "简约", GroupName = "款式", SortCode = 1 });
+            program.Row("ERP_Category", new { CategoryId = "v2-kind-1", CategoryName = "手镯", GroupName = "品类", SortCode = 1 });
+            var ids = Call(login, "GetCategory")["Data"].Select(t => (string)t["CategoryId"]).ToList();
+            Assert.Contains("v2-style-1", ids);
+            Assert.DoesNotContain("v2-kind-1", ids);
+        }
+
+        [Fact]
+        public void GetCustomerPriceAddListPricesTheStoresAddOnsOfACategory()
+        {
+            var login = program.LogIn("v2-addlist");
+            string store = (string)login["CustomerId"];
+            program.Row("TJ_WisdomStore_ClientAddPrice", new { ClientAddPriceId = "CAP-addlist-3", CustomerId = store, PriceAddId = PriceSystem.PriceAddId, CategoryId = 3, AddPriceCategory = 1, GoldPriceCategory = 1, GoldPriceUnitA = 15, SortCode = 1 });
+            program.Row("TJ_WisdomStore_ClientAddPrice", new { ClientAddPriceId = "CAP-addlist-4", CustomerId = store, PriceAddId = PriceSystem.PriceAddId, CategoryId = 4, AddPriceCategory = 1, GoldPriceCategory = 1, GoldPriceUnitA = 10, SortCode = 1 });
+
+            // 销售：基础金价 500 加 15；回收：500 减 10
+            var sale = Call(login, "GetCustomerPriceAddList", new { CategoryId = 3 })["Data"]["ClientAddPriceList"].Single(t => (string)t["ClientAddPriceId"] != null);
+            Assert.Equal(("CAP-addlist-3", 515d, "￥515/g"), ((string)sale["ClientAddPriceId"], (double)sale["UnitASalePrice"], (string)sale["DefaultValue"]));
+            var reclaim = Call(login, "GetCustomerPriceAddList", new { CategoryId = 4 })["Data"]["ClientAddPriceList"].Single(t => (string)t["ClientAddPriceId"] != null);
+            Assert.Equal(("CAP-addlist-4", 490d), ((string)reclaim["ClientAddPriceId"], (double)reclaim["UnitASalePrice"]));
+        }
+
+        [Fact]
+        public void GetCustomerPriceRateSplitsTheBatchesByAddPriceCategory()
+        {
+            var login = program.LogIn("v2-rate");
+            string store = (string)login["CustomerId"];
+            program.Row("TJ_WisdomStore_ClientAddPrice", new { ClientAddPriceId = "CAP-rate", CustomerId = store, PriceAddId = PriceSystem.PriceAddId, CategoryId = 3, AddPriceModel = 2, GoldPriceUnitA = 15, SortCode = 1 });
+            program.Row("TJ_WisdomStore_ClientAddPriceBatch", new { ClientAddPriceBatchId = "B-rate-1", ClientAddPriceId = "CAP-rate", AddPriceCategory = 1, AddPriceValue = 10, SortCode = 2 });
+            program.Row("TJ_WisdomStore_ClientAddPriceBatch", new { ClientAddPriceBatchId = "B-rate-2", ClientAddPriceId = "CAP-rate", AddPriceCategory = 2, AddPriceValue = 20, SortCode = 1 });
+            program.Row("TJ_WisdomStore_ClientAddPriceBatch", new { ClientAddPriceBatchId = "B-rate-3", ClientAddPriceId = "CAP-rate", AddPriceCategory = 1, AddPriceValue = 30, SortCode = 1 });
+
+            var rate = Call(login, "GetCustomerPriceRate")["Data"]["ClientAddPriceList"].Single(t => (string)t["ClientAddPriceId"] == "CAP-rate");
+            Assert.Equal((500d, 515d), ((double)rate["BaseGoldPrice"], (double)rate["UnitASalePrice"]));
+            Assert.Equal(new[] { 30d, 10d }, rate["AddPriceBatchList"].Select(t => (double)t["AddPriceValue"]));
+            Assert.Equal(20d, (double)rate["AddPriceBatchList2"].Single()["AddPriceValue"]);
+        }
+
+        [Fact]
+        public void GetExpandPageListListsTheExpansionsOfTheGivenProducts()
+        {
+            var login = program.LogIn("v2-expand");
+            foreach (var (id, product) in new[] { ("PE-v2-1", "v2-expand-P1"), ("PE-v2-2", "v2-expand-P2"), ("PE-v2-3", "v2-expand-P3") })
+            {
+                program.Row("TJ_WisdomStore_ProductExpandMain", new { ProductExpandMainId = id, ProductId = product });
+            }
+            var list = Call(login, "GetExpandPageList", new { ProductId = new[] { "v2-expand-P1", "v2-expand-P3" }, Pagination = new { Page = 1, Rows = 10 } })["Data"];
+            Assert.Equal(new[] { "PE-v2-1", "PE-v2-3" }, list.Select(t => (string)t["ProductExpandMainId"]).OrderBy(t => t));
+        }
+
+        [Fact]
+        public void GetGeneralCategoryListCountsTheStoresStockByStyleAndMaterial()
+        {
+            var login = StockedStore("v2-general");
+            program.Row("TJ_WisdomStore_Category", new { CategoryId = "cat-v2-general", CategoryName = "戒指", ParentId = "0", SortCode = 1, EnabledMark = 1 });
+            var blocks = Call(login, "GetGeneralCategoryList")["Data"];
+            var style = blocks.Single(t => (string)t["CategoryName"] == "款式分类")["CategoryData"].Single(t => (string)t["CategoryId"] == "cat-v2-general");
+            Assert.Equal(3, (int)style["CategoryValue"]);
+            var material = blocks.Single(t => (string)t["CategoryName"] == "材质分类")["CategoryData"].Single();
+            Assert.Equal(("足金", 3), ((string)material["CategoryName"], (int)material["CategoryValue"]));
+        }
+
+        [Fact]
+        public void IndexCategoriesCountTheStoresStock()
+        {
+            var login = program.LogIn("v2-index");
+            string store = (string)login["CustomerId"];
+            program.Row("TJ_WisdomStore_Category", new { CategoryId = "v2-index-ring", CategoryName = "对戒", ParentId = "0", SortCode = 1, EnabledMark = 1 });
+            program.Row("TJ_WisdomStore_Category", new { CategoryId = "v2-index-chain", CategoryName = "手链", ParentId = "0", SortCode = 40, EnabledMark = 1 });
+            program.Row("TJ_WisdomStore_Category", new { CategoryId = "v2-index-empty", CategoryName = "摆件", ParentId = "0", SortCode = 70, EnabledMark = 1 });
+            program.Row("TJ_WisdomStore_ProductStock", new { ProductStockId = "v2-index-1", CustomerId = store, ProductId = "v2-index-P1", CategoryId = "v2-index-ring", Nums = 2 });
+            program.Row("TJ_WisdomStore_ProductStock", new { ProductStockId = "v2-index-2", CustomerId = store, ProductId = "v2-index-P2", CategoryId = "v2-index-chain", Nums = 1 });
+
+            // 只列有货的品类
+            var data = Call(login, "GetIndexCategoryDataList")["Data"];
+            Assert.Equal(new[] { ("v2-index-ring", 2), ("v2-index-chain", 1) }, data.Where(t => ((string)t["CategoryId"]).StartsWith("v2-index")).Select(t => ((string)t["CategoryId"], (int)t["CategoryValue"])));
+
+            // 左上：排序 1、10、20；右上：40、50、60；其余在下方
+            var styles = Call(login, "GetIndexCategoryList")["Data"];
+            string Place(string id) => (string)styles.First(s => s["CategoryList"].Any(c => (string)c["ResWinCategoryData"]["CategoryId"] == id))["StyleName"];
+            Assert.Equal(("UpperLeft", "UpperRight", "Other"), (Place("v2-index-ring"), Place("v2-index-chain"), Place("v2-index-empty")));
+        }
+
+        [Fact]
+        public void GetMaxWorkFeeAnswersTheHighestOtherFeeOfTheAddOn()
+        {
+            var login = StockedStore("v2-maxfee");
+            program.Sql("UPDATE TJ_WisdomStore_Product SET OtherFeePrice = 35 WHERE ProductId = 'v2-maxfee-P1'");
+            program.Sql("UPDATE TJ_WisdomStore_Product SET OtherFeePrice = 80 WHERE ProductId = 'v2-maxfee-P2'");
+            program.Sql("UPDATE TJ_WisdomStore_Product SET OtherFeePrice = 999, PriceAddId = 'other' WHERE ProductId = 'widen'");
+            Assert.Equal(80, (double)Call(login, "GetMaxWorkFee", new { PriceAddId = PriceSystem.PriceAddId })["Data"]);
+        }
+
+        [Fact]
+        public void GetProductCategorysToCListsThePriceCategoriesInStock()
+        {
+            var login = StockedStore("v2-toc");
+            var category = Call(login, "GetProductCategorysToC")["Data"].Single(t => t["BuyCategoryList"].Any(b => (string)b["PriceAddId"] == PriceSystem.PriceAddId));
+            Assert.Equal(("钻石首饰", "足金"), ((string)category["CategoryName"], (string)category["BuyCategoryList"].Single()["BuyCategoryName"]));
+            Assert.Equal(3, (int)category["Inventory"]);
+        }
+
+        #endregion
     }
 }

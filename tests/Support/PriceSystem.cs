@@ -4,7 +4,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests.Support
 {
     /// <summary>
     /// Seeds the platform's price data: one system price system (足金, 折金模式: 金价加 20/g), its gold type (足金999 on BaseAU) and
-    /// the ERP base gold price. A product with PriceAddId/GoldTypeId below is priced by it.
+    /// the ERP base gold price, and the price add-on's base gold name (BaseAU). A product with PriceAddId/GoldTypeId below is priced by it.
     /// </summary>
     public static class PriceSystem
     {
@@ -25,6 +25,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests.Support
             program.Sql($"INSERT OR IGNORE INTO TalberenZJ_ClientV2AddPriceMain (ClientAddPriceId, AddPriceSaveId, PriceAddId, SortCode) VALUES ('sys-main-1', '{SystemSaveId}', '{PriceAddId}', 1)");
             program.Sql("CREATE TABLE IF NOT EXISTS TalberenZJ_ClientV2AddPriceGolds (ClientAddPriceGoldId TEXT PRIMARY KEY, ClientAddPriceId TEXT, GoldTypeId TEXT, GoldPriceCategory INTEGER, GoldPriceUnitA REAL, GoldPriceUnitB REAL, PriceAddMode INTEGER, FeeCategoryMode INTEGER, PriceNameMark INTEGER, GroupGoldWeight REAL)");
             program.Sql($"INSERT OR IGNORE INTO TalberenZJ_ClientV2AddPriceGolds (ClientAddPriceGoldId, ClientAddPriceId, GoldTypeId, GoldPriceCategory, GoldPriceUnitA, PriceAddMode, FeeCategoryMode, PriceNameMark, GroupGoldWeight) VALUES ('sys-gold-1', 'sys-main-1', '{GoldTypeId}', 1, 20, 1, 1, 1, 0)");
+            program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_ProductPriceRelation (ProductPriceRelationId TEXT PRIMARY KEY, PriceAddId TEXT, GoldTypeId TEXT, ParameterA TEXT, EnabledMark INTEGER)");
+            program.Sql($"INSERT OR IGNORE INTO TJ_WisdomStore_ProductPriceRelation (ProductPriceRelationId, PriceAddId, GoldTypeId, ParameterA, EnabledMark) VALUES ('ppr-1', '{PriceAddId}', '{GoldTypeId}', 'BaseAU', 1)");
             program.Sql("CREATE TABLE IF NOT EXISTS ERP_GoldPrice (GoldName TEXT PRIMARY KEY, Title TEXT, Price REAL, UpTime TEXT)");
             program.Sql($"INSERT OR IGNORE INTO ERP_GoldPrice (GoldName, Title, Price, UpTime) VALUES ('BaseAU', '黄金', {BaseGoldPrice}, '{DateTime.Now:yyyy-MM-dd HH:mm:ss}')");
         }

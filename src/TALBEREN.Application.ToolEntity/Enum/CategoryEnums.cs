@@ -149,18 +149,18 @@ namespace TALBEREN.Application.ToolEntity
     }
 
     /// <summary>
-    /// 款式材质
+    /// 款式材质（取值为首页常规品类的数据类型 DataType）
     /// </summary>
     public enum EnumProdType
     {
         /// <summary>
-        /// 款式
+        /// 款式：款式品类
         /// </summary>
-        Style = 1,
+        Style = 12,
         /// <summary>
-        /// 材质
+        /// 材质：金特色品类
         /// </summary>
-        Material = 2
+        Material = 42
     }
 
     /// <summary>

@@ -44,7 +44,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         }
 
         /// <summary>
-        /// 按商品搜索条件筛选（每个给出的条件都须满足）
+        /// 按商品搜索条件筛选（每个给出的条件都须满足；金重区间未给出或为0时不限）
         /// </summary>
         public static IEnumerable<ProductEntity> Filter(IEnumerable<ProductEntity> products, ProductSearch s)
         {
@@ -65,8 +65,8 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
                 && (s.NotProductId == null || !s.NotProductId.Contains(p.ProductId))
                 && (!s.MainStoneMark.HasValue || s.MainStoneMark == 0 || p.MainStoneMark == s.MainStoneMark)
                 && (s.SearchString.IsEmpty() || (p.Title ?? "").Contains(s.SearchString) || (p.GoodsNo ?? "").Contains(s.SearchString))
-                && (s.GoldWeightStart == 0 || p.MaxGoldWeight >= s.GoldWeightStart)
-                && (s.GoldWeightEnd == 0 || p.MinGoldWeight <= s.GoldWeightEnd));
+                && (!(s.GoldWeightStart > 0) || p.MaxGoldWeight >= s.GoldWeightStart)
+                && (!(s.GoldWeightEnd > 0) || p.MinGoldWeight <= s.GoldWeightEnd));
         }
 
         /// <summary>
@@ -162,11 +162,11 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         }
 
         /// <summary>
-        /// 按品类（或品类子项）统计库存数
+        /// 按品类（或品类子项）统计库存数（给出客户时为该客户的商品）
         /// </summary>
         public static List<ProductStockNumsModel> CategoryNums(StoreBaseEntity data, bool byItem)
         {
-            return StockNumsList(new ProductSearch { MainStoneMark = data?.MainStoneMark }, null)
+            return StockNumsList(new ProductSearch { MainStoneMark = data?.MainStoneMark, CustomerId = data?.CustomerId }, null)
                 .GroupBy(t => byItem ? t.CategoryItemId : t.CategoryId)
                 .Select(g => new ProductStockNumsModel
                 {

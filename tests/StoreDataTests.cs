@@ -240,10 +240,10 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
-        public void SearchProductByPicAnswersTheImageServiceFailure()
+        public void SearchProductByPicAnswersAPictureTheImageServiceDoesNotKnow()
         {
             var res = Call("SearchProductByPic", new { ImageUrl = "http://127.0.0.1/none.png" });
-            Assert.Equal(2002, (int)res["Code"]);
+            Assert.Equal("查无数据", (string)res["Msg"]);
         }
 
         #region 镶嵌

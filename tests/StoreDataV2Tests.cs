@@ -308,13 +308,30 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         /// <summary>
         /// A store with two 足金 products (MainStoneMark 2) in its own category, 2 + 1 pieces in stock.
         /// </summary>
+        /// <summary>
+        /// Adds the product table's columns that a test sets (the program adds them on its first read).
+        /// </summary>
+        private void ProductColumns(params string[] columns)
+        {
+            foreach (var column in columns)
+            {
+                try
+                {
+                    program.Sql($"ALTER TABLE TJ_WisdomStore_Product ADD COLUMN {column}");
+                }
+                catch (System.Exception e) when (e.Message.Contains("duplicate column"))
+                {
+                }
+            }
+        }
+
         private JObject StockedStore(string name)
         {
             var login = program.LogIn(name);
             string store = (string)login["CustomerId"];
             program.SeedProduct(name + "-P1", store, "足金戒指", 1, null, "cat-" + name);
             program.SeedProduct(name + "-P2", store, "足金吊坠", 2, null, "cat-" + name);
-            program.Row("TJ_WisdomStore_Product", new { ProductId = "widen", MainStoneMark = 0, OtherFeePrice = 0d, EnabledMark = 0 });
+            ProductColumns("MainStoneMark INTEGER", "OtherFeePrice NUMERIC");
             program.Sql($"UPDATE TJ_WisdomStore_Product SET MainStoneMark = 2 WHERE CustomerId = '{store}'");
             program.Row("TJ_WisdomStore_Stock", new { StockId = name + "-S1", ProductId = name + "-P1", StockNums = 2, EnabledMark = 1 });
             program.Row("TJ_WisdomStore_Stock", new { StockId = name + "-S2", ProductId = name + "-P2", StockNums = 1, EnabledMark = 1 });
@@ -414,7 +431,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var login = StockedStore("v2-maxfee");
             program.Sql("UPDATE TJ_WisdomStore_Product SET OtherFeePrice = 35 WHERE ProductId = 'v2-maxfee-P1'");
             program.Sql("UPDATE TJ_WisdomStore_Product SET OtherFeePrice = 80 WHERE ProductId = 'v2-maxfee-P2'");
-            program.Sql("UPDATE TJ_WisdomStore_Product SET OtherFeePrice = 999, PriceAddId = 'other' WHERE ProductId = 'widen'");
+            program.SeedProduct("v2-maxfee-other", (string)login["CustomerId"], "其他加价", 3);
+            program.Sql("UPDATE TJ_WisdomStore_Product SET OtherFeePrice = 999, PriceAddId = 'other' WHERE ProductId = 'v2-maxfee-other'");
             Assert.Equal(80, (double)Call(login, "GetMaxWorkFee", new { PriceAddId = PriceSystem.PriceAddId })["Data"]);
         }
 
@@ -425,6 +443,59 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var category = Call(login, "GetProductCategorysToC")["Data"].Single(t => t["BuyCategoryList"].Any(b => (string)b["PriceAddId"] == PriceSystem.PriceAddId));
             Assert.Equal(("钻石首饰", "足金"), ((string)category["CategoryName"], (string)category["BuyCategoryList"].Single()["BuyCategoryName"]));
             Assert.Equal(3, (int)category["Inventory"]);
+        }
+
+        [Fact]
+        public void GoldGenusBlocksNeedSixGoldProducts()
+        {
+            var login = program.LogIn("v2-genus");
+            string store = (string)login["CustomerId"];
+            const string Gold999 = "fcad7007-7e00-49e4-1bad-318b4d27c0c4";
+            for (int i = 1; i <= 6; i++)
+            {
+                program.SeedProduct("v2-genus-P" + i, store, "足金手链" + i, i);
+            }
+            // 镶嵌（MainStoneMark 1）的足金999，第六件未上架
+            ProductColumns("MainStoneMark INTEGER");
+            program.Sql($"UPDATE TJ_WisdomStore_Product SET GoldTypeId = '{Gold999}', MainStoneMark = 1, EnabledMark = (ProductId <> 'v2-genus-P6') WHERE CustomerId = '{store}'");
+            JToken Gold(string operation, object data) => (Call(login, operation, data)["Data"] as JArray)?.SingleOrDefault(t => (string)t["GenusName"] == "黄金上新");
+
+            // 五件不成块，第六件上架后成块
+            Assert.Null(Gold("GetIndexGenusList", null));
+            program.Sql("UPDATE TJ_WisdomStore_Product SET EnabledMark = 1 WHERE ProductId = 'v2-genus-P6'");
+            Assert.Equal(6, Gold("GetIndexGenusList", null)["ProductList"].Count());
+            Assert.Equal(6, Gold("GetGeneralIndexGenusList", new { DataType = 41 })["ProductList"].Count());
+        }
+
+        [Fact]
+        public void ProductTopsListTheRecommendationsAndTheirProducts()
+        {
+            var login = Store("v2-top");
+            ProductColumns("ProductTopIds TEXT");
+            program.Sql("UPDATE TJ_WisdomStore_Product SET ProductTopIds = 'v2-HOT,v2-NEW' WHERE ProductId = 'P1-v2-top'");
+            program.Row("TJ_WisdomStore_ProductTops", new { ProductTopsId = "PT-v2-hot", ProductTopId = "v2-HOT", SortCode = 1 });
+            program.Row("TJ_WisdomStore_ProductTops", new { ProductTopsId = "PT-v2-empty", ProductTopId = "v2-EMPTY", SortCode = 2 });
+
+            var tops = Call(login, "GetProductTopsModelList", new { Pagination = new { Page = 1, Rows = 10 } })["Data"].Select(t => (string)t["ProductTopId"]).ToList();
+            Assert.Contains("v2-HOT", tops);
+            Assert.DoesNotContain("v2-EMPTY", tops);
+            var products = Call(login, "GetProductTopsList", new { ProductTopId = "v2-HOT", Pagination = new { Page = 1, Rows = 10 } })["Data"];
+            Assert.Equal("GN1-v2-top", (string)products.Single()["GoodsNo"]);
+            Assert.Null(Call(login, "GetProductTopsList", new { Pagination = new { Page = 1, Rows = 10 } })["Data"].Type == JTokenType.Null ? null : "data");
+        }
+
+        [Fact]
+        public void SearchProductByPicListsThePictureServicesProductsBestFirst()
+        {
+            var login = Store("v2-pic");
+            program.Row("PicSearch_Image", new { ImageId = "v2-pic-1", ImageUrl = "http://127.0.0.1/pic/v2-bangle.jpg", ProductId = "P2-v2-pic", Score = 0.8 });
+            program.Row("PicSearch_Image", new { ImageId = "v2-pic-2", ImageUrl = "http://127.0.0.1/pic/v2-bangle.jpg", ProductId = "P1-v2-pic", Score = 0.95 });
+            program.Row("PicSearch_Image", new { ImageId = "v2-pic-3", ImageUrl = "http://127.0.0.1/pic/v2-other.jpg", ProductId = "P2-v2-pic", Score = 0.99 });
+
+            var found = Call(login, "SearchProductByPic", new { ImageUrl = "http://127.0.0.1/pic/v2-bangle.jpg", Region = "10,90,20,80" })["Data"];
+            Assert.Equal("10,90,20,80", (string)found["PicInfo"]);
+            Assert.Equal(new[] { ("P1-v2-pic", "0.95"), ("P2-v2-pic", "0.8") }, found["productList"].Select(t => ((string)t["ProductId"], (string)t["Score"])));
+            Assert.Equal("查无数据", (string)Call(login, "SearchProductByPic", new { ImageUrl = "http://127.0.0.1/pic/v2-unknown.jpg" })["Msg"]);
         }
 
         #endregion

@@ -40,12 +40,18 @@ namespace TALBEREN.Application.ToolEntity
         public T Data { get; set; }
 
         /// <summary>
-        /// 初始化为请求成功
+        /// 初始化为请求成功；数据为单个模型（非集合）时建好空模型，供调用方逐项填写
         /// </summary>
         public ResEntity<T> Create()
         {
             Code = EnumCode.Success;
             Msg = "请求成功";
+            var type = typeof(T);
+            if (Data == null && type.IsClass && !type.IsAbstract && type != typeof(string)
+                && !typeof(System.Collections.IEnumerable).IsAssignableFrom(type) && type.GetConstructor(System.Type.EmptyTypes) != null)
+            {
+                Data = (T)System.Activator.CreateInstance(type);
+            }
             return this;
         }
 

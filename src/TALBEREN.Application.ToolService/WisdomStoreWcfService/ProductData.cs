@@ -62,6 +62,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
                 && In(s.PriceAddId, p.PriceAddId)
                 && In(s.PriceMechanismIds, p.PriceMechanismId)
                 && Has(p.TagItemIds, s.TagItemId)
+                && Has(p.ProductTopIds, s.ProductTopId)
                 && (s.NotProductId == null || !s.NotProductId.Contains(p.ProductId))
                 && (!s.MainStoneMark.HasValue || s.MainStoneMark == 0 || p.MainStoneMark == s.MainStoneMark)
                 && (s.SearchString.IsEmpty() || (p.Title ?? "").Contains(s.SearchString) || (p.GoodsNo ?? "").Contains(s.SearchString))

@@ -16,12 +16,13 @@ namespace TALBEREN.Application.ToolWcfService
     public class SiteHost : MarshalByRefObject
     {
         /// <summary>
-        /// 服务及其契约：程序中实现 [ServiceContract] 接口的每个类，及消息中心的替身（stubs/MessageCenter）
+        /// 服务及其契约：程序中实现 [ServiceContract] 接口的每个类，及消息中心、图搜的替身（stubs/MessageCenter、stubs/PicSearch）
         /// </summary>
         public static readonly (Type Service, Type Contract)[] Services = typeof(SiteHost).Assembly.GetTypes()
             .Where(t => t.IsClass && !t.IsAbstract)
             .SelectMany(t => t.GetInterfaces().Where(i => i.IsDefined(typeof(ServiceContractAttribute), false)).Select(i => (t, i)))
             .Append((typeof(MessageCenter.MessageCenterApi), typeof(MessageCenter.IMessageCenterApi)))
+            .Append((typeof(PicSearch.PicSearchApi), typeof(PicSearch.IPicSearchApi)))
             .ToArray();
 
         private readonly List<ServiceHost> hosts = new List<ServiceHost>();

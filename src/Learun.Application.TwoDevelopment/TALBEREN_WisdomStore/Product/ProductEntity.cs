@@ -135,6 +135,10 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public string TagsStr { get; set; }
         /// <summary>
+        /// 所在推荐位ID（ProductTopId，逗号分隔）
+        /// </summary>
+        public string ProductTopIds { get; set; }
+        /// <summary>
         /// 平台
         /// </summary>
         public int? Platform { get; set; }

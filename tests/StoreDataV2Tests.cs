@@ -342,8 +342,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         public void GetCategoryListsTheErpStyleGroup()
         {
             var login = program.LogIn("v2-category");
-            program.Row("ERP_Category", new { CategoryId = "v2-style-1", CategoryName = "简约", GroupName = "款式", SortCode = 1 });
-            program.Row("ERP_Category", new { CategoryId = "v2-kind-1", CategoryName = "手镯", GroupName = "品类", SortCode = 1 });
+            program.Row("Erp_IndexCategory", new { CategoryId = "v2-style-1", CategoryName = "简约", GroupName = "款式", Sort = 1 });
+            program.Row("Erp_IndexCategory", new { CategoryId = "v2-kind-1", CategoryName = "手镯", GroupName = "品类", Sort = 1 });
             var ids = Call(login, "GetCategory")["Data"].Select(t => (string)t["CategoryId"]).ToList();
             Assert.Contains("v2-style-1", ids);
             Assert.DoesNotContain("v2-kind-1", ids);

@@ -341,12 +341,9 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         [Fact]
         public void GetCategoryListsTheErpStyleGroup()
         {
+            ErpData();
             var login = program.LogIn("v2-category");
-            program.Row("Erp_IndexCategory", new { CategoryId = "v2-style-1", CategoryName = "简约", GroupName = "款式", Sort = 1 });
-            program.Row("Erp_IndexCategory", new { CategoryId = "v2-kind-1", CategoryName = "手镯", GroupName = "品类", Sort = 1 });
-            var ids = Call(login, "GetCategory")["Data"].Select(t => (string)t["CategoryId"]).ToList();
-            Assert.Contains("v2-style-1", ids);
-            Assert.DoesNotContain("v2-kind-1", ids);
+            Assert.Equal(new[] { "cat-1", "cat-2" }, Call(login, "GetCategory")["Data"].Select(t => (string)t["CategoryId"]));
         }
 
         [Fact]

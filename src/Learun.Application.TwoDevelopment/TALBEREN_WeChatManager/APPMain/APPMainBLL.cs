@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WeChatManager
     /// <summary>
     /// 小程序应用
     /// </summary>
-    public partial class APPMainBLL : WisdomStoreBLL<APPMainEntity>
+    public partial class APPMainBLL : StoreQueryBLL<APPMainEntity>
     {
         private IRepository BaseRepository()
         {

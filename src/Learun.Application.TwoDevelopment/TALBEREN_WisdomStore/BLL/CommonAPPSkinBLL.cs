@@ -11,7 +11,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// APP皮肤
     /// </summary>
-    public partial class CommonAPPSkinBLL : WisdomStoreBLL<CommonAPPSkinEntity>
+    public partial class CommonAPPSkinBLL : StoreQueryBLL<CommonAPPSkinEntity>
     {
         private static ResCommonAPPSkin ToRes(CommonAPPSkinEntity entity)
         {

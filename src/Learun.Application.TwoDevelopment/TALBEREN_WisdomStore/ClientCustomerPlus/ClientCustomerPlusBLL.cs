@@ -3,7 +3,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 门店零售（plus）开通
     /// </summary>
-    public class ClientCustomerPlusBLL : WisdomStoreBLL<ClientCustomerPlusEntity>
+    public class ClientCustomerPlusBLL : StoreQueryBLL<ClientCustomerPlusEntity>
     {
     }
 }

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 客户工费
     /// </summary>
-    public class StoreClientSaleRateAddFeeBLL : WisdomStoreBLL<ClientSaleRateAddFeeEntity>
+    public class StoreClientSaleRateAddFeeBLL : StoreQueryBLL<ClientSaleRateAddFeeEntity>
     {
         /// <summary>
         /// 获取工费列表

@@ -11,7 +11,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 客户价格体系
     /// </summary>
-    public class StoreClientSaleRateBLL : WisdomStoreBLL<ClientSaleRateEntity>
+    public class StoreClientSaleRateBLL : StoreQueryBLL<ClientSaleRateEntity>
     {
         /// <summary>
         /// 获取价格体系列表

@@ -32,12 +32,14 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 把 queryJson 转为条件
+        /// 把 queryJson 转为条件：与实体同名（不区分大小写）且有值的字段逐一相等；数组为“其中之一”；
+        /// 复数字段（如 productIds）为逗号分隔的多个值；实体无同名字段时 StartDate/EndDate 为创建时间区间；其余字段不参与
         /// </summary>
         public static Func<T, bool> Filter(string queryJson)
         {
             JObject query = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
             var props = typeof(T).GetProperties();
+            var createDate = typeof(T).GetProperty("CreateDate");
             var tests = new List<Func<T, bool>>();
             foreach (var field in query.Properties())
             {
@@ -46,15 +48,28 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 {
                     continue;
                 }
-                string value = field.Value.Type == JTokenType.Array ? string.Join(",", field.Value.Select(v => v.ToString())) : field.Value.ToString();
-                if (value.IsEmpty())
+                List<string> values = field.Value.Type == JTokenType.Array
+                    ? field.Value.Select(Text).Where(v => v.IsNotEmpty()).ToList()
+                    : new List<string> { Text(field.Value) };
+                if (values.Count == 0 || values[0].IsEmpty())
                 {
                     continue;
                 }
                 var prop = props.FirstOrDefault(p => string.Equals(p.Name, field.Name, StringComparison.OrdinalIgnoreCase));
                 if (prop != null)
                 {
-                    tests.Add(t => Same(prop.GetValue(t), value));
+                    tests.Add(t => values.Any(v => Same(prop.GetValue(t), v)));
+                    continue;
+                }
+                bool start = field.Name.Equals("StartDate", StringComparison.OrdinalIgnoreCase);
+                if (createDate != null && (start || field.Name.Equals("EndDate", StringComparison.OrdinalIgnoreCase)))
+                {
+                    DateTime bound = values[0].ToDate();
+                    tests.Add(t =>
+                    {
+                        var d = createDate.GetValue(t) as DateTime?;
+                        return d.HasValue && (start ? d.Value >= bound : d.Value <= bound);
+                    });
                     continue;
                 }
                 if (field.Name.EndsWith("s", StringComparison.OrdinalIgnoreCase))
@@ -62,12 +77,17 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                     var listProp = props.FirstOrDefault(p => string.Equals(p.Name, field.Name.Substring(0, field.Name.Length - 1), StringComparison.OrdinalIgnoreCase));
                     if (listProp != null)
                     {
-                        var values = value.Split(',').Select(v => v.Trim()).ToList();
-                        tests.Add(t => values.Any(v => Same(listProp.GetValue(t), v)));
+                        var list = values.SelectMany(v => v.Split(',')).Select(v => v.Trim()).Where(v => v.Length > 0).ToList();
+                        tests.Add(t => list.Any(v => Same(listProp.GetValue(t), v)));
                     }
                 }
             }
             return t => tests.All(test => test(t));
+        }
+
+        private static string Text(JToken token)
+        {
+            return token.Type == JTokenType.Boolean ? ((bool)token ? "1" : "0") : token.ToString();
         }
 
         private static bool Same(object field, string value)
@@ -75,6 +95,10 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             if (field == null)
             {
                 return false;
+            }
+            if (field is bool)
+            {
+                return value == ((bool)field ? "1" : "0") || string.Equals(field.ToString(), value, StringComparison.OrdinalIgnoreCase);
             }
             if (field is DateTime)
             {
@@ -90,7 +114,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 按条件取数据
         /// </summary>
-        public IEnumerable<T> GetEntitysByField(Expression<Func<T, bool>> condition, Pagination pagination = null)
+        public virtual IEnumerable<T> GetEntitysByField(Expression<Func<T, bool>> condition, Pagination pagination = null)
         {
             return pagination == null ? BaseRepository().FindList(condition) : BaseRepository().FindList(condition, pagination);
         }
@@ -106,7 +130,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 按 queryJson 取分页列表（pagination 为空时取全部）
         /// </summary>
-        public IEnumerable<T> GetWcfPageList(string queryJson, Pagination pagination = null)
+        public virtual IEnumerable<T> GetWcfPageList(string queryJson, Pagination pagination = null)
         {
             var list = GetList(queryJson);
             return Page(list, pagination);
@@ -115,7 +139,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 按 queryJson 取分页列表（分页参数在前的写法）
         /// </summary>
-        public IEnumerable<T> GetWcfPageList(Pagination pagination, string queryJson)
+        public virtual IEnumerable<T> GetWcfPageList(Pagination pagination, string queryJson)
         {
             return GetWcfPageList(queryJson, pagination);
         }
@@ -152,15 +176,23 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 按 queryJson 取列表
         /// </summary>
-        public IEnumerable<T> GetEntitiesByQuery(string queryJson)
+        public virtual IEnumerable<T> GetEntitiesByQuery(string queryJson)
         {
             return GetList(queryJson);
         }
 
         /// <summary>
+        /// 按 queryJson 取分页列表（pagination 为空时取全部）
+        /// </summary>
+        public virtual IEnumerable<T> GetEntitiesByQuery(string queryJson, Pagination pagination)
+        {
+            return GetWcfPageList(queryJson, pagination);
+        }
+
+        /// <summary>
         /// 按 queryJson 取列表
         /// </summary>
-        public IEnumerable<T> GetWcfList(string queryJson)
+        public virtual IEnumerable<T> GetWcfList(string queryJson)
         {
             return GetList(queryJson);
         }
@@ -168,7 +200,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 按 queryJson 取分页列表
         /// </summary>
-        public IEnumerable<T> GetWcfList(string queryJson, Pagination pagination)
+        public virtual IEnumerable<T> GetWcfList(string queryJson, Pagination pagination)
         {
             return GetWcfPageList(queryJson, pagination);
         }
@@ -176,7 +208,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 按 queryJson 取分页列表
         /// </summary>
-        public IEnumerable<T> GetPageList(Pagination pagination, string queryJson)
+        public virtual IEnumerable<T> GetPageList(Pagination pagination, string queryJson)
         {
             return GetWcfPageList(queryJson, pagination);
         }
@@ -184,7 +216,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 按条件取列表
         /// </summary>
-        public IEnumerable<T> GetEntityByField(Expression<Func<T, bool>> condition)
+        public virtual IEnumerable<T> GetEntityByField(Expression<Func<T, bool>> condition)
         {
             return BaseRepository().FindList(condition);
         }
@@ -205,7 +237,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 保存实体（主键为空时新增）
         /// </summary>
-        public void SaveModel(string keyValue, T entity)
+        public virtual void SaveModel(string keyValue, T entity)
         {
             SaveEntity(keyValue, entity);
         }
@@ -213,7 +245,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 保存实体（主键为空时新增）
         /// </summary>
-        public void WcfSaveEntity(string keyValue, T entity)
+        public virtual void WcfSaveEntity(string keyValue, T entity)
         {
             SaveEntity(keyValue, entity);
         }
@@ -221,7 +253,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 按主键取实体
         /// </summary>
-        public T GetEntity(string keyValue)
+        public virtual T GetEntity(string keyValue)
         {
             if (keyValue.IsEmpty())
             {
@@ -233,15 +265,15 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 按 queryJson 取第一个实体
         /// </summary>
-        public T GetEntityByQuery(string queryJson)
+        public virtual T GetEntityByQuery(string queryJson)
         {
             return GetList(queryJson).FirstOrDefault();
         }
 
         /// <summary>
-        /// 保存实体：主键为空时新增（生成主键），否则按主键修改
+        /// 保存实体：主键为空时新增（生成主键，填写创建时间），否则按主键修改（填写修改时间；为空的字段不修改）
         /// </summary>
-        public void SaveEntity(string keyValue, T entity)
+        public virtual void SaveEntity(string keyValue, T entity)
         {
             var key = KeyProperty;
             if (keyValue.IsEmpty())
@@ -250,11 +282,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 {
                     key.SetValue(entity, Guid.NewGuid().ToString());
                 }
-                var createDate = typeof(T).GetProperty("CreateDate");
-                if (createDate != null && createDate.GetValue(entity) == null)
-                {
-                    createDate.SetValue(entity, DateTime.Now);
-                }
+                SetIfEmpty(entity, "CreateDate", DateTime.Now);
                 BaseRepository().Insert(entity);
             }
             else
@@ -263,14 +291,24 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                 {
                     key.SetValue(entity, keyValue);
                 }
+                SetIfEmpty(entity, "ModifyDate", DateTime.Now);
                 BaseRepository().Update(entity);
+            }
+        }
+
+        private static void SetIfEmpty(T entity, string name, DateTime value)
+        {
+            var prop = typeof(T).GetProperty(name);
+            if (prop != null && prop.CanWrite && prop.GetValue(entity) == null && (prop.PropertyType == typeof(DateTime?) || prop.PropertyType == typeof(DateTime)))
+            {
+                prop.SetValue(entity, value);
             }
         }
 
         /// <summary>
         /// 按主键删除
         /// </summary>
-        public void DeleteEntity(string keyValue)
+        public virtual void DeleteEntity(string keyValue)
         {
             BaseRepository().Delete<T>(keyValue);
         }
@@ -278,7 +316,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <summary>
         /// 按主键批量删除
         /// </summary>
-        public void DeleteBatch(string queryJson, List<string> keyValues)
+        public virtual void DeleteBatch(string queryJson, List<string> keyValues)
         {
             var db = BaseRepository().BeginTrans();
             try

@@ -11,7 +11,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 会员标签
     /// </summary>
-    public partial class ConsumerTagMainBLL : WisdomStoreBLL<ConsumerTagMainEntity>, ConsumerTagMainIBLL
+    public partial class ConsumerTagMainBLL : StoreQueryBLL<ConsumerTagMainEntity>, ConsumerTagMainIBLL
     {
         private IRepository BaseRepository()
         {

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 客户角色权限
     /// </summary>
-    public partial class CustomerRoleBLL : WisdomStoreBLL<CustomerRoleEntity>
+    public partial class CustomerRoleBLL : StoreQueryBLL<CustomerRoleEntity>
     {
         private IRepository BaseRepository()
         {

@@ -9,7 +9,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
     /// <summary>
     /// 客户角色明细（门店开通状态）
     /// </summary>
-    public class CustomerRoleDetailBLL : WisdomStoreBLL<CustomerRoleDetailEntity>
+    public class CustomerRoleDetailBLL : StoreQueryBLL<CustomerRoleDetailEntity>
     {
 
     }

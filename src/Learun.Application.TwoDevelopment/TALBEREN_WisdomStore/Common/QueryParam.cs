@@ -1,13 +1,10 @@
 using Newtonsoft.Json.Linq;
-using System;
 using System.Collections.Generic;
-using System.Linq;
-using Learun.Util;
 
 namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 {
     /// <summary>
-    /// 查询参数（queryJson）解析：字段名不区分大小写
+    /// 查询参数（queryJson）解析：字段名不区分大小写（取值见 QueryJson）
     /// </summary>
     internal class QueryParam
     {
@@ -15,7 +12,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 
         public QueryParam(string queryJson)
         {
-            query = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
+            query = QueryJson.Parse(queryJson);
         }
 
         /// <summary>
@@ -23,13 +20,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public string Get(string name)
         {
-            JToken token = query.GetValue(name, StringComparison.OrdinalIgnoreCase);
-            if (token == null || token.Type == JTokenType.Null)
-            {
-                return null;
-            }
-            string value = token.ToString();
-            return value.IsEmpty() ? null : value;
+            return query.Text(name);
         }
 
         /// <summary>
@@ -37,8 +28,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public int? GetInt(string name)
         {
-            string value = Get(name);
-            return value == null ? (int?)null : value.ToInt();
+            return query.Int(name);
         }
 
         /// <summary>
@@ -46,8 +36,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public List<string> GetList(string name)
         {
-            string value = Get(name);
-            return value == null ? null : value.Split(',').Where(t => t.IsNotEmpty()).ToList();
+            return query.List(name);
         }
     }
 }

@@ -145,31 +145,16 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 排序分页
+        /// 排序分页（PageSort；每页行数为 0 时取全部）
         /// </summary>
         public static List<T> Page(IEnumerable<T> list, Pagination pagination)
         {
-            var rows = list.ToList();
-            if (pagination == null)
+            if (pagination == null || pagination.rows > 0)
             {
-                return rows;
+                return pagination == null ? list.ToList() : PageSort.Page(list, pagination);
             }
+            var rows = PageSort.Page(list, new Pagination { sidx = pagination.sidx, sord = pagination.sord, page = 1, rows = int.MaxValue });
             pagination.records = rows.Count;
-            if (pagination.sidx.IsNotEmpty())
-            {
-                var prop = typeof(T).GetProperties().FirstOrDefault(p => string.Equals(p.Name, pagination.sidx.Split(' ', ',')[0], StringComparison.OrdinalIgnoreCase));
-                if (prop != null)
-                {
-                    rows = pagination.sord != null && pagination.sord.ToLower() == "desc"
-                        ? rows.OrderByDescending(t => prop.GetValue(t)).ToList()
-                        : rows.OrderBy(t => prop.GetValue(t)).ToList();
-                }
-            }
-            if (pagination.rows > 0)
-            {
-                int page = pagination.page <= 0 ? 1 : pagination.page;
-                rows = rows.Skip((page - 1) * pagination.rows).Take(pagination.rows).ToList();
-            }
             return rows;
         }
 

@@ -62,6 +62,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
                 && In(s.PriceAddId, p.PriceAddId)
                 && In(s.PriceMechanismIds, p.PriceMechanismId)
                 && Has(p.TagItemIds, s.TagItemId)
+                && Has(p.ProductTopIds, s.ProductTopId)
                 && (s.NotProductId == null || !s.NotProductId.Contains(p.ProductId))
                 && (!s.MainStoneMark.HasValue || s.MainStoneMark == 0 || p.MainStoneMark == s.MainStoneMark)
                 && (s.SearchString.IsEmpty() || (p.Title ?? "").Contains(s.SearchString) || (p.GoodsNo ?? "").Contains(s.SearchString))
@@ -162,11 +163,11 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         }
 
         /// <summary>
-        /// 按品类（或品类子项）统计库存数
+        /// 按品类（或品类子项）统计库存数（给出客户时为该客户的商品）
         /// </summary>
         public static List<ProductStockNumsModel> CategoryNums(StoreBaseEntity data, bool byItem)
         {
-            return StockNumsList(new ProductSearch { MainStoneMark = data?.MainStoneMark }, null)
+            return StockNumsList(new ProductSearch { MainStoneMark = data?.MainStoneMark, CustomerId = data?.CustomerId }, null)
                 .GroupBy(t => byItem ? t.CategoryItemId : t.CategoryId)
                 .Select(g => new ProductStockNumsModel
                 {

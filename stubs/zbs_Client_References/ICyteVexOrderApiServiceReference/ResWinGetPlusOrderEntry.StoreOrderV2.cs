@@ -7,7 +7,7 @@ namespace zbs_Client_References.ICyteVexOrderApiServiceReference
     public partial class ResWinGetPlusOrderEntry
     {
         /// <summary>
-        /// 发货状态
+        /// ExpressState
         /// </summary>
         public int? ExpressState { get; set; }
     }

@@ -31,5 +31,13 @@ namespace TALBEREN.Application.ToolWcfService
         {
             return Common.StoreCommon.GetCategoryId(client);
         }
+
+        /// <summary>
+        /// 链接加密后缀
+        /// </summary>
+        public static string GetLinkSuffix(RequestHead<ClientEntity> client)
+        {
+            return Common.StoreCommon.GetLinkSuffix(client);
+        }
     }
 }

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService.Common;
 using TALBEREN.Application.ToolWcfService.Common;
 
 namespace TALBEREN.Application.ToolWcfService

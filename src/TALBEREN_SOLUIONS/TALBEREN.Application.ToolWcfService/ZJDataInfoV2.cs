@@ -2,17 +2,13 @@ using Dapper;
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolService;
-using TALBEREN.Application.ToolService.JHHService;
-using TALBEREN.Application.ToolService.ThirdService.DataFlow.JCB;
 using TALBEREN.Application.ToolWcfService.Common;
-using Learun.Application.Organization;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;
 using Learun.DataBase.Repository;
 using Learun.Util;
 using Learun.Util.Common;
-using Learun.Util.Common.Page;
 using Learun.Util.Operat;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -23,8 +19,6 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
-using evrador_Client_References.EvradorOpenApi_Request;
-using EVRADOR.Aliyun;
 
 namespace TALBEREN.Application.ToolWcfService
 {

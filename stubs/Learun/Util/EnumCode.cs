@@ -338,6 +338,11 @@ namespace Learun.Util
         /// <summary>
         /// 数据不存在
         /// </summary>
-        NotFound_4001 = 4001
+        NotFound_4001 = 4001,
+
+        /// <summary>
+        /// 逻辑错误（数据获取出错）
+        /// </summary>
+        LogicError = Error
     }
 }

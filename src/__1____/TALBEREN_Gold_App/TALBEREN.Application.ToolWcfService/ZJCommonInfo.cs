@@ -1,13 +1,8 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.Common;
-using TALBEREN.Application.ToolEntity.TALBERENActiveMng;
-using TALBEREN.Application.ToolEntity.WisdomMachine;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
-using TALBEREN.Application.ToolService.TALBERENActiveMng;
-using TALBEREN.Application.ToolService.WisdomMachine;
 using TALBEREN.Application.ToolService.WisdomStore;
 using TALBEREN.Application.ToolWcfService.Common;
-using Learun.Application.TwoDevelopment.FaceTec;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Cache.Base;
 using Learun.Cache.Factory;

@@ -1,5 +1,4 @@
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolService.App;
 using Learun.Util;
 using System.Web;
 using System.Web.Configuration;

@@ -7,12 +7,10 @@ using Learun.Application.Base.SystemModule;
 using Newtonsoft.Json;
 using System.ServiceModel.Web;
 using Learun.Application.Base;
-using Learun.Application.Base.AuthorizeModule;
 using Learun.Cache.Factory;
 using System.ServiceModel;
 using Newtonsoft.Json.Linq;
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolService.App;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 
 namespace TALBEREN.Application.ToolWcfService.Common

@@ -1,10 +1,6 @@
 using TALBEREN.Application.ToolEntity;
-using TALBEREN.Application.ToolEntity.RepairCateWcfService;
-using TALBEREN.Application.ToolEntity.WisdomStoreEnum;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
 using TALBEREN.Application.ToolWcfService.Common;
-using Learun.Application.TwoDevelopment.TALBEREN_BaseSystem;
-using Learun.Application.TwoDevelopment.TALBEREN_RepairCate;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Learun.Util.Common;

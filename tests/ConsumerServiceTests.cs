@@ -219,34 +219,38 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         #endregion
 
         #region 优惠券
-        // 店长编辑优惠券时必填发送对象（含/不含的会员标签）、适用材质与品类；“全部会员”标签发给每位会员
-        private const string AllMembers = "02FFA261-A121-46CF-BB92-550FB3FF2FED";
+        /// <summary>
+        /// 券的会员标签条件：包含“全部会员”，无排除
+        /// </summary>
+        private const string AllMembers = "[{\"Type\":1,\"Tags\":[{\"Id\":\"02FFA261-A121-46CF-BB92-550FB3FF2FED\"}]},{\"Type\":2,\"Tags\":[]}]";
 
-        private void CouponConfig(string id, string conditionValue, string includeTag = AllMembers)
+        private void CouponConfig(string id, string conditionValue)
         {
-            string tags = "[{\"Type\":1,\"Tags\":[{\"Id\":\"" + includeTag + "\"}]},{\"Type\":2,\"Tags\":[]}]";
-            program.Row("TJ_WisdomStore_CouponConfig", new { CouponConfigId = id, CustomerId = store, ConditionValue = conditionValue, DiscountType = 2, Amount = 50m, ConditionMinAmount = 500m, DateMark = 2, ValidDay = 30, EnabledMark = 1, ConsumerTags = tags, PriceAddIds = "PA-Z999", ProductCategoryIds = "CAT-PENDANT" });
+            program.Row("TJ_WisdomStore_CouponConfig", new { CouponConfigId = id, CustomerId = store, ConditionValue = conditionValue, DiscountType = 2, Amount = 50m, ConditionMinAmount = 500m, DateMark = 2, ValidDay = 30, EnabledMark = 1, ConsumerTags = AllMembers, PriceAddIds = "", ProductCategoryIds = "" });
         }
 
         [Fact]
         public void ActivityCouponsOfAMethodAreListedWithTheirNames()
         {
-            program.Row("TalberenZJ_CommonV2PriceAdd", new { BuyCategoryId = "PA-Z999", BuyCategoryName = "足金999", EnabledMark = 1, SortCode = 1 });
-            program.Row("TJ_WisdomStore_Category", new { CategoryId = "CAT-PENDANT", CategoryName = "吊坠", ParentId = "0", EnabledMark = 1, SortCode = 1 });
             CouponConfig("CC-list", "7");
             var list = Post("GetCouponMainConfigList", new { UniqueId = "wx-c1", ConditionValue = "7" })["Data"];
             Assert.Equal("满500可全额抵扣", (string)list.Single()["CouponName"]);
-            Assert.Equal("仅限成色（足金999）、品类（吊坠）产品使用。", (string)list.Single()["Description"]);
             Assert.Equal("活动方式不能为空!", (string)Post("GetCouponMainConfigList", new { UniqueId = "wx-c1" })["Msg"]);
         }
 
         [Fact]
-        public void CouponForATagIsListedOnlyToTheTaggedMembers()
+        public void CouponForATagIsListedOnlyToTheTaggedMembersAndNamesItsGoldTypesAndCategories()
         {
+            // 说明里的成色取系统加价品类的名称，品类取首页类目的名称
+            program.Row("TalberenZJ_CommonV2PriceAdd", new { BuyCategoryId = "PA-Z999", BuyCategoryName = "足金999", EnabledMark = 1, SortCode = 9 });
+            program.Row("TJ_WisdomStore_Category", new { CategoryId = "CAT-PENDANT", CategoryName = "吊坠", ParentId = "0", EnabledMark = 1, SortCode = 1 });
             Post("EidtConsumerTagMain", new { UniqueId = "wx-clerk", TagMainName = "贵宾", ConsumerMainIds = new[] { "C1" } });
             string tagId = (string)Post("GetConsumerTagMainList", new { UniqueId = "wx-clerk", SearchString = "贵宾" })["Data"][0]["ConsumerTagMainId"];
-            CouponConfig("CC-vip", "12", tagId);
-            Assert.Equal("CC-vip", (string)Post("GetCouponMainConfigList", new { UniqueId = "wx-c1", ConditionValue = "12" })["Data"].Single()["CouponConfigId"]);
+            string tags = "[{\"Type\":1,\"Tags\":[{\"Id\":\"" + tagId + "\"}]},{\"Type\":2,\"Tags\":[]}]";
+            program.Row("TJ_WisdomStore_CouponConfig", new { CouponConfigId = "CC-vip", CustomerId = store, ConditionValue = "12", DiscountType = 2, Amount = 50m, ConditionMinAmount = 500m, DateMark = 2, ValidDay = 30, EnabledMark = 1, ConsumerTags = tags, PriceAddIds = "PA-Z999", ProductCategoryIds = "CAT-PENDANT" });
+            var coupon = Post("GetCouponMainConfigList", new { UniqueId = "wx-c1", ConditionValue = "12" })["Data"].Single();
+            Assert.Equal("CC-vip", (string)coupon["CouponConfigId"]);
+            Assert.Equal("仅限成色（足金999）、品类（吊坠）产品使用。", (string)coupon["Description"]);
             Assert.Empty(Post("GetCouponMainConfigList", new { UniqueId = "wx-c2", ConditionValue = "12" })["Data"]);
         }
 

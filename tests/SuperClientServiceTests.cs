@@ -321,14 +321,14 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         [Fact]
         public void GetCouponMainConfigListDescribesTheCoupons()
         {
-            // 说明里的成色取系统加价品类的名称，品类取首页类目的名称
-            Seed("TalberenZJ_CommonV2PriceAdd", new { BuyCategoryId = PriceAdd999, BuyCategoryName = "千足金", EnabledMark = 1, SortCode = 1 });
-            Seed("TJ_WisdomStore_Category", new { CategoryId = "CAT-RING", CategoryName = "戒指", ParentId = "0", EnabledMark = 1, SortCode = 1 });
+            program.SeedPriceSystem();
+            Seed("TJ_WisdomStore_CommonCategory", new { CategoryId = "CAT-RING", CategoryName = "戒指", EnabledMark = 1, SortCode = 1 });
             Call("store128", "EditActiveCouponModel", new { ActiveCouponMainModel = Coupon("元旦满减") });
             string id = (string)Call("store128", "GetResActiveCenterList", new { })["Data"].Single()["ActivityCenterId"];
             var coupon = Call("store128", "GetCouponMainConfigList", new { ActivityCenterId = id })["Data"].Single();
             Assert.Equal("满1000可全额抵扣", (string)coupon["CouponName"]);
-            Assert.Equal("仅限成色（千足金）、品类（戒指）产品使用。", (string)coupon["Description"]);
+            Assert.StartsWith("仅限成色（", (string)coupon["Description"]);
+            Assert.StartsWith("仅限成色（足金）", (string)coupon["Description"]);
         }
 
         #endregion

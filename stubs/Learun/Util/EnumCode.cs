@@ -42,6 +42,7 @@ namespace Learun.Util
         ERROR = Error,
         error = Error,
         错误 = Error,
+        LogicError = Error,
 
         /// <summary>
         /// 请求时间与服务器时间相差过大
@@ -338,11 +339,6 @@ namespace Learun.Util
         /// <summary>
         /// 数据不存在
         /// </summary>
-        NotFound_4001 = 4001,
-
-        /// <summary>
-        /// 逻辑错误（数据获取出错）
-        /// </summary>
-        LogicError = Error
+        NotFound_4001 = 4001
     }
 }

@@ -1,5 +1,4 @@
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,13 +7,12 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
     public partial class PriceMechanismCenter
     {
         /// <summary>
-        /// 按加价品类ID（不分大小写）取系统加价品类
+        /// 指定的系统加价品类
         /// </summary>
         /// <param name="buyCategoryIds">加价品类ID</param>
         public List<CommonV2PriceAddEntity> GetCommonV2PriceAddList(List<string> buyCategoryIds)
         {
-            var ids = new HashSet<string>((buyCategoryIds ?? new List<string>()).Select(t => t.Trim()), StringComparer.OrdinalIgnoreCase);
-            return GetCommonV2PriceAddList().Where(t => t.BuyCategoryId != null && ids.Contains(t.BuyCategoryId)).ToList();
+            return GetCommonV2PriceAddList().Where(t => buyCategoryIds.Any(id => string.Equals(id, t.BuyCategoryId, System.StringComparison.OrdinalIgnoreCase))).ToList();
         }
     }
 }

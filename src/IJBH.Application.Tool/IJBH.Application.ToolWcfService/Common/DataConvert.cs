@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using zbs_Client_References.IZhaoJinDataApiServiceReference;
+using zbs_Client_References.IZhaoJinOrderApiServiceReference;
 using zbs_Client_References.IZhaoJinCommonServiceReference;
 
 namespace TALBEREN.Application.ToolWcfService

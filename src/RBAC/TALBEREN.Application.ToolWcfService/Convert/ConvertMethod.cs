@@ -1,7 +1,9 @@
 using TALBEREN.Application.ToolEntity;
 using TALBEREN.Application.ToolEntity.AliOss;
 using TALBEREN.Application.ToolEntity.WisdomStoreWcfService;
+using TALBEREN.Application.ToolWcfService.Cache;
 using TALBEREN.Application.ToolWcfService.Common;
+using TALBEREN.Application.ToolWcfService.WisdomStoreWcfService.Method;
 using Learun.Application.TwoDevelopment.TALBEREN_WisdomStore;
 using Learun.Util;
 using Learun.Util.Common;

@@ -42,6 +42,7 @@ namespace Learun.Util
         ERROR = Error,
         error = Error,
         错误 = Error,
+        LogicError = Error,
 
         /// <summary>
         /// 请求时间与服务器时间相差过大

@@ -344,6 +344,20 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var query = Post("QueryWxPayRefund", new { out_refund_no = "RF-1" }, login);
             Assert.Equal(10000, (int)query["Data"]["refund"]);
             Assert.Equal(50000, (int)query["Data"]["total"]);
+
+            // 平台证书：应答正文是微信支付的 JSON 文本
+            using (var client = new System.Net.WebClient { Encoding = System.Text.Encoding.UTF8 })
+            {
+                string time = RunningProgram.Now().ToString();
+                client.Headers[System.Net.HttpRequestHeader.ContentType] = "application/json";
+                client.Headers["Token"] = (string)login["Token"];
+                client.Headers["AppId"] = "21";
+                client.Headers["Time"] = time;
+                client.Headers["Sign"] = RunningProgram.Md5(("Token=" + login["Token"] + "AppId=21Time=" + time + "AppSecret=" + program.AppSecret).ToUpper());
+                string body = client.UploadString($"http://127.0.0.1:{program.Port}/StoreOrder.svc/Certificates", "{\"data\":{}}");
+                var certificates = JObject.Parse((string)JToken.Parse(body));
+                Assert.Equal("PLATFORM-mch-so-rf", (string)certificates["data"][0]["serial_no"]);
+            }
         }
         [Fact]
         public void ApiTransferOrderTurnsTheMallOrderIntoAStoreOrder()
@@ -428,6 +442,16 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.True(cart["Data"] == null || !cart["Data"].HasValues);
             var toc = Post("GetCartListToc", new { }, login);
             Assert.True(toc["Data"] == null || !toc["Data"].HasValues);
+        }
+        [Fact]
+        public void PostingAMallOrderToTheErpKeepsIt()
+        {
+            JObject login = program.LogIn("so-post");
+            MallOrder("m-post", "C-so-post", 2, 300);
+            PostVoid("TALBERENPostOrderToERP", new { resOrder = new { OrderId = "m-post", OrderNo = "NO-m-post" }, zJOrderInfo = new { } }, login);
+            System.Threading.Thread.Sleep(1500);
+            Assert.Equal(2, program.Count("SELECT OrderState FROM TJ_WisdomStore_ClientOrderToc WHERE OrderId = 'm-post'"));
+            Assert.Equal(1, program.Count("SELECT COUNT(*) FROM TJ_WisdomStore_ClientOrderToc WHERE OrderId = 'm-post'"));
         }
     }
 }

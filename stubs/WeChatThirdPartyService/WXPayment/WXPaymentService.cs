@@ -24,9 +24,12 @@ namespace WeChatThirdPartyService.WXPayment
             return new RepositoryFactory().BaseRepository("WisdomStore");
         }
 
+        /// <summary>
+        /// 平台证书列表：微信支付 /v3/certificates 的应答正文（JSON 文本）
+        /// </summary>
         public object Certificates(WXPayModel model)
         {
-            return new
+            return Newtonsoft.Json.JsonConvert.SerializeObject(new
             {
                 data = new[]
                 {
@@ -38,7 +41,7 @@ namespace WeChatThirdPartyService.WXPayment
                         expire_time = DateTime.Today.AddYears(5).ToString("yyyy-MM-ddTHH:mm:sszzz")
                     }
                 }
-            };
+            });
         }
 
         public WxPayPlaceOrderOutput PlaceOrder(WxPayPlaceOrderInput input)

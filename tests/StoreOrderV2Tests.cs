@@ -145,6 +145,15 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void AddOrderIsRefusedOutsideTheStoresBusinessHours()
+        {
+            var other = new RunningProgramStore(program, "store703");
+            var now = DateTime.Now;
+            program.Row("TJ_WisdomStore_BusinessHours", new { CustomerId = other.Store, StartTime = now.AddHours(2).ToString("HH:mm"), EndTime = now.AddHours(3).ToString("HH:mm") });
+            Assert.Equal("提交失败，不在商城营业时间！", Msg(other.Post("AddOrder", new { UniqueId = "wx-c1", CartIds = new[] { "K1" } })));
+        }
+
+        [Fact]
         public void PreSettlementWithoutCouponsDiscountsNothing()
         {
             Cart("K-pre", "B-pre");
@@ -181,6 +190,11 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             private readonly RunningProgram program;
             private readonly string token;
             private readonly string store;
+
+            public string Store
+            {
+                get { return store; }
+            }
 
             public RunningProgramStore(RunningProgram program, string loginName)
             {

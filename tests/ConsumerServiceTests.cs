@@ -239,6 +239,22 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void CouponForATagIsListedOnlyToTheTaggedMembersAndNamesItsGoldTypesAndCategories()
+        {
+            // 说明里的成色取系统加价品类的名称，品类取首页类目的名称
+            program.Row("TalberenZJ_CommonV2PriceAdd", new { BuyCategoryId = "PA-Z999", BuyCategoryName = "足金999", EnabledMark = 1, SortCode = 9 });
+            program.Row("TJ_WisdomStore_Category", new { CategoryId = "CAT-PENDANT", CategoryName = "吊坠", ParentId = "0", EnabledMark = 1, SortCode = 1 });
+            Post("EidtConsumerTagMain", new { UniqueId = "wx-clerk", TagMainName = "贵宾", ConsumerMainIds = new[] { "C1" } });
+            string tagId = (string)Post("GetConsumerTagMainList", new { UniqueId = "wx-clerk", SearchString = "贵宾" })["Data"][0]["ConsumerTagMainId"];
+            string tags = "[{\"Type\":1,\"Tags\":[{\"Id\":\"" + tagId + "\"}]},{\"Type\":2,\"Tags\":[]}]";
+            program.Row("TJ_WisdomStore_CouponConfig", new { CouponConfigId = "CC-vip", CustomerId = store, ConditionValue = "12", DiscountType = 2, Amount = 50m, ConditionMinAmount = 500m, DateMark = 2, ValidDay = 30, EnabledMark = 1, ConsumerTags = tags, PriceAddIds = "PA-Z999", ProductCategoryIds = "CAT-PENDANT" });
+            var coupon = Post("GetCouponMainConfigList", new { UniqueId = "wx-c1", ConditionValue = "12" })["Data"].Single();
+            Assert.Equal("CC-vip", (string)coupon["CouponConfigId"]);
+            Assert.Equal("仅限成色（足金999）、品类（吊坠）产品使用。", (string)coupon["Description"]);
+            Assert.Empty(Post("GetCouponMainConfigList", new { UniqueId = "wx-c2", ConditionValue = "12" })["Data"]);
+        }
+
+        [Fact]
         public void GivenCouponIsInTheMembersList()
         {
             Member("C61", "wx-c61", "优一", "1", null);

@@ -131,6 +131,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var res = Post("GetResPayLogList", new { OrderSearch = new { } }, login);
             Assert.Equal("PL1", (string)res["Data"].Single()["PayLogNo"]);
         }
+
         [Fact]
         public void OrderStateTempIsKeptForAnOrderAndRefusedWithoutOne()
         {
@@ -175,6 +176,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(new[] { "CreateDateMark", "OrderLinkMark", "CustomerClerkId" }, groups.Select(t => (string)t["SearchKey"]).ToArray());
             Assert.Equal("k1", (string)groups[2]["SelectdItems"].Single()["Id"]);
         }
+
         /// <summary>
         /// An ERP order entry (CyteVex_OrderEntry) of a gold item whose price mechanism maps to the store's add-price "PA-SO".
         /// </summary>
@@ -217,6 +219,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(1, (int)consumer["RecordCount"]);
             Assert.Empty(consumer["Data"]);
         }
+
         /// <summary>
         /// A mall order of the store (TJ_WisdomStore_ClientOrderToc).
         /// </summary>
@@ -242,6 +245,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("NO-m-2", (string)entry["Data"]["OrderNo"]);
             Assert.Equal("没有找到您的定单！", (string)Post("GetStoreOrderEntry", new { OrderId = "m-3" }, login)["Msg"]);
         }
+
         [Fact]
         public void ClerkStatisticsCountTheClerksMallOrders()
         {
@@ -283,6 +287,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(4, program.Count("SELECT OrderState FROM TJ_WisdomStore_ClientOrderToc WHERE OrderId = 'o-x'"));
             Assert.Equal("订单已取消", (string)Post("EditOrderToc", new { OrderId = "o-x", EnabledMark = 1 }, login)["Msg"]);
         }
+
         /// <summary>
         /// The store's mini program (TJ_WeChat_APPMain) and its WeChat Pay merchant (TJ_WisdomStore_WxPayinfo).
         /// </summary>
@@ -315,6 +320,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             ErpOrder("o-nowx", "C-so-nowx", "MID-so-nowx", 100);
             Assert.Equal("支付信息不存在", (string)Post("WxPayPlaceOrder", new { OpenId = "wx-buyer", orderEntry = new { OrderId = "o-nowx" } }, login)["Msg"]);
         }
+
         [Fact]
         public void DoWorkAnswers()
         {
@@ -322,6 +328,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             PostVoid("DoWork", null, login);
             Assert.Equal(0, (int)Post("GetCartNums", new { }, login)["Code"]);
         }
+
         [Fact]
         public void PaidWxPayOrderIsBookedAndRefunded()
         {
@@ -359,6 +366,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
                 Assert.Equal("PLATFORM-mch-so-rf", (string)certificates["data"][0]["serial_no"]);
             }
         }
+
         [Fact]
         public void ApiTransferOrderTurnsTheMallOrderIntoAStoreOrder()
         {
@@ -372,6 +380,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("查无对应商城订单，直接转单！", (string)Post("ApiTransferOrder", new { ShopOrderId = "m-none" }, login)["Msg"]);
             Assert.Equal("商城订单Id不能为空！", (string)Post("ApiTransferOrder", new { }, login)["Msg"]);
         }
+
         [Fact]
         public void EditOrderDetailHandsTheOrderToTheConsumersClerk()
         {
@@ -388,6 +397,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             JObject other = program.LogIn("so-det2");
             Assert.Equal("请先关联专属顾问！", (string)Post("EditOrderDetail", new { OrderId = "o-det", UniqueId = "wx-det" }, other)["Msg"]);
         }
+
         [Fact]
         public void EditCartTocDeletesTheCartsSetToNone()
         {
@@ -400,6 +410,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(1, program.Count("SELECT EnabledMark FROM TJ_WisdomStore_CartShop WHERE CartId = 'ct-2'"));
             Assert.Equal("购物车数组不能为空。", (string)Post("EditCartToc", new { }, login)["Msg"]);
         }
+
         [Fact]
         public void ExpressInfoNeedsAShippedDeliveredOrderWithItsWaybill()
         {
@@ -411,6 +422,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("查无匹配数据", (string)Post("GetExpressInfoSF", new { OrderId = "m-sf-new" }, login)["Msg"]);
             Assert.Equal("订单Id不能为空！", (string)Post("GetExpressInfoSF", new { }, login)["Msg"]);
         }
+
         [Fact]
         public void CartAddingRefusesEmptyGoodsAndUnknownOrders()
         {
@@ -443,6 +455,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var toc = Post("GetCartListToc", new { }, login);
             Assert.True(toc["Data"] == null || !toc["Data"].HasValues);
         }
+
         [Fact]
         public void PostingAMallOrderToTheErpKeepsIt()
         {

@@ -95,6 +95,17 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void OrderListsOfAMemberWithoutOrdersAreEmpty()
+        {
+            foreach (var op in new[] { "GetOrderListToc", "GetConsumerOrderListToc", "GetOrderList" })
+            {
+                var answer = Post(op, new { UniqueId = "wx-nobody", OrderSearch = new { } });
+                Assert.Equal("请求成功", Msg(answer));
+                Assert.Equal(0, (int)answer["RecordCount"]);
+            }
+        }
+
+        [Fact]
         public void OrderListConditionNumsCountsTheStoresOrders()
         {
             var other = new RunningProgramStore(program, "store702");
@@ -169,6 +180,17 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         #endregion
 
         #region 支付与退款
+        [Fact]
+        public void GetResPayLogListListsTheStoresRecentPayLogs()
+        {
+            var other = new RunningProgramStore(program, "store704");
+            program.Row("TJ_WisdomStore_ConsumerPayLog", new { PayLogId = "PL1", CustomerId = other.Store, OrderNo = "NO-pl1", CreateDate = DateTime.Now });
+            program.Row("TJ_WisdomStore_ConsumerPayLog", new { PayLogId = "PL2", CustomerId = other.Store, OrderNo = "NO-pl2", CreateDate = DateTime.Now.AddMonths(-6) });
+            program.Row("TJ_WisdomStore_ConsumerPayLog", new { PayLogId = "PL3", CustomerId = "someone-else", OrderNo = "NO-pl3", CreateDate = DateTime.Now });
+            var logs = other.Post("GetResPayLogList", new { OrderSearch = new { } })["Data"];
+            Assert.Equal(new[] { "NO-pl1" }, logs.Select(t => (string)t["OrderNo"]));
+        }
+
         [Fact]
         public void PayAndRefundNeedTheStoresPaySettings()
         {

@@ -100,6 +100,11 @@ namespace zbs_Client_References.ICyteVexOrderApiServiceReference
                 entry.OrderEntryId = Guid.NewGuid().ToString();
                 entry.OrderId = order.OrderId;
                 entry.GoldWeight = cart.GoldWeight.HasValue ? (double?)cart.GoldWeight.Value : null;
+                // 定单明细带上 ERP 产品的计价方式、成色与品类项
+                var product = db.FindEntity<ICyteVexDataApiServiceReference.ErpProductEntity>(cart.GoodsId);
+                entry.PriceMechanismId = product?.PriceMechanismId;
+                entry.GoldTypeId = product?.GoldTypeId;
+                entry.CategoryItemId = product?.CategoryItemId;
                 db.Insert(entry);
                 cart.DeleteMark = 1;
                 db.Update(cart);

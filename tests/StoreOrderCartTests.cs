@@ -1,0 +1,87 @@
+using Newtonsoft.Json.Linq;
+using System;
+using System.Linq;
+using TALBEREN.Application.ToolWcfService.Tests.Support;
+using Xunit;
+
+namespace TALBEREN.Application.ToolWcfService.Tests
+{
+    /// <summary>
+    /// StoreOrder (V1): priced goods into the carts, listed with their price, placed as an order.
+    /// Its own program, since it seeds the price system (the StoreOrder class's order details rest on the store's own add-prices).
+    /// </summary>
+    public class StoreOrderCartTests : IClassFixture<RunningProgram>
+    {
+        private readonly RunningProgram program;
+
+        public StoreOrderCartTests(RunningProgram program)
+        {
+            this.program = program;
+        }
+
+        private JObject Post(string operation, object data, JObject login)
+        {
+            return program.Post("StoreOrder", operation, data, token: (string)login["Token"]);
+        }
+
+        private const string Gold = "b001d938-7f4e-3ffa-46d2-2d8d69afa54f";
+        private const string Mechanism = "CDF954E5-D8A8-5DA0-BDD2-747DD45940F4";
+
+        /// <summary>
+        /// A store with a 足金 ring style of the ERP (its stock pieces by barcode, cost 1000 each) priced by the store's work-fee add-price
+        /// (no batch: the mall price is twice the cost).
+        /// </summary>
+        private JObject Store(string name, params string[] barcodes)
+        {
+            JObject login = program.LogIn(name);
+            string customerId = (string)login["CustomerId"], productId = "P-" + name;
+            program.Row("ERP_Product", new { ProductId = productId, ProductCode = "G-" + name, ProductName = "足金戒指", ProductIntId = 1, CategoryItemId = "CI1", CategoryId = "C1", ClassificationId = "K1", GoldTypeId = Gold, GoldTypeName = "足金", PriceMechanismId = Mechanism, ImageUrl = "p.png", GoldWeight = 3.5, WorkFee = 10.0, OtherFee = 0.0, InlayMark = 0, SortCode = 1, CreateDate = "2026-01-01 10:00:00" });
+            program.Row("TJ_WisdomStore_ProductStock", new { ProductStockId = customerId + productId, CustomerId = customerId, ProductId = productId, CategoryId = "C1", CategoryItemId = "CI1", ClassificationId = "K1", GoldTypeId = Gold, PriceMechanismId = Mechanism, MainStoneMark = 2, Nums = barcodes.Length });
+            foreach (var barcode in barcodes)
+            {
+                program.Row("ERP_Stock", new { StockId = "ST-" + barcode, ProductId = productId, GoodsNo = "G-" + name, Barcode = barcode, GoldWeight = 3.5, StockSize = "12", CostPrice = 1000.0, Nums = 1, WorkFee = 10.0 });
+            }
+            program.Row("TJ_WisdomStore_ProductPriceRelation", new { ProductPriceRelationId = "R1", GoldTypeId = Gold, PriceMechanismId = Mechanism, PriceAddId = "PA-RING", ClassificationId = "K1", EnabledMark = 1, ParameterA = "BaseAU" });
+            program.Row("ERP_GoldPrice", new { GoldName = "BaseAU", Title = "足金料价", Price = 600.0, UpTime = "2026-01-01 09:00:00" });
+            program.Row("TJ_WisdomStore_ClientAddPrice", new { ClientAddPriceId = "CAP-" + name, CustomerId = customerId, PriceAddId = "PA-RING", AddPriceCategory = 2, WorkFeeCategory = 2, AddPriceModel = 2, CategoryId = 3, PriceAddName = "戒指加价", SortCode = 1, CustomMark = 1 });
+            return login;
+        }
+
+        private string AddCart(JObject login, string productId, string barcode)
+        {
+            var res = Post("AddCart", new { GoodsList = new[] { new { ProductId = productId, Barcode = barcode, Quantity = 1 } } }, login);
+            Assert.True(0 == (int)res["Code"], res.ToString());
+            return (string)res["Data"].Single();
+        }
+
+        [Fact]
+        public void AddCartPricesTheStockPieceAndTheCartListsIt()
+        {
+            JObject login = Store("soc-cart", "CA1", "CA2");
+            string cartId = AddCart(login, "P-soc-cart", "CA1");
+            var line = Post("GetCartList", new { }, login)["Data"].Single();
+            Assert.Equal((cartId, "CA1", 1000.0, 2000.0, 600.0), ((string)line["CartId"], (string)line["Barcode"], (double)line["CostPrice"], (double)line["SellPrice"], (double)line["GoldPrice"]));
+            Assert.Equal(2000.0, Convert.ToDouble(program.Scalar("SELECT SellPrice FROM CyteVex_OrderCart WHERE CartId = '" + cartId + "'")));
+        }
+
+        [Fact]
+        public void AddOrderAndAddOrderV1PlaceTheSelectedCartsAsErpOrders()
+        {
+            JObject login = Store("soc-ord", "OA1", "OA2", "OA3");
+            string first = AddCart(login, "P-soc-ord", "OA1"), second = AddCart(login, "P-soc-ord", "OA2"), third = AddCart(login, "P-soc-ord", "OA3");
+            var order = Post("AddOrder", new { CartIds = new[] { first, second }, Accept = new { AcceptName = "张三", AcceptMobile = "13700000000" } }, login);
+            Assert.True(0 == (int)order["Code"], order.ToString());
+            string orderId = (string)order["Data"]["Success"]["OrderId"];
+            Assert.Equal(4000.0, Convert.ToDouble(program.Scalar("SELECT TotalSellPrice FROM CyteVex_Order WHERE OrderId = '" + orderId + "'")));
+            Assert.Equal(new[] { third }, Post("GetCartList", new { }, login)["Data"].Select(t => (string)t["CartId"]));
+
+            var v1 = Post("AddOrderV1", new { CartIds = new[] { third } }, login);
+            Assert.True(0 == (int)v1["Code"], v1.ToString());
+            Assert.Equal(6000.0, Convert.ToDouble(program.Scalar("SELECT SUM(TotalSellPrice) FROM CyteVex_Order WHERE UserId = 'C-soc-ord'")));
+            var entry = Post("GetOrderEntryToc", new { OrderId = orderId }, login);
+            Assert.True(entry["Data"].HasValues, entry.ToString());
+            Assert.Equal(new[] { "OA1", "OA2" }, entry["Data"]["OrderEntry"].Select(t => (string)t["Barcode"]).OrderBy(t => t));
+            Assert.Empty(Post("GetCartList", new { }, login)["Data"]);
+        }
+    }
+}

@@ -83,5 +83,32 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(new[] { "OA1", "OA2" }, entry["Data"]["OrderEntry"].Select(t => (string)t["Barcode"]).OrderBy(t => t));
             Assert.Empty(Post("GetCartList", new { }, login)["Data"]);
         }
+
+        [Fact]
+        public void AddCartTocKeepsTheStockPieceInTheStoresCartAndTheListPricesIt()
+        {
+            JObject login = Store("soc-toc", "TA1", "TA2");
+            var add = Post("AddCartToc", new { Barcodes = new[] { "TA1" }, GoodsList = new[] { new { ProductId = "P-soc-toc", Barcode = "TA1", Quantity = 1 } } }, login);
+            Assert.Equal("添加成功！", (string)add["Msg"]);
+            string cartId = (string)add["Data"].Single();
+            Assert.Equal(1, program.Count("SELECT COUNT(*) FROM TJ_WisdomStore_CartShop WHERE CartId = '" + cartId + "' AND Barcode = 'TA1'"));
+            var line = Post("GetCartListToc", new { CustomerEmployeeId = "MID-soc-toc" }, login)["Data"].Single();
+            // 3.5 g × (金价 600 + 工费 10)
+            Assert.Equal((cartId, "TA1", 3.5, 2135.0, 6405.0), ((string)line["CartId"], (string)line["Barcode"], (double)line["GoldWeight"], (double)line["CostPrice"], (double)line["SellPrice"]));
+            Assert.Equal("不能重复添加", (string)Post("AddCartToc", new { Barcodes = new[] { "TA1" }, GoodsList = new[] { new { ProductId = "P-soc-toc", Barcode = "TA1", Quantity = 1 } } }, login)["Msg"]);
+            Assert.Equal("设备&账号标识不能为空！", (string)Post("GetCartListToc", new { }, login)["Msg"]);
+        }
+
+        [Fact]
+        public void Probe()
+        {
+            JObject login = Store("soc-a", "A1", "A2", "A3", "A4");
+            program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = "m-again", OrderNo = "NO-again", CustomerId = "C-soc-a", OrderState = 4, PaymentState = 1, EnabledMark = 0, DeleteMark = 0, CreateDate = DateTime.Now });
+            program.Row("TJ_WisdomStore_ClientOrderEntryToc", new { OrderEntryId = "me-again", OrderId = "m-again", GoodsId = "P-soc-a", GoodsNo = "G-soc-a", Title = "足金戒指", Barcode = "A4", Quantity = 1, SellPrice = 2000.0 });
+            var again = Post("AddCartAgain", new { OrderId = "m-again" }, login);
+            var st = program.Post("StoreData", "ProductStockList", new { Barcodes = new[] { "A4" } }, token: (string)login["Token"]);
+            var pl = program.Post("StoreData", "ProductList", new { ProductSearch = new { GoodsNos = new[] { "G-soc-a", "A4" } } }, token: (string)login["Token"]);
+            Assert.True(false, string.Join("\n", again, st, pl));
+        }
     }
 }

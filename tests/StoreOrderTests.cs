@@ -428,7 +428,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         {
             JObject login = program.LogIn("so-add");
             Assert.Equal("请选择要加入购物车的产品", (string)Post("AddCart", new { GoodsList = new object[0] }, login)["Msg"]);
-            Assert.Equal("商品数组不能为空。", (string)Post("AddCartToc", new { Barcodes = new[] { "X1" }, GoodsList = new[] { new { Barcode = "X1", Quantity = 1 } } }, login)["Msg"]);
+            Assert.Equal("商品数组不能为空。", (string)Post("AddCartToc", new { Barcodes = new[] { "X1" } }, login)["Msg"]);
             Assert.Equal("定单号不能为空！", (string)Post("AddCartAgain", new { }, login)["Msg"]);
             Assert.Equal("未能查询到该定单！", (string)Post("AddCartAgain", new { OrderId = "m-none" }, login)["Msg"]);
             MallOrder("m-live", "C-so-add", 1, 100, null);

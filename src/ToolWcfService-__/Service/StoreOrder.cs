@@ -147,7 +147,7 @@ namespace TALBEREN.Application.ToolWcfService
             Stopwatch stopwatch = CommonHelper.TimerStart();
             try
             {
-                if (data.Barcodes.IsNotEmptyList() && data.GoodsList.IsNotEmptyList())
+                if (!data.Barcodes.IsNotEmptyList() || !data.GoodsList.IsNotEmptyList())
                 {
                     result.Code = EnumCode.参数错误;
                     result.Msg = "商品数组不能为空。";

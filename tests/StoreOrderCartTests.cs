@@ -100,15 +100,15 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
-        public void Probe()
+        public void AddCartAgainPutsACancelledOrdersPiecesBackInTheCart()
         {
-            JObject login = Store("soc-a", "A1", "A2", "A3", "A4");
-            program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = "m-again", OrderNo = "NO-again", CustomerId = "C-soc-a", OrderState = 4, PaymentState = 1, EnabledMark = 0, DeleteMark = 0, CreateDate = DateTime.Now });
-            program.Row("TJ_WisdomStore_ClientOrderEntryToc", new { OrderEntryId = "me-again", OrderId = "m-again", GoodsId = "P-soc-a", GoodsNo = "G-soc-a", Title = "足金戒指", Barcode = "A4", Quantity = 1, SellPrice = 2000.0 });
-            var again = Post("AddCartAgain", new { OrderId = "m-again" }, login);
-            var st = program.Post("StoreData", "ProductStockList", new { Barcodes = new[] { "A4" } }, token: (string)login["Token"]);
-            var pl = program.Post("StoreData", "ProductList", new { ProductSearch = new { GoodsNos = new[] { "G-soc-a", "A4" } } }, token: (string)login["Token"]);
-            Assert.True(false, string.Join("\n", again, st, pl));
+            JObject login = Store("soc-again", "AG1", "AG2");
+            program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = "m-again", OrderNo = "NO-again", CustomerId = "C-soc-again", OrderState = 4, PaymentState = 1, EnabledMark = 0, DeleteMark = 0, CreateDate = DateTime.Now });
+            program.Row("TJ_WisdomStore_ClientOrderEntryToc", new { OrderEntryId = "me-again", OrderId = "m-again", GoodsId = "P-soc-again", GoodsNo = "G-soc-again", Title = "足金戒指", Barcode = "AG2", Quantity = 1, SellPrice = 2000.0 });
+            Assert.Equal("添加成功！", (string)Post("AddCartAgain", new { OrderId = "m-again" }, login)["Msg"]);
+            var line = Post("GetCartList", new { }, login)["Data"].Single();
+            Assert.Equal(("AG2", 2000.0), ((string)line["Barcode"], (double)line["SellPrice"]));
+            Assert.Equal("已存在，请勿重复添加!", (string)Post("AddCartAgain", new { OrderId = "m-again" }, login)["Msg"]);
         }
     }
 }

@@ -319,6 +319,8 @@ namespace zbs_Client_References.ICyteVexDataApiServiceReference
             var list = StockRows(data, false).Select(x => new ResWinProductStockList
             {
                 ProductId = x.Stock.ProductId,
+                StockId = x.Stock.StockId,
+                GoodsNo = x.Stock.GoodsNo ?? x.Product?.ProductCode,
                 Barcode = x.Stock.Barcode,
                 InnerNumber = x.Stock.InnerNumber ?? x.Stock.StockId,
                 GoldWeight = x.Stock.GoldWeight ?? 0,

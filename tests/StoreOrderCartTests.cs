@@ -110,5 +110,20 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(("AG2", 2000.0), ((string)line["Barcode"], (double)line["SellPrice"]));
             Assert.Equal("已存在，请勿重复添加!", (string)Post("AddCartAgain", new { OrderId = "m-again" }, login)["Msg"]);
         }
+
+        [Fact]
+        public void PreSettlementDiscountSettlesTheConsumersSelectedCarts()
+        {
+            JObject login = Store("soc-pre", "PR1");
+            program.Row("TJ_WisdomStore_ConsumerMain", new { ConsumerMainId = "CM-pre", CustomerId = "C-soc-pre", OpenId = "wx-pre", RealName = "李四", Mobile = "13900000000", ConsumerIntId = 0, ConsumerCode = "C-pre", CreateDate = DateTime.Now });
+            string cartId = (string)Post("AddCart", new { UniqueId = "wx-pre", GoodsList = new[] { new { ProductId = "P-soc-pre", Barcode = "PR1", Quantity = 1 } } }, login)["Data"].Single();
+            var pre = Post("PreSettlementDiscount", new { UniqueId = "wx-pre", CartIds = new[] { cartId }, CouponIds = new[] { "CP-none" } }, login);
+            Assert.Equal("获取成功!", (string)pre["Msg"]);
+            // 顾客没有可用的券：不抵扣
+            Assert.Equal(0m, (decimal)pre["Data"]["DefaultAmount"]);
+            Assert.Empty(pre["Data"]["CouponDiscountList"]);
+            // 别的顾客的购物车里没有这件商品
+            Assert.False(Post("PreSettlementDiscount", new { UniqueId = "wx-other", CartIds = new[] { cartId } }, login)["Data"].HasValues);
+        }
     }
 }

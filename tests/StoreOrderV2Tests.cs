@@ -106,6 +106,34 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void CartGoodsAreOrderedThenListedAndReadBack()
+        {
+            var other = new RunningProgramStore(program, "store705");
+            other.Goods("P-705", "BC-705", 10.2);
+            other.Goods("P-705b", "BC-705b", 9.8);
+            var added = other.Post("AddCart", new { GoodsNo = "GN-P-705", GoodsList = new[] { new { ProductId = "P-705", Barcode = "BC-705", Quantity = 1 } } });
+            Assert.Equal("加入购物车成功", Msg(added));
+            var cart = other.Post("GetCartList", new { })["Data"].Single();
+            double price = Math.Round((double)cart["GoldPrice"] * 10.2);
+            Assert.Equal("BC-705", (string)cart["Barcode"]);
+            Assert.Equal(price, (double)cart["SellPrice"], 2);
+
+            var order = other.Post("AddOrder", new { CartIds = new[] { (string)cart["CartId"] } });
+            Assert.Equal("提交成功！", Msg(order));
+            string orderId = (string)order["Data"]["Success"]["OrderId"];
+            var cart2 = (string)other.Post("AddCart", new { GoodsNo = "GN-P-705b", GoodsList = new[] { new { ProductId = "P-705b", Barcode = "BC-705b", Quantity = 1 } } })["Data"].Single();
+            Assert.Equal("提交成功！", Msg(other.Post("AddOrderV1", new { CartIds = new[] { cart2 } })));
+
+            var listed = other.Post("GetOrderList", new { OrderSearch = new { } })["Data"];
+            Assert.Equal(2, listed.Count());
+            Assert.Equal(price, (double)listed.Single(t => (string)t["OrderId"] == orderId)["TotalSellPrice"], 2);
+            Assert.Equal(new[] { "BC-705", "BC-705b" }, other.Post("GetOrderListToc", new { OrderSearch = new { } })["Data"].Select(t => (string)t["OrderEntry"].Single()["Barcode"]).OrderBy(t => t));
+            var entry = other.Post("GetOrderEntry", new { OrderId = orderId })["Data"];
+            Assert.Equal((string)order["Data"]["Success"]["OrderNo"], (string)entry["OrderNo"]);
+            Assert.Equal("BC-705", (string)entry["OrderEntry"].Single()["Barcode"]);
+        }
+
+        [Fact]
         public void OrderListConditionNumsCountsTheStoresOrders()
         {
             var other = new RunningProgramStore(program, "store702");
@@ -229,6 +257,20 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             public JObject Post(string operation, object data)
             {
                 return program.Post("StoreOrderV2", operation, data, token: token);
+            }
+
+            /// <summary>
+            /// 门店的一件足金商品（价格体系定价）及其 ERP 库存，门店全天营业
+            /// </summary>
+            public void Goods(string productId, string barcode, double weight)
+            {
+                program.SeedPriceSystem();
+                program.SeedProduct(productId, store, "足金手镯", 1, "GN-" + productId);
+                program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, GoodsNo TEXT, Barcode TEXT, GoldWeight REAL, StockSize TEXT, StockNums INTEGER, EnabledMark INTEGER)");
+                program.Sql("CREATE TABLE IF NOT EXISTS ERP_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, GoodsNo TEXT, Barcode TEXT, InnerNumber TEXT, GoldWeight REAL, CostPrice REAL, WorkFee REAL, SaleOtherFeePrice REAL, Nums INTEGER, StockSize TEXT, CertificateNo TEXT, StockTotalWeight REAL, MSWeight REAL, MSNums INTEGER, Color TEXT, Clarity TEXT, FSWeight REAL, FSNums INTEGER, EnabledMark INTEGER)");
+                program.Sql($"INSERT INTO TJ_WisdomStore_Stock (StockId, ProductId, GoodsNo, Barcode, GoldWeight, StockSize, StockNums, EnabledMark) VALUES ('S-{barcode}', '{productId}', 'GN-{productId}', '{barcode}', {weight}, '16', 1, 1)");
+                program.Sql($"INSERT INTO ERP_Stock (StockId, ProductId, GoodsNo, Barcode, InnerNumber, GoldWeight, CostPrice, SaleOtherFeePrice, StockSize, StockTotalWeight, MSWeight, MSNums, FSWeight, FSNums, EnabledMark) VALUES ('S-{barcode}', '{productId}', 'GN-{productId}', '{barcode}', 'IN-{barcode}', {weight}, 0, 0, '16', {weight}, 0, 0, 0, 0, 1)");
+                program.Row("TJ_WisdomStore_BusinessHours", new { CustomerId = store, StartTime = DateTime.Now.AddHours(-1).ToString("HH:mm"), EndTime = DateTime.Now.AddHours(1).ToString("HH:mm") });
             }
 
             public void Order(string id)

@@ -51,6 +51,7 @@ namespace zbs_Client_References.ICyteVexOrderApiServiceReference
             {
                 var item = new ResWinCartList();
                 t.Mapper(ref item);
+                item.Error = CartError(t);
                 return item;
             }).ToArray();
             return Ok(list, list.Length);

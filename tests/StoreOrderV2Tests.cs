@@ -220,6 +220,45 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void WxPayPlaceOrderStaysUnpaidUntilTheTradeIsPaid()
+        {
+            var other = new RunningProgramStore(program, "store706");
+            other.WxPayMerchant("mch-706");
+            other.Order("O-706");
+            var place = other.Post("WxPayPlaceOrder", new { OpenId = "wx-c1", orderEntry = new { OrderId = "O-706" } });
+            Assert.Equal(0, (int)place["Code"]);
+            Assert.StartsWith("prepay_id=", (string)place["Data"]["package"]);
+            Assert.Equal(("NOTPAY", 10000L), ((string)program.Scalar("SELECT trade_state FROM WxPay_StandIn_Order WHERE out_trade_no = 'NO-O-706'"), (long)program.Scalar("SELECT total FROM WxPay_StandIn_Order WHERE out_trade_no = 'NO-O-706'")));
+            Assert.Equal(100, program.Count("SELECT Amount FROM TJ_WisdomStore_ConsumerPayLog WHERE OrderId = 'O-706' AND PayMark = 1"));
+
+            Assert.Equal("NO-O-706", (string)other.Post("ExecQueryRefund", new { OrderNo = "NO-O-706" })["Data"]["OrderNo"]);
+            Assert.Equal(5, program.Count("SELECT PayMark FROM TJ_WisdomStore_ConsumerPayLog WHERE OrderId = 'O-706'"));
+            Assert.Equal(0, program.Count("SELECT PayMark FROM CyteVex_Order WHERE OrderId = 'O-706'"));
+
+            program.Sql("UPDATE WxPay_StandIn_Order SET trade_state = 'SUCCESS', transaction_id = 'T-706', success_time = '2026-01-01T10:05:00+08:00' WHERE out_trade_no = 'NO-O-706'");
+            other.Post("ExecQueryRefund", new { OrderNo = "NO-O-706" });
+            Assert.Equal(2, program.Count("SELECT PayMark FROM TJ_WisdomStore_ConsumerPayLog WHERE OrderId = 'O-706'"));
+            Assert.Equal(1, program.Count("SELECT PayMark FROM CyteVex_Order WHERE OrderId = 'O-706'"));
+            Assert.Equal("订单已支付", Msg(other.Post("WxPayPlaceOrder", new { OpenId = "wx-c1", orderEntry = new { OrderId = "O-706" } })));
+        }
+
+        [Fact]
+        public void CloseWxPayOrderClosesThePayRequestAndCertificatesNameTheMerchant()
+        {
+            var other = new RunningProgramStore(program, "store707");
+            other.WxPayMerchant("mch-707");
+            other.Order("O-707");
+            other.Post("WxPayPlaceOrder", new { OpenId = "wx-payer", orderEntry = new { OrderId = "O-707" } });
+            other.Raw("CloseWxPayOrder", new { MchId = "mch-707", OrderNo = "NO-O-707" });
+            Assert.Equal(4, program.Count("SELECT PayMark FROM TJ_WisdomStore_ConsumerPayLog WHERE OrderId = 'O-707'"));
+            Assert.Equal("CLOSED", (string)program.Scalar("SELECT trade_state FROM WxPay_StandIn_Order WHERE out_trade_no = 'NO-O-707'"));
+
+            var certificates = JObject.Parse((string)JToken.Parse(other.Raw("Certificates", new { })));
+            Assert.Equal("PLATFORM-mch-707", (string)certificates["data"][0]["serial_no"]);
+            Assert.Equal("", other.Raw("DoWork", new { }));
+        }
+
+        [Fact]
         public void PayAndRefundNeedTheStoresPaySettings()
         {
             Order("O-pay");
@@ -271,6 +310,32 @@ namespace TALBEREN.Application.ToolWcfService.Tests
                 program.Sql($"INSERT INTO TJ_WisdomStore_Stock (StockId, ProductId, GoodsNo, Barcode, GoldWeight, StockSize, StockNums, EnabledMark) VALUES ('S-{barcode}', '{productId}', 'GN-{productId}', '{barcode}', {weight}, '16', 1, 1)");
                 program.Sql($"INSERT INTO ERP_Stock (StockId, ProductId, GoodsNo, Barcode, InnerNumber, GoldWeight, CostPrice, SaleOtherFeePrice, StockSize, StockTotalWeight, MSWeight, MSNums, FSWeight, FSNums, EnabledMark) VALUES ('S-{barcode}', '{productId}', 'GN-{productId}', '{barcode}', 'IN-{barcode}', {weight}, 0, 0, '16', {weight}, 0, 0, 0, 0, 1)");
                 program.Row("TJ_WisdomStore_BusinessHours", new { CustomerId = store, StartTime = DateTime.Now.AddHours(-1).ToString("HH:mm"), EndTime = DateTime.Now.AddHours(1).ToString("HH:mm") });
+            }
+
+            /// <summary>
+            /// 门店的小程序（TJ_WeChat_APPMain）及其微信支付商户（TJ_WisdomStore_WxPayinfo）
+            /// </summary>
+            public void WxPayMerchant(string mchId)
+            {
+                program.Row("TJ_WeChat_APPMain", new { APPMainId = "APP-" + store, CustomerId = store, CategoryId = 1, AppId = "wx-" + store, AppSecret = "secret", Source = 1, Enable = 1 });
+                program.Row("TJ_WisdomStore_WxPayinfo", new { WxPayinfoId = "WXP-" + store, StoreCustomerId = store, APPMainId = "APP-" + store, MchId = mchId, SecretKey = "key", SerialNo = "serial", APIV3Key = "v3key", DeleteMark = 0, EnabledMark = 1 });
+            }
+
+            /// <summary>
+            /// 应答正文原样（无返回值或返回文本的操作）
+            /// </summary>
+            public string Raw(string operation, object data)
+            {
+                string time = RunningProgram.Now().ToString();
+                using (var client = new System.Net.WebClient { Encoding = System.Text.Encoding.UTF8 })
+                {
+                    client.Headers[System.Net.HttpRequestHeader.ContentType] = "application/json";
+                    client.Headers["Token"] = token;
+                    client.Headers["AppId"] = "21";
+                    client.Headers["Time"] = time;
+                    client.Headers["Sign"] = RunningProgram.Md5(("Token=" + token + "AppId=21Time=" + time + "AppSecret=" + program.AppSecret).ToUpper());
+                    return client.UploadString($"http://127.0.0.1:{program.Port}/StoreOrderV2.svc/{operation}", Newtonsoft.Json.JsonConvert.SerializeObject(new { data }));
+                }
             }
 
             public void Order(string id)

@@ -62,7 +62,7 @@ namespace TALBEREN.Application.ToolWcfService
             var paylogbll = new StoreConsumerPayLogBLL();
             Utils.WriteLog("INFO queryWxPayOrderOutput.out_trade_no  == >>" + JsonConvert.SerializeObject(queryWxPayOrderOutput));
             //若有数据则最后一笔正确单，否则为第一笔单，更新日志或新增日志
-            var paylog = paylogbll.GetList(new { PayLogNo = queryWxPayOrderOutput.out_trade_no }.ToJson()).ToList().OrderByDescending(n => n.CreateDate).FirstOrDefault();
+            var paylog = paylogbll.GetList(new { OutTradeNo = queryWxPayOrderOutput.out_trade_no }.ToJson()).ToList().OrderByDescending(n => n.CreateDate).FirstOrDefault();
             //交易方式：1微信小程序2微信app3微信扫码
             int oldPayMark = 1;
             if (paylog != null)

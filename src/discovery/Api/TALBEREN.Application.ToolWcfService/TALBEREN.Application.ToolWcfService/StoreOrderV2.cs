@@ -69,7 +69,7 @@ namespace TALBEREN.Application.ToolWcfService
                 return;
             }
             var storeConsumerPayLogIBLL = new StoreConsumerPayLogBLL();
-            var consumerPayLogEntity = storeConsumerPayLogIBLL.GetList(new { AarmIds = data.OrderNo }.ToJson()).ToList().OrderByDescending(n => n.CreateDate).FirstOrDefault();
+            var consumerPayLogEntity = storeConsumerPayLogIBLL.GetList(new { OrderNo = data.OrderNo }.ToJson()).ToList().OrderByDescending(n => n.CreateDate).FirstOrDefault();
             if (consumerPayLogEntity != null)
             {
                 consumerPayLogEntity.PayMark = 4; //更新已退款

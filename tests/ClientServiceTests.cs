@@ -325,7 +325,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         {
             Assert.Equal("结束时间不能小于开始时间！", (string)Call("store029", "SetBusinessHours", new { StartTime = "22:00", EndTime = "09:00" }, "input")["Msg"]);
             Assert.Equal("时间区间不能一样！", (string)Call("store029", "SetBusinessHours", new { StartTime = "09:00", EndTime = "09:00" }, "input")["Msg"]);
-            Assert.Equal(JTokenType.Null, Call("store029", "GetBusinessHours", null)["Data"].Type);
+            var hours = Call("store029", "GetBusinessHours", null)["Data"];
+            Assert.Equal((JTokenType.Null, true), (hours["StartTime"].Type, (bool)hours["IsBusinessHours"]));
         }
 
         [Fact]

@@ -190,6 +190,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var now = DateTime.Now;
             program.Row("TJ_WisdomStore_BusinessHours", new { CustomerId = other.Store, StartTime = now.AddHours(2).ToString("HH:mm"), EndTime = now.AddHours(3).ToString("HH:mm") });
             Assert.Equal("提交失败，不在商城营业时间！", Msg(other.Post("AddOrder", new { UniqueId = "wx-c1", CartIds = new[] { "K1" } })));
+            // 未设营业时间：全天营业，空购物车提交失败
+            Assert.Equal("提交失败，请重试！", Msg(new RunningProgramStore(program, "store708").Post("AddOrder", new { CartIds = new[] { "K-none" } })));
         }
 
         [Fact]

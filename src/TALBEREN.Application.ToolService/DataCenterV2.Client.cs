@@ -18,13 +18,13 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         }
 
         /// <summary>
-        /// 获取门店营业时间（未设置时为空）
+        /// 获取门店营业时间（未设置时开始、结束时间为空：全天营业）
         /// </summary>
         public BusinessHoursOutput GetBusinessHours(string customerId)
         {
             var entity = new StoreBusinessHoursBLL().GetEntity(customerId);
             if (entity == null)
-                return null;
+                return new BusinessHoursOutput();
             return new BusinessHoursOutput { StartTime = entity.StartTime, EndTime = entity.EndTime };
         }
 

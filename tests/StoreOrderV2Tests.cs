@@ -261,6 +261,16 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void PayCategoriesAreTheStoresEnabledOnes()
+        {
+            var other = new RunningProgramStore(program, "store709");
+            program.Row("TJ_WisdomStore_CustomerShopPayCategory", new { CustomerShopPayCategoryId = "pc-709a", CustomerId = other.Store, PayCategoryName = "微信", PayCategory = 1, SortCode = 1, EnabledMark = 1, DeleteMark = 0 });
+            program.Row("TJ_WisdomStore_CustomerShopPayCategory", new { CustomerShopPayCategoryId = "pc-709b", CustomerId = other.Store, PayCategoryName = "停用", PayCategory = 2, SortCode = 2, EnabledMark = 0, DeleteMark = 0 });
+            Assert.Equal("pc-709a", (string)other.Post("CustomerShopPayCategoryList", new { })["Data"].Single()["CustomerShopPayCategoryId"]);
+            Assert.Equal("停用", (string)other.Post("CustomerShopPayCategory", new { CustomerShopPayCategoryId = "pc-709b" })["Data"]["PayCategoryName"]);
+        }
+
+        [Fact]
         public void PayAndRefundNeedTheStoresPaySettings()
         {
             Order("O-pay");

@@ -106,6 +106,34 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void CartGoodsAreOrderedThenListedAndReadBack()
+        {
+            var other = new RunningProgramStore(program, "store705");
+            other.Goods("P-705", "BC-705", 10.2);
+            other.Goods("P-705b", "BC-705b", 9.8);
+            var added = other.Post("AddCart", new { GoodsNo = "GN-P-705", GoodsList = new[] { new { ProductId = "P-705", Barcode = "BC-705", Quantity = 1 } } });
+            Assert.Equal("加入购物车成功", Msg(added));
+            var cart = other.Post("GetCartList", new { })["Data"].Single();
+            double price = Math.Round((double)cart["GoldPrice"] * 10.2);
+            Assert.Equal("BC-705", (string)cart["Barcode"]);
+            Assert.Equal(price, (double)cart["SellPrice"], 2);
+
+            var order = other.Post("AddOrder", new { CartIds = new[] { (string)cart["CartId"] } });
+            Assert.Equal("提交成功！", Msg(order));
+            string orderId = (string)order["Data"]["Success"]["OrderId"];
+            var cart2 = (string)other.Post("AddCart", new { GoodsNo = "GN-P-705b", GoodsList = new[] { new { ProductId = "P-705b", Barcode = "BC-705b", Quantity = 1 } } })["Data"].Single();
+            Assert.Equal("提交成功！", Msg(other.Post("AddOrderV1", new { CartIds = new[] { cart2 } })));
+
+            var listed = other.Post("GetOrderList", new { OrderSearch = new { } })["Data"];
+            Assert.Equal(2, listed.Count());
+            Assert.Equal(price, (double)listed.Single(t => (string)t["OrderId"] == orderId)["TotalSellPrice"], 2);
+            Assert.Equal(new[] { "BC-705", "BC-705b" }, other.Post("GetOrderListToc", new { OrderSearch = new { } })["Data"].Select(t => (string)t["OrderEntry"].Single()["Barcode"]).OrderBy(t => t));
+            var entry = other.Post("GetOrderEntry", new { OrderId = orderId })["Data"];
+            Assert.Equal((string)order["Data"]["Success"]["OrderNo"], (string)entry["OrderNo"]);
+            Assert.Equal("BC-705", (string)entry["OrderEntry"].Single()["Barcode"]);
+        }
+
+        [Fact]
         public void OrderListConditionNumsCountsTheStoresOrders()
         {
             var other = new RunningProgramStore(program, "store702");
@@ -162,6 +190,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var now = DateTime.Now;
             program.Row("TJ_WisdomStore_BusinessHours", new { CustomerId = other.Store, StartTime = now.AddHours(2).ToString("HH:mm"), EndTime = now.AddHours(3).ToString("HH:mm") });
             Assert.Equal("提交失败，不在商城营业时间！", Msg(other.Post("AddOrder", new { UniqueId = "wx-c1", CartIds = new[] { "K1" } })));
+            // 未设营业时间：全天营业，空购物车提交失败
+            Assert.Equal("提交失败，请重试！", Msg(new RunningProgramStore(program, "store708").Post("AddOrder", new { CartIds = new[] { "K-none" } })));
         }
 
         [Fact]
@@ -189,6 +219,55 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             program.Row("TJ_WisdomStore_ConsumerPayLog", new { PayLogId = "PL3", CustomerId = "someone-else", OrderNo = "NO-pl3", CreateDate = DateTime.Now });
             var logs = other.Post("GetResPayLogList", new { OrderSearch = new { } })["Data"];
             Assert.Equal(new[] { "NO-pl1" }, logs.Select(t => (string)t["OrderNo"]));
+        }
+
+        [Fact]
+        public void WxPayPlaceOrderStaysUnpaidUntilTheTradeIsPaid()
+        {
+            var other = new RunningProgramStore(program, "store706");
+            other.WxPayMerchant("mch-706");
+            other.Order("O-706");
+            var place = other.Post("WxPayPlaceOrder", new { OpenId = "wx-c1", orderEntry = new { OrderId = "O-706" } });
+            Assert.Equal(0, (int)place["Code"]);
+            Assert.StartsWith("prepay_id=", (string)place["Data"]["package"]);
+            Assert.Equal(("NOTPAY", 10000L), ((string)program.Scalar("SELECT trade_state FROM WxPay_StandIn_Order WHERE out_trade_no = 'NO-O-706'"), (long)program.Scalar("SELECT total FROM WxPay_StandIn_Order WHERE out_trade_no = 'NO-O-706'")));
+            Assert.Equal(100, program.Count("SELECT Amount FROM TJ_WisdomStore_ConsumerPayLog WHERE OrderId = 'O-706' AND PayMark = 1"));
+
+            Assert.Equal("NO-O-706", (string)other.Post("ExecQueryRefund", new { OrderNo = "NO-O-706" })["Data"]["OrderNo"]);
+            Assert.Equal(5, program.Count("SELECT PayMark FROM TJ_WisdomStore_ConsumerPayLog WHERE OrderId = 'O-706'"));
+            Assert.Equal(0, program.Count("SELECT PayMark FROM CyteVex_Order WHERE OrderId = 'O-706'"));
+
+            program.Sql("UPDATE WxPay_StandIn_Order SET trade_state = 'SUCCESS', transaction_id = 'T-706', success_time = '2026-01-01T10:05:00+08:00' WHERE out_trade_no = 'NO-O-706'");
+            other.Post("ExecQueryRefund", new { OrderNo = "NO-O-706" });
+            Assert.Equal(2, program.Count("SELECT PayMark FROM TJ_WisdomStore_ConsumerPayLog WHERE OrderId = 'O-706'"));
+            Assert.Equal(1, program.Count("SELECT PayMark FROM CyteVex_Order WHERE OrderId = 'O-706'"));
+            Assert.Equal("订单已支付", Msg(other.Post("WxPayPlaceOrder", new { OpenId = "wx-c1", orderEntry = new { OrderId = "O-706" } })));
+        }
+
+        [Fact]
+        public void CloseWxPayOrderClosesThePayRequestAndCertificatesNameTheMerchant()
+        {
+            var other = new RunningProgramStore(program, "store707");
+            other.WxPayMerchant("mch-707");
+            other.Order("O-707");
+            other.Post("WxPayPlaceOrder", new { OpenId = "wx-payer", orderEntry = new { OrderId = "O-707" } });
+            other.Raw("CloseWxPayOrder", new { MchId = "mch-707", OrderNo = "NO-O-707" });
+            Assert.Equal(4, program.Count("SELECT PayMark FROM TJ_WisdomStore_ConsumerPayLog WHERE OrderId = 'O-707'"));
+            Assert.Equal("CLOSED", (string)program.Scalar("SELECT trade_state FROM WxPay_StandIn_Order WHERE out_trade_no = 'NO-O-707'"));
+
+            var certificates = JObject.Parse((string)JToken.Parse(other.Raw("Certificates", new { })));
+            Assert.Equal("PLATFORM-mch-707", (string)certificates["data"][0]["serial_no"]);
+            Assert.Equal("", other.Raw("DoWork", new { }));
+        }
+
+        [Fact]
+        public void PayCategoriesAreTheStoresEnabledOnes()
+        {
+            var other = new RunningProgramStore(program, "store709");
+            program.Row("TJ_WisdomStore_CustomerShopPayCategory", new { CustomerShopPayCategoryId = "pc-709a", CustomerId = other.Store, PayCategoryName = "微信", PayCategory = 1, SortCode = 1, EnabledMark = 1, DeleteMark = 0 });
+            program.Row("TJ_WisdomStore_CustomerShopPayCategory", new { CustomerShopPayCategoryId = "pc-709b", CustomerId = other.Store, PayCategoryName = "停用", PayCategory = 2, SortCode = 2, EnabledMark = 0, DeleteMark = 0 });
+            Assert.Equal("pc-709a", (string)other.Post("CustomerShopPayCategoryList", new { })["Data"].Single()["CustomerShopPayCategoryId"]);
+            Assert.Equal("停用", (string)other.Post("CustomerShopPayCategory", new { CustomerShopPayCategoryId = "pc-709b" })["Data"]["PayCategoryName"]);
         }
 
         [Fact]
@@ -229,6 +308,46 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             public JObject Post(string operation, object data)
             {
                 return program.Post("StoreOrderV2", operation, data, token: token);
+            }
+
+            /// <summary>
+            /// 门店的一件足金商品（价格体系定价）及其 ERP 库存，门店全天营业
+            /// </summary>
+            public void Goods(string productId, string barcode, double weight)
+            {
+                program.SeedPriceSystem();
+                program.SeedProduct(productId, store, "足金手镯", 1, "GN-" + productId);
+                program.Sql("CREATE TABLE IF NOT EXISTS TJ_WisdomStore_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, GoodsNo TEXT, Barcode TEXT, GoldWeight REAL, StockSize TEXT, StockNums INTEGER, EnabledMark INTEGER)");
+                program.Sql("CREATE TABLE IF NOT EXISTS ERP_Stock (StockId TEXT PRIMARY KEY, ProductId TEXT, GoodsNo TEXT, Barcode TEXT, InnerNumber TEXT, GoldWeight REAL, CostPrice REAL, WorkFee REAL, SaleOtherFeePrice REAL, Nums INTEGER, StockSize TEXT, CertificateNo TEXT, StockTotalWeight REAL, MSWeight REAL, MSNums INTEGER, Color TEXT, Clarity TEXT, FSWeight REAL, FSNums INTEGER, EnabledMark INTEGER)");
+                program.Sql($"INSERT INTO TJ_WisdomStore_Stock (StockId, ProductId, GoodsNo, Barcode, GoldWeight, StockSize, StockNums, EnabledMark) VALUES ('S-{barcode}', '{productId}', 'GN-{productId}', '{barcode}', {weight}, '16', 1, 1)");
+                program.Sql($"INSERT INTO ERP_Stock (StockId, ProductId, GoodsNo, Barcode, InnerNumber, GoldWeight, CostPrice, SaleOtherFeePrice, StockSize, StockTotalWeight, MSWeight, MSNums, FSWeight, FSNums, EnabledMark) VALUES ('S-{barcode}', '{productId}', 'GN-{productId}', '{barcode}', 'IN-{barcode}', {weight}, 0, 0, '16', {weight}, 0, 0, 0, 0, 1)");
+                program.Row("TJ_WisdomStore_BusinessHours", new { CustomerId = store, StartTime = DateTime.Now.AddHours(-1).ToString("HH:mm"), EndTime = DateTime.Now.AddHours(1).ToString("HH:mm") });
+            }
+
+            /// <summary>
+            /// 门店的小程序（TJ_WeChat_APPMain）及其微信支付商户（TJ_WisdomStore_WxPayinfo）
+            /// </summary>
+            public void WxPayMerchant(string mchId)
+            {
+                program.Row("TJ_WeChat_APPMain", new { APPMainId = "APP-" + store, CustomerId = store, CategoryId = 1, AppId = "wx-" + store, AppSecret = "secret", Source = 1, Enable = 1 });
+                program.Row("TJ_WisdomStore_WxPayinfo", new { WxPayinfoId = "WXP-" + store, StoreCustomerId = store, APPMainId = "APP-" + store, MchId = mchId, SecretKey = "key", SerialNo = "serial", APIV3Key = "v3key", DeleteMark = 0, EnabledMark = 1 });
+            }
+
+            /// <summary>
+            /// 应答正文原样（无返回值或返回文本的操作）
+            /// </summary>
+            public string Raw(string operation, object data)
+            {
+                string time = RunningProgram.Now().ToString();
+                using (var client = new System.Net.WebClient { Encoding = System.Text.Encoding.UTF8 })
+                {
+                    client.Headers[System.Net.HttpRequestHeader.ContentType] = "application/json";
+                    client.Headers["Token"] = token;
+                    client.Headers["AppId"] = "21";
+                    client.Headers["Time"] = time;
+                    client.Headers["Sign"] = RunningProgram.Md5(("Token=" + token + "AppId=21Time=" + time + "AppSecret=" + program.AppSecret).ToUpper());
+                    return client.UploadString($"http://127.0.0.1:{program.Port}/StoreOrderV2.svc/{operation}", Newtonsoft.Json.JsonConvert.SerializeObject(new { data }));
+                }
             }
 
             public void Order(string id)

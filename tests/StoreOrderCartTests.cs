@@ -124,6 +124,23 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Empty(pre["Data"]["CouponDiscountList"]);
             // 别的顾客的购物车里没有这件商品
             Assert.False(Post("PreSettlementDiscount", new { UniqueId = "wx-other", CartIds = new[] { cartId } }, login)["Data"].HasValues);
+            // 顾客的券：满500减50、九折（按件价2000：200），另一加价品类的券不适用；不叠加时默认选中抵扣最多的券
+            program.Row("TalberenZJ_CommonV2PriceAdd", new { BuyCategoryId = "PA-RING", BuyCategoryName = "足金", CategoryId = 1, SortCode = 1, EnabledMark = 1 });
+            string[] coupons = { Coupon(login, "pre-off", 2, 50m, "PA-RING"), Coupon(login, "pre-rate", 3, 10m, "PA-RING"), Coupon(login, "pre-silver", 2, 80m, "PA-OTHER") };
+            var data = Post("PreSettlementDiscount", new { UniqueId = "wx-pre", CartIds = new[] { cartId }, CouponIds = coupons }, login)["Data"];
+            Assert.Equal(200m, (decimal)data["DefaultAmount"]);
+            Assert.Equal(new[] { ("CP-pre-rate", 200m, 1), ("CP-pre-off", 50m, 0) }, data["CouponDiscountList"].Select(c => ((string)c["CouponId"], (decimal)c["Amount"], (int)c["IsCheck"])));
+            Assert.Equal("满500可全额抵扣", (string)data["CouponDiscountList"][1]["CouponName"]);
+        }
+
+        /// <summary>
+        /// 顾客 CM-pre 的一张券（全部会员可用，限某加价品类、品类 C1，满500可用），券号 CP-{id}
+        /// </summary>
+        private string Coupon(JObject login, string id, int discountType, decimal amount, string priceAddIds)
+        {
+            program.Row("TJ_WisdomStore_CouponConfig", new { CouponConfigId = "CC-" + id, CustomerId = (string)login["CustomerId"], ConditionValue = "1", DiscountType = discountType, Amount = amount, ConditionMinAmount = 500m, Stackable = 0, DateMark = 2, ValidDay = 30, EnabledMark = 1, ConsumerTags = "[{\"Type\":1,\"Tags\":[{\"Id\":\"02FFA261-A121-46CF-BB92-550FB3FF2FED\"}]},{\"Type\":2,\"Tags\":[]}]", PriceAddIds = priceAddIds, ProductCategoryIds = "C1" });
+            program.Row("TJ_WisdomStore_Coupon", new { CouponId = "CP-" + id, CouponConfigId = "CC-" + id, ConsumerMainId = "CM-pre", CouponNo = "NO-" + id, DiscountType = discountType, Amount = amount, UseMark = 0, EnabledMark = 1, DeleteMark = 0, ExpirationDate = DateTime.Now.AddDays(30), CreateDate = DateTime.Now });
+            return "CP-" + id;
         }
     }
 }

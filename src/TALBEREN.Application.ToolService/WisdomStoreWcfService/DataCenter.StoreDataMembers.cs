@@ -268,7 +268,9 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         /// </summary>
         public IEnumerable<ResProductList> GetProductList(Pagination pagination, ProductSearch search)
         {
-            return MapRows<ResProductList>(PageRows(SearchProducts(search), pagination));
+            var list = MapRows<ResProductList>(PageRows(SearchProducts(search), pagination));
+            FillPriceAddIds(list);
+            return list;
         }
 
         /// <summary>

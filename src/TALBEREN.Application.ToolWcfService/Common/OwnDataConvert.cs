@@ -84,6 +84,7 @@ namespace TALBEREN.Application.ToolWcfService
                     if (resProduct.IsEmpty()) { continue; }
                     //根据商品的分类id与券使用范围对比
                     CategoryId = resProduct.CategoryId.ToUpper();
+                    priceAddId = resProduct.PriceAddId?.ToLower();
                     if (ProductCategoryIds.IsNotEmptyList() && ProductCategoryIds.Contains(CategoryId)
                         && !resProduct.PriceAddId.IsEmpty() && PriceAddIdList.IsNotEmptyList() && PriceAddIdList.Contains(priceAddId))
                     {

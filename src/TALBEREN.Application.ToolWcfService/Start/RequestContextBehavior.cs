@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
@@ -24,6 +25,13 @@ namespace TALBEREN.Application.ToolWcfService
 
         public void BeforeSendReply(ref Message reply, object correlationState)
         {
+            // 每个回答后关闭其连接：Mono 的 HttpListener 在 15 秒后关闭保持的连接，WCF 随后读取已关闭连接的地址而使整个进程结束
+            object property;
+            if (!reply.Properties.TryGetValue(HttpResponseMessageProperty.Name, out property))
+            {
+                reply.Properties[HttpResponseMessageProperty.Name] = property = new HttpResponseMessageProperty();
+            }
+            ((HttpResponseMessageProperty)property).Headers[HttpResponseHeader.Connection] = "close";
         }
 
         public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)

@@ -370,7 +370,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var channel = Call("store033", "GetActiveChannelList", new { })["Data"].Single(t => (string)t["ChannelCode"] == "1");
             Assert.Equal(Customer("store033"), (string)channel["CustomerId"]);
             var details = Call("store033", "GetChannelDetailList", new { ActiveChannelId = (string)channel["ActiveChannelId"] })["Data"];
-            Assert.Equal("夏季上新", (string)details.Single()["Title"]);
+            Assert.Equal(new[] { "冬季清仓", "夏季上新" }, details.Select(t => (string)t["Title"]).OrderBy(t => t));
             Assert.Equal("冬季清仓", (string)Call("store034", "GetChannelDetailList", new { ChannelCode = "1" })["Data"].Last()["Title"]);
         }
 

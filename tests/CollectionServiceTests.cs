@@ -97,6 +97,17 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void CategoryAnalysisCountsNothingForAnIdInNoDictionaryEntry()
+        {
+            var login = program.LogIn("coll-unknown");
+            Call(login, "SaveCollectionLog", new { GoldTypeItemId = new[] { "gt-au", "gt-none" } });
+
+            var row = Call(login, "CategoryInfoAnalysis", new { Pagination = new { Page = 1, Rows = 10 } })["Data"].Single();
+
+            Assert.Equal(("黄金项链", 1), ((string)row["MaterialCategory"], (int)row["Pageviews"]));
+        }
+
+        [Fact]
         public void CustomerAnalysisSumsViewsByVisitorWithinTheDateRange()
         {
             var login = program.LogIn("coll-customer");

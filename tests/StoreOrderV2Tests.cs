@@ -64,6 +64,15 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void GetCartBarcodeListGivesTheBarcodesOfTheChosenCarts()
+        {
+            Cart("K-b1", "B-b1");
+            Cart("K-b2", "B-b2");
+            Cart("K-b3", "B-b3");
+            Assert.Equal(new[] { "B-b1", "B-b2" }, Post("GetCartBarcodeList", new { CartIds = new[] { "K-b1", "K-b2" } })["Data"].Select(t => (string)t).OrderBy(t => t));
+        }
+
+        [Fact]
         public void CartChecksAnswerTheCodesMessages()
         {
             Assert.Equal("查无数据", Msg(Post("GetCartListToc", new { UniqueId = "wx-none" })));

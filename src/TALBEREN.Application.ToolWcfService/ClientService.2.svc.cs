@@ -298,9 +298,9 @@ namespace TALBEREN.Application.ToolWcfService
                     activeChannelsEntity.CreateUserName = clientEntity.CustomerEnCode;
 
                     //新建活动频道的详情信息
+                    var activeChannelChilds = storeChannelDetailsBLL.GetEntitiesByQuery(new { ActiveChannelId = detailsEntity.ActiveChannelId, DataCategory = 1 }.ToJson()).Where(t => t.ChannelDetailId != data.ChannelDetailId);
                     detailsEntity.ActiveChannelId = activeChannelsEntity.ActiveChannelId;
                     detailsEntity.ChannelDetailId = Guid.NewGuid().ToString();
-                    var activeChannelChilds = storeChannelDetailsBLL.GetEntitiesByQuery(new { ActiveChannelId = detailsEntity.ActiveChannelId, DataCategory = 1 }.ToJson());
                     List<ChannelDetailsEntity> channelDetailsEntities = new List<ChannelDetailsEntity>();
                     var addDetail = new ChannelDetailsEntity();
                     foreach (var item in activeChannelChilds)

@@ -161,6 +161,14 @@ namespace TALBEREN.Application.ToolWcfService
         ResListEntity<List<ResPlusCartList>> GetCartList(ReqPlusCartList data);
 
         /// <summary>
+        /// 3.1.3.	购物车订单列表主商品编码
+        /// </summary>
+        [OperationContract]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [Description("3.1.3.	购物车订单列表主商品编码")]
+        ResEntity<List<string>> GetCartBarcodeList(ReqPlusCartList data);
+
+        /// <summary>
         /// 平台端获取购物车列表 Log：2025-03-06
         /// </summary>
         [OperationContract]

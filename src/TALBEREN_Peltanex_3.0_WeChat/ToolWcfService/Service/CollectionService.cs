@@ -831,10 +831,10 @@ namespace TALBEREN.Application.ToolWcfService
         {
             if (list.IsNotEmptyList())
             {
-                int? _key = null;
                 var customerId = 11 == appId ? user.UserId : "";
                 foreach (var item in list)
                 {
+                    int? _key = null;
                     GetKeyForDic(keyDicPairs, item, ref _key);
                     if (_key.HasValue)
                     {

@@ -197,7 +197,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             program.Row("TJ_WisdomStore_CustomerClerk", new { CustomerClerkId = "k-en", CustomerId = "C-so-entry", NickName = "小李", WechatId = "wx-k-en", EnabledMark = 1, DeleteMark = 0 });
             foreach (var operation in new[] { "GetOrderEntryToc", "GetOrderEntry", "GetClerkOrderEntry" })
             {
-                var res = Post(operation, new { OrderId = "o-en", UniqueId = "wx-en" }, login);
+                var res = Post(operation, new { OrderId = "o-en", UniqueId = operation == "GetClerkOrderEntry" ? "wx-k-en" : "wx-en" }, login);
                 Assert.True(0 == (int)res["Code"], operation + ": " + res["Msg"]);
                 Assert.Equal("NO-o-en", (string)res["Data"]["OrderNo"]);
                 Assert.Equal(new[] { "EN1", "EN2" }, res["Data"]["OrderEntry"].Select(t => (string)t["Barcode"]).OrderBy(t => t).ToArray());
@@ -259,6 +259,17 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(1500m, (decimal)res["Data"]["TotalPrice"]);
             Assert.Equal(1, (int)res["Data"]["PaidCount"]);
             Assert.Equal(1000m, (decimal)res["Data"]["PaidPrice"]);
+        }
+
+        [Fact]
+        public void ClerkOrderEntryAndStatisticsRefuseAMemberWhoIsNoClerk()
+        {
+            JObject login = program.LogIn("so-nok");
+            program.Row("TJ_WisdomStore_CustomerClerk", new { CustomerClerkId = "k-nok", CustomerId = "C-so-nok", NickName = "小孙", WechatId = "wx-k-nok", EnabledMark = 1, DeleteMark = 0 });
+            program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = "o-nok", CustomerId = "C-so-nok", CustomerEmployeeId = "k-nok", UniqueId = "wx-nok", PaymentState = 3, TotalPrice = 800.0, EnabledMark = 1, DeleteMark = 0, CreateDate = DateTime.Now });
+            Assert.Equal("用户非顾问，无法获取订单列表!", (string)Post("GetClerkOrderEntry", new { OrderId = "o-nok", UniqueId = "wx-nok" }, login)["Msg"]);
+            Assert.Equal("用户非顾问，无法获取订单列表!", (string)Post("GetStatisticClerkOrderModel", new { UniqueId = "wx-nok" }, login)["Msg"]);
+            Assert.Equal(1, (int)Post("GetStatisticClerkOrderModel", new { UniqueId = "wx-k-nok" }, login)["Data"]["OrderCount"]);
         }
 
         [Fact]

@@ -203,6 +203,19 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("电话订单", (string)list.Last()["Contact"]);
         }
 
+        [Fact]
+        public void GetResClerkConsumerModelAndListGiveTheOrdersAskedFor()
+        {
+            string customer = Customer("store129");
+            Seed("TJ_WisdomStore_ClientOrderToc", new { OrderId = "S129-O1", CustomerId = customer, PalletOrderNo = "P1", OrderFrom = "电话订单", OrderState = 1 });
+            Seed("TJ_WisdomStore_ClientOrderToc", new { OrderId = "S129-O2", CustomerId = customer, PalletOrderNo = "P2", OrderFrom = "电话订单", OrderState = 1 });
+            Seed("TJ_WisdomStore_ClientOrder", new { OrderId = "S129-O3", ShopOrderNo = "S3", CustomerId = customer, OrderType = 1, OrderFrom = "电话订单", DeleteMark = 0 });
+            Seed("TJ_WisdomStore_ClientOrder", new { OrderId = "S129-O4", ShopOrderNo = "S4", CustomerId = customer, OrderType = 2, OrderFrom = "电话订单", DeleteMark = 0 });
+            Assert.Equal("S129-O2", (string)Call("store129", "GetResClerkConsumerModel", new { ShopOrderId = "S129-O2" })["Data"]["OrderId"]);
+            Assert.Equal(new[] { "P2" }, Call("store129", "GetResClerkConsumerList", new { ShopOrderIds = new[] { "S129-O2" } })["Data"].Select(t => (string)t["OrderNo"]));
+            Assert.Equal(new[] { "S3" }, Call("store129", "GetResClerkConsumerList", new { OrderIds = new[] { "S129-O3", "S129-O4" } })["Data"].Select(t => (string)t["OrderNo"]));
+        }
+
         #endregion
 
         #region 顾问
@@ -329,6 +342,17 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("满1000可全额抵扣", (string)coupon["CouponName"]);
             Assert.StartsWith("仅限成色（", (string)coupon["Description"]);
             Assert.StartsWith("仅限成色（足金）", (string)coupon["Description"]);
+        }
+
+        [Fact]
+        public void GetCouponMainConfigListGivesOnlyTheActivitysCoupons()
+        {
+            Call("store130", "EditActiveCouponModel", new { ActiveCouponMainModel = Coupon("春节满减") });
+            Call("store130", "EditActiveCouponModel", new { ActiveCouponMainModel = Coupon("端午满减") });
+            string id = (string)Call("store130", "GetResActiveCenterList", new { SearchString = "端午" })["Data"].Single()["ActivityCenterId"];
+            string config = (string)program.Scalar($"SELECT CouponConfigId FROM TJ_WisdomStore_CouponConfig WHERE ActivityCenterId = '{id}'");
+            Assert.Equal(config, (string)Call("store130", "GetCouponMainConfigList", new { ActivityCenterId = id })["Data"].Single()["CouponConfigId"]);
+            Assert.Equal(config, (string)Call("store130", "GetCouponMainConfigList", new { SearchString = "端午" })["Data"].Single()["CouponConfigId"]);
         }
 
         #endregion

@@ -1,7 +1,8 @@
 // Stand-in for zbs_Client_References.ICyteVexOrderApiServiceReference (the ERP's order API service reference):
 // OrderApiClient, answered from the ERP's own cart and order tables (CyteVex_OrderCart, CyteVex_Order,
 // CyteVex_OrderEntry) in the program's SQLite database. A request names its customer (UserId); a consumer's cart and
-// orders are those with the consumer's OpenId (UniqueId).
+// orders are those with the consumer's OpenId (UniqueId); an order asked for by its id or number is the store's order,
+// whoever asks (the member or a clerk, whose OpenId the request's UniqueId then is).
 using Learun.DataBase.Repository;
 using Learun.Util;
 using System;
@@ -141,7 +142,8 @@ namespace zbs_Client_References.ICyteVexOrderApiServiceReference
                 return Fail<ResWinGetPlusOrderEntry>(EnumCode.传参错误, "客户不能为空");
             }
             var order = Order(data.UserId, data.OrderId, data.OrderNo);
-            if (order == null || (data.UniqueId.IsNotEmpty() && order.UniqueId.IsNotEmpty() && order.UniqueId != data.UniqueId))
+            // 按订单ID（或订单号）取门店的订单：UniqueId 可为会员或导购（顾问）的微信唯一标识，不据以排除
+            if (order == null)
             {
                 return Fail<ResWinGetPlusOrderEntry>(EnumCode.Fail, "订单不存在");
             }

@@ -50,14 +50,16 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 订单：orderIds（逗号分隔）、customerId
+        /// 订单：orderIds/shopOrderId/shopOrderIds（订单ID，逗号分隔）、orderType、customerId
         /// </summary>
         public IEnumerable<ClientOrderEntity> GetWcfPageList(Pagination pagination, string queryJson)
         {
             var q = new QueryParam(queryJson);
             IEnumerable<ClientOrderEntity> list = OrderRepository().FindList<ClientOrderEntity>();
-            var orderIds = q.GetList("orderIds");
+            var orderIds = q.GetList("orderIds") ?? q.GetList("shopOrderId") ?? q.GetList("shopOrderIds");
             if (orderIds != null) list = list.Where(t => orderIds.Contains(t.OrderId));
+            int? orderType = q.GetInt("orderType");
+            if (orderType != null) list = list.Where(t => t.OrderType == orderType);
             string customerId = q.Get("customerId");
             if (customerId != null) list = list.Where(t => t.CustomerId == customerId);
             return PageSort.Page(list, pagination);

@@ -20,16 +20,15 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 导购（或会员）的订单统计：订单数、金额，已付款的单数、金额（已取消、已删除的不计）
+        /// 导购的订单统计（CustomerClerkId；调用方传的 UniqueId 是导购的微信唯一标识，不是下单会员）：订单数、金额，已付款的单数、金额（已取消、已删除的不计）
         /// </summary>
         public ResOrderStatisticalModel GetOrderStatisticalModel(string queryJson, Pagination pagination)
         {
             var query = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
             string customerId = (string)query["CustomerId"];
             string clerkId = (string)query["CustomerClerkId"];
-            string uniqueId = (string)query["UniqueId"];
             var orders = new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName).FindList<ClientOrderTocEntity>(t => t.CustomerId == customerId && t.DeleteMark != 1)
-                .Where(t => t.EnabledMark != 0 && (clerkId.IsEmpty() || t.CustomerEmployeeId == clerkId) && (uniqueId.IsEmpty() || t.UniqueId == uniqueId)).ToList();
+                .Where(t => t.EnabledMark != 0 && (clerkId.IsEmpty() || t.CustomerEmployeeId == clerkId)).ToList();
             var paid = orders.Where(t => t.PaymentState == 3).ToList();
             return new ResOrderStatisticalModel
             {

@@ -18,7 +18,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 活动券配置：customerId、couponConfigIds、conditionValue、enabledMark（默认有效）、searchString
+        /// 活动券配置：customerId、activityCenterId、couponConfigIds、conditionValue、enabledMark（默认有效）、searchString（活动名称）
         /// </summary>
         public IEnumerable<ResActivityCouponConfigModel> GetActiveCouponConfigList(string queryJson, Pagination pagination)
         {
@@ -26,6 +26,14 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             IEnumerable<CouponConfigEntity> list = BaseRepository().FindList<CouponConfigEntity>();
             string customerId = q.Get("customerId");
             if (customerId != null) list = list.Where(t => t.CustomerId == customerId);
+            string activityCenterId = q.Get("activityCenterId");
+            if (activityCenterId != null) list = list.Where(t => t.ActivityCenterId == activityCenterId);
+            string search = q.Get("searchString");
+            if (search != null)
+            {
+                var centerIds = BaseRepository().FindList<ActivityCenterEntity>().Where(t => (t.ActiveName ?? "").Contains(search)).Select(t => t.ActivityCenterId).ToList();
+                list = list.Where(t => centerIds.Contains(t.ActivityCenterId));
+            }
             var ids = q.GetList("couponConfigIds");
             if (ids != null) list = list.Where(t => ids.Contains(t.CouponConfigId));
             string conditionValue = q.Get("conditionValue");

@@ -50,13 +50,13 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 订单：orderIds/shopOrderId/shopOrderIds（订单ID，逗号分隔）、orderType、customerId
+        /// 订单：orderIds/shopOrderId/shopOrderIds/keyword（订单ID，逗号分隔）、orderType、customerId
         /// </summary>
         public IEnumerable<ClientOrderEntity> GetWcfPageList(Pagination pagination, string queryJson)
         {
             var q = new QueryParam(queryJson);
             IEnumerable<ClientOrderEntity> list = OrderRepository().FindList<ClientOrderEntity>();
-            var orderIds = q.GetList("orderIds") ?? q.GetList("shopOrderId") ?? q.GetList("shopOrderIds");
+            var orderIds = q.GetList("orderIds") ?? q.GetList("shopOrderId") ?? q.GetList("shopOrderIds") ?? q.GetList("keyword");
             if (orderIds != null) list = list.Where(t => orderIds.Contains(t.OrderId));
             int? orderType = q.GetInt("orderType");
             if (orderType != null) list = list.Where(t => t.OrderType == orderType);

@@ -46,13 +46,13 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 商城订单：orderIds/shopOrderId/shopOrderIds（订单ID，逗号分隔）、customerId
+        /// 商城订单：orderIds/shopOrderId/shopOrderIds/keyword（订单ID，逗号分隔）、customerId
         /// </summary>
         public IEnumerable<ClientOrderTocEntity> GetPageList(Pagination pagination, string queryJson)
         {
             var q = new QueryParam(queryJson);
             IEnumerable<ClientOrderTocEntity> list = new RepositoryFactory().BaseRepository(WisdomStoreDb.ConnName).FindList<ClientOrderTocEntity>();
-            var orderIds = q.GetList("orderIds") ?? q.GetList("shopOrderId") ?? q.GetList("shopOrderIds");
+            var orderIds = q.GetList("orderIds") ?? q.GetList("shopOrderId") ?? q.GetList("shopOrderIds") ?? q.GetList("keyword");
             if (orderIds != null) list = list.Where(t => orderIds.Contains(t.OrderId));
             string customerId = q.Get("customerId");
             if (customerId != null) list = list.Where(t => t.CustomerId == customerId);

@@ -17,7 +17,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 顾问列表：customerId、customerClerkId、wechatId/consumerCode/uniqueId（顾问微信唯一标识）、enCode、searchString；带关联会员数
+        /// 顾问列表：customerId、customerClerkId、wechatId/consumerCode/uniqueId/loginCountUniqueId/keyword（顾问微信唯一标识）、enCode、searchString；带关联会员数
         /// </summary>
         public IEnumerable<ResCustomerClerkModel> GetWcfPageList(Pagination pagination, string queryJson)
         {
@@ -28,7 +28,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             if (customerId != null) list = list.Where(t => t.CustomerId == customerId);
             string clerkId = q.Get("customerClerkId");
             if (clerkId != null) list = list.Where(t => t.CustomerClerkId == clerkId);
-            string wechatId = q.Get("wechatId") ?? q.Get("consumerCode") ?? q.Get("uniqueId");
+            string wechatId = q.Get("wechatId") ?? q.Get("consumerCode") ?? q.Get("uniqueId") ?? q.Get("loginCountUniqueId") ?? q.Get("keyword");
             if (wechatId != null) list = list.Where(t => t.WechatId == wechatId);
             string enCode = q.Get("enCode");
             if (enCode != null) list = list.Where(t => t.EnCode == enCode);

@@ -152,6 +152,21 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void SilverPriceInTheProgramsOwnTableReadsBackInDoublePrecision()
+        {
+            string token = Store(out _, "silverstore");
+            // 金价表由程序按实体建（价格列 double），不是测试建的无类型列
+            program.Sql("DROP TABLE ERP_GoldPrice");
+            program.Post("StoreCommon", "GetPriceMechanism", new { PriceMechanismId = "PM-GOLD" }, token: token);
+            program.Sql("INSERT INTO ERP_GoldPrice (GoldName, Title, Price) VALUES ('BaseAU', '足金料价', 500.5), ('BaseAG', '银料价', 7.35)");
+
+            var detail = program.Post("StoreCommon", "GetPriceMechanism", new { PriceMechanismId = "PM-GOLD" }, token: token);
+            Assert.Equal(7.35m, (decimal)detail["Data"][1]["BaseGoldPrice"]);
+            var rates = program.Post("StoreCommon", "GetSaleRateModelList", new { PriceMechanismId = "PM-GOLD", StatusMark = 1 }, token: token);
+            Assert.Equal(7.4, (double)rates["Data"][1]["BaseGoldPrice"]);
+        }
+
+        [Fact]
         public void FixedMailSaleRatesAreTheReclaimItemsAtTheirGoldPrice()
         {
             string token = Store(out _);

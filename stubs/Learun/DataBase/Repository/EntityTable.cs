@@ -84,8 +84,9 @@ namespace Learun.DataBase.Repository
                 || type == typeof(short) || type == typeof(ushort) || type == typeof(int) || type == typeof(uint)
                 || type == typeof(long) || type == typeof(ulong))
                 return "INTEGER";
+            // Mono.Data.Sqlite 把声明为 REAL 的列读成 Single（单精度），DOUBLE 读成 Double
             if (type == typeof(float) || type == typeof(double))
-                return "REAL";
+                return "DOUBLE";
             if (type == typeof(decimal))
                 return "NUMERIC";
             if (type == typeof(string) || type == typeof(DateTime) || type == typeof(Guid) || type == typeof(char))

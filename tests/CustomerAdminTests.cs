@@ -208,6 +208,20 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void OrdersCarryTheirMemberAndClerk()
+        {
+            // 张三（C1，顾问王顾问）的两个门店订单与一个商城订单
+            foreach (var id in new[] { "SO-k1", "SO-k2" })
+                program.Row("TJ_WisdomStore_ClientOrder", new { OrderId = id, OrderNo = "KNO-" + id, CustomerId = "S1", ConsumerMainId = "C1", OrderState = 1, TotalPrice = 1m, EnabledMark = 1, CreateDate = DateTime.Now });
+            MallOrder("T-k1", "S1", 1, 3, 1, 1m);
+            var orders = Post("GetOrderList", new { CustomerId = "S1", OrderSearch = new { SearchString = "KNO-" } })["Data"];
+            Assert.Equal(new[] { "王顾问", "王顾问" }, orders.Select(t => (string)t["ClerkConsumerModel"]["Contact"]).ToArray());
+            var entry = Post("GetMallOrderEntry", new { CustomerId = "S1", OrderId = "T-k1" })["Data"];
+            Assert.Equal("张三", (string)entry["ClerkConsumerModel"]["RealName"]);
+            Assert.Equal("王顾问", (string)entry["ClerkConsumerModel"]["Contact"]);
+        }
+
+        [Fact]
         public void MallOrdersOfAStoreAreListed()
         {
             Store("S9", "S0009", "九号店");

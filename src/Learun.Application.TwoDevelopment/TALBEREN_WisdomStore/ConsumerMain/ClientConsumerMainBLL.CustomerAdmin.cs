@@ -31,7 +31,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         }
 
         /// <summary>
-        /// 顾客与专属顾问：CustomerId、ConsumerMainIds、OpenIds（逗号分隔）
+        /// 顾客与专属顾问：CustomerId、ConsumerMainIds（会员ID或会员微信唯一标识）、OpenIds（逗号分隔）；
+        /// 会员的每个门店订单一行（带 OrderId），没有订单的会员一行
         /// </summary>
         public List<ResClerkConsumerModel> GetResClerkConsumerList(string queryJson)
         {
@@ -41,16 +42,18 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             string customerId = q.Get("CustomerId");
             if (customerId != null) consumers = consumers.Where(t => t.CustomerId == customerId);
             var consumerIds = q.GetList("ConsumerMainIds") ?? q.GetList("ConsumerMainId");
-            if (consumerIds != null) consumers = consumers.Where(t => consumerIds.Contains(t.ConsumerMainId));
+            if (consumerIds != null) consumers = consumers.Where(t => consumerIds.Contains(t.ConsumerMainId) || consumerIds.Contains(t.OpenId));
             var openIds = q.GetList("OpenIds") ?? q.GetList("OpenId");
             if (openIds != null) consumers = consumers.Where(t => openIds.Contains(t.OpenId));
             var links = db.FindList<CustomerClerkConsumerLinkEntity>().ToList();
             var clerks = db.FindList<ClientCustomerClerkEntity>().ToList();
-            return consumers.Select(t =>
+            var orders = db.FindList<ClientOrderEntity>().ToList();
+            return consumers.SelectMany(t =>
             {
                 var clerk = clerks.FirstOrDefault(c => c.CustomerClerkId == links.FirstOrDefault(l => l.ConsumerId == t.ConsumerMainId)?.CustomerClerkId);
-                return new ResClerkConsumerModel
+                return orders.Where(o => o.ConsumerMainId == t.ConsumerMainId).Select(o => o.OrderId).DefaultIfEmpty().Select(orderId => new ResClerkConsumerModel
                 {
+                    OrderId = orderId,
                     ConsumerMainId = t.ConsumerMainId,
                     OpenId = t.OpenId,
                     NickName = t.NickName,
@@ -60,7 +63,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
                     Contact = clerk?.RealName,
                     ClerkNickname = clerk?.NickName,
                     ClerkMobile = clerk?.Mobile
-                };
+                });
             }).ToList();
         }
 

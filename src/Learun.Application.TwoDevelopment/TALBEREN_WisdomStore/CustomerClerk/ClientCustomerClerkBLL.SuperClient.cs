@@ -66,6 +66,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             var consumerIds = BaseRepository().FindList<CustomerClerkConsumerLinkEntity>(t => t.CustomerClerkId == clerk.CustomerClerkId).Select(t => t.ConsumerId).ToList();
             var consumers = new ClientConsumerMainBLL().GetResClerkConsumerList(new { CustomerId = query.Value("customerId"), ConsumerMainIds = string.Join(",", consumerIds) }.ToJson())
                 .Where(t => consumerIds.Contains(t.ConsumerMainId))
+                .GroupBy(t => t.ConsumerMainId).Select(g => g.First()) // 会员有订单时按订单分行，每个会员取一行
                 .Where(t => search.IsEmpty() || (t.NickName ?? "").Contains(search) || (t.Mobile ?? "").Contains(search))
                 .Select(t =>
                 {

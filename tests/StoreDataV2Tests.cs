@@ -118,6 +118,17 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void ProductStockListV2PricesEachPieceOfTheStyle()
+        {
+            var login = Store("v2-stock2");
+            program.Row("TJ_WisdomStore_Stock", new { StockId = "v2-stock2-1", ProductId = "P1-v2-stock2", GoodsNo = "GN1-v2-stock2", Barcode = "v2-stock2-BC1", GoldWeight = 10.2, StockNums = 1, EnabledMark = 1 });
+            program.Row("TJ_WisdomStore_Stock", new { StockId = "v2-stock2-2", ProductId = "P1-v2-stock2", GoodsNo = "GN1-v2-stock2", Barcode = "v2-stock2-BC2", GoldWeight = 9.8, StockNums = 1, EnabledMark = 1 });
+            // each piece found its price mechanism by the product's add-on and gold type: weight × (500 + 20)
+            var stock = Call(login, "ProductStockListV2", new { GoodsNo = "GN1-v2-stock2" })["Data"];
+            Assert.Equal(new[] { 5096d, 5304d }, stock.Select(t => System.Math.Round((double)t["SellPrice"], 2)).OrderBy(t => t));
+        }
+
+        [Fact]
         public void ErpListsAnswerTheirRows()
         {
             ErpData();

@@ -248,10 +248,20 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         /// </summary>
         public List<StockEntity> SearchProductStockList(ReqProductStockList data)
         {
-            return ProductData.Db().FindList<StockEntity>(t => t.EnabledMark != 0).Where(t =>
+            var list = ProductData.Db().FindList<StockEntity>(t => t.EnabledMark != 0).Where(t =>
                 (data.ProductId.IsEmpty() || t.ProductId == data.ProductId)
                 && (data.Barcodes == null || data.Barcodes.Count == 0 || data.Barcodes.Contains(t.Barcode))
                 && (data.GoodsNo.IsEmpty() || t.GoodsNo == data.GoodsNo)).ToList();
+            // 库存带上商品的加价类别与金种（价格机制按二者查找）
+            var productIds = list.Select(t => t.ProductId).ToList();
+            var products = ProductData.Db().FindList<ProductEntity>(t => productIds.Contains(t.ProductId)).ToList();
+            foreach (var stock in list)
+            {
+                var product = products.FirstOrDefault(p => p.ProductId == stock.ProductId);
+                stock.PriceAddId = product?.PriceAddId;
+                stock.GoldTypeId = product?.GoldTypeId;
+            }
+            return list;
         }
 
         /// <summary>

@@ -76,5 +76,15 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// StockSize
         /// </summary>
         public string StockSize { get; set; }
+        /// <summary>
+        /// 加价类别（取商品的）
+        /// </summary>
+        [NotMapped]
+        public string PriceAddId { get; set; }
+        /// <summary>
+        /// 金种（取商品的）
+        /// </summary>
+        [NotMapped]
+        public string GoldTypeId { get; set; }
     }
 }

@@ -95,6 +95,19 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void AV1OrderViewThenAV2OneBothAnswerOnAFreshProgram()
+        {
+            // V1 and V2 keep their own product lists under the same reset marks: each loads its own
+            using (var fresh = new RunningProgram())
+            {
+                var other = new RunningProgramStore(fresh, "store710");
+                other.Order("O-fresh");
+                Assert.Equal("NO-O-fresh", (string)other.Post("GetOrderEntryToc", new { UniqueId = "wx-c1", OrderId = "O-fresh" }, "StoreOrder")["Data"]["OrderNo"]);
+                Assert.Equal("NO-O-fresh", (string)other.Post("GetOrderEntry", new { UniqueId = "wx-c1", OrderId = "O-fresh" })["Data"]["OrderNo"]);
+            }
+        }
+
+        [Fact]
         public void OrderListsOfAMemberWithoutOrdersAreEmpty()
         {
             foreach (var op in new[] { "GetOrderListToc", "GetConsumerOrderListToc", "GetOrderList" })
@@ -305,9 +318,9 @@ namespace TALBEREN.Application.ToolWcfService.Tests
                 store = (string)login["CustomerId"];
             }
 
-            public JObject Post(string operation, object data)
+            public JObject Post(string operation, object data, string service = "StoreOrderV2")
             {
-                return program.Post("StoreOrderV2", operation, data, token: token);
+                return program.Post(service, operation, data, token: token);
             }
 
             /// <summary>

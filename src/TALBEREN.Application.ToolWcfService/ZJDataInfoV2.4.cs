@@ -137,7 +137,7 @@ namespace TALBEREN.Application.ToolWcfService
 			{
 				#region 缓存修改标识
 				var redisResetMarkKey = $"ResetMarkKey_GetSearchProductMain";
-				if (redisCache.GetCache<string>(redisResetMarkKey).IsEmpty())
+				if (searchProducts == null || redisCache.GetCache<string>(redisResetMarkKey).IsEmpty())
 				{
 					redisCache.WriteCache("1", redisResetMarkKey, DateTime.Now.AddMinutes(1));
 					searchProducts = dataService.GetSearchProductMain().ToHashSet();

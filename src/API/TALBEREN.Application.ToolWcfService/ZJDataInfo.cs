@@ -136,7 +136,7 @@ namespace TALBEREN.Application.ToolWcfService
             if (!searchProducts.IsNotEmptyList() || isCache.IsEmpty())
             {
                 string resetCacheMarkKey = "ResetMarkKey_GetSearchProductMain";
-                if (redisCache.GetCache<string>(resetCacheMarkKey).IsEmpty())
+                if (searchProducts == null || redisCache.GetCache<string>(resetCacheMarkKey).IsEmpty())
                 {
                     redisCache.WriteCache("1", resetCacheMarkKey, DateTime.Now.AddMinutes(1));
                     searchProducts = dataService.GetSearchProductMain().ToHashSet();

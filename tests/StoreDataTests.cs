@@ -259,6 +259,14 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void InlayProductListPricesTheInlaidProductsFromTheirStock()
+        {
+            var res = Ok(Call("InlayProductList", new { ProductSearch = new { Platform = 1 }, Pagination = Page() }));
+            // 供货价 3600（现货最低成本价）加价 2 倍为 7200，首版列表步骤见其不低于供货价再按 2 倍计
+            Assert.Equal(14400, (double)res["Data"].Single()["SellPrice"]);
+        }
+
+        [Fact]
         public void InlayProductReadsAnInlaidProduct()
         {
             var res = Ok(Call("InlayProduct", new { GoodsNo = "G002" }));
@@ -435,7 +443,8 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         public void GetMaxWorkFeeAnswersTheHighestFee()
         {
             var res = Ok(Call("GetMaxWorkFee", new { PriceAddId = "PA-RING" }));
-            Assert.Equal(50, (double)res["Data"]);
+            // 戒指加价下的产品（G001 其他工费 20、G003 为 0），不含项链 G002（50）
+            Assert.Equal(20, (double)res["Data"]);
         }
 
         [Fact]

@@ -51,6 +51,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
             public double SaleFeePrice { get; set; }
             public double SaleOtherFeePrice { get; set; }
             public double OtherFeePrice { get; set; }
+            public double SellPrice { get; set; }
             public int MainStoneMark { get; set; }
             public int StockQuantity { get; set; }
             public int Nums { get; set; }
@@ -111,6 +112,7 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
                     SaleFeePrice = p.WorkFee ?? 0,
                     SaleOtherFeePrice = p.OtherFee ?? 0,
                     OtherFeePrice = p.OtherFee ?? 0,
+                    SellPrice = own.Min(s => s.CostPrice) ?? 0, // 供货价：现货的最低成本价
                     MainStoneMark = p.InlayMark == 1 ? 1 : 2,
                     StockQuantity = own.Sum(s => s.Nums ?? 1),
                     Nums = 1,

@@ -308,11 +308,12 @@ namespace TALBEREN.Application.ToolService.WisdomStoreWcfService
         }
 
         /// <summary>
-        /// 工费最高的产品
+        /// 加价品类下其他工费最高的产品
         /// </summary>
         public ProductRow GetMaxFeeProduct(ReqPriceAddModel data)
         {
-            return SearchProducts(null).OrderByDescending(r => r.SaleFeePrice + r.OtherFeePrice).FirstOrDefault();
+            return SearchProducts(null).Where(r => data.PriceAddId.IsEmpty() || new UpdatePriceMechanismInput { PriceMechanismId = r.PriceMechanismId, GoldTypeId = r.GoldTypeId }.GetUpdatePriceMechanismOutput()?.PriceAddId == data.PriceAddId)
+                .OrderByDescending(r => r.OtherFeePrice).FirstOrDefault();
         }
         #endregion
 

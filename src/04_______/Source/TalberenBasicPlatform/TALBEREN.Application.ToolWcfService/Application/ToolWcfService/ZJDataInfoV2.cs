@@ -211,6 +211,8 @@ namespace TALBEREN.Application.ToolWcfService
                 products.Data = products.Data.OrderByDescending(n => decimal.Parse(n.Score)).ToList();
             }
 
+            products.Data = products.Data.Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows).ToList();
+
             res.Data.productList = products.Data;
             return res;
         }

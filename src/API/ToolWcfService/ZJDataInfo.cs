@@ -199,7 +199,7 @@ namespace TALBEREN.Application.ToolWcfService
                 //itemCacheKey是代表调用的方法，如果这个方法有数据隔离，需要加上具体的参数
                 string itemCacheKey = "";
                 bool isCache = true;
-                itemCacheKey = "ToolWcfService_ZJDataInfo_GetProductListConditionModel_" + user?.CustomerId;
+                itemCacheKey = "ToolWcfService_ZJDataInfo_GetProductListConditionModel_" + user?.CustomerId + "_" + ((data.ProductSearch == null || data.ProductSearch.GoodsMark.IsEmpty()) ? "0" : "1");
                 Utils.WriteLog(data.ToJson() + "," + itemCacheKey);
                 if (data.ProductSearch == null)
                 {

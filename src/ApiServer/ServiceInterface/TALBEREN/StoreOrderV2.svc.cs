@@ -233,6 +233,8 @@ namespace TALBEREN.Application.ToolWcfService
                         else
                         {
                             itemWinGoods.ProductId = item.ProductId;
+                            itemWinGoods.Barcode = ordereEntries.FirstOrDefault(x => x.GoodsId == item.ProductId)?.Barcode;
+                            itemWinGoods.Quantity = item.Quantity;
                             itemWinGoods.SellPrice = _productInfo.SellPrice;
                             itemWinGoods.GoldPrice = _productInfo.GoldPrice;
                             itemWinGoods.SaleFeePrice = _productInfo.SaleFeePrice;
@@ -243,7 +245,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                 }
 
-                if (pCartList.IsNotEmptyList() && barctmp.IsNotEmptyList())
+                if (pCartList.IsNotEmptyList() && barctmp.IsNotEmptyList() && !wlist.IsNotEmptyList() && !wslist.IsNotEmptyList())
                 {
                     if (pCartList.Count == barctmp.Count || (pCartList.Count + soldOutList.Count) == barctmp.Count())
                     {

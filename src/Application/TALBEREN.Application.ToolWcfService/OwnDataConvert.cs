@@ -232,7 +232,7 @@ namespace TALBEREN.Application.ToolWcfService
                         bool addOk = false;
 
                         //性质密厂过滤
-                        if (product.StockShowModel == 1 && (addPriceEntity.AddPriceCategory == 3 || addPriceEntity.AddPriceCategory == 1))
+                        if (product.StockShowModel == 1 && (addPriceEntity?.AddPriceCategory == 3 || addPriceEntity?.AddPriceCategory == 1))
                         {
                             continue;
                         }
@@ -301,7 +301,7 @@ namespace TALBEREN.Application.ToolWcfService
                             bool addOk = false;
 
                             //性质密厂过滤
-                            if (product.StockShowModel == 1 && (addPriceEntity.AddPriceCategory == 3 || addPriceEntity.AddPriceCategory == 1))
+                            if (product.StockShowModel == 1 && (addPriceEntity?.AddPriceCategory == 3 || addPriceEntity?.AddPriceCategory == 1))
                             {
                                 continue;
                             }
@@ -324,7 +324,7 @@ namespace TALBEREN.Application.ToolWcfService
 
                                         if (expendModel != null && expendModel.Four9ToThree9Mark && product.Four9ToThree9Mark == 1)
                                         {
-                                            resProductStock.Title = resProductStock.Title.Replace("足金999.9", "足金999");
+                                            resProductStock.Title = resProductStock.Title?.Replace("足金999.9", "足金999");
                                             resProductStock.GoodsParameters = resProductStock.GoodsParameters.Replace("足金999.9", "足金999");
                                         }
 

@@ -420,11 +420,11 @@ namespace TALBEREN.Application.ToolWcfService
                         {
                             IsGroup = false,
                             SendId = "",
-                            ToId = data.UserId ?? Client.Data.CustomerId,
+                            ToId = data.UserId ?? client.Data.CustomerId,
                             MsgTitle = "营销消息",
                             MsgCategory = "营销消息",
                             MsgContent = data.Msg.IsNotEmpty() ? data.Msg : "您的智慧金店（ID：" + client.Data.Nickname + "）有客户正在浏览，请提醒门店店员做好下单引导和客户跟进工作哦！",
-                            ExtensionJson = new { MsgType = "MarketingMessage", SystemSubType = "2", SubTypeTitle = "营销消息", JsonData = new { customerCode = data.OrderId, employeeCode = Client.Data.CustomerId } }.ToJson(),
+                            ExtensionJson = new { MsgType = "MarketingMessage", SystemSubType = "2", SubTypeTitle = "营销消息", JsonData = new { customerCode = data.OrderId, employeeCode = client.Data.CustomerId } }.ToJson(),
                         };
                         PushMqMsg(nd);
                     }
@@ -435,11 +435,11 @@ namespace TALBEREN.Application.ToolWcfService
                         {
                             IsGroup = false,
                             SendId = "",
-                            ToId = data.UserId ?? Client.Data.CustomerId,
+                            ToId = data.UserId ?? client.Data.CustomerId,
                             MsgTitle = "营销消息",
                             MsgCategory = "营销消息",
                             MsgContent = data.Msg.IsNotEmpty() ? data.Msg : "您的智慧金店（ID：" + client.Data.Nickname + "）有客户正在浏览，请提醒门店店员做好下单引导和客户跟进工作哦！",
-                            ExtensionJson = new { MsgType = "MarketingMessage", SystemSubType = "2", SubTypeTitle = "营销消息", JsonData = new { customerCode = data.OrderId, employeeCode = Client.Data.CustomerId } }.ToJson(),
+                            ExtensionJson = new { MsgType = "MarketingMessage", SystemSubType = "2", SubTypeTitle = "营销消息", JsonData = new { customerCode = data.OrderId, employeeCode = client.Data.CustomerId } }.ToJson(),
                         };
                         msgServiceInfo.PutMsgModel(nd, client);
                     }

@@ -38,13 +38,14 @@ namespace TALBEREN.Application.ToolWcfService
                 if (Product.Four9ToThree9Mark == 1)
                 {
                     Product.Title = Product.Title.Replace("足金999.9", "足金999");
-                    Product.TagsStr = Product.TagsStr.Replace("999.9", "999");
+                    Product.TagsStr = Product.TagsStr?.Replace("999.9", "999");
                     Product.GoldTypeName = Product.GoldTypeName.Replace("999.9", "999");
                 }
             }
 
             result = Product;
-            Str.GetProductCode(customer.CustomerIntId.Value, Product.ProductIntId);
+            if (customer != null)
+                Str.GetProductCode(customer.CustomerIntId.Value, Product.ProductIntId);
 
             string watermarkTextBase64 = Str.Base64Encode(System.Text.Encoding.UTF8, "NO：" + Product.GoodsNo).Replace('/', '_').Replace('+', '-');
             string watermarkItem = "/watermark,type_d3F5LXplbmhlaQ,size_14,text_" + watermarkTextBase64 + ",y_20,x_20";

@@ -62,14 +62,15 @@ namespace TALBEREN.Application.ToolWcfService
                     else
                     {
                         var priceRelationList = GetPriceRelationList();
-                        PriceAddSystemDic = new Dictionary<string, string>();
+                        var newDic = new Dictionary<string, string>();
                         foreach (var item in priceRelationList)
                         {
-                            if (!PriceAddSystemDic.ContainsKey(item.PriceAddId))
+                            if (!newDic.ContainsKey(item.PriceAddId))
                             {
-                                PriceAddSystemDic.Add(item.PriceAddId, item.ParameterA);
+                                newDic.Add(item.PriceAddId, item.ParameterA);
                             }
                         }
+                        PriceAddSystemDic = newDic;
                         if (PriceAddSystemDic.IsNotEmptyDic())
                         {
                             redisCache.WriteCache<Dictionary<string, string>>(PriceAddSystemDic, "ToolWcfService_ZJDataInfo_GetBaseGoldName_PriceAddSystem", DateTime.Now.AddMinutes(Config.GetValue("LongDataExpireTime").ToInt()));
@@ -118,7 +119,7 @@ namespace TALBEREN.Application.ToolWcfService
             }
             catch (Exception)
             {
-                list = null;
+                list = new List<ProductPriceRelationEntity>();
             }
             return list;
         }

@@ -117,7 +117,7 @@ namespace TALBEREN.Application.ToolWcfService
                             }
                             res.Code = EnumCode.序列化成功;
                             res.Msg = "修改成功";
-                            return res;
+                            continue;
                         }
                     }
 
@@ -387,7 +387,7 @@ namespace TALBEREN.Application.ToolWcfService
                 //取消
                 if (data.EnabledMark == 1)
                 {
-                    if (entity.OrderState == 4 || entity.EnabledMark == 0)
+                    if (entity.OrderState != 4 && entity.EnabledMark != 0)
                     {
                         entity.OrderState = 4;
                         entity.EnabledDate = DateTime.Now;

@@ -63,7 +63,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
 
                     var resultValue = redisCache.GetCache<ResProduct>(MCacheCode);
-                    if (resultValue != null)
+                    if (resultValue != null && !(resultValue.FlashSale != null && resultValue.FlashSale.EndDate.ToDate() <= DateTime.Now))
                     {
                         #region 是否收藏
                         string userId = data?.OpenId.IsNotEmpty() == true ? data?.OpenId : curCustomerClient?.UserId;

@@ -47,13 +47,13 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     CommonMethod.Mapper(data, ref reqData);
                 }
-                if (data.OrderSearch.IsNotEmpty())
+                if (data?.OrderSearch.IsNotEmpty() == true)
                 {
                     var search = new WinOrderSearch();
                     CommonMethod.Mapper(data.OrderSearch, ref search);
                     reqData.OrderSearch = search;
                 }
-                if (data.Pagination.IsNotEmpty())
+                if (data?.Pagination.IsNotEmpty() == true)
                 {
                     var pagination = new evrador_Client_References.ICyteVexOrderApiServiceReference.Pagination();
                     CommonMethod.Mapper(data.Pagination, ref pagination);

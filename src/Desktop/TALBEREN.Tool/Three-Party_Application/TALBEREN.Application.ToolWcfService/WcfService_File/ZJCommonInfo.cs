@@ -102,7 +102,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                 }
                 StoreSpecialMainBLL specialMainBLL = new StoreSpecialMainBLL();
-                specialMainEntities = specialMainBLL.GetWcfList(queryJson, null).ToList();
+                specialMainEntities = specialMainBLL.GetWcfList(queryJson, page).ToList();
                 if (IsCachePage && specialMainEntities.IsNotEmptyList())
                 {
                     // 写入缓存

@@ -89,6 +89,8 @@ namespace TALBEREN.Application.ToolWcfService
                             UniqueId = queryWxPayOrderOutput.payer?.openid,
                             OrderNo = queryWxPayOrderOutput.out_trade_no,
                         });
+                        if (perPayMark != storeConsumerPayLogEntity.PayMark.ToInt())
+                            storeConsumerPayLogBll.SaveEntity(storeConsumerPayLogEntity.PayLogId, storeConsumerPayLogEntity);
                         return result;
                     case "NOTPAY":  //未支付
                         storeConsumerPayLogEntity.PayMark = 5;

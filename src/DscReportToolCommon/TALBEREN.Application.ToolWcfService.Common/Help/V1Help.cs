@@ -156,9 +156,19 @@ namespace TALBEREN.Application.ToolWcfService.Common.Help
 
         public RequestHead VerificationSign()
         {
-            if (InteIsSign)
+            if (IsCheckTime)
             {
-                throw ExceptionApi.ThrowException(EnumCode.INVALIDTIMEDIFFERENCE, "验证超时！");
+                string strCheckTime = Config.GetValue("CheckTime"); //默认十秒
+                int checkTime = 0;
+                if (!int.TryParse(strCheckTime, out checkTime))
+                {
+                    checkTime = 10;
+                }
+
+                if (Math.Abs(TjCommon.Gettime("0", 6) - client.Time.ToInt()) > checkTime)
+                {
+                    throw ExceptionApi.ThrowException(EnumCode.INVALIDTIMEDIFFERENCE, "验证超时！");
+                }
             }
 
             string sign = "Token=" + client.Token + "AppId=" + client.AppId + "Time=" + client.Time + "AppSecret=" + AppSecret;

@@ -276,7 +276,7 @@ namespace TALBEREN.Application.ToolWcfService
 
                 int isRedis = 1;
                 //获取频道
-                string redisKey = "ToolWcfService_AppCommon_FeatureChannel_" + data.ChannelKey + "_" + clientInfo?.CustomerId;
+                string redisKey = "ToolWcfService_AppCommon_FeatureChannel_" + data.ChannelKey + "_" + clientInfo?.CustomerId + "_" + clientInfo?.EnCode + "_" + clientInfo?.PlusMark;
                 ResFeatureChannel model = new ResFeatureChannel();
                 if (isRedis != 0)
                 {

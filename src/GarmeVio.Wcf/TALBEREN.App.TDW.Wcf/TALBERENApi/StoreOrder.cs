@@ -120,7 +120,7 @@ namespace TALBEREN.Application.ToolWcfService
                         }
                         response.Code = EnumCode.success;
                         response.Msg = "修改成功";
-                        return response;
+                        break;
                     }
                     response.Code = EnumCode.success;
                 }
@@ -351,7 +351,7 @@ namespace TALBEREN.Application.ToolWcfService
 
                 if (data.EnabledMark == 1)//取消定单
                 {
-                    if (odd.OrderState == 4 || odd.EnabledMark == 0)
+                    if (odd.OrderState != 4 && odd.EnabledMark != 0)
                     {
                         odd.OrderState = 4;
                         odd.EnabledDate = DateTime.Now;

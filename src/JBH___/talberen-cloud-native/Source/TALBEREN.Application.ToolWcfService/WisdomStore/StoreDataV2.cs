@@ -223,7 +223,7 @@ namespace TALBEREN.Application.ToolWcfService
 
                     if (resGeneralCategoryData.IsNotEmptyList() && currAppId == AppIdMarkEnum.ToB)
                     {
-                        pCGeneralCategoryData.CategoryData = ConvertMethod.GetTempCategoryData(resGeneralCategoryData, "v20231227").ToList();
+                        resGeneralCategoryData = ConvertMethod.GetTempCategoryData(resGeneralCategoryData, "v20231227").ToList();
                         pCGeneralCategoryData.CategoryName = "ToB 款式";
                         pCGeneralCategoryData.LineImgNum = 4;
                         pCGeneralCategoryData.CategoryData = resGeneralCategoryData;
@@ -231,7 +231,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                     else if (resGeneralCategoryData.IsNotEmptyList() && currAppId == AppIdMarkEnum.ToC)
                     {
-                        pCGeneralCategoryData.CategoryData = ConvertMethod.GetTempCategoryData(resGeneralCategoryData, "v20230522").ToList();
+                        resGeneralCategoryData = ConvertMethod.GetTempCategoryData(resGeneralCategoryData, "v20230522").ToList();
                         pCGeneralCategoryData.CategoryName = "ToC 款式";
                         pCGeneralCategoryData.LineImgNum = 4;
                         pCGeneralCategoryData.CategoryData = resGeneralCategoryData;

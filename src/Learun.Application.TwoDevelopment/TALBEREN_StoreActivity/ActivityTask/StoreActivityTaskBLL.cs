@@ -28,7 +28,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_StoreActivity
             if (customerId != null)
             {
                 var activityIds = new HashSet<string>(db.FindList<RaffleActivityEntity>(t => t.CustomerId == customerId).Select(t => t.ActivityId));
-                tasks = tasks.Where(t => activityIds.Contains(t.ActivityId));
+                tasks = tasks.Where(t => t.SystemMark == 1 || activityIds.Contains(t.ActivityId));
             }
             return tasks.OrderBy(t => t.TaskNo).Select(t =>
             {

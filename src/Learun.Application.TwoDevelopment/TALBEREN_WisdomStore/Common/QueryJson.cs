@@ -65,7 +65,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         public static Expression<Func<T, bool>> Owner<T>(this Expression<Func<T, bool>> expression, JObject query, string field, string property)
         {
-            if (query[field] == null)
+            if (query.GetValue(field, StringComparison.OrdinalIgnoreCase) == null)
                 return expression;
             string value = query.Value(field);
             PropertyInfo info = typeof(T).GetProperty(property);

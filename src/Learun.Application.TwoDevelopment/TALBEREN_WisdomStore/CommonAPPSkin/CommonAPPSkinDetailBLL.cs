@@ -148,7 +148,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// </summary>
         private CommonAPPSkinDetailEntity GetStyleDetail(string customerId)
         {
-            var link = BaseRepository().FindList<CommonAPPSkinLinkEntity>(t => t.StoreCustomerId == customerId && t.EnabledMark == 1 && t.DeleteMark != 1).FirstOrDefault();
+            var link = BaseRepository().FindList<CommonAPPSkinLinkEntity>(t => (t.StoreCustomerId == customerId || t.CustomerId == customerId) && t.EnabledMark != 0 && t.DeleteMark != 1).FirstOrDefault();
             if (link == null)
                 throw new Exception("门店未设置皮肤");
             var detail = GetListByAPPSkinId(link.APPSkinId).FirstOrDefault(t => t.ScenesId == StyleScenesId);

@@ -237,7 +237,9 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             {
                 return PageSort.Page(QueryConsumers(queryJson), pagination);
             }
-            var all = QueryConsumers(new { customerId = q.Get("customerId") }.ToJson());
+            var baseQuery = JObject.Parse(queryJson);
+            baseQuery.Properties().Where(p => string.Equals(p.Name, "juicerTags", StringComparison.OrdinalIgnoreCase)).ToList().ForEach(p => p.Remove());
+            var all = QueryConsumers(baseQuery.ToString());
             var tagged = QueryConsumers(queryJson).Select(t => t.ConsumerMainId).ToList();
             return PageSort.Page(all.Where(t => !tagged.Contains(t.ConsumerMainId)), pagination);
         }
@@ -264,8 +266,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             List<string> ids = (queryParam[idsField]?.ToString() ?? "").Split(',').Where(t => t.IsNotEmpty()).Select(t => t.ToUpper()).ToList();
             IRepository db = new RepositoryFactory().BaseRepository("WisdomStore");
             var expression = LinqExtensions.True<ConsumerTagLinkEntity>().And(t => t.CustomerId == customerId && t.TagType == tagType && t.TagId != null && ids.Contains(t.TagId.ToUpper()));
-            var links = pagination == null ? db.FindList(expression) : db.FindList(expression, pagination);
-            return links.Select(t => t.OpenId).Distinct().Select(t => new ResConsumerMainModel { OpenId = t }).ToList();
+            var links = db.FindList(expression);
+            return PageSort.Page(links.Select(t => t.OpenId).Distinct().Select(t => new ResConsumerMainModel { OpenId = t }).ToList(), pagination);
         }
 
         /// <summary>

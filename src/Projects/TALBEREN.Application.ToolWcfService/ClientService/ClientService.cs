@@ -55,6 +55,13 @@ namespace TALBEREN.Application.ToolWcfService
                     return re;
                 }
                 //判断是否有记录，没有则添加
+                if (appSkin == null)
+                {
+                    re.Code = EnumCode.Error;
+                    re.Msg = "系统皮肤数据不存在";
+                    re.Data = null;
+                    return re;
+                }
                 var CommonAPPSkinLinkEntity = commonAPPSkinLinkBLL.GetEntityByField(t => t.StoreCustomerId == client.Data.CustomerId && t.APPSkinId == commonAPPSkinEntity.APPSkinId).FirstOrDefault();
                 CommonAPPSkinLinkEntity commonAPPSkinLink = new CommonAPPSkinLinkEntity()
                 {
@@ -64,7 +71,7 @@ namespace TALBEREN.Application.ToolWcfService
                 var styleInt = CommonAPPSkinLinkEntity != null && CommonAPPSkinLinkEntity.EnabledMark == 1 ? 1 : 0;
 
                 var entity = commonAPPSkinLinkBLL.GetEntityByField(t => t.StoreCustomerId == commonAPPSkinLink.StoreCustomerId && t.APPSkinId == commonAPPSkinLink.APPSkinId).FirstOrDefault();
-                if (entity != null && entity.EnabledMark == 0)
+                if (entity != null)
                 {
                     entity.EnabledMark = styleInt;
                     entity.DeleteMark = 0;

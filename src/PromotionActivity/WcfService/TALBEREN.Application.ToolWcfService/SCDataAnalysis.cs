@@ -37,7 +37,7 @@ namespace TALBEREN.Application.ToolWcfService
             try
             {
                 var _client = TjCommon.GetUser(client);
-                var dicKey = ZJCommonInfo.ToolCachedPrefix + "ZJDataInfo_GetCollectionDicModels";
+                var dicKey = ZJCommonInfo.ToolCachedPrefix + "ZJDataInfo_GetCollectionDicModels_" + _client?.CustomerId;
                 if (true)
                 {
                     var listCache = redisCache.GetCache<Dictionary<int?, string>>(dicKey);

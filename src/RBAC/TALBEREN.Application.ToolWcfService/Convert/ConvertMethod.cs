@@ -122,6 +122,7 @@ namespace TALBEREN.Application.ToolWcfService
                     obj.CustomerEmployeeId = data.CustomerEmployeeId;
                     obj.CreateUserId = data.ParentCustomerEmployeeId;
                     list.Add(obj);
+                    continue;
                 }
                 else
                 {
@@ -156,7 +157,7 @@ namespace TALBEREN.Application.ToolWcfService
                     obj.GoodsImg = Config.GetValue("aliossUrl") + product.CoverPicture.Substring(0, product.CoverPicture.IndexOf('?') > -1 ? product.CoverPicture.IndexOf('?') : product.CoverPicture.Length) + imagecategory;
                     obj.GoodsJson = product.ToJson();
                     obj.GoodsNo = product.GoodsNo;
-                    obj.Parameters = stock.GoodsParameters;
+                    obj.Parameters = stock?.GoodsParameters;
                     obj.StockJson = "";
                     obj.Title = product.Title;
                     obj.UniqueId = data.UniqueId;

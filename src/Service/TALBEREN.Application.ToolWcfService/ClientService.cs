@@ -80,6 +80,12 @@ namespace TALBEREN.Application.ToolWcfService
                     return res;
                 }
 
+                if (channelEnt.CustomerId.IsNotEmpty() && !string.Equals(channelEnt.CustomerId, user.CustomerId, StringComparison.OrdinalIgnoreCase))
+                {
+                    res.Code = EnumCode.Fail;
+                    res.Msg = "活动频道数据异常！";
+                    return res;
+                }
                 ActiveChannelsEntity cnewEnt = new ActiveChannelsEntity();
                 CommonMethod.Mapper(channelEnt, ref cnewEnt);
                 if (channelEnt.CustomerId.IsEmpty())

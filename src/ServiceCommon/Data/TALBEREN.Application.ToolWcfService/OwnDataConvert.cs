@@ -51,7 +51,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     comparePriceAddId = GetClientAddPriceId(entity.PriceMechanismId, entity.GoldTypeId, "");
                 }
-                var setting = ClientAddPriceList.FirstOrDefault(t => t.PriceAddId == comparePriceAddId).ShopSearchSetting;
+                var setting = ClientAddPriceList.FirstOrDefault(t => t.PriceAddId == comparePriceAddId)?.ShopSearchSetting;
                 double goldWeight = entity.GoldWeight.ToDouble();
                 if (setting != null)
                 {
@@ -191,7 +191,7 @@ namespace TALBEREN.Application.ToolWcfService
                         {
                             cartShop.Parameters += string.Format("，总重：{0}g", stockexp.StockTotalWeight);
                         }
-                        if (!stockexp.StockSize.IsEmpty()&& !stock.SizeStr.Contains("g"))
+                        if (!stockexp.StockSize.IsEmpty()&& !(stock.SizeStr?.Contains("g") ?? false))
                         {
                             cartShop.Parameters += "，尺寸：" + stockexp.StockSize;
                         }
@@ -239,7 +239,7 @@ namespace TALBEREN.Application.ToolWcfService
                     cartShop.GoodsImg = Config.GetValue("aliossUrl") + product.CoverPicture.Substring(0, product.CoverPicture.IndexOf('?') > -1 ? product.CoverPicture.IndexOf('?') : product.CoverPicture.Length) + endImage; //图片缩略图
                     cartShop.GoodsJson = product.ToJson();
                     cartShop.GoodsNo = product.GoodsNo;
-                    cartShop.Parameters = stock.GoodsParameters;
+                    cartShop.Parameters = stock?.GoodsParameters;
                     cartShop.StockJson = "";
                     cartShop.Title = product.Title;
                     #region 仅修改添加意向单(App) 的 唯一标识

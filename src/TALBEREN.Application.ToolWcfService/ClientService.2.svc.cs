@@ -323,7 +323,8 @@ namespace TALBEREN.Application.ToolWcfService
                 }
                 redisCache.RemoveCache($"ToolWcfService_ZJCommonInfo_GetSpecialMains_{clientEntity.CustomerId}_{activeChannelsEntity.ChannelCode}");
                 redisCache.RemoveCache($"ToolWcfService_ZJCommonInfo_GetSpecialStaticMains_{clientEntity.CustomerId}_{activeChannelsEntity.ChannelCode}");
-                redisCache.RemoveCache($"ToolWcfService_ClientService_GetSpecialStaticMainFatModel_{clientEntity.CustomerEnCode}_{activeChannelsEntity.ChannelCode}_");
+                redisCache.RemoveCache($"ToolWcfService_ClientService_GetSpecialStaticMainFatModel_{clientEntity.CustomerEnCode}_{activeChannelsEntity.ChannelCode}___True");
+                redisCache.RemoveCache($"ToolWcfService_ClientService_GetSpecialStaticMainFatModel_{clientEntity.CustomerEnCode}_{activeChannelsEntity.ChannelCode}___False");
                 res.Code = EnumCode.Success;
                 res.Msg = "操作成功！";
             }

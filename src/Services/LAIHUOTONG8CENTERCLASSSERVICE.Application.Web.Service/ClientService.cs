@@ -61,7 +61,7 @@ namespace TALBEREN.Application.ToolWcfService
                 string cacheKey = "";
                 bool isRedis = true;
 
-                cacheKey = "ToolWcfService_ClientService_GetSpecialStaticMainFatModel_" + user.CustomerEnCode + "_" + data.ChannelCode + "_" + (data?.SpecialStaticMainId);
+                cacheKey = "ToolWcfService_ClientService_GetSpecialStaticMainFatModel_" + user.CustomerEnCode + "_" + data.ChannelCode + "_" + (data?.SpecialStaticMainId) + "_" + data.CategoryId + "_" + (type == 1);
                 var isCache = redisCache.GetCache<ResEntity<ResSpecialStaticMainFatModel>>(cacheKey);
                 if (isCache != null && isCache.Data.IsNotEmpty())
                 {
@@ -174,8 +174,11 @@ namespace TALBEREN.Application.ToolWcfService
                                 {
                                     //获取搜索条件
                                     var searchParamModel = typeInfo.Data.SpecialTypeModelList.Where(t => t.SearchParam.IsNotEmpty()).FirstOrDefault();
-                                    resSpecialStaticDetailModel.SearchParam = searchParamModel.SearchParam;
-                                    resSpecialStaticDetailModel.MainStoneMark = searchParamModel.MainStoneMark;
+                                    if (searchParamModel != null)
+                                    {
+                                        resSpecialStaticDetailModel.SearchParam = searchParamModel.SearchParam;
+                                        resSpecialStaticDetailModel.MainStoneMark = searchParamModel.MainStoneMark;
+                                    }
                                 }
                             }
                             else

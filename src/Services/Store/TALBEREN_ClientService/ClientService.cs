@@ -233,7 +233,7 @@ namespace TALBEREN.Application.ToolWcfService
                             contentMainEntity.StoreCustomerId = client.Data.CustomerId;
                             contentMainEntity.ActCodeNo = contentMainEntity.ActCodeNo.IsEmpty() ? DateTime.Now.ToString("yyyyMMddHHmmss") : contentMainEntity.ActCodeNo;
                             contentMainEntity.Title = contentMainEntity.Title.IsEmpty() ? data.ResCommonAPPAD.Title : contentMainEntity.Title;
-                            contentMainEntity.CategoryId = commonAPPAD.CategoryId.IsEmpty() ? "10" : commonAPPAD.CategoryId;
+                            contentMainEntity.CategoryId = data.ResCommonAPPAD.CategoryId.IsEmpty() ? "10" : data.ResCommonAPPAD.CategoryId;
                         }
                         contentMainEntity.CoverPicture = contentMainEntity.CoverPicture?.Replace("bucket.storage.example", "img.cdn.example");
                         contentMainEntity.ContentWidth = contentMainEntity.ContentWidth?.Replace("bucket.storage.example", "img.cdn.example");
@@ -304,6 +304,12 @@ namespace TALBEREN.Application.ToolWcfService
             {
                 var bll = new CommonAPPADBLL();
                 var entity = bll.GetEntity(data.APPADId);
+                if (entity == null || entity.StoreCustomerId != client.Data.CustomerId)
+                {
+                    result.Code = EnumCode._1;
+                    result.Msg = "数据不存在，请确认无误后重新提交！";
+                    return result;
+                }
                 entity.DeleteMark = 1;
                 entity.EnabledMark = 0;
                 client.Modify(ref entity);

@@ -45,7 +45,7 @@ namespace TALBEREN.Application.ToolWcfService
             List<AllPriceMechanismModel> priceMechanismList = new DataCenterV2().GetAllPriceMechanismDetails(customer.CustomerId);
             foreach (ResInlayProductList Product in Products)
             {
-                if (expendModel.Four9ToThree9Mark && Product.Four9ToThree9Mark == 1)
+                if (expendModel?.Four9ToThree9Mark == true && Product.Four9ToThree9Mark == 1)
                 {
                     Product.Title = Product.Title.Replace("足金999.9", "足金999");
                     Product.TagsStr = Product.TagsStr.Replace("999.9", "999");
@@ -59,7 +59,7 @@ namespace TALBEREN.Application.ToolWcfService
                 string text = "/watermark,type_d3F5LXplbmhlaQ,size_26,text_" + code + ",y_20,x_20";
                 ResInlayProductList resInlayProductList = new ResInlayProductList();
                 resInlayProductList = Product;
-                AllPriceMechanismModel priceMechanismDetails = util.GetPriceMechanismDetails(priceMechanismList, Product.PriceAddId, Product.GoldTypeId, expendModel.Four9ToThree9Mark);
+                AllPriceMechanismModel priceMechanismDetails = util.GetPriceMechanismDetails(priceMechanismList, Product.PriceAddId, Product.GoldTypeId, expendModel?.Four9ToThree9Mark == true);
                 if (!priceMechanismDetails.IsEmpty())
                 {
                     double basePrice = OwnDataConvert.GetBasePrice(winGoldPriceList, priceMechanismDetails.GoldTypePriceBase);
@@ -105,7 +105,7 @@ namespace TALBEREN.Application.ToolWcfService
         {
             PriceMechanismUtil util = new PriceMechanismUtil(null);
             ResInlayProduct resInlayProduct = new ResInlayProduct();
-            if (expendModel.Four9ToThree9Mark && Product.Four9ToThree9Mark == 1)
+            if (expendModel?.Four9ToThree9Mark == true && Product.Four9ToThree9Mark == 1)
             {
                 Product.Title = Product.Title.Replace("足金999.9", "足金999");
                 Product.TagsStr = Product.TagsStr.Replace("999.9", "999");
@@ -130,7 +130,11 @@ namespace TALBEREN.Application.ToolWcfService
             }
             resInlayProduct.Pictures = list;
             List<AllPriceMechanismModel> priceMechanismList = new DataCenterV2().GetAllPriceMechanismDetails(customer.CustomerId);
-            AllPriceMechanismModel priceMechanismDetails = util.GetPriceMechanismDetails(priceMechanismList, Product.PriceAddId, Product.GoldTypeId, expendModel.Four9ToThree9Mark);
+            AllPriceMechanismModel priceMechanismDetails = util.GetPriceMechanismDetails(priceMechanismList, Product.PriceAddId, Product.GoldTypeId, expendModel?.Four9ToThree9Mark == true);
+            if (priceMechanismDetails.IsEmpty())
+            {
+                return null;
+            }
             double basePrice = OwnDataConvert.GetBasePrice(winGoldPriceList, priceMechanismDetails.GoldTypePriceBase);
             resInlayProduct.CostPrice = util.PlatformPriceAdd(basePrice, Product, Product.SellPrice, Product.MinGoldWeight, 0.0);
             (double, double, double, double) sellingPrice = util.GetSellingPrice(basePrice, Product.MinGoldWeight, Product.SellPrice.ToDouble(), 0.0, 0.0, 0.0, 0.0, priceMechanismDetails);
@@ -176,7 +180,7 @@ namespace TALBEREN.Application.ToolWcfService
             PriceMechanismUtil util = new PriceMechanismUtil(null);
             List<ResInlayProductStock> list = new List<ResInlayProductStock>();
             ResInlayProductStock resInlayProductStock = new ResInlayProductStock();
-            List<AllPriceMechanismModel> priceMechanismList = new DataCenterV2().GetAllPriceMechanismDetails(expendModel.CustomerId);
+            List<AllPriceMechanismModel> priceMechanismList = new DataCenterV2().GetAllPriceMechanismDetails(expendModel?.CustomerId);
             foreach (ResWinInlayStock item in stockEntityList)
             {
                 CommonMethod.Mapper(item, ref resInlayProductStock);
@@ -185,14 +189,14 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     continue;
                 }
-                if (expendModel.Four9ToThree9Mark && resInlayProductList.Four9ToThree9Mark == 1)
+                if (expendModel?.Four9ToThree9Mark == true && resInlayProductList.Four9ToThree9Mark == 1)
                 {
                     resInlayProductList.Title = resInlayProductList.Title.Replace("足金999.9", "足金999");
                     resInlayProductList.TagsStr = resInlayProductList.TagsStr.Replace("999.9", "999 ");
                 }
                 resInlayProductStock.Title = resInlayProductList.Title + " ";
                 double num = 0.0;
-                AllPriceMechanismModel priceMechanismDetails = util.GetPriceMechanismDetails(priceMechanismList, resInlayProductList.PriceAddId, resInlayProductList.GoldTypeId, expendModel.Four9ToThree9Mark);
+                AllPriceMechanismModel priceMechanismDetails = util.GetPriceMechanismDetails(priceMechanismList, resInlayProductList.PriceAddId, resInlayProductList.GoldTypeId, expendModel?.Four9ToThree9Mark == true);
                 if (priceMechanismDetails.IsEmpty())
                 {
                     continue;
@@ -241,7 +245,7 @@ namespace TALBEREN.Application.ToolWcfService
                 }
                 resInlayProductStock = new ResInlayProductStock();
                 double num3 = 0.0;
-                AllPriceMechanismModel priceMechanismDetails2 = util.GetPriceMechanismDetails(priceMechanismList, product.PriceAddId, product.GoldTypeId, expendModel.Four9ToThree9Mark);
+                AllPriceMechanismModel priceMechanismDetails2 = util.GetPriceMechanismDetails(priceMechanismList, product.PriceAddId, product.GoldTypeId, expendModel?.Four9ToThree9Mark == true);
                 if (!priceMechanismDetails2.IsEmpty())
                 {
                     double costPrice = product2?.CostPrice ?? 0.0;
@@ -265,9 +269,9 @@ namespace TALBEREN.Application.ToolWcfService
                         if (!(resInlayProductStock.SellPrice == 0.0) && !(costPrice >= resInlayProductStock.SellPrice))
                         {
                             resInlayProductStock.GoodsParameters = product.GoldTypeName + product.CategoryName;
-                            if (expendModel.Four9ToThree9Mark && product.Four9ToThree9Mark == 1)
+                            if (expendModel?.Four9ToThree9Mark == true && product.Four9ToThree9Mark == 1)
                             {
-                                resInlayProductStock.Title = resInlayProductStock.Title.Replace("足金999.9", "足金999");
+                                resInlayProductStock.Title = resInlayProductStock.Title?.Replace("足金999.9", "足金999");
                                 resInlayProductStock.GoodsParameters = resInlayProductStock.GoodsParameters.Replace("足金999.9", "足金999");
                             }
                             list.Add(resInlayProductStock);

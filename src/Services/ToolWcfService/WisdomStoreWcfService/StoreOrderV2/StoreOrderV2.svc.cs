@@ -32,7 +32,7 @@ namespace TALBEREN.Application.ToolWcfService
 
         public StoreOrderV2()
         {
-            if (dataService == null)
+            if (dataService == null || (dataService as System.ServiceModel.ICommunicationObject)?.State == System.ServiceModel.CommunicationState.Faulted)
             {
                 dataService = new evrador_Client_References.ICyteVexOrderApiServiceReference.OrderApiClient();
             }

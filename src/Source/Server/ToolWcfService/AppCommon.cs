@@ -316,7 +316,7 @@ namespace TALBEREN.Application.ToolWcfService
                                             {
                                                 var goldSetMark = new ZJCommonInfo(client).GetAccountGoldV2SetMark(new ReqAccountPLUSInfo() { CustomerId = user.CustomerId }, null);
                                                 if (goldSetMark.Code != EnumCode.请求成功 || !goldSetMark.Data.IsNotEmpty() || goldSetMark.Data.ToBool())
-                                                    break;
+                                                    continue;
                                             }
                                         }
 
@@ -742,6 +742,8 @@ namespace TALBEREN.Application.ToolWcfService
                         break;
                     case "PopMessage":  // 首页提示消息 Start  20230717 暂只支持小程序终端 后续再开
                         {
+                            if (user == null)
+                                break;
                             var customerServer = new ZJCommonInfo(client);
                             var userCheckMark = customerServer.GetCustomerRoleMark(new ReqCustomerRole { ChannelId = "Four9ToThree9Mark" }, null).Data.ToBool();  // 检查是否 运营中心
                             PriceMechanismCenter _psPriceMechanism = new PriceMechanismCenter();

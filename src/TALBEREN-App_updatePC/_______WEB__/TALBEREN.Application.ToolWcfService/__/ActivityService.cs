@@ -185,7 +185,8 @@ namespace TALBEREN.Application.ToolWcfService
                     res.Msg = "活动不存在！";
                     return res;
                 }
-                if (new StoreCustomSpecialMainBLL().GetEntity(data.SpecialMainId) == null)
+                var specialMain = new StoreCustomSpecialMainBLL().GetEntity(data.SpecialMainId);
+                if (specialMain == null || specialMain.CustomerId != client.Data.CustomerId)
                 {
                     res.Data = false;
                     res.Msg = "活动不存在！";

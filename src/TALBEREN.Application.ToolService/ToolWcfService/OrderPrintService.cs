@@ -61,11 +61,16 @@ namespace TALBEREN.Application.ToolService.ToolWcfService
                 var parts = Regex.Match(m.Value, @"^(?<province>.*?(省|自治区))?(?<city>.*?(市|自治州|地区|盟))?(?<county>.*?(区|县|旗))?(?<town>.*?(镇|乡|街道))?(?<detail>.*)$");
                 if (parts.Groups["province"].Success || parts.Groups["city"].Success || parts.Groups["county"].Success)
                 {
-                    result.province = parts.Groups["province"].Value;
-                    result.city = parts.Groups["city"].Value;
-                    result.county = parts.Groups["county"].Value;
-                    result.town = parts.Groups["town"].Value;
-                    result.detail = parts.Groups["detail"].Value;
+                    if (parts.Groups["province"].Success) result.province = parts.Groups["province"].Value;
+                    if (parts.Groups["city"].Success) result.city = parts.Groups["city"].Value;
+                    if (parts.Groups["county"].Success) result.county = parts.Groups["county"].Value;
+                    if (parts.Groups["town"].Success) result.town = parts.Groups["town"].Value;
+                    if (parts.Groups["detail"].Value != "") result.detail = parts.Groups["detail"].Value;
+                }
+                else if ((result.province != null || result.city != null || result.county != null) && string.IsNullOrEmpty(result.detail))
+                {
+                    if (parts.Groups["town"].Success) result.town = parts.Groups["town"].Value;
+                    if (parts.Groups["detail"].Value != "") result.detail = parts.Groups["detail"].Value;
                 }
                 else if (result.person == null)
                 {

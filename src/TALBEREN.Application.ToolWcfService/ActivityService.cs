@@ -16,6 +16,8 @@ namespace TALBEREN.Application.ToolWcfService
 {
     public partial class ActivityService : IActivityService
     {
+        private static readonly object participateLock = new object();
+
         /// <summary>
         /// 活动获取抽奖入口图片
         /// </summary>
@@ -332,8 +334,15 @@ namespace TALBEREN.Application.ToolWcfService
 
                 var AwardId = AwardsModel.AwardId;
 
-                lock (AwardId)
+                lock (participateLock)
                 {
+                    //锁内再次检查抽奖次数
+                    if (TotalDrawsNum - storeAwardLog.GetStoreAwardLogNum(new { CustomerId = user.CustomerId, AccountId = account.AccountId, ActivityId = data.ActivityId }.ToJson()) <= 0)
+                    {
+                        res.Msg = "您的抽奖次数已用完，快去做任务吧！";
+                        res.Code = EnumCode.ONE;
+                        return res;
+                    }
                     //实时判断是否有奖品总数量限制
                     var UpdateDrawsNumRes = info.GetAwardsDrawNums(new ReqAwardPrizeModel() { ActivityId = data.ActivityId }, client);
                     if (UpdateDrawsNumRes.Code != EnumCode.ZERO)

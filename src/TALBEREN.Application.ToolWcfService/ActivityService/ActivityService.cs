@@ -260,8 +260,11 @@ namespace TALBEREN.Application.ToolWcfService
 
                     redisCache.RemoveCache("ToolWcfService_ActivityInfo_GetResActivityTaskList_" + userinfo.CustomerEnCode + "_" + data.ResRaffleActivityFatModel.RaffleActivityModel.ActivityId + "_1");
                     redisCache.RemoveCache("ToolWcfService_ActivityInfo_GetResActivityTaskList_" + userinfo.CustomerEnCode + "_" + data.ResRaffleActivityFatModel.RaffleActivityModel.ActivityId + "_2");
-                    redisCache.RemoveCache("ToolWcfService_ActivityService_GetActivityTaskModel_" + userinfo.CustomerEnCode + "_" + actTask1.TaskId);
-                    redisCache.RemoveCache("ToolWcfService_ActivityService_GetActivityTaskModel_" + userinfo.CustomerEnCode + "_" + actTask1.TaskNo);
+                    foreach (var task in actTask)
+                    {
+                        redisCache.RemoveCache("ToolWcfService_ActivityService_GetActivityTaskModel_" + userinfo.CustomerEnCode + "_" + task.TaskId);
+                        redisCache.RemoveCache("ToolWcfService_ActivityService_GetActivityTaskModel_" + userinfo.CustomerEnCode + "_" + task.TaskNo);
+                    }
                 }
 
                 //保存活动信息

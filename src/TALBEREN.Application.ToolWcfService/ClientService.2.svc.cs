@@ -112,7 +112,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (data.SpecialMainId.IsNotEmpty())//修改
                 {
                     var specialMainEntity = new StoreSpecialMainBLL().GetEntity(data.SpecialMainId);
-                    if (specialMainEntity.IsNotEmpty())
+                    if (specialMainEntity.IsNotEmpty() && specialMainEntity.CustomerId == clientEntity.CustomerId)
                     {
                         data.Mapper(ref specialMainEntity);
                         clientEntity.Modify(ref specialMainEntity);
@@ -277,7 +277,7 @@ namespace TALBEREN.Application.ToolWcfService
                 }
                 StoreActiveChannelsBLL storeActiveChannelsBLL = new StoreActiveChannelsBLL();
                 var activeChannelsEntity = storeActiveChannelsBLL.GetEntity(detailsEntity.ActiveChannelId);
-                if (activeChannelsEntity.IsEmpty())
+                if (activeChannelsEntity.IsEmpty() || (activeChannelsEntity.CustomerId.IsNotEmpty() && activeChannelsEntity.CustomerId != clientEntity.CustomerId))
                 {
                     res.Code = EnumCode.Failure;
                     res.Msg = "活动频道数据异常！";

@@ -112,7 +112,7 @@ namespace TALBEREN.Application.ToolWcfService
                 foreach (var item in listSpecialMainAll)
                 {
                     //专题时间类控制 
-                    if ((item.StartDate != null || item.EndDate != null) && !(item.StartDate <= DateTime.Now && DateTime.Now <= item.EndDate))
+                    if (item.StartDate > DateTime.Now || DateTime.Now > item.EndDate)
                     {
                         //时间段外的活动不能用
                         continue;
@@ -242,6 +242,7 @@ namespace TALBEREN.Application.ToolWcfService
                         if (item.CategoryId == 1)
                         {
                             listStyle.Add(fatModel);
+                            fatModel = new ResSpecialMainFatModel();
                         }
                         continue;
                     }

@@ -276,8 +276,8 @@ namespace TALBEREN.Application.ToolWcfService
                             {
                                 comparePriceAddId = OwnDataConvert.GetClientAddPriceId(goodsInfo.PriceMechanismId, goodsInfo.GoldTypeId, "");
                             }
-                            var clientPrice = ClientAddPriceList.FirstOrDefault(t => t.PriceAddId == comparePriceAddId);
-                            var shopSetting = clientPrice.ShopSearchSetting;
+                            var clientPrice = ClientAddPriceList?.FirstOrDefault(t => t.PriceAddId == comparePriceAddId);
+                            var shopSetting = clientPrice?.ShopSearchSetting;
                             var goldWeight = entity.GoldWeight.ToDouble();
                             entity.AccessoryFeePrice = OwnDataConvert.GetMallAccessoryFeePrice(goldWeight, entity.AccessoryFeePrice, clientPrice);
                             if ((shopSetting != null && (shopSetting.AddPriceCategory == 1 || shopSetting.AddPriceCategory == 2) && shopSetting.GoldWeightShopMark == 0)
@@ -355,8 +355,8 @@ namespace TALBEREN.Application.ToolWcfService
                         if (plus != null && plus.PlusCertificateId.IsNotEmpty())
                         {
                             var plusCertificate = Certificates.Where(t => t.CertificateCategoryId == plus.PlusCertificateId).FirstOrDefault();
-                            model.CertificateCategoryId = plusCertificate.CertificateCategoryId.IsEmpty() ? "" : plusCertificate?.CertificateCategoryId;
-                            model.CertificateId = plusCertificate.CertificateCategoryId.IsEmpty() ? "" : plusCertificate?.CertificateCategoryId;
+                            model.CertificateCategoryId = plusCertificate == null || plusCertificate.CertificateCategoryId.IsEmpty() ? "" : plusCertificate.CertificateCategoryId;
+                            model.CertificateId = plusCertificate == null || plusCertificate.CertificateCategoryId.IsEmpty() ? "" : plusCertificate.CertificateCategoryId;
                         }
                     }
                     //售货员信息
@@ -763,8 +763,8 @@ namespace TALBEREN.Application.ToolWcfService
                     {
                         comparePriceAddId = OwnDataConvert.GetClientAddPriceId(goodsinfo.PriceMechanismId, goodsinfo.GoldTypeId, "");
                     }
-                    var clientPrice = ClientAddPriceList.FirstOrDefault(t => t.PriceAddId == comparePriceAddId);
-                    var shopSetting = clientPrice.ShopSearchSetting;
+                    var clientPrice = ClientAddPriceList?.FirstOrDefault(t => t.PriceAddId == comparePriceAddId);
+                    var shopSetting = clientPrice?.ShopSearchSetting;
                     var entryGoldWeight = orderEntry.GoldWeight.ToDouble();
                     orderEntry.AccessoryFeePrice = OwnDataConvert.GetMallAccessoryFeePrice(entryGoldWeight, item.AccessoryFeePrice.ToDouble(), clientPrice);
                     if ((shopSetting != null && (shopSetting.AddPriceCategory == 1 || shopSetting.AddPriceCategory == 2) && shopSetting.GoldWeightShopMark == 0)
@@ -794,7 +794,7 @@ namespace TALBEREN.Application.ToolWcfService
                 orderEntry.Fee = item.Fee == null ? ShopAddFee.ToDouble() : double.Parse(Math.Round(item.Fee.Value, 1, MidpointRounding.AwayFromZero).ToString());
                 orderEntry.GoodsPrice = GetGoodsPrice(goldWeight, basePrice, goodsinfo.PriceMechanismId);
                 orderEntry.ProcessFeeName = item.AddFeeName.IsEmpty() ? "精品工费" : item.AddFeeName;
-                orderEntry.ProfitPrice = Convert.ToDouble(Math.Round(item.SellPrice.Value - item.CostPrice.Value, 2, MidpointRounding.AwayFromZero));
+                orderEntry.ProfitPrice = Math.Round(item.SellPrice.ToDouble() - item.CostPrice.ToDouble(), 2, MidpointRounding.AwayFromZero);
                 orderEntry.ShowFeeMark = 1;
                 if (searchProducts.IsNotEmptyList())
                 {

@@ -248,7 +248,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (expendModel != null && expendModel.Four9ToThree9Mark && item.Four9ToThree9Mark == 1)
                 {
                     item.Title = item.Title.Replace("足金999.9", "足金999");
-                    item.TagsStr = item.TagsStr.Replace("999.9", "999");
+                    item.TagsStr = item.TagsStr?.Replace("999.9", "999");
                 }
                 string hasStockMark = item.GoodsNo;
                 if (customerPlusMark == 2)//企业PLUS(内部plus)
@@ -284,11 +284,11 @@ namespace TALBEREN.Application.ToolWcfService
 
                     if (item.StockShowModel == 1)
                     {
-                        if (clientAddPriceModel.AddPriceCategory == 3)
+                        if (clientAddPriceModel?.AddPriceCategory == 3)
                         {
                             continue;//一口价比例隐形那就直接淘汰
                         }
-                        if (clientAddPriceModel.AddPriceCategory == 1)
+                        if (clientAddPriceModel?.AddPriceCategory == 1)
                         {
                             continue;// 隐  规格展示
                         }

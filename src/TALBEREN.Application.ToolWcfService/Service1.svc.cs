@@ -51,6 +51,7 @@ namespace TALBEREN.Application.ToolWcfService
                 var user = TjCommon.GetUser(client);
 
                 cacheKey = string.Format("ToolWcfService_StoreData_{0}_{1}_{2}", MethodBase.GetCurrentMethod().Name, StoreCommon.GetCurrAppId(client), user.CustomerEnCode);
+                cacheKey += string.Format("_{0}", data.DataType);
                 if (enableCache)
                 {
                     var cacheData = redisCache.GetCache<ResEntity<List<ResInlayProductGenusModel>>>(cacheKey);
@@ -62,7 +63,6 @@ namespace TALBEREN.Application.ToolWcfService
                 }
 
                 ZJDataInfoV2 dataInfo = new ZJDataInfoV2(client);
-                cacheKey += string.Format("_{0}", data.DataType);
                 List<ResInlayProductGenusModel> resProductGenus = new List<ResInlayProductGenusModel>();
                 List<AllPriceMechanismList> allPriceMechanisms = new DataCenterV3().GetAllPriceMechanismList(client.Data.CustomerId);
                 if (data.DataType == 41)
@@ -115,6 +115,7 @@ namespace TALBEREN.Application.ToolWcfService
                                     if (genesusProducts.Data.Count() >= showNum)
                                     {
                                         retryCount = genesusProducts.Data.Count();
+                                        lock (resProductGenus)
                                         resProductGenus.Add(new ResInlayProductGenusModel
                                         {
                                             GenusName = "黄金上新",
@@ -166,6 +167,7 @@ namespace TALBEREN.Application.ToolWcfService
                                     if (genesusProducts.Data.Count() >= showNum)
                                     {
                                         retryCount = genesusProducts.Data.Count();
+                                        lock (resProductGenus)
                                         resProductGenus.Add(new ResInlayProductGenusModel
                                         {
                                             GenusName = "彩金上新",
@@ -218,6 +220,7 @@ namespace TALBEREN.Application.ToolWcfService
                                     if (genesusProducts.Data.Count() >= showNum)
                                     {
                                         retryCount = genesusProducts.Data.Count();
+                                        lock (resProductGenus)
                                         resProductGenus.Add(new ResInlayProductGenusModel
                                         {
                                             GenusName = "铂金上新",
@@ -282,6 +285,7 @@ namespace TALBEREN.Application.ToolWcfService
                                 if (genesusProducts.Data.Count() >= showNum)
                                 {
                                     retryCount = genesusProducts.Data.Count();
+                                    lock (resProductGenus)
                                     resProductGenus.Add(new ResInlayProductGenusModel
                                     {
                                         GenusName = "克拉钻",
@@ -334,6 +338,7 @@ namespace TALBEREN.Application.ToolWcfService
                                 if (genesusProducts.Data.Count() >= showNum)
                                 {
                                     retryCount = genesusProducts.Data.Count();
+                                    lock (resProductGenus)
                                     resProductGenus.Add(new ResInlayProductGenusModel
                                     {
                                         GenusName = "半克拉",
@@ -401,6 +406,7 @@ namespace TALBEREN.Application.ToolWcfService
                                 if (genesusProducts.Data.Count() >= showNum)
                                 {
                                     retryCount = genesusProducts.Data.Count();
+                                    lock (resProductGenus)
                                     resProductGenus.Add(new ResInlayProductGenusModel
                                     {
                                         GenusName = "经典专区",
@@ -454,6 +460,7 @@ namespace TALBEREN.Application.ToolWcfService
                                 if (genesusProducts.Code == EnumCode.Success && genesusProducts.Data.Count() >= showNum)
                                 {
                                     retryCount = genesusProducts.Data.Count();
+                                    lock (resProductGenus)
                                     resProductGenus.Add(new ResInlayProductGenusModel
                                     {
                                         GenusName = "豪华专区",

@@ -137,7 +137,7 @@ namespace TALBEREN.Application.ToolWcfService
                 };
                 ToolEntity.Common.Pagination p = new ToolEntity.Common.Pagination();
                 CommonMethod.Mapper(data.Pagination, ref p);
-                reqProductList.Pagination = data.Pagination == null ? null : p;//分页信息
+                reqProductList.Pagination = null;//分页信息已在日志查询中处理
                 var response = new ZJDataInfoV2(client).ProductList(reqProductList);
 
                 res.Data = null;

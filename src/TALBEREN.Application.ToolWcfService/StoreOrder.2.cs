@@ -224,6 +224,8 @@ namespace TALBEREN.Application.ToolWcfService
                     else
                     {
                         detail.ProductId = item.ProductId;
+                        detail.Barcode = model_orderentrylist.First(x => x.GoodsId == item.ProductId).Barcode;
+                        detail.Quantity = item.Quantity;
                         detail.SellPrice = prolist_model.SellPrice;
                         detail.GoldPrice = prolist_model.GoldPrice;
                         detail.SaleFeePrice = prolist_model.SaleFeePrice;

@@ -66,7 +66,7 @@ namespace TALBEREN.Application.ToolWcfService
                 ParaData.OnlineMark = user.Token;
                 ParaData.Time = TjCommon.Gettime();
                 ParaData.VerId = "1";// SysVersion的Cid指定的值
-                WinOrderSearch WinOrderSearchs = ParaData.OrderSearch;
+                WinOrderSearch WinOrderSearchs = ParaData.OrderSearch ?? new WinOrderSearch();
                 WinOrderSearchs.CustomerEmployeeId = user?.Machine?.MachineId;
                 ParaData.OrderSearch = WinOrderSearchs;
                 if (ParaData.Pagination == null)
@@ -273,7 +273,7 @@ namespace TALBEREN.Application.ToolWcfService
                 ParaData.OnlineMark = user.Token;
                 ParaData.Time = TjCommon.Gettime();
                 ParaData.VerId = "1";// SysVersion的Cid指定的值
-                WinOrderSearch WinOrderSearchs = ParaData.OrderSearch;
+                WinOrderSearch WinOrderSearchs = ParaData.OrderSearch ?? new WinOrderSearch();
                 WinOrderSearchs.CustomerEmployeeId = user?.Machine?.MachineId;
                 ParaData.OrderSearch = WinOrderSearchs;
                 if (ParaData.Pagination == null)

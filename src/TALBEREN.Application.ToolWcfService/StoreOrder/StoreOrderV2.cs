@@ -146,7 +146,7 @@ namespace TALBEREN.Application.ToolWcfService
             var time_start = CommonHelper.TimerStart();
             try
             {
-                if (data.Barcodes.IsNotEmptyList() && data.GoodsList.IsNotEmptyList())
+                if (!data.Barcodes.IsNotEmptyList() && !data.GoodsList.IsNotEmptyList())
                 {
                     res.Code = EnumCode.失败;
                     res.Msg = "商品数组不能为空。";
@@ -234,7 +234,7 @@ namespace TALBEREN.Application.ToolWcfService
                 ///获取库存扩展信息
                 var res_Expansion = dataCenter.GetStockExpansionList(res_Stock.Select(x => x.StockId).ToList());
                 ZJDataInfoV2 StockService = new ZJDataInfoV2(client);
-                var resStockList = StockService.ProductStockListV2(new ReqProductStockList { Barcodes = data.Barcodes.ToList() });
+                var resStockList = StockService.ProductStockListV2(new ReqProductStockList { Barcodes = data.Barcodes?.ToList() ?? new List<string>() });
                 var msg = "添加失败";
                 List<CartShopEntity> saveData = OwnDataConvertV2.AddCartConvertV2(data, resStockList?.Data, res_Data, res_Expansion, out msg, 8);
                 if (saveData == null || (saveData != null && saveData.Count() <= 0))

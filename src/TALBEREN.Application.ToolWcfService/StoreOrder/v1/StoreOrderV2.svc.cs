@@ -140,6 +140,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     reqData = data;
                 }
+                data = reqData;
 
                 var getUser = Common.TjCommon.GetUser(client);
                 //下单时间数据处理

@@ -725,7 +725,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (data.UniqueId.IsNotEmpty() && data.ConsumerMainId.IsEmpty())
                 {
                     var uniqueId = data.UniqueId;
-                    lock (uniqueId)
+                    lock (string.Intern(uniqueId))
                     {
                         //做并发处理,仍然需要考虑微信用户的数据在db没有的情况下,如何保证并发的正常,目前解决的是微信用户在db存在的情况
                         var UniqueIdKey = "SuperClientService_GetResConsumerMainModel_UniqueId_" + uniqueId;
@@ -836,6 +836,14 @@ namespace TALBEREN.Application.ToolWcfService
                 var user = TjCommon.GetUser(client);
                 #region 基础校验
                 if (data.ConsumerMainId.IsEmpty())
+                {
+                    res.Msg = "用户数据不存在!";
+                    res.Costtime = CommonHelper.TimerEnd(watch);
+                    res.Code = EnumCode.Fail;
+                    return res;
+                }
+
+                if (!consumerTagMainBLL.GetConsumerNoTagPageList(new { customerId = user.CustomerId, consumerMainId = data.ConsumerMainId }.ToJson(), null).Any())
                 {
                     res.Msg = "用户数据不存在!";
                     res.Costtime = CommonHelper.TimerEnd(watch);
@@ -1419,7 +1427,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (data.PriceAddIdList.IsNotEmpty())
                 {
                     //9999豁免
-                    if (new ZJCommonInfo(client).GetCustomerRoleMark(new ReqCustomerRole() { ChannelId = "Four9ToThree9Mark" }).Data.ToBool() && data.PriceAddIdList.Contains(EnumPriceAddId.PriceAddId999) && data.PriceAddIdList.Contains(EnumPriceAddId.PriceAddId9999))
+                    if (new ZJCommonInfo(client).GetCustomerRoleMark(new ReqCustomerRole() { ChannelId = "Four9ToThree9Mark" }).Data.ToBool() && data.PriceAddIdList.Contains(EnumPriceAddId.PriceAddId999) && !data.PriceAddIdList.Contains(EnumPriceAddId.PriceAddId9999))
                     {
                         data.PriceAddIdList.Add(EnumPriceAddId.PriceAddId9999);
                     }

@@ -46,7 +46,7 @@ namespace TALBEREN.Application.ToolWcfService
         public StoreCommon()
         {
             // 每次调用WCF服务的时候，都会执行一下构造函数,初始化
-            if (dataService == null)
+            if (dataService == null || (dataService as ICommunicationObject)?.State == CommunicationState.Faulted)
                 dataService = new CommonClient();
         }
 
@@ -409,7 +409,7 @@ namespace TALBEREN.Application.ToolWcfService
                         }
                         if (list.IsNotEmptyList())
                         {
-                            resRetailGoldPrices.Add(new ResRetailGoldPriceModel { Title = "零售金价", Icon = "icon-qiandaizi-xianxing", SortCode = 1,List = list });
+                            lock (resRetailGoldPrices) resRetailGoldPrices.Add(new ResRetailGoldPriceModel { Title = "零售金价", Icon = "icon-qiandaizi-xianxing", SortCode = 1,List = list });
                         }
                     }
                 });
@@ -446,7 +446,7 @@ namespace TALBEREN.Application.ToolWcfService
                             }
                             if (list.IsNotEmptyList())
                             {
-                                resRetailGoldPrices.Add(new ResRetailGoldPriceModel { Title = "回收服务", Icon = "icon-new_Transaction", SortCode = 2, List = list });
+                                lock (resRetailGoldPrices) resRetailGoldPrices.Add(new ResRetailGoldPriceModel { Title = "回收服务", Icon = "icon-new_Transaction", SortCode = 2, List = list });
                             }
                         }
                     }
@@ -632,11 +632,17 @@ namespace TALBEREN.Application.ToolWcfService
 
                 var isCurrentRetail = tb.GetEntity(data.EnCode);
                 res.Data = null;
+                if (result.Code == Code.Suc && result.Data != null)
+                {
+                    ResGetAccountPLUSInfo info = new ResGetAccountPLUSInfo();
+                    CommonMethod.Mapper(result.Data, ref info);
+                    res.Data = info;
+                }
                 res.Code = result.Code;
                 res.Msg = result.Msg;
-                if (cacheMark && res.Code == EnumCode.Suc)
+                if (cacheMark && res.Code == EnumCode.Suc && res.Data != null)
                 {
-                    redisCache.WriteCache(res, cacheKey, DateTime.Now.AddMinutes(Config.GetValue("DataExpireTime").ToInt()));
+                    redisCache.WriteCache(res.Data, cacheKey, DateTime.Now.AddMinutes(Config.GetValue("DataExpireTime").ToInt()));
                 }
             }
             catch (Exception ex)
@@ -1219,6 +1225,12 @@ namespace TALBEREN.Application.ToolWcfService
                 }
                 List<string> SaleRateIds = data.SaleRateModelList.Select(t => t.SaleRateId).ToList();
                 var clientsaleRateEntityList = new StoreClientSaleRateBLL().GetEntitysByField(t => SaleRateIds.Contains(t.SaleRateId));
+                if (clientsaleRateEntityList.Any(t => t.StoreCustomerId != client.Data.CustomerId))
+                {
+                    res.Code = EnumCode.Error;
+                    res.Msg = "金价配置修改请求数据异常";
+                    return res;
+                }
                 foreach (var saleRateEditModel in data.SaleRateModelList)
                 {
                     if (saleRateEditModel.GoldTypeFeeId.IsEmpty())

@@ -58,7 +58,7 @@ namespace TALBEREN.Application.ToolWcfService
                             CommonMethod.Mapper<ClientAddPriceModel, CommonPriceAddEntity>(item, ref ClientAddPrice);
                             ClientAddPrice.AddPriceModel = item.DefaultModel;
                             ClientAddPrice.AddPriceCategory = item.DefaultCateogry;
-                            ClientAddPrice.BaseGoldPrice = prices.FirstOrDefault(t => t.GoldName == GoldNameHeper.GetBaseGoldName(item.PriceAddId)).Price.ToDecimal();
+                            ClientAddPrice.BaseGoldPrice = prices.FirstOrDefault(t => t.GoldName == GoldNameHeper.GetBaseGoldName(item.PriceAddId))?.Price.ToDecimal();
                             ClientAddPrice.UnitASalePrice = ClientAddPrice.BaseGoldPrice + ClientAddPrice.GoldPriceUnitA;
                             if (item.CategoryId == 4)
                             {
@@ -74,7 +74,7 @@ namespace TALBEREN.Application.ToolWcfService
                 }
                 else
                 {
-                    var clientAddPrice = GetClientAddPrices(new ReqPriceAddModel() { CustomerId = user.CustomerId })
+                    var clientAddPrice = GetClientAddPrices(new ReqPriceAddModel() { CustomerId = customerId })
                         .Where(t => t.CategoryId == data.CategoryId);
                     var CustomerPriceRate = new ClientAddPriceModel();
                     foreach (var item in clientAddPrice)

@@ -1123,7 +1123,7 @@ namespace TALBEREN.Application.ToolWcfService
                 var data1 = OrderDataConvertV2.ResToCustomPlusOrderList(resOrderList, resOrderEntryList, zjplusList, resCertificateCategoryEntityList, resClerkConsumerModel, null, client);
                 res.Data = data1;
 
-                res.RecordCount = page.records;
+                res.RecordCount = page != null ? page.records : data1.Count();
                 res.Msg = "获取成功！";
             }
             catch (Exception ex)

@@ -258,11 +258,11 @@ namespace TALBEREN.Application.ToolWcfService
                 resModel.AddPriceBatchList2 = addPriceBatchList2?.OrderBy(t => t.SortCode).ToList();
                 resModel.AddPriceBatchList11 = addPriceBatchList11?.OrderBy(t => t.SortCode).ToList();
                 resModel.AddPriceBatchList12 = addPriceBatchList12?.OrderBy(t => t.SortCode).ToList();
-                resModel.ShopSearchSetting = shopSearchSettingList.FirstOrDefault(t => t.PriceAddId.ToUpper() == data.PriceAddId.ToUpper());
+                resModel.ShopSearchSetting = shopSearchSettingList.FirstOrDefault(t => t.PriceAddId.ToUpper() == (data.PriceAddId ?? resModel.PriceAddId)?.ToUpper());
                 if (resModel.ShopSearchSetting == null)
                 {
                     var commonShopSearchSettingList = new DataCenter().GetCommShopSearchSetting().ToList();
-                    resModel.ShopSearchSetting = commonShopSearchSettingList.FirstOrDefault(t => t.PriceAddId.ToUpper() == data.PriceAddId.ToUpper());
+                    resModel.ShopSearchSetting = commonShopSearchSettingList.FirstOrDefault(t => t.PriceAddId.ToUpper() == (data.PriceAddId ?? resModel.PriceAddId)?.ToUpper());
                     if (resModel.ShopSearchSetting == null)
                     {
                         resModel.ShopSearchSetting = new ShopSearchSetting()

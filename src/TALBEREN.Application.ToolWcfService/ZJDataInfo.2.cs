@@ -47,7 +47,6 @@ namespace TALBEREN.Application.ToolWcfService
                 StoreCommonPriceAddBLL priceAddBLL = new StoreCommonPriceAddBLL();
                 StoreCommonPriceSonAddBLL priceSonAddBLL = new StoreCommonPriceSonAddBLL();
                 List<ResGetGoldPrice> baseGoldPriceList = new ZJCommonInfo(client).GetBaseGoldPrice().Data;
-                resAddPriceModel.BaseGoldPrice = baseGoldPriceList.FirstOrDefault((ResGetGoldPrice t) => t.GoldName == GoldNameHeper.GetBaseGoldName(data.PriceAddId))?.Price.ToDecimal();
                 List<ShopSearchSetting> ShopSearchSettingList = GetShopSearchSetting();
                 if (data.ClientAddPriceId.IsNotEmpty())
                 {
@@ -176,12 +175,13 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                 }
 
+                resAddPriceModel.BaseGoldPrice = baseGoldPriceList.FirstOrDefault((ResGetGoldPrice t) => t.GoldName == GoldNameHeper.GetBaseGoldName(resAddPriceModel.PriceAddId))?.Price.ToDecimal();
                 resAddPriceModel.UnitASalePrice = resAddPriceModel.GoldPriceUnitA + resAddPriceModel.BaseGoldPrice;
                 resAddPriceModel.AddPriceBatchList = ((list != null) ? list.OrderBy((AddPriceBatchModel t) => t.SortCode).ToList() : null);
                 resAddPriceModel.AddPriceBatchList2 = ((list2 != null) ? list2.OrderBy((AddPriceBatchModel t) => t.SortCode).ToList() : null);
                 resAddPriceModel.AddPriceBatchList11 = ((list11 != null) ? list11.OrderBy((AddPriceBatchModel t) => t.SortCode).ToList() : null);
                 resAddPriceModel.AddPriceBatchList12 = ((list12 != null) ? list12.OrderBy((AddPriceBatchModel t) => t.SortCode).ToList() : null);
-                resAddPriceModel.ShopSearchSetting = ShopSearchSettingList.FirstOrDefault((ShopSearchSetting t) => t.PriceAddId == data.PriceAddId);
+                resAddPriceModel.ShopSearchSetting = ShopSearchSettingList.FirstOrDefault((ShopSearchSetting t) => t.PriceAddId == resAddPriceModel.PriceAddId);
                 if (resAddPriceModel.ShopSearchSetting == null)
                 {
                     ShopSearchSetting settingEntity = dataService.GetCommShopSearchSetting().FirstOrDefault((ShopSearchSetting t) => t.PriceAddId == resAddPriceModel.PriceAddId);

@@ -112,7 +112,7 @@ namespace TALBEREN.Application.ToolWcfService
                 ClientEntity ClientEntity = TjCommon.GetUser(client);
                 //验证数据合法性
 
-                bool isCache = true;
+                bool isCache = data.Pagination.IsEmpty();
                 data.CustomerId = ClientEntity.CustomerId;
                 string cacheKey = "ToolWcfService_ActivityService_GetClerkRedemptionLogList_" + ClientEntity.CustomerEnCode;
                 if (data.UniqueId.IsNotEmpty())

@@ -221,7 +221,11 @@ namespace TALBEREN.Application.ToolWcfService
 
                 #region 如果有钻石款式条件缓存查询数据
                 //1.1查询缓存
-                var result = redisCache.GetCache<List<ProductListConditionModel>>(cacheKey);
+                if (data.ProductSearch.HideKeys != null)
+                {
+                    cacheKey = cacheKey + "_" + data.ProductSearch.HideKeys.ToJson();
+                }
+                var result = ImportPara ? redisCache.GetCache<List<ProductListConditionModel>>(cacheKey) : null;
                 ResProductListConditionModel SearchConditioProduct = new ResProductListConditionModel();
                 if (result.IsNotEmptyList())
                 {
@@ -237,7 +241,7 @@ namespace TALBEREN.Application.ToolWcfService
                 //2.1查询缓存
                 string polycentricKey = cacheKey.Replace("GetInlayProductConditionModel_", "GetInlayProductConditionModel_ResProductGroupModel_");
 
-                var resultV2 = redisCache.GetCache<List<ResProductGroupModel>>(polycentricKey);
+                var resultV2 = ImportPara ? redisCache.GetCache<List<ResProductGroupModel>>(polycentricKey) : null;
                 //2.2无缓存、调获取镶嵌品列表分组数据Api接口
                 if (!resultV2.IsNotEmptyList())
                 {
@@ -364,7 +368,7 @@ namespace TALBEREN.Application.ToolWcfService
                     //2.1查询缓存
                     string StockKey = cacheKey.Replace("GetInlayProductConditionModel_", "GetInlayProductConditionModel_ProductStockSize_");
                     //3.2无缓存、调获取尺寸规格接口
-                    var StockSizeresult = redisCache.GetCache<List<ProductStockSizeEntity>>(StockKey);
+                    var StockSizeresult = ImportPara ? redisCache.GetCache<List<ProductStockSizeEntity>>(StockKey) : null;
                     if (!StockSizeresult.IsNotEmptyList())
                     {
                         StockSizeresult = dataService.GetProductStockSizes(data.ProductSearch).ToList();

@@ -205,6 +205,10 @@ namespace TALBEREN.Application.ToolWcfService
                     if (resWinCartList is not null)
                     {
                         ResProductStockList stockItem = new ResProductStockList();
+                        CommonMethod.Mapper(resWinCartList, ref stockItem);
+                        stockItem.ProductId = product.ProductId;
+                        stockItem.Four9ToThree9Mark = product.Four9ToThree9Mark;
+                        stockItem.Title = $"{product.Title} ";
 
                         //分批加价
                         double cushTotal = resWinCartList.SaleFeePrice.ToDouble();

@@ -39,7 +39,7 @@ namespace TALBEREN.Application.ToolWcfService
             List<ResProductList> products = new List<ResProductList>();
             int plusMark = customer?.PlusMark ?? 0;
             string oosImg = OssImage.GetOssImageByDevice(Device);//默认缩略图
-            List<AllPriceMechanismModel> listAllConfig = DataCenterServiceV2.GetAllPriceMechanismDetails(customer.CustomerId);
+            List<AllPriceMechanismModel> listAllConfig = DataCenterServiceV2.GetAllPriceMechanismDetails(customer?.CustomerId);
             if (!listAllConfig.IsNotEmptyList())
             {
                 return products;
@@ -52,7 +52,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (expendModel?.Four9ToThree9Mark == true && item.Four9ToThree9Mark == 1)
                 {
                     item.Title = item.Title.Replace("足金999.9", "足金999");
-                    item.TagsStr = item.TagsStr.Replace("999.9", "999");
+                    item.TagsStr = item.TagsStr?.Replace("999.9", "999");
                 }
 
                 var goodsNo = item.GoodsNo;

@@ -49,6 +49,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (Common.StoreCommon.GetCurrAppId(client) == 2)
                 {
                     fieldValue = new { CustomerId = clientV.CustomerId, DateMark = 1 }.ToJson();
+                    IsCache = pagination == null;
                 }
                 else
                 {
@@ -243,16 +244,16 @@ namespace TALBEREN.Application.ToolWcfService
                         }
 
                         var SensitiveBand = Config.GetValue("SensitiveBand")?.Split(',').Where(t => t != "");
-                        if (SensitiveBand.IsNotEmptyList())
+                        if (resCommonAPPSkinDetails.IsNotEmptyList())
                         {
                             foreach (var item in resCommonAPPSkinDetails)
                             {
                                 string reMarkWord = "";
-                                if (TjCommon.CheckSensitiveList(SensitiveBand, item.ValueB, ref reMarkWord) == false)
+                                if (SensitiveBand.IsNotEmptyList() && TjCommon.CheckSensitiveList(SensitiveBand, item.ValueB, ref reMarkWord) == false)
                                 {
                                     item.ValueB = item.ValueB.Replace(reMarkWord, "***");
                                 }
-                                if (TjCommon.CheckSensitiveList(SensitiveBand, item.ValueC, ref reMarkWord) == false)
+                                if (SensitiveBand.IsNotEmptyList() && TjCommon.CheckSensitiveList(SensitiveBand, item.ValueC, ref reMarkWord) == false)
                                 {
                                     item.ValueC = item.ValueC.Replace(reMarkWord, "***");
                                 }

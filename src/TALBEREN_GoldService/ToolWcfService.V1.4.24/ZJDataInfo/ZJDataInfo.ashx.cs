@@ -33,7 +33,7 @@ namespace TALBEREN.Application.ToolWcfService
                     Page = 1,
                     Rows = 20
                 };
-                if (data.ProductSearch.ProductId.IsNotEmptyList())
+                if (data.ProductSearch != null && data.ProductSearch.ProductId.IsNotEmptyList())
                 {
                     data.Pagination.Rows = data.ProductSearch.ProductId.Count();
                 }
@@ -88,6 +88,7 @@ namespace TALBEREN.Application.ToolWcfService
                 #region 获取参数:缓存Key
                 recKey = "ToolWcfService_ZJDataInfo_ProductList_";
                 recKey += "_" + user.CustomerEnCode;
+                recKey += "_" + device + "_" + data.ProductSearch.GoodsMark;
 
                 if (data.ProductSearch == null)
                 {
@@ -348,7 +349,7 @@ namespace TALBEREN.Application.ToolWcfService
                         sb.Append($"\n and  b.CreateDate<=GETDATE() and b.CreateDate>'{dte.ToString("yyyy-MM-dd HH:mm:ss")}' ");
                     }
                     Learun.Util.Pagination browsePage = null;
-                    if (addCache)
+                    if (addCache || browseProduct.DateType < 2)
                     {
                         if (data.Pagination != null && data.Pagination.Page <= 5 & addCache)
                         {

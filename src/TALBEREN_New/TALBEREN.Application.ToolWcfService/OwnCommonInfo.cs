@@ -421,7 +421,7 @@ namespace TALBEREN.Application.ToolWcfService
 
             double GoldPrice = 0;
             double SaleFeeEveryGram = 0;
-            double RateAccessory = addPriceEntity.AccessoryAddPrice.ToDouble() < 1 ? 2 : addPriceEntity.AccessoryAddPrice.ToDouble();
+            double RateAccessory = addPriceEntity == null || addPriceEntity.AccessoryAddPrice.ToDouble() < 1 ? 2 : addPriceEntity.AccessoryAddPrice.ToDouble();
             if (addPriceEntity != null)
             {
                 if (addPriceEntity.AddPriceCategory == 1)
@@ -474,7 +474,7 @@ namespace TALBEREN.Application.ToolWcfService
 
         static public double GetMallAccessoryFeePrice(double GoldWeight, double AccessoryFeePrice, ClientAddPriceModel addPriceEntity)
         {
-            double RateAccessory = addPriceEntity.AccessoryAddPrice.ToDouble() <= 1 ? 1 : addPriceEntity.AccessoryAddPrice.ToDouble();
+            double RateAccessory = addPriceEntity == null || addPriceEntity.AccessoryAddPrice.ToDouble() <= 1 ? 1 : addPriceEntity.AccessoryAddPrice.ToDouble();
             double MallAccessoryFeePrice = 0;
             if (addPriceEntity != null)
             {

@@ -433,7 +433,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (customerApiLogs.IsNotEmptyList<ResCustomerAnalysisModel>())
                 {
                     result.Data = customerApiLogs;
-                    result.RecordCount = page.records;
+                    result.RecordCount = page != null ? page.records : customerApiLogs.Count();
                 }
                 result.Msg = "获取成功";
                 result.Code = EnumCode.success;
@@ -493,7 +493,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (customerApiLogs != null && customerApiLogs.Count() > 0)
                 {
                     result.Data = customerApiLogs;
-                    result.RecordCount = page.records;
+                    result.RecordCount = page != null ? page.records : customerApiLogs.Count();
                 }
                 result.Msg = "获取成功";
                 result.Code = EnumCode.success;
@@ -553,7 +553,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (customerApiLogs != null && customerApiLogs.Count() > 0)
                 {
                     result.Data = customerApiLogs;
-                    result.RecordCount = page.records;
+                    result.RecordCount = page != null ? page.records : customerApiLogs.Count();
                 }
                 result.Msg = "获取成功";
                 result.Code = EnumCode.success;

@@ -106,8 +106,8 @@ namespace TALBEREN.Application.ToolWcfService
                 var modelGroupCode = new StoreGroupConfigBLL().IsUserEditConfig(this.client.Data.CustomerId, 2, amodel?.ShopSearchSetting?.PriceAddId); ;
                 if (modelGroupCode)
                 {
-                    var GoldWeightListBool = mss.GoldWeightList.IsNotEmptyList() ? modelArc.GoldWeightJson == mss.GoldWeightList.ToJson() : modelArc.GoldWeightJson == "" || modelArc.GoldWeightJson == "[]";
-                    if (modelArc.GoldWeightMark == mss.GoldWeightMark && modelArc.GoldWeightShopMark == mss.GoldWeightShopMark && modelArc.GoldPriceMark == mss.GoldPriceMark && modelArc.FeePriceMark == mss.FeePriceMark && modelArc.PriceAddMark == mss.PriceAddMark && GoldWeightListBool)
+                    var GoldWeightListBool = modelArc != null && (mss.GoldWeightList.IsNotEmptyList() ? modelArc.GoldWeightJson == mss.GoldWeightList.ToJson() : modelArc.GoldWeightJson == "" || modelArc.GoldWeightJson == "[]");
+                    if (GoldWeightListBool && modelArc.GoldWeightMark == mss.GoldWeightMark && modelArc.GoldWeightShopMark == mss.GoldWeightShopMark && modelArc.GoldPriceMark == mss.GoldPriceMark && modelArc.FeePriceMark == mss.FeePriceMark && modelArc.PriceAddMark == mss.PriceAddMark)
                     {
 
                     }

@@ -68,7 +68,7 @@ namespace TALBEREN.Application.ToolWcfService
                 ClientConsumerMainBLL bll = new ClientConsumerMainBLL();
                 ResConsumerMainModel consumerContent = new ResConsumerMainModel();
                 //类似CURD新增保存，由于对应CRM数据库协作有一定特殊性，此处要考虑并发问题
-                lock (data.UniqueId)
+                lock (string.Intern(data.UniqueId))
                 {
                     #region 避免并发
                     //锁2：（针对性）相同唯一Id同步

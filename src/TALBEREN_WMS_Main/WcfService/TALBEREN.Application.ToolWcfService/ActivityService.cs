@@ -291,9 +291,11 @@ namespace TALBEREN.Application.ToolWcfService
                 resEntity.Data = new StoreChannelDetailsExpandBLL().InsertEntity(entities);
                 resEntity.Msg = "保存成功！";
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                resEntity.Error(client);
+                resEntity.Code = EnumCode.Error;
+                resEntity.Msg = ex.Message;
+                resEntity.Data = false;
             }
             return resEntity;
         }

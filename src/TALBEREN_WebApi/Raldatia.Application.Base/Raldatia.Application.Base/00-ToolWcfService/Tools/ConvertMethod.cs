@@ -25,8 +25,8 @@ namespace TALBEREN.Application.ToolWcfService
             foreach (var node in couponModels)
             {
                 node.ConsumerTagList = node.ConsumerTags.ToString().ToList<ConsumerTagModel>();
-                var includeTag = node.ConsumerTagList?.FirstOrDefault(t => t.Type == 1).Tags.Select(t => t.Id).ToList();
-                var excludeTag = node.ConsumerTagList?.FirstOrDefault(t => t.Type == 2).Tags.Select(t => t.Id).ToList();
+                var includeTag = node.ConsumerTagList?.FirstOrDefault(t => t.Type == 1)?.Tags.Select(t => t.Id).ToList();
+                var excludeTag = node.ConsumerTagList?.FirstOrDefault(t => t.Type == 2)?.Tags.Select(t => t.Id).ToList();
                 var includeBool = false;
 
                 var includeIds = new List<string>();

@@ -231,7 +231,7 @@ namespace TALBEREN.Application.ToolWcfService
                     return result;
                 }
                 var redisResProductGroupModelkey = redisKey.Replace("GetInlayProductConditionModel_", "GetInlayProductConditionModel_ResProductGroupModel_");
-                var productGroupModels = redisCache.GetCache<List<ResProductGroupModel>>(redisResProductGroupModelkey);
+                var productGroupModels = isAddRedis ? redisCache.GetCache<List<ResProductGroupModel>>(redisResProductGroupModelkey) : null;
                 if (!productGroupModels.IsNotEmptyList())
                 {
                     productGroupModels = dataService.GetProductGroupModels(data.ProductSearch, null).ToList();
@@ -306,7 +306,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
 
                     var redisResProductStockSizeKey = redisKey.Replace("GetInlayProductConditionModel_", "GetInlayProductConditionModel_ProductStockSize_");
-                    var productStockSizes = redisCache.GetCache<List<ProductStockSizeEntity>>(redisResProductStockSizeKey);
+                    var productStockSizes = isAddRedis ? redisCache.GetCache<List<ProductStockSizeEntity>>(redisResProductStockSizeKey) : null;
                     if (!productStockSizes.IsNotEmptyList())
                     {
                         productStockSizes = dataService.GetProductStockSizes(data.ProductSearch).ToList();

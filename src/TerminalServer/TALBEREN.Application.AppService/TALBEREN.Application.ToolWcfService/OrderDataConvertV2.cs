@@ -413,8 +413,8 @@ namespace TALBEREN.Application.ToolWcfService
                         {
                             certificateCategory = Certificates.Where(t => t.CertificateCategoryId == plus.PlusCertificateId).FirstOrDefault();
 
-                            resOrder.CertificateCategoryId = certificateCategory.CertificateCategoryId.IsEmpty() ? "" : certificateCategory?.CertificateCategoryId;
-                            resOrder.CertificateId = certificateCategory.CertificateCategoryId.IsEmpty() ? "" : certificateCategory?.CertificateCategoryId;
+                            resOrder.CertificateCategoryId = (certificateCategory?.CertificateCategoryId).IsEmpty() ? "" : certificateCategory.CertificateCategoryId;
+                            resOrder.CertificateId = (certificateCategory?.CertificateCategoryId).IsEmpty() ? "" : certificateCategory.CertificateCategoryId;
                         }
                     }
                     if (certificatePrice == 0)
@@ -695,8 +695,8 @@ namespace TALBEREN.Application.ToolWcfService
                         {
                             certificateCategory = Certificates.Where(t => t.CertificateCategoryId == plus.PlusCertificateId).FirstOrDefault();
 
-                            resOrder.CertificateCategoryId = certificateCategory.CertificateCategoryId.IsEmpty() ? "" : certificateCategory?.CertificateCategoryId;
-                            resOrder.CertificateId = certificateCategory.CertificateCategoryId.IsEmpty() ? "" : certificateCategory?.CertificateCategoryId;
+                            resOrder.CertificateCategoryId = (certificateCategory?.CertificateCategoryId).IsEmpty() ? "" : certificateCategory.CertificateCategoryId;
+                            resOrder.CertificateId = (certificateCategory?.CertificateCategoryId).IsEmpty() ? "" : certificateCategory.CertificateCategoryId;
                         }
                     }
                     if (certificatePrice == 0)
@@ -956,7 +956,7 @@ namespace TALBEREN.Application.ToolWcfService
 
                 plusOrderEntryList.GoodsPrice = GetGoodsPrice(gold, WinGoldPrice, product.PriceMechanismId);
                 plusOrderEntryList.ProcessFeeName = item.AddFeeName.IsEmpty() ? "精品工费" : item.AddFeeName;
-                plusOrderEntryList.ProfitPrice = (Math.Round(item.SellPrice.Value - item.CostPrice.Value, 2, MidpointRounding.AwayFromZero)).ToDouble();//? 纯利
+                plusOrderEntryList.ProfitPrice = (Math.Round(item.SellPrice.ToDouble() - item.CostPrice.ToDouble(), 2, MidpointRounding.AwayFromZero)).ToDouble();//? 纯利
                 plusOrderEntryList.ShowFeeMark = 1;
 
                 orderEntry.MainStoneMark = product.MainStoneMark.ToInt() == 1 ? 1 : 0;
@@ -1149,8 +1149,11 @@ namespace TALBEREN.Application.ToolWcfService
                             allPriceMechanismList = allPriceMechanismModel.Where(n => n.PriceAddId.ToUpper() == priceAddId.ToUpper() && n.GoldTypeId == item.GoldTypeId).FirstOrDefault();
                         }
 
-                        allPriceMechanismList.GoldTypePriceBase = allPriceMechanismList.GoldTypePriceBase ?? commonV2GoldTypePriceAddEntity.FirstOrDefault(n => n.GoldTypeId == product.GoldTypeId)?.GoldTypePriceBase;
-                        WinGoldPrice = OwnDataConvert.GetBasePrice(winGoldPriceList, allPriceMechanismList.GoldTypePriceBase);
+                        if (allPriceMechanismList != null)
+                        {
+                            allPriceMechanismList.GoldTypePriceBase = allPriceMechanismList.GoldTypePriceBase ?? commonV2GoldTypePriceAddEntity.FirstOrDefault(n => n.GoldTypeId == product.GoldTypeId)?.GoldTypePriceBase;
+                        }
+                        WinGoldPrice = OwnDataConvert.GetBasePrice(winGoldPriceList, allPriceMechanismList?.GoldTypePriceBase ?? commonV2GoldTypePriceAddEntity.FirstOrDefault(n => n.GoldTypeId == product.GoldTypeId)?.GoldTypePriceBase);
 
                         if (allPriceMechanismList != null)
                         {
@@ -1172,7 +1175,7 @@ namespace TALBEREN.Application.ToolWcfService
                 orderEntry.GoodsPrice = GetGoodsPrice(gold, WinGoldPrice, product.PriceMechanismId);
                 orderEntry.ProcessFeeName = item.AddFeeName.IsEmpty() ? "精品工费" : item.AddFeeName;
 
-                orderEntry.ProfitPrice = (Math.Round(item.SellPrice.Value - item.CostPrice.Value, 2, MidpointRounding.AwayFromZero)).ToDouble();//? 纯利
+                orderEntry.ProfitPrice = (Math.Round(item.SellPrice.ToDouble() - item.CostPrice.ToDouble(), 2, MidpointRounding.AwayFromZero)).ToDouble();//? 纯利
                 orderEntry.ShowFeeMark = 1;
                 var mark = (order.GoldTag?.Contains("[Four9ToThree9Mark]") ?? false);
                 if (searchProducts.IsNotEmptyList())
@@ -1196,7 +1199,7 @@ namespace TALBEREN.Application.ToolWcfService
                             auGoldWeight += orderEntry.GoldWeight.ToDouble(3);
                         }
 
-                        if (allPriceMechanismList != null)
+                        if (allPriceMechanismList != null && !((allPriceMechanismList.PriceAddMode == 2) || (allPriceMechanismList.PriceAddMode == 3 && item.GoldWeight.ToDecimalOrNull() <= allPriceMechanismList.GroupGoldWeight)))
                         {
                             if ((allPriceMechanismList != null && allPriceMechanismList.PriceAddMode == 2) || (allPriceMechanismList != null && allPriceMechanismList.PriceAddMode == 3 && allPriceMechanismList.GroupGoldWeight.ToDouble() < searchProductMainModel.MinGoldWeight.ToDouble()))
                             {

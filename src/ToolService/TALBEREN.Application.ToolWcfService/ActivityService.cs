@@ -236,14 +236,14 @@ namespace TALBEREN.Application.ToolWcfService
                         return send;
                     }
                     //判断抢购价不能小于成本价
-                    if (item.PriceValue < product.MaxCostPrice)
+                    if (activityEntity.DiscountType == 1 && item.PriceValue < product.MaxCostPrice)
                     {
                         send.Code = EnumCode.失败;
                         send.Msg = "抢购价不能小于成本价！";
                         return send;
                     }
                     //判断抢购价不能大于市场价
-                    if (item.PriceValue > item.MarketPrice)
+                    if (activityEntity.DiscountType == 1 && item.PriceValue > item.MarketPrice)
                     {
                         send.Code = EnumCode.失败;
                         send.Msg = "抢购价不能大于市场价！";

@@ -28,12 +28,12 @@ namespace TALBEREN.Application.ToolWcfService
         {
             var pmUtil = new PriceMechanismUtil(null);
             var model = new ResProduct();
-            if (expendModel.Four9ToThree9Mark)
+            if (expendModel != null && expendModel.Four9ToThree9Mark)
             {
                 if (Product.Four9ToThree9Mark == 1)
                 {
                     Product.Title = Product.Title.Replace("足金999.9", "足金999");
-                    Product.TagsStr = Product.TagsStr.Replace("999.9", "999");
+                    Product.TagsStr = Product.TagsStr?.Replace("999.9", "999");
                     Product.GoldTypeName = Product.GoldTypeName.Replace("999.9", "999");
                 }
             }
@@ -100,7 +100,7 @@ namespace TALBEREN.Application.ToolWcfService
             //2023-10-12 V2通用素女足金价格加价信息
             var commonV2GoldTypePriceAddList = diclistdc.GetCommonV2GoldTypePriceAdd();
             //获取价格机制信息 黄金加价信息
-            var userPriceMechanismCache = pmUtil.GetPriceMechanismDetails(userPriceMechanismCacheList, model.PriceAddId, model.GoldTypeId, expendModel.Four9ToThree9Mark);
+            var userPriceMechanismCache = pmUtil.GetPriceMechanismDetails(userPriceMechanismCacheList, model.PriceAddId, model.GoldTypeId, expendModel != null && expendModel.Four9ToThree9Mark);
             //2023-10-12 V2赋值默认素金成色基准价
             userPriceMechanismCache.GoldTypePriceBase = userPriceMechanismCache.GoldTypePriceBase ?? commonV2GoldTypePriceAddList.Where(n => n.GoldTypeId == model.GoldTypeId)?.FirstOrDefault()?.GoldTypePriceBase;
             //重新获取平台昨日收盘黄金基准价：今日开盘金价

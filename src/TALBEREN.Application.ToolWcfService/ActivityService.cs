@@ -392,7 +392,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                     storeAwardLog.SaveModel(awardlog, redemptionLog);
                     //任务清理缓存
-                    redisCache.RemoveCache("ToolWcfService_ActivityInfo_GetResConsumserActivityTaskList_" + user.CustomerEnCode + "_" + data.UniqueId);//任务redis
+                    redisCache.RemoveCache("ToolWcfService_ActivityInfo_GetResConsumserActivityTaskList_" + user.CustomerEnCode + "_" + data.UniqueId + "_" + data.ActivityId);//任务redis
                     redisCache.RemoveCache("ToolWcfService_ActivityService_GetConsumerRedemptionLogList_" + user.CustomerEnCode + "_" + data.UniqueId + "_0");
                     redisCache.RemoveCache("ToolWcfService_ActivityService_GetConsumerRedemptionLogList_" + user.CustomerEnCode + "_" + data.UniqueId + "_1");
 

@@ -76,7 +76,8 @@ namespace TALBEREN.Application.ToolWcfService
                     res.Code = EnumCode.提示错误;
                     return res;
                 }
-                var key = "ToolWcfService_ActivityInfo_GetRaffleActivityModel_" + client.CustomerEnCode + "_" + data.ActivityId;
+                var enabledMark = Common.StoreCommon.GetCurrAppId(this.client) == 2 ? 1 : 0;
+                var key = "ToolWcfService_ActivityInfo_GetRaffleActivityModel_" + client.CustomerEnCode + "_" + data.ActivityId + "_" + enabledMark;
                 bool isCache = true;
                 if (isCache)
                 {
@@ -86,8 +87,6 @@ namespace TALBEREN.Application.ToolWcfService
                         return data1;
                     }
                 }
-
-                var enabledMark = Common.StoreCommon.GetCurrAppId(this.client) == 2 ? 1 : 0;
 
                 var raffleActivityModel = activityBLL.GetEntitiesByQuery(new { ActivityId = data.ActivityId, EnabledMark = enabledMark, CustomerId = client.CustomerId }.ToJson()).FirstOrDefault();
 
@@ -336,7 +335,7 @@ namespace TALBEREN.Application.ToolWcfService
                 var client = TjCommon.GetUser(this.client);
                 data.CustomerId = client.CustomerId;
                 bool isCache = true;
-                var key = "ToolWcfService_ActivityInfo_GetResConsumserActivityTaskList_" + client.CustomerEnCode + "_" + data.UniqueId;
+                var key = "ToolWcfService_ActivityInfo_GetResConsumserActivityTaskList_" + client.CustomerEnCode + "_" + data.UniqueId + "_" + data.ActivityId;
 
                 if (isCache)
                 {
@@ -598,7 +597,7 @@ namespace TALBEREN.Application.ToolWcfService
                         return res;
                     }
 
-                    key = key + "_" + data.ActivityId;
+                    key = key + "_" + data.ActivityId + "_" + data.Pagination.ToJson();
                     var data1 = redisCache.GetCache<ResEntity<List<ResActivityPrizeModel>>>(key);
                     if (data1 != null)
                     {
@@ -990,7 +989,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                 }
                 //加入量锁防止重复提交生成数据，在相应时间后释放
-                lock (data.VisitId)
+                lock (string.Intern(data.VisitId))
                 {
                     var chacheKey = $"ToolWcfService_ActivityInfo_GetResActiveAccountModel_VisitId_{data.VisitId}";
                     if (redisCache.GetCache<string>(chacheKey).IsNotEmpty())

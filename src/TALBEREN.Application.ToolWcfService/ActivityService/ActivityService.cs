@@ -154,7 +154,8 @@ namespace TALBEREN.Application.ToolWcfService
 
                 redisCache.RemoveCache("ToolWcfService_ActivityInfo_GetRaffleActivityFatModel_" + userinfo.CustomerEnCode + "_1_" + data.ResRaffleActivityFatModel.RaffleActivityModel.ActivityId);
                 redisCache.RemoveCache("ToolWcfService_ActivityInfo_GetRaffleActivityFatModel_" + userinfo.CustomerEnCode + "_2_" + data.ResRaffleActivityFatModel.RaffleActivityModel.ActivityId);
-                redisCache.RemoveCache("ToolWcfService_ActivityInfo_GetRaffleActivityModel_" + userinfo.CustomerEnCode + "_" + data.ResRaffleActivityFatModel.RaffleActivityModel.ActivityId);
+                redisCache.RemoveCache("ToolWcfService_ActivityInfo_GetRaffleActivityModel_" + userinfo.CustomerEnCode + "_" + data.ResRaffleActivityFatModel.RaffleActivityModel.ActivityId + "_0");
+                redisCache.RemoveCache("ToolWcfService_ActivityInfo_GetRaffleActivityModel_" + userinfo.CustomerEnCode + "_" + data.ResRaffleActivityFatModel.RaffleActivityModel.ActivityId + "_1");
 
                 //新建奖品样式
                 var styleId = entity.RaffleActivityEntity.StyleMainId;

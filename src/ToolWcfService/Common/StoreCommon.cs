@@ -52,11 +52,11 @@ namespace TALBEREN.Application.ToolWcfService.Common
         {
             //1:现享 其他:钱包
             int cid = 0;
-            if (client.IsNotEmpty() && client.AppId.IsNotEmpty() && "22,23,32,33".Contains(client.AppId))//新版现享
+            if (client.IsNotEmpty() && client.AppId.IsNotEmpty() && "22,23,32,33".Split(',').Contains(client.AppId))//新版现享
             {
                 cid = 1;
             }
-            else if (client.IsNotEmpty() && client.AppId.IsNotEmpty() && "21,31".Contains(client.AppId))//新版充电柜
+            else if (client.IsNotEmpty() && client.AppId.IsNotEmpty() && "21,31".Split(',').Contains(client.AppId))//新版充电柜
             {
                 cid = 2;
             }
@@ -252,6 +252,21 @@ namespace TALBEREN.Application.ToolWcfService.Common
                 }
                 else if (model.StartDay == model.EndDay)
                 {
+                    if (statisticsDate != null && i > 0 && currRunningModels[i - 1].StartDay == currRunningModels[i - 1].EndDay)
+                    {
+                        machineRunningLogEntity = new MachineRunningLogEntity
+                        {
+                            MachineId = data.MachineId,
+                            StatisticsDate = statisticsDate,//统计时间
+                            StartDate = startDate,//开始时间
+                            EndDate = currRunningModels[i - 1].EndDate,//结束时间
+                            TakeMinute = takeMinute,//消耗分钟（=结束时间-开始时间）
+                            CreateDate = DateTime.Now//创建时间
+                        }; runningLogEntities.Add(machineRunningLogEntity);
+                        takeMinute = 0;
+                        statisticsDate = model.StartDay;
+                        startDate = model.StartDate;
+                    }
                     TimeSpan span = model.EndDate - model.StartDate.ToDate();
                     int minute = (span.Days * 24 * 60) + (span.Hours * 60) + span.Minutes;
                     takeMinute += minute;

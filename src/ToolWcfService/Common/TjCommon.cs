@@ -123,7 +123,7 @@ namespace TALBEREN.Application.ToolWcfService.Common
                     }
                     break;
                 case "P_06"://首页跳转
-                    scene += model.CategoryId + "," + model.SceneParam + "," + clientData.CustomerEnCode + "_A";
+                    scene += model.CategoryId + "," + model.SceneParam + "," + (clientData?.CustomerEnCode ?? model.EnCode) + "_A";
                     break;
                 default:
                     scene = model.SceneParam ?? "";

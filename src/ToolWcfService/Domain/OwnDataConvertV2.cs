@@ -186,7 +186,7 @@ namespace TALBEREN.Application.ToolWcfService
                     //总工费 = 附加工费 + 其他工费
                     resProduct.AccessoryFeePrice = product.AccessoryFeePrice.ToDouble() + product.OtherFeePrice.ToDouble();
                     //获取价格机制相关参数信息 产品&加价明细id
-                    PriceMechanismOauthInput priceMeOauthModel = priceCommon.GetPriceMechanismDetails(pMechanismEntity, resProduct.PriceAddId, resProduct.GoldTypeId, expendModel.Four9ToThree9Mark);
+                    PriceMechanismOauthInput priceMeOauthModel = priceCommon.GetPriceMechanismDetails(pMechanismEntity, product.PriceAddId, product.GoldTypeId, expendModel.Four9ToThree9Mark);
                     AllPriceMechanismModel priceMechanismModel = new AllPriceMechanismModel();
                     //映射基础克价字段
                     CopyProperties(priceMeOauthModel, priceMechanismModel);
@@ -203,7 +203,7 @@ namespace TALBEREN.Application.ToolWcfService
                             resProduct.CostPrice = product.CostPrice;
                         }
                         //计算获得标签价价格
-                        (double OrderInput1, string priceS, double OrderInput2, double OrderInput3) temp = priceCommon.GetStockSellingPrice(selectGoldPrice, resProduct.SellPrice.ToString(), resProduct, resProduct.GoldWeight, resProduct.SaleOtherFeePrice, priceMechanismModel, product.MinGoldWeight);
+                        (double OrderInput1, string priceS, double OrderInput2, double OrderInput3) temp = priceCommon.GetStockSellingPrice(selectGoldPrice, resProduct.CostPrice.ToString(), resProduct, product.MinGoldWeight, product.SaleOtherFeePrice, priceMechanismModel, product.MinGoldWeight);
                         var goldPrice = temp.OrderInput1;
                         var sellPrice = temp.priceS;
                         var saleOtherFeePrice = temp.OrderInput2;
@@ -253,6 +253,10 @@ namespace TALBEREN.Application.ToolWcfService
                             {
                                 goodsPar += "，一口价";
                             }
+
+                            resProduct.GoodsParameters += goodsPar;
+                            resProduct.Title = product.Title + " ";
+                            resProduct.ProductId = product.ProductId;
 
                             //足金九九九九显示为足金
                             if (expendModel.Four9ToThree9Mark && product.Four9ToThree9Mark == 1)

@@ -165,6 +165,7 @@ namespace TALBEREN.Application.ToolWcfService
                     if (cartModel != null)
                     {
                         ResProductStockList hasCartModel = new ResProductStockList();
+                        CommonMethod.Mapper<ResProductStockList, ResPlusCartList>(cartModel, ref hasCartModel);
                         salePrice = cartModel.SaleFeePrice.ToDouble();
                         wholesalerWeight = cartModel.SaleOtherFeePrice.ToDouble();
                         factoryWeight = productItem.OtherFeePrice.ToDouble();//厂商收购价

@@ -320,6 +320,7 @@ namespace TALBEREN.Application.ToolWcfService
                 storeVerifyClerkConfigBLL.SaveModel(entity);
 
                 redisCache.RemoveCache($"ToolWcfService_ActivityInfo_GetVerifyClerkConfigList_{user.CustomerEnCode}");    // 删除缓存
+                redisCache.RemoveCache($"ToolWcfService_ActivityService_GetVerifyClerkConfigList_{user.CustomerEnCode}");
                 redisCache.RemoveCache($"ToolWcfService_ActivityService_GetVerifyClerkList_{user.CustomerEnCode}");
 
                 res.Msg = "操作成功！";
@@ -407,6 +408,7 @@ namespace TALBEREN.Application.ToolWcfService
                 storeVerifyClerkConfigBLL.SaveBatch(insertList, deleteConfigIds);
 
                 redisCache.RemoveCache($"ToolWcfService_ActivityInfo_GetVerifyClerkConfigList_{user.CustomerEnCode}");    // 删除缓存
+                redisCache.RemoveCache($"ToolWcfService_ActivityService_GetVerifyClerkConfigList_{user.CustomerEnCode}");
                 redisCache.RemoveCache($"ToolWcfService_ZJCommonInfo_GetResCustomerClerkList_{user.CustomerEnCode}");
                 redisCache.RemoveCache($"ToolWcfService_ActivityService_GetVerifyClerkList_{user.CustomerEnCode}");
                 res.Msg = "操作成功！";

@@ -265,7 +265,7 @@ namespace TALBEREN.Application.ToolWcfService
                     ProductId = data.ProductId
                 }.ToJson()).ToList();
                 result.Data = res;
-                result.RecordCount = res.Count();
+                result.RecordCount = pagination == null ? res.Count() : pagination.records;
                 #endregion
             }
             catch (Exception ex)
@@ -362,7 +362,7 @@ namespace TALBEREN.Application.ToolWcfService
                     CustomerId = user.CustomerId,
                 }.ToJson(), pagination).ToList();
                 result.Data = res;
-                result.RecordCount = res.Count();
+                result.RecordCount = pagination == null ? res.Count() : pagination.records;
                 #endregion
             }
             catch (Exception ex)
@@ -393,7 +393,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                 }.ToJson(), pagination).ToList();
                 result.Data = res;
-                result.RecordCount = res.Count();
+                result.RecordCount = pagination == null ? res.Count() : pagination.records;
                 #endregion
             }
             catch (Exception ex)

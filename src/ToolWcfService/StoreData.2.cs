@@ -110,10 +110,10 @@ namespace TALBEREN.Application.ToolWcfService
                 if (new StoreGroupConfigBLL().IsUserEditConfig(client.Data.CustomerId, 2, client_add_price?.ShopSearchSetting?.PriceAddId))
                 {
                     //如果不可修改
-                    bool gold_weight_mark = old_shop_search.GoldWeightList.IsNotEmptyList() ? (old_shop_search_en.GoldWeightJson == old_shop_search.GoldWeightList.ToJson()) :
-                    (old_shop_search_en.GoldWeightJson == "" || old_shop_search_en.GoldWeightJson == "[]");
+                    bool gold_weight_mark = old_shop_search_en != null && (old_shop_search.GoldWeightList.IsNotEmptyList() ? (old_shop_search_en.GoldWeightJson == old_shop_search.GoldWeightList.ToJson()) :
+                    (old_shop_search_en.GoldWeightJson == "" || old_shop_search_en.GoldWeightJson == "[]"));
                     //获取备份的数据开始比对  如果不一样就提示 
-                    if (old_shop_search_en.GoldWeightMark == old_shop_search.GoldWeightMark
+                    if (old_shop_search_en != null && old_shop_search_en.GoldWeightMark == old_shop_search.GoldWeightMark
                         && gold_weight_mark
                          && old_shop_search_en.GoldWeightShopMark == old_shop_search.GoldWeightShopMark
                           && old_shop_search_en.GoldPriceMark == old_shop_search.GoldPriceMark

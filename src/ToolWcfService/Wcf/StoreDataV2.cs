@@ -265,11 +265,12 @@ namespace TALBEREN.Application.ToolWcfService
                 dataModel.AddPriceBatchList11 = addList11?.OrderBy(t => t.SortCode).ToList();
                 dataModel.AddPriceBatchList12 = addList12?.OrderBy(t => t.SortCode).ToList();
 
-                dataModel.ShopSearchSetting = shopSearchSetting.FirstOrDefault(t => t.PriceAddId.ToUpper() == data.PriceAddId.ToUpper());
+                var searchPriceAddId = data.PriceAddId ?? dataModel.PriceAddId;
+                dataModel.ShopSearchSetting = shopSearchSetting.FirstOrDefault(t => string.Equals(t.PriceAddId, searchPriceAddId, StringComparison.OrdinalIgnoreCase));
                 if (dataModel.ShopSearchSetting == null)
                 {
                     List<ShopSearchSetting> commShopSearchSetting = new ToolService.WisdomStoreWcfService.DataCenter().GetCommShopSearchSetting().ToList();
-                    dataModel.ShopSearchSetting = commShopSearchSetting.FirstOrDefault(t => t.PriceAddId.ToUpper() == data.PriceAddId.ToUpper());
+                    dataModel.ShopSearchSetting = commShopSearchSetting.FirstOrDefault(t => string.Equals(t.PriceAddId, searchPriceAddId, StringComparison.OrdinalIgnoreCase));
                     
                     if (dataModel.ShopSearchSetting == null)
                     {

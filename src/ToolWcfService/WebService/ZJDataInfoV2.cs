@@ -56,7 +56,7 @@ namespace TALBEREN.Application.ToolWcfService
                 bool isCache =true;
                 if (isCache)
                 {
-                    cacheKey = $"ToolWcfService_ZJDataInfoV2_{new StackTrace().GetFrame(0).GetMethod().Name}_{personal.CustomerEnCode}";
+                    cacheKey = $"ToolWcfService_ZJDataInfoV2_{new StackTrace().GetFrame(0).GetMethod().Name}_{personal.CustomerEnCode}_{CustomerId}";
                     if (!data.ProductId.IsEmpty())
                     {
                         cacheKey = cacheKey + "_" + data.ProductId;

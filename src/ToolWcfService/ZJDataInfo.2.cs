@@ -79,7 +79,7 @@ namespace TALBEREN.Application.ToolWcfService
                     {
                         var model = GetClientAddPriceModels().FirstOrDefault(t=>t.PriceAddId == comparePriceAddId);
                         var shopSetting = GetShopSearchSetting(client).FirstOrDefault(t => t.PriceAddId == comparePriceAddId);
-                        var goldWeight = gToldWeightStrs.Max().Replace("g", "").ToDouble();
+                        var goldWeight = gToldWeightStrs.Select(t => t.Replace("g", "").ToDouble()).Max();
                         if (model != null && (model.AddPriceCategory == 1 || model.AddPriceCategory == 2)&& (shopSetting != null && shopSetting.GoldWeightShopMark == 0)
                              || ((model != null && model.AddPriceCategory == 3 &&(goldWeight <= model.GroupGoldWeight || (goldWeight > model.GroupGoldWeight && shopSetting != null && shopSetting.GoldWeightShopMark==0)))
                              ))
@@ -210,7 +210,7 @@ namespace TALBEREN.Application.ToolWcfService
                                     DateTime.Now.AddMinutes(DataExpireTime));
                             }
                         }
-                        var model = clientAddPriceModels.FirstOrDefault(t => t.PriceAddId == comparePriceAddId);
+                        var model = clientAddPriceModels?.FirstOrDefault(t => t.PriceAddId == comparePriceAddId);
                         var shopSetting = GetShopSearchSetting(client).FirstOrDefault(t => t.PriceAddId == comparePriceAddId);
                         var goldWeight = product.MaxGoldWeight.ToDouble();
                         if (model != null && (model.AddPriceCategory == 1 || model.AddPriceCategory == 2) && (shopSetting != null && shopSetting.GoldWeightShopMark == 0)
@@ -283,6 +283,7 @@ namespace TALBEREN.Application.ToolWcfService
                     accountInfo.PlusMark = 0;
                     LogCommon.GetRequestJson(2, OperationType.Query, $"ClientCustomerMainEntity_{new StackTrace().GetFrame(0).GetMethod().Name}", data.ToJson());
 
+                    resEntity.Code = EnumCode.Error;
                     resEntity.Msg = "用户数据获取失败，请确认无误";
                     return resEntity;
                 }

@@ -234,7 +234,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (sendDate.DayOfWeek == DayOfWeek.Sunday)
                 {
                     sendDate = DateTime.Now;
-                    sendDate = sendDate.AddDays(2);//送达日期
+                    sendDate = sendDate.AddDays(1);//送达日期
                     var SatSendDateStr = sendDate.ToString("MM月dd日");
                     if (codes.Contains(resProduct.ScmEnCode))
                     {

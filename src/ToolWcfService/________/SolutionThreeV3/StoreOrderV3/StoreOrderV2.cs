@@ -67,7 +67,7 @@ namespace TALBEREN.Application.ToolWcfService
                 D.OnlineMark = user.Token;// -- 请求验证 
                 D.Time = TjCommon.Gettime("0", 6); // -- 时间戳
                 D.VerId = "1";
-                var orderSearch = D.OrderSearch;
+                var orderSearch = D.OrderSearch ?? new WinOrderSearch();
                 orderSearch.CustomerEmployeeId = user?.Machine?.MachineId;
                 D.OrderSearch = orderSearch;
                 if (D.Pagination == null)
@@ -260,7 +260,7 @@ namespace TALBEREN.Application.ToolWcfService
                 D.OnlineMark = user.Token;// -- 请求验证 
                 D.Time = TjCommon.Gettime("0", 6); // -- 时间戳
                 D.VerId = "1";
-                var orderSearch = D.OrderSearch;
+                var orderSearch = D.OrderSearch ?? new WinOrderSearch();
                 orderSearch.CustomerEmployeeId = user?.Machine?.MachineId;
                 D.OrderSearch = orderSearch;
                 if (D.Pagination == null)

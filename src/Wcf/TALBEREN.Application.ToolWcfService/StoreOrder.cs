@@ -278,7 +278,7 @@ namespace TALBEREN.Application.ToolWcfService
                         },client)?.Data;
                         if (clerk != null && !clerk.Attributes.IsEmpty() && !clerk.Attributes.Contains("ShowConsumerPhoneMark"))
                         {
-                            foreach (var resclerk in resclerks) { if (resclerk.Mobile.IsNotEmpty()) { resclerk.Mobile = resclerk.Mobile.Replace(resclerk.Mobile.Substring(3, 4), "****"); } };
+                            foreach (var resclerk in resclerks) { if (resclerk.Mobile.IsNotEmpty() && resclerk.Mobile.Length > 3) { resclerk.Mobile = resclerk.Mobile.Substring(0, 3) + "****" + (resclerk.Mobile.Length > 7 ? resclerk.Mobile.Substring(7) : ""); } };
                         }
                         result_res = OwnDataConvert.GetResOrderList2(ret_consultatin.Data.ToList(), clientAddPrices, resclerks, client, pro_ret, storetocOrders);
                     }

@@ -116,6 +116,7 @@ namespace TALBEREN.Application.ToolWcfService
                     if (carts != null)
                     {
                         var resProductStockModel = new ResProductStockList();
+                        CommonMethod.Mapper<ResProductStockList, ResProductList>(product, ref resProductStockModel);
                         var allPriceMechanismModel = new AllPriceMechanismModel();
                         CopyProperties(priceMechanismUtil.GetPriceMechanismDetails(priceMechanismList,resProductStockModel.PriceAddId, resProductStockModel.GoldTypeId, expendModel?.Four9ToThree9Mark ?? false), allPriceMechanismModel);
 
@@ -185,6 +186,8 @@ namespace TALBEREN.Application.ToolWcfService
                                 {
                                     goodsParameters += $"，一口价";
                                 }
+
+                                resProductStockModel.GoodsParameters += goodsParameters;
 
                                 if (expendModel != null && expendModel.Four9ToThree9Mark&&product.Four9ToThree9Mark==1)
                                 {

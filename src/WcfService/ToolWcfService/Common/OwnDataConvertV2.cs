@@ -42,7 +42,7 @@ namespace TALBEREN.Application.ToolWcfService
 
             var GoldTypeIdJTWeight = 0.00;
 
-            var priceList = new DataCenterV2().GetAllPriceMechanismList(Client.Data.CustomerId);
+            var priceList = Client?.Data == null ? new List<AllPriceMechanismList>() : new DataCenterV2().GetAllPriceMechanismList(Client.Data.CustomerId);
 
             foreach (var item in orderLists)
             {
@@ -183,7 +183,7 @@ namespace TALBEREN.Application.ToolWcfService
             var plusOrderEntryw = new PlusOrderEntry();
             var GoldTypeIdJTWeight = 0.00;
 
-            var priceList = new DataCenterV2().GetAllPriceMechanismList(Client.Data.CustomerId);
+            var priceList = Client?.Data == null ? new List<AllPriceMechanismList>() : new DataCenterV2().GetAllPriceMechanismList(Client.Data.CustomerId);
             var zeroCount = 0;
             foreach (var entity in winGetPlusOrderEntry.OrderEntry)
             {

@@ -34,12 +34,12 @@ namespace TALBEREN.Application.ToolWcfService
                         ResPlusCartList.Tags = TjCommon.GetTagNames(searchProduct.TagsStr);
                     }
                 }
-                ResPlusCartList.Error = new Error{Code = item.Error.Code,Msg = item.Error.Msg};
+                ResPlusCartList.Error = item.Error == null ? null : new Error{Code = item.Error.Code,Msg = item.Error.Msg};
                 var product = productLists!=null? productLists.FirstOrDefault(t => t.ProductId == item.GoodsId):null;
                 if (item?.Error?.Code != 0)
                 {
                     Error Error = new Error();
-                    var winError = item?.Error;
+                    var winError = item?.Error ?? new WinError();
                     winError.Code = 1;
                     winError.Mapper<Error, WinError>(ref Error);
                     if (product == null)
@@ -153,7 +153,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     ResPlusCartList = new ResPlusCartList();
                     Error Error = new Error();
-                    var winError = item?.Error;
+                    var winError = item?.Error ?? new WinError();
                     winError.Code = 1;
                     winError.Mapper<Error, WinError>(ref Error);
                     ResPlusCartList.Error = Error;

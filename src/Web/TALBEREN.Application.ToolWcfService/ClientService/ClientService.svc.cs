@@ -103,13 +103,16 @@ namespace TALBEREN.Application.ToolWcfService
                         }
                         resSpecialMainFatModel.SpecialTypeModelList = list.ToList();
                         var firstSpecialType = list.OrderBy(t => t.SortCode).FirstOrDefault();
-                        resSpecialMainFatModel.SpecialStyleMainModel.SearchKey = firstSpecialType.SearchKey;
-                        resSpecialMainFatModel.SpecialStyleMainModel.DataId = firstSpecialType.DataId;
+                        if (resSpecialMainFatModel.SpecialStyleMainModel != null)
+                        {
+                            resSpecialMainFatModel.SpecialStyleMainModel.SearchKey = firstSpecialType.SearchKey;
+                            resSpecialMainFatModel.SpecialStyleMainModel.DataId = firstSpecialType.DataId;
+                        }
                     }
                 }
                 if (resSpecialMainFatModel.CategoryId == 11)
                 {
-                    var styleMain = zJCommonInfo.GetResSpecialStyleMains("", client).Where(t => t.StyleMainId.ToUpper() == specialMain.StyleMainId.ToUpper()).FirstOrDefault();
+                    var styleMain = zJCommonInfo.GetResSpecialStyleMains("", client).Where(t => string.Equals(t.StyleMainId, specialMain.StyleMainId, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
                     resSpecialMainFatModel.SpecialStyleMainModel = styleMain;
                     var allStyleDetail = zJCommonInfo.GetResSpecialStyleDetails("", client);
                     if (data.DataCategory.IsNotEmpty())
@@ -133,10 +136,13 @@ namespace TALBEREN.Application.ToolWcfService
                                 ?? resSpecialMainFatModel.SpecialStyleDetailsModel.BackgroundColor;
                         }
                     }
-                    resSpecialMainFatModel.SpecialStyleMainModel.InternalStyleCode = customSpecialStyles.FirstOrDefault(n => n.ParamKey == "ProductDisplay")?.ParamValue
-                        ?? resSpecialMainFatModel.SpecialStyleMainModel.InternalStyleCode;
-                    resSpecialMainFatModel.SpecialStyleMainModel.SearchKey = "CustomerSpecialMainId";
-                    resSpecialMainFatModel.SpecialStyleMainModel.DataId = data.SpecialMainId;
+                    if (resSpecialMainFatModel.SpecialStyleMainModel != null)
+                    {
+                        resSpecialMainFatModel.SpecialStyleMainModel.InternalStyleCode = customSpecialStyles.FirstOrDefault(n => n.ParamKey == "ProductDisplay")?.ParamValue
+                            ?? resSpecialMainFatModel.SpecialStyleMainModel.InternalStyleCode;
+                        resSpecialMainFatModel.SpecialStyleMainModel.SearchKey = "CustomerSpecialMainId";
+                        resSpecialMainFatModel.SpecialStyleMainModel.DataId = data.SpecialMainId;
+                    }
                     resSpecialMainFatModel.SpecialTypeModelList = new List<ResSpecialTypeModel>()
                     {
                         new ResSpecialTypeModel

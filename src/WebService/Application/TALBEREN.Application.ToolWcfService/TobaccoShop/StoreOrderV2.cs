@@ -96,6 +96,10 @@ namespace TALBEREN.Application.ToolWcfService
 
                     case "CLOSED":
                         paylog.PayMark = 4; //用户未完成支付，支付关单                            
+                        if (paylog.PayMark != oldPayMark)
+                        {
+                            paylogbll.SaveEntity(paylog.PayLogId, paylog);
+                        }
                         var _zJOrderInfo = new ZJOrderInfoV2(client);
                         var res1 = _zJOrderInfo.GetOrderEntry(new ReqPlusOrderEntry()
                         {

@@ -100,7 +100,7 @@ namespace TALBEREN.Application.ToolWcfService
                                 CommonMethod.Mapper(olddetail, ref detailEntity);
                             }
                             CommonMethod.Mapper(item, ref detailEntity);
-                            if (new StoreGroupConfigBLL().IsUserEditConfig(client.Data.CustomerId, 1, "") && item.ScenesId == "BrandInfo")
+                            if (olddetail != null && new StoreGroupConfigBLL().IsUserEditConfig(client.Data.CustomerId, 1, "") && item.ScenesId == "BrandInfo")
                             {
                                 if (olddetail.ValueA != detailEntity.ValueA || olddetail.ValueB != detailEntity.ValueB || olddetail.ValueC != detailEntity.ValueC ||
                                     olddetail.ValueD != detailEntity.ValueD)

@@ -35,7 +35,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     item = item + "_" + channelKey;
                 }
-                item = item + "_" + user.CustomerEnCode;
+                item = item + "_" + user.CustomerEnCode + "_" + user.EnCode;
                 ResEntity<ResFeatureChannel> entity2 = redisCache.GetCache<ResEntity<ResFeatureChannel>>(item);
                 if (entity2 != null)
                 {

@@ -86,7 +86,7 @@ namespace TALBEREN.Application.ToolWcfService
                     resData.RecordCount = ClientPriceAddList.Count();
                     return resData;
                 }
-                var exceptAddPrice = GetClientAddPrices(new ReqPriceAddModel() { CustomerId = user.CustomerId }).Where(t => t.CategoryId == data.CategoryId);
+                var exceptAddPrice = GetClientAddPrices(new ReqPriceAddModel() { CustomerId = reqCustomerId }).Where(t => t.CategoryId == data.CategoryId);
                 //客户-选择添加模式-默认加价
                 var model1 = new ClientAddPriceModel();
                 foreach (var item in exceptAddPrice)

@@ -230,7 +230,7 @@ namespace TALBEREN.Application.ToolWcfService
                 Pagination pagination = data?.Pagination.ComparePage();
                 var list = new StoreProductExpandMainBLL().GetExpandPageList(pagination, new { productId = data.ProductId }.ToJson()).ToList();
                 res.Data = list;
-                res.RecordCount = list.Count();
+                res.RecordCount = pagination != null ? pagination.records : list.Count;
             }
             catch (Exception ex)
             {
@@ -299,7 +299,7 @@ namespace TALBEREN.Application.ToolWcfService
                 var loginUser = TjCommon.GetUser(client);
                 var list = new StoreClientAddPriceBLL().GetResAddPriceList(new { customerId = loginUser.CustomerId }.ToJson(), pagination).ToList();
                 res.Data = list;
-                res.RecordCount = list.Count();
+                res.RecordCount = pagination != null ? pagination.records : list.Count;
             }
             catch (Exception ex)
             {
@@ -322,7 +322,7 @@ namespace TALBEREN.Application.ToolWcfService
                 Pagination pagination = data?.Pagination.ComparePage();
                 var list = new StoreClientAddPriceBatchBLL().GetResAddPriceBatchList(new { }.ToJson(), pagination).ToList();
                 res.Data = list;
-                res.RecordCount = list.Count();
+                res.RecordCount = pagination != null ? pagination.records : list.Count;
             }
             catch (Exception ex)
             {

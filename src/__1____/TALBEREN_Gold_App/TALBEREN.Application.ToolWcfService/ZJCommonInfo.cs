@@ -229,8 +229,11 @@ namespace TALBEREN.Application.ToolWcfService
                     {
                         resSpecialMainFatModel.SpecialTypeModelList = resSpecialTypes1.ToList();
                         var firstData = resSpecialTypes1.OrderBy(t => t.SortCode).FirstOrDefault();
-                        resSpecialMainFatModel.SpecialStyleMainModel.SearchKey = firstData.SearchKey;
-                        resSpecialMainFatModel.SpecialStyleMainModel.DataId = firstData.DataId;
+                        if (resSpecialMainFatModel.SpecialStyleMainModel != null)
+                        {
+                            resSpecialMainFatModel.SpecialStyleMainModel.SearchKey = firstData.SearchKey;
+                            resSpecialMainFatModel.SpecialStyleMainModel.DataId = firstData.DataId;
+                        }
                         resSpecialMainFatModel.SpecialStyleDetailsModel = resSpecialStyleDetails.Where(t => t.StyleMainId == item.StyleMainId).FirstOrDefault();
                     }
                     else if (item.StyleExtendJson.IsNotEmpty())
@@ -262,6 +265,7 @@ namespace TALBEREN.Application.ToolWcfService
                         if (item.CategoryId == (int)EnumCategoryType.Home)
                         {
                             resSpecialMainFatModels.Add(resSpecialMainFatModel);
+                            resSpecialMainFatModel = new ResSpecialMainFatModel();
                         }
                         continue;
                     }

@@ -79,6 +79,7 @@ namespace TALBEREN.Application.ToolWcfService
                     {
                         if (item.DataCategoryId != 1 || ProductLists.Contains(item.DataId))
                         {
+                            detailModel = new ResSpecialStaticDetailModel();
                             CommonMethod.Mapper(item, ref detailModel);
                             if (item.HighPx.IsNotEmpty() && item.WidePx.IsNotEmpty())
                             {
@@ -283,6 +284,7 @@ namespace TALBEREN.Application.ToolWcfService
                             cachKey += "_" + queryObj["SpecialStaticMainId"].ToString();
                         }
                     }
+                }
                     if (page.IsNotEmpty())
                     {
                         if (page.page <= 5 && ThisIsCach)
@@ -298,7 +300,6 @@ namespace TALBEREN.Application.ToolWcfService
                             ThisIsCach = false;
                         }
                     }
-                }
                 if (ThisIsCach)
                 {
                     var listCach = redisCache.GetCache<List<ResSpecialStaticMainModel>>(cachKey);
@@ -353,6 +354,7 @@ namespace TALBEREN.Application.ToolWcfService
                     {
                         cachKey += "_" + queryObj["SpecialStaticMainId"].ToString();
                     }
+                }
                     if (page.IsNotEmpty())
                     {
                         if (page.page <= 5 && ThisIsCach)
@@ -368,7 +370,6 @@ namespace TALBEREN.Application.ToolWcfService
                             ThisIsCach = false;
                         }
                     }
-                }
                 if (ThisIsCach)
                 {
                     var listCach = redisCache.GetCache<List<SpecialStaticDetailsEntity>>(cachKey);

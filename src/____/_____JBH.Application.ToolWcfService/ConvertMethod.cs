@@ -636,8 +636,8 @@ namespace TALBEREN.Application.ToolWcfService
             foreach (var item in couponModels)
             {
                 item.ConsumerTagList = item.ConsumerTags.ToString().ToList<ConsumerTagModel>();
-                var ProdList = item.ConsumerTagList?.FirstOrDefault(t => t.Type == 1).Tags.Select(t => t.Id).ToList();
-                var ProductCategoryIdList = item.ConsumerTagList?.FirstOrDefault(t => t.Type == 2).Tags.Select(t => t.Id).ToList();
+                var ProdList = item.ConsumerTagList?.FirstOrDefault(t => t.Type == 1)?.Tags.Select(t => t.Id).ToList();
+                var ProductCategoryIdList = item.ConsumerTagList?.FirstOrDefault(t => t.Type == 2)?.Tags.Select(t => t.Id).ToList();
                 var IsAllProd = false;
                 List<string> ProdConsumerMainList = new List<string>();
                 if (ProdList.IsNotEmptyList())

@@ -723,7 +723,7 @@ namespace TALBEREN.Application.ToolWcfService
                 }
 
                 //校验权限顾客
-                if (data.CustomerId.IsEmpty())
+                if (data.CustomerId != client.CustomerId)
                 {
                     data.CustomerId = client.CustomerId;
                 }
@@ -1229,6 +1229,17 @@ namespace TALBEREN.Application.ToolWcfService
                 }
 
                 var consumerEntity = consumerMainBLL.GetEntityByQuery(new { consumerMainId = data.ConsumerMainId }.ToJson());
+                if (ConvertMethod.ResToConsumerMainModel(tagMainBLL.GetConsumerNoTagPageList(new
+                {
+                    customerId = client.CustomerId,
+                    consumerMainId = data.ConsumerMainId
+                }.ToJson(), null), null)?.FirstOrDefault() == null)
+                {
+                    res.Msg = "客户数据不存在!";
+                    res.Costtime = CommonHelper.TimerEnd(timerStart);
+                    res.Code = EnumCode.Error;
+                    return res;
+                }
 
                 //修改基本信息
                 if (consumerEntity != null && consumerEntity.ConsumerMainId.IsNotEmpty())
@@ -1651,7 +1662,7 @@ namespace TALBEREN.Application.ToolWcfService
                 var couponEntitys = new List<CouponEntity>();
                 var couponOrderEntitys = new List<OrderCouponEntity>();
                 var neworderCouponEntity = new OrderCouponEntity();
-                lock (data.ConsumerMainId)
+                lock (string.Intern(data.ConsumerMainId))
                 {
                     couponEntitys = couponBLL.GetPageList(null, new
                     {
@@ -1737,9 +1748,21 @@ namespace TALBEREN.Application.ToolWcfService
                 }
 
 
+                var consumerEntity = consumerMainBLL.GetEntityByQuery(new
+                {
+                    uniqueId = data.UniqueId,
+                }.ToJson());
+                if (consumerEntity.IsEmpty() || consumerEntity.ConsumerMainId.IsEmpty())
+                {
+                    res.Msg = "用户数据异常，请重新打开应用!";
+                    res.Costtime = CommonHelper.TimerEnd(timerStart);
+                    res.Code = EnumCode.Error;
+                    return res;
+                }
                 var couponLogEntitys = couponLogBLL.GetPageList(null, new
                 {
                     couponIds = string.Join(",", data.CouponIds),
+                    consumerMainId = consumerEntity.ConsumerMainId
                 }.ToJson()).ToList();
                 foreach (var item in couponLogEntitys)
                 {

@@ -122,7 +122,7 @@ namespace TALBEREN.Application.ToolWcfService
                 };
                 var _pageByWcfList = new ToolEntity.Common.Pagination();
                 data.Pagination.Mapper(ref _pageByWcfList);
-                _productList.Pagination = data.Pagination == null ? null : _pageByWcfList;
+                _productList.Pagination = null;
 
                 // 浏览量最多的数据
                 var _Res2 = new ZJDataInfo(client).ProductList(_productList);

@@ -409,7 +409,7 @@ namespace TALBEREN.Application.ToolWcfService
                         categoryData = ConvertMethod.GetTempCategoryData(categoryData, "v20231227", "Classification");
                         data2.CategoryName = "ToB 金特色品类";
                         data2.LineImgNum = 4;
-                        if (data.DataType == EnumStoreIndexDataType.GoldPriceUnitThree)
+                        if (data.DataType == EnumStoreIndexDataType.GoldPriceThree)
                         {
                             var customConfiguration = api.GetShopSearchSetting(new { customerId = user?.CustomerId }.ToJson()).Where(t => t.CategoryId == 3).ToList();
                             categoryData = OwnDataConvert.GetMatchingCategoryData(categoryData, customConfiguration);

@@ -276,6 +276,7 @@ namespace TALBEREN.Application.ToolWcfService
                     model = new ClientCustomerMainEntity() { PlusMark = 0 };
                     LogCommon.GetRequestJson(2, OperationType.Visit, "ClientCustomerMainEntity_" + new System.Diagnostics.StackTrace().GetFrame(0).GetMethod().Name, data.ToJson(), "");
 
+                    result.Code = EnumCode.Error;
                     result.Msg = "用户数据获取失败，请确认无误";
                     return result;
                 }

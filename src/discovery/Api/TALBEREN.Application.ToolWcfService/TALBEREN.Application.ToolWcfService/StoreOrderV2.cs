@@ -62,6 +62,9 @@ namespace TALBEREN.Application.ToolWcfService
         #region 核销订单 取消订单
         public async Task CloseWxPayOrder(CloseWxPayOrderInput data)
         {
+            client = new VerificationHelp().Verification();
+            if (client.Code != EnumCode.Success)
+                return;
             //1.获取支付参数
             var wxPayinfoEntity = new StoreWxPayinfoBLL().GetList(new { MchId = data.MchId }.ToJson()).ToList().FirstOrDefault();
             if (wxPayinfoEntity == null)
@@ -239,7 +242,7 @@ namespace TALBEREN.Application.ToolWcfService
             var watch = CommonHelper.TimerStart();
             try
             {
-                if (data.UniqueId.IsEmpty() || data.OrderId.IsEmpty())
+                if (data.UniqueId.IsEmpty() || data.OrderId.IsEmpty() || data.OrderId.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
                 {
                     result.Msg = "请求参数不能为空!";
                     result.Costtime = CommonHelper.TimerEnd(watch);

@@ -59,7 +59,7 @@ namespace TALBEREN.Application.ToolWcfService
 
             if (!pagination.sidx.IsEmpty() && pagination.sidx.Contains("NewMark"))
             {
-                pagination.sidx.Replace("NewMark", "CreateDate");
+                pagination.sidx = pagination.sidx.Replace("NewMark", "CreateDate");
                 pagination.sidx = $"{pagination.sidx}, SortCode Desc";
             }
 
@@ -120,6 +120,7 @@ namespace TALBEREN.Application.ToolWcfService
                 var KeyId = "";
                 bool CanData = true;
                 KeyId = $"ToolWcfService_ZJDataInfoV2_ProductList_";
+                KeyId = $"{KeyId}_{data.ProductSearch.GoodsMark}_{DeviceEn}";//_商品标记_设备
 
                 KeyId = $"{KeyId}_{DataUser.CustomerEnCode}";//_用户编码 
 
@@ -482,7 +483,6 @@ namespace TALBEREN.Application.ToolWcfService
 
                     Learun.Util.Pagination browsePagination = null;
 
-                    if (CanData_browse)
                     {
                         if (data.Pagination != null && data.Pagination.Page <= 5 && CanData_browse)//缓存前5页数据
                         {
@@ -494,9 +494,9 @@ namespace TALBEREN.Application.ToolWcfService
                             CanData_browse = false;
                         }
 
-                        var cacheValue_browse = redisCache.GetCache<List<ResBrowseHistory>>(KeyId_browse);
+                        var cacheValue_browse = CanData_browse ? redisCache.GetCache<List<ResBrowseHistory>>(KeyId_browse) : null;
 
-                         browsePagination = redisCache.GetCache<Learun.Util.Pagination>($"{KeyId_browse}_page");
+                         browsePagination = CanData_browse ? redisCache.GetCache<Learun.Util.Pagination>($"{KeyId_browse}_page") : null;
                         if (browsePagination.IsEmpty())
                         {
                             browsePagination = Common.ConvertObject.ComparePage(data.Pagination);

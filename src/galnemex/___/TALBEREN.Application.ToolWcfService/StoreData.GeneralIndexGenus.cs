@@ -66,7 +66,7 @@ namespace TALBEREN.Application.ToolWcfService
                         genusList.Add(new ResInlayProductGenusModel
                         {
                             GenusName = category.CategoryName,
-                            SearchCategoryKey = "CategoryId",
+                            SearchCategoryKey = category.SearchCategoryKey.IsEmpty() ? "CategoryId" : category.SearchCategoryKey,
                             SearchIds = new List<string> { category.CategoryId },
                             CategoryList = new List<ResCategoryData> { category },
                             SortCode = category.Sort,

@@ -175,6 +175,10 @@ namespace TALBEREN.Application.ToolWcfService
                         isCache = true;
                     }
                 }
+                if (data.ProductSearch.HideKeys.IsNotEmptyList() && isCache)
+                {
+                    CacheMark += $"_{string.Join(",", data.ProductSearch.HideKeys)}";
+                }
                 data.ProductSearch.CustomerId = currUser.CustomerId;
                 if (isCache)
                 {

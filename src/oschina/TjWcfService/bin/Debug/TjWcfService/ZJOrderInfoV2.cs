@@ -332,7 +332,7 @@ namespace TALBEREN.Application.ToolWcfService
                 StoreCouponBLL cOuponBLL = new StoreCouponBLL();
                 List<CouponEntity> useCouponEntityList = new List<CouponEntity>();
                 List<OrderCouponEntity> orderCouponEntityList = new List<OrderCouponEntity>();
-                lock (data.UniqueId)
+                lock (string.Intern(data.UniqueId))
                 {
                     OrderCouponEntity useOrderCoupon = new OrderCouponEntity();
                     var consumerMainId = "";

@@ -190,7 +190,7 @@ namespace TALBEREN.Application.ToolWcfService
                 resAddPriceModel.AddPriceBatchList11 = priceLis11 != null ? priceLis11.OrderBy(t => t.SortCode).ToList() : null;
                 resAddPriceModel.AddPriceBatchList12 = priceLis12 != null ? priceLis12.OrderBy(t => t.SortCode).ToList() : null;
 
-                resAddPriceModel.ShopSearchSetting = shopSearch.FirstOrDefault(t => t.PriceAddId == data.PriceAddId);
+                resAddPriceModel.ShopSearchSetting = shopSearch.FirstOrDefault(t => t.PriceAddId == resAddPriceModel.PriceAddId);
                 if (resAddPriceModel.ShopSearchSetting == null)
                 {
                     var shopSearchComm = dataService.GetCommShopSearchSetting().FirstOrDefault(t => t.PriceAddId == resAddPriceModel.PriceAddId);

@@ -96,6 +96,7 @@ namespace TALBEREN.Application.ToolWcfService
             catch (Exception ex)
             {
                 Utils.WriteLog("WARN", MethodBase.GetCurrentMethod().Name, ";ErrData：" + data.ToJson() + "；client:" + client.ToJson() + "；ErrMsg =" + ex.Message);
+                res.Error(new Exception(ex.Message + ";ErrData：" + data.ToJson() + "；client:" + client.ToJson()), MethodBase.GetCurrentMethod().Name);
             }
             res.Costtime = CommonHelper.TimerEnd(watch);
             return res;
@@ -346,7 +347,7 @@ namespace TALBEREN.Application.ToolWcfService
                 var couponBLL = new StoreCouponBLL();
                 List<CouponEntity> couponEntitys = new List<CouponEntity>();
                 List<OrderCouponEntity> orderCouponEntitys = new List<OrderCouponEntity>();
-                lock (data.UniqueId)
+                lock (string.Intern(data.UniqueId))
                 {
                     var orderCouponEntity = new OrderCouponEntity();
                     string consumerMainId = "";

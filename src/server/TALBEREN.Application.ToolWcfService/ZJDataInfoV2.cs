@@ -157,6 +157,8 @@ namespace TALBEREN.Application.ToolWcfService
                         hasCache = true; //搜索头部不影响缓存
                     }
                 }
+                if (data.ProductSearch.HideKeys.IsNotEmptyList() && hasCache == true)
+                    cacheKey = cacheKey + "_" + string.Join("_", data.ProductSearch.HideKeys);
                 data.ProductSearch.CustomerId = customerInfo.CustomerId;
 
                 if (hasCache)

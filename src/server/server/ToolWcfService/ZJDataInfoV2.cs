@@ -238,6 +238,7 @@ namespace TALBEREN.Application.ToolWcfService
                     isCache = false;
                 }
                 data.ProductSearch.CustomerId = user.CustomerId;
+                cacheKey += "_" + data.ProductSearch.GoodsMark;
                 if (isCache)
                 {
                     var r = redisCache.GetCache<ResEntity<ResProductListConditionModel>>(cacheKey);

@@ -61,7 +61,7 @@ namespace TALBEREN.Application.ToolWcfService
                 bool UseRedisCache = true;
                 if (UseRedisCache)
                 {
-                    CacheKey = "ToolWcfService_ZJDataInfo_" + new StackTrace().GetFrame(0).GetMethod().Name + "_" + user.CustomerEnCode;
+                    CacheKey = "ToolWcfService_ZJDataInfo_" + new StackTrace().GetFrame(0).GetMethod().Name + "_" + user.CustomerEnCode + "_" + customerId;
                     if (!data.ProductId.IsEmpty())
                     {
                         CacheKey = CacheKey + "_" + data.ProductId;
@@ -76,7 +76,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
 
                     var resultValue = redisCache.GetCache<ResInlayProduct>(CacheKey);
-                    if (resultValue != null)
+                    if (resultValue != null && !(resultValue.FlashSale != null && resultValue.FlashSale.EndDate.ToDate() <= DateTime.Now))
                     {
 
                         string openidGH = data.OpenId.IsEmpty() ? user?.UserId : data?.OpenId;
@@ -238,7 +238,7 @@ namespace TALBEREN.Application.ToolWcfService
                 }
                 if (DateTime.Now.DayOfWeek == DayOfWeek.Sunday)//周日
                 {
-                    shipTime = DateTime.Now.AddDays(2).ToString("MM月dd日");
+                    shipTime = DateTime.Now.AddDays(1).ToString("MM月dd日");
                     if (scmCodeLt.Contains(result.Data.ScmEnCode))
                     {
                         tipsTimeCfg = tipsTimeShenzCfg;

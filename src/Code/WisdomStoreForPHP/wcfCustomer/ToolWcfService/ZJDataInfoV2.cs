@@ -48,7 +48,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (UseCache)
                 {
                     MCacheCode = "ToolWcfService_ZJDataInfoV2_Product_";
-                    MCacheCode = MCacheCode + "_" + curCustomerClient.CustomerId;
+                    MCacheCode = MCacheCode + "_" + curCustomerClient.CustomerId + "_" + customerId;
                     if (!data.ProductId.IsEmpty())
                     {
                         MCacheCode = MCacheCode + "_" + data.ProductId;
@@ -203,7 +203,7 @@ namespace TALBEREN.Application.ToolWcfService
                 #region 产品周日发货提示
                 if ((int)DateTime.Now.DayOfWeek == 0)
                 {
-                    var date_next_date = DateTime.Now.AddDays(2).ToString("MM月dd日");
+                    var date_next_date = DateTime.Now.AddDays(1).ToString("MM月dd日");
                     if (SelfScmCodes.Contains(product.ScmEnCode))
                     {
                         TipsTimeMmonth = TipsTime;

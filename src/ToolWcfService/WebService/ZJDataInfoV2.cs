@@ -71,7 +71,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
 
                     ResInlayProduct resultValue = redisCache.GetCache<ResInlayProduct>(cacheKey);
-                    if (resultValue != null)
+                    if (resultValue != null && !(resultValue.FlashSale != null && resultValue.FlashSale.EndDate.ToDate() <= DateTime.Now))
                     {
                         string cachedCollectUserId = data.OpenId.IsEmpty() ? personal?.UserId : data?.OpenId;
                         if (cachedCollectUserId.IsNotEmpty())
@@ -283,7 +283,7 @@ namespace TALBEREN.Application.ToolWcfService
                 /*   周日的显示配送时间  */
                 if (DateTime.Now.DayOfWeek == DayOfWeek.Sunday)
                 {
-                    DateTime after2Day = DateTime.Now.AddDays(2);
+                    DateTime after2Day = DateTime.Now.AddDays(1);
                     string monday = after2Day.ToString("MM月dd日");
                     if (selfScmCodes.Contains(result.Data.ScmEnCode))
                     {

@@ -70,7 +70,7 @@ namespace TALBEREN.Application.ToolWcfService
                         cacheKey = cacheKey + "_" +data.ProductIntId;
                     }
                     var resultValue = redisCache.GetCache<ResProduct>(cacheKey);
-                    if (resultValue != null)
+                    if (resultValue != null && !(resultValue.FlashSale != null && resultValue.FlashSale.EndDate.ToDate() <= DateTime.Now))
                     {
                         var openId = !data.OpenId.IsEmpty() ? data?.OpenId : clientEntity?.UserId;
                         if (openId.IsNotEmpty())

@@ -60,7 +60,6 @@ namespace TALBEREN.Application.ToolWcfService
                 //金价
                 var priceListRes = new ZJCommonInfo(this.client).GetBaseGoldPrice();
                 var priceList = priceListRes.Data;
-                resAddPriceModel.BaseGoldPrice = priceList.FirstOrDefault(t => t.GoldName == GoldNameHeper.GetBaseGoldName(data.PriceAddId))?.Price.ToDecimal();
                 var shopSearch = GetShopSearchSetting();
 
                 if (data.ClientAddPriceId.IsNotEmpty())
@@ -183,6 +182,7 @@ namespace TALBEREN.Application.ToolWcfService
                         }
                     }
                 }
+                resAddPriceModel.BaseGoldPrice = priceList.FirstOrDefault(t => t.GoldName == GoldNameHeper.GetBaseGoldName(resAddPriceModel.PriceAddId))?.Price.ToDecimal();
                 resAddPriceModel.UnitASalePrice = resAddPriceModel.GoldPriceUnitA + resAddPriceModel.BaseGoldPrice;
                 resAddPriceModel.AddPriceBatchList = priceLis != null ? priceLis.OrderBy(t => t.SortCode).ToList() : null;
                 resAddPriceModel.AddPriceBatchList2 = priceLis2 != null ? priceLis2.OrderBy(t => t.SortCode).ToList() : null;

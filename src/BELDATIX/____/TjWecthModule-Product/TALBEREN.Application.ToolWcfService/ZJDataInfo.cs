@@ -192,6 +192,7 @@ namespace TALBEREN.Application.ToolWcfService
             }
             if (pagination.Sidx == "Score")
                 resProductList.Data = resProductList.Data.OrderByDescending(n => decimal.Parse(n.Score)).ToList();
+            resProductList.Data = resProductList.Data.Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows).ToList();
             resResult.Data.productList =resProductList.Data;
             return resResult;
         }

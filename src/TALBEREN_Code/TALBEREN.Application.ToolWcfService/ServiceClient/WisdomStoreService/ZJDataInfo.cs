@@ -89,6 +89,7 @@ namespace TALBEREN.Application.ToolWcfService
                         {
                             clientCustomerMainEntity = new ClientCustomerMainEntity() { PlusMark = 0 };
                             Common.LogCommon.GetRequestJson(2, OperationType.Exception, "ClientCustomerMainEntity_" + new StackTrace().GetFrame(0)?.GetMethod()?.Name, data.ToJson());
+                            resEntity.Code = EnumCode.Error;
                             resEntity.Msg = "用户数据获取失败，请确认无误";
                             return resEntity;
                         }

@@ -76,6 +76,7 @@ namespace TALBEREN.Application.ToolWcfService
                         {
                             userConfig = new ClientCustomerMainEntity() { PlusMark = 0 };
                             LogCommon.GetRequestJson(2, Learun.Util.Operat.OperationType.Query, "ClientCustomerMainEntity_" + new System.Diagnostics.StackTrace().GetFrame(0).GetMethod().Name, data.ToJson());
+                            res.Code = EnumCode.Error;
                             res.Msg = "用户数据获取失败，请确认无误";
                             return res;
                         }

@@ -84,6 +84,7 @@ namespace TALBEREN.Application.ToolWcfService
                             user = new ClientCustomerMainEntity();
                             user.PlusMark = 0;
                             LogCommon.GetRequestJson(2, OperationType.CreateAction, $"ClientCustomerMainEntity_{new StackTrace().GetFrame(0).GetMethod().Name}", data.ToJson(), "");
+                            res.Code = EnumCode.Error;
                             res.Msg = "用户数据获取失败，请确认无误";
                             return res;
                         }
@@ -204,6 +205,7 @@ namespace TALBEREN.Application.ToolWcfService
                             user = new ClientCustomerMainEntity();
                             user.PlusMark = 0;
                             LogCommon.GetRequestJson(2, OperationType.CreateAction, $"ClientCustomerMainEntity_{new StackTrace().GetFrame(0).GetMethod().Name}", data.ToJson(), "");
+                            res.Code = EnumCode.Error;
                             res.Msg = "用户数据获取失败，请确认无误";
                             return res;
                         }

@@ -94,6 +94,7 @@ namespace TALBEREN.Application.ToolWcfService
             catch (Exception ex)
             {
                 Utils.WriteLog("WARN", MethodBase.GetCurrentMethod().Name, ";ErrData：" + data.ToJson() + "；client:" + client.ToJson() + "；ErrMsg =" + ex.Message);
+                res.Error(new Exception(ex.Message + ";ErrData：" + data.ToJson() + "；client:" + client.ToJson()), MethodBase.GetCurrentMethod().Name);
             }
             res.Costtime = CommonHelper.TimerEnd(stopWatch);
             return res;

@@ -605,7 +605,7 @@ namespace TALBEREN.Application.ToolWcfService
                 orderEntry.Fee = item.Fee == null ? ShopAddFee.ToDouble() : Convert.ToDouble(Math.Round(item.Fee.Value, 1, MidpointRounding.AwayFromZero));
                 orderEntry.GoodsPrice = GetGoodsPrice(goldWeight, basePrice, goodsinfo.PriceMechanismId);
                 orderEntry.ProcessFeeName = item.AddFeeName.IsEmpty() ? "精品工费" : item.AddFeeName;
-                orderEntry.ProfitPrice = Convert.ToDouble(Math.Round(item.SellPrice.Value - item.CostPrice.Value, 2, MidpointRounding.AwayFromZero));
+                orderEntry.ProfitPrice = Math.Round(item.SellPrice.ToDouble() - item.CostPrice.ToDouble(), 2, MidpointRounding.AwayFromZero);
                 orderEntry.ShowFeeMark = 1;
                 orderEntry.MainStoneMark = goodsinfo.MainStoneMark.ToInt();
                 orderEntry.SpecialMark = ConvertMethod.GetSpecialMark(goodsinfo.PriceMechanismId, goodsinfo.SpecialMark);

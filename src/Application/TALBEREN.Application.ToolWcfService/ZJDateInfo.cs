@@ -39,7 +39,7 @@ namespace TALBEREN.Application.ToolWcfService
                 //实例化缓存
                 redisCache = Learun.Cache.Factory.CacheFactory.StackCaChe();
             }
-            if (dataService == null)
+            if (dataService == null || (dataService as System.ServiceModel.ICommunicationObject)?.State == System.ServiceModel.CommunicationState.Faulted)
             {
                 //实例化黄金WCF服务客户端
                 dataService = new evrador_Client_References.ICyteVexCommonServiceReference.CommonClient();

@@ -35,7 +35,7 @@ namespace TALBEREN.Application.ToolWcfService
                 //redis库
                 redisCache = CacheFactory.StackCaChe();
             }
-            if (dataService == null)
+            if (dataService == null || (dataService as System.ServiceModel.ICommunicationObject)?.State == System.ServiceModel.CommunicationState.Faulted)
             {
                 //数据获取服务
                 dataService = new zbs_Client_References.ICyteVexDataApiServiceReference.DataApiClient();

@@ -32,7 +32,7 @@ namespace TALBEREN.Application.ToolWcfService
             {
                 redisCache = CacheFactory.StackCaChe();
             }
-            if (dataService == null)
+            if (dataService == null || (dataService as System.ServiceModel.ICommunicationObject)?.State == System.ServiceModel.CommunicationState.Faulted)
             {
                 dataService = new DataApiClient();
             }

@@ -50,7 +50,7 @@ namespace TALBEREN.Application.ToolWcfService
                 machineMainBLL = new MachineMainBLL();
             if (machineLinkBLL == null)
                 machineLinkBLL = new CustomerMachineLinkBLL();
-            if (dataService == null)
+            if (dataService == null || (dataService as System.ServiceModel.ICommunicationObject)?.State == System.ServiceModel.CommunicationState.Faulted)
                 dataService = new zbs_Client_References.IZhaoJinCommonServiceReference.CommonClient();
         }
         public void DoWork()

@@ -34,7 +34,7 @@ namespace TALBEREN.Application.ToolWcfService
             if (expendModel != null && expendModel.Four9ToThree9Mark && Product.Four9ToThree9Mark == 1)
             {
                 Product.Title = Product.Title.Replace("足金999.9", "足金999");
-                Product.TagsStr = Product.TagsStr.Replace("999.9", "999");
+                Product.TagsStr = Product.TagsStr?.Replace("999.9", "999");
                 Product.GoldTypeName = Product.GoldTypeName.Replace("999.9", "999");
             }
 
@@ -211,7 +211,7 @@ namespace TALBEREN.Application.ToolWcfService
                     if (expendModel != null && expendModel.Four9ToThree9Mark && product.Four9ToThree9Mark == 1)
                     {
                         product.Title = product.Title.Replace("足金999.9", "足金999");
-                        product.TagsStr = product.TagsStr.Replace("999.9", "999 ");
+                        product.TagsStr = product.TagsStr?.Replace("999.9", "999 ");
                     }
 
                     resProductStock.Title = product.Title + " ";

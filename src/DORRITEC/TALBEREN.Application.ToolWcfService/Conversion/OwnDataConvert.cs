@@ -79,7 +79,7 @@ namespace TALBEREN.Application.ToolWcfService
                         {
                             plusOrderEntry.Title = plusOrderEntry.Title.Replace("足金999.9", "足金999");
                             plusOrderEntry.Parameters = plusOrderEntry.Parameters.Replace("足金999.9", "足金999");
-                            plusOrderEntry.Tags = TjCommon.GetTagNames(search.TagsStr.Replace("999.9,", "999,"));
+                            plusOrderEntry.Tags = TjCommon.GetTagNames(search.TagsStr?.Replace("999.9,", "999,"));
                         }
                         else
                         {
@@ -188,7 +188,7 @@ namespace TALBEREN.Application.ToolWcfService
                                 {
                                     plusOrderEntry.Title = plusOrderEntry.Title.Replace("足金999.9", "足金999");
                                     plusOrderEntry.Parameters = plusOrderEntry.Parameters.Replace("足金999.9", "足金999");
-                                    plusOrderEntry.Tags = TjCommon.GetTagNames(search.TagsStr.Replace("999.9,", "999,"));
+                                    plusOrderEntry.Tags = TjCommon.GetTagNames(search.TagsStr?.Replace("999.9,", "999,"));
                                 }
                                 else
                                 {

@@ -104,7 +104,7 @@ namespace TALBEREN.Application.ToolWcfService
                                     //去掉999.9   去掉四个9
                                     pentity.Title = pentity.Title.Replace("足金999.9", "足金999");
                                     pentity.Parameters = pentity.Parameters.Replace("足金999.9", "足金999");
-                                    pentity.Tags = TjCommon.GetTagNames(product.TagsStr.Replace("999.9,", "999,"));
+                                    pentity.Tags = TjCommon.GetTagNames(product.TagsStr?.Replace("999.9,", "999,"));
                                 }
                                 else
                                 {

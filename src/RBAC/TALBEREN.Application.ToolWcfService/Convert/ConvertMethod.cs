@@ -111,7 +111,7 @@ namespace TALBEREN.Application.ToolWcfService
                         {
                             obj.Parameters += $"，总重：{mTopStockExpansionEntity.StockTotalWeight}g";
                         }
-                        if (!mTopStockExpansionEntity.StockSize.IsEmpty() && !stock.SizeStr.Contains("g"))
+                        if (!mTopStockExpansionEntity.StockSize.IsEmpty() && !(stock.SizeStr?.Contains("g") ?? false))
                         {
                             obj.Parameters += "，尺寸：" + mTopStockExpansionEntity.StockSize;
                         }

@@ -72,7 +72,7 @@ namespace TALBEREN.Application.ToolWcfService
                         {
                             orderEntry.Title = orderEntry.Title.Replace("足金999.9", "足金999");
                             orderEntry.Parameters = orderEntry.Parameters.Replace("足金999.9", "足金999");
-                            orderEntry.Tags = TjCommon.GetTagNames(searchProduct.TagsStr.Replace("999.9,", "999,"));
+                            orderEntry.Tags = TjCommon.GetTagNames(searchProduct.TagsStr?.Replace("999.9,", "999,"));
                         }
                         else
                         {

@@ -48,7 +48,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (expendModel?.Four9ToThree9Mark == true && Product.Four9ToThree9Mark == 1)
                 {
                     Product.Title = Product.Title.Replace("足金999.9", "足金999");
-                    Product.TagsStr = Product.TagsStr.Replace("999.9", "999");
+                    Product.TagsStr = Product.TagsStr?.Replace("999.9", "999");
                 }
                 string productCode = Product.GoodsNo;
                 if (num == 2)
@@ -108,7 +108,7 @@ namespace TALBEREN.Application.ToolWcfService
             if (expendModel?.Four9ToThree9Mark == true && Product.Four9ToThree9Mark == 1)
             {
                 Product.Title = Product.Title.Replace("足金999.9", "足金999");
-                Product.TagsStr = Product.TagsStr.Replace("999.9", "999");
+                Product.TagsStr = Product.TagsStr?.Replace("999.9", "999");
                 Product.GoldTypeName = Product.GoldTypeName.Replace("999.9", "999");
             }
             CommonMethod.Mapper(Product, ref resInlayProduct);
@@ -192,7 +192,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (expendModel?.Four9ToThree9Mark == true && resInlayProductList.Four9ToThree9Mark == 1)
                 {
                     resInlayProductList.Title = resInlayProductList.Title.Replace("足金999.9", "足金999");
-                    resInlayProductList.TagsStr = resInlayProductList.TagsStr.Replace("999.9", "999 ");
+                    resInlayProductList.TagsStr = resInlayProductList.TagsStr?.Replace("999.9", "999 ");
                 }
                 resInlayProductStock.Title = resInlayProductList.Title + " ";
                 double num = 0.0;

@@ -283,7 +283,7 @@ namespace TALBEREN.Application.ToolWcfService
                                     {
                                         if (sp.Four9ToThree9Mark == 1)
                                         {
-                                            plusOrderEntry.Tags = sp.TagsStr.Replace("999.9,", "999,").GetTagNames();
+                                            plusOrderEntry.Tags = sp.TagsStr?.Replace("999.9,", "999,").GetTagNames();
                                             plusOrderEntry.Title = plusOrderEntry.Title.Replace("足金999.9", "足金999");
                                             plusOrderEntry.Parameters = plusOrderEntry.Parameters.Replace("足金999.9", "足金999");
                                         }

@@ -64,7 +64,7 @@ namespace TALBEREN.Application.ToolWcfService
                     {
                         if (expendModel != null && expendModel.Four9ToThree9Mark && product.Four9ToThree9Mark == 1)
                         {
-                            product.TagsStr = product.TagsStr.Replace("999.9,", "999,");
+                            product.TagsStr = product.TagsStr?.Replace("999.9,", "999,");
                         }
 
                         var tagList = new List<string>();

@@ -31,7 +31,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (expendModel != null && expendModel.Four9ToThree9Mark && product.Four9ToThree9Mark == 1)
                 {
                     product.Title = product.Title.Replace("足金999.9", "足金999");
-                    product.TagsStr = product.TagsStr.Replace("999.9", "999");
+                    product.TagsStr = product.TagsStr?.Replace("999.9", "999");
                 }
                 if (PlusMark == (int)EnumPlusMark.PlusMarkPPS)
                 {

@@ -107,7 +107,7 @@ namespace TALBEREN.Application.ToolWcfService
                                 {
                                     plusOrderEntryw.Title = plusOrderEntryw.Title.Replace("足金999.9", "足金999");
                                     plusOrderEntryw.Parameters = plusOrderEntryw.Parameters.Replace("足金999.9", "足金999");
-                                    plusOrderEntryw.Tags = TjCommon.GetTagNames(searchProduct.TagsStr.Replace("999.9,", "999,"));
+                                    plusOrderEntryw.Tags = TjCommon.GetTagNames(searchProduct.TagsStr?.Replace("999.9,", "999,"));
                                 }
                                 else
                                 {
@@ -220,7 +220,7 @@ namespace TALBEREN.Application.ToolWcfService
                         {
                             plusOrderEntryw.Title = plusOrderEntryw.Title.Replace("足金999.9", "足金999");
                             plusOrderEntryw.Parameters = plusOrderEntryw.Parameters.Replace("足金999.9", "足金999");
-                            plusOrderEntryw.Tags = TjCommon.GetTagNames(searchProduct.TagsStr.Replace("999.9,", "999,"));
+                            plusOrderEntryw.Tags = TjCommon.GetTagNames(searchProduct.TagsStr?.Replace("999.9,", "999,"));
                         }
                         else
                         {

@@ -52,7 +52,7 @@ namespace TALBEREN.Application.ToolWcfService
                         {
                             if (product.Four9ToThree9Mark == 1)
                             {
-                                product.TagsStr = product.TagsStr.Replace("999.9,", "999,");
+                                product.TagsStr = product.TagsStr?.Replace("999.9,", "999,");
                             }
                         }
                         List<string> Taglist = new List<string>();
@@ -76,7 +76,7 @@ namespace TALBEREN.Application.ToolWcfService
                         {
                             if (product.Four9ToThree9Mark == 1)
                             {
-                                product.TagsStr = product.TagsStr.Replace("999.9,", "999,");
+                                product.TagsStr = product.TagsStr?.Replace("999.9,", "999,");
                             }
                         }
                         List<string> Taglist = new List<string>();
@@ -332,7 +332,7 @@ namespace TALBEREN.Application.ToolWcfService
                             {
                                 PlusOrderEntry.Title = PlusOrderEntry.Title.Replace("足金999.9", "足金999");
                                 PlusOrderEntry.Parameters = PlusOrderEntry.Parameters.Replace("足金999.9", "足金999");
-                                PlusOrderEntry.Tags = TjCommon.GetTagNames(searchProduct.TagsStr.Replace("999.9,", "999,"));
+                                PlusOrderEntry.Tags = TjCommon.GetTagNames(searchProduct.TagsStr?.Replace("999.9,", "999,"));
                             }
                             else
                             {

@@ -92,10 +92,10 @@ namespace TALBEREN.Application.ToolWcfService
                     if (product.StockShowModel == 1)
                     {
                         //如果是金重加价 必须遵守 商城库存加价
-                        if (addPriceModel.AddPriceCategory == 3) continue;
+                        if (addPriceModel?.AddPriceCategory == 3) continue;
 
                         //如果是款号加价 必须遵守商城库存加价
-                        if (addPriceModel.AddPriceCategory == 1) continue;
+                        if (addPriceModel?.AddPriceCategory == 1) continue;
                     }
 
                     //前端不需要，但是为了保障价格准确性。
@@ -258,10 +258,10 @@ namespace TALBEREN.Application.ToolWcfService
                         if (product.StockShowModel == 1)
                         {
                             //如果是金重加价 必须遵守 商城库存加价
-                            if (addPriceModel.AddPriceCategory == 3) continue;
+                            if (addPriceModel?.AddPriceCategory == 3) continue;
 
                             //如果是款号加价 必须遵守商城库存加价
-                            if (addPriceModel.AddPriceCategory == 1) continue;
+                            if (addPriceModel?.AddPriceCategory == 1) continue;
                         }
 
                         //前端不需要，但是为了保障价格准确性。

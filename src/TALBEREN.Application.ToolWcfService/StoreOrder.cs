@@ -185,9 +185,9 @@ namespace TALBEREN.Application.ToolWcfService
                     var CustomerClerkEntity = new ClientCustomerClerkBLL().GetCustomerClerkByOpenId(new List<string>() { data.UniqueId })?.FirstOrDefault();
                     if (CustomerClerkEntity != null && !CustomerClerkEntity.Attributes.IsEmpty() && !CustomerClerkEntity.Attributes.Contains("ShowConsumerPhoneMark"))
                     {
-                        if (res.Data.ClerkConsumerModel.Mobile.IsNotEmpty())
+                        if (res.Data.ClerkConsumerModel.Mobile.IsNotEmpty() && res.Data.ClerkConsumerModel.Mobile.Length > 3)
                         {
-                            res.Data.ClerkConsumerModel.Mobile = res.Data.ClerkConsumerModel.Mobile.Replace(res.Data.ClerkConsumerModel.Mobile.Substring(3, 4), "****");
+                            res.Data.ClerkConsumerModel.Mobile = res.Data.ClerkConsumerModel.Mobile.Substring(0, 3) + "****" + (res.Data.ClerkConsumerModel.Mobile.Length > 7 ? res.Data.ClerkConsumerModel.Mobile.Substring(7) : "");
                         }
                     }
                 }

@@ -111,7 +111,7 @@ namespace TALBEREN.Application.ToolWcfService
                     //如果是点单转赠的情况，手机号需要打码
 
                     var clerkInfo = new ClientCustomerClerkBLL().GetCustomerClerkByOpenId(new List<string> { data.UniqueId }).FirstOrDefault();
-                    if (clerkInfo != null && !clerkInfo.Attributes.IsEmpty() && !clerkInfo.Attributes.Contains("ShowConsumerPhoneMark") && res.Data.ClerkConsumerModel.Mobile.IsNotEmpty()) res.Data.ClerkConsumerModel.Mobile = res.Data.ClerkConsumerModel.Mobile.Replace(res.Data.ClerkConsumerModel.Mobile.Substring(3, 4), "****");
+                    if (clerkInfo != null && !clerkInfo.Attributes.IsEmpty() && !clerkInfo.Attributes.Contains("ShowConsumerPhoneMark") && res.Data.ClerkConsumerModel.Mobile.IsNotEmpty() && res.Data.ClerkConsumerModel.Mobile.Length > 3) res.Data.ClerkConsumerModel.Mobile = res.Data.ClerkConsumerModel.Mobile.Substring(0, 3) + "****" + (res.Data.ClerkConsumerModel.Mobile.Length > 7 ? res.Data.ClerkConsumerModel.Mobile.Substring(7) : "");
                 }
                 else
                 {

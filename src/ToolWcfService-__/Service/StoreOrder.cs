@@ -108,9 +108,9 @@ namespace TALBEREN.Application.ToolWcfService
                     {
                         if (!clerk.Attributes.Contains("ShowConsumerPhoneMark"))
                         {
-                            if (result.Data.ClerkConsumerModel.Mobile.IsNotEmpty())
+                            if (result.Data.ClerkConsumerModel.Mobile.IsNotEmpty() && result.Data.ClerkConsumerModel.Mobile.Length > 3)
                             {
-                                result.Data.ClerkConsumerModel.Mobile = result.Data.ClerkConsumerModel.Mobile.Replace(result.Data.ClerkConsumerModel.Mobile.Substring(3, 4), "****");
+                                result.Data.ClerkConsumerModel.Mobile = result.Data.ClerkConsumerModel.Mobile.Substring(0, 3) + "****" + (result.Data.ClerkConsumerModel.Mobile.Length > 7 ? result.Data.ClerkConsumerModel.Mobile.Substring(7) : "");
                             }
                         }
                     }

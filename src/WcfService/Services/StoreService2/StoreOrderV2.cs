@@ -341,9 +341,9 @@ namespace TALBEREN.Application.ToolWcfService
                     {
                         foreach (var item in clerks)
                         {
-                            if (item.Mobile.IsNotEmpty())
+                            if (item.Mobile.IsNotEmpty() && item.Mobile.Length > 3)
                             {
-                                item.Mobile = item.Mobile.Replace(item.Mobile.Substring(3, 4), "****");
+                                item.Mobile = item.Mobile.Substring(0, 3) + "****" + (item.Mobile.Length > 7 ? item.Mobile.Substring(7) : "");
                             }
 
                         }

@@ -174,9 +174,9 @@ namespace TALBEREN.Application.ToolWcfService
                     //店员可见门店消费者手机号
                     if (customerClerkEntity != null && !customerClerkEntity.Attributes.IsEmpty() && !customerClerkEntity.Attributes.Contains("ShowConsumerPhoneMark"))
                     {
-                        if (res.Data.ClerkConsumerModel.Mobile.IsNotEmpty())
+                        if (res.Data.ClerkConsumerModel.Mobile.IsNotEmpty() && res.Data.ClerkConsumerModel.Mobile.Length > 3)
                         {
-                            res.Data.ClerkConsumerModel.Mobile = res.Data.ClerkConsumerModel.Mobile.Remove(3, 4).Insert(3, "****");
+                            res.Data.ClerkConsumerModel.Mobile = res.Data.ClerkConsumerModel.Mobile.Substring(0, 3) + "****" + (res.Data.ClerkConsumerModel.Mobile.Length > 7 ? res.Data.ClerkConsumerModel.Mobile.Substring(7) : "");
                         }
                     }
                 }

@@ -236,7 +236,7 @@ namespace TALBEREN.Application.ToolWcfService
                 }
                 #endregion
                 //产品都已在购物车或已售出时，不再添加
-                if (existBarcodes.IsNotEmptyList() && barcodes.IsNotEmptyList())
+                if (existBarcodes.IsNotEmptyList() && barcodes.IsNotEmptyList() && !detaillist.IsNotEmptyList() && !windetailnewlist.IsNotEmptyList())
                 {
                     if (existBarcodes.Count == barcodes.Count || existBarcodes.Count + GiftList.Count == barcodes.Count)
                     {

@@ -22,7 +22,7 @@ namespace TALBEREN.Application.ToolWcfService
         private RequestHead<ClientEntity> client = null;
         public StoreOrder()
         {
-            if (null == dataService)
+            if (null == dataService || (dataService as System.ServiceModel.ICommunicationObject)?.State == System.ServiceModel.CommunicationState.Faulted)
             {
                 dataService = new OrderApiClient();
             }

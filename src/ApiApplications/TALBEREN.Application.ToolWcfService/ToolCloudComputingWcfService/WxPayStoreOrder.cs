@@ -40,7 +40,7 @@ namespace TALBEREN.Application.ToolWcfService
         IWXPayment _WXPayment = new WXPaymentService();
         public WxPayStoreOrder()
         {
-            if (dataService == null)
+            if (dataService == null || (dataService as ICommunicationObject)?.State == CommunicationState.Faulted)
             {
                 dataService = new evrador_Client_References.ICyteVexOrderApiServiceReference.OrderApiClient();
             }

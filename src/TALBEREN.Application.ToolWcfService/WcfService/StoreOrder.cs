@@ -374,6 +374,11 @@ namespace TALBEREN.Application.ToolWcfService
 
         public async Task CloseWxPayOrder(CloseWxPayOrderInput data)
         {
+            client = new VerificationHelp().Verification();
+            if (client.Code != EnumCode.NONE)
+            {
+                return;
+            }
             var wxPay = new Learun.Application.TwoDevelopment.TALBEREN_WisdomStore.StoreWxPayinfoBLL().GetList(new
             {
                 MchId = data.MchId

@@ -51,7 +51,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
 
         private string CurrentStyleId(string customerId)
         {
-            var link = BaseRepository().FindList<CommonAPPSkinLinkEntity>(t => t.StoreCustomerId == customerId && t.EnabledMark == 1 && t.DeleteMark != 1).FirstOrDefault();
+            var link = BaseRepository().FindList<CommonAPPSkinLinkEntity>(t => (t.StoreCustomerId == customerId || t.CustomerId == customerId) && t.EnabledMark != 0 && t.DeleteMark != 1).FirstOrDefault();
             if (link == null)
                 return null;
             return BaseRepository().FindList<CommonAPPSkinDetailEntity>(t => t.APPSkinId == link.APPSkinId && t.ScenesId == CommonAPPSkinDetailBLL.StyleScenesId && t.DeleteMark != 1)

@@ -97,7 +97,7 @@ namespace TALBEREN.Application.ToolWcfService
                 clientAddPriceModel.ShopSearchSetting.Mapper(ref cSearchEntity2);
                 if (new StoreGroupConfigBLL().IsUserEditConfig(client.Data.CustomerId, 2, clientAddPriceModel?.ShopSearchSetting?.PriceAddId))
                 {
-                    bool goldWeightSame = cSearchEntity2.GoldWeightList.IsNotEmptyList() ? (dSearchEntity1.GoldWeightJson == cSearchEntity2.GoldWeightList.ToJson()) : (dSearchEntity1.GoldWeightJson == "" || dSearchEntity1.GoldWeightJson == "[]");
+                    bool goldWeightSame = dSearchEntity1 != null && (cSearchEntity2.GoldWeightList.IsNotEmptyList() ? (dSearchEntity1.GoldWeightJson == cSearchEntity2.GoldWeightList.ToJson()) : (dSearchEntity1.GoldWeightJson == "" || dSearchEntity1.GoldWeightJson == "[]"));
                     if (!(goldWeightSame
                         && dSearchEntity1.GoldWeightMark == cSearchEntity2.GoldWeightMark
                         && dSearchEntity1.GoldWeightShopMark == cSearchEntity2.GoldWeightShopMark

@@ -112,9 +112,9 @@ namespace TALBEREN.Application.ToolWcfService
                 model?.ShopSearchSetting?.Mapper(ref dbShopSearch);
                 if (new StoreGroupConfigBLL().IsUserEditConfig(client.Data.CustomerId, 2, model?.ShopSearchSetting?.PriceAddId))
                 {
-                    bool goldWeightIsNotChange = dbShopSearch.GoldWeightList.IsNotEmptyList() ? dbEntity.GoldWeightJson == dbShopSearch.GoldWeightList.ToJson() : dbEntity.GoldWeightJson == "" || dbEntity.GoldWeightJson == "[]";//金重区间是不是一样的
-                    if (dbEntity.GoldWeightMark == dbShopSearch.GoldWeightMark
-                    && goldWeightIsNotChange
+                    bool goldWeightIsNotChange = dbEntity != null && (dbShopSearch.GoldWeightList.IsNotEmptyList() ? dbEntity.GoldWeightJson == dbShopSearch.GoldWeightList.ToJson() : dbEntity.GoldWeightJson == "" || dbEntity.GoldWeightJson == "[]");//金重区间是不是一样的
+                    if (goldWeightIsNotChange
+                    && dbEntity.GoldWeightMark == dbShopSearch.GoldWeightMark
                         && dbEntity.GoldWeightShopMark == dbShopSearch.GoldWeightShopMark
                         && dbEntity.GoldPriceMark == dbShopSearch.GoldPriceMark
                         && dbEntity.FeePriceMark == dbShopSearch.FeePriceMark

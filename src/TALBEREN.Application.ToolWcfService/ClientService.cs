@@ -286,14 +286,17 @@ namespace TALBEREN.Application.ToolWcfService
                         //卡券专栏
                         var customSpecialMain = zJCommonInfo.GetResSpecialStyleMains("", client).Where(t => t.MainStyleCode == DTQCouponMainStyle.DTQCouponMainStyle1.ToString().Split('_')[0] && t.DetailsStyleCode == DTQCouponMainStyle.DTQCouponMainStyle1.ToString().Split('_').Last()).FirstOrDefault();
                         fatModel.SpecialStyleMainModel = customSpecialMain;
-                        fatModel.SpecialStyleMainModel.InternalStyleCode = customSpecialStyles.FirstOrDefault(n => n.ParamKey == "ProductDisplay")?.ParamValue ?? fatModel.SpecialStyleMainModel.InternalStyleCode;
-                        fatModel.SpecialStyleMainModel.BackgroundColor = customSpecialStyles.FirstOrDefault(cd => cd.ParamKey == "ActivityColor")?.ParamValue ?? fatModel.SpecialStyleMainModel.BackgroundColor;//颜色
-                        if (data.ChannelCode == "4")
+                        if (fatModel.SpecialStyleMainModel != null)
                         {
-                            fatModel.SpecialStyleMainModel.BackgroundColor = string.Empty;
+                            fatModel.SpecialStyleMainModel.InternalStyleCode = customSpecialStyles.FirstOrDefault(n => n.ParamKey == "ProductDisplay")?.ParamValue ?? fatModel.SpecialStyleMainModel.InternalStyleCode;
+                            fatModel.SpecialStyleMainModel.BackgroundColor = customSpecialStyles.FirstOrDefault(cd => cd.ParamKey == "ActivityColor")?.ParamValue ?? fatModel.SpecialStyleMainModel.BackgroundColor;//颜色
+                            if (data.ChannelCode == "4")
+                            {
+                                fatModel.SpecialStyleMainModel.BackgroundColor = string.Empty;
+                            }
+                            fatModel.SpecialStyleMainModel.SearchKey = "CustomerSpecialMainId";
+                            fatModel.SpecialStyleMainModel.DataId = item.SpecialMainId;
                         }
-                        fatModel.SpecialStyleMainModel.SearchKey = "CustomerSpecialMainId";
-                        fatModel.SpecialStyleMainModel.DataId = item.SpecialMainId;
                         fatModel.SpecialTypeModelList = new List<ResSpecialTypeModel>()
                         {
                             new ResSpecialTypeModel()

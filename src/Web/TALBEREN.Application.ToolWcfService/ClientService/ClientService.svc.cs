@@ -162,10 +162,13 @@ namespace TALBEREN.Application.ToolWcfService
                         resSpecialMainFatModel.Title = specialDetailsExpandEntity.FirstOrDefault(cd => cd.ParamKey == "ActivityTitle")?.ParamValue ?? resSpecialMainFatModel.Title;
                         resSpecialMainFatModel.ShareLogo = specialDetailsExpandEntity.FirstOrDefault(cd => cd.ParamKey == "ShareLogo")?.ParamValue ?? resSpecialMainFatModel.ShareLogo;
                         resSpecialMainFatModel.ShareTitle = specialDetailsExpandEntity.FirstOrDefault(cd => cd.ParamKey == "ShareTitle")?.ParamValue ?? resSpecialMainFatModel.ShareTitle;
-                        resSpecialMainFatModel.SpecialStyleMainModel.BackgroundColor = specialDetailsExpandEntity.FirstOrDefault(cd => cd.ParamKey == "ActivityColor")?.ParamValue ?? resSpecialMainFatModel.SpecialStyleMainModel.BackgroundColor;
                         resSpecialMainFatModel.CoverPicture = specialDetailsExpandEntity.FirstOrDefault(cd => cd.ParamKey == "ActivityBanner")?.ParamValue ?? resSpecialMainFatModel.CoverPicture;
-                        resSpecialMainFatModel.SpecialStyleMainModel.InternalStyleCode = specialDetailsExpandEntity.FirstOrDefault(cd => cd.ParamKey == "ProductDisplay")?.ParamValue ?? resSpecialMainFatModel.SpecialStyleMainModel.InternalStyleCode;
-                        foreach (var styleDetail in resSpecialMainFatModel.SpecialStyleDetailsModels)
+                        if (resSpecialMainFatModel.SpecialStyleMainModel != null)
+                        {
+                            resSpecialMainFatModel.SpecialStyleMainModel.BackgroundColor = specialDetailsExpandEntity.FirstOrDefault(cd => cd.ParamKey == "ActivityColor")?.ParamValue ?? resSpecialMainFatModel.SpecialStyleMainModel.BackgroundColor;
+                            resSpecialMainFatModel.SpecialStyleMainModel.InternalStyleCode = specialDetailsExpandEntity.FirstOrDefault(cd => cd.ParamKey == "ProductDisplay")?.ParamValue ?? resSpecialMainFatModel.SpecialStyleMainModel.InternalStyleCode;
+                        }
+                        foreach (var styleDetail in resSpecialMainFatModel.SpecialStyleDetailsModels ?? new List<ResSpecialStyleDetailsModel>())
                         {
                             styleDetail.BackgroundColor = specialDetailsExpandEntity.FirstOrDefault(cd => cd.ParamKey == "ActivityColor")?.ParamValue ?? styleDetail.BackgroundColor;
                             styleDetail.ForegroundImage = specialDetailsExpandEntity.FirstOrDefault(cd => cd.ParamKey == "ActivityBanner")?.ParamValue ?? styleDetail.ForegroundImage;

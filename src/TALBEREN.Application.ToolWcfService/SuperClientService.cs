@@ -171,7 +171,7 @@ namespace TALBEREN.Application.ToolWcfService
                     newList.Add(item);
                 }
                 res.Data = newList.ToList();
-                res.RecordCount = pagination.records.IsEmpty() ? resList.Count() : pagination.records;
+                res.RecordCount = pagination == null || pagination.records.IsEmpty() ? resList.Count() : pagination.records;
                 res.Code = EnumCode.Success;
                 res.Costtime = CommonHelper.TimerEnd(watch);
             }

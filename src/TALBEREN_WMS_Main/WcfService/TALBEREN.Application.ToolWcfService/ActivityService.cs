@@ -226,9 +226,9 @@ namespace TALBEREN.Application.ToolWcfService
                 }
                 resEntity.Data = tempStyleList;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                resEntity.Error(client);
+                resEntity.Error(ex);
             }
             return resEntity;
         }
@@ -327,9 +327,9 @@ namespace TALBEREN.Application.ToolWcfService
                 resEntity.Data = new StoreChannelDetailsExpandBLL().DeleteEntityByChannelDetailId(data.ChannelDetailId);
                 resEntity.Msg = "恢复成功！";
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                resEntity.Error(client);
+                resEntity.Error(ex);
             }
             return resEntity;
         }
@@ -374,9 +374,9 @@ namespace TALBEREN.Application.ToolWcfService
                 resEntity.Data = styleList;
                 resEntity.Msg = "查询成功！";
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                resEntity.Error(client);
+                resEntity.Error(ex);
             }
             return resEntity;
         }
@@ -415,9 +415,9 @@ namespace TALBEREN.Application.ToolWcfService
                 }
                 resEntity.Msg = "查询成功！";
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                resEntity.Error(client);
+                resEntity.Error(ex);
             }
             return resEntity;
         }

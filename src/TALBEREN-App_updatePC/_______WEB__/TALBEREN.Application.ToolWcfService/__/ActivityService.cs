@@ -91,7 +91,7 @@ namespace TALBEREN.Application.ToolWcfService
             }
             catch (Exception ex)
             {
-                res.Error(client);
+                res.Error(ex);
                 return res;
             }
         }
@@ -123,7 +123,7 @@ namespace TALBEREN.Application.ToolWcfService
             }
             catch (Exception ex)
             {
-                param.Error(client);
+                param.Error(ex);
             }
             return param;
         }
@@ -155,7 +155,7 @@ namespace TALBEREN.Application.ToolWcfService
             }
             catch (Exception ex)
             {
-                param.Error(client);
+                param.Error(ex);
             }
             return param;
         }
@@ -199,7 +199,7 @@ namespace TALBEREN.Application.ToolWcfService
             }
             catch (Exception ex)
             {
-                res.Error(client);
+                res.Error(ex);
             }
             return res;
         }

@@ -145,6 +145,13 @@ namespace TALBEREN.Application.ToolWcfService
                         //活动默认颜色
                         data.ActivityColor = "#f4f4f4";
                     }
+                    var specialMain = new StoreCustomSpecialMainBLL().GetEntity(data.SpecialMainId);
+                    if (specialMain != null && specialMain.CustomerId != client.Data.CustomerId)
+                    {
+                        param.Data = false;
+                        param.Msg = "活动不存在！";
+                        return param;
+                    }
                     data.CustomerId = client.Data.CustomerId;
                     new StoreCustomSpecialMainBLL().SaveEntity(data.SpecialMainId, data);
                     InsertCustomSpecialStyle(data, data.SpecialMainId);

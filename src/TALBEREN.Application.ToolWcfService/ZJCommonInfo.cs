@@ -394,7 +394,7 @@ namespace TALBEREN.Application.ToolWcfService
                         redisKey = redisKey + "_" + string.Join("_", ids);
                     }
                 }
-                lock (redisKey)
+                lock (string.Intern(redisKey))
                 {
                     if (redisflag)
                     {
@@ -450,7 +450,7 @@ namespace TALBEREN.Application.ToolWcfService
                         redisKey = redisKey + "_" + string.Join("_", ids);
                     }
                 }
-                lock (redisKey)
+                lock (string.Intern(redisKey))
                 {
                     if (redisflag)
                     {

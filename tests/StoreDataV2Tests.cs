@@ -506,6 +506,17 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("查无数据", (string)Call(login, "SearchProductByPic", new { ImageUrl = "http://127.0.0.1/pic/v2-unknown.jpg" })["Msg"]);
         }
 
+        [Fact]
+        public void SearchProductByPicAnswersTheAskedPage()
+        {
+            var login = Store("v2-picpage");
+            program.Row("PicSearch_Image", new { ImageId = "v2-picpage-1", ImageUrl = "http://127.0.0.1/pic/v2-ring.jpg", ProductId = "P2-v2-picpage", Score = 0.8 });
+            program.Row("PicSearch_Image", new { ImageId = "v2-picpage-2", ImageUrl = "http://127.0.0.1/pic/v2-ring.jpg", ProductId = "P1-v2-picpage", Score = 0.95 });
+
+            var page2 = Call(login, "SearchProductByPic", new { ImageUrl = "http://127.0.0.1/pic/v2-ring.jpg", Pagination = new { Page = 2, Rows = 1, Sidx = "Score", Sord = "desc" } })["Data"];
+            Assert.Equal(new[] { "P2-v2-picpage" }, page2["productList"].Select(t => (string)t["ProductId"]));
+        }
+
         #endregion
     }
 }

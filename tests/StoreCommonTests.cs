@@ -195,6 +195,18 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void StoreAccountPLUSInfoGivesTheStoresAccountAlsoFromTheCache()
+        {
+            string token = Store(out string customerId, "plusstore");
+            for (int i = 0; i < 2; i++)
+            {
+                var store = program.Post("StoreCommon", "GetStoreAccountPLUSInfo", new { EnCode = "CEplusstore" }, token: token);
+                Assert.Equal(customerId, (string)store["Data"]["CustomerId"]);
+                Assert.Equal("CEplusstore", (string)store["Data"]["Encode"]);
+            }
+        }
+
+        [Fact]
         public void AccountInfoComesFromTheErpAccount()
         {
             string token = Store(out string customerId);

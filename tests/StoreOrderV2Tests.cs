@@ -156,6 +156,18 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void AddCartTocPutsTheStockPieceInTheCartOnce()
+        {
+            var other = new RunningProgramStore(program, "store-toc");
+            other.Goods("P-toc", "BC-toc", 10.2);
+            program.Row("ERP_Product", new { ProductId = "P-toc", ProductCode = "GN-P-toc", ProductName = "足金手镯", ProductIntId = 1, CategoryItemId = "CI1", CategoryId = "C1", ClassificationId = "K1", GoldTypeName = "足金", ImageUrl = "p.png", GoldWeight = 10.2, InlayMark = 0, SortCode = 1, CreateDate = "2026-01-01 10:00:00" });
+            var added = other.Post("AddCartToc", new { Barcodes = new[] { "BC-toc" }, GoodsList = new[] { new { ProductId = "P-toc", Barcode = "BC-toc", Quantity = 1 } } });
+            Assert.Equal("添加成功！", Msg(added));
+            Assert.Single(added["Data"]);
+            Assert.Equal(1, program.Count("SELECT COUNT(*) FROM TJ_WisdomStore_CartShop WHERE Barcode = 'BC-toc'"));
+        }
+
+        [Fact]
         public void OrderListConditionNumsCountsTheStoresOrders()
         {
             var other = new RunningProgramStore(program, "store702");

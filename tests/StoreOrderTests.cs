@@ -155,6 +155,16 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void ApiEditOrderStatusCancelsALiveOrder()
+        {
+            JObject login = program.LogIn("so-cancel");
+            program.Row("TJ_WisdomStore_ClientOrder", new { OrderId = "co-c", CustomerId = "C-so-cancel", OrderState = 1, EnabledMark = 1, CreateDate = DateTime.Now });
+            Assert.Equal("取消成功！", (string)Post("ApiEditOrderStatus", new { OrderId = "co-c", EnabledMark = 1 }, login)["Msg"]);
+            Assert.Equal(4, program.Count("SELECT OrderState FROM TJ_WisdomStore_ClientOrder WHERE OrderId = 'co-c'"));
+            Assert.Equal(0, program.Count("SELECT EnabledMark FROM TJ_WisdomStore_ClientOrder WHERE OrderId = 'co-c'"));
+        }
+
+        [Fact]
         public void ShopPayCategoriesAreTheStoresEnabledOnes()
         {
             JObject login = program.LogIn("so-paycat");

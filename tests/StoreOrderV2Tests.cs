@@ -218,6 +218,14 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void ApiEditOrderStatusCancelsALiveOrder()
+        {
+            program.Row("TJ_WisdomStore_ClientOrder", new { OrderId = "CO-c", CustomerId = store, OrderState = 1, EnabledMark = 1, CreateDate = DateTime.Now });
+            Assert.Equal("取消成功！", Msg(Post("ApiEditOrderStatus", new { OrderId = "CO-c", EnabledMark = 1 })));
+            Assert.Equal(4, program.Count("SELECT OrderState FROM TJ_WisdomStore_ClientOrder WHERE OrderId = 'CO-c'"));
+        }
+
+        [Fact]
         public void AddOrderIsRefusedOutsideTheStoresBusinessHours()
         {
             var other = new RunningProgramStore(program, "store703");

@@ -404,6 +404,15 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void GetResAddPriceListCountsAllTheAddOnsOnAPage()
+        {
+            var all = Ok(Call("GetResAddPriceList", new { Pagination = Page() }))["Data"].Count();
+            var res = Ok(Call("GetResAddPriceList", new { Pagination = Page(1) }));
+            Assert.Single(res["Data"]);
+            Assert.Equal(all, (int)res["RecordCount"]);
+        }
+
+        [Fact]
         public void GetResCommonPriceAddListListsTheCommonAddOns()
         {
             var res = Ok(Call("GetResCommonPriceAddList"));
@@ -437,6 +446,13 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         {
             var res = Ok(Call("GetAddPriceBatchList", new { PriceAddId = "PA-CHAIN", ClientAddPriceId = "CAP2" }));
             Assert.Equal("CAP2", (string)res["Data"]["ClientAddPriceId"]);
+        }
+
+        [Fact]
+        public void GetAddPriceBatchListReadsAnAddOnByItsIdAlone()
+        {
+            var res = Ok(Call("GetAddPriceBatchList", new { ClientAddPriceId = "CAP2" }));
+            Assert.Equal("PA-CHAIN", (string)res["Data"]["ShopSearchSetting"]["PriceAddId"]);
         }
 
         [Fact]

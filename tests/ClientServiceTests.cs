@@ -538,6 +538,16 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void GetSpecialMainFatModelListKeepsATopicWithoutAnEndDate()
+        {
+            SeedSpecials();
+            Seed("TJ_WeChat_SpecialMain", new { SpecialMainId = "SM-OPEN", CustomerId = "", ChannelCode = "12", CategoryId = 1, Title = "长期专题", StyleMainId = "STY-1", StartDate = DateTime.Now.AddDays(-1), EnabledMark = 1, DeleteMark = 0, SortCode = 1 });
+            Seed("TJ_WeChat_SpecialType", new { SpecialTypeId = "ST-OPEN", SpecialMainId = "SM-OPEN", CategoryId = 1, ChannelCode = "12", DataCategory = 2, EnabledMark = 1, DeleteMark = 0, SortCode = 1 });
+            Seed("TJ_WeChat_SpecialDetails", new { SpecialDetailsId = "SD-OPEN", SpecialTypeId = "ST-OPEN", CategoryId = 1, ChannelCode = "12", DataId = "CAT-RING", EnabledMark = 1, DeleteMark = 0 });
+            Assert.Equal("长期专题", (string)Call("store054", "GetSpecialMainFatModelList", new { ChannelCode = "12" })["Data"].Single()["Title"]);
+        }
+
+        [Fact]
         public void GetSpecialMainFatModelGivesOneTopicWithItsColumns()
         {
             SeedSpecials();

@@ -140,6 +140,20 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void SingleItemAnalysisWithoutPagingGivesAllProducts()
+        {
+            var login = program.LogIn("coll-nopage");
+            string store = (string)login["CustomerId"];
+            Call(login, "CustomerInfoAnalysis", new { });
+            ApiLogs(store, (1, "V-1", "a", "P-5", 0), (1, "V-2", "b", "P-6", 0), (1, "V-2", "b", "P-6", 0));
+
+            var res = Call(login, "GetSingleItemAnalysis", new { });
+
+            Assert.Equal(2, (int)res["RecordCount"]);
+            Assert.Equal(new[] { "P-6", "P-5" }, res["Data"].Select(t => (string)t["ProductId"]));
+        }
+
+        [Fact]
         public void BrowseProductDataAnswersTheBrowsedProductsOfTheStore()
         {
             var login = program.LogIn("coll-products");

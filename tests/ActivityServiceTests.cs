@@ -646,6 +646,16 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void GetClerkRedemptionLogList_AnswersEachPageItsOwnLogs()
+        {
+            var store = LogIn("act-kpage");
+            string no = WonPrize(store, "kpage", out string id);
+            Mini(store, "RedeemPrize", new { UniqueId = "wx-clerk-kpage", RedemptionNo = no });
+            Assert.Equal(no, (string)Mini(store, "GetClerkRedemptionLogList", new { UniqueId = "wx-clerk-kpage", Pagination = new { Page = 1, Rows = 1 } })["Data"].Single()["RedemptionNo"]);
+            Assert.Empty(Mini(store, "GetClerkRedemptionLogList", new { UniqueId = "wx-clerk-kpage", Pagination = new { Page = 2, Rows = 1 } })["Data"]);
+        }
+
+        [Fact]
         public void GetRedemptionLogList_FiltersTheStoresLogsByRedemption()
         {
             var store = LogIn("act-rlist");
@@ -817,6 +827,19 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var cheap = new { SpecialMainId = id, Title = "双十一", ActivityType = 2, DiscountType = 1, StartDate = Day(-1), EndDate = Day(5), ProductConfigList = new[] { new { LimitProductId = configId, SpecialMainId = id, DataId = "PA-" + store.CustomerId, DataCategory = 1, PriceValue = (int)BangleCost - 100, MarketPrice = 6000 } } };
             Assert.Equal("抢购价不能小于成本价！", (string)Admin(store, "EditSpecialMainModel", cheap)["Msg"]);
             Assert.Equal("结束时间不能小于开始时间！", (string)Admin(store, "EditSpecialMainModel", new { Title = "倒序", StartDate = Day(3), EndDate = Day(1) })["Msg"]);
+        }
+
+        [Fact]
+        public void EditSpecialMainModel_TakesAnAmountOffThatIsBelowTheCostPrice()
+        {
+            var store = LogIn("act-soff");
+            Products(store);
+            string id = NewSpecial(store, "立减专题");
+            string configId = AddConfig(store, id);
+            program.Sql($"UPDATE TJ_WeChat_SpecialMain SET DiscountType = 2 WHERE SpecialMainId = '{id}'");
+            var edit = new { SpecialMainId = id, Title = "立减专题", ActivityType = 2, DiscountType = 2, StartDate = Day(-1), EndDate = Day(5), ProductConfigList = new[] { new { LimitProductId = configId, SpecialMainId = id, DataId = "PA-" + store.CustomerId, DataCategory = 1, PriceValue = 150, MarketPrice = 6000 } } };
+            Assert.Equal("操作成功！", (string)Admin(store, "EditSpecialMainModel", edit)["Msg"]);
+            Assert.Equal(BanglePrice - 150, (double)Admin(store, "QueryProductConfig", new { SpecialMainId = id })["Data"].Single()["SellPrice"]);
         }
 
         [Fact]

@@ -586,7 +586,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         [Fact]
         public void GetSpecialMainFatModelListApiAnswersTheErrorOfItsUnreadableRequest()
         {
-            // 该操作按 XML 形式读取请求消息再当 JSON 解析（第一次提交的写法），程序的异常处理给出解析错误
+            // 该操作按 XML 形式读取请求消息再当 JSON 解析，程序的异常处理给出解析错误
             var res = Call("store051", "GetSpecialMainFatModelListApi", null);
             Assert.Equal(2002, (int)res["Code"]);
             Assert.Contains("parsing", (string)res["Msg"]);

@@ -500,7 +500,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         {
             Ok(Call("GetResAddPriceBatchList", new { Pagination = Page() }));
             program.Sql("INSERT OR REPLACE INTO TJ_WisdomStore_ClientAddPriceBatch (ClientAddPriceBatchId, ClientAddPriceId, AddPriceCategory, StartSearch, EndSearch, AddPriceValue, SortCode) VALUES ('B-CAP2', 'CAP2', 2, 0, 50, 15, 1)");
-            // 首次提交的调用不带条件：列出全部批次
+            // 调用不带条件：列出全部批次
             var res = Ok(Call("GetResAddPriceBatchList", new { Pagination = Page(100) }));
             var batch = res["Data"].Single(t => (string)t["ClientAddPriceBatchId"] == "B-CAP2");
             Assert.Equal(15, (double)batch["AddPriceValue"]);

@@ -224,7 +224,7 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             ErpEntry("e-c1", "o-c1", "C1", 1, 1000, "C-so-cons");
             var list = Post("GetOrderList", new { UniqueId = "wx-c", OrderSearch = new { } }, login);
             Assert.Equal("o-c1", (string)list["Data"].Single()["OrderId"]);
-            // 耗材顾客的订单列表只答出条数（first commit 未填列表）
+            // 耗材顾客的订单列表只答出条数（未填列表）
             var consumer = Post("GetConsumerOrderListToc", new { UniqueId = "wx-c", OrderSearch = new { } }, login);
             Assert.Equal(1, (int)consumer["RecordCount"]);
             Assert.Empty(consumer["Data"]);

@@ -1,2 +1,2 @@
-// 公共方法 CommonMethod 在 Learun.Util.Common；first-commit 文件只引用 Learun.Util 时也用它
+// 公共方法 CommonMethod 在 Learun.Util.Common；只引用 Learun.Util 的文件也用它
 global using CommonMethod = Learun.Util.Common.CommonMethod;

@@ -1,4 +1,4 @@
-// ERP 订单接口的契约只有一份（zbs_Client_References.ICyteVexOrderApiServiceReference）；StoreOrder 的 first-commit 文件
+// ERP 订单接口的契约只有一份（zbs_Client_References.ICyteVexOrderApiServiceReference）；StoreOrder 的各部分
 // 也从 evrador_Client_References.ICyteVexOrderApiServiceReference 引用它们。
 global using ResWinGetPlusOrderEntry = zbs_Client_References.ICyteVexOrderApiServiceReference.ResWinGetPlusOrderEntry;
 global using ReqGetWinCartList = zbs_Client_References.ICyteVexOrderApiServiceReference.ReqGetWinCartList;

@@ -1,4 +1,4 @@
-// ERP 订单接口的契约只有一份（zbs_Client_References.ICyteVexOrderApiServiceReference）；StoreOrderV2 的 first-commit 部分
+// ERP 订单接口的契约只有一份（zbs_Client_References.ICyteVexOrderApiServiceReference）；StoreOrderV2 的各部分
 // 也从 evrador_Client_References 引用它们，按服务引用生成的名字写返回类型，或写作 ICyteVexOrderApiServiceReference.Xxx。
 global using ICyteVexOrderApiServiceReference = zbs_Client_References.ICyteVexOrderApiServiceReference;
 global using ReqAddWinOrder = zbs_Client_References.ICyteVexOrderApiServiceReference.ReqAddWinOrder;

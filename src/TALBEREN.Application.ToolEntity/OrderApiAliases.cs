@@ -1,4 +1,4 @@
-// ERP 订单接口的契约只有一份（zbs_Client_References.ICyteVexOrderApiServiceReference）；first-commit 文件也从
+// ERP 订单接口的契约只有一份（zbs_Client_References.ICyteVexOrderApiServiceReference）；服务代码也从
 // evrador_Client_References.ICyteVexOrderApiServiceReference 引用它们。收款方式查询是门店的模型。
 global using ReqWinEditOrder = zbs_Client_References.ICyteVexOrderApiServiceReference.ReqWinEditOrder;
 global using ResEditOrder = zbs_Client_References.ICyteVexOrderApiServiceReference.ResEditOrder;

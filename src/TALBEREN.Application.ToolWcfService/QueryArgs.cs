@@ -1,6 +1,6 @@
 namespace TALBEREN.Application.ToolWcfService
 {
-    // 以下为查询条件对象（首次提交中以编译器生成名 gc/fj/gm/be 出现的匿名对象，序列化为 queryJson 传给 BLL）
+    // 以下为查询条件对象（序列化为 queryJson 传给 BLL）
 
     /// <summary>
     /// 查询条件：专题类型

@@ -3,7 +3,7 @@ using TALBEREN.Application.ToolEntity;
 namespace TALBEREN.Application.ToolWcfService
 {
     /// <summary>
-    /// 门店公共服务类与首次提交的同名静态帮助类（TALBEREN.Application.ToolWcfService.Common.StoreCommon）同名：
+    /// 门店公共服务类与静态帮助类（TALBEREN.Application.ToolWcfService.Common.StoreCommon）同名：
     /// 在本命名空间里写 StoreCommon.GetCurrAppId(...) 的各部分先找到本类，故由本类转给帮助类
     /// </summary>
     public partial class StoreCommon

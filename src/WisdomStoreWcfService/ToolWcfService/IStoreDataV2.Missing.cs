@@ -9,7 +9,7 @@ using System.ServiceModel.Web;
 namespace TALBEREN.Application.ToolWcfService
 {
     /// <summary>
-    /// StoreDataV2 的各部分实现了、首次提交的契约却未列出的操作
+    /// StoreDataV2 的各部分实现了、契约却未列出的操作
     /// </summary>
     public partial interface IStoreDataV2
     {

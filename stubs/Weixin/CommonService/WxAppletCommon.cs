@@ -8,7 +8,7 @@ using System.IO;
 using System.Web.Hosting;
 using Weixin.CommonService;
 
-// 首次提交的三个调用文件都只共同引用 Learun.Util，故放在该命名空间
+// 三个调用文件都只共同引用 Learun.Util，故放在该命名空间
 namespace Learun.Util
 {
     /// <summary>

@@ -49,7 +49,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (!new DataCenterV2().GetBusinessHours(userEntity.CustomerId).IsBusinessHours)
                 {
                     res.Data = null;
-                    res.Code = (EnumCode)1;
+                    res.Code = EnumCode.Fail;
                     res.Costtime = CommonHelper.TimerEnd(timer);
                     res.Msg = "提交失败，不在商城营业时间！";
 
@@ -96,7 +96,7 @@ namespace TALBEREN.Application.ToolWcfService
                             var clientConsumerMain = clientConsumerMainBLL.GetResClerkConsumerList(new { customerId = userEntity.CustomerId, consumerWxUniqueId = data.UniqueId }.ToJson()).FirstOrDefault();
                             if (clientConsumerMain.IsEmpty())
                             {
-                                res.Code = (EnumCode)1;
+                                res.Code = EnumCode.Fail;
                                 res.Msg = "请先关联专属顾问！";
 
                                 return res;
@@ -116,7 +116,7 @@ namespace TALBEREN.Application.ToolWcfService
                         var clientConsumerMain = clientConsumerMainBLL.GetResClerkConsumerList(new { customerId = userEntity.CustomerId, consumerWxUniqueId = data.UniqueId }.ToJson()).FirstOrDefault();
                         if (clientConsumerMain.IsEmpty())
                         {
-                            res.Code = (EnumCode)1;
+                            res.Code = EnumCode.Fail;
                             res.Msg = "请先关联专属顾问！";
 
                             return res;
@@ -181,7 +181,7 @@ namespace TALBEREN.Application.ToolWcfService
                         catch (Exception ex)
                         {
                             res.Error(new Exception(ex.Message + ";ErrData:" + data.ToJson()), MethodBase.GetCurrentMethod().Name);
-                            res.Code = (EnumCode)1;
+                            res.Code = EnumCode.Fail;
                             res.Msg = "提交失败，优惠券不可叠加！";
                             res.Costtime = CommonHelper.TimerEnd(timer);
                             return res;
@@ -379,7 +379,7 @@ namespace TALBEREN.Application.ToolWcfService
 
                 if (data.UniqueId.IsEmpty())
                 {
-                    res.Code = (EnumCode)1;
+                    res.Code = EnumCode.Fail;
                     res.Msg = "OpenId不能为空！";
 
                     return res;
@@ -397,7 +397,7 @@ namespace TALBEREN.Application.ToolWcfService
                             var resEntity = clientCustomerClerkConsumerLinkBLL.GetWcfPageList(null, new { customerId = userEntity.CustomerId, consumerWxUniqueId = data.UniqueId }.ToJson()).FirstOrDefault();
                             if (resEntity.IsEmpty())
                             {
-                                res.Code = (EnumCode)1;
+                                res.Code = EnumCode.Fail;
                                 res.Msg = "请先关联专属顾问！";
 
                                 return res;
@@ -416,7 +416,7 @@ namespace TALBEREN.Application.ToolWcfService
                         var resEntity = clientCustomerClerkConsumerLinkBLL.GetWcfPageList(null, new { customerId = userEntity.CustomerId, consumerWxUniqueId = data.UniqueId }.ToJson()).FirstOrDefault();
                         if (resEntity.IsEmpty())
                         {
-                            res.Code = (EnumCode)1;
+                            res.Code = EnumCode.Fail;
                             res.Msg = "请先关联专属顾问！";
 
                             return res;

@@ -43,7 +43,7 @@ namespace TALBEREN.Application.ToolWcfService
             {
                 if (data.ClientAddPriceModel == null)
                 {
-                    res.Code = (EnumCode)1;
+                    res.Code = EnumCode.Fail;
                     res.Msg = "价格体系不能为空！";
                     return res;
                 }
@@ -85,7 +85,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     if (client_add_price.ShopSearchSetting.GoldWeightList.Count() > 5)
                     {
-                        res.Code = (EnumCode)1;
+                        res.Code = EnumCode.Fail;
                         res.Msg = "最大只能配置 5条 金重区间！";
                         return res;
 
@@ -124,7 +124,7 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                     else {
                         res.Msg = "固定品牌设置，不可修改!";
-                        res.Code = (EnumCode)1;
+                        res.Code = EnumCode.Fail;
                         return res;
                     }
                 }
@@ -151,7 +151,7 @@ namespace TALBEREN.Application.ToolWcfService
                 }
                 catch (Exception error)
                 {
-                    res.Code = (EnumCode)1;
+                    res.Code = EnumCode.Fail;
                     res.Msg = error.Message;
                     return res;
                 }
@@ -223,7 +223,7 @@ namespace TALBEREN.Application.ToolWcfService
                         }
                         catch (Exception error)
                         {
-                            res.Code = (EnumCode)1;
+                            res.Code = EnumCode.Fail;
                             res.Msg = error.Message;
                             return res;
                         }
@@ -298,7 +298,7 @@ namespace TALBEREN.Application.ToolWcfService
             {
                 if (data.ClientAddPriceModel == null)
                 {
-                    res.Code = (EnumCode)1;
+                    res.Code = EnumCode.Fail;
                     res.Msg = "价格体系不能为空！";
                     return res;
                 }
@@ -339,7 +339,7 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     if (client_add_price.ShopSearchSetting.GoldWeightList.Count() > 5)
                     {
-                        res.Code = (EnumCode)1;
+                        res.Code = EnumCode.Fail;
                         res.Msg = "最大只能配置 5条 金重区间！";
                         return res;
 

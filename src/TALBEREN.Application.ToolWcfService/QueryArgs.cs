@@ -5,9 +5,9 @@ namespace TALBEREN.Application.ToolWcfService
     /// <summary>
     /// 查询条件：专题类型
     /// </summary>
-    internal class gc<T>
+    internal class SpecialTypeQuery<T>
     {
-        public gc(T specialTypeId) { SpecialTypeId = specialTypeId; }
+        public SpecialTypeQuery(T specialTypeId) { SpecialTypeId = specialTypeId; }
 
         /// <summary>
         /// 专题类型ID
@@ -18,9 +18,9 @@ namespace TALBEREN.Application.ToolWcfService
     /// <summary>
     /// 查询条件：收藏人
     /// </summary>
-    internal class fj<T>
+    internal class CollectorQuery<T>
     {
-        public fj(T collectorId) { CollectorId = collectorId; }
+        public CollectorQuery(T collectorId) { CollectorId = collectorId; }
 
         /// <summary>
         /// 收藏人ID
@@ -31,9 +31,9 @@ namespace TALBEREN.Application.ToolWcfService
     /// <summary>
     /// 查询条件：有效标志
     /// </summary>
-    internal class gm<T>
+    internal class EnabledMarkQuery<T>
     {
-        public gm(T enabledMark) { EnabledMark = enabledMark; }
+        public EnabledMarkQuery(T enabledMark) { EnabledMark = enabledMark; }
 
         /// <summary>
         /// 有效标志
@@ -44,9 +44,9 @@ namespace TALBEREN.Application.ToolWcfService
     /// <summary>
     /// 查询条件：微信号与客户
     /// </summary>
-    internal class be<T1, T2>
+    internal class WechatCustomerQuery<T1, T2>
     {
-        public be(T1 wechatId, T2 customerId) { WechatId = wechatId; CustomerId = customerId; }
+        public WechatCustomerQuery(T1 wechatId, T2 customerId) { WechatId = wechatId; CustomerId = customerId; }
 
         /// <summary>
         /// 微信号

@@ -215,7 +215,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (data.WechatId.IsNotEmpty())
                 {
                     ClientCustomerClerkBLL clientCustomerClerkBLL = new ClientCustomerClerkBLL();
-                    var exisit = clientCustomerClerkBLL.GetWcfPageList(null, new be<string, string>(data.WechatId, User.CustomerId).ToJson()).FirstOrDefault();
+                    var exisit = clientCustomerClerkBLL.GetWcfPageList(null, new WechatCustomerQuery<string, string>(data.WechatId, User.CustomerId).ToJson()).FirstOrDefault();
                     if (exisit.IsEmpty())
                     {
                         res.Code = EnumCode.错误;

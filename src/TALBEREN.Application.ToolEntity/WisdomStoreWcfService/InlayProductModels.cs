@@ -58,30 +58,4 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// </summary>
         public string ProductName { get; set; }
     }
-
-    /// <summary>
-    /// 专区类型查询条件
-    /// </summary>
-    public partial class gc<T>
-    {
-        /// <summary>
-        /// 专区类型ID
-        /// </summary>
-        public T SpecialTypeId { get; set; }
-
-        public gc(T specialTypeId) { SpecialTypeId = specialTypeId; }
-    }
-
-    /// <summary>
-    /// 收藏查询条件
-    /// </summary>
-    public partial class fj<T>
-    {
-        /// <summary>
-        /// 收藏人ID
-        /// </summary>
-        public T CollectorId { get; set; }
-
-        public fj(T collectorId) { CollectorId = collectorId; }
-    }
 }

@@ -176,7 +176,7 @@ namespace TALBEREN.Application.ToolWcfService
                 #endregion
                 #region 2.获取商品的最基本的5中加价类型的数据层面获取
 
-                IEnumerable<CommonPriceAddEntity> GetListIEnu = new StoreCommonPriceAddBLL().GetList(new gm<int>(1).ToJson() ?? "");
+                IEnumerable<CommonPriceAddEntity> GetListIEnu = new StoreCommonPriceAddBLL().GetList(new EnabledMarkQuery<int>(1).ToJson() ?? "");
                 CommonPriceAdds = GetListIEnu.ToList();
                 #endregion
                 if (CommonPriceAdds.IsNotEmptyList() && CanWeb)

@@ -187,7 +187,7 @@ namespace TALBEREN.Application.ToolWcfService
 				List<SpecialDetailsEntity> list = null;
 				if (data.ProductSearch.SpecialTypeId.IsNotEmptyList())
 				{
-					list = zJCommonInfo.GetSpecialDetails(new gc<string>(data.ProductSearch.SpecialTypeId.FirstOrDefault()).ToJson()).ToList();
+					list = zJCommonInfo.GetSpecialDetails(new SpecialTypeQuery<string>(data.ProductSearch.SpecialTypeId.FirstOrDefault()).ToJson()).ToList();
 					if (!list.IsNotEmptyList())
 					{
 						resEntity.Code = EnumCode.操作成功;
@@ -209,7 +209,7 @@ namespace TALBEREN.Application.ToolWcfService
 				List<CustomerCollectionEntity> list2 = null;
 				if (data.ProductSearch.CollectorId.IsNotEmpty())
 				{
-					list2 = new StoreCustomerCollectionBLL().GetWcfPageList(new fj<string>(data.ProductSearch.CollectorId).ToJson()).ToList();
+					list2 = new StoreCustomerCollectionBLL().GetWcfPageList(new CollectorQuery<string>(data.ProductSearch.CollectorId).ToJson()).ToList();
 					if (!list2.IsNotEmptyList())
 					{
 						resEntity.Code = EnumCode.操作成功;

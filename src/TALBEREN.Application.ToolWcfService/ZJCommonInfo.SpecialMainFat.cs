@@ -164,11 +164,11 @@ namespace TALBEREN.Application.ToolWcfService
                             var resSpecialType = typeEntities[i];// 获取数据
                             tasks.Add(Task.Run(new Action(() => action(resSpecialType))));
                         });
-                        var num1 = 10;
-                        for (int k = 0; k < tasks.Count; k += num1)
+                        var batchSize = 10;
+                        for (int k = 0; k < tasks.Count; k += batchSize)
                         {
                             // 分段并发（加快速度）
-                            Task.WaitAll(tasks.Skip(k).Take(num1).ToArray().Where(t => t != null).ToArray());
+                            Task.WaitAll(tasks.Skip(k).Take(batchSize).ToArray().Where(t => t != null).ToArray());
                         }
                     }
 

@@ -28,7 +28,7 @@ namespace TALBEREN.Application.ToolWcfService
         {
             PriceMechanismUtil util = new PriceMechanismUtil(null);
             List<ResInlayProductList> list = new List<ResInlayProductList>();
-            int num = (customer != null && customer.PlusMark.HasValue) ? customer.PlusMark.Value : 0;
+            int plusMark = (customer != null && customer.PlusMark.HasValue) ? customer.PlusMark.Value : 0;
             string ossImageByDevice = OssImage.GetOssImageByDevice(Device);
             List<ResConfigDetailModel> commonConfigDetail = new ZJCommonInfo(null).GetCommonConfigDetail("SelfScmCodes");
             commonConfigDetail?.Select(t => new PlusTag
@@ -51,7 +51,7 @@ namespace TALBEREN.Application.ToolWcfService
                     Product.TagsStr = Product.TagsStr?.Replace("999.9", "999");
                 }
                 string productCode = Product.GoodsNo;
-                if (num == 2)
+                if (plusMark == 2)
                 {
                     Str.GetProductCode(customer.CustomerIntId.Value, Product.ProductIntId);
                 }
@@ -115,16 +115,16 @@ namespace TALBEREN.Application.ToolWcfService
             string text = Product.GoodsNo;
             string productCode = Str.GetProductCode(customer.CustomerIntId.Value, Product.ProductIntId);
             string code = Str.Base64Encode(Encoding.UTF8, ("NO：" + Product.GoodsNo)).Replace('/', '_').Replace('+', '-');
-            string text2 = "/watermark,type_d3F5LXplbmhlaQ,size_14,text_" + code + ",y_20,x_20";
-            resInlayProduct.CoverPicture = Config.GetValue("aliossUrl") + Product.CoverPicture + OssImage.i1000 + text2;
+            string watermarkSuffix = "/watermark,type_d3F5LXplbmhlaQ,size_14,text_" + code + ",y_20,x_20";
+            resInlayProduct.CoverPicture = Config.GetValue("aliossUrl") + Product.CoverPicture + OssImage.i1000 + watermarkSuffix;
             resInlayProduct.CreateDate = CommonMethod.DateToString(Convert.ToDateTime(Product.CreateDate));
             List<PlusPictures> list = new List<PlusPictures>();
             foreach (ImageAlbumsEntity item in ImageAlbumsList)
             {
                 PlusPictures item2 = new PlusPictures
                 {
-                    Picture = Config.GetValue("aliossUrl") + item.OriginalPath + OssImage.i800 + text2,
-                    Thumbnail = Config.GetValue("aliossUrl") + item.OriginalPath + OssImage.i500 + text2
+                    Picture = Config.GetValue("aliossUrl") + item.OriginalPath + OssImage.i800 + watermarkSuffix,
+                    Thumbnail = Config.GetValue("aliossUrl") + item.OriginalPath + OssImage.i500 + watermarkSuffix
                 };
                 list.Add(item2);
             }
@@ -195,18 +195,18 @@ namespace TALBEREN.Application.ToolWcfService
                     resInlayProductList.TagsStr = resInlayProductList.TagsStr?.Replace("999.9", "999 ");
                 }
                 resInlayProductStock.Title = resInlayProductList.Title + " ";
-                double num = 0.0;
+                double goldPrice = 0.0;
                 AllPriceMechanismModel priceMechanismDetails = util.GetPriceMechanismDetails(priceMechanismList, resInlayProductList.PriceAddId, resInlayProductList.GoldTypeId, expendModel?.Four9ToThree9Mark == true);
                 if (priceMechanismDetails.IsEmpty())
                 {
                     continue;
                 }
-                double num2 = item.SalePrice.ToDouble();
-                (double, double, double, double) sellingPrice = util.GetSellingPrice(num, 0.0, num2, 0.0, 0.0, 0.0, 0.0, priceMechanismDetails);
+                double salePrice = item.SalePrice.ToDouble();
+                (double, double, double, double) sellingPrice = util.GetSellingPrice(goldPrice, 0.0, salePrice, 0.0, 0.0, 0.0, 0.0, priceMechanismDetails);
                 double item2 = sellingPrice.Item2;
                 double item3 = sellingPrice.Item3;
                 resInlayProductStock.SellPrice = Math.Round(item2, 0, MidpointRounding.AwayFromZero);
-                resInlayProductStock.GoldPrice = num;
+                resInlayProductStock.GoldPrice = goldPrice;
                 resInlayProductStock.SaleOtherFeePrice = Math.Round(item3, 2, MidpointRounding.AwayFromZero);
                 resInlayProductStock.MainStoneMark = resInlayProductList.MainStoneMark;
                 if (resInlayProductList.StockShowModel == 1 && priceMechanismDetails.PriceAddMode == 3)
@@ -221,7 +221,7 @@ namespace TALBEREN.Application.ToolWcfService
                         continue;
                     }
                 }
-                if (!(resInlayProductStock.SellPrice == 0.0) && !(num2 >= resInlayProductStock.SellPrice))
+                if (!(resInlayProductStock.SellPrice == 0.0) && !(salePrice >= resInlayProductStock.SellPrice))
                 {
                     if (priceMechanismDetails != null && priceMechanismDetails.GoldWeightShopMark == 0)
                     {
@@ -244,16 +244,16 @@ namespace TALBEREN.Application.ToolWcfService
                     continue;
                 }
                 resInlayProductStock = new ResInlayProductStock();
-                double num3 = 0.0;
+                double stockGoldPrice = 0.0;
                 AllPriceMechanismModel priceMechanismDetails2 = util.GetPriceMechanismDetails(priceMechanismList, product.PriceAddId, product.GoldTypeId, expendModel?.Four9ToThree9Mark == true);
                 if (!priceMechanismDetails2.IsEmpty())
                 {
                     double costPrice = product2?.CostPrice ?? 0.0;
-                    (double, double, double, double) sellingPrice2 = util.GetSellingPrice(num3, 0.0, costPrice, 0.0, 0.0, 0.0, 0.0, priceMechanismDetails2);
+                    (double, double, double, double) sellingPrice2 = util.GetSellingPrice(stockGoldPrice, 0.0, costPrice, 0.0, 0.0, 0.0, 0.0, priceMechanismDetails2);
                     double item4 = sellingPrice2.Item2;
                     double item5 = sellingPrice2.Item3;
                     resInlayProductStock.SellPrice = Math.Round(item4, 0, MidpointRounding.AwayFromZero);
-                    resInlayProductStock.GoldPrice = num3;
+                    resInlayProductStock.GoldPrice = stockGoldPrice;
                     resInlayProductStock.SaleOtherFeePrice = Math.Round(item5, 2, MidpointRounding.AwayFromZero);
                     resInlayProductStock.MainStoneMark = product.MainStoneMark;
                     if ((product.StockShowModel == 1 && (priceMechanismDetails2.PriceAddMode.GetValueOrDefault() == 3)) || (product.StockShowModel == 1 && (priceMechanismDetails2.PriceAddMode.GetValueOrDefault() == 1)))

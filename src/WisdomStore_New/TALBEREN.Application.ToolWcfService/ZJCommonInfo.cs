@@ -25,21 +25,21 @@ namespace TALBEREN.Application.ToolWcfService
             }
             try
             {
-                bool flag = true;
-                bool flag3;
+                bool useCache = true;
+                bool innerOpenMark;
                 ClientEntity user = Common.TjCommon.GetUser(this.client);
                 List<ResFeatureChannel> featureChannel = new List<ResFeatureChannel>();
                 string channelKey = data.SpecialCode.IsEmpty() ? data.ChannelKey : data.SpecialCode;
-                string item = string.Format("ToolWcfService_ZJCommonInfo_GetFunctionalModuleData_{0}", user?.PlusMark);
+                string cacheKey = string.Format("ToolWcfService_ZJCommonInfo_GetFunctionalModuleData_{0}", user?.PlusMark);
                 if (channelKey.IsNotEmpty())
                 {
-                    item = item + "_" + channelKey;
+                    cacheKey = cacheKey + "_" + channelKey;
                 }
-                item = item + "_" + user.CustomerEnCode + "_" + user.EnCode;
-                ResEntity<ResFeatureChannel> entity2 = redisCache.GetCache<ResEntity<ResFeatureChannel>>(item);
-                if (entity2 != null)
+                cacheKey = cacheKey + "_" + user.CustomerEnCode + "_" + user.EnCode;
+                ResEntity<ResFeatureChannel> cachedEntity = redisCache.GetCache<ResEntity<ResFeatureChannel>>(cacheKey);
+                if (cachedEntity != null)
                 {
-                    return entity2;
+                    return cachedEntity;
                 }
                 string customerEnCode = user.CustomerEnCode;
                 string key = "ToolWcfService_ZJCommonInfo_GetFunctionalModuleData_EnCode_" + customerEnCode;
@@ -52,7 +52,7 @@ namespace TALBEREN.Application.ToolWcfService
                     redisCache.WriteCache<string>(customerEnCode, key, DateTime.Now.AddMinutes(1.0));
                 }
                 string channelKey2 = "ToolWcfService_ZJCommonInfo_ResFeatureChannels_" + customerEnCode;
-                if (flag)
+                if (useCache)
                 {
                     List<ResFeatureChannel> cache = redisCache.GetCache<List<ResFeatureChannel>>(channelKey2);
                     if (cache != null)
@@ -62,17 +62,17 @@ namespace TALBEREN.Application.ToolWcfService
                 }
                 if (!featureChannel.IsNotEmptyList<ResFeatureChannel>())
                 {
-                    List<ResFeatureChannel> list3 = redisCache.GetCache<List<ResFeatureChannel>>(channelKey2);
-                    if (list3.IsNotEmptyList<ResFeatureChannel>())
+                    List<ResFeatureChannel> cachedChannels = redisCache.GetCache<List<ResFeatureChannel>>(channelKey2);
+                    if (cachedChannels.IsNotEmptyList<ResFeatureChannel>())
                     {
-                        featureChannel = list3;
+                        featureChannel = cachedChannels;
                     }
                     else
                     {
                         using (StreamReader reader = File.OpenText(HttpContext.Current.Server.MapPath("~/XmlConfig/functionalmodule.json") ?? ""))
                         {
                             featureChannel = ((JObject)JToken.ReadFrom(new JsonTextReader(reader)))["FunctionalModuleData"].ToObject<List<ResFeatureChannel>>();
-                            if (flag)
+                            if (useCache)
                             {
                                 redisCache.WriteCache<List<ResFeatureChannel>>(featureChannel, channelKey2, DateTime.Now.AddMinutes(10.0));
                             }
@@ -80,12 +80,12 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                 }
                 Config.GetValue("Key20190517");
-                string text3 = Config.GetValue("UserCenterUrl");
+                string userCenterUrl = Config.GetValue("UserCenterUrl");
                 string url = Config.GetValue("ZJCenterUrl");
-                flag3 = Config.GetValue("InnerOpenMark").ToBool();
-                string str4 = Config.GetValue("InnerAccounts").ToString();
-                string str5 = Config.GetValue("InnerOpen_ChannelKey").ToString();
-                string str6 = Config.GetValue("InnerOpen_FunctionalCode").ToString();
+                innerOpenMark = Config.GetValue("InnerOpenMark").ToBool();
+                string innerAccounts = Config.GetValue("InnerAccounts").ToString();
+                string innerOpenChannelKeys = Config.GetValue("InnerOpen_ChannelKey").ToString();
+                string innerOpenFunctionalCodes = Config.GetValue("InnerOpen_FunctionalCode").ToString();
                 string linkSuffix = StoreCommon.GetLinkSuffix(this.client);
                 if (linkSuffix.Length == 0)
                 {
@@ -101,7 +101,7 @@ namespace TALBEREN.Application.ToolWcfService
                         entity.Msg = "查无数据，请确认参数无误！";
                         return entity;
                     }
-                    if (((str5.Contains(resFeatureChannel.ChannelKey) && flag3) && (user.EnCode.IsEmpty() || !str4.Contains(user?.EnCode))))
+                    if (((innerOpenChannelKeys.Contains(resFeatureChannel.ChannelKey) && innerOpenMark) && (user.EnCode.IsEmpty() || !innerAccounts.Contains(user?.EnCode))))
                     {
                         resFeatureChannel.ModuleModelDatas = new List<ModuleModelData>();
                         entity.Data = resFeatureChannel;
@@ -109,18 +109,18 @@ namespace TALBEREN.Application.ToolWcfService
                         entity.Msg = "获取成功！";
                         return entity;
                     }
-                    List<ModuleModelData> list5 = new List<ModuleModelData>();
-                    foreach (ModuleModelData data3 in resFeatureChannel.ModuleModelDatas)
+                    List<ModuleModelData> moduleModelDatas = new List<ModuleModelData>();
+                    foreach (ModuleModelData moduleModelData in resFeatureChannel.ModuleModelDatas)
                     {
-                        int? functionalMode = data3.FunctionalMode;
+                        int? functionalMode = moduleModelData.FunctionalMode;
                         int num = 2;
                         if ((functionalMode.GetValueOrDefault() == num) && functionalMode.HasValue)
                         {
-                            List<FunctionalModule> list6 = new List<FunctionalModule>();
-                            int num2 = 0;
-                            foreach (FunctionalModule module in data3.FunctionalModules)
+                            List<FunctionalModule> functionalModules = new List<FunctionalModule>();
+                            int moduleCount = 0;
+                            foreach (FunctionalModule module in moduleModelData.FunctionalModules)
                             {
-                                if (!flag3 || !module.FunctionalCode.IsNotEmpty() || !str6.Contains(module.FunctionalCode) || (!user.EnCode.IsEmpty() && str4.Contains(user.EnCode)))
+                                if (!innerOpenMark || !module.FunctionalCode.IsNotEmpty() || !innerOpenFunctionalCodes.Contains(module.FunctionalCode) || (!user.EnCode.IsEmpty() && innerAccounts.Contains(user.EnCode)))
                                 {
                                     if (module != null && module.PlusMark == 1 && (user == null || user.PlusMark != 2))
                                     {
@@ -136,25 +136,22 @@ namespace TALBEREN.Application.ToolWcfService
                                             {
                                                 continue;
                                             }
-                                            string str8 = module.ModuleCode;
-                                            if (str8 == "ShopGoldPriceLink")
+                                            string moduleCode = module.ModuleCode;
+                                            if (moduleCode == "ShopGoldPriceLink")
                                             {
                                                 module.FunctionalValue = $"{Config.GetValue("wechatshopurl")}/{user?.EnCode}/{Config.GetValue("AppShow")}/{Config.GetValue("ShopGoldPriceLink")}?{linkSuffix}";
                                             }
-                                            else if (str8 == "ShopSet")
+                                            else if (moduleCode == "ShopSet")
                                             {
-                                                string[] textArray1 = new string[] { (module.AppProjectId == 4) ? text3 : url, "/", user?.EnCode, "/", module.FunctionalValue, "?", linkSuffix };
-                                                module.FunctionalValue = string.Concat(textArray1);
+                                                module.FunctionalValue = string.Concat(new string[] { (module.AppProjectId == 4) ? userCenterUrl : url, "/", user?.EnCode, "/", module.FunctionalValue, "?", linkSuffix });
                                             }
-                                            else if ((str8 == "CustomerServiceLink") || (str8 == "1"))
+                                            else if ((moduleCode == "CustomerServiceLink") || (moduleCode == "1"))
                                             {
-                                                string[] textArray2 = new string[] { (module.AppProjectId == 4) ? text3 : url, "/", module.FunctionalValue, "?", linkSuffix };
-                                                module.FunctionalValue = string.Concat(textArray2);
+                                                module.FunctionalValue = string.Concat(new string[] { (module.AppProjectId == 4) ? userCenterUrl : url, "/", module.FunctionalValue, "?", linkSuffix });
                                             }
                                             else
                                             {
-                                                string[] textArray3 = new string[] { (module.AppProjectId == 4) ? text3 : url, "/", user?.EnCode, "/", module.FunctionalValue, "?", linkSuffix };
-                                                module.FunctionalValue = string.Concat(textArray3);
+                                                module.FunctionalValue = string.Concat(new string[] { (module.AppProjectId == 4) ? userCenterUrl : url, "/", user?.EnCode, "/", module.FunctionalValue, "?", linkSuffix });
                                             }
                                         }
                                         functionalMode = module.FunctionalMode;
@@ -163,27 +160,27 @@ namespace TALBEREN.Application.ToolWcfService
                                         {
                                             module.FunctionalValue = module.FunctionalValue + "?enCode=" + user?.EnCode;
                                         }
-                                        num2++;
-                                        list6.Add(module);
-                                        data3.FunctionalModules = list6;
+                                        moduleCount++;
+                                        functionalModules.Add(module);
+                                        moduleModelData.FunctionalModules = functionalModules;
                                     }
                                 }
                             }
-                            if (num2 == 0)
+                            if (moduleCount == 0)
                             {
                                 continue;
                             }
                         }
-                        list5.Add(data3);
+                        moduleModelDatas.Add(moduleModelData);
                     }
-                    resFeatureChannel.ModuleModelDatas = list5;
+                    resFeatureChannel.ModuleModelDatas = moduleModelDatas;
                 }
                 entity.Data = resFeatureChannel;
                 entity.Code = EnumCode.success;
                 entity.Msg = "获取成功！";
-                if (flag && resFeatureChannel.ModuleModelDatas.IsNotEmptyList<ModuleModelData>())
+                if (useCache && resFeatureChannel.ModuleModelDatas.IsNotEmptyList<ModuleModelData>())
                 {
-                    redisCache.WriteCache<ResEntity<ResFeatureChannel>>(entity, item, DateTime.Now.AddMinutes((double)LongDataExpireTime));
+                    redisCache.WriteCache<ResEntity<ResFeatureChannel>>(entity, cacheKey, DateTime.Now.AddMinutes((double)LongDataExpireTime));
                 }
             }
             catch (Exception exception)

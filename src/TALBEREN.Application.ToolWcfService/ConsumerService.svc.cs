@@ -821,9 +821,9 @@ namespace TALBEREN.Application.ToolWcfService
                     {
                         foreach (var item in datas)
                         {
-                            if (item.Mobile.IsNotEmpty())
+                            if (item.Mobile.IsNotEmpty() && item.Mobile.Length > 3)
                             {
-                                item.Mobile = item.Mobile.Replace(item.Mobile.Substring(3, 4), "****");
+                                item.Mobile = item.Mobile.Substring(0, 3) + "****" + (item.Mobile.Length > 7 ? item.Mobile.Substring(7) : "");
                             }
                         }
                     }
@@ -1153,9 +1153,9 @@ namespace TALBEREN.Application.ToolWcfService
                 {
                     if (!clerkInfo.Attributes.Contains("ShowConsumerPhoneMark"))
                     {
-                        if (datas?.Mobile.Length > 0)
+                        if (datas?.Mobile.Length > 3)
                         {
-                            datas.Mobile = datas.Mobile.Replace(datas.Mobile.Substring(3, 4), "****");
+                            datas.Mobile = datas.Mobile.Substring(0, 3) + "****" + (datas.Mobile.Length > 7 ? datas.Mobile.Substring(7) : "");
                         }
                     }
                 }

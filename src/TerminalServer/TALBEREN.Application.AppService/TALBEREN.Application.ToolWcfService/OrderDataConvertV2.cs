@@ -335,7 +335,7 @@ namespace TALBEREN.Application.ToolWcfService
                                 {
                                     entity.Title = entity.Title.Replace("足金999.9", "足金999");
                                     entity.Parameters = entity.Parameters.Replace("足金999.9", "足金999");
-                                    entity.Tags = TjCommon.GetTagNames(searchProductMainModel.TagsStr.Replace("999.9,", "999,"));
+                                    entity.Tags = TjCommon.GetTagNames(searchProductMainModel.TagsStr?.Replace("999.9,", "999,"));
                                 }
                                 else
                                 {
@@ -1188,7 +1188,7 @@ namespace TALBEREN.Application.ToolWcfService
                         {
                             orderEntry.Title = orderEntry.Title.Replace("足金999.9", "足金999");
                             orderEntry.Parameters = orderEntry.Parameters.Replace("足金999.9", "足金999");
-                            orderEntry.Tags = TjCommon.GetTagNames(searchProductMainModel.TagsStr.Replace("999.9,", "999,"));
+                            orderEntry.Tags = TjCommon.GetTagNames(searchProductMainModel.TagsStr?.Replace("999.9,", "999,"));
                         }
                         else
                         {

@@ -35,7 +35,7 @@ namespace TALBEREN.Application.ToolWcfService
 
         public CustomerAdmin()
         {
-            if (dataService == null)
+            if (dataService == null || (dataService as ICommunicationObject)?.State == CommunicationState.Faulted)
             {
                 dataService = new DataCenter();
             }

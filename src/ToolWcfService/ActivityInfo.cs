@@ -38,7 +38,7 @@ namespace TALBEREN.Application.ToolWcfService
             {
                 client = Client;
             }
-            if (dataService == null)
+            if (dataService == null || (dataService as System.ServiceModel.ICommunicationObject)?.State == System.ServiceModel.CommunicationState.Faulted)
             {
                 dataService = new evrador_Client_References.ICyteVexCommonServiceReference.CommonClient();
             }

@@ -206,7 +206,7 @@ namespace TALBEREN.Application.ToolWcfService
                 if (dataList.Count() == 0)
                 {
                     var cusKey = user.CustomerId;
-                    lock (cusKey)
+                    lock (string.Intern(cusKey))
                     {
                         var cacheData = redisCache.GetCache<List<ResFeatureChannel>>(ckey);
                         if (cacheData.IsNotEmptyList())

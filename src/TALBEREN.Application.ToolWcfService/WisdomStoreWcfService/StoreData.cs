@@ -57,7 +57,6 @@ namespace TALBEREN.Application.ToolWcfService
                 StoreCommonPriceSonAddBLL commonPriceSonAddBLL = new StoreCommonPriceSonAddBLL();
 
                 var baseGoldPriceList = new ZJCommonInfo(client).GetBaseGoldPrice(null, null);
-                resModel.BaseGoldPrice = baseGoldPriceList.Data.FirstOrDefault(t => t.GoldName == GoldNameHeper.GetBaseGoldName(data.PriceAddId))?.Price.ToDecimal();
                 var shopSearchSettingList = new ZJDataInfo(client).GetShopSearchSetting(null);
 
                 if (data.ClientAddPriceId.IsNotEmpty())
@@ -249,6 +248,7 @@ namespace TALBEREN.Application.ToolWcfService
                         }
                     }
                 }
+                resModel.BaseGoldPrice = baseGoldPriceList.Data.FirstOrDefault(t => t.GoldName == GoldNameHeper.GetBaseGoldName(resModel.PriceAddId))?.Price.ToDecimal();
                 resModel.UnitASalePrice = resModel.GoldPriceUnitA + resModel.BaseGoldPrice;
                 if (resModel.CategoryId == 4)
                 {

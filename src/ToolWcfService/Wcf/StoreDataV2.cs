@@ -71,7 +71,6 @@ namespace TALBEREN.Application.ToolWcfService
                 var gold = new ZJCommonInfo(client).GetBaseGoldPrice(null).Data;
 
 
-                dataModel.BaseGoldPrice = gold.FirstOrDefault(t => t.GoldName == GoldNameHeper.GetBaseGoldName(data.PriceAddId))?.Price.ToDecimal();
 
                 #region 金店模糊搜索
                 var shopSearchSetting = new ZJDataInfoV2(client).GetShopSearchSetting(null);
@@ -255,6 +254,7 @@ namespace TALBEREN.Application.ToolWcfService
 
 
                 }
+                dataModel.BaseGoldPrice = gold.FirstOrDefault(t => t.GoldName == GoldNameHeper.GetBaseGoldName(dataModel.PriceAddId))?.Price.ToDecimal();
                 dataModel.UnitASalePrice = dataModel.GoldPriceUnitA + dataModel.BaseGoldPrice ;
                 if (dataModel.CategoryId == 4)
                 {

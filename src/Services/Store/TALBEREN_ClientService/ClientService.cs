@@ -437,7 +437,7 @@ namespace TALBEREN.Application.ToolWcfService
                 foreach (var item in data.ClientSaleRates)
                 {
                     var entity = new StoreClientSaleRateBLL().GetEntitysByField(t => t.SaleRateId == item.SaleRateId).FirstOrDefault();
-                    if (entity != null && data != null)
+                    if (entity != null && data != null && entity.StoreCustomerId == client.Data.CustomerId)
                     {
                         item.Mapper(ref entity);
                         client.Data.Modify(ref entity);

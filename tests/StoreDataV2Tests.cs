@@ -518,5 +518,23 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         #endregion
+
+        [Fact]
+        public void InlayProductListAddsTheTieredLabourFeeOfTheStoresPriceSystem()
+        {
+            var login = Store("v2-tier");
+            ProductColumns("MainStoneMark INTEGER");
+            program.Sql("UPDATE TJ_WisdomStore_Product SET MainStoneMark = 1 WHERE ProductId = 'P1-v2-tier'");
+            string id = (string)Call(login, "GenerateAddPrice", new { SaveName = "阶梯工费" })["Data"];
+            var subset = Call(login, "GetCategorySubset", new { AddPriceSaveId = id, PriceAddId = PriceSystem.PriceAddId })["Data"].Single();
+            string goldId = (string)subset["ClientAddPriceGoldId"];
+            var labor = new { ClientAddPriceGoldId = goldId, FeeCategoryId = 1, FeeCategoryMode = 3, StartValue = 0, EndValue = 100, AddValue = 8 };
+            Assert.Equal(0, (int)Call(login, "UpdatePriceMechanism", new { ClientAddPriceGoldId = goldId, ClientAddPriceId = (string)subset["ClientAddPriceId"], GoldTypeId = PriceSystem.GoldTypeId, PriceAddMode = 1, FeeCategoryMode = 3, GoldPriceCategory = 1, GoldPriceUnitA = 20, CostLaborList = new[] { labor }, CostRateList = new object[0], CostAccessoriesList = new object[0], CostGramWeightList = new object[0] })["Code"]);
+            Call(login, "EnableMode", new { AddPriceSaveId = id });
+
+            // 10 g × (金价 500 + 20 + 阶梯工费 8)
+            var product = Call(login, "InlayProductList", new { ProductSearch = new { ProductId = new[] { "P1-v2-tier" } }, Pagination = new { Page = 1, Rows = 10 } })["Data"].Single();
+            Assert.Equal(5280d, (double)product["SellPrice"]);
+        }
     }
 }

@@ -463,20 +463,20 @@ namespace TALBEREN.Application.ToolWcfService
                             }
                             else if (priceMechanism.FeeCategoryMode == 3)
                             {
-                                laborFeePrice = (double?)(laborList.Where(n => (double?)n.StartValue <= saleOtherFeePrice && (double?)n.EndValue > saleOtherFeePrice).FirstOrDefault()?.AddValue);
+                                laborFeePrice = (double?)(laborList.Where(n => (double?)n.StartValue <= otherAddPrice && (double?)n.EndValue > otherAddPrice).FirstOrDefault()?.AddValue);
                                 if (laborFeePrice == null)
                                 {
-                                    saleOtherFeePrice = saleOtherFeePrice + 50;
+                                    otherAddPrice = otherAddPrice + 50;
                                 }
                                 else
                                 {
-                                    saleOtherFeePrice = laborFeePrice.Value;
+                                    otherAddPrice = laborFeePrice.Value;
                                 }
                             }
                             double otherAccessoryFeePrice = accessoryFeePrice + otherFeePrice;//附加价+其他工
-                            var moreDecimal = priceMechanism.CostAccessoriesList.Where(n => (double?)n.StartValue <= accessoryFeePrice && (double?)n.EndValue > accessoryFeePrice).FirstOrDefault()?.AddValue ?? priceMechanism.CostAccessoriesList.OrderByDescending(n => n.EndValue).FirstOrDefault()?.AddValue;
+                            var moreDecimal = priceMechanism.CostAccessoriesList.Where(n => (double?)n.StartValue <= otherAccessoryFeePrice && (double?)n.EndValue > otherAccessoryFeePrice).FirstOrDefault()?.AddValue ?? priceMechanism.CostAccessoriesList.OrderByDescending(n => n.EndValue).FirstOrDefault()?.AddValue;
                             otherAccessoryFeePrice = otherAccessoryFeePrice * (double)(moreDecimal ?? 2);//附加工倍数
-                            sellPrice = (otherAddPrice + otherAccessoryFeePrice + goldPrice) * goldWeight;
+                            sellPrice = ((otherAddPrice + goldPrice) * goldWeight) + otherAccessoryFeePrice;
                             break;
                         }
                     case 2:

@@ -188,8 +188,8 @@ namespace TALBEREN.Application.ToolWcfService
 
                 double ftb = stockItem.CostPrice;
                 double tcz = stockItem.GoldPrice;
-                double clfy = product.SaleFeePrice.ToDouble();
-                double qtfy = product.SaleOtherFeePrice.ToDouble();
+                double clfy = product?.SaleFeePrice.ToDouble() ?? 0;
+                double qtfy = product?.SaleOtherFeePrice.ToDouble() ?? 0;
                 double farf = product == null ? 0 : product.AccessoryFeePrice;
                 int cpkdtcfybs = stockItem.GoldTypeFeeId;
                 
@@ -249,19 +249,19 @@ namespace TALBEREN.Application.ToolWcfService
 
 
                 double ftb = item.CostPrice;
-                double tcz = product.GoldPrice;
-                double clfy = product.SaleFeePrice.ToDouble();
-                double qtfy = product.SaleOtherFeePrice.ToDouble();
+                double tcz = product?.GoldPrice ?? 0;
+                double clfy = product?.SaleFeePrice.ToDouble() ?? 0;
+                double qtfy = product?.SaleOtherFeePrice.ToDouble() ?? 0;
                 double farf = product == null ? 0 : product.AccessoryFeePrice;
-                int cpkdtcfybs = product.GoldTypeFeeId;
+                int cpkdtcfybs = product?.GoldTypeFeeId ?? 0;
 
                 //查询兑金公式
-                ClientSaleRateEntity model = clientSaleRateEntiys.FirstOrDefault(x => x.GoldTypeFeeId == product.GoldTypeFeeId);
-                EnumFeeType goldWeightModel = product.SaleFeePriceUnit == 2
+                ClientSaleRateEntity model = clientSaleRateEntiys.FirstOrDefault(x => x.GoldTypeFeeId == product?.GoldTypeFeeId);
+                EnumFeeType goldWeightModel = product?.SaleFeePriceUnit == 2
                     ? EnumFeeType.MathGoldWeightMultiply
                     : EnumFeeType.UnitPrice;
 
-                EnumAddFeeType serviceCost = product.SaleOtherFeePriceUnit == 2
+                EnumAddFeeType serviceCost = product?.SaleOtherFeePriceUnit == 2
                     ? EnumAddFeeType.MathGoldWeightMultiply
                     : EnumAddFeeType.UnitPrice;
 
@@ -303,6 +303,11 @@ namespace TALBEREN.Application.ToolWcfService
                         winGoodsModel.GoldPrice = stockModel.GoldPrice;
                         winGoodsModel.SaleFeePrice = 0;
                         winGoodsModel.SaleOtherFeePrice = stockModel.SaleOtherFeePrice;
+                    }
+                    else
+                    {
+                        //防止条码和库存不匹配
+                        continue;
                     }
                 }
                 else

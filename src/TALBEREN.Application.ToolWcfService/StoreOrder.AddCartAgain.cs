@@ -268,7 +268,13 @@ namespace TALBEREN.Application.ToolWcfService
                     reqmodelins.UniqueId = data.UniqueId;
                     reqmodelins.GoodsList = detaillist.ToArray();
                     reqmodelins.Barcodes = detaillist.Select(t => t.Barcode).ToArray();
-                    dataService.AddCart(reqmodelins);
+                    var resAddCart = dataService.AddCart(reqmodelins);
+                    if (resAddCart.Code != EnumCode.OK)
+                    {
+                        result.Code = resAddCart.Code;
+                        result.Msg = resAddCart.Msg;
+                        return result;
+                    }
                 }
                 //修改
                 if (windetailnewlist.IsNotEmptyList())
@@ -285,7 +291,13 @@ namespace TALBEREN.Application.ToolWcfService
                     resAdd.Sign = ValidateHelper.GetOutSign(resAdd.Time, resAdd.Device, resAdd.UserId,
                            resAdd.VerId, resAdd.OnlineMark);
                     resAdd.CartList = windetailnewlist.ToArray();
-                    dataService.EditCart(resAdd);
+                    var resEditCart = dataService.EditCart(resAdd);
+                    if (resEditCart.Code != EnumCode.OK)
+                    {
+                        result.Code = resEditCart.Code;
+                        result.Msg = resEditCart.Msg;
+                        return result;
+                    }
                 }
                 result.Msg = "添加成功！";
                 // 有已售产品

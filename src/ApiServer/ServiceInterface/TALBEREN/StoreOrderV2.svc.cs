@@ -277,7 +277,13 @@ namespace TALBEREN.Application.ToolWcfService
                     reqHot.UniqueId = data.UniqueId;
                     reqHot.GoodsList = wslist.ToArray();
                     reqHot.Barcodes = wslist.Select(t => t.Barcode).ToArray();
-                    dataService.AddCart(reqHot);
+                    var resAddCart = dataService.AddCart(reqHot);
+                    if (resAddCart.Code != EnumCode.Ok)
+                    {
+                        res.Code = resAddCart.Code;
+                        res.Msg = resAddCart.Msg;
+                        return res;
+                    }
 
                 }
 
@@ -294,7 +300,13 @@ namespace TALBEREN.Application.ToolWcfService
                     reqEditWin.Time = TjCommon.Gettime();
                     reqEditWin.VerId = "1";
                     reqEditWin.Sign = ValidateHelper.GetOutSign(reqEditWin.Time, reqEditWin.Device, reqEditWin.UserId, reqEditWin.VerId, reqEditWin.OnlineMark);
-                    dataService.EditCart(reqEditWin);
+                    var resEditCart = dataService.EditCart(reqEditWin);
+                    if (resEditCart.Code != EnumCode.Ok)
+                    {
+                        res.Code = resEditCart.Code;
+                        res.Msg = resEditCart.Msg;
+                        return res;
+                    }
                 }
                 res.Msg = "添加成功！";
                 if (soldOutList.IsNotEmptyList()) //添加部分卖出的产品成功

@@ -487,5 +487,16 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(2, program.Count("SELECT OrderState FROM TJ_WisdomStore_ClientOrderToc WHERE OrderId = 'm-post'"));
             Assert.Equal(1, program.Count("SELECT COUNT(*) FROM TJ_WisdomStore_ClientOrderToc WHERE OrderId = 'm-post'"));
         }
+
+        [Fact]
+        public void EditCartTocSavesTheQuantityOfAGoldLine()
+        {
+            JObject login = program.LogIn("so-ctq");
+            program.Row("ERP_Product", new { ProductId = "P-ctq", ProductCode = "G-ctq", ProductName = "足金吊坠", ProductIntId = 1, CategoryItemId = "CI1", CategoryId = "C1", ClassificationId = "K1", GoldTypeId = "b001d938-7f4e-3ffa-46d2-2d8d69afa54f", GoldTypeName = "足金", PriceMechanismId = "CDF954E5-D8A8-5DA0-BDD2-747DD45940F4", ImageUrl = "p.png", GoldWeight = 3.5, WorkFee = 10.0, OtherFee = 0.0, InlayMark = 0, SortCode = 1, CreateDate = "2026-01-01 10:00:00" });
+            program.Row("TJ_WisdomStore_CartShop", new { CartShopId = "cs-q", CartId = "ct-q", CreateUserId = "S-so-ctq", CustomerEmployeeId = "MID-so-ctq", GoodsId = "P-ctq", Barcode = "G-ctq", Quantity = 1, EnabledMark = 1, CreateDate = DateTime.Now });
+            var res = Post("EditCartToc", new { CartList = new[] { new { CartId = "ct-q", Quantity = 2 } } }, login);
+            Assert.Equal((0, "修改成功"), ((int)res["Code"], (string)res["Msg"]));
+            Assert.Equal(2, program.Count("SELECT Quantity FROM TJ_WisdomStore_CartShop WHERE CartId = 'ct-q'"));
+        }
     }
 }

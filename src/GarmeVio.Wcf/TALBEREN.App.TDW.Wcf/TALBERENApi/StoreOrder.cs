@@ -105,10 +105,10 @@ namespace TALBEREN.Application.ToolWcfService
                     {
                         return response;
                     }
-                    foreach (var iproduct in pRes.Where(x => x.PriceMechanismId == EnumPriceMechanism.PriceMechanismJT || x.PriceMechanismId == EnumPriceMechanism.PriceMechanismUnit || x.PriceMechanismId == EnumPriceMechanism.PriceMechanismTL || x.PriceMechanismId == EnumPriceMechanism.PriceMechanismJC || x.PriceMechanismId== EnumPriceMechanism.PriceMechanismIP || x.PriceMechanismId == EnumPriceMechanism.PriceMechanismYS || x.PriceMechanismId == EnumPriceMechanism.PriceMechanismLZ))//需要限定货品定价机制 除现金交易例外
+                    foreach (var iproduct in pRes)
                     {
                         int stock = iproduct.StockQuantity; //存货量
-                        if (item.Quantity > stock)
+                        if (item.Quantity > stock && (iproduct.PriceMechanismId == EnumPriceMechanism.PriceMechanismJT || iproduct.PriceMechanismId == EnumPriceMechanism.PriceMechanismUnit || iproduct.PriceMechanismId == EnumPriceMechanism.PriceMechanismTL || iproduct.PriceMechanismId == EnumPriceMechanism.PriceMechanismJC || iproduct.PriceMechanismId== EnumPriceMechanism.PriceMechanismIP || iproduct.PriceMechanismId == EnumPriceMechanism.PriceMechanismYS || iproduct.PriceMechanismId == EnumPriceMechanism.PriceMechanismLZ))//需要限定货品定价机制 除现金交易例外
                         {
                             return response;
                         }

@@ -323,6 +323,17 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("支付信息不存在", Msg(Post("QueryWxPayRefund", new { OutRefundNo = "R-pay" })));
             Assert.Equal("支付信息不存在", Msg(Post("ExecQueryRefund", new { OrderId = "O-pay" })));
         }
+
+        [Fact]
+        public void EditCartTocSavesTheQuantityOfAGoldLine()
+        {
+            var other = new RunningProgramStore(program, "store711");
+            program.Row("ERP_Product", new { ProductId = "P-711", ProductCode = "G-711", ProductName = "足金吊坠", ProductIntId = 1, CategoryItemId = "CI1", CategoryId = "C1", ClassificationId = "K1", GoldTypeId = "b001d938-7f4e-3ffa-46d2-2d8d69afa54f", GoldTypeName = "足金", PriceMechanismId = "CDF954E5-D8A8-5DA0-BDD2-747DD45940F4", ImageUrl = "p.png", GoldWeight = 3.5, WorkFee = 10.0, OtherFee = 0.0, InlayMark = 0, SortCode = 1, CreateDate = "2026-01-01 10:00:00" });
+            program.Row("TJ_WisdomStore_CartShop", new { CartShopId = "cs-711", CartId = "ct-711", CreateUserId = "S-store711", CustomerEmployeeId = "MID-store711", GoodsId = "P-711", Barcode = "G-711", Quantity = 1, EnabledMark = 1, CreateDate = DateTime.Now });
+            var res = other.Post("EditCartToc", new { CartList = new[] { new { CartId = "ct-711", Quantity = 2 } } });
+            Assert.Equal((0, "修改成功"), ((int)res["Code"], Msg(res)));
+            Assert.Equal(2, program.Count("SELECT Quantity FROM TJ_WisdomStore_CartShop WHERE CartId = 'ct-711'"));
+        }
         #endregion
 
         /// <summary>

@@ -99,11 +99,10 @@ namespace TALBEREN.Application.ToolWcfService
                         return res;
                     }
 
-                    var ip = listproduct.Where(x => x.PriceMechanismId == EnumPriceMechanism.PriceMechanismJT || x.PriceMechanismId == EnumPriceMechanism.PriceMechanismUnit || x.PriceMechanismId == EnumPriceMechanism.PriceMechanismTL || x.PriceMechanismId == EnumPriceMechanism.PriceMechanismJC || x.PriceMechanismId == EnumPriceMechanism.PriceMechanismIP || x.PriceMechanismId == EnumPriceMechanism.PriceMechanismYS || x.PriceMechanismId == EnumPriceMechanism.PriceMechanismLZ);
-                    foreach (var iproduct in ip)
+                    foreach (var iproduct in listproduct)
                     {
                         var count = iproduct.StockQuantity;
-                        if (cart.Quantity > count)
+                        if (cart.Quantity > count && (iproduct.PriceMechanismId == EnumPriceMechanism.PriceMechanismJT || iproduct.PriceMechanismId == EnumPriceMechanism.PriceMechanismUnit || iproduct.PriceMechanismId == EnumPriceMechanism.PriceMechanismTL || iproduct.PriceMechanismId == EnumPriceMechanism.PriceMechanismJC || iproduct.PriceMechanismId == EnumPriceMechanism.PriceMechanismIP || iproduct.PriceMechanismId == EnumPriceMechanism.PriceMechanismYS || iproduct.PriceMechanismId == EnumPriceMechanism.PriceMechanismLZ))
                         {
                             return res;
                         }

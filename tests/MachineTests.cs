@@ -116,5 +116,16 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             byte[] png = Convert.FromBase64String((string)res["Data"]);
             Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, png.Take(4).ToArray());
         }
+
+        [Fact]
+        public void ScannedImagesOfAnotherStoreAreNotDeleted()
+        {
+            JObject owner = program.LogIn("mach-img-own");
+            Post("ScanUpload", new { MachineId = "MID-mach-img-own", CustomerId = "C-mach-img-own", CategoryId = 1, ImgUrls = new[] { "/img/own.png" } }, owner);
+            string id = (string)Post("GetMachineImgLogList", new { }, owner)["Data"][0]["MachineImgLogId"];
+
+            Assert.Equal("删除失败！", (string)Post("DeleteMachineImgLog", new { MachineImgLogIds = id }, program.LogIn("mach-img-other"))["Msg"]);
+            Assert.Equal(1, (int)Post("GetMachineImgLogList", new { }, owner)["RecordCount"]);
+        }
     }
 }

@@ -420,6 +420,7 @@ namespace TALBEREN.Application.ToolWcfService
                             //对比更新时间并转换成数据库模型
                             Common.StoreCommon.TransMachineRunningLog(itemMain, transRunningModels, data, ref machineRunningLog);
                             passDay.AddRange(itemMain.Select(t => t.StartDay).ToList());
+                            passDay.AddRange(machineRunningLog.Select(t => t.StatisticsDate.ToDate()).ToList());//接续统计过的日期
                         }
                     }
                 }
@@ -533,7 +534,7 @@ namespace TALBEREN.Application.ToolWcfService
             }
             try
             {
-                var status = new StoreMachineImgLogBLL().DeleteEntity(data.MachineImgLogIds);
+                var status = new StoreMachineImgLogBLL().DeleteEntity(data.MachineImgLogIds, new { CustomerId = client.Data?.CustomerId, MachineId = client.Data?.Machine?.MachineId }.ToJson());
 
                 res.Data = status;
                 if (status)

@@ -61,16 +61,21 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// 删除记录
         /// </summary>
         /// <param name="ids">记录ID，多个以逗号分隔</param>
+        /// <param name="queryJson">所属参数：CustomerId、MachineId（同分页查询），只删除符合的记录</param>
         /// <returns>有记录被删除时为true</returns>
-        public bool DeleteEntity(string ids)
+        public bool DeleteEntity(string ids, string queryJson)
         {
             List<string> idList = (ids ?? "").Split(',').Select(t => t.Trim()).Where(t => t.IsNotEmpty()).ToList();
             if (idList.Count == 0)
             {
                 return false;
             }
+            JObject queryParam = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
+            string customerId = queryParam["CustomerId"]?.ToString();
+            string machineId = queryParam["MachineId"]?.ToString();
             IRepository db = BaseRepository();
-            List<MachineImgLogEntity> list = db.FindList<MachineImgLogEntity>(t => idList.Contains(t.MachineImgLogId)).ToList();
+            List<MachineImgLogEntity> list = db.FindList<MachineImgLogEntity>(t => idList.Contains(t.MachineImgLogId))
+                .Where(t => (customerId.IsEmpty() || t.CustomerId == customerId) && (machineId.IsEmpty() || t.MachineId == machineId)).ToList();
             if (list.Count == 0)
             {
                 return false;

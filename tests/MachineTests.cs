@@ -127,5 +127,39 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal("删除失败！", (string)Post("DeleteMachineImgLog", new { MachineImgLogIds = id }, program.LogIn("mach-img-other"))["Msg"]);
             Assert.Equal(1, (int)Post("GetMachineImgLogList", new { }, owner)["RecordCount"]);
         }
+
+        [Fact]
+        public void RunningLogKeepsTheNightsMinutesWhenALaterRunCrossesMidnight()
+        {
+            Assert.Equal("03-01=240,03-02=360,03-03=180", RunningMinutes("mach-run-a", "03-01 08:00", "03-01 10:00", "03-01 22:00", "03-02 02:00", "03-02 20:00", "03-03 03:00"));
+        }
+
+        [Fact]
+        public void RunningLogCountsARunPastMidnightFromItsOwnStart()
+        {
+            Assert.Equal("03-01=240,03-02=120", RunningMinutes("mach-run-d", "03-01 08:00", "03-01 10:00", "03-01 22:00", "03-02 02:00"));
+        }
+
+        [Fact]
+        public void RunningLogContinuesTheDayAfterARunPastMidnight()
+        {
+            Assert.Equal("03-01=120,03-02=360,03-03=180", RunningMinutes("mach-run-b", "03-01 22:00", "03-02 02:00", "03-02 20:00", "03-03 03:00"));
+        }
+
+        [Fact]
+        public void RunningLogRecordsEachDayOnce()
+        {
+            Assert.Equal("03-01=240,03-02=240", RunningMinutes("mach-run-f", "03-01 08:00", "03-01 10:00", "03-01 22:00", "03-02 02:00", "03-02 08:00", "03-02 10:00"));
+        }
+
+        /// <summary>
+        /// Saves the runs (start, end pairs, "MM-dd HH:mm" in 2026) of the store's device and answers its running log as "MM-dd=minutes" by day.
+        /// </summary>
+        private string RunningMinutes(string loginName, params string[] times)
+        {
+            var runs = Enumerable.Range(0, times.Length / 2).Select(i => new { StartDate = "2026-" + times[2 * i] + ":00", EndDate = "2026-" + times[2 * i + 1] + ":00" }).ToArray();
+            Assert.Equal("保存成功", (string)Post("SaveMachineRunningLog", new { MachineId = "MID-" + loginName, RunningModels = runs }, program.LogIn(loginName))["Msg"]);
+            return (string)program.Scalar($"SELECT group_concat(Day, ',') FROM (SELECT substr(StatisticsDate, 6, 5) || '=' || TakeMinute AS Day FROM TJ_WisdomStore_MachineRunningLog WHERE MachineId = 'MID-{loginName}' ORDER BY StatisticsDate, StartDate)");
+        }
     }
 }

@@ -83,12 +83,11 @@ namespace TALBEREN.Application.ToolWcfService.Common
             }
             return cid;
         }
-        public static void TransMachineRunningLog(this List<TransRunningModel> currRunningModels, List<TransRunningModel> transRunningModels, ReqMachineRunningLog data, ref List<MachineRunningLogEntity> runningLogEntities)
+        public static void TransMachineRunningLog(this List<TransRunningModel> currRunningModels, List<TransRunningModel> transRunningModels, ReqMachineRunningLog data, ref List<MachineRunningLogEntity> runningLogEntities, int takeMinute = 0, DateTime? statisticsDate = null)
         {
             if (currRunningModels.Count() <= 0) { return; }
             MachineRunningLogEntity machineRunningLogEntity = new MachineRunningLogEntity();
-            DateTime? statisticsDate = null, startDate = null;
-            int takeMinute = 0;
+            DateTime? startDate = null;
             for (int i = 0; i < currRunningModels.Count(); i++)
             {
                 var model = currRunningModels[i];
@@ -119,10 +118,10 @@ namespace TALBEREN.Application.ToolWcfService.Common
 
                                 if (i + 1 == currRunningModels.Count())//最后一个则进行嵌套查询
                                 {
-                                    var transRunningModel = transRunningModels.Where(t => t.StartDate > model.EndDate && t.StartDay <= model.EndDay && t.EndDay > model.EndDay).OrderBy(t => t.StartDate).ThenBy(t => t.EndDate).ToList();
+                                    var transRunningModel = transRunningModels.Where(t => t.StartDate > model.EndDate && t.StartDay <= model.EndDay && t.EndDay >= model.EndDay).OrderBy(t => t.StartDate).ThenBy(t => t.EndDate).ToList();
                                     if (transRunningModel.IsNotEmptyList())
                                     {
-                                        TransMachineRunningLog(transRunningModel, transRunningModels, data, ref runningLogEntities);
+                                        TransMachineRunningLog(transRunningModel, transRunningModels, data, ref runningLogEntities, takeMinute, statisticsDate);
                                     }
                                     else
                                     {
@@ -140,7 +139,7 @@ namespace TALBEREN.Application.ToolWcfService.Common
                             }
                             else
                             {
-                                TimeSpan span = dateTime - ((DateTime?)startDate).ToDate();
+                                TimeSpan span = dateTime - (startDate > model.StartDate ? ((DateTime?)startDate).ToDate() : model.StartDate);
                                 var Minute = (span.Days * 24 * 60) + (span.Hours * 60) + span.Minutes;
                                 if (model.StartDay == statisticsDate)
                                 {
@@ -165,9 +164,9 @@ namespace TALBEREN.Application.ToolWcfService.Common
                             statisticsDate = dateTime;//统计时间
                         }
 
-                        //特殊处理最后一个
+                        //特殊处理最后一天：其后的区间从结束日零点接续
                         statisticsDate = model.EndDay;
-                        if (i + 1 == currRunningModels.Count())
+                        if (i + 1 < currRunningModels.Count())
                         {
                             startDate = statisticsDate;
                         }
@@ -184,7 +183,7 @@ namespace TALBEREN.Application.ToolWcfService.Common
                             var transRunningModel = transRunningModels.Where(t => t.StartDate > model.EndDate && t.StartDay <= model.EndDay && t.EndDay > model.EndDay).OrderBy(t => t.StartDate).ThenBy(t => t.EndDate).ToList();
                             if (transRunningModel.IsNotEmptyList())
                             {
-                                TransMachineRunningLog(transRunningModel, transRunningModels, data, ref runningLogEntities);
+                                TransMachineRunningLog(transRunningModel, transRunningModels, data, ref runningLogEntities, takeMinute, statisticsDate);
                             }
                             else
                             {
@@ -275,7 +274,7 @@ namespace TALBEREN.Application.ToolWcfService.Common
                         var transRunningModel = transRunningModels.Where(t => t.StartDate > model.EndDate && t.StartDay <= model.EndDay && t.EndDay > model.EndDay).OrderBy(t => t.StartDate).ThenBy(t => t.EndDate).ToList();
                         if (transRunningModel.IsNotEmptyList())
                         {
-                            TransMachineRunningLog(transRunningModel, transRunningModels, data, ref runningLogEntities);
+                            TransMachineRunningLog(transRunningModel, transRunningModels, data, ref runningLogEntities, takeMinute, statisticsDate);
                         }
                         else
                         {

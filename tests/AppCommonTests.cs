@@ -172,5 +172,13 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(0, (int)program.Post("AppCommon", "UpdateMsgReadStatus", new { ReadIds = new[] { "m1" } }, token: token)["Code"]);
             Assert.Equal(1, (int)program.Post("AppCommon", "GetUnReadMessageNums", new { }, token: token)["Data"]);
         }
+
+        [Fact]
+        public void SpreadPictureAnswersPictureSettingsButNoKey()
+        {
+            string token = Store(out _);
+            Assert.Null((string)program.Post("AppCommon", "GetSpreadPictureModel", new { CategoryId = "AppKey" }, token: token)["Data"]["ImageUrl"]);
+            Assert.Equal(RunningProgram.Setting("ActivityAwardDefaultImg"), (string)program.Post("AppCommon", "GetSpreadPictureModel", new { CategoryId = "ActivityAwardDefaultImg" }, token: token)["Data"]["ImageUrl"]);
+        }
     }
 }

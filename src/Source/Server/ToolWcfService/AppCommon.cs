@@ -869,10 +869,12 @@ namespace TALBEREN.Application.ToolWcfService
                 }
 
                 var user = TjCommon.GetUser(client);
+                var imageUrl = Config.GetValue(data.CategoryId ?? "") ?? "";
                 CategoryModel imgModel = new CategoryModel
                 {
                     CategoryId = data.CategoryId,
-                    ImageUrl = Config.GetValue(data.CategoryId ?? "")
+                    //只返回图片地址（http/https 或站点路径）的配置，其他配置（密钥等）不返回
+                    ImageUrl = imageUrl.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || imageUrl.StartsWith("https://", StringComparison.OrdinalIgnoreCase) || imageUrl.StartsWith("/") ? imageUrl : null
                 };
 
                 response.Data = imgModel;

@@ -592,6 +592,14 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Contains("parsing", (string)res["Msg"]);
         }
 
+        [Fact]
+        public void GetSpecialMainModelGivesTheTopicsTypes()
+        {
+            SeedSpecials();
+            var types = Call("store060", "GetSpecialMainModel", new { SpecialMainId = "SM-WED" })["Data"]["SpecialTypeModelList"];
+            Assert.Equal(new[] { GoldTypeId9999, "CAT-RING" }, types.Select(t => (string)t["DataId"]));
+        }
+
         #endregion
 
         #region 数据

@@ -151,6 +151,7 @@ namespace TALBEREN.Application.ToolWcfService
                         vlist.Add(temp);
                         temp = new ResSpecialTypeModel();
                     }
+                    r_output.SpecialTypeModelList = vlist;
                 }
                 else
                 {

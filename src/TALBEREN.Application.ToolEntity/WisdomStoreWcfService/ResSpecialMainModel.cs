@@ -67,5 +67,10 @@ namespace TALBEREN.Application.ToolEntity.WisdomStoreWcfService
         /// 自定义样式
         /// </summary>
         public List<ResSpecialStyleDetailsModel> SpecialStyleDetailsModels { get; set; }
+
+        /// <summary>
+        /// 专题分类
+        /// </summary>
+        public List<ResSpecialTypeModel> SpecialTypeModelList { get; set; }
     }
 }

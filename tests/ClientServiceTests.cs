@@ -600,6 +600,16 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal(new[] { GoldTypeId9999, "CAT-RING" }, types.Select(t => (string)t["DataId"]));
         }
 
+        [Fact]
+        public void UpdateClientSaleRateAddFeeLeavesAnotherStoresFee()
+        {
+            SeedSaleRate("store061", "SR-061");
+            Call("store061", "UpdateClientSaleRateAddFee", new { SaleRateId = "SR-061", ProcessFeeName = "足金工费", ProcessFee = 10m });
+            string id = (string)Call("store061", "GetResClientSaleRateAddFee", new { SaleRateId = "SR-061" })["Data"].Single()["SaleRateAddFeeId"];
+            Assert.Equal("工费修改请求数据异常", (string)Call("store062", "UpdateClientSaleRateAddFee", new { SaleRateAddFeeId = id, SaleRateId = "SR-061", ProcessFee = 99m })["Msg"]);
+            Assert.Equal(10m, (decimal)Call("store061", "GetResClientSaleRateAddFee", new { SaleRateId = "SR-061" })["Data"].Single()["ProcessFee"]);
+        }
+
         #endregion
 
         #region 数据

@@ -66,7 +66,8 @@ namespace TALBEREN.Application.ToolWcfService
                 if (!data?.SaleRateAddFeeId.IsEmpty() ?? false)//修改
                 {
                     var userEntity = new StoreClientSaleRateAddFeeBLL().GetEntity(data?.SaleRateAddFeeId);
-                    if (userEntity != null && data != null && !data.SaleRateId.IsEmpty())
+                    var saleRate = userEntity == null ? null : new StoreClientSaleRateBLL().GetEntitysByField(t => t.SaleRateId == userEntity.SaleRateId).FirstOrDefault();
+                    if (userEntity != null && data != null && !data.SaleRateId.IsEmpty() && (saleRate == null || saleRate.StoreCustomerId == client.Data.CustomerId))
                     {
                         CommonMethod.Mapper(data, ref userEntity);
                         CommonMethod.Modify(client.Data, ref userEntity);

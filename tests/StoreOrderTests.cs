@@ -498,5 +498,17 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             Assert.Equal((0, "修改成功"), ((int)res["Code"], (string)res["Msg"]));
             Assert.Equal(2, program.Count("SELECT Quantity FROM TJ_WisdomStore_CartShop WHERE CartId = 'ct-q'"));
         }
+
+        [Fact]
+        public void StoreOrderListDoesNotAnswerSuccessWithOrdersLeftOut()
+        {
+            JObject login = program.LogIn("so-lost");
+            MallOrder("m-lost1", "C-so-lost", 1, 1000);
+            MallOrder("m-lost2", "C-so-lost", 3, 2000);
+            // 一条明细没有商品快照（GoodsJson），这张定单转换出错
+            program.Row("TJ_WisdomStore_ClientOrderEntryToc", new { OrderEntryId = "me-lost", OrderId = "m-lost1", GoodsId = "P-lost", Title = "足金戒指", Barcode = "L1", Quantity = 1, SellPrice = 1000.0 });
+            var list = Post("GetStoreOrderList", new { OrderSearch = new { }, Pagination = new { Page = 1, Rows = 10 } }, login);
+            Assert.False(0 == (int)list["Code"] && list["Data"].Count() < 2, list.ToString());
+        }
     }
 }

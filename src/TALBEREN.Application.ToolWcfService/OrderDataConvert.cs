@@ -498,7 +498,8 @@ namespace TALBEREN.Application.ToolWcfService
             }
             catch (Exception)
             {
-                //任何报错-不处理
+                //报错交调用方处理
+                throw;
             }
 
             return resOrderLists;

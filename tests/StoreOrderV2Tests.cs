@@ -409,5 +409,17 @@ namespace TALBEREN.Application.ToolWcfService.Tests
                 program.Row("CyteVex_Order", new { OrderId = id, OrderNo = "NO-" + id, UserId = store, UniqueId = "wx-c1", OrderState = 1, PayMark = 0, EnabledMark = 1, DeleteMark = 0, TotalQuantity = 1, TotalSellPrice = 100.0, CreateDate = DateTime.Now });
             }
         }
+
+        [Fact]
+        public void StoreOrderListDoesNotAnswerSuccessWithOrdersLeftOut()
+        {
+            var other = new RunningProgramStore(program, "store-lost");
+            other.Order("O-lost1");
+            other.Order("O-lost2");
+            // 一条明细没有商品快照（GoodsJson），这张定单转换出错
+            program.Row("TJ_WisdomStore_ClientOrderEntryToc", new { OrderEntryId = "E-lost", OrderId = "O-lost1", GoodsId = "G1", Title = "足金手镯", Barcode = "B-lost", Quantity = 1, SellPrice = 100m });
+            var list = other.Post("GetStoreOrderList", new { OrderSearch = new { }, Pagination = new { Page = 1, Rows = 10 } });
+            Assert.False(0 == (int)list["Code"] && list["Data"].Count() < 2, list.ToString());
+        }
     }
 }

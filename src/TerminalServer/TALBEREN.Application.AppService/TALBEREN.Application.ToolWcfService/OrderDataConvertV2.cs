@@ -197,7 +197,7 @@ namespace TALBEREN.Application.ToolWcfService
                 int currAppId = StoreCommon.GetCurrAppId(Client);
 
                 double auGoldWeight = 0;
-                var allPriceMechanismModel = new DataCenterV2().GetAllPriceMechanismList(Client.Data.CustomerId);
+                var allPriceMechanismModel = Client?.Data == null ? new List<AllPriceMechanismList>() : new DataCenterV2().GetAllPriceMechanismList(Client.Data.CustomerId);
                 foreach (var item in orderList)
                 {
                     auGoldWeight = 0;
@@ -545,7 +545,7 @@ namespace TALBEREN.Application.ToolWcfService
             }
             catch (Exception ex)
             {
-
+                throw;
             }
             return resOrderLists;
 
@@ -827,7 +827,7 @@ namespace TALBEREN.Application.ToolWcfService
             }
             catch (Exception ex)
             {
-
+                throw;
             }
             return resOrderLists;
 
@@ -1053,7 +1053,7 @@ namespace TALBEREN.Application.ToolWcfService
             int dis = 0;
 
             PriceMechanismUtil priceMechanismUtil = new PriceMechanismUtil();
-            var allPriceMechanismModel = new DataCenterV2().GetAllPriceMechanismDetails(Client.Data.CustomerId);
+            var allPriceMechanismModel = Client?.Data == null ? new List<AllPriceMechanismModel>() : new DataCenterV2().GetAllPriceMechanismDetails(Client.Data.CustomerId);
             var commonV2GoldTypePriceAddEntity = new DataCenterV2().GetCommonV2GoldTypePriceAdd();
 
             foreach (var item in orderEntryList)

@@ -421,5 +421,17 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var list = other.Post("GetStoreOrderList", new { OrderSearch = new { }, Pagination = new { Page = 1, Rows = 10 } });
             Assert.False(0 == (int)list["Code"] && list["Data"].Count() < 2, list.ToString());
         }
+
+        [Fact]
+        public void GetCartListTocAnswersTheStoredPictureAddress()
+        {
+            var other = new RunningProgramStore(program, "store-img");
+            other.Goods("P-img", "BC-img", 10.2);
+            program.Row("ERP_Product", new { ProductId = "P-img", ProductCode = "GN-P-img", ProductName = "足金手镯", ProductIntId = 1, CategoryItemId = "CI1", CategoryId = "C1", ClassificationId = "K1", GoldTypeName = "足金", ImageUrl = "p.png", GoldWeight = 10.2, InlayMark = 0, SortCode = 1, CreateDate = "2026-01-01 10:00:00" });
+            string cartId = (string)other.Post("AddCartToc", new { Barcodes = new[] { "BC-img" }, GoodsList = new[] { new { ProductId = "P-img", Barcode = "BC-img", Quantity = 1 } } })["Data"].Single();
+            string stored = (string)program.Scalar("SELECT GoodsImg FROM TJ_WisdomStore_CartShop WHERE CartId = '" + cartId + "'");
+            Assert.StartsWith(RunningProgram.Setting("aliossUrl"), stored);
+            Assert.Equal(stored, (string)other.Post("GetCartListToc", new { CustomerEmployeeId = "MID-store-img" })["Data"].Single()["GoodsImg"]);
+        }
     }
 }

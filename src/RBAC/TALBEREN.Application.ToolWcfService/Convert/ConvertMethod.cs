@@ -260,7 +260,7 @@ namespace TALBEREN.Application.ToolWcfService
                     Resitem.CreateDate = item.CreateDate.DateToString();
                     Resitem.Barcode = item.Barcode;
                     Resitem.GoodsId = item.GoodsId;
-                    Resitem.GoodsImg = Config.GetValue("aliossUrl") + item.GoodsImg + imagecategory;
+                    Resitem.GoodsImg = item.GoodsImg;
                     Resitem.GoodsNo = Stockitem1.GoodsNo;
 
                     decimal certPrice = 0;
@@ -332,7 +332,7 @@ namespace TALBEREN.Application.ToolWcfService
                     Resitem.GoldPrice = item.GoldPrice == null ? 0 : double.Parse(Math.Round(item.GoldPrice.Value, 1, MidpointRounding.AwayFromZero).ToString());
                     Resitem.GoldWeight = item.GoldWeight == null ? 0 : double.Parse(Math.Round(item.GoldWeight.Value, 2, MidpointRounding.AwayFromZero).ToString());
                     Resitem.GoodsId = item.GoodsId;
-                    Resitem.GoodsImg = Config.GetValue("aliossUrl") + item.GoodsImg + imagecategory;
+                    Resitem.GoodsImg = item.GoodsImg;
                     Resitem.GoodsNo = item.GoodsNo;
                     Resitem.Parameters = item.Parameters;
                     Resitem.Quantity = item.Quantity == null ? 0 : item.Quantity.Value;

@@ -142,5 +142,15 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             program.Row("TJ_WisdomStore_Coupon", new { CouponId = "CP-" + id, CouponConfigId = "CC-" + id, ConsumerMainId = "CM-pre", CouponNo = "NO-" + id, DiscountType = discountType, Amount = amount, UseMark = 0, EnabledMark = 1, DeleteMark = 0, ExpirationDate = DateTime.Now.AddDays(30), CreateDate = DateTime.Now });
             return "CP-" + id;
         }
+
+        [Fact]
+        public void GetCartListTocAnswersTheStoredPictureAddress()
+        {
+            JObject login = Store("soc-img", "IM1");
+            string cartId = (string)Post("AddCartToc", new { Barcodes = new[] { "IM1" }, GoodsList = new[] { new { ProductId = "P-soc-img", Barcode = "IM1", Quantity = 1 } } }, login)["Data"].Single();
+            string stored = (string)program.Scalar("SELECT GoodsImg FROM TJ_WisdomStore_CartShop WHERE CartId = '" + cartId + "'");
+            Assert.StartsWith(RunningProgram.Setting("aliossUrl"), stored);
+            Assert.Equal(stored, (string)Post("GetCartListToc", new { CustomerEmployeeId = "MID-soc-img" }, login)["Data"].Single()["GoodsImg"]);
+        }
     }
 }

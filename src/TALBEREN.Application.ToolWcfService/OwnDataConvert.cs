@@ -131,7 +131,7 @@ namespace TALBEREN.Application.ToolWcfService
                 model.CreateDate = item.CreateDate.DateToString();
                 model.Barcode = item.Barcode;
                 model.GoodsId = item.GoodsId;
-                model.GoodsImg = Config.GetValue("aliossUrl") + item.GoodsImg + ossType;
+                model.GoodsImg = item.GoodsImg;
                 model.GoodsNo = stock.GoodsNo;
 
                 decimal certPrice = 0;
@@ -191,7 +191,7 @@ namespace TALBEREN.Application.ToolWcfService
                     model.GoldPrice = item.GoldPrice == null ? 0 : double.Parse(Math.Round(item.GoldPrice.Value, 1, MidpointRounding.AwayFromZero).ToString());
                     model.GoldWeight = item.GoldWeight == null ? 0 : double.Parse(Math.Round(item.GoldWeight.Value, 2, MidpointRounding.AwayFromZero).ToString());
                     model.GoodsId = item.GoodsId;
-                    model.GoodsImg = Config.GetValue("aliossUrl") + item.GoodsImg + ossType;
+                    model.GoodsImg = item.GoodsImg;
                     model.GoodsNo = item.GoodsNo;
                     model.Parameters = item.Parameters;
                     model.Quantity = item.Quantity == null ? 0 : item.Quantity.Value;
@@ -253,7 +253,7 @@ namespace TALBEREN.Application.ToolWcfService
                 string hasStockMark = item.GoodsNo;
                 if (customerPlusMark == 2)//企业PLUS(内部plus)
                 {
-                    var productCode=Str.GetProductCode((int)customer.CustomerIntId, item.ProductIntId);
+                    var productCode=Str.GetProductCode(customer.CustomerIntId ?? 0, item.ProductIntId);
                 }
 
                 string enWater = Str.Base64Encode(Encoding.UTF8, "NO：" + hasStockMark).Replace('/', '_').Replace('+','-');

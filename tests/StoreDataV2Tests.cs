@@ -536,5 +536,13 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var product = Call(login, "InlayProductList", new { ProductSearch = new { ProductId = new[] { "P1-v2-tier" } }, Pagination = new { Page = 1, Rows = 10 } })["Data"].Single();
             Assert.Equal(5280d, (double)product["SellPrice"]);
         }
+
+        [Fact]
+        public void ProductAnswersForAStoreWithoutAnIntegerId()
+        {
+            var login = Store("v2-noint");
+            program.Sql($"UPDATE TJ_WisdomStore_ClientCustomerMain SET CustomerIntId = NULL WHERE CustomerId = '{(string)login["CustomerId"]}'");
+            Assert.Equal("足金手镯", (string)Call(login, "Product", new { ProductId = "P1-v2-noint" })["Data"]["Title"]);
+        }
     }
 }

@@ -40,7 +40,7 @@ namespace TALBEREN.Application.ToolWcfService
             #region 处理产品水印
             model = Product;
             #region 生产编号
-            int code = customer.CustomerIntId.Value;
+            int code = customer?.CustomerIntId ?? 0;
             Str.GetProductCode(code, Product.ProductIntId);//生产编号
                                                                          //中文变成base64方法 方便作为水印放在图片上
             var NewText = Str.Base64Encode(Encoding.UTF8, "NO：" + Product.GoodsNo).Replace('/', '_').Replace('+', '-');
@@ -96,7 +96,7 @@ namespace TALBEREN.Application.ToolWcfService
             //2023-10-12 V2新增基础数据缓存
             var diclistdc = new DataCenterV2();
             //2023-04-10 直接从缓存读取客户的价格机制
-            var userPriceMechanismCacheList = diclistdc.GetAllPriceMechanismDetails(customer.CustomerId);
+            var userPriceMechanismCacheList = diclistdc.GetAllPriceMechanismDetails(customer?.CustomerId);
             //2023-10-12 V2通用素女足金价格加价信息
             var commonV2GoldTypePriceAddList = diclistdc.GetCommonV2GoldTypePriceAdd();
             //获取价格机制信息 黄金加价信息

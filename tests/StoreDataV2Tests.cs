@@ -544,5 +544,15 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             program.Sql($"UPDATE TJ_WisdomStore_ClientCustomerMain SET CustomerIntId = NULL WHERE CustomerId = '{(string)login["CustomerId"]}'");
             Assert.Equal("足金手镯", (string)Call(login, "Product", new { ProductId = "P1-v2-noint" })["Data"]["Title"]);
         }
+
+        [Fact]
+        public void InlayProductAnswersForAStoreWithoutAnIntegerId()
+        {
+            var login = Store("v2-noint-inlay");
+            ProductColumns("MainStoneMark INTEGER");
+            program.Sql("UPDATE TJ_WisdomStore_Product SET MainStoneMark = 1 WHERE ProductId = 'P1-v2-noint-inlay'");
+            program.Sql($"UPDATE TJ_WisdomStore_ClientCustomerMain SET CustomerIntId = NULL WHERE CustomerId = '{(string)login["CustomerId"]}'");
+            Assert.Equal("P1-v2-noint-inlay", (string)Call(login, "InlayProduct", new { ProductId = "P1-v2-noint-inlay" })["Data"]["ProductId"]);
+        }
     }
 }

@@ -42,7 +42,7 @@ namespace TALBEREN.Application.ToolWcfService
                 TagId = t.ParameterValue,
                 TagName = t.ParameterName
             }).ToList();
-            List<AllPriceMechanismModel> priceMechanismList = new DataCenterV2().GetAllPriceMechanismDetails(customer.CustomerId);
+            List<AllPriceMechanismModel> priceMechanismList = new DataCenterV2().GetAllPriceMechanismDetails(customer?.CustomerId);
             foreach (ResInlayProductList Product in Products)
             {
                 if (expendModel?.Four9ToThree9Mark == true && Product.Four9ToThree9Mark == 1)
@@ -53,7 +53,7 @@ namespace TALBEREN.Application.ToolWcfService
                 string productCode = Product.GoodsNo;
                 if (plusMark == 2)
                 {
-                    Str.GetProductCode(customer.CustomerIntId.Value, Product.ProductIntId);
+                    Str.GetProductCode(customer.CustomerIntId ?? 0, Product.ProductIntId);
                 }
                 string code = Str.Base64Encode(Encoding.UTF8, ("NO：" + Product.GoodsNo)).Replace('/', '_').Replace('+', '-');
                 string text = "/watermark,type_d3F5LXplbmhlaQ,size_26,text_" + code + ",y_20,x_20";
@@ -113,7 +113,7 @@ namespace TALBEREN.Application.ToolWcfService
             }
             CommonMethod.Mapper(Product, ref resInlayProduct);
             string text = Product.GoodsNo;
-            string productCode = Str.GetProductCode(customer.CustomerIntId.Value, Product.ProductIntId);
+            string productCode = Str.GetProductCode(customer.CustomerIntId ?? 0, Product.ProductIntId);
             string code = Str.Base64Encode(Encoding.UTF8, ("NO：" + Product.GoodsNo)).Replace('/', '_').Replace('+', '-');
             string watermarkSuffix = "/watermark,type_d3F5LXplbmhlaQ,size_14,text_" + code + ",y_20,x_20";
             resInlayProduct.CoverPicture = Config.GetValue("aliossUrl") + Product.CoverPicture + OssImage.i1000 + watermarkSuffix;

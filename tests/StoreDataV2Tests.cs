@@ -554,5 +554,14 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             program.Sql($"UPDATE TJ_WisdomStore_ClientCustomerMain SET CustomerIntId = NULL WHERE CustomerId = '{(string)login["CustomerId"]}'");
             Assert.Equal("P1-v2-noint-inlay", (string)Call(login, "InlayProduct", new { ProductId = "P1-v2-noint-inlay" })["Data"]["ProductId"]);
         }
+
+        [Fact]
+        public void ProductListAnswersForAStoreWithoutAnIntegerId()
+        {
+            var login = Store("v2-noint-list");
+            program.Sql($"UPDATE TJ_WisdomStore_ClientCustomerMain SET CustomerIntId = NULL WHERE CustomerId = '{(string)login["CustomerId"]}'");
+            var list = Call(login, "ProductList", new { ProductSearch = new { ProductId = new[] { "P1-v2-noint-list", "P2-v2-noint-list" } }, Pagination = new { Page = 1, Rows = 10 } });
+            Assert.Equal(new[] { "GN1-v2-noint-list", "GN2-v2-noint-list" }, list["Data"].Select(t => (string)t["GoodsNo"]).OrderBy(t => t));
+        }
     }
 }

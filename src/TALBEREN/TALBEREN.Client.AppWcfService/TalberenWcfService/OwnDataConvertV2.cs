@@ -59,7 +59,7 @@ namespace TALBEREN.Application.ToolWcfService
                 string productNo = "";
                 if (plusMark == 2)
                 {
-                    productNo = Str.GetProductCode(customer.CustomerIntId.Value, item.ProductIntId);
+                    productNo = Str.GetProductCode(customer.CustomerIntId ?? 0, item.ProductIntId);
                 }
                 var goodsNoBase64 = Str.Base64Encode(Encoding.UTF8, "NO：" + goodsNo).Replace('/', '_').Replace('+', '-');
                 // 对Base64强制替换[/]、[+]

@@ -651,5 +651,15 @@ namespace TALBEREN.Application.ToolWcfService.Tests
                 }
             }
         }
+
+        [Fact]
+        public void ProductAnswersForAStoreWithoutAnIntegerId()
+        {
+            string noInt = (string)program.LogIn("store-noint")["Token"];
+            program.Row("TJ_WisdomStore_ClientAddPrice", new { ClientAddPriceId = "CAP-noint", CustomerId = "C-store-noint", PriceAddId = "PA-RING", AddPriceCategory = 2, WorkFeeCategory = 2, AddPriceModel = 2, CategoryId = 3, PriceAddName = "戒指加价", SortCode = 1, CustomMark = 1 });
+            program.Sql("UPDATE TJ_WisdomStore_ClientCustomerMain SET CustomerIntId = NULL WHERE CustomerId = 'C-store-noint'");
+            var res = Ok(program.Post("StoreData", "Product", new { GoodsNo = "G001" }, token: noInt));
+            Assert.Equal("P1", (string)res["Data"]["ProductId"]);
+        }
     }
 }

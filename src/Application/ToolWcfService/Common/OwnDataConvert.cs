@@ -45,7 +45,7 @@ namespace TALBEREN.Application.ToolWcfService
 
             result = Product;
             if (customer != null)
-                Str.GetProductCode(customer.CustomerIntId.Value, Product.ProductIntId);
+                Str.GetProductCode(customer.CustomerIntId ?? 0, Product.ProductIntId);
 
             string watermarkTextBase64 = Str.Base64Encode(System.Text.Encoding.UTF8, "NO：" + Product.GoodsNo).Replace('/', '_').Replace('+', '-');
             string watermarkItem = "/watermark,type_d3F5LXplbmhlaQ,size_14,text_" + watermarkTextBase64 + ",y_20,x_20";

@@ -661,5 +661,15 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             var res = Ok(program.Post("StoreData", "Product", new { GoodsNo = "G001" }, token: noInt));
             Assert.Equal("P1", (string)res["Data"]["ProductId"]);
         }
+
+        [Fact]
+        public void InlayProductAnswersForAStoreWithoutAnIntegerId()
+        {
+            string noInt = (string)program.LogIn("store-noint-inlay")["Token"];
+            program.Row("TJ_WisdomStore_ClientAddPrice", new { ClientAddPriceId = "CAP-noint-inlay", CustomerId = "C-store-noint-inlay", PriceAddId = "PA-CHAIN", AddPriceCategory = 2, WorkFeeCategory = 2, AddPriceModel = 2, CategoryId = 3, PriceAddName = "项链加价", SortCode = 1, CustomMark = 1 });
+            program.Sql("UPDATE TJ_WisdomStore_ClientCustomerMain SET CustomerIntId = NULL WHERE CustomerId = 'C-store-noint-inlay'");
+            var res = Ok(program.Post("StoreData", "InlayProduct", new { GoodsNo = "G002" }, token: noInt));
+            Assert.Equal(2, (double)res["Data"]["MinGoldWeight"]);
+        }
     }
 }

@@ -41,7 +41,7 @@ namespace TALBEREN.Application.ToolWcfService
             CommonMethod.Mapper(Product, ref resProductDTO);
 
             //二维码
-            Str.GetProductCode(customer.CustomerIntId.Value, Product.ProductIntId);
+            Str.GetProductCode(customer.CustomerIntId ?? 0, Product.ProductIntId);
 
             //Base64.
             string waterBaseBase64 = Str.Base64Encode(System.Text.Encoding.UTF8, ("NO：" + Product.GoodsNo)).Replace('/','_').Replace('+','-');

@@ -35,7 +35,7 @@ namespace TALBEREN.Application.ToolWcfService
                 }
                 if (PlusMark == (int)EnumPlusMark.PlusMarkPPS)
                 {
-                    Str.GetProductCode((int)customer.CustomerIntId, product.ProductIntId);
+                    Str.GetProductCode(customer.CustomerIntId ?? 0, product.ProductIntId);
                 }
                 var basePrice = GetBasePrice(winGoldPriceList, "BaseAU");
                 if (product.PriceMechanismId == EnumPriceMechanism.PriceMechanismPT950 || product.PriceMechanismId == EnumPriceMechanism.PriceMechanismPT950B)

@@ -288,7 +288,7 @@ namespace TALBEREN.Application.ToolWcfService
             var PlusOrderEntry = new PlusOrderEntry();
             double jtNum = 0;
             var dataCenterV2 = new DataCenterV2();
-            var AllPriceMechanisms = dataCenterV2.GetAllPriceMechanismList(client.Data.CustomerId);
+            var AllPriceMechanisms = client?.Data == null ? new List<AllPriceMechanismList>() : dataCenterV2.GetAllPriceMechanismList(client.Data.CustomerId);
             int groupGoldWeightSHopCount = 0;
 
             foreach (var entity in winGetPlusOrderEntry.OrderEntry)

@@ -38,7 +38,7 @@ namespace TALBEREN.Application.ToolWcfService
             {
 
                 #region 加价
-                List<AllPriceMechanismList> AllPriceMechanismLists = new DataCenterV2().GetAllPriceMechanismList(client.Data.CustomerId);
+                List<AllPriceMechanismList> AllPriceMechanismLists = client?.Data == null ? new List<AllPriceMechanismList>() : new DataCenterV2().GetAllPriceMechanismList(client.Data.CustomerId);
                 #endregion
 
                 bool checkwxpay = new ZJCommonInfo(client).GetCustomerRoleMark(new ReqCustomerRole() { ChannelId = "WxPayMark" }, null).Data.ToBool();//微信支付权限

@@ -40,7 +40,7 @@ namespace TALBEREN.Application.ToolWcfService
 
                 if (plus == 2)
                 {
-                    Str.GetProductCode(customer.CustomerIntId.Value, item.ProductIntId);
+                    Str.GetProductCode(customer.CustomerIntId ?? 0, item.ProductIntId);
                 }
                 string watermark = Str.Base64Encode(System.Text.Encoding.UTF8, "NO：" + item.GoodsNo).Replace("/", "_").Replace("+", "-");
                 string classicWatermark = $"/watermark,type_d3F5LXplbmhlaQ,size_26,text_{watermark},y_20,x_20";

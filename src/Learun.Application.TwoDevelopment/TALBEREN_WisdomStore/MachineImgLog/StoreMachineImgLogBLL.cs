@@ -41,6 +41,14 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
         /// <param name="queryJson">查询参数：CustomerId、MachineId</param>
         public IEnumerable<MachineImgLogEntity> GetPageList(Pagination pagination, string queryJson)
         {
+            return BaseRepository().FindList(QueryExpression(queryJson), pagination);
+        }
+
+        /// <summary>
+        /// 查询参数（CustomerId、MachineId）的条件
+        /// </summary>
+        private static Expression<Func<MachineImgLogEntity, bool>> QueryExpression(string queryJson)
+        {
             JObject queryParam = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
             Expression<Func<MachineImgLogEntity, bool>> expression = LinqExtensions.True<MachineImgLogEntity>();
 
@@ -54,7 +62,7 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             {
                 expression = expression.And(t => t.MachineId == machineId);
             }
-            return BaseRepository().FindList(expression, pagination);
+            return expression;
         }
 
         /// <summary>
@@ -70,12 +78,8 @@ namespace Learun.Application.TwoDevelopment.TALBEREN_WisdomStore
             {
                 return false;
             }
-            JObject queryParam = queryJson.IsEmpty() ? new JObject() : JObject.Parse(queryJson);
-            string customerId = queryParam["CustomerId"]?.ToString();
-            string machineId = queryParam["MachineId"]?.ToString();
             IRepository db = BaseRepository();
-            List<MachineImgLogEntity> list = db.FindList<MachineImgLogEntity>(t => idList.Contains(t.MachineImgLogId))
-                .Where(t => (customerId.IsEmpty() || t.CustomerId == customerId) && (machineId.IsEmpty() || t.MachineId == machineId)).ToList();
+            List<MachineImgLogEntity> list = db.FindList(QueryExpression(queryJson).And(t => idList.Contains(t.MachineImgLogId))).ToList();
             if (list.Count == 0)
             {
                 return false;

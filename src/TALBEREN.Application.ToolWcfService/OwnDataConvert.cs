@@ -43,7 +43,6 @@ namespace TALBEREN.Application.ToolWcfService
             int ftc = 1;
 
             List<ResPlusCartList> resPlusCartLists = new List<ResPlusCartList>();
-            string ossType = OssImage.GetOssImageByDevice(Device);
 
             foreach (var item in CartList)
             {

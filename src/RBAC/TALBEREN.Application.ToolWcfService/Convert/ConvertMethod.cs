@@ -180,7 +180,6 @@ namespace TALBEREN.Application.ToolWcfService
         {
             int certificateSelectW = 1;//证书工费固定是客户的金重
             List<ResPlusCartList> list = new List<ResPlusCartList>();
-            string imagecategory = OssImage.GetOssImageByDevice(Device);
             foreach (CartShopEntity item in CartList)
             {
                 ResPlusCartList Resitem = new ResPlusCartList();

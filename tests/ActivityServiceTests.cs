@@ -954,6 +954,18 @@ namespace TALBEREN.Application.ToolWcfService.Tests
         }
 
         [Fact]
+        public void GetLimitActivityFatModel_AnswersTheFlashSaleThatIsAskedFor()
+        {
+            var store = LogIn("act-limitid");
+            string first = NewSpecial(store, "早场秒杀");
+            string second = NewSpecial(store, "晚场秒杀");
+            program.Sql($"UPDATE TJ_WeChat_SpecialMain SET EnabledMark = 1 WHERE SpecialMainId IN ('{first}', '{second}')");
+            Assert.Equal("获取成功", (string)Admin(store, "GetLimitActivityFatModel", new { })["Msg"]);
+            Assert.Equal("早场秒杀", (string)Admin(store, "GetLimitActivityFatModel", new { SpecialMainId = first })["Data"]["SpecialMainModel"]["Title"]);
+            Assert.Equal("晚场秒杀", (string)Admin(store, "GetLimitActivityFatModel", new { SpecialMainId = second })["Data"]["SpecialMainModel"]["Title"]);
+        }
+
+        [Fact]
         public void QueryProductListToc_AnswersThePagesProductsWithItsStyle()
         {
             var store = LogIn("act-toc");

@@ -212,6 +212,7 @@ namespace TALBEREN.Application.ToolWcfService
                     redisCache.RemoveCache($"ToolWcfService_ActivityInfo_GetSpecialMainAndConfig_LimitProducts_{client.Data.CustomerEnCode}");
                     redisCache.RemoveCache($"ToolWcfService_ZJCommonInfo_GetSpecialMainModel_{data.SpecialMainId}");
                     redisCache.RemoveCache($"ToolWcfService_ActivityInfo_GetLimitActivityFatModel_{currentUser.CustomerEnCode}_2");
+                    redisCache.RemoveCache($"ToolWcfService_ActivityInfo_GetLimitActivityFatModel_{currentUser.CustomerEnCode}_2{data.SpecialMainId}");
                 }
                 else
                 {

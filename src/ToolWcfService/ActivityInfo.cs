@@ -1089,7 +1089,7 @@ namespace TALBEREN.Application.ToolWcfService
             {
                 var client = TjCommon.GetUser(this.client);
                 var appId = Common.StoreCommon.GetCurrAppId(this.client);
-                var key = $"ToolWcfService_ActivityInfo_GetLimitActivityFatModel_{client.CustomerEnCode}_{appId}";
+                var key = $"ToolWcfService_ActivityInfo_GetLimitActivityFatModel_{client.CustomerEnCode}_{appId}{data?.SpecialMainId}";
                 bool isCache = true;
                 if (isCache)
                 {
@@ -1101,9 +1101,10 @@ namespace TALBEREN.Application.ToolWcfService
                     }
                 }
 
-                if (data.IsEmpty() || data.SpecialMainId.IsEmpty())
+                data = data ?? new ReqSpecialMainModel();
+                //进行中的秒杀活动（给出活动ID时只取该活动）
                 {
-                    var specials = new StoreSpecialMainBLL().GetList(new { CustomerId = this.client.Data.CustomerId, MainType = 2, EnabledMark = 1 }.ToJson()).ToList();
+                    var specials = new StoreSpecialMainBLL().GetList(new { CustomerId = this.client.Data.CustomerId, MainType = 2, EnabledMark = 1, data.SpecialMainId }.ToJson()).ToList();
                     DateTime nowDate = DateTime.Now;
                     var spcialMain = specials.Where(n => nowDate >= n.StartDate && nowDate <= n.EndDate).FirstOrDefault();
                     if (spcialMain.IsEmpty())

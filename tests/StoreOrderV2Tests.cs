@@ -358,9 +358,9 @@ namespace TALBEREN.Application.ToolWcfService.Tests
                 store = (string)login["CustomerId"];
             }
 
-            public JObject Post(string operation, object data, string service = "StoreOrderV2")
+            public JObject Post(string operation, object data, string service = "StoreOrderV2", string appId = "21")
             {
-                return program.Post(service, operation, data, token: token);
+                return program.Post(service, operation, data, token: token, appId: appId);
             }
 
             /// <summary>
@@ -420,6 +420,20 @@ namespace TALBEREN.Application.ToolWcfService.Tests
             program.Row("TJ_WisdomStore_ClientOrderEntryToc", new { OrderEntryId = "E-lost", OrderId = "O-lost1", GoodsId = "G1", Title = "足金手镯", Barcode = "B-lost", Quantity = 1, SellPrice = 100m });
             var list = other.Post("GetStoreOrderList", new { OrderSearch = new { }, Pagination = new { Page = 1, Rows = 10 } });
             Assert.False(0 == (int)list["Code"] && list["Data"].Count() < 2, list.ToString());
+        }
+
+        [Fact]
+        public void StoreOrderListSkipsADoneOrderOnlyForTheNewApps()
+        {
+            var other = new RunningProgramStore(program, "store-app2");
+            program.Row("TJ_WisdomStore_ClientOrderToc", new { OrderId = "O-app2", OrderNo = "NO-O-app2", CustomerId = other.Store, UniqueId = "wx-c1", OrderState = 3, PaymentState = 2, ExpressState = 1, AcceptType = 1, TotalPrice = 100m, OrderCategory = 6, EnabledMark = 1, DeleteMark = 0, CreateDate = DateTime.Now });
+            program.Row("TJ_WisdomStore_ClientOrderEntryToc", new { OrderEntryId = "E-app2", OrderId = "O-app2", GoodsId = "G1", Title = "足金手镯", Barcode = "B-app2", Quantity = 1, SellPrice = 100m, GoodsJson = GoodsJson, StockJson = "{}" });
+            var page = new { OrderSearch = new { }, Pagination = new { Page = 1, Rows = 10 } };
+            foreach (string appId in new[] { "2", "3" })
+            {
+                Assert.Equal("O-app2", (string)other.Post("GetStoreOrderList", page, appId: appId)["Data"].Single()["OrderId"]);
+            }
+            Assert.Empty(other.Post("GetStoreOrderList", page, appId: "22")["Data"]);
         }
 
         [Fact]

@@ -438,7 +438,7 @@ namespace TALBEREN.Application.ToolWcfService
                     if ((item.PaymentState == 1 || auGoldWeight >= 1) && item.OrderState == 1 && item.EnabledMark == 1)
                     {
                         RtCountdown rt = Utils.CheckCountdown_20210521(item.CreateDate.Value, ConversionOrderTime, OrderCloseStartTime, OrderCloseEndTime);
-                        if (rt.Mark == 1 && (Client.IsEmpty() || "22,23".Contains(Client.AppId)))
+                        if (rt.Mark == 1 && (Client.IsEmpty() || "22,23".Split(',').Contains(Client.AppId)))
                         {
                             continue;
                         }
@@ -477,7 +477,7 @@ namespace TALBEREN.Application.ToolWcfService
                             resOrder.OrderCloseEndTime = DateTime.Now.Date.AddHours(OrderCloseEndTime).AddMilliseconds(-1).ToLongTimeString();
                         }
                     }
-                    else if (Client.IsEmpty() || "22,23".Contains(Client.AppId))
+                    else if (Client.IsEmpty() || "22,23".Split(',').Contains(Client.AppId))
                     {
                         continue;
                     }
@@ -720,7 +720,7 @@ namespace TALBEREN.Application.ToolWcfService
                     if ((item.PaymentState == 1 || auGoldWeight >= 1) && item.OrderState == 1 && item.EnabledMark == 1)
                     {
                         RtCountdown rt = Utils.CheckCountdown_20210521(item.CreateDate.Value, ConversionOrderTime, OrderCloseStartTime, OrderCloseEndTime);
-                        if (rt.Mark == 1 && (Client.IsEmpty() || "22,23".Contains(Client.AppId)))
+                        if (rt.Mark == 1 && (Client.IsEmpty() || "22,23".Split(',').Contains(Client.AppId)))
                         {
                             continue;
                         }
@@ -759,7 +759,7 @@ namespace TALBEREN.Application.ToolWcfService
                             resOrder.OrderCloseEndTime = DateTime.Now.Date.AddHours(OrderCloseEndTime).AddMilliseconds(-1).ToLongTimeString();
                         }
                     }
-                    else if (Client.IsEmpty() || "22,23".Contains(Client.AppId))
+                    else if (Client.IsEmpty() || "22,23".Split(',').Contains(Client.AppId))
                     {
                         continue;
                     }

@@ -73,11 +73,11 @@ namespace TALBEREN.Application.ToolWcfService.Common
         public static int GetCurrAppId(StoreBaseEntity client)
         {
             int cid = 0;
-            if (client.IsNotEmpty() && client.AppId.IsNotEmpty() && "22,23,32,33".Contains(client.AppId))//新版现享
+            if (client.IsNotEmpty() && client.AppId.IsNotEmpty() && "22,23,32,33".Split(',').Contains(client.AppId))//新版现享
             {
                 cid = 1;
             }
-            else if (client.IsNotEmpty() && client.AppId.IsNotEmpty() && "21,31".Contains(client.AppId))//新版充电柜
+            else if (client.IsNotEmpty() && client.AppId.IsNotEmpty() && "21,31".Split(',').Contains(client.AppId))//新版充电柜
             {
                 cid = 2;
             }

@@ -360,11 +360,11 @@ namespace TALBEREN.Application.ToolWcfService.Common
         {
             int categoryId = 1;//默认微信
                                //安卓和IOS 的APPID
-            if (client.AppId.IsNotEmpty() && "22,23,32,33".Contains(client.AppId))
+            if (client.AppId.IsNotEmpty() && "22,23,32,33".Split(',').Contains(client.AppId))
             {
                 categoryId = 1;
             }
-            else if (client.AppId.IsNotEmpty() && "21,31".Contains(client.AppId))
+            else if (client.AppId.IsNotEmpty() && "21,31".Split(',').Contains(client.AppId))
             {
                 categoryId = 2;
             }
